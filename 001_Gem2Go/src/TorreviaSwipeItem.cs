@@ -1,0 +1,24 @@
+/*
+ * StackLayout that adds only a public Execute flag and a plain CommandParameter object.
+ */
+using Xamarin.Forms;
+
+namespace Gem2Go
+{
+    public class TorreviaSwipeItem : StackLayout
+    {
+        public bool Execute = false;
+
+        #region fields
+
+        public static readonly BindableProperty CommandParameterProperty;
+
+        #endregion fields
+
+        #region properties
+
+        public object CommandParameter { get; set; }
+
+        #endregion properties
+    }
+}

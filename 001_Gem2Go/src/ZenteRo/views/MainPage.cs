@@ -1,0 +1,2525 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+
+using ZenteRo.views;
+using App = ZenteRo.App;
+using ZenteRo.helpers;
+using ZenteRo.customRenders;
+using Xamarin.Forms;
+using ZXing.Net.Mobile.Forms;
+using System.Collections.Generic;
+using System.Collections.Concurrent;
+using ZenteRo.Contracts.Views;
+using zentero.data;
+using zentero.data.sql;
+using ZenteRo.ViewModels.Detail;
+using ZenteRo.views.Xaml.Talberex.Detail;
+using Newtonsoft.Json;
+using Xamarin.Forms.PancakeView;
+using Syncfusion.SfRotator.XForms;
+using System.IO;
+using Syncfusion.SfCalendar.XForms;
+using zentero.data.deserialize;
+
+namespace ZenteRo.views
+{
+	public partial class MainPage : ContentPage
+	{
+        private void MainPage_SwitchContent(object sender, EventArgs e)
+        {
+            MainPageViewContainer currentViewContainer = viewContainers.Last();
+
+            if ((!(e is fotogalerieDetailView.LoadContentFotogalerieEventArgs)||
+                !(e as fotogalerieDetailView.LoadContentFotogalerieEventArgs).IsIdleTimerSlideshow) &&
+                !(e is kioskView.LoadContentKioskEventArgs) &&
+                !((e is LoadContentEventArgs) && ((LoadContentEventArgs)e).TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.zusatzseiteWbWebapp) &&
+                !((e is LoadContentEventArgs) && ((LoadContentEventArgs)e).Target == LoadContentEventArgs.SwitchTarget.BarriereFreiheitsView && e is LoadContentEventArgs && ((LoadContentEventArgs)e).TypId == 1))
+                resetIdleTimer();
+
+            RemovePanGestureRecognizer = false;
+
+            if (!(e is LoadContentEventArgs) || (e is LoadContentEventArgs && ((LoadContentEventArgs)e).Target != LoadContentEventArgs.SwitchTarget.MenuView))
+                SetBackButtonAccessibility((currentViewContainer != null && currentViewContainer.Content is IGemeindeStartView && App.KioskGnr == 0 && Tools.eWorlds == Tools.Worlds.Default) ? false : true);
+
+            MainPageViewContainer nextViewContainer = null;
+            MasterDetailView.ActionLoadEventArgs ale = null;
+            LoadContentEventArgs lcd = null;
+            LoadContentByUrlEventArgs bclcd = null;
+            LoadBottomInfoSheetEventArgs bisd = null;
+
+            bool busyShown = false;
+            bool keepMenuOnStack = false;
+            try
+            {
+
+                if (e is MasterDetailView.ActionLoadEventArgs)
+                    ale = e as MasterDetailView.ActionLoadEventArgs;
+
+                if (e is LoadContentEventArgs)
+                    lcd = e as LoadContentEventArgs;
+
+                if (e is LoadContentByUrlEventArgs)
+                    bclcd = e as LoadContentByUrlEventArgs;
+
+                if (e is LoadBottomInfoSheetEventArgs)
+                    bisd = e as LoadBottomInfoSheetEventArgs;
+
+                if (lcd == null && ale == null && bclcd == null && bisd == null)
+                    return;
+
+                if (bisd != null)
+                {
+                    ShowBottomInfoSheet(sender, bisd);
+                    return;
+                }
+
+
+                if (lcd != null)
+                {
+                    if (lcd.Target == LoadContentEventArgs.SwitchTarget.ReloadStatusBar)
+                    {
+                        ReloadStatusBar();
+                        return;
+                    }
+
+                    if (lcd.Target == LoadContentEventArgs.SwitchTarget.BarriereFreiheitsView)
+                    {
+                        LoadBarriereFreiheitsView();
+                        return;
+                    }
+                }
+
+                if (bclcd != null)
+                {
+                    if (bclcd.Url != null && (bclcd.Url.Contains("campaigns-one.example/kampagne/") || bclcd.Url.Contains("campaigns-two.example/kampagne/")))
+                    {
+                        lcd = new LoadContentEventArgs();
+                        lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.generischView;
+                        lcd.SourceItemData = new htmlLinkItem { Url = bclcd.Url };
+                        lcd.Target = LoadContentEventArgs.SwitchTarget.GenericView;
+                        bclcd = null;
+                    }
+                }
+
+                if (lcd != null)
+                {
+                    // Prüfen ob es sich um einen Deeplink aus einem maschinenlesbaren Code handelt (oben)
+                    if ((lcd.SourceItemData is App.AppStartParameter) && ((App.AppStartParameter)lcd.SourceItemData).MenuKachelId > 0)
+                    {
+                        lcd.DeepLinkFromAppLinker = true;
+                    }
+
+                    if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.highlight || lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.qrScanBonus)
+                    {
+                        if (lcd.SourceItemData is menuItem)
+                        {
+                            if (!string.IsNullOrEmpty(((menuItem)lcd.SourceItemData).ExternalLink))
+                            {
+                                if (((menuItem)lcd.SourceItemData).OpenNativ ||
+                                   ((menuItem)lcd.SourceItemData).ExternalLink.Contains("campaigns-one.example/odata-torrevia/corona") ||
+                                   ((menuItem)lcd.SourceItemData).ExternalLink.Contains("campaigns-two.example/odata-torrevia/corona"))
+                                {
+                                    lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.generischView;
+                                    lcd.SourceItemData = new htmlLinkItem { Url = ((menuItem)lcd.SourceItemData).ExternalLink };
+                                }
+                            }
+                        }
+                    }
+
+                    if (lcd.SourceItemData is App.AppStartParameter && instanceMenuItems != null && ((App.AppStartParameter)lcd.SourceItemData).MenuKachelId > 0)
+                        if (instanceMenuItems.Any(i => i.Id == ((App.AppStartParameter)lcd.SourceItemData).MenuKachelId))
+                        {
+                            menuItem menuItemFound = instanceMenuItems.FirstOrDefault(i => i.Id == ((App.AppStartParameter)lcd.SourceItemData).MenuKachelId);
+                            if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.highlight)
+                            {
+                                if (menuItemFound.OpenNativ && !string.IsNullOrEmpty(menuItemFound.ExternalLink))
+                                {
+                                    lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.generischView;
+                                    lcd.SourceItemData = new htmlLinkItem { Url = menuItemFound.ExternalLink, additionalHeader = menuItemFound.Text };
+                                }
+                            }
+                            else
+                            {
+                                lcd.SourceItemData = menuItemFound;
+                            }
+                        }
+
+                    if (!(lcd.SourceItemData is menuItem) || string.IsNullOrEmpty(((menuItem)lcd.SourceItemData).ExternalLink))
+                        SetBarButtons(sender, new ViewContainer.BarButtonEventArgs { addButton = false, barButtons = BarButtons.None }, IconImage.TapImageType.None);
+
+
+
+                    if (lcd.SourceItemData != null)
+                        if (lcd.SourceItemData.GetType() != typeof(App.AppStartParameter) || (lcd.SourceItemData.GetType() == typeof(App.AppStartParameter) && string.IsNullOrEmpty(((App.AppStartParameter)lcd.SourceItemData).InstanceId)))
+                            App.autoSwitched = false;
+
+                    // Auslesen ob gebeacoden worden ist und der InstanceHttpConnection zum Auslösen übergeben.
+                    if (App.BeaconView != null && App.BeaconView.Items != null)
+                    {
+                        if (lcd != null && lcd.SourceItemData != null)
+                        {
+                            if (!string.IsNullOrEmpty(lcd.InstanceId))
+                            {
+                                App.autoSwitched = true;
+                                instanceHttpConnection.setBeaconDiscovered(lcd.InstanceId, float.MinValue, true);
+                            }
+                        }
+                    }
+
+                    if (lcd.TargetFunktion != ZenteRoHttpConnection.ZenteRoFunktion.favoriten && lcd.Target != LoadContentEventArgs.SwitchTarget.MenuView)
+                        App.solvingQuiz = false;
+
+                    if (lcd.Target != LoadContentEventArgs.SwitchTarget.MenuView)
+                    {
+                        bool allowLandscape = false;
+
+                        var gmvc = viewContainers.Where(m => m.Content is telteviaPinView).FirstOrDefault();
+                        if (gmvc != null)
+                            removeViewContainer(gmvc);
+
+                        var bvc = viewContainers.Where(m => m.Content is telteviaPinView).FirstOrDefault();
+                        if (bvc != null)
+                            ((telteviaPinView)bvc.Content).Reset();
+
+                        if (lcd.Target != LoadContentEventArgs.SwitchTarget.TelteViaPinView && lcd.Target != LoadContentEventArgs.SwitchTarget.TelteViaCardView)
+                            allowLandscape = Tools.AllowLandscape;
+
+                        App.SetScreenOrientation(allowLandscape);
+                    }
+                }
+
+                if (instanceHttpConnection != null)
+                {
+                    if (lcd != null && lcd.SourceItemData != null)
+                        if (lcd.SourceItemData is menuItem ||
+                           lcd.SourceItemData is gelbeseiteItem ||
+                            lcd.SourceItemData is routesKatListItem ||
+                            lcd.SourceItemData is poiKat ||
+                            lcd.SourceItemData is themaKatListItem ||
+                            lcd.SourceItemData is kalenderItem ||
+                            lcd.SourceItemData is notdienstItem ||
+                            lcd.SourceItemData is gelbeseiteItem)
+                            instanceHttpConnection.OnrGnr = lcd.SourceItemData is menuItem ? ((menuItem)lcd.SourceItemData).onrGnrAsInt : int.MinValue;
+                        else
+                            instanceHttpConnection.OnrGnr = int.MinValue;
+                }
+
+                if (lcd != null && lcd.SourceItemData != null)
+                {
+                    if (lcd.SourceItemData is newsItem && !string.IsNullOrEmpty(((newsItem)lcd.SourceItemData).ExternalLink))
+                    {
+                        if (((newsItem)lcd.SourceItemData).ExternalLink.Contains("campaigns-one.example/kampagne/") || ((newsItem)lcd.SourceItemData).ExternalLink.Contains("campaigns-two.example/kampagne/"))
+                        {
+                            lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.news;
+                        }
+                        else if (string.IsNullOrWhiteSpace(((newsItem)lcd.SourceItemData).VorschauText))
+                            ale = new MasterDetailView.ActionLoadEventArgs { TypeOfAction = MasterDetailView.ActionType.Web, ActionValue = ((newsItem)lcd.SourceItemData).ExternalLink };
+                    }
+                    else if (lcd.SourceItemData is veranstaltungItem && ((veranstaltungItem)lcd.SourceItemData).Redirect && !string.IsNullOrEmpty(((veranstaltungItem)lcd.SourceItemData).AdrLink))
+                        ale = new MasterDetailView.ActionLoadEventArgs { TypeOfAction = MasterDetailView.ActionType.Web, ActionValue = ((veranstaltungItem)lcd.SourceItemData).AdrLink };
+                    else if (lcd.SourceItemData is highlightItem && !string.IsNullOrEmpty(((highlightItem)lcd.SourceItemData).ExternalLink))
+                    {
+                        if (((highlightItem)lcd.SourceItemData).ExternalLink.Contains("campaigns-one.example/kampagne/") || ((highlightItem)lcd.SourceItemData).ExternalLink.Contains("campaigns-two.example/kampagne/"))
+                        {
+                            lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.news;
+                            lcd.SourceItemData = new newsItem
+                            {
+                                onr = ((highlightItem)lcd.SourceItemData).onr,
+                                onrgnr = ((highlightItem)lcd.SourceItemData).onrgnr,
+                                Gnr = ((highlightItem)lcd.SourceItemData).Gnr,
+                                ExternalLink = ((highlightItem)lcd.SourceItemData).ExternalLink
+                            };
+                        }
+                        else
+                            ale = new MasterDetailView.ActionLoadEventArgs { TypeOfAction = MasterDetailView.ActionType.Web, ActionValue = ((highlightItem)lcd.SourceItemData).ExternalLink };
+                    }
+
+
+                    if (lcd.SourceItemData is menuItem && !string.IsNullOrEmpty(((menuItem)lcd.SourceItemData).ExternalLink))
+                        ale = new MasterDetailView.ActionLoadEventArgs { TypeOfAction = MasterDetailView.ActionType.Web, ActionValue = ((menuItem)lcd.SourceItemData).ExternalLink };
+
+                    if (lcd.SourceItemData is notificationItem && !string.IsNullOrEmpty(((notificationItem)lcd.SourceItemData).ExternalLink))
+                    {
+                        if (((notificationItem)lcd.SourceItemData).ExternalLink.Contains("campaigns-one.example/kampagne/") || ((notificationItem)lcd.SourceItemData).ExternalLink.Contains("campaigns-two.example/kampagne/"))
+                        {
+                            lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.news;
+                            lcd.SourceItemData = new newsItem
+                            {
+                                onr = ((notificationItem)lcd.SourceItemData).onr,
+                                onrgnr = ((notificationItem)lcd.SourceItemData).onrgnr,
+                                Gnr = ((notificationItem)lcd.SourceItemData).Gnr,
+                                ExternalLink = ((notificationItem)lcd.SourceItemData).ExternalLink
+                            };
+                        }
+                        else
+                            ale = new MasterDetailView.ActionLoadEventArgs { TypeOfAction = MasterDetailView.ActionType.Web, ActionValue = ((notificationItem)lcd.SourceItemData).ExternalLink };
+                    }
+                }
+
+                if (ale != null)
+                {
+                    if (ale.TypeOfAction == MasterDetailView.ActionType.PushTagAdd)
+                        pushTagAdd((pushTags)ale.ActionValue);
+
+                    else if (ale.TypeOfAction == MasterDetailView.ActionType.PushTagDel)
+                        pushTagDel((pushTags)ale.ActionValue);
+
+                    else if (ale.TypeOfAction == MasterDetailView.ActionType.Calender)
+                    {
+                        Tools.piwikTracker.trackAction(null, "Aktion, Kalendereintrag hinzufügen", null);
+                        if (App.GetCalendarManager != null)
+                            if (ale.ActionValue is CalendarData && App.CheckPermission(new App.AppPermission[] { App.AppPermission.Calender, App.AppPermission.CalenderRead }, true, null))
+                                App.GetCalendarManager((CalendarData)ale.ActionValue);
+                    }
+                    else if (ale.TypeOfAction == MasterDetailView.ActionType.Contact)
+                    {
+                        Tools.piwikTracker.trackAction(null, "Aktion, Kontakt hinzufügen", null);
+                        if (App.GetContactManager != null)
+                        {
+                            if (ale.ActionValue is ContactData && App.CheckPermission(new App.AppPermission[] { App.AppPermission.Contact }, true, null))
+                            {
+                                string contactAdd = string.Format("{0}{1}", !string.IsNullOrEmpty(((ContactData)ale.ActionValue).Vorname) ? ((ContactData)ale.ActionValue).Vorname + " " : "", ((ContactData)ale.ActionValue).Nachname);
+                                if (string.IsNullOrEmpty(contactAdd))
+                                    contactAdd = AppResourceTexts.lblTheEntry;
+
+                                App.GetMessageBoxDialog(AppResourceTexts.dlgTitleNote, string.Format(AppResourceTexts.lblSaveKontakt, contactAdd),
+                                        Device.OnPlatform(
+                                         App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
+                                         App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
+                                         App.MessageBoxButtons.Ok | App.MessageBoxButtons.Cancel),
+                                        new App.MessageBoxButtonCallback(async (_result) =>
+                                        {
+                                            if (_result == App.MessageBoxButtons.Yes)
+                                            {
+                                                Contact contact = new Contact();
+                                                contact.FirstName = !string.IsNullOrEmpty(((ContactData)ale.ActionValue).Vorname) ? ((ContactData)ale.ActionValue).Vorname : "";
+                                                contact.LastName = !string.IsNullOrEmpty(((ContactData)ale.ActionValue).Nachname) ? ((ContactData)ale.ActionValue).Nachname : "";
+                                                contact.Organization = !string.IsNullOrEmpty(((ContactData)ale.ActionValue).Firma) ? ((ContactData)ale.ActionValue).Firma : "";
+                                                if (!string.IsNullOrEmpty(((ContactData)ale.ActionValue).Mobile))
+                                                    contact.Phones.Add(new Phone(ContactData.getNormalizedTelefon(((ContactData)ale.ActionValue).Mobile), PhoneType.Mobile));
+                                                if (!string.IsNullOrEmpty(((ContactData)ale.ActionValue).Telefon1))
+                                                    contact.Phones.Add(new Phone(ContactData.getNormalizedTelefon(((ContactData)ale.ActionValue).Telefon1), PhoneType.Home));
+                                                if (!string.IsNullOrEmpty(((ContactData)ale.ActionValue).EMail))
+                                                    contact.Emails.Add(new Email(((ContactData)ale.ActionValue).EMail));
+                                                if (!string.IsNullOrEmpty(((ContactData)ale.ActionValue).Website))
+                                                {
+                                                    contact.Urls.Add(((ContactData)ale.ActionValue).Website);
+                                                    contact.SocialProfiles.Add(new ContactAddress { Value = ((ContactData)ale.ActionValue).Website });
+                                                }
+                                                if (!string.IsNullOrEmpty(((ContactData)ale.ActionValue).Strasse) || ((ContactData)ale.ActionValue).Gemeinde != null)
+                                                    contact.Addresses.Add(new Address { AddressLine1 = ((ContactData)ale.ActionValue).Strasse, CountryCode = "AT", Locality = ((ContactData)ale.ActionValue).Gemeinde != null ? ((ContactData)ale.ActionValue).Gemeinde.Title : "", PostalCode = ((ContactData)ale.ActionValue).Gemeinde != null ? ((ContactData)ale.ActionValue).Gemeinde.Plz : "" });
+                                                if (!string.IsNullOrEmpty(((ContactData)ale.ActionValue).Address2))
+                                                    contact.Addresses.Add(new Address { AddressLine1 = ((ContactData)ale.ActionValue).Address2, Locality = ((ContactData)ale.ActionValue).Gemeinde != null ? ((ContactData)ale.ActionValue).Gemeinde.Title : "", PostalCode = ((ContactData)ale.ActionValue).Gemeinde != null ? ((ContactData)ale.ActionValue).Gemeinde.Plz : "" });
+
+                                                //Contact features
+                                                if ((!string.IsNullOrEmpty(((ContactData)ale.ActionValue).Mobile) ||
+                                                    !string.IsNullOrEmpty(((ContactData)ale.ActionValue).Telefon1)) &&
+                                                    (((ContactData)ale.ActionValue).Is_AdrKon_Tel_hat == true))
+                                                {
+                                                    contact.SocialProfiles.Add(new ContactAddress { Value = AppResourceTexts.lblTelNrIsMobile });
+                                                }
+                                                if (!string.IsNullOrEmpty(((ContactData)ale.ActionValue).EMail) &&
+                                                    ((ContactData)ale.ActionValue).Is_AdrKon_EMail_hat == true)
+                                                {
+                                                    contact.SocialProfiles.Add(new ContactAddress { Value = AppResourceTexts.lblEMailIsContact });
+                                                }
+
+                                                App.GetContactManager(contact);
+                                            }
+                                        })
+                                    );
+                            }
+                        }
+                    }
+                    else if (ale.TypeOfAction == MasterDetailView.ActionType.Telefon)
+                    {
+                        Tools.piwikTracker.trackAction(null, "Aktion, Telefonanruf", null);
+                        if (App.GetPhoneDialer != null)
+                            if (ale.ActionValue is ContactData)
+                                App.GetPhoneDialer(ContactData.getNormalizedTelefon(!string.IsNullOrEmpty(((ContactData)ale.ActionValue).Telefon1) ? ((ContactData)ale.ActionValue).Telefon1 : ((ContactData)ale.ActionValue).Mobile), ((ContactData)ale.ActionValue).getCombinedName());
+                    }
+                    else if (ale.TypeOfAction == MasterDetailView.ActionType.Mail)
+                    {
+                        Tools.piwikTracker.trackAction(null, "Aktion, E-Mail verfassen", null);
+                        if (App.GetEmailLaucher != null)
+                            if (ale.ActionValue is ContactData)
+                                App.GetEmailLaucher(((ContactData)ale.ActionValue).EMail);
+                    }
+                    else if (ale.TypeOfAction == MasterDetailView.ActionType.Web || ale.TypeOfAction == MasterDetailView.ActionType.File || ale.TypeOfAction == MasterDetailView.ActionType.ShopUrl || ale.TypeOfAction == MasterDetailView.ActionType.VAAnmeldung)
+                    {
+                        if (ale.TypeOfAction == MasterDetailView.ActionType.Web || ale.TypeOfAction == MasterDetailView.ActionType.ShopUrl || ale.TypeOfAction == MasterDetailView.ActionType.VAAnmeldung)
+                        {
+                            string name = "";
+                            if (lcd != null && lcd.SourceItemData != null && lcd.SourceItemData is menuItem)
+                                name = ((menuItem)lcd.SourceItemData).Text;
+
+                            Tools.piwikTracker.trackAction((string)ale.ActionValue, string.Format("Aktion, Webadresse aufrufen{0}", !string.IsNullOrEmpty(name) ? " / " + name : ""), null);
+                        }
+                        else if (ale.ActionValue is MasterDetailView.FileData)
+                            Tools.piwikTracker.trackAction(null, string.Format("Aktion, Webadresse (Datei: {0}) aufrufen", ((MasterDetailView.FileData)ale.ActionValue).FileBez), ((MasterDetailView.FileData)ale.ActionValue).FileUrl);
+
+                        if (App.KioskGnr > 0)
+                            OpenPDFViewer(ale);
+                        else
+                        {
+                            if (App.GetUriLauncher != null)
+                            {
+                                if (ale.ActionValue is MasterDetailView.FileData)
+                                {
+                                    string dlgFileName = ((MasterDetailView.FileData)ale.ActionValue).FileBez;
+                                    if (!string.IsNullOrEmpty(dlgFileName))
+                                        dlgFileName = "\"" + dlgFileName + "\"";
+
+                                    if (((MasterDetailView.FileData)ale.ActionValue).FileExtension != null && ((MasterDetailView.FileData)ale.ActionValue).FileExtension.EndsWith(".pdf", StringComparison.CurrentCultureIgnoreCase))
+                                    {
+                                        App.GetMessageBoxDialog(AppResourceTexts.dlgDatei, string.Format(AppResourceTexts.dlgDownloadOpen, dlgFileName, ((MasterDetailView.FileData)ale.ActionValue).FileSize),
+                                            Device.OnPlatform(
+                                                App.MessageBoxButtons.Download | App.MessageBoxButtons.Open | App.MessageBoxButtons.CancelNo,
+                                                App.MessageBoxButtons.Download | App.MessageBoxButtons.Open | App.MessageBoxButtons.CancelNo,
+                                                App.MessageBoxButtons.Open | App.MessageBoxButtons.Download | App.MessageBoxButtons.Cancel),
+                                            new App.MessageBoxButtonCallback(async (_result) =>
+                                            {
+                                                if (_result == App.MessageBoxButtons.Open)
+                                                {
+                                                    App.GetUriLauncher(((MasterDetailView.FileData)ale.ActionValue).FileUrl);
+                                                }
+                                                else if (_result == App.MessageBoxButtons.Download)
+                                                {
+                                                    App.GetMessageBoxDialog(AppResourceTexts.dlgTitleDownload, string.Format(AppResourceTexts.dlgDownload, dlgFileName, ((MasterDetailView.FileData)ale.ActionValue).FileSize),
+                                                    Device.OnPlatform(
+                                                        App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
+                                                        App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
+                                                        App.MessageBoxButtons.Ok | App.MessageBoxButtons.Cancel),
+                                                        new App.MessageBoxButtonCallback(async (_result2) =>
+                                                        {
+                                                            if (_result2 == App.MessageBoxButtons.Yes)
+                                                            {
+                                                                if (!string.IsNullOrEmpty(((MasterDetailView.FileData)ale.ActionValue).FileUrl))
+                                                                {
+                                                                    App.GetMessageBoxDialog(AppResourceTexts.dlgTitleDownload, AppResourceTexts.mgsbDownloadGewaehlt,
+                                                                       App.MessageBoxButtons.Ok,
+                                                                        new App.MessageBoxButtonCallback(async (_result3) =>
+                                                                        {
+                                                                        })
+                                                                    );
+                                                                    App.DownloadFile(((MasterDetailView.FileData)ale.ActionValue).FileUrl, AppResourceTexts.mgsbDownloadGewaehlt);
+                                                                }
+                                                                else
+                                                                {
+                                                                    if (!string.IsNullOrEmpty(((MasterDetailView.FileData)ale.ActionValue).Base64Content))
+                                                                    {
+                                                                        String filePath = Path.Combine(Xamarin.Essentials.FileSystem.CacheDirectory, ((MasterDetailView.FileData)ale.ActionValue).FileBez + ((MasterDetailView.FileData)ale.ActionValue).FileExtension);
+                                                                        using (var fileStream = File.Create(filePath))
+                                                                        {
+                                                                            byte[] tmpArray1 = Convert.FromBase64String(((MasterDetailView.FileData)ale.ActionValue).Base64Content);
+                                                                            fileStream.Write(tmpArray1, 0, tmpArray1.Length);
+                                                                        }
+
+                                                                        App.GetMessageBoxDialog(AppResourceTexts.dlgTitleDownload, AppResourceTexts.dlgExporting_02,
+                                                                           App.MessageBoxButtons.Ok,
+                                                                            new App.MessageBoxButtonCallback(async (_result3) =>
+                                                                            {
+
+                                                                            })
+                                                                        );
+
+                                                                        files files = Xamarin.Forms.DependencyService.Get<files>();
+                                                                        if (files != null)
+                                                                            files.SaveFile(filePath, ((MasterDetailView.FileData)ale.ActionValue).FileBez + ((MasterDetailView.FileData)ale.ActionValue).FileExtension);
+                                                                    }
+                                                                }
+                                                            }
+                                                        })
+                                                    );
+                                                }
+                                            })
+                                        );
+                                        return;
+                                    }
+
+                                    App.GetMessageBoxDialog(AppResourceTexts.dlgTitleDownload, string.Format(AppResourceTexts.dlgDownload, dlgFileName, ((MasterDetailView.FileData)ale.ActionValue).FileSize),
+                                        Device.OnPlatform(
+                                            App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
+                                            App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
+                                            App.MessageBoxButtons.Ok | App.MessageBoxButtons.Cancel),
+                                        new App.MessageBoxButtonCallback(async (_result) =>
+                                        {
+                                            if (_result == App.MessageBoxButtons.Yes)
+                                            {
+                                                if (!string.IsNullOrEmpty(((MasterDetailView.FileData)ale.ActionValue).FileUrl))
+                                                {
+                                                    App.GetMessageBoxDialog(AppResourceTexts.dlgTitleDownload, AppResourceTexts.mgsbDownloadGewaehlt,
+                                                       App.MessageBoxButtons.Ok,
+                                                        new App.MessageBoxButtonCallback(async (_result2) =>
+                                                        {
+                                                        })
+                                                    );
+                                                    App.DownloadFile(((MasterDetailView.FileData)ale.ActionValue).FileUrl, AppResourceTexts.mgsbDownloadGewaehlt);
+                                                }
+                                                else
+                                                {
+                                                    if (!string.IsNullOrEmpty(((MasterDetailView.FileData)ale.ActionValue).Base64Content))
+                                                    {
+                                                        String filePath = Path.Combine(Xamarin.Essentials.FileSystem.CacheDirectory, ((MasterDetailView.FileData)ale.ActionValue).FileBez + ((MasterDetailView.FileData)ale.ActionValue).FileExtension);
+                                                        using (var fileStream = File.Create(filePath))
+                                                        {
+                                                            byte[] tmpArray1 = Convert.FromBase64String(((MasterDetailView.FileData)ale.ActionValue).Base64Content);
+                                                            fileStream.Write(tmpArray1, 0, tmpArray1.Length);
+                                                        }
+
+                                                        App.GetMessageBoxDialog(AppResourceTexts.dlgTitleDownload, AppResourceTexts.dlgExporting_02,
+                                                           App.MessageBoxButtons.Ok,
+                                                            new App.MessageBoxButtonCallback(async (_result2) =>
+                                                            {
+
+                                                            })
+                                                        );
+
+                                                        files files = Xamarin.Forms.DependencyService.Get<files>();
+                                                        if (files != null)
+                                                            files.SaveFile(filePath, ((MasterDetailView.FileData)ale.ActionValue).FileBez + ((MasterDetailView.FileData)ale.ActionValue).FileExtension);
+                                                    }
+                                                }
+                                            }
+                                        })
+                                    );
+                                    return;
+                                }
+
+                                else if (((string)ale.ActionValue).StartsWith("zentero://home?") || ((string)ale.ActionValue).StartsWith("zentero://listview?") || ((string)ale.ActionValue).StartsWith("zentero://detailview?"))
+                                {
+                                    int tmpgnr = 0;
+                                    if (int.TryParse(Regex.Match((string)ale.ActionValue, @"[\?&]gnr=(\d+)").Groups[1].Value, out tmpgnr))
+                                    {
+                                        App.AppStartParameter param = Tools.GetStartParameter((string)ale.ActionValue);
+                                        param.onr = param.Onr.ToString();
+                                        param.onrgnr = param.OnrGnr.ToString();
+
+                                        if (param.Funktion == ZenteRoHttpConnection.ZenteRoFunktion.unbekannt)
+                                        {
+                                            MainPage_OnGemeindeSwitch(tmpgnr, FavoritenView.GemeindeSwitchMode.LoadGemeindeWithoutWelcome, null, null);
+                                        }
+                                        else
+                                        {
+                                            if (param.Gnr > 0 && instanceHttpConnection != null)
+                                            {
+                                                if (instanceHttpConnection.Gnr != param.Gnr || param.Worlds != (int)Tools.eWorlds)
+                                                {
+                                                    bool worldChanged = false;
+                                                    if (param.Worlds != (int)Tools.eWorlds)
+                                                    {
+                                                        worldChanged = true;
+                                                        Tools.eWorlds = (Tools.Worlds)param.Worlds;
+                                                        cleanViewContainer(false);
+                                                        instanceHttpConnection = null;
+                                                    }
+
+                                                    param.onrgnr = param.OnrGnr.ToString();
+                                                    Device.BeginInvokeOnMainThread(() =>
+                                                    {
+                                                        busyIndicator.setLoading(true);
+                                                    });
+                                                    MainPage_OnGemeindeSwitch(param.Gnr, worldChanged ? FavoritenView.GemeindeSwitchMode.LoadGemeindeWithoutWelcome : FavoritenView.GemeindeSwitchMode.PreviewDefault, () =>
+                                                    {
+                                                        busyIndicator.setLoading(false);
+                                                    }, param);
+                                                    return;
+                                                }
+                                            }
+
+                                            MainPage_SwitchContent(sender, new LoadContentEventArgs
+                                            {
+                                                Target = LoadContentEventArgs.SwitchTarget.GenericView,
+                                                TargetFunktion = param.Funktion,
+                                                SourceItemData = param,
+                                                TypId = param.Typ,
+                                                KachelGid = param.KachelGid,
+                                                Schnitzeljagd = param.Schnitzeljagd,
+                                                SenderOnr = param.SenderOnr,
+                                                LebenslagePageContentId = param.ContentId,
+                                                LebenslagePageLk = param.Lk,
+                                                ProviderId = param.ProviderId,
+                                                PCardId = param.PCardId,
+                                                KachelId = param.MenuKachelId
+                                            });
+                                        }
+                                        return;
+                                    }
+                                }
+
+                                App.GetUriLauncher((string)ale.ActionValue);
+                            }
+                        }
+                    }
+                    else throw new System.Exception("Nicht ausprogrammiert (action, switchcontent)!");
+                    return;
+                }
+
+                if (lcd != null)
+                {
+                    menuItem miTapped = null;
+
+                    if (lcd.SourceItemData != null)
+                    {
+                        String data = lcd.SourceItemData.getObjektlinkUrl();
+                        if (!string.IsNullOrEmpty(data))
+                        {
+                            lcd.TargetFunktion = (ZenteRoHttpConnection.ZenteRoFunktion)Enum.Parse(typeof(ZenteRoHttpConnection.ZenteRoFunktion), Regex.Match(data, @"category=(\w+)").Groups[1].Value);
+                            if (lcd.SourceItemData != null)
+                                if (!(lcd.SourceItemData is kalenderItem) || ((kalenderItem)lcd.SourceItemData).objektlink <= 0)
+                                    lcd.SourceItemData.onr = Int32.Parse(Regex.Match(data, @"onr=(\d+)").Groups[1].Value).ToString();
+
+
+                            int typeId = 0;
+                            var match = Regex.Match(data, @"typ=(\d+)");
+                            if (match.Success && int.TryParse(match.Groups[1].Value, out typeId))
+                                lcd.TypId = typeId;
+                        }
+                    }
+
+                    if (lcd.Target == LoadContentEventArgs.SwitchTarget.Intro)
+                    {
+                        GC.Collect();
+                        Tools.piwikTracker.trackAction(null, "Intro", null);
+                        SetBarButtons(null, new ViewContainer.BarButtonEventArgs { addButton = false, barButtons = BarButtons.ButtonHome | BarButtons.ButtonNotification }, IconImage.TapImageType.None);
+                        showIntro(sender is FavoritenView);
+                    }
+
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.HelpOverlay)
+                    {
+                        Tools.piwikTracker.trackAction(null, "Overlay", null);
+                        SqlDatabase.setSetting(0, userSetting.SettingType.IntroStatus, false);
+                        EnableVoiceOver();
+                        MainPage_OnGemeindeSwitch(Tools.instanceConfig.Gnr, FavoritenView.GemeindeSwitchMode.LoadGemeindeWithoutWelcome, null, null);
+                    }
+
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.RatingOverlay)
+                    {
+                        Tools.piwikTracker.trackAction(null, "Bewertung Weiterleitung zum Store", null);
+                        SqlDatabase.setSetting(0, userSetting.SettingType.RateThisApp, false);
+                        SetBarButtons(null, new ViewContainer.BarButtonEventArgs { addButton = false, barButtons = BarButtons.ButtonHome | BarButtons.ButtonNotification }, IconImage.TapImageType.None);
+                        App.LogEvent("rateApp", new Dictionary<string, String>() { { "redirectToStore", "1" } });
+                        App.RateApp();
+                    }
+
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.FullscreenFotoView)
+                    {
+                        RemovePanGestureRecognizer = false;
+                        bool piwikAction = true;
+
+                        // Idle Timer 
+                        fotogalerieDetailView.LoadContentFotogalerieEventArgs _eventArg = lcd as fotogalerieDetailView.LoadContentFotogalerieEventArgs;
+                        fotoView _fotoView = new fotoView(instanceHttpConnection, _eventArg != null ? _eventArg.IsIdleTimerSlideshow : false);
+                        _fotoView.OnFotoZoomed += new fotoView.FotoZoomed(MainPage_OnFotoZoomed);
+                        if (_eventArg != null)
+                        {
+                            _fotoView.GalerieItems = _eventArg.GalerieItems;
+                            _fotoView.ShowFotoBez = _eventArg.ShowFotoBez;
+                            piwikAction = !_fotoView.IsIdleTimerSlideshow;
+                        }
+                        if (piwikAction)
+                            Tools.piwikTracker.trackAction("v1?" + lcd.Target.ToString(), null, null);
+
+                        busyShown = true;
+                        _fotoView.ContentLoaded += new ViewContainer.ContentLoadedDelegate(_fotoView_FullscreenFotoLoaded);
+                        _fotoView.OnFotoClicked += new fotoView.FotoClicked(Fotoview_OnFotoClicked);
+                        _fotoView.LoadDetailData((fotogalerieItem)lcd.SourceItemData);
+                        if (!App.IsAnimationEnabled())
+                            mainLayout.Opacity = 0;
+                        else
+                            mainLayout.FadeTo(0, 250);
+                        rootGrid.Children.Add(_fotoView);
+
+                        if (_eventArg != null && _eventArg.IsIdleTimerSlideshow)
+                        {
+                            Device.BeginInvokeOnMainThread(() =>
+                            {
+                                fullscreenFoto_IdleDetected();
+                            });
+                        }
+                    }
+
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.KioskView)
+                    {
+                        if (overlayKioskLinker != null)
+                            RemoveLinkerPanel();
+
+                        kioskView.LoadContentKioskEventArgs _eventArg = lcd as kioskView.LoadContentKioskEventArgs;
+                        kioskView _kioskView = new kioskView(instanceHttpConnection, _eventArg.CurrentPlayList, kiosk);
+
+                        busyShown = true;
+                        _kioskView.ContentLoaded += new ViewContainer.ContentLoadedDelegate(_kioskView_KioskLoaded);
+                        _kioskView.OnFotoClicked += new kioskView.FotoClicked(_kioskView_OnKioskClicked);
+                        _kioskView.LoadDetailData(true);
+                        if (!App.IsAnimationEnabled())
+                            mainLayout.Opacity = 0;
+                        else
+                            mainLayout.FadeTo(0, 250);
+                        rootGrid.Children.Add(_kioskView);
+
+                        Device.BeginInvokeOnMainThread(() =>
+                        {
+                            fullscreenFoto_IdleDetected();
+                        });
+                    }
+
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.MenuView)
+                    {
+                        // Menu nicht zeigen, falls landscape iPad
+                        if (LayoutSettings.isKioskLandscape)
+                            return;
+
+                        // Starte Einblenden nur, wenn noch nicht eingeblendet ist
+                        if (!mainLayout.RemoveAccessibility)
+                        {
+                            mainLayout.RemoveAccessibility = true;
+                            Tools.piwikTracker.trackAction("v1?view=menu", "Menu", null);
+
+                            if (Menu != null && !LayoutSettings.isKioskLandscape)
+                                Menu.TranslationX = 0;
+
+                            if (Device.RuntimePlatform == Device.iOS && App.IsAnimationEnabled())
+                            {
+                                BoxView box = new BoxView
+                                {
+                                    BackgroundColor = Color.Black,
+                                    Opacity = 0,
+                                };
+                                AutomationProperties.SetIsInAccessibleTree(box, true);
+                                AutomationProperties.SetName(box, AppResourceTexts.sprNavigationsLeisteClose);
+
+                                AbsoluteLayout.SetLayoutBounds(box, new Rectangle(0, 0, 1, 1));
+                                AbsoluteLayout.SetLayoutFlags(box, AbsoluteLayoutFlags.All);
+                                TapGestureRecognizer tap1 = new TapGestureRecognizer();
+                                tap1.Tapped += async (sender2, e2) =>
+                                {
+                                    MainPage_SwitchContent(box, new LoadContentEventArgs()
+                                    {
+                                        Target = LoadContentEventArgs.SwitchTarget.MenuView
+                                    });
+                                };
+                                box.GestureRecognizers.Add(tap1);
+                                rootGrid.Children.Add(box, 0, 0);
+                                Task.Run(async () =>
+                                {
+                                    FFImageLoading.ImageService.Instance.LoadCompiledResource("ZenteRo.images.extras.home.gif").Into(
+                                        menuLinkImg
+                                    );
+                                    while (true)
+                                    {
+                                        try
+                                        {
+                                            await Task.Delay(1000);
+                                            if (menuLinkImg.AnimationIsRunning == false)
+                                                break;
+                                        }
+                                        catch { break; }
+                                    }
+                                });
+                            }
+                            else
+                            {
+                                rootGrid.TranslationX = rootGrid.TranslationX - LayoutSettings.menuFaktor;
+
+                                if (settingLayout.ParkPosition == MainPageViewContainer.ViewParking.Right)
+                                {
+                                    if (rootGrid.TranslationX != 0)
+                                        settingLayout.TranslationX = LayoutSettings.appContainerWidthCurrent + LayoutSettings.menuFaktor;
+                                    else
+                                        settingLayout.TranslationX = LayoutSettings.appContainerWidthCurrent;
+                                }
+
+                                BoxView box = new BoxView
+                                {
+                                    BackgroundColor = Color.Black,
+                                    Opacity = 0.7,
+                                };
+                                AutomationProperties.SetIsInAccessibleTree(box, true);
+                                AutomationProperties.SetName(box, AppResourceTexts.sprNavigationsLeisteClose);
+
+                                AbsoluteLayout.SetLayoutBounds(box, new Rectangle(0, 0, 1, 1));
+                                AbsoluteLayout.SetLayoutFlags(box, AbsoluteLayoutFlags.All);
+                                TapGestureRecognizer tap1 = new TapGestureRecognizer();
+                                tap1.Tapped += async (sender2, e2) =>
+                                {
+                                    MainPage_SwitchContent(box, new LoadContentEventArgs()
+                                    {
+                                        Target = LoadContentEventArgs.SwitchTarget.MenuView
+                                    });
+                                };
+                                box.GestureRecognizers.Add(tap1);
+                                rootGrid.Children.Add(box, 0, 0);
+                            }
+                        }
+                    }
+
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.Settings)
+                    {
+                        Tools.piwikTracker.trackAction("v1?view=settings", "Settings", null);
+                        showSettings(true);
+                        nextViewContainer = settingLayout;
+                        addViewContainer(settingLayout);
+                        foreach (MainPageViewContainer vc in viewContainers.Where(vc => !(vc.Content is MainPageMenu)))
+                        {
+                            vc.RemoveAccessibility = true;
+                            if (vc.Content is mapView)
+                                ((mapView)vc.Content).DisableMap();
+                        }
+                    }
+
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.ListMap)
+                    {
+                        var mglvc = viewContainers != null ? viewContainers.Last() : null;
+                        if (mglvc != null && mglvc.Content is MasterListView)
+                        {
+                            MasterListView masterListView = (MasterListView)mglvc.Content;
+
+                            var gmvc = viewContainers.Where(m => m.Content is mapView).FirstOrDefault();
+                            if (gmvc != null)
+                                removeViewContainer(gmvc);
+
+                            busyShown = true;
+
+                            mapView _mapView = masterListView.map;
+                            if (_mapView == null)
+                            {
+                                _mapView = new mapView(instanceHttpConnection, busyIndicator, instanceMenuItems, lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.geofence || viewContainers.Last().Content is IGemeindeStartView, Tools.instanceConfig.HasWikitude, Tools.instanceConfig.HasBaseMap);
+                                _mapView.SwitchContent += new ViewContainer.SwitchContentDelegate(MainPage_SwitchContent);
+                                masterListView.AddMap(_mapView);
+                            }
+                            masterListView.ShowMap();
+
+                            _mapView.ContentLoaded += new ViewContainer.ContentLoadedDelegate(_mapView_ListMapContentLoaded);
+                            _mapView.LoadDetailData(lcd.MapData, new MapViewRender.PinClickCallback(_mapView_ListMapOnPinClicked), true);
+                        }
+                    }
+
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.MapView || (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.geofence) || lcd.Target == LoadContentEventArgs.SwitchTarget.MapViewRouteCar || lcd.Target == LoadContentEventArgs.SwitchTarget.MapViewRouteFoot)
+                    {
+                        var gmvc = viewContainers.Where(m => m.Content is mapView).FirstOrDefault();
+                        if (gmvc != null)
+                            removeViewContainer(gmvc);
+
+                        bool showSearch = lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.geofence || viewContainers.Last().Content is IGemeindeStartView;
+
+                        Tools.piwikTracker.trackAction(null, "Karte aufrufen" + (showSearch ? " (Suche)" : ""), null);
+
+
+                        //Wenn öffentl. Heizhaus, wird es eine MapData geben.
+                        if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.geofence)
+                        {
+                            mapViewData mapdata = new mapViewData();
+                            mapdata.Pins = new System.Collections.Generic.List<mapViewDataPin>();
+                            mapdata.Pins.Add(new mapViewDataPin()
+                            {
+                                PinTitle = Tools.instanceConfig.Title,
+                                Latitude = Tools.instanceConfig.Latitude,
+                                Longitude = Tools.instanceConfig.Longitude
+                            });
+                            lcd.MapData = mapdata;
+                        }
+
+                        mapView _mapView;
+                        if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.schnitzeljagd || viewContainers.Last().Content is schnitzeljagdListView)
+                        {
+                            if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.schnitzeljagd)
+                                _mapView = new mapView(instanceHttpConnection, busyIndicator, instanceMenuItems, showSearch, Tools.instanceConfig.HasWikitude, Tools.instanceConfig.HasBaseMap, true, true);
+                            else
+                                _mapView = new mapView(instanceHttpConnection, busyIndicator, instanceMenuItems, showSearch, Tools.instanceConfig.HasWikitude, Tools.instanceConfig.HasBaseMap, true);
+                        }
+                        else
+                            _mapView = new mapView(instanceHttpConnection, busyIndicator, instanceMenuItems, showSearch, Tools.instanceConfig.HasWikitude, Tools.instanceConfig.HasBaseMap);
+
+                        var viewContainer = new MainPageViewContainer { Content = _mapView, ContentType = MainPageViewContainer.ViewContentType.Content, ParkPosition = MainPageViewContainer.ViewParking.Right };
+                        nextViewContainer = viewContainer;
+                        addViewContainer(viewContainer);
+
+                        busyShown = true;
+                        _mapView.SetBarButtons += new ViewContainer.BarButtonDelegate(SetBarButtons);
+                        _mapView.ContentLoaded += new ViewContainer.ContentLoadedDelegate(_mapView_MapViewContentLoaded);
+                        _mapView.LoadDetailData(lcd.MapData, new MapViewRender.PinClickCallback(_mapView_OnPinClicked), true, false, lcd.Target == LoadContentEventArgs.SwitchTarget.MapViewRouteCar || lcd.Target == LoadContentEventArgs.SwitchTarget.MapViewRouteFoot, lcd.Target);
+                        _mapView.RestoreBarButtons();
+                    }
+
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.TelteViaPinView)
+                    {
+                        App.SetScreenOrientation(false);
+
+                        Tools.piwikTracker.trackAction(null, "Teltevia Pinview aufrufen", null);
+
+                        if (SqlDatabase.getSetting<bool>(0, userSetting.SettingType.TelteViaDisableIntro, true))
+                            App.LogEvent("teltevia", new Dictionary<string, String>() { { "openIntro", "1" } });
+                        else
+                            App.LogEvent("teltevia", new Dictionary<string, String>() { { "openTeltevia", "1" } });
+
+                        var prevTelteViaPinView = viewContainers.Where(vc => vc.Content is telteviaPinView).FirstOrDefault();
+                        MainPageViewContainer viewContainer;
+                        double height = 0;
+                        if (prevTelteViaPinView != null)
+                        {
+                            if (((telteviaPinView)prevTelteViaPinView.Content).HasCarousel())
+                            {
+                                ((telteviaPinView)prevTelteViaPinView.Content).ResetCarousel();
+                            }
+                            else
+                                removeViewContainer(prevTelteViaPinView);
+                        }
+
+                        var content = ((Grid)mainLayout.Content).Children[0];
+                        height = LayoutSettings.appContainerHeight - 2 * LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.TopBottomBar);
+                        if (Device.RuntimePlatform == Device.iOS && Tools.safeArea.Bottom > 0)
+                            height -= Tools.safeArea.Bottom;
+
+                        telteviaPinView _telteviaPinView = new telteviaPinView(height);
+                        viewContainer = new MainPageViewContainer { Content = _telteviaPinView, ContentType = MainPageViewContainer.ViewContentType.Content, ParkPosition = MainPageViewContainer.ViewParking.Visible };
+                        nextViewContainer = viewContainer;
+                        addViewContainer(viewContainer);
+
+                        busyShown = true;
+                        _telteviaPinView.RestoreBarButtons();
+                        _telteviaPinView.ContentLoaded += new ViewContainer.ContentLoadedDelegate(_telteviaPinView_ContentLoaded);
+                        _telteviaPinView.LoadDetailData(instanceHttpConnection);
+                    }
+
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.TelteViaCardView)
+                    {
+                        App.SetScreenOrientation(false);
+
+                        Tools.piwikTracker.trackAction(null, "Teltevia Cardview aufrufen", null);
+
+                        App.LogEvent("teltevia", new Dictionary<string, String>() { { "openWallet", "1" } });
+
+                        MainPageViewContainer viewContainer;
+                        double height = 0;
+
+                        height = LayoutSettings.appContainerHeight - 2 * LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.TopBottomBar);
+                        if (Xamarin.Forms.Device.RuntimePlatform == Xamarin.Forms.Device.iOS && Tools.safeArea.Bottom > 0)
+                            height -= Tools.safeArea.Bottom;
+
+                        telteviaCardView _telteviaPinView = new telteviaCardView(height);
+                        viewContainer = new MainPageViewContainer { Content = _telteviaPinView, ContentType = MainPageViewContainer.ViewContentType.Content, ParkPosition = MainPageViewContainer.ViewParking.Visible };
+                        nextViewContainer = viewContainer;
+                        addViewContainer(viewContainer);
+
+                        _telteviaPinView.RestoreBarButtons();
+                        busyShown = true;
+                        _telteviaPinView.ContentLoaded += new ViewContainer.ContentLoadedDelegate(_telteviaPinView_CardContentLoaded);
+                        _telteviaPinView.LoadDetailData(instanceHttpConnection);
+                    }
+
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.WikitudeView)
+                    {
+                        Tools.piwikTracker.trackAction(null, "Wikitude aufrufen", null);
+
+                        wikitudeView _wikitudeView = new wikitudeView();
+                        var viewContainer = new MainPageViewContainer { Content = _wikitudeView, ContentType = MainPageViewContainer.ViewContentType.Content, ParkPosition = MainPageViewContainer.ViewParking.Visible };
+                        nextViewContainer = viewContainer;
+                        addViewContainer(viewContainer);
+
+                        busyShown = true;
+                        _wikitudeView.ContentLoaded += new ViewContainer.ContentLoadedDelegate(_wikitudeView_ContentLoaded);
+                        _wikitudeView.LoadDetailData(instanceHttpConnection, lcd.MapData.Pins, new WikitudeRender.PinClickCallback(_wikitudeView_OnPinClicked));
+                    }
+
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.GemeindeManage)
+                    {
+                        keepMenuOnStack = true;
+
+                        busyIndicator.setLoading(true);
+                        busyShown = true;
+                        FavoritenView favView = new FavoritenView(busyIndicator, FavoritenView.FavoriteViewMode.ViewVerwalten);
+                        favView.OnGemeindeSwitch += new FavoritenView.SwitchGemeinde(MainPage_OnGemeindeSwitch);
+                        favView.OnFavoritesListChanged += new FavoritenView.FavoritesListChanged(((FavoritenView)viewContainers[0].Content).ReloadFavorites);
+                        RemovePanGestureRecognizer = true;
+                        favView.ContentLoaded += new ViewContainer.ContentLoadedDelegate(_favoritenView_GemeindeManageContentLoaded);
+                        favView.LoadListData();
+                        nextViewContainer = getGenericInnerContentPage("Gemeinden verwalten", AppResourceTexts.lblGmdVerwalten, favView, false);
+                    }
+
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.BarriereFreiheitsDokument)
+                    {
+                        keepMenuOnStack = true;
+
+                        busyIndicator.setLoading(true);
+                        busyShown = true;
+                        barrierefreiheitDetailView detailOverview = new barrierefreiheitDetailView(busyIndicator);
+                        detailOverview.LoadDetailData(instanceHttpConnection, new MasterDetailView.DetailLoadingData { Funktion = ZenteRoHttpConnection.ZenteRoFunktion.barrierefreiheit });
+                        detailOverview.ContentLoaded += new ViewContainer.ContentLoadedDelegate(_barrierefreiheitView_ContentLoaded);
+                        nextViewContainer = getGenericInnerContentPage(AppResourceTexts.lblBarrierefreiheitserklärung, AppResourceTexts.lblBarrierefreiheitserklärung, detailOverview, false);
+                    }
+
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.SprachenVerwalten || lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.sprachenVerwalten)
+                    {
+                        keepMenuOnStack = true;
+
+                        busyIndicator.setLoading(true);
+                        busyShown = true;
+                        SprachenListView sprachenView = new SprachenListView(busyIndicator);
+                        sprachenView.ContentLoaded += new ViewContainer.ContentLoadedDelegate(_sprachenView_SprachenViewContentLoaded);
+                        sprachenView.LoadListData();
+                        sprachenView.UpdateFavs += new SprachenListView.UpdateFavoritenDelegate(_sprachenView_UpdateFavoriten);
+                        if (favoritenLayout != null)
+                            sprachenView.UpdateFavs += new SprachenListView.UpdateFavoritenDelegate(favoritenLayout.ReloadFavorites);
+                        sprachenView.UpdateFavs += new SprachenListView.UpdateFavoritenDelegate(MainPage_OnFavoritenUpdated);
+                        nextViewContainer = getGenericInnerContentPage("Sprachen verwalten", AppResourceTexts.lblSprachenVerw, sprachenView, false);
+                    }
+
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.QrScanner || lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.qrScannerframework)
+                    {
+                        if (App.CheckPermission(new App.AppPermission[] { App.AppPermission.Camera }, true, (_result) =>
+                        {
+                            if (_result)
+                            {
+                                lcd.Target = LoadContentEventArgs.SwitchTarget.QrScannerCamera;
+                                MainPage_SwitchContent(sender, lcd);
+                            }
+                        }))
+                        {
+                            keepMenuOnStack = true;
+
+                            busyIndicator.setLoading(true);
+                            busyShown = true;
+                            qrScanView qrScanView = new qrScanView();
+                            nextViewContainer = getGenericInnerContentPage("QR Scanner", AppResourceTexts.lblQrScanner, qrScanView, false);
+                        }
+                        else return;
+                    }
+
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.QrScannerCamera)
+                    {
+                        nextViewContainer = viewContainers[viewContainers.Count - 1];
+                        viewContainers[viewContainers.Count - 1].removeContentRendererIfNeeded();
+                        ((qrScanView)viewContainers[viewContainers.Count - 1].Content).OnQrKodeScanned += new qrScanView.QrScanned(qrScanView_OnQrKodeScanned);
+                        ((qrScanView)viewContainers[viewContainers.Count - 1].Content).OpenScanner();
+                    }
+
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.ZenteRoImpressum)
+                    {
+                        keepMenuOnStack = true;
+
+                        impressumDetailView imprintView = new impressumDetailView();
+                        imprintView.LoadDetailData(null, null);
+                        nextViewContainer = getGenericInnerContentPage("Impressum", AppResourceTexts.lblImprint, imprintView, false);
+                    }
+
+                    else
+                    {
+                        int targetGnr;
+                        if (Tools.RedirectToWorld(lcd.TargetFunktion))
+                        {
+                            cleanViewContainer(false);
+                            targetGnr = instanceHttpConnection.Gnr;
+                            instanceHttpConnection = null;
+
+                            Device.BeginInvokeOnMainThread(() =>
+                            {
+                                busyIndicator.setLoading(true);
+                            });
+                            MainPage_OnGemeindeSwitch(targetGnr, FavoritenView.GemeindeSwitchMode.LoadGemeindeWithoutWelcome, () =>
+                            {
+                                busyIndicator.setLoading(false);
+                            }, null);
+                            return;
+                        }
+
+                        if (Tools.IsGemeindekarteWorld)
+                        {
+                            // GMKarte: Bei fehlender Session zum Login umleiten
+                            if (lcd.TargetFunktion.ToString().Contains("gemeindekarte") && string.IsNullOrEmpty(instanceHttpConnection.SessionId))
+                            {
+                                MainPage_SwitchContent(null, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.GenericView, SourceItemData = new menuItem(), TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.gemeindekarteLogin });
+                                return;
+                            }
+                        }
+
+                        // Bonuswelt: Bei fehlender Session zum Login umleiten
+                        if (instanceHttpConnection != null)
+                            if (instanceHttpConnection.UserOnr <= 0 || instanceHttpConnection.BonusweltUserStatus != BonusweltUserStatus.Verified)
+                                if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.bonuswelt || lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.bonusweltKampagne)
+                                {
+                                    if (Tools.IsBonusWorld)
+                                        lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.gemeindekarteLogin;
+                                    else
+                                        return;
+                                }
+
+                        // Assets + Inventory Editing für Bonusweltbetriebe
+                        if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.RewarditAssets)
+                            if (!instanceHttpConnection.IsValidToEditBonussystem)
+                            {
+                                if (Tools.IsBonusWorld)
+                                    lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.gemeindekarteLogin;
+                                else
+                                    return;
+                            }
+
+                        int offlineNotdienstTyp = 0;
+                        MasterDetailView masterDetailView = null;
+                        MasterListView masterListView = null;
+                        miTapped = lcd.SourceItemData as menuItem;
+                        busyIndicator.setLoading(true);
+                        Dictionary<string, string> logParam = new Dictionary<string, string>();
+                        switch (lcd.TargetFunktion)
+                        {
+                            case ZenteRoHttpConnection.ZenteRoFunktion.anfrageNichtVerfuegbar:
+                                busyIndicator.setLoading(false);
+                                masterDetailView = new notavailableDetailView(busyIndicator);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.notificationList:
+                                masterListView = new notificationListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.notificationDetail:
+                                masterDetailView = new notificationDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.faqList:
+                                keepMenuOnStack = true;
+                                masterListView = new faqListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.bildnachweisList:
+                                keepMenuOnStack = true;
+                                masterListView = new bildnachweisListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.datenschutz:
+                                keepMenuOnStack = true;
+                                masterListView = new datenschutzListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.faqDetail:
+                                masterDetailView = new faqDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.text:
+                                masterDetailView = new textDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.veranstaltungDetailEvents:
+                                masterDetailView = new veranstaltungDetailEventsView(busyIndicator);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.reviewObjektDetailView:
+                                masterDetailView = new reviewObjektDetailView(busyIndicator);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.textSuche:
+                                textSearchListView searchListView;
+                                nextViewContainer = new MainPageViewContainer { Content = (searchListView = new textSearchListView(instanceHttpConnection, instanceMenuItems)), ContentType = MainPageViewContainer.ViewContentType.Content, ParkPosition = MainPageViewContainer.ViewParking.Visible };
+                                addViewContainer(nextViewContainer);
+                                searchListView.RestoreBarButtons();
+                                searchListView.LoadContentByUrl += delegate (object ssender, LoadContentByUrlEventArgs e3)
+                                {
+                                    MainPage_SwitchContent(ssender, e3);
+                                };
+                                Tools.piwikTracker.trackAction("v1?view=textSearch", AppResourceTexts.lblSuche, null);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.pushStrassenList:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.pushGemeindeList:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.pushLebenslageList:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.pushPeopleList:
+                                keepMenuOnStack = false;
+                                masterDetailView = new pushListView(busyIndicator, lcd.SourceItemData is pushStrassenSaveItem ? (pushStrassenSaveItem)lcd.SourceItemData : null);
+                                ((pushListView)masterDetailView).PushesChanged += _pushListView_PushesChanged;
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.nachrichtencenterDetail:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.calpendePushState:
+                                masterDetailView = new nachrichtencenterView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.appsettings:
+                                keepMenuOnStack = !(sender is menuGroupView.menuItemView);
+                                masterDetailView = new appsettingsDetailView(busyIndicator);
+                                ((appsettingsDetailView)masterDetailView).OnReloadMenu += new appsettingsDetailView.ReloadMenu(_appsettings_OnReloadMenu);
+                                ((appsettingsDetailView)masterDetailView).Refresh += new appsettingsDetailView.RefreshDelegate(_appsettings_Refresh);
+                                ((appsettingsDetailView)masterDetailView).OnEnableTelteVia += new appsettingsDetailView.EnableTelteVia(MainPage_OnEnableTelteVia);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.offlineMode:
+                                keepMenuOnStack = !(sender is menuGroupView.menuItemView);
+                                masterDetailView = new offlinemodeDetailView(busyIndicator, instanceMenuItems != null && instanceMenuItems.Any(x => x.Funktion == ZenteRoHttpConnection.ZenteRoFunktion.notdienstTel) ? instanceMenuItems.FirstOrDefault(x => x.Funktion == ZenteRoHttpConnection.ZenteRoFunktion.notdienstTel).Text : null);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.userAuthentification:
+                                var findVc2 = viewContainers.Where(vc => vc.Content is userAuthentificationDetailView).FirstOrDefault();
+                                if (findVc2 != null)
+                                    removeViewContainer(findVc2);
+
+                                userAuthentificationDetailView uadv = new userAuthentificationDetailView(busyIndicator, false);
+                                uadv.OnGemeindeSwitch += new userAuthentificationDetailView.SwitchGemeinde(LoginDetailView_OnGemeindeSwitchTalberex);
+                                masterDetailView = uadv;
+                                break;
+                            case ZenteRoHttpConnection.ZenteRoFunktion.anfrageTemplates:
+                                masterDetailView = new sprechzeitenDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.anfrageMain:
+                                masterListView = new anfrageListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.anfrageErweitertDetail:
+                                masterDetailView = new anfrageDetailView(busyIndicator, true);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.anfrageDetail:
+                                masterDetailView = new anfrageDetailView(busyIndicator, false);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.newsOverview:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gesundheitsamt:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.newsList:
+                                masterListView = new newsListView();
+                                if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.newsOverview)
+                                {
+                                    logParam.Add("gemeinde", Tools.instanceConfig.MobileName);
+                                    App.LogEvent("startNews", logParam);
+                                }
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.newsFromGs_News:
+                                masterListView = new newsFromGsListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.news:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gesundheitsamtNewsDetail:
+                                masterDetailView = new newsDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.zusatzseiteZones:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.zusatzseiteList:
+                                masterListView = new zusatzseiteListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.zusatzseiteDetail:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.zusatzseiteWbDetail:
+                                if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.zusatzseiteWbDetail)
+                                    lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.zusatzseiteDetail;
+                                masterDetailView = new zusatzseiteDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.veranstaltungList:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.veranstaltungSearch:
+                                masterListView = new veranstaltungListView();
+                                if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.veranstaltungList)
+                                {
+                                    logParam.Add("gemeinde", Tools.instanceConfig.MobileName);
+                                    App.LogEvent("startVA", logParam);
+                                }
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.veranstaltungFromGs_VA:
+                                masterListView = new veranstaltungFromGsListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.veranstaltungDetail:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.veranstaltungRssDetail:
+                                masterDetailView = new veranstaltungDetailView(busyIndicator);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.fotogalerieList:
+                                masterListView = new fotogalerieListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.fotogalerieDetail:
+                                masterDetailView = new fotogalerieDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.personList:
+                                masterListView = new personListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.personDetail:
+                                masterDetailView = new personDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.notdienstList:
+                                masterListView = new notdienstListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.notdienstDetail:
+                                if (lcd.SourceItemData != null && lcd.SourceItemData is notdienstItem)
+                                {
+                                    notdienstItem notItem = (notdienstItem)lcd.SourceItemData;
+                                    if (notItem.Typ > 0)
+                                    {
+                                        offlineNotdienstTyp = notItem.Typ;
+                                        masterListView = new notdienstListView();
+                                    }
+                                    else
+                                        masterDetailView = new notdienstDetailView();
+                                }
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteBranchenList:
+                                masterListView = new branchenListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteList:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteListWrtV:
+                                if (miTapped != null && lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteListWrtV)
+                                    lcd.TargetFunktion = miTapped.KachelFunktion = ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteList;
+                                masterListView = new gelbeseiteListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteListWirtschaft:
+                                masterListView = new gelbeseiteListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteListGastro:
+                                masterListView = new gelbeseiteListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteListView:
+                                masterListView = new gelbeseiteListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteListKundenkarte:
+                                masterListView = new gelbeseiteListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteListView2:
+                                masterListView = new gelbeseiteListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteDetail:
+                                masterDetailView = new gelbeseiteDetailView();
+                                // Vorhergehenden Stack Eintrag löschen, wenn Pushläuft (Notification)
+                                if (viewContainers != null && viewContainers.Any() && (viewContainers.LastOrDefault().Content != null) && viewContainers.LastOrDefault().Content.GetType() == typeof(pushListView))
+                                {
+                                    var idxXvc = viewContainers.IndexOf(viewContainers.LastOrDefault());
+                                    if (idxXvc > 0 && viewContainers != null && viewContainers.Any() && (viewContainers[idxXvc - 1].Content != null) && viewContainers[idxXvc - 1].Content.GetType() == typeof(gelbeseiteDetailView))
+                                    {
+                                        removeViewContainer(viewContainers.LastOrDefault());
+                                        removeViewContainer(viewContainers.LastOrDefault());
+                                    }
+                                }
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.aktuelleZeitung:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.zeitungListView:
+                                masterListView = new zeitungListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.zeitungDetailView:
+                                new Task(() =>
+                                {
+                                    MainPage_OnFavoritenUpdated(this, new EventArgs());
+                                }).Start();
+                                busyIndicator.setLoading(false);
+                                return;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.kontaktList:
+                                masterListView = new zustaendigkeitListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.kontaktDetail:
+                                masterDetailView = new zustaendigkeitDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.abteilungList:
+                                masterListView = new abteilungListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.abteilungDetail:
+                                masterDetailView = new abteilungDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.amtList:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.amtDropdownList:
+                                masterListView = new gemeindebetriebListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.amtDetail:
+                                masterDetailView = new gemeindebetriebDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.fuehrungspersonList:
+                                masterListView = new fuehrungspersonListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.amtlicherTerminList:
+                                masterListView = new amtlicherTerminListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.amtlicherTerminDetail:
+                                masterDetailView = new amtlicherTerminDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.ausschusslisteList:
+                                masterListView = new gremiumListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.ausschusslisteDetail:
+                                masterDetailView = new gremiumDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gebuehrenList:
+                                masterListView = new gebuehrListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gebuehrenDetail:
+                                masterDetailView = new gebuehrDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.foerderdateienList:
+                                masterListView = new foerderungListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.foerderdateienDetail:
+                                masterDetailView = new foerderungDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.notrufnummernList:
+                                masterListView = new notrufListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.notrufnummernDetail:
+                                masterDetailView = new notrufDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.presseinfoList:
+                                masterListView = new presseinfoListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.presseinfoDetail:
+                                masterDetailView = new presseinfoDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.datei:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.dateiGratis:
+                                masterListView = new dateiListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.dateiDownload:
+                                new Task(() =>
+                                {
+                                    MainPage_OnFavoritenUpdated(this, new EventArgs());
+                                }).Start();
+                                return;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.archivMenu:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.archivList:
+                                masterListView = new archivListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.archivDetail:
+                                masterDetailView = new archivDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.linkList:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.linkPlusList:
+                                masterListView = new linkListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.sitzungsprotokollList:
+                                masterListView = new sitzungsprotokollListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.sitzungsprotokollDetail:
+                                masterDetailView = new sitzungsprotokollDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.awKalenderTyp:
+                                masterListView = new kalenderListView(null);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.awKalenderMonat:
+                                masterListView = new kalenderTypListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gemAbfallkalender:
+                                masterListView = new kalenderListView(busyIndicator);
+                                busyShown = true;
+                                logParam.Add("gemeinde", Tools.instanceConfig.MobileName);
+                                App.LogEvent("startMuell", logParam);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.kalenderDetail:
+                                masterDetailView = new kalenderDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.amtstafelList:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.amtstafelSubList:
+                                int menuImageType = 0;
+                                if (lcd.SourceItemData is menuItem)
+                                    menuImageType = ((menuItem)lcd.SourceItemData).ListImageTyp;
+
+                                if ((menuImageType == 8500 && ZenteRoHttpConnection.IfVersionId >= 314) ||
+                                    (ZenteRoHttpConnection.IfVersionId < 416 && App.KioskGnr > 0 && App.KioskGnr != 91) ||
+                                    (ZenteRoHttpConnection.IfVersionId >= 416 && (menuImageType == 8503 || menuImageType == 8504) && App.KioskGnr > 0))
+                                    masterDetailView = new amtstafelDetailView(true);
+                                else
+                                    masterListView = new amtstafelListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.amtstafelDetail:
+                                masterDetailView = new amtstafelDetailView(false);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.amtstafelSolnorenList:
+                                masterListView = new amtstafelSolnorenListView(lcd != null && lcd.SourceItemData != null && !(lcd.SourceItemData is AmtstafelSolnorenListItem), lcd.TypeIds);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.amtstafelSolnorenDetail:
+                                masterDetailView = new amtstafelSolnorenDetailView(lcd.TypeIds);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.sehenswuerdigkeitList:
+                                masterListView = new sehenswuerdigkeitListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.sehenswuerdigkeitDetail:
+                                masterDetailView = new sehenswuerdigkeitDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.televotingList:
+                                masterListView = new televotingListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.televotingDetail:
+                                masterDetailView = new televotingDetailView(busyIndicator);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gemeindeInfo:
+                                masterDetailView = new gemeindeinfoDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.poiList:
+                                masterListView = new poiListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.poiKatList:
+                                masterListView = new poiListView();
+                                if (lcd.SourceItemData != null && lcd.SourceItemData is poiKat)
+                                {
+                                    masterListView = new poiListView();
+                                }
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.poiDetail:
+                                if (lcd.SourceItemData != null && lcd.SourceItemData is poiKat)
+                                {
+                                    masterListView = new poiListView();
+                                }
+                                else
+                                {
+                                    masterDetailView = new poiDetailView();
+                                }
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.routesList:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.routesKatList:
+                                masterListView = new routeListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.routesDetail:
+                                masterDetailView = new routeDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.themenweltenHighscoreListView:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.themenwelten1:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.themenwelten2:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.themenwelten3:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.themenwelten4:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.themenwelten5:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.themenwelten6:
+                                masterListView = new themaListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.immobilienList:
+                                masterListView = new immobilienListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.immobilienDetail:
+                                masterDetailView = new immobilienDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.jobsList:
+                                masterListView = new jobsListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.jobsDetail:
+                                masterDetailView = new jobsDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.jobProfilList:
+                                masterListView = new jobProfilListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.jobProfilDetail:
+                                masterDetailView = new jobProfilDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.lebenslageList:
+                                masterListView = new lebenslageListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.lebenslagePageDetail:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.terminvereinbarungList:
+                                masterDetailView = new lebenslageDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.schnitzeljagd:
+                                masterListView = new schnitzeljagdListView();
+                                App.subscribeForSchnitzeljagd((schnitzeljagdListView)masterListView);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.schnitzeljagdDetail:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.schnitzeljagdDetailWithNextButton:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.schnitzeljagdFinish:
+                                masterDetailView = new schnitzeljagdDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.launchSchnitzeljagdDetail:
+                                masterListView = new beaconListView();
+                                App.subscribeForBeacon((beaconListView)masterListView);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.awardDetail:
+                                masterDetailView = new awardDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.pdfViewerDetailUrl:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.pdfViewerDetailData:
+                                masterDetailView = new PdfDetailView(busyIndicator);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.strassenSearch:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.directionPlanSearch:
+                                masterDetailView = new strassenSearchView(busyIndicator);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.verordnungList:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.genehmigungsverfahrenList:
+                                masterListView = new verordnungListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.genehmigungsverfahrenDetail:
+                                masterDetailView = new verordnungDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.detailMitterminButton:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.detailOhneterminButton:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.anhang:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.anhang_barriere:
+                                masterDetailView = new vorDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.billboardList:
+                                masterListView = new beschluesseSolnorenListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.billboardDetail:
+                                masterDetailView = new beschluesseSolnorenDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.fundamtList:
+                                masterListView = new fundamtListView(busyIndicator);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.fundamtDetail:
+                                masterDetailView = new fundamtDetailView(null);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.videoList:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.videoSectionList:
+                                masterListView = new videoListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.videoDetail:
+                                masterDetailView = new videoDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.wahlList:
+                                masterListView = new wahlListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.wahlDetail:
+                                masterDetailView = new wahlDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.wahlsprengelDetail:
+                                masterDetailView = new sprengelDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.loginCredentials2FA:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.loginCredentials:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.loginCredentialsDirect:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.registrationPromotor:
+                                var findVc = viewContainers.Where(vc => vc.Content is loginDetailView).FirstOrDefault();
+                                if (findVc != null)
+                                    removeViewContainer(findVc);
+
+                                loginDetailView ldv = new loginDetailView(busyIndicator, ZenteRoHttpConnection.UserAgent, lcd.RedirectFunktion);
+                                ldv.ShowPromotion = lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.registrationPromotor;
+                                ldv.GemeindeSwitch += new ViewContainer.SwitchGemeinde(LoginDetailView_OnGemeindeSwitch);
+                                masterDetailView = ldv;
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.regionenWebApp:
+                                masterDetailView = new hpcloginDetailView(busyIndicator);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.generischView:
+                                masterDetailView = new htmlDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.Inbox:
+                                masterDetailView = new beaconDetailView();
+
+                                if (App.BeaconView != null && App.BeaconView.Items != null)
+                                {
+                                    if (lcd != null && lcd.SourceItemData != null)
+                                    {
+                                        if (lcd.SourceItemData.GetType() == typeof(App.AppStartParameter))
+                                        {
+                                            App.AppStartParameter _startParam = (App.AppStartParameter)lcd.SourceItemData;
+                                            if (_startParam != null)
+                                                lcd.SourceItemData = _startParam;
+                                        }
+
+                                    }
+                                }
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.amtswegeMain:
+                                masterListView = new amtswegeListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.amtswegeRssFeed:
+                                new Task(() =>
+                                {
+                                    MainPage_OnFavoritenUpdated(this, new EventArgs());
+                                }).Start();
+                                return;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gemeindeAusschreibungMain:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gemeindeAusschreibungList:
+                                masterListView = new ausschreibungListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gemeindeAusschreibungDetail:
+                                masterDetailView = new ausschreibungDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.quiz:
+                                masterDetailView = new quizDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.schnitzeljagdlogin:
+                                masterDetailView = new snloginDetailView(busyIndicator);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.snRankingList:
+                                masterListView = new snRankingListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.pcardMain:
+                                bool showNavbar = false;
+                                if (viewContainers.Last().Content is pcardDetailView)
+                                    showNavbar = true;
+
+                                if (viewContainers.Last().Content is Grid)
+                                {
+                                    if (((Grid)viewContainers.Last().Content).Children.Any(m => m is MainPageMenu))
+                                        showNavbar = true;
+                                }
+
+                                masterDetailView = new pcardDetailView(busyIndicator, showNavbar, instanceMenuItems != null && instanceMenuItems.Any(m => m.Funktion == ZenteRoHttpConnection.ZenteRoFunktion.pcardMain) ? instanceMenuItems.FirstOrDefault(m => m.Funktion == ZenteRoHttpConnection.ZenteRoFunktion.pcardMain).Text : null);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.glossarMain:
+                                masterListView = new glossarListView(busyIndicator);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.glossarDetail:
+                                masterDetailView = new glossarDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.inseratList:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.inseratSearch:
+                                masterListView = new inseratListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.inseratDetail:
+                                masterDetailView = new inseratDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.wetterWarnungDetail:
+                                masterDetailView = new wetterDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.unsubscribeWarningNotification:
+                                App.GetMessageBoxDialog(AppResourceTexts.warngDlgTitle, string.Format(AppResourceTexts.warngSvcGemeinde, Tools.instanceConfig.HeaderTitle),
+                                    Device.OnPlatform(
+                                        App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
+                                        App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
+                                        App.MessageBoxButtons.Ok | App.MessageBoxButtons.Cancel),
+                                    new App.MessageBoxButtonCallback(async (_result) =>
+                                    {
+                                        try
+                                        {
+                                            if (_result == App.MessageBoxButtons.Yes)
+                                            {
+                                                new System.Threading.Tasks.Task(() =>
+                                                {
+                                                    MainPage_OnFavoritenUpdated(this, new EventArgs());
+                                                }).Start();
+                                                await instanceHttpConnection.unsubscribeWarningNotification();
+                                            }
+                                        }
+                                        catch (Exception _ex)
+                                        {
+                                            SetError(_ex.Message, "unsubscribeWarningNotificationViewContainer", _ex);
+                                        }
+                                        busyIndicator.setLoading(false);
+                                    })
+                                );
+                                return;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltGuthabenView:
+                                if (lcd.SourceItemData is menuItem)
+                                    ((menuItem)lcd.SourceItemData).ListImageTyp = 8501;
+                                masterListView = new bonusweltGuthabenListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltCouponView:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.bonuswelt:
+                                masterListView = new bonusweltCouponListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltCouponDetail:
+                                masterDetailView = new bonusweltCouponDetailView(busyIndicator, ZenteRoHttpConnection.UserAgent);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltUnternehmenView:
+                                masterListView = new bonusweltUnternehmenListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltUnternehmenDetail:
+                                masterDetailView = new bonusweltUnternehmenDetailView();
+                                break;
+
+                            // Stempelpass
+                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltStempelpassView:
+                                masterListView = new bonusweltStempelpassListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltStempelpassPrintView:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltStempelpassDetail:
+                                masterDetailView = new bonusweltStempelpassDetailView(busyIndicator, ZenteRoHttpConnection.UserAgent);
+                                break;
+
+                            // Eigentliche Kampagnenansicht
+                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltPraemienView:
+                                masterListView = new bonusweltPraemienListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltGewinnspielList:
+                                masterListView = new bonusweltGewinnspielListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltGewinnspielDetail:
+                                masterDetailView = new bonusweltGewinnspielDetailView(busyIndicator, ZenteRoHttpConnection.UserAgent);
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltInfoDetail:
+                                masterDetailView = new bonusweltInfoDetailView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.qrScanBonus:
+                            case ZenteRoHttpConnection.ZenteRoFunktion.directItemInt:
+                                if (App.CheckPermission(new App.AppPermission[] { App.AppPermission.Camera }, true, (_result) =>
+                                {
+                                    if (_result)
+                                    {
+                                        MainPage_SwitchContent(sender, lcd);
+                                    }
+                                }))
+                                {
+                                    masterDetailView = new qrScanBonusView(busyIndicator, ZenteRoHttpConnection.UserAgent, lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.directItemInt);
+                                    App.SetScreenOrientation(false);
+                                }
+                                else return;
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltWasserstandInfo:
+                                masterDetailView = new htmlDetailView();
+                                string url = AppResourceTexts.aspUrlWasserstandInfo;
+                                double latitude = Tools.instanceConfig.Latitude;
+                                double longitude = Tools.instanceConfig.Longitude;
+
+                                if (latitude == 0 || longitude == 0 || latitude == double.MinValue || longitude == double.MinValue)
+                                {
+                                    latitude = 48.03898814026036;
+                                    longitude = 14.420351839008788;
+                                }
+
+                                try
+                                {
+                                    int earthRadius = 6378137;
+                                    double co = 2 * Math.PI * earthRadius / 2.0;
+                                    Point point = default(Point);
+                                    //Convert lat lng to spehrical mercator EPSG:900913
+                                    point.X = longitude * co / 180;
+                                    point.Y = Math.Log(Math.Tan((90 + latitude) * Math.PI / 360)) / (Math.PI / 180);
+                                    point.Y = point.Y * co / 180;
+
+                                    url += "?lat=" + point.Y.ToString().Replace(@",", @".") + "&lng=" + point.X.ToString().Replace(@",", @".");
+                                }
+                                catch (Exception _ex)
+                                {
+                                    Logger.Log("Could not parse Coordinates for Wasserstand.Info: " + _ex.Message);
+                                }
+
+                                lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.generischView;
+                                lcd.SourceItemData = new htmlLinkItem { Url = url };
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltWelcome:
+                                Device.BeginInvokeOnMainThread(() =>
+                                {
+                                    LoadBonuswelt();
+                                });
+                                return;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltReload:
+                                Device.BeginInvokeOnMainThread(() =>
+                                {
+                                    ReloadStatusBar();
+                                });
+                                return;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.TalberexTransactions:
+                                var talberexTransactionsViewModel = new TalberexTransactionsViewModel(busyIndicator, TalberexApiInstance);
+                                talberexTransactionsViewModel.GemeindeSwitch += MainPage_OnGemeindeSwitch;
+                                masterDetailView = new TalberexTransactionsDetailView
+                                {
+                                    BindingContext = talberexTransactionsViewModel
+                                };
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.TalberexProfile:
+                                var talberexProfileViewModel = new TalberexProfileViewModel(busyIndicator, TalberexApiInstance);
+                                talberexProfileViewModel.InstanceHttpConnection = instanceHttpConnection;
+                                talberexProfileViewModel.GemeindeSwitch += MainPage_OnGemeindeSwitch;
+                                masterDetailView = new TalberexProfileDetailView
+                                {
+                                    BindingContext = talberexProfileViewModel
+                                };
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.TalberexProduct:
+                                var talberexProductsViewModel = new TalberexProductsViewModel(busyIndicator, TalberexApiInstance);
+                                talberexProductsViewModel.GemeindeSwitch += MainPage_OnGemeindeSwitch;
+                                masterDetailView = new TalberexProductsDetailView
+                                {
+                                    BindingContext = talberexProductsViewModel
+                                };
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.formularList:
+                                masterListView = new formularListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gemeindekarteProfil:
+                                masterDetailView = new gemeindekarteProfilDetailView(busyIndicator);
+                                masterDetailView.GemeindeSwitch += GemeindekarteProfilDetailView_OnGemeindeSwitchGemeindekarte;
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gemeindekarteBerechtigungList:
+                                masterListView = new gemeindekartePermissionsListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gemeindekarteInformationList:
+                                masterListView = new gemeindekarteHistoryListView();
+                                break;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gemeindekarteLogout:
+                                App.GetMessageBoxDialog(AppResourceTexts.dlgTitleNote, AppResourceTexts.lblHinweisLogoutConfirm,
+                                    Device.OnPlatform(
+                                        App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
+                                        App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
+                                        App.MessageBoxButtons.Ok | App.MessageBoxButtons.Cancel),
+                                    new App.MessageBoxButtonCallback(async (_result) =>
+                                    {
+                                        try
+                                        {
+                                            if (_result == App.MessageBoxButtons.Yes)
+                                            {
+                                                new System.Threading.Tasks.Task(() =>
+                                                {
+                                                    MainPage_OnFavoritenUpdated(this, new EventArgs());
+                                                }).Start();
+                                                await Task.Run(async () => await instanceHttpConnection.gemeindekarteLogout());
+                                            }
+                                        }
+                                        catch (Exception _ex)
+                                        {
+                                            SetError(_ex.Message, "gemeindekarteLogout", _ex);
+                                        }
+                                        busyIndicator.setLoading(false);
+                                    })
+                                );
+                                return;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gemeindekarteHistoryDelete:
+                                App.GetMessageBoxDialog(AppResourceTexts.dlgTitleNote, AppResourceTexts.lblHinweisDeleteHistory,
+                                    Device.OnPlatform(
+                                        App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
+                                        App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
+                                        App.MessageBoxButtons.Ok | App.MessageBoxButtons.Cancel),
+                                    new App.MessageBoxButtonCallback(async (_result) =>
+                                    {
+                                        try
+                                        {
+                                            if (_result == App.MessageBoxButtons.Yes)
+                                            {
+                                                new System.Threading.Tasks.Task(() =>
+                                                {
+                                                    MainPage_OnFavoritenUpdated(this, new EventArgs());
+                                                }).Start();
+                                                await instanceHttpConnection.gemeindekarteDeleteHistory();
+                                            }
+                                        }
+                                        catch (Exception _ex)
+                                        {
+                                            SetError(_ex.Message, "gemeindekarteHistoryDelete", _ex);
+                                        }
+                                        busyIndicator.setLoading(false);
+                                    })
+                                );
+                                return;
+
+                            case ZenteRoHttpConnection.ZenteRoFunktion.gemCardTransaktionList:
+                                masterListView = new gemCardTransaktionListView();
+                                break;
+
+                            default:
+                                return;
+                        }
+
+                        if (masterListView != null)
+                        {
+                            busyShown = true;
+                            masterListView.GoBack += delegate (object ssender, ViewContainer.GoBackEventArgs _e)
+                            {
+                                if (_e.IsLogin2FA)
+                                {
+                                    userAuthentificationDetailView uphv = null;
+                                    uphv = new userAuthentificationDetailView(busyIndicator, true);
+                                    uphv.OnGemeindeSwitch += new userAuthentificationDetailView.SwitchGemeinde(LoginDetailView_OnGemeindeSwitchTalberex);
+                                    uphv.Username = _e.CredUsername;
+                                    uphv.salt = _e.CredSalt;
+                                    uphv.passhash = _e.CredPswHash;
+                                    uphv.Remember = _e.CredRemember;
+                                    uphv.Preselected2FAMethodId = _e.Preselected2FAMethodId;
+                                    uphv.Preselected2FAMethodGnr = _e.Preselected2FAMethodGnr;
+
+                                    lcd = new LoadContentEventArgs();
+                                    lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.userAuthentification;
+
+                                    nextViewContainer = getGenericInnerContentPage(AppResourceTexts.hdrLogin2FASelection, AppResourceTexts.hdrLogin2FASelection, uphv, false);
+                                }
+                                else
+                                {
+                                    MainPage_SwitchContent(ssender, lcd);
+                                }
+                            };
+                            masterListView.OnRequestCurrentMenuItem += delegate (object ssender, MasterListView.RequestEventArgs e3)
+                            {
+                                if (lcd != null && lcd.SourceItemData != null)
+                                {
+                                    if (lcd.SourceItemData is menuItem)
+                                        e3.LinkUrl = ((menuItem)lcd.SourceItemData).ExternalLink;
+                                }
+                            };
+
+                            keepMenuOnStack = lcd.SourceItemData is menuItem
+                                                || masterListView is anfrageListView
+                                                || ((viewContainers.Last().Content is nachrichtencenterView) && !(lcd.SourceItemData is pushItem && masterListView is notificationListView))
+                                                || lcd.SourceItemData is routesKatListItem
+                                                || lcd.SourceItemData is themaKatListItem || lcd.SourceItemData is gelbeseiteItem || masterListView is snRankingListView || masterListView is bildnachweisListView || masterListView is datenschutzListView;
+
+                            if (masterListView is faqListView)
+                            {
+                                nextViewContainer = getGenericInnerContentPage(null, "FAQ", masterListView, false);
+                            }
+                            else
+                            {
+                                var viewContainer = new MainPageViewContainer { ViewStackClearParents = keepMenuOnStack, Content = masterListView, ContentType = MainPageViewContainer.ViewContentType.Content, ParkPosition = MainPageViewContainer.ViewParking.Right };
+                                nextViewContainer = viewContainer;
+                                addViewContainer(viewContainer);
+                            }
+
+                            if (lcd.SourceItemData is menuItem)
+                            {
+                                if (miTapped.GelbeseiteTypId == 1)
+                                {
+                                    logParam.Add("gemeinde", Tools.instanceConfig.MobileName);
+                                    App.LogEvent("startWirtschaft", logParam);
+                                }
+                                else if (miTapped.GelbeseiteTypId == 6)
+                                {
+                                    logParam.Add("gemeinde", Tools.instanceConfig.MobileName);
+                                    App.LogEvent("startGastro", logParam);
+                                }
+
+
+                                // Laden des Content
+                                masterListView.LoadListData(instanceHttpConnection, new MasterListView.ListLoadingData
+                                {
+                                    Funktion = miTapped.KachelFunktion,
+                                    KachelGuid = miTapped.KachelGid,
+                                    KachelId = miTapped.KachelId,
+                                    KachelPosition = miTapped.Position,
+                                    GelbeSeiteTypId = miTapped.GelbeseiteTypId,
+                                    TypoId = miTapped.TypoOnr,
+                                    TypId = miTapped.TypId,
+                                    Capiton = masterListView is faqListView ? null : miTapped.Text,
+                                    ShowAdditionalFilter = miTapped.AdditionalFilter,
+                                    SenderItem = lcd.SenderItem
+                                });
+                            }
+                            else if (lcd.SourceItemData is gelbeseiteItem)
+                            {
+                                gelbeseiteItem gsi = lcd.SourceItemData as gelbeseiteItem;
+                                int gsiTypId = 0;
+                                Int32.TryParse(gsi.TypId, out gsiTypId);
+                                if (gsiTypId == 1)
+                                {
+                                    logParam.Add("gemeinde", Tools.instanceConfig.MobileName);
+                                    App.LogEvent("startWirtschaft", logParam);
+                                }
+                                else if (gsiTypId == 6)
+                                {
+                                    logParam.Add("gemeinde", Tools.instanceConfig.MobileName);
+                                    App.LogEvent("startGastro", logParam);
+                                }
+
+                                masterListView.LoadListData(instanceHttpConnection, new MasterListView.ListLoadingData
+                                {
+                                    Funktion = lcd.TargetFunktion,
+                                    KachelId = lcd.KachelId,
+                                    NotDienstTyp = offlineNotdienstTyp,
+                                    GelbeSeiteTypId = gsi.IMenuAsInt,
+                                    GelbeSeiteBranchenId = gsi.BranchenId,
+                                    Capiton = lcd.SourceItemData.Title,
+                                    TypId = gsiTypId,
+                                    ListItems = lcd.SourceItemData,
+                                    SenderItem = lcd.SenderItem
+                                });
+                            }
+                            else if (lcd.SourceItemData != null && lcd.SourceItemData is poiKat)
+                            {
+                                masterListView.LoadListData(instanceHttpConnection, new MasterListView.ListLoadingData
+                                {
+                                    Funktion = lcd.TargetFunktion,
+                                    KachelId = lcd.KachelId,
+                                    Capiton = lcd.SourceItemData.Title,
+                                    TypId = Int32.Parse(((poiKat)lcd.SourceItemData).katid),
+                                    ShowAdditionalFilter = lcd.ShowAdditionalFilter,
+                                    ListItems = lcd.SourceItemData != null && lcd.SourceItemData.GetType() == typeof(poiKat) ? ((poiKat)lcd.SourceItemData).pois : null,
+                                    SenderItem = lcd.SenderItem
+                                });
+                            }
+                            else if (lcd.SourceItemData != null && lcd.SourceItemData is routesKatListItem)
+                            {
+                                masterListView.LoadListData(instanceHttpConnection, new MasterListView.ListLoadingData
+                                {
+                                    Funktion = lcd.TargetFunktion,
+                                    KachelId = lcd.KachelId,
+                                    Capiton = lcd.SourceItemData.Title,
+                                    TypId = Int32.Parse(((routesKatListItem)lcd.SourceItemData).katid),
+                                    ListItems = ((routesKatListItem)lcd.SourceItemData).routes,
+                                    RoutesColor = ((routesKatListItem)lcd.SourceItemData).Farbe,
+                                    ShowAdditionalFilter = lcd.ShowAdditionalFilter,
+                                    SenderItem = lcd.SenderItem
+                                });
+                            }
+                            else if (lcd.SourceItemData != null && lcd.SourceItemData is themaKatListItem)
+                            {
+                                masterListView.LoadListData(instanceHttpConnection, new MasterListView.ListLoadingData
+                                {
+                                    Funktion = lcd.TargetFunktion,
+                                    KachelId = lcd.KachelId,
+                                    Capiton = lcd.SourceItemData.Title,
+                                    TypId = Int32.Parse(((themaKatListItem)lcd.SourceItemData).katid),
+                                    ListItems = ((themaKatListItem)lcd.SourceItemData).items,
+                                    ShowAdditionalFilter = lcd.ShowAdditionalFilter,
+                                    SenderItem = lcd.SenderItem
+                                });
+                            }
+                            else if (lcd.SourceItemData != null && (lcd.SourceItemData is kalenderItem))
+                            {
+                                masterListView.LoadListData(instanceHttpConnection, new MasterListView.ListLoadingData
+                                {
+                                    Funktion = lcd.TargetFunktion,
+                                    KachelId = lcd.KachelId,
+                                    Capiton = lcd.SourceItemData.Title,
+                                    KatId = ((kalenderItem)lcd.SourceItemData).onrAsInt.ToString(),
+                                    SenderItem = lcd.SenderItem
+                                });
+                            }
+                            else if (lcd.SourceItemData != null && (lcd.SourceItemData is notdienstItem))
+                            {
+                                masterListView.LoadListData(instanceHttpConnection, new MasterListView.ListLoadingData
+                                {
+                                    Funktion = lcd.TargetFunktion,
+                                    KachelId = lcd.KachelId,
+                                    Capiton = lcd.SourceItemData.Title,
+                                    NotDienstTyp = offlineNotdienstTyp,
+                                    SenderItem = lcd.SenderItem
+                                });
+                            }
+                            else if (lcd.SourceItemData != null && (lcd.SourceItemData is AmtstafelSolnorenListItem))
+                            {
+                                masterListView.LoadListData(instanceHttpConnection, new MasterListView.ListLoadingData
+                                {
+                                    Funktion = lcd.TargetFunktion,
+                                    KachelId = lcd.KachelId,
+                                    Capiton = lcd.SourceItemData != null ? lcd.SourceItemData.Title : null,
+                                    KachelGuid = lcd.KachelGid,
+                                    ListItems = lcd.SourceItemData != null ? ((AmtstafelSolnorenListItem)lcd.SourceItemData).Amtstafeln : null,
+                                    SenderItem = lcd.SenderItem
+                                });
+                            }
+                            else if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.schnitzeljagd && lcd.SourceItemData != null && (lcd.SourceItemData is schnitzeljagdItem))
+                            {
+                                masterListView.LoadListData(instanceHttpConnection, new MasterListView.ListLoadingData
+                                {
+                                    Funktion = lcd.TargetFunktion,
+                                    KachelId = lcd.KachelId,
+                                    Capiton = lcd.SourceItemData != null ? lcd.SourceItemData.Title : null,
+                                    KachelGuid = lcd.KachelGid,
+                                    ListItems = lcd.SourceItemData,
+                                    SenderItem = lcd.SenderItem
+                                });
+                            }
+                            else
+                            {
+                                masterListView.LoadListData(instanceHttpConnection, new MasterListView.ListLoadingData
+                                {
+                                    Funktion = lcd.TargetFunktion,
+                                    KachelId = lcd.KachelId,
+                                    KachelGuid = lcd.KachelGid,
+                                    Capiton = lcd.SourceItemData != null ? lcd.SourceItemData.Title : null,
+                                    TypoId = lcd.TypId > 0 ? lcd.TypId : 0,
+                                    ShowAdditionalFilter = lcd.ShowAdditionalFilter,
+                                    ListItems = lcd.SourceItemData,
+                                    SenderItem = lcd.SenderItem
+                                });
+                            }
+                        }
+                        else if (masterDetailView != null)
+                        {
+                            busyShown = true;
+                            masterDetailView.GoBack += delegate (object ssender, ViewContainer.GoBackEventArgs _e)
+                            {
+                                Menu.Focus();
+                                if (_e.IsLogin2FA)
+                                {
+                                    userAuthentificationDetailView uphv = null;
+                                    uphv = new userAuthentificationDetailView(busyIndicator, true);
+                                    uphv.OnGemeindeSwitch += new userAuthentificationDetailView.SwitchGemeinde(LoginDetailView_OnGemeindeSwitch);
+                                    uphv.Username = _e.CredUsername;
+                                    uphv.salt = _e.CredSalt;
+                                    uphv.passhash = _e.CredPswHash;
+                                    uphv.Preselected2FAMethodId = _e.Preselected2FAMethodId;
+                                    uphv.Preselected2FAMethodGnr = _e.Preselected2FAMethodGnr;
+
+                                    lcd = new LoadContentEventArgs();
+                                    lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.userAuthentification;
+
+                                    nextViewContainer = getGenericInnerContentPage(AppResourceTexts.hdrLogin2FASelection, AppResourceTexts.hdrLogin2FASelection, uphv, false);
+                                }
+                                else
+                                {
+                                    MainPage_SwitchContent(ssender, lcd);
+                                }
+                            };
+                            masterDetailView.ContentLoaded += delegate (ViewContainer _s, ContentLoadedEventArgs _e)
+                            {
+                                if (_s.GetType() == typeof(FavoritenView) || _s.GetType() == typeof(userAuthentificationDetailView))
+                                    Content.Focus();
+                                else
+                                    Menu.Focus();
+                            };
+
+                            keepMenuOnStack = lcd.SourceItemData is menuItem
+                                        || masterDetailView is anfrageDetailView
+                                        || masterDetailView is nachrichtencenterView
+                                        || masterDetailView is pushListView
+                                        || masterDetailView is strassenSearchView
+                                        || (masterDetailView is poiDetailView && lcd.Schnitzeljagd)
+                                        || masterDetailView is schnitzeljagdDetailView;
+
+                            if (settingLayout.ParkPosition != MainPageViewContainer.ViewParking.Right || masterDetailView is nachrichtencenterView || masterDetailView is pushListView || masterDetailView is strassenSearchView)
+                            {
+                                if (viewContainers.Any(m => m.Content is FavoritenView) && masterDetailView is nachrichtencenterView)
+                                    keepMenuOnStack = true;
+                                else
+                                    keepMenuOnStack = false;
+                            }
+
+                            if (masterDetailView is qrScanBonusView)
+                            {
+                                if (viewContainers.Any(m => m.Content is FavoritenView) && masterDetailView is qrScanBonusView)
+                                    keepMenuOnStack = true;
+                                else
+                                    keepMenuOnStack = false;
+                            }
+
+                            if (!Tools.IsTalberexWorld)
+                                masterDetailView.BindingContext = Tools.instanceConfig;
+
+                            if (masterDetailView is faqDetailView)
+                            {
+                                nextViewContainer = getGenericInnerContentPage(null, "FAQ", masterDetailView, false);
+                            }
+                            else
+                            {
+
+                                var viewContainer = new MainPageViewContainer { ViewStackClearParents = keepMenuOnStack, Content = masterDetailView, ContentType = MainPageViewContainer.ViewContentType.Content, ParkPosition = MainPageViewContainer.ViewParking.Right };
+                                nextViewContainer = viewContainer;
+                                addViewContainer(viewContainer);
+                            }
+
+                            if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.anfrageDetail || lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.anfrageErweitertDetail)
+                            {
+                                anfrageDetailView.AnfrageDetailLoadingData context = new anfrageDetailView.AnfrageDetailLoadingData();
+                                if (lcd.SourceItemData is App.AppStartParameter)
+                                {
+                                    context.DetailOnr = ((App.AppStartParameter)lcd.SourceItemData).onrAsInt;
+                                    context.DetailOnrGnr = ((App.AppStartParameter)lcd.SourceItemData).onrGnrAsInt;
+                                }
+                                else if (lcd.SourceItemData is anfrageItem)
+                                {
+                                    context.DetailOnr = ((anfrageItem)lcd.SourceItemData).onrAsInt;
+                                    context.DetailOnrGnr = ((anfrageItem)lcd.SourceItemData).onrGnrAsInt;
+                                }
+                                else if (lcd.SourceItemData is menuItem)
+                                {
+                                    context.TypoId = ((menuItem)lcd.SourceItemData).TypoOnr;
+                                }
+
+                                context.SourceItem = lcd.SourceItemData;
+                                context.erweiterteAnfrage = Tools.instanceConfig.HatBuergermeldung && context.ManualAddresse;
+                                context.adresseRequired = Tools.instanceConfig.AnfrageAdresseRequired && context.ManualAddresse;
+                                context.latitude = Tools.instanceConfig.Latitude;
+                                context.longitude = Tools.instanceConfig.Longitude;
+                                masterDetailView.LoadDetailData(instanceHttpConnection, context);
+                            }
+                            else if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.poiDetail && lcd.SourceItemData is App.AppStartParameter)
+                            {
+                                masterDetailView.LoadDetailData(instanceHttpConnection, new MasterDetailView.DetailLoadingData
+                                {
+                                    SourceItem = new poiItem
+                                    {
+                                        onr = ((App.AppStartParameter)lcd.SourceItemData).onrAsInt.ToString(),
+                                        onrgnr = ((App.AppStartParameter)lcd.SourceItemData).onrGnrAsInt.ToString()
+                                    },
+                                    Funktion = lcd.TargetFunktion,
+                                    Schnitzeljagd = lcd.Schnitzeljagd,
+                                    SenderOnr = lcd.SenderOnr
+                                });
+                            }
+                            else if (lcd.SourceItemData != null && (lcd.SourceItemData is lebenlageItem))
+                            {
+                                masterDetailView.LoadDetailData(instanceHttpConnection, new MasterDetailView.DetailLoadingData
+                                {
+                                    SourceItem = lcd.SourceItemData,
+                                    DetailOnr = lcd.SourceItemData.onrAsInt,
+                                    LebenslageTypId = lcd.LebenslageTypId,
+                                    LebenslagePageLk = lcd.LebenslagePageLk,
+                                    LebenslagePageContentId = lcd.LebenslagePageContentId,
+                                    SenderItem = lcd.SenderItem
+                                });
+                            }
+                            else if (lcd.SourceItemData != null && (lcd.SourceItemData is notdienstItem))
+                            {
+                                masterDetailView.LoadDetailData(instanceHttpConnection, new MasterDetailView.DetailLoadingData
+                                {
+                                    SourceItem = lcd.SourceItemData,
+                                    SenderItem = lcd.SenderItem
+                                });
+                            }
+                            else if ((lcd.SourceItemData != null && (
+                                lcd.SourceItemData is immobilieListItem || lcd.SourceItemData is jobListItem ||
+                                lcd.SourceItemData is fundamtItem)))
+                            {
+                                masterDetailView.LoadDetailData(instanceHttpConnection, new MasterDetailView.DetailLoadingData
+                                {
+                                    Funktion = lcd.TargetFunktion,
+                                    SourceItem = lcd.SourceItemData,
+                                    DetailOnr = lcd.SourceItemData != null ? lcd.SourceItemData.onrAsInt : int.MinValue,
+                                    SenderItem = lcd.SenderItem
+                                });
+                            }
+                            else if (lcd.SourceItemData != null && (lcd.SourceItemData is fuehrungspersonItem))
+                            {
+                                masterDetailView.LoadDetailData(instanceHttpConnection, new MasterDetailView.DetailLoadingData
+                                {
+                                    DetailOnr = ((fuehrungspersonItem)lcd.SourceItemData).Person.First().onrAsInt,
+                                    DetailOnrGnr = lcd.SourceItemData.onrGnrAsInt,
+                                    Funktion = lcd.TargetFunktion,
+                                    KachelPosition = lcd.KachelPosition,
+                                    SenderItem = lcd.SenderItem
+                                });
+                            }
+                            else if (lcd.SourceItemData != null && lcd.SourceItemData is kalenderItem)
+                            {
+                                masterDetailView.LoadDetailData(instanceHttpConnection, new MasterDetailView.DetailLoadingData
+                                {
+                                    SourceItem = lcd.SourceItemData,
+                                    DetailOnr = ((kalenderItem)lcd.SourceItemData).objektlink > 0 ? ((kalenderItem)lcd.SourceItemData).objektlink : lcd.SourceItemData.onrAsInt,
+                                    KalenderTyp = ((kalenderItem)lcd.SourceItemData).typid.ToString(),
+                                    DetailOnrGnr = lcd.SourceItemData.onrGnrAsInt,
+                                    Funktion = lcd.TargetFunktion,
+                                    HnrId = lcd.HnrId,
+                                    SenderItem = lcd.SenderItem
+                                });
+                            }
+                            else if (lcd.SourceItemData != null && lcd.SourceItemData is routesListListItem)
+                            {
+                                masterDetailView.LoadDetailData(instanceHttpConnection, new MasterDetailView.DetailLoadingData
+                                {
+                                    DetailOnr = lcd.SourceItemData.onrAsInt,
+                                    DetailOnrGnr = lcd.SourceItemData.onrGnrAsInt,
+                                    Funktion = lcd.TargetFunktion,
+                                    SourceItem = lcd.SourceItemData,
+                                    ShowAdditionalFilter = lcd.ShowAdditionalFilter,
+                                    SenderItem = lcd.SenderItem
+                                });
+                            }
+                            else if (lcd.SourceItemData != null && lcd.SourceItemData is poiKat)
+                            {
+                                masterDetailView.LoadDetailData(instanceHttpConnection, new MasterDetailView.DetailLoadingData
+                                {
+                                    SourceItem = lcd.SourceItemData,
+                                    Funktion = lcd.TargetFunktion,
+                                    ShowAdditionalFilter = lcd.ShowAdditionalFilter,
+                                    SenderItem = lcd.SenderItem
+                                });
+                            }
+                            else if (lcd.SourceItemData != null && lcd.SourceItemData is poiItem)
+                            {
+                                masterDetailView.LoadDetailData(instanceHttpConnection, new MasterDetailView.DetailLoadingData
+                                {
+                                    SourceItem = lcd.SourceItemData,
+                                    DetailOnr = ((poiItem)lcd.SourceItemData).querverweis,
+                                    DetailOnrGnr = lcd.SourceItemData.onrGnrAsInt,
+                                    Funktion = lcd.TargetFunktion,
+                                    ShowAdditionalFilter = lcd.ShowAdditionalFilter,
+                                    Schnitzeljagd = lcd.Schnitzeljagd,
+                                    SenderOnr = lcd.SenderOnr,
+                                    SenderItem = lcd.SenderItem
+                                });
+                            }
+                            else if (lcd.SourceItemData != null && lcd.SourceItemData is menuItem)
+                            {
+                                masterDetailView.LoadDetailData(instanceHttpConnection, new MasterDetailView.DetailLoadingData
+                                {
+                                    DetailOnr = ((menuItem)lcd.SourceItemData).DetailOnr,
+                                    Funktion = lcd.TargetFunktion,
+                                    SourceItem = lcd.SourceItemData,
+                                    KachelPosition = ((menuItem)lcd.SourceItemData).Position,
+                                    SenderItem = lcd.SenderItem
+                                });
+
+                            }
+                            else
+                            {
+                                masterDetailView.LoadDetailData(instanceHttpConnection, new MasterDetailView.DetailLoadingData
+                                {
+                                    DetailOnr = lcd.SourceItemData != null ? lcd.SourceItemData.onrAsInt : 0,
+                                    DetailOnrGnr = lcd.SourceItemData != null ? lcd.SourceItemData.onrGnrAsInt : 0,
+                                    Funktion = lcd.TargetFunktion,
+                                    SourceItem = lcd.SourceItemData,
+                                    KachelPosition = lcd.KachelPosition,
+                                    KachelGuid = lcd.KachelGid,
+                                    HnrId = lcd.HnrId,
+                                    LebenslagePageLk = lcd.LebenslagePageLk,
+                                    LebenslagePageContentId = lcd.LebenslagePageContentId,
+                                    ProviderId = lcd.ProviderId,
+                                    PCardId = lcd.PCardId,
+                                    SenderItem = lcd.SenderItem
+                                });
+                            }
+                        }
+                    }
+                }
+
+                if (bclcd != null && instanceHttpConnection != null)
+                {
+                    if (bclcd.Url != null && !bclcd.Url.Contains("&gnr="))
+                        bclcd.Url += "&gnr=" + Tools.instanceConfig.Gnr;
+
+                    App.AppStartParameter param = Tools.GetStartParameter(bclcd.Url);
+                    param.onr = param.Onr.ToString();
+                    param.onrgnr = param.OnrGnr.ToString();
+
+                    if (param.Funktion == ZenteRoHttpConnection.ZenteRoFunktion.unbekannt)
+                    {
+                        MainPage_OnGemeindeSwitch(param.Gnr, FavoritenView.GemeindeSwitchMode.LoadGemeindeWithoutWelcome, null, param);
+                    }
+                    else
+                    {
+                        if (param.Gnr > 0 && instanceHttpConnection != null)
+                        {
+                            if (instanceHttpConnection.Gnr != param.Gnr || param.Worlds != (int)Tools.eWorlds)
+                            {
+                                bool worldChanged = false;
+                                if (param.Worlds != (int)Tools.eWorlds)
+                                {
+                                    worldChanged = true;
+                                    Tools.eWorlds = (Tools.Worlds)param.Worlds;
+                                    cleanViewContainer(false);
+                                    instanceHttpConnection = null;
+                                }
+
+                                param.onrgnr = param.OnrGnr.ToString();
+                                Device.BeginInvokeOnMainThread(() =>
+                                {
+                                    busyIndicator.setLoading(true);
+                                });
+                                MainPage_OnGemeindeSwitch(param.Gnr, worldChanged ? FavoritenView.GemeindeSwitchMode.LoadGemeindeWithoutWelcome : FavoritenView.GemeindeSwitchMode.PreviewDefault, () =>
+                                {
+                                    busyIndicator.setLoading(false);
+                                }, param);
+                                return;
+                            }
+                        }
+
+                        MainPage_SwitchContent(sender, new LoadContentEventArgs
+                        {
+                            Target = LoadContentEventArgs.SwitchTarget.GenericView,
+                            TargetFunktion = param.Funktion,
+                            SourceItemData = param,
+                            TypId = param.Typ,
+                            KachelGid = param.KachelGid,
+                            Schnitzeljagd = param.Schnitzeljagd,
+                            SenderOnr = param.SenderOnr,
+                            LebenslagePageContentId = param.ContentId,
+                            LebenslagePageLk = param.Lk,
+                            ProviderId = param.ProviderId,
+                            PCardId = param.PCardId
+                        });
+                    }
+                    return;
+                }
+            }
+            finally
+            {
+                if (!busyShown)
+                    busyIndicator.setLoading(false);
+            }
+        }
+    }
+}

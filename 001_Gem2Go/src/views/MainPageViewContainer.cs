@@ -1,0 +1,179 @@
+using System;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace Gem2Go.views
+{
+    public class MainPageViewContainer : ContentView
+    {
+
+        public bool RemoveAccessibility
+        {
+            set { SetValue(RemoveAccessibilityProperty, value); }
+            get { return (bool)GetValue(RemoveAccessibilityProperty); }
+        }
+
+        public static readonly BindableProperty RemoveAccessibilityProperty = BindableProperty.Create(
+                propertyName: "RemoveAccessibility",
+                returnType: typeof(bool),
+                declaringType: typeof(MainPageViewContainer),
+                defaultValue: false,
+                defaultBindingMode: BindingMode.OneWay);
+
+
+
+        public MainPageViewContainer() : base()
+        {
+            this.SetBinding(BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>("ColorWhite"));
+        }
+
+        public bool ViewStackClearParents { get; set; }
+
+        public enum ViewContentType
+        {
+            Unspecified,
+            MainLayout,
+            InnerLayout, FavoritenLayout, GemeindeStart, Menu, Content, Foto, Settings
+        }
+
+        public ViewContentType ContentType { get; set; }
+
+        public enum ViewParking
+        {
+            Visible,
+            Right,
+            Left
+        }
+
+        public ViewParking ParkPosition { get; set; }
+
+        protected override void LayoutChildren(double x, double y, double width, double height)
+        {
+            if (ParkPosition != ViewParking.Visible)
+            {
+                TranslationX = (ParkPosition == ViewParking.Left ? -1 : 1) * LayoutSettings.appContainerWidthCurrent;
+                TranslationY = LayoutSettings.appContainerOutOfBounds;
+            }
+            base.LayoutChildren(x, y, width, height);
+        }
+
+        public new View Content
+        {
+            get
+            {
+                return base.Content;
+            }
+            set
+            {
+                if (this.Content == null && value is ViewContainer)
+                {//add eventhandler once
+                    ((ViewContainer)value).ContentLoaded += MainViewViewContainer_ContentLoaded;
+                }
+                base.Content = value;
+            }
+        }
+
+        private void MainViewViewContainer_ContentLoaded(object sender, EventArgs e)
+        {
+            viewMove(ViewParking.Visible);
+        }
+
+        public Task<bool> viewMove(ViewParking destination, bool animate = true, bool hide = true)
+        {
+            Task<bool> sumTask = null;
+            var disableAnimation = true;
+
+            if (disableAnimation)
+            {
+                sumTask = DelayTaskAsync(animate ? 0 : 0);
+            }
+
+            switch (destination)
+            {
+                case ViewParking.Right:
+
+                    if (disableAnimation)
+                    {
+                        TranslationX = LayoutSettings.appContainerWidthCurrent;
+                        TranslationY = LayoutSettings.appContainerOutOfBounds;
+                    }
+                    else
+                        sumTask = this.TranslateTo(LayoutSettings.appContainerWidthCurrent, 0, animate ? (uint)250 : (uint)0);
+
+                    break;
+
+                case ViewParking.Left:
+
+                    if (disableAnimation)
+                    {
+                        TranslationX = -LayoutSettings.appContainerWidthCurrent;
+                        TranslationY = LayoutSettings.appContainerOutOfBounds;
+                    }
+                    else
+                        sumTask = this.TranslateTo(-LayoutSettings.appContainerWidthCurrent, 0, animate ? (uint)250 : (uint)0);
+
+                    break;
+
+                case ViewParking.Visible:
+
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        if (hide)
+                            this.IsVisible = true;
+                    });
+
+                    if (disableAnimation)
+                    {
+                        TranslationY = 0;
+                        TranslationX = 0;
+                    }
+                    else
+                    {
+                        TranslationY = 0;
+                        sumTask = this.TranslateTo(0, 0, animate ? (uint)250 : (uint)0);
+                    }
+                    break;
+                default:
+                    if (disableAnimation)
+                    {
+                        TranslationY = 0;
+                        TranslationX = 0;
+                    }
+                    else
+                    {
+                        TranslationY = 0;
+                        sumTask = this.TranslateTo(0, 0, animate ? (uint)250 : (uint)0);
+                    }
+                    break;
+            }
+
+            if (destination != ViewParking.Visible && hide)
+                //hide complete and accelerate vie performance
+                sumTask = sumTask.ContinueWith((t) =>
+                    {
+                        Device.BeginInvokeOnMainThread(() =>
+                    {
+                        this.IsVisible = false;
+                        this.TranslationY = LayoutSettings.appContainerOutOfBounds;
+                    });
+                        return t.Result;
+                    });
+
+            ParkPosition = destination;
+
+            if (ParkPosition == ViewParking.Visible && Content is ViewContainer)
+                ((ViewContainer)Content).RestoreBarButtons();
+
+            return sumTask;
+        }
+
+        public async Task<bool> DelayTaskAsync(int milliSeconds)
+        {
+            await Task.Delay(milliSeconds);
+
+            return true;
+        }
+    }
+
+}

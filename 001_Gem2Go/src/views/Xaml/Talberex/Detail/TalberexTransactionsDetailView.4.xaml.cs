@@ -1,0 +1,11 @@
+using Gem2Go.Contracts.Extensions;
+using Gem2Go.ViewModels.Base.Views;
+using Xamarin.Forms.Xaml;
+
+namespace Gem2Go.views.Xaml.Talberex.Detail
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class TalberexTransactionsDetailView : MasterDetailView
+    {
+    }
+}

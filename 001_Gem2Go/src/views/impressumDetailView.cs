@@ -1,0 +1,12 @@
+using Gem2Go.helper;
+using Xamarin.Forms;
+
+namespace Gem2Go.views
+{
+    public partial class impressumDetailView : MasterDetailView
+    {
+        public impressumDetailView()
+        {
+        }
+    }
+}

@@ -1,0 +1,2005 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Runtime.Serialization.Json;
+using System.Text;
+using System.Threading.Tasks;
+using zentero.data.json;
+using zentero.data.sql;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Encodings;
+using Org.BouncyCastle.Crypto.Engines;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
+
+namespace zentero.data
+{
+    public class ZenteRoHttpConnection : HttpRequest
+    {
+        public static string IfDevice = "default";
+        public static string PkgAppName = "zentero";
+        public static string AppUniqueDeviceId = null;
+        public static string AppDeviceId = null;
+        public static PushHub AppPushHubId = PushHub.ZenteRo; 
+        public static PushPlatform AppPushPlatform = PushPlatform.WNS;
+        public static bool isPlayServiceAvailable = true;
+        public static bool IsHuaweiMobileServicesAvailable = false;
+        public static string manufactor = "";
+        public static int AndroidApi = int.MinValue;
+        public static string PushGid = null;
+
+        public static string  IfVersion
+        {
+            get
+            {
+                return "460";
+            }
+        }
+        public static int IfVersionId
+        {
+            get
+            {
+                int iRet = 0;
+                if (int.TryParse(IfVersion, out iRet))
+                {
+                    return iRet;
+                }
+                return 0;
+            }
+        }
+
+        public static DateTime TokenValidUntil { get; private set; }
+        public static string IfCode { get; private set; }
+        /// <summary>
+        /// Unique Id of gemeinde, set to 0 for zentero app (mobapp)
+        /// </summary>
+        public int Gnr { get; set; }
+        /// <summary>
+        /// sprachId, is set on class initialization
+        /// </summary>
+        public int SprachId { get; private set; }
+        /// <summary>
+        /// web session id, should be available after login
+        /// </summary>
+        public string SessionId { get; set; }
+        /// <summary>
+        /// online user id, is set on login
+        /// </summary>
+        public int UserOnr { get; set; }
+        /// <summary>
+        /// is frontend user
+        /// </summary>
+        public bool HasRole { get; set; }
+        public int PlayerOnr { get; private set; }
+       
+        /// <summary>
+        /// Unique Id of gemeinde, which differs from Gnr after OrtsplanKarte was called (ortsplankarte is predefined with gnr=0)
+        /// </summary>
+        public int OnrGnr { get; set; }
+        public static string UserAgent = null;
+        public int BonusStatusTypId { get; set; }
+        public bool IsValidToEditBonussystem { get; set; }
+        public eBonusweltUserStatus BonusweltUserStatus
+        {
+            get
+            {
+                switch (BonusStatusTypId)
+                {
+                    case 3900:
+                    case 3902:
+                        return eBonusweltUserStatus.VALID;
+                    case 3903:
+                        return eBonusweltUserStatus.BLOCKED;
+                    default:
+                        return eBonusweltUserStatus.INVALID;
+                }
+            }
+        }
+        private static string IfPK_e
+        {
+            get
+            {
+                return "AQAB";
+            }
+        }
+
+        private static string IfPK_m
+        {
+            get
+            {
+                return "tvfXdKDr0DKE5/GY+JssV8Jg2Bg1SE1UENjo7x/FwvJJv2U0/orZ95vhPI9K2YPibdXVUPZ3uDeEGQk8e06IZd+aclLUuscJ8I+xNmyIsqWTFcKyOephH/CnKx9s++xmr5V+NWb3nQf90UTjUFVsvJzmBgMaWEHc1yDrAxvHtUk=";
+            }
+        }
+
+        /// <summary>
+        /// rsa cipher initialized with the public key
+        /// </summary>
+        IAsymmetricBlockCipher rsaEngine;
+
+        public ZenteRoHttpConnection(int gnr, int sprachId, string domain, bool initOnlyClass = false)
+        { 
+            BaseUrl = "https://io-secure.service.example/mobileapp/";
+            this.Gnr = gnr;
+            if (!string.IsNullOrWhiteSpace(domain) && domain.StartsWith("https"))
+            {
+                BaseUrl = domain + "system/mobileapp/";
+            }
+            if (!initOnlyClass)
+            {
+                this.SprachId = sprachId;
+
+                if (string.IsNullOrEmpty(IfCode))
+                {
+                    TokenValidUntil = DateTime.MinValue;
+                }
+
+                try
+                {
+                    //load saved push session id                   
+                    PushGid = SqlDatabase.getSetting<string>(0, userSetting.SettingType.PushGid);
+                    //load saved playeronr
+                    PlayerOnr = SqlDatabase.getSetting<int>(0, userSetting.SettingType.KioskPlayerOnr);
+                    if (PlayerOnr > 0)
+                    {
+                        ExtendedKioskCacheTimeMinutes = 90;
+                    }
+
+                    if (!string.IsNullOrWhiteSpace(domain) && SqlDatabase.getSetting<bool>(0, userSetting.SettingType.UseTestserverUrl))
+                    {
+                        domain = "https://test.service.example/";
+                        BaseUrl = domain + "system/mobileapp/";
+                    }
+                    
+                    //load saved user informations
+                    userLoging user = SqlDatabase.userLoginGet(gnr);
+                    if (user != null && !string.IsNullOrEmpty(user.SessionId))
+                    {
+                        this.SessionId = user.SessionId;
+                        this.UserOnr = user.BenutzerOnr;
+                        this.BonusStatusTypId = user.BonusStatusTypId;
+                        this.IsValidToEditBonussystem = user.IsValidToEditBonussystem;
+                    }
+
+                    HttpRequest.EnableOfflineMode = SqlDatabase.getSetting<bool>(0, userSetting.SettingType.EnableOfflineMode, false);
+                    
+                    HttpRequest.EnableCaching = SqlDatabase.getSetting<bool>(0, userSetting.SettingType.EnableCaching, true);                
+                }
+                catch (Exception)
+                {
+                                
+                }
+
+                byte[] bE = Convert.FromBase64String(IfPK_e);
+                byte[] pM = Convert.FromBase64String(IfPK_m);
+                byte[] pMTmp = new byte[pM.Length + 1];
+                pMTmp[0] = 0;
+                Array.Copy(pM, 0, pMTmp, 1, pM.Length);
+
+                BigInteger bi = new BigInteger(bE);
+                BigInteger bim = new BigInteger(pMTmp);
+
+                rsaEngine = new Pkcs1Encoding(new RsaEngine());
+                RsaKeyParameters parms = new RsaKeyParameters(false, bim, bi);
+
+                rsaEngine.Init(true, parms);             
+            }
+        }
+
+        /// <summary>
+        /// check if token is expired and renew it
+        /// </summary>
+        async Task VerifyAccessToken()
+        {
+            if (IfDevice == null)
+            {
+                throw new Exception("-- device not set!");
+            }
+            if (DateTime.Now >= TokenValidUntil && Xamarin.Essentials.Connectivity.NetworkAccess != Xamarin.Essentials.NetworkAccess.None)
+            {
+                List<KeyValuePair<string, string>> param = new List<KeyValuePair<string, string>>();
+                param.Add(new KeyValuePair<string, string>("version", IfVersion));
+                param.Add(new KeyValuePair<string, string>("device", IfDevice));
+                param.Add(new KeyValuePair<string, string>("ts", DateTime.Now.ToString("s")));
+
+                try
+                {
+                    var result = await getJson<json.jsonGenerateAccess>("generateAccess.axd", param, false, 0);
+                    if (result == null || result.Count != 1)
+                    {
+                        throw new Exception("-- no token received");
+                    }
+                    
+                    byte[] bin = Encoding.UTF8.GetBytes(result[0].query.ToString());
+                    IfCode = Convert.ToBase64String(rsaEngine.ProcessBlock(bin, 0, bin.Length));
+                    TokenValidUntil = DateTime.Now.AddMinutes(10);
+                }
+                catch(Exception)
+                {
+                    IfCode = null;
+                    TokenValidUntil = DateTime.MinValue;
+                }
+            }
+        }
+
+        public async Task<List<json.jsonGemeindeListItem>> getGemeindeList(int blnr = 0)
+        {
+            List<KeyValuePair<string, string>> param = new List<KeyValuePair<string, string>>();
+            if (blnr != 0)
+            {
+                param.Add(new KeyValuePair<string, string>("blnr", blnr.ToString()));
+            }
+            return await getDataList<jsonGemeindeListItem>(false, Gnr > 0 ? "gemeindelistforshell" : "gemeindelist", param.ToArray());
+        }
+
+        public async Task<bool> isGemeindeListModified(long lastmodified, int blnr = 0)
+        {
+            List<KeyValuePair<string, string>> param = new List<KeyValuePair<string, string>>();
+            param.Add(new KeyValuePair<string, string>("lastmodified", lastmodified.ToString()));
+            if (blnr != 0)
+            {
+                param.Add(new KeyValuePair<string, string>("blnr", blnr.ToString()));
+            }
+
+            var result = await getDataList<jsonStatusResponse>(false, Gnr > 0 ? "gemeindelistforshellstatus" : "gemeindeliststatus", param.ToArray());
+            return isSetDataSuccess(result);
+        }
+
+        List<KeyValuePair<string, string>> getCommonParameter(bool instanceGnr = false)
+        {
+            List<KeyValuePair<string, string>> param = new List<KeyValuePair<string, string>>();
+            param.Add(new KeyValuePair<string, string>("version", IfVersion));
+            param.Add(new KeyValuePair<string, string>("device", IfDevice));
+            param.Add(new KeyValuePair<string, string>("sprachid", this.SprachId.ToString()));
+            if (!string.IsNullOrEmpty(this.SessionId))
+            {
+                param.Add(new KeyValuePair<string, string>("sessionid", this.SessionId));
+            }
+            param.Add(new KeyValuePair<string, string>("gnr", !instanceGnr && OnrGnr > 0 ? OnrGnr.ToString() : Gnr.ToString()));
+            param.Add(new KeyValuePair<string, string>("hubid", ((int)AppPushHubId).ToString()));
+            if (PlayerOnr > 0)
+            {
+                param.Add(new KeyValuePair<string, string>("playeronr", PlayerOnr.ToString()));
+            }
+            return param;
+        }
+
+        bool isSetDataSuccess(List<jsonStatusResponse> res)
+        {
+            if(res == null || res.Count == 0)
+            {
+                return false;
+            }
+            return res[0].status == 0;
+        }
+
+        #region get data
+
+        /// <summary>
+        /// http request for getData.axd
+        /// </summary>
+        /// <typeparam name="T">target objekt type</typeparam>
+        /// <param name="cmd">zentero javascript function</param>
+        /// <param name="parms">add post-parameter</param>
+        /// <returns>list of T</returns>
+        public async Task<List<T>> getDataList<T>(string cmd, params KeyValuePair<string, string>[] parms) where T : jsonDataItem
+        {
+            await VerifyAccessToken();
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", cmd));
+            if (parms != null)
+            {
+                param.AddRange(parms);
+            }
+            var list = await getJson<T>("getData.axd", param, IfCode == null, 0);
+            if (!HttpRequest.EnableOfflineMode && (!HttpRequest.EnableCaching || Xamarin.Essentials.Connectivity.NetworkAccess != Xamarin.Essentials.NetworkAccess.None))
+            {
+                if ((list == null || !list.Any()) && DateTime.Now >= TokenValidUntil && Xamarin.Essentials.Connectivity.NetworkAccess != Xamarin.Essentials.NetworkAccess.None)
+                {
+                    //token was not valid
+                    return await getDataListWithErrors<T>(cmd, 1, parms);
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// http request for getData.axd
+        /// </summary>
+        /// <typeparam name="T">target objekt type</typeparam>
+        /// <param name="cmd">zentero javascript function</param>
+        /// <param name="parms">add post-parameter</param>
+        /// <returns>list of T</returns>
+        private async Task<List<T>> getDataListWithErrors<T>(string cmd, int errors = 1, params KeyValuePair<string, string>[] parms) where T : jsonDataItem
+        {
+            await Task.Delay(500);
+            await VerifyAccessToken();
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", cmd));
+            if (parms != null)
+            {
+                param.AddRange(parms);
+            }
+            var list = await getJson<T>("getData.axd", param, IfCode == null, 0);
+
+            if (errors < 3 && !HttpRequest.EnableOfflineMode && (!HttpRequest.EnableCaching || Xamarin.Essentials.Connectivity.NetworkAccess != Xamarin.Essentials.NetworkAccess.None))
+            {
+                if ((list == null || !list.Any()) && DateTime.Now >= TokenValidUntil && Xamarin.Essentials.Connectivity.NetworkAccess != Xamarin.Essentials.NetworkAccess.None)
+                {
+                    //token was not valid
+                    return await getDataListWithErrors<T>(cmd, ++errors, parms);
+                }
+            }
+            return list;
+        }
+
+        public async Task<T> getRouteList<T>(string url) where T : jsonDataItem
+        {
+            return await getRouteJson<T>(url, 0);
+        }
+
+        public async Task<Stream> getStreamFromUrl(string url)
+        {
+            return await getStream(url, false);
+        }
+
+        /// <summary>
+        /// http request for getData.axd
+        /// </summary>
+        /// <typeparam name="T">target objekt type</typeparam>
+        /// <param name="cmd">zentero javascript function</param>
+        /// <param name="parms">add post-parameter</param>
+        /// <returns>list of T</returns>
+        public async Task<List<T>> getDataList<T>(bool verifyAccessToken, string cmd, params KeyValuePair<string, string>[] parms) where T : jsonDataItem
+        {
+            if (verifyAccessToken)
+            {
+                await VerifyAccessToken();
+            }
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", cmd));
+            if (parms != null)
+            {
+                param.AddRange(parms);
+            }
+            return await getJson<T>("getData.axd", param, false, 0);
+        }
+
+        /// <summary>
+        /// http request for getData.axd where kachel group item is provided
+        /// </summary>
+        /// <typeparam name="T">target objekt type</typeparam>
+        /// <param name="ki">kachel group item</param>
+        /// <returns>list of T</returns>
+        public async Task<List<T>> getDataList<T>(jsonGmdKonfig.KachelGruppeItem ki) where T : jsonDataItem
+        {
+            //verify AccessToken
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = new List<KeyValuePair<string, string>>();
+            param.Add(new KeyValuePair<string, string>("position", ki.position.ToString()));
+            param.Add(new KeyValuePair<string, string>("kachelgid", ki.kachelgid));
+            if (ki.gelbeseite_typid > 0)
+            {
+                param.Add(new KeyValuePair<string, string>("typ", ki.gelbeseite_typid.ToString()));
+            }
+
+            return await getDataList<T>(ki.getFunktion.ToString(), param.ToArray());
+        }
+
+        /// <summary>
+        /// get element of specific onr and onr_gnr
+        /// </summary>
+        public async Task<T> getData<T>(int onr, ZenteRoFunktion function, params KeyValuePair<string, string>[] parms) where T : jsonDataItem
+        {
+            //verify AccessToken
+            await VerifyAccessToken();
+
+            //prepare params
+            List<KeyValuePair<string, string>> param = new List<KeyValuePair<string, string>>();            
+            param.Add(new KeyValuePair<string, string>("detailonr", onr.ToString()));
+            if (parms != null)
+            {
+                param.AddRange(parms);
+            }
+
+            List<T> list = await getDataList<T>(function.ToString(), param.ToArray());
+            if (list == null || list.Count == 0)
+            {
+                return null;
+            }
+            else
+            {
+                return list[0];
+            }
+        }
+
+        #endregion
+
+        #region user handling
+
+        public async Task<List<jsonStatusResponse>> registerUser(String userName, String password, String email, int anrede, string vtitel, string vname, string nname, string htitel, string plz, string ort, string strasse, string hnr, string mobil, string web, int agbId, string userAgent)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            if (agbId > 0)
+            {
+                param.Add(new KeyValuePair<string, string>("agbid", agbId.ToString()));
+            }
+            param.Add(new KeyValuePair<string, string>("cmd", "registeruser-json"));
+
+            var itemValues = new List<JsonKeyValuePair>();            
+            itemValues.Add(new JsonKeyValuePair("deviceId", AppUniqueDeviceId ?? AppDeviceId));
+            itemValues.Add(new JsonKeyValuePair("username", userName));
+            itemValues.Add(new JsonKeyValuePair("password", password));
+            itemValues.Add(new JsonKeyValuePair("email", email));
+            itemValues.Add(new JsonKeyValuePair("anrede", anrede.ToString()));
+            itemValues.Add(new JsonKeyValuePair("vtitel", vtitel));
+            itemValues.Add(new JsonKeyValuePair("vname", vname));
+            itemValues.Add(new JsonKeyValuePair("nname", nname));
+            itemValues.Add(new JsonKeyValuePair("htitel", htitel));
+            itemValues.Add(new JsonKeyValuePair("plz", plz));
+            itemValues.Add(new JsonKeyValuePair("ort", ort));
+            itemValues.Add(new JsonKeyValuePair("strasse", strasse));
+            itemValues.Add(new JsonKeyValuePair("hnr", hnr));
+            itemValues.Add(new JsonKeyValuePair("tel", ""));
+            itemValues.Add(new JsonKeyValuePair("mobil", mobil));
+            itemValues.Add(new JsonKeyValuePair("fax", ""));
+            itemValues.Add(new JsonKeyValuePair("web", web));
+            itemValues.Add(new JsonKeyValuePair("appName", PkgAppName));
+            itemValues.Add(new JsonKeyValuePair("useragent", userAgent));
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return null;
+                }
+
+                return list;
+            }
+        }
+
+        public async Task<List<jsonStatusResponse>> updateUser(int anrede, string vtitel, string vname, string nname, string htitel, string plz, string ort, string strasse, string hnr, string mobil, string web)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "updateuser-json"));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("deviceId", AppUniqueDeviceId ?? AppDeviceId));
+            itemValues.Add(new JsonKeyValuePair("anrede", anrede.ToString()));
+            itemValues.Add(new JsonKeyValuePair("vtitel", vtitel));
+            itemValues.Add(new JsonKeyValuePair("vname", vname));
+            itemValues.Add(new JsonKeyValuePair("nname", nname));
+            itemValues.Add(new JsonKeyValuePair("htitel", htitel));
+            itemValues.Add(new JsonKeyValuePair("plz", plz));
+            itemValues.Add(new JsonKeyValuePair("ort", ort));
+            itemValues.Add(new JsonKeyValuePair("strasse", strasse));
+            itemValues.Add(new JsonKeyValuePair("hnr", hnr));
+            itemValues.Add(new JsonKeyValuePair("tel", ""));
+            itemValues.Add(new JsonKeyValuePair("mobil", mobil));
+            itemValues.Add(new JsonKeyValuePair("fax", ""));
+            itemValues.Add(new JsonKeyValuePair("web", web));
+            itemValues.Add(new JsonKeyValuePair("appName", PkgAppName));
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return null;
+                }
+                return list;
+            }
+        }
+
+        public async Task<List<jsonStatusResponse>> updateUserPwd(string userName, string password, bool changeLogin)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "updateuserpwd-json"));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("deviceId", AppUniqueDeviceId ?? AppDeviceId));
+            itemValues.Add(new JsonKeyValuePair("username", userName));
+            itemValues.Add(new JsonKeyValuePair("password", password));
+            itemValues.Add(new JsonKeyValuePair("changelogin", changeLogin.ToString()));
+            itemValues.Add(new JsonKeyValuePair("appName", PkgAppName));
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return null;
+                }
+                return list;
+            }
+        }
+
+        public async Task<List<jsonStatusResponse>> registerHPC(string email, string vname, string nname, string plz, string ort, string strasse, string hnr, string tel, string kundennummer, string geburtsdatum)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "registerhpc-json"));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("email", email));
+            itemValues.Add(new JsonKeyValuePair("vname", vname));
+            itemValues.Add(new JsonKeyValuePair("nname", nname));
+            itemValues.Add(new JsonKeyValuePair("plz", plz));
+            itemValues.Add(new JsonKeyValuePair("ort", ort));
+            itemValues.Add(new JsonKeyValuePair("strasse", strasse));
+            itemValues.Add(new JsonKeyValuePair("hnr", hnr));
+            itemValues.Add(new JsonKeyValuePair("tel", tel));
+            itemValues.Add(new JsonKeyValuePair("kundennummer", kundennummer));
+            itemValues.Add(new JsonKeyValuePair("gebdatum", geburtsdatum));
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return null;
+                }
+                return list;
+            }
+        }
+
+        public async Task<List<jsonStatusResponse>> userForgotPwd(string userName)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "userpwdforgotten-json"));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("deviceId", AppUniqueDeviceId ?? AppDeviceId));
+            itemValues.Add(new JsonKeyValuePair("username", userName));
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return null;
+                }
+                return list;
+            }
+        }
+
+        #endregion
+
+        #region set data
+
+        /// <summary>
+        /// set anfrage
+        /// </summary>
+        /// <param name="dateien">lenth must be identical with dateiNamen</param>
+        /// <param name="dateiNamen">length must be identical with dateien</param>
+        public async Task<int> setAnfrage(string absenderName, string absenderEmail, string absenderTel, string absenderAdresse, string textBetreff, string textAnfrage, double latitude = Double.NaN, double longitude = Double.NaN, Stream[] dateien = null, string[] dateiNamen = null, int anfrageOnr = 0, int antwortOnr = 0, int anfrageTypoOnr = 0)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();  
+            param.Add(new KeyValuePair<string, string>("cmd", "anfrage-json"));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("deviceId", AppUniqueDeviceId ?? AppDeviceId));
+            itemValues.Add(new JsonKeyValuePair("absender", absenderName));
+            itemValues.Add(new JsonKeyValuePair("email", absenderEmail));
+            itemValues.Add(new JsonKeyValuePair("tel", absenderTel));
+            itemValues.Add(new JsonKeyValuePair("adresse", absenderAdresse));
+            itemValues.Add(new JsonKeyValuePair("anfrage", textAnfrage));
+            itemValues.Add(new JsonKeyValuePair("betreff", textBetreff));
+            itemValues.Add(new JsonKeyValuePair("lat", latitude.ToString()));
+            itemValues.Add(new JsonKeyValuePair("lng", longitude.ToString()));
+            itemValues.Add(new JsonKeyValuePair("appName", PkgAppName));
+            if (anfrageOnr > 0)
+            {
+                itemValues.Add(new JsonKeyValuePair("anfrageOnr", anfrageOnr.ToString()));
+            }
+            if (antwortOnr > 0)
+            {
+                itemValues.Add(new JsonKeyValuePair("antwortOnr", antwortOnr.ToString()));
+            }
+            if (anfrageTypoOnr > 0)
+            {
+                itemValues.Add(new JsonKeyValuePair("typoonr", anfrageTypoOnr.ToString()));
+            }
+            if (dateien != null && dateiNamen != null && dateiNamen.Length != 0 && dateiNamen.Length == dateien.Length)
+            {
+                itemValues.Add(new JsonKeyValuePair("files", dateien.Length.ToString()));
+                for (int i = 0; i < dateien.Length; i++)
+                {
+                    byte[] b = new byte[dateien[i].Length];
+                    dateien[i].Seek(0, SeekOrigin.Begin);
+                    await dateien[i].ReadAsync(b, 0, b.Length);
+                    itemValues.Add(new JsonKeyValuePair("filename" + i.ToString() , dateiNamen[i]));
+                    itemValues.Add(new JsonKeyValuePair("fotoalt" + i.ToString(), dateiNamen[i]));
+                    itemValues.Add(new JsonKeyValuePair("foto" + i.ToString(), Convert.ToBase64String(b)));
+                }                
+            }
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+                        
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);                
+
+                List<jsonStatusResponse> list = null;
+
+                using (var handler = new HttpClientHandler())
+                {
+                    using (HttpClient client = new HttpClient(handler))
+                    {
+
+                        //increase timeout because mail-send and image resize can consume more time than expected
+                        client.Timeout = new TimeSpan(0, 0, 120);
+                        list = await postData("setdata.axd", param, sc, client);
+                    }
+                }
+
+                if (list == null || list.Count == 0)
+                {
+                    return -1;
+                }
+                return list[0].status;
+            }
+        }
+
+        /// <summary>
+        /// sendRechnung
+        /// </summary>
+        public async Task<jsonStatusResponse> setSendRechnung(string signature, string userAgent, bool isEfsta)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "sendrechnung-json"));
+            param.Add(new KeyValuePair<string, string>("isefstat", isEfsta.ToString()));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("signature", signature));
+            itemValues.Add(new JsonKeyValuePair("useragent", userAgent));
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return null;
+                }
+                return list[0];
+            }
+        }
+
+        /// <summary>
+        /// set a stemepelpasscollect
+        /// </summary>
+        public async Task<jsonStatusResponse> setCollectStempelpass(int qrcodeOnr, int qrcodeGnr, string userAgent)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "sendcollectstempelpass-json"));
+            param.Add(new KeyValuePair<string, string>("detailonr", qrcodeOnr.ToString()));
+            param.Add(new KeyValuePair<string, string>("onrgnr", qrcodeGnr.ToString()));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("useragent", userAgent));
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return null;
+                }
+                return list[0];
+            }
+        }
+
+        public async Task<jsonStatusResponse> setCashStempelpass(int stempelpassOnr, int stempelpassGnr, string userAgent)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "sendcashstempelpass-json"));
+            param.Add(new KeyValuePair<string, string>("detailonr", stempelpassOnr.ToString()));
+            param.Add(new KeyValuePair<string, string>("onrgnr", stempelpassGnr.ToString()));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("useragent", userAgent));
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return null;
+                }
+                return list[0];
+            }
+        }
+
+        public async Task<jsonStatusResponse> setCashCoupon(int couponOnr, int couponGnr, string userAgent)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "sendcoupon-json"));
+            param.Add(new KeyValuePair<string, string>("detailonr", couponOnr.ToString()));
+            param.Add(new KeyValuePair<string, string>("onrgnr", couponGnr.ToString()));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("useragent", userAgent));
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return null;
+                }
+                return list[0];
+            }
+        }
+
+        public async Task<jsonStatusResponse> setBonusFavorit(int objektOnr, int objektGnr, bool geloescht)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "setbonusfavorit"));
+            param.Add(new KeyValuePair<string, string>("detailonr", objektOnr.ToString()));
+            param.Add(new KeyValuePair<string, string>("onrgnr", objektGnr.ToString()));
+            param.Add(new KeyValuePair<string, string>("geloescht", geloescht.ToString()));
+
+            var list = await postData("setdata.axd", param, null);
+            if (list == null || list.Count == 0)
+            {
+                return null;
+            }
+            return list[0];
+        }
+
+        public async Task<jsonStatusResponse> setGewinnspiel(int gewinnspielOnr, int gewinnspielGnr, string userAgent, bool abmelden)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "setbonusgewinnspielanmeldung"));
+            param.Add(new KeyValuePair<string, string>("detailonr", gewinnspielOnr.ToString()));
+            param.Add(new KeyValuePair<string, string>("onrgnr", gewinnspielGnr.ToString()));
+            param.Add(new KeyValuePair<string, string>("abmelden", abmelden.ToString()));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("useragent", userAgent));
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return null;
+                }
+                return list[0];
+            }
+        }
+
+
+        public async Task<int> setSendLink(string Link, string Email)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();  
+            param.Add(new KeyValuePair<string, string>("cmd", "sendlink-json"));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("link", Link));
+            itemValues.Add(new JsonKeyValuePair("email", Email));
+            itemValues.Add(new JsonKeyValuePair("appName", PkgAppName));
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+            
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return -1;
+                }
+                return list[0].status;
+            }
+        }
+
+        public async Task<List<jsonStatusResponse>> setLogin(String userName, string pwd, List<pushTags> activeTags)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "login"));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("deviceId", AppUniqueDeviceId ?? AppDeviceId));
+            itemValues.Add(new JsonKeyValuePair("username", userName));
+            itemValues.Add(new JsonKeyValuePair("pwd", pwd));
+            itemValues.Add(new JsonKeyValuePair("appName", PkgAppName));
+            StringBuilder sbPushTags = new StringBuilder();
+            if (activeTags != null)
+            {
+                foreach (pushTags tag in activeTags)
+                {
+                    sbPushTags.AppendFormat(", \"{0}\"", tag.getPushTag());
+                }
+            }
+            if (sbPushTags.Length > 0)
+            {
+                sbPushTags.Remove(0, 2);
+            }
+            sbPushTags.Insert(0, "[");
+            sbPushTags.Append("]");
+            itemValues.Add(new JsonKeyValuePair("tags", sbPushTags.ToString()));                       
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return null;
+                }
+                return list;
+            }
+        }
+
+        public async Task<int> setLogout(bool isPCard = false)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "logout"));
+            param.Add(new KeyValuePair<string, string>("ispcard", isPCard.ToString()));
+            
+            var list = await postData("setdata.axd", param);
+            if(list == null || list.Count == 0)
+            {
+                return -1;
+            }
+
+            return list[0].status;
+        }
+
+        public async Task<int> setJoinBonusProgram(int agbid, string userAgent, bool abmelden = false)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();  
+            param.Add(new KeyValuePair<string, string>("cmd", "joinbonusprogram"));
+            param.Add(new KeyValuePair<string, string>("agbid", agbid.ToString()));          
+            param.Add(new KeyValuePair<string, string>("abmelden", abmelden.ToString()));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("useragent", userAgent));
+
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return -1;
+                }
+
+                return list[0].status;
+            }
+        }
+
+        public async Task<jsonStatusResponse> setBonusPromotion(string promotionId, string userAgent)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "setbonuspromotion"));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("promotionId", promotionId));
+            itemValues.Add(new JsonKeyValuePair("useragent", userAgent));
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return null;
+                }
+                return list[0];
+            }
+        }
+
+        public async Task<jsonStatusResponse> setBonusQrPromotion(int qrCodeOnr, string userAgent)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "setbonusqr"));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("qrcodeonr", qrCodeOnr.ToString()));
+            itemValues.Add(new JsonKeyValuePair("useragent", userAgent));
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return null;
+                }
+                return list[0];
+            }
+        }
+
+        public async Task<int> setInteresse(string interesseOnr, bool enabled)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "setinteresse"));
+            param.Add(new KeyValuePair<string, string>("detailonr", interesseOnr.ToString()));
+            param.Add(new KeyValuePair<string, string>("enabled", enabled.ToString()));
+
+            var list = await postData("setdata.axd", param);
+            if (list == null || list.Count == 0)
+            {
+                return -1;
+            }
+            return list[0].status;
+        }
+
+        public async Task<string> setStartTransaktion(int fahrgastOnr, int praemieOnr, float betrag)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "setstarttransaktion"));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("fahrgastonr", fahrgastOnr.ToString()));
+            itemValues.Add(new JsonKeyValuePair("pramieonr", praemieOnr.ToString()));
+            itemValues.Add(new JsonKeyValuePair("betrag", betrag.ToString()));                      
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return null;
+                }
+                return list[0].response;
+            }
+        }
+
+        public async Task<int> setStopTransaktion(string transactionsnummer, bool isCanceled = false)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "setstoptransaktion"));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("transaktionsnummer", transactionsnummer));            
+            itemValues.Add(new JsonKeyValuePair("stopped", isCanceled.ToString()));
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return -1;
+                }
+                return list[0].status;
+            }
+        }
+
+        public async Task<int> setRating(int onrGnr, int rating, String ratingText, string userInfo, int id, int objOnr, bool del, string cmd)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", cmd));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            param.Add(new KeyValuePair<string, string>("onrgnr", onrGnr.ToString()));
+            itemValues.Add(new JsonKeyValuePair("deviceId", AppUniqueDeviceId));
+            itemValues.Add(new JsonKeyValuePair("rating", rating.ToString()));
+            itemValues.Add(new JsonKeyValuePair("ratingText", ratingText));
+            itemValues.Add(new JsonKeyValuePair("userInfo", userInfo));
+            itemValues.Add(new JsonKeyValuePair("id", id.ToString()));
+            itemValues.Add(new JsonKeyValuePair("objOnr", objOnr.ToString()));
+            itemValues.Add(new JsonKeyValuePair("del", del.ToString()));
+            itemValues.Add(new JsonKeyValuePair("appName", PkgAppName));
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return -1;
+                }
+                return list[0].status;
+            }
+        }
+
+
+        public async Task<jsonStatusResponse> setVaAnmeldungVerein(int vaonr, int statustypid, string anmerkung, int vaanmeldungonr, string datum)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();            
+            param.Add(new KeyValuePair<string, string>("cmd", "setvaanmeldungverein"));
+            param.Add(new KeyValuePair<string, string>("detailonr", vaanmeldungonr.ToString()));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("vaonr", vaonr.ToString()));
+            itemValues.Add(new JsonKeyValuePair("statustypid", statustypid.ToString()));
+            itemValues.Add(new JsonKeyValuePair("anmerkung", anmerkung.ToString()));
+            itemValues.Add(new JsonKeyValuePair("datum", datum));
+           
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return null;
+                }
+                return list[0];
+            }
+        }
+
+        public async Task<List<jsonStatusResponse>> setKioskPlayer(string playerId, string playerBez)
+        {
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "setkioskplayer"));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("playerid", playerId));
+            itemValues.Add(new JsonKeyValuePair("playerbez", playerBez));
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                return await postData("setdata.axd", param, sc);
+            }
+        }
+
+        public async Task<bool> resetSchnitzeJagd(string detailonr, string nickname, string email)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "resetschnitzeljagd"));
+            param.Add(new KeyValuePair<string, string>("detailonr", detailonr.ToString()));         
+            
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("email", email));
+            itemValues.Add(new JsonKeyValuePair("nickname", nickname));
+            itemValues.Add(new JsonKeyValuePair("deviceId", AppUniqueDeviceId ?? AppDeviceId));            
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                return isSetDataSuccess(list);
+            }
+        }
+      
+        //register cmd
+        public async Task<bool> setPush(List<pushTags> activeTags, bool initialRegister, bool reset)
+        {
+            StringBuilder sbPushTags = new StringBuilder();
+            foreach (pushTags tag in activeTags)
+            {
+                sbPushTags.AppendFormat(", \"{0}\"",tag.getPushTag());
+            }
+            if (sbPushTags.Length > 0)
+            {
+                sbPushTags.Remove(0, 2);
+            }
+            sbPushTags.Insert(0, "[");
+            sbPushTags.Append("]");
+
+            await VerifyAccessToken();
+
+            bool tokenchanged = SqlDatabase.getSetting<bool>(0, userSetting.SettingType.RefreshToken);
+
+            List<KeyValuePair<string, string>> param = getCommonParameter(true);            
+            param.Add(new KeyValuePair<string, string>("cmd", "registertag"));
+
+            //pushGid is only allowed to be null in first push register call
+            if (PushGid != null) {
+                param.Add(new KeyValuePair<string, string>("pgid", PushGid.ToString()));
+            }
+            param.Add(new KeyValuePair<string, string>("tokenchanged", tokenchanged.ToString()));
+            param.Add(new KeyValuePair<string, string>("deviceRegId", Uri.EscapeDataString(AppDeviceId)));
+            if (!string.IsNullOrEmpty(AppUniqueDeviceId))
+            {
+                param.Add(new KeyValuePair<string, string>("deviceId", Uri.EscapeDataString(AppUniqueDeviceId)));
+            }        
+			param.Add(new KeyValuePair<string, string>("platformid", ((int)AppPushPlatform).ToString()));
+            param.Add(new KeyValuePair<string, string>("register", initialRegister.ToString()));
+            param.Add(new KeyValuePair<string, string>("new", reset.ToString()));
+            param.Add(new KeyValuePair<string, string>("isplayserviceavailable", isPlayServiceAvailable.ToString()));
+            param.Add(new KeyValuePair<string, string>("manufactor", Uri.EscapeDataString(manufactor)));
+
+            FormUrlEncodedContent frm = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>() { new KeyValuePair<string, string>("tags", sbPushTags.ToString()) });
+            var list = await postData("setpush.axd", param, frm);
+            if(list == null || list.Count == 0)
+            {
+                return false;
+            }
+
+            if (!string.IsNullOrEmpty(list[0].response))
+            {
+                if (tokenchanged)
+                {
+                    SqlDatabase.setSetting<bool>(0, userSetting.SettingType.RefreshToken, false);
+                }
+                Guid newPushGid = Guid.Empty;
+                if (!Guid.TryParse(list[0].response, out newPushGid))
+                {
+                    newPushGid = Guid.Empty;
+                }
+                if (newPushGid != Guid.Empty)
+                {
+                    PushGid = newPushGid.ToString();
+                    SqlDatabase.setSetting<string>(0, userSetting.SettingType.PushGid, newPushGid.ToString());
+                }
+            }
+            return list[0].success;
+        }
+
+
+        public async Task<List<jsonStatusResponse>> setFavoritenAnzahl(int favoritenAnzahl)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter(true);
+            param.Add(new KeyValuePair<string, string>("cmd", "setfavoritencount"));
+
+            //pushGid is only allowed to be null in first push register call
+            if (PushGid != null)
+            {
+                param.Add(new KeyValuePair<string, string>("pgid", PushGid.ToString()));
+            }
+            param.Add(new KeyValuePair<string, string>("deviceRegId", Uri.EscapeDataString(AppDeviceId)));
+            if (!string.IsNullOrEmpty(AppUniqueDeviceId))
+            {
+                param.Add(new KeyValuePair<string, string>("deviceId", Uri.EscapeDataString(AppUniqueDeviceId)));
+            }
+
+            param.Add(new KeyValuePair<string, string>("favoritenAnzahl", favoritenAnzahl.ToString()));   
+            param.Add(new KeyValuePair<string, string>("platformid", ((int)AppPushPlatform).ToString()));
+            param.Add(new KeyValuePair<string, string>("isplayserviceavailable", isPlayServiceAvailable.ToString()));
+            param.Add(new KeyValuePair<string, string>("manufactor", Uri.EscapeDataString(manufactor)));
+            return await postData("setpush.axd", param);
+        }
+
+        public async Task<List<jsonStatusResponse>> setFavorit(int favGnr, bool removed = false)
+        {            
+            if (!string.IsNullOrEmpty(AppUniqueDeviceId))
+            {
+                List<KeyValuePair<string, string>> param = getCommonParameter(true);
+                param.Add(new KeyValuePair<string, string>("cmd", "setfavorit"));
+
+                param.Add(new KeyValuePair<string, string>("deviceId", Uri.EscapeDataString(AppUniqueDeviceId)));
+
+                param.Add(new KeyValuePair<string, string>("favgnr", favGnr.ToString()));
+                param.Add(new KeyValuePair<string, string>("removed", removed.ToString()));                
+                param.Add(new KeyValuePair<string, string>("platformid", ((int)AppPushPlatform).ToString()));
+                param.Add(new KeyValuePair<string, string>("isplayserviceavailable", isPlayServiceAvailable.ToString()));
+                param.Add(new KeyValuePair<string, string>("manufactor", Uri.EscapeDataString(manufactor)));
+                return await postData("setdata.axd", param);  
+            }
+
+            return null;
+        }
+
+        public async Task<bool> setUserLoggedInForTalberex(string rfId = null, string kundennummer = null, bool abmelden = false)
+        {
+            List<KeyValuePair<string, string>> param = getCommonParameter(true);
+            param.Add(new KeyValuePair<string, string>("cmd", "setuserloggedinfortalberex"));
+            param.Add(new KeyValuePair<string, string>("talberexlogout", abmelden.ToString()));
+
+            List<KeyValuePair<string, string>> values = new List<KeyValuePair<string, string>>();
+            if (!string.IsNullOrEmpty(rfId))
+            {
+                values.Add(new KeyValuePair<string, string>("rfId", rfId.ToString()));
+            }
+            if (!string.IsNullOrEmpty(kundennummer))
+            {
+                values.Add(new KeyValuePair<string, string>("kundennummer", kundennummer.ToString()));
+            }
+
+            FormUrlEncodedContent frm = new FormUrlEncodedContent(values);
+
+            var list = await postData("setdata.axd", param, frm);
+            return isSetDataSuccess(list);
+        }
+
+
+        public async Task<bool> setUserLoggedInForGemeindekarte(string citizenId = null, bool abmelden = false)
+        {
+            List<KeyValuePair<string, string>> param = getCommonParameter(true);
+            param.Add(new KeyValuePair<string, string>("cmd", "setuserloggedinforgemeindekarte"));           
+            param.Add(new KeyValuePair<string, string>("gemeindekartelogout", abmelden.ToString()));
+
+            List<KeyValuePair<string, string>> values = new List<KeyValuePair<string, string>>();
+            if (!string.IsNullOrEmpty(citizenId))
+            {
+                values.Add(new KeyValuePair<string, string>("citizenId", citizenId.ToString()));
+            }
+            
+            FormUrlEncodedContent frm = new FormUrlEncodedContent(values);
+
+            var list = await postData("setdata.axd", param, frm);
+            return isSetDataSuccess(list);
+        }
+
+        public async Task<List<jsonStatusResponse>> testPush()
+        {
+            if (string.IsNullOrEmpty(AppDeviceId))
+            {
+                return null;
+            }
+
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter(true);
+            param.Add(new KeyValuePair<string, string>("cmd", "testpush"));                        
+
+            //pushGid is only allowed to be null in first push register call
+            if (PushGid != null)
+            {
+                param.Add(new KeyValuePair<string, string>("pgid", PushGid.ToString()));
+            }
+            param.Add(new KeyValuePair<string, string>("deviceRegId", Uri.EscapeDataString(AppDeviceId)));
+            if (!string.IsNullOrEmpty(AppUniqueDeviceId))
+            {
+                param.Add(new KeyValuePair<string, string>("deviceId", Uri.EscapeDataString(AppUniqueDeviceId)));
+            }
+			param.Add(new KeyValuePair<string, string>("platformid", ((int)AppPushPlatform).ToString()));
+            param.Add(new KeyValuePair<string, string>("isplayserviceavailable", isPlayServiceAvailable.ToString()));
+            param.Add(new KeyValuePair<string, string>("manufactor", Uri.EscapeDataString(manufactor)));
+
+            var list = await postData("setpush.axd", param);
+            if (list != null && list.Count > 0 && !string.IsNullOrEmpty(list[0].response))
+            {
+                Guid newPushGid = Guid.Empty;
+                if (!Guid.TryParse(list[0].response, out newPushGid))
+                {
+                    newPushGid = Guid.Empty;
+                }
+                if (newPushGid != Guid.Empty)
+                {
+                    PushGid = newPushGid.ToString();
+                    SqlDatabase.setSetting<string>(0, userSetting.SettingType.PushGid, newPushGid.ToString());
+                }
+            }
+            return list;
+        }
+
+        public async Task<bool> setTelevoting(int televotingOnr, List<int> werte)
+        {
+            StringBuilder sbWerte = new StringBuilder();
+            if (werte != null)
+            {
+                foreach (int wert in werte)
+                {
+                    sbWerte.AppendFormat(",{0}", wert);
+                }
+            }
+            if (sbWerte.Length > 0)
+            {
+                sbWerte.Remove(0, 1);
+            }
+
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "settelevoting"));
+            param.Add(new KeyValuePair<string, string>("deviceId", Uri.EscapeDataString(AppUniqueDeviceId ?? AppDeviceId)));
+            param.Add(new KeyValuePair<string, string>("detailonr", televotingOnr.ToString()));
+
+            FormUrlEncodedContent frm = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>() { new KeyValuePair<string, string>("values", sbWerte.ToString()) });
+
+            var list = await postData("setdata.axd", param, frm);
+            return isSetDataSuccess(list);
+        }
+
+        public async Task<List<jsonStatusResponse>> setTelevotingJson(int televotingOnr, List<int> werte, 
+            string vorname, string nachname, string plz, string ort, string strasse, string hnr, string geburtsdatum, string sicherheitscode)
+        {
+            StringBuilder sbWerte = new StringBuilder();
+            if (werte != null)
+            {
+                foreach (int wert in werte)
+                {
+                    sbWerte.AppendFormat(",{0}", wert);
+                }
+            }
+            if (sbWerte.Length > 0)
+            {
+                sbWerte.Remove(0, 1);
+            }
+
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "settelevoting-json"));            
+            param.Add(new KeyValuePair<string, string>("detailonr", televotingOnr.ToString()));
+
+            var itemValues = new List<JsonKeyValuePair>();
+            itemValues.Add(new JsonKeyValuePair("values", sbWerte.ToString()));
+            itemValues.Add(new JsonKeyValuePair("deviceId", AppUniqueDeviceId ?? AppDeviceId));
+            itemValues.Add(new JsonKeyValuePair("vorname", vorname));
+            itemValues.Add(new JsonKeyValuePair("nachname", nachname));
+            itemValues.Add(new JsonKeyValuePair("plz", plz));
+            itemValues.Add(new JsonKeyValuePair("ort", ort));
+            itemValues.Add(new JsonKeyValuePair("strasse", strasse));
+            itemValues.Add(new JsonKeyValuePair("hnr", hnr));
+            itemValues.Add(new JsonKeyValuePair("gebdatum", geburtsdatum));
+            itemValues.Add(new JsonKeyValuePair("sicherheitscode", sicherheitscode));
+
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return null;
+                }
+                return list;
+            }
+        }
+
+        public async Task<List<jsonStatusResponse>> setTelevotingAccessJson(int televotingOnr,
+            string vorname, string nachname, string plz, string ort, string strasse, string hnr, string geburtsdatum, string sicherheitscode)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "settelevotingaccess-json"));            
+            param.Add(new KeyValuePair<string, string>("detailonr", televotingOnr.ToString()));
+
+            var itemValues = new List<JsonKeyValuePair>();            
+            itemValues.Add(new JsonKeyValuePair("deviceId", AppUniqueDeviceId ?? AppDeviceId));
+            itemValues.Add(new JsonKeyValuePair("vorname", vorname));
+            itemValues.Add(new JsonKeyValuePair("nachname", nachname));
+            itemValues.Add(new JsonKeyValuePair("plz", plz));
+            itemValues.Add(new JsonKeyValuePair("ort", ort));
+            itemValues.Add(new JsonKeyValuePair("strasse", strasse));
+            itemValues.Add(new JsonKeyValuePair("hnr", hnr));
+            itemValues.Add(new JsonKeyValuePair("gebdatum", geburtsdatum));
+            itemValues.Add(new JsonKeyValuePair("sicherheitscode", sicherheitscode));
+
+            var serializer = new DataContractJsonSerializer(itemValues.GetType());
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, itemValues);
+                ms.Seek(0, SeekOrigin.Begin);
+                StreamContent sc = new StreamContent(ms);
+
+                var list = await postData("setdata.axd", param, sc);
+                if (list == null || list.Count == 0)
+                {
+                    return null;
+                }
+                return list;
+            }
+        }
+
+        public async Task<bool> setNotavailable()
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "notavailable"));
+            if (!string.IsNullOrEmpty(AppUniqueDeviceId))
+            {
+                param.Add(new KeyValuePair<string, string>("deviceId", Uri.EscapeDataString(AppUniqueDeviceId)));
+            }
+            else if (!string.IsNullOrEmpty(AppDeviceId))
+            {
+                param.Add(new KeyValuePair<string, string>("deviceId", Uri.EscapeDataString(AppDeviceId)));
+            }
+
+            var list = await postData("setdata.axd", param);
+            return isSetDataSuccess(list);
+        }
+
+        public async Task<bool> setBeaconDiscovered(string instanceId, float Voltage, bool gesehen)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "setbeacondiscovered"));
+            if (!string.IsNullOrEmpty(AppUniqueDeviceId))
+            {
+                param.Add(new KeyValuePair<string, string>("deviceId", Uri.EscapeDataString(AppUniqueDeviceId)));
+            }
+            else if (!string.IsNullOrEmpty(AppDeviceId))
+            {
+                param.Add(new KeyValuePair<string, string>("deviceId", Uri.EscapeDataString(AppDeviceId)));
+            }
+
+            param.Add(new KeyValuePair<string, string>("batterylevel", Voltage.ToString()));
+            if (!string.IsNullOrEmpty(instanceId))
+            {
+                param.Add(new KeyValuePair<string, string>("instanceid", Uri.EscapeDataString(instanceId.ToLower())));
+            }
+
+            param.Add(new KeyValuePair<string, string>("gesehen", gesehen.ToString()));
+
+            var list = await postData("setdata.axd", param);
+            return isSetDataSuccess(list);
+        }
+
+        public async Task<bool> setPushEmpfangsDatum(Guid msgId, int pushId = int.MinValue, string pgid = null)
+        {           
+            List<KeyValuePair<string, string>> param = new List<KeyValuePair<string, string>>();
+            param.Add(new KeyValuePair<string, string>("gnr", Gnr.ToString()));
+            param.Add(new KeyValuePair<string, string>("cmd", "setpushempfangsdatum"));
+            param.Add(new KeyValuePair<string, string>("msgId", msgId.ToString()));
+            if (pushId > 0)
+            {
+                param.Add(new KeyValuePair<string, string>("pushtrackingid", pushId.ToString()));
+            }
+
+            if (!string.IsNullOrEmpty(pgid))
+            {
+                param.Add(new KeyValuePair<string, string>("pgid", pgid.ToString()));
+            }
+
+            var list = await postSimpleData("setdata.axd", param);
+            return isSetDataSuccess(list);
+        }
+
+        /// <summary>
+        /// setPushGelesen
+        /// </summary>
+        public async Task<bool> setPushGelesen(Guid msgId, int detailOnr, int infoserviceOnr = int.MinValue, int pushId = int.MinValue, string pgid = null)
+        {
+            SqlDatabase.pushMsgReadAdd(new pushMsgRead() { Gnr = Gnr, MsgId = msgId, Onr = infoserviceOnr > 0 ? infoserviceOnr : detailOnr, PushId = pushId, ReadDate = DateTime.UtcNow });
+
+            List<KeyValuePair<string, string>> param = new List<KeyValuePair<string, string>>();
+            param.Add(new KeyValuePair<string, string>("gnr", Gnr.ToString()));
+            param.Add(new KeyValuePair<string, string>("cmd", "setpushgelesen"));
+            param.Add(new KeyValuePair<string, string>("msgId", msgId.ToString()));
+            if (pushId > 0)
+            {
+                param.Add(new KeyValuePair<string, string>("pushtrackingid", pushId.ToString()));
+            }
+
+            if (!string.IsNullOrEmpty(pgid))
+            {
+                param.Add(new KeyValuePair<string, string>("pgid", pgid.ToString()));
+            }
+            else if (!string.IsNullOrEmpty(PushGid))
+            {
+                param.Add(new KeyValuePair<string, string>("pgid", PushGid.ToString()));
+            }
+
+            if (detailOnr != int.MinValue)
+            {
+                param.Add(new KeyValuePair<string, string>("detailonr", detailOnr.ToString()));
+            }
+
+            var list = await postData("setdata.axd", param);
+            return isSetDataSuccess(list);
+        }
+
+        /// <summary>
+        /// setPushGeloescht
+        /// </summary>
+        public async Task<bool> setPushGeloescht(Guid msgId, int DetailOnr = int.MinValue)
+        {
+            List<KeyValuePair<string, string>> param = new List<KeyValuePair<string, string>>();
+            param.Add(new KeyValuePair<string, string>("gnr", Gnr.ToString()));
+            param.Add(new KeyValuePair<string, string>("cmd", "setpushgeloescht"));
+            param.Add(new KeyValuePair<string, string>("msgId", msgId.ToString()));
+            
+            if (DetailOnr != int.MinValue)
+            {
+                param.Add(new KeyValuePair<string, string>("detailonr", DetailOnr.ToString()));
+            }
+
+            var list = await postData("setdata.axd", param);
+            return isSetDataSuccess(list);
+        }
+
+        public async Task<bool> setSchnitzelJagdGeraetePoi(int poiOnr, string nickname, string email)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", "schnitzeljagdgeraete"));
+            param.Add(new KeyValuePair<string, string>("nickname", Uri.EscapeDataString(nickname)));
+            param.Add(new KeyValuePair<string, string>("email", Uri.EscapeDataString(email)));
+            param.Add(new KeyValuePair<string, string>("deviceId", Uri.EscapeDataString(AppUniqueDeviceId ?? AppDeviceId)));
+            
+            param.Add(new KeyValuePair<string, string>("detailonr", poiOnr.ToString()));
+            var list = await postData("setdata.axd", param);
+            return isSetDataSuccess(list);
+        }
+
+        public async Task<bool> setKioskLastSeen(int kioskPlayerOnr, int kioskGnr)
+        {
+            List<KeyValuePair<string, string>> param = new List<KeyValuePair<string, string>>();
+            param.Add(new KeyValuePair<string, string>("gnr", kioskGnr.ToString()));
+            if (kioskPlayerOnr > 0)
+            {
+                param.Add(new KeyValuePair<string, string>("playeronr", kioskPlayerOnr.ToString()));
+            }
+            param.Add(new KeyValuePair<string, string>("cmd", "setkiosklastseen"));
+
+            var list = await postData("setdata.axd", param);
+            return isSetDataSuccess(list);
+        }
+
+        #endregion        
+
+        #region intern helper
+        /// <summary>
+        /// check if tye has entrys fro roles and frontendusers.
+        /// they are not restricted, bat are available to everyone!
+        /// </summary>
+        /// <param name="jsonType">type to check</param>
+        /// <returns>true if objekt will automaticly be hidden</returns>
+        bool CheckRoles(Type jsonType)
+        {
+            if (jsonType == typeof(jsonGemeindePushListItem))
+            {
+                return false;
+            }
+            if (jsonType == typeof(List<jsonNotificationListItem>))
+            {
+                return false;
+            }
+            if (jsonType == typeof(List<jsonNotAvailable>))
+            {
+                return false;
+            }
+            if (jsonType == typeof(List<jsonFaqListItem>))
+            {
+                return false;
+            }
+            if (jsonType == typeof(List<jsonGemeindeFotos>))
+            {
+                return false;
+            }
+            if (jsonType == typeof(List<jsonGemeindeInfo>))
+            {
+                return false;
+            }
+
+            //all other entrys are not visible if the have roles and user is not logged in
+            return true;
+        }
+        #endregion
+
+        #region enums
+        public enum ZenteRoFunktion
+        {
+            undefined,
+            textSearch,
+            kalenderTermine,
+            externallink,
+            gsbranchenlist,
+            gemeindelist,
+            getText,
+            gmdconfig,
+            zeitunglist,
+            zeitung,
+            gemeindeinfo,
+            veranstaltunglist,
+            veranstaltunglistfromkat,
+            veranstaltung,
+            newslist,
+            news,
+            newslistfromkat,
+            rss,
+            gslist,
+            branchenlist,
+            gelbeseite,
+            gelbeseitelist,
+            gsbycustombranche,
+            zusatzseitelist,
+            zusatzseite,
+            zusatzseitelistfromkat,
+            fotogalerielist,
+            fotogalerie,
+            fuehrungspersonlist,
+            personlist,
+            person,
+            notdienstlist,
+            notdienst,
+            gemeindebetrieblist,
+            gemeindebetrieblistfromkat,
+            gemeindebetrieb,
+            zustaendigkeit,
+            zustaendigkeitlist,
+            abteilung,
+            abteilunglist,
+            personlistabteilung,
+            amtlichertermin,
+            amtlicherterminlist,
+            gremium,
+            gremiumlist,
+            gebuehrlist,
+            gebuehr,
+            personlistgremium,
+            foerderunglist,
+            foerderung,
+            notruflist,
+            notruf,
+            anfragelist,
+            anfrage,
+            presseinfolist,
+            presseinfo,
+            dateilist,
+            dateilistfromkat,
+            datei,
+            sitzungsprotokolllist,
+            sitzungsprotokoll,
+            sprechzeiten,
+            kalendertyplist,
+            kalenderlist,
+            kalenderlistgelbeseite,
+            kalender,
+            amtstafellist,
+            amtstafel,
+            sehenswuerdigkeitlist,
+            sehenswuerdigkeit,
+            televotinglist,
+            televoting,
+            routeskat,
+            routeslist,
+            routes,
+            poikat,
+            poilist,
+            poi,
+            joblist,
+            job,
+            immobilienlist,
+            immobilie,
+            lebenslagelist,
+            lebenslage,
+            lebenslagepage,
+            push,
+            notificationlist,
+            notification,
+            faqlist,
+            faq,
+            notavailable,
+            muellkalenderstrassenlist,
+            ortsplan,
+            schnitzeljagdlist,
+            schnitzeljagd,
+            award,
+            qrscan,
+            schnitzljagdPlan,
+            amtstafellistfromkat,
+            veranstaltunglistgelbeseite,
+            amtstafelsgvlist,
+            amtstafelsgv,
+            pdf,
+            autopdf,
+            gsbycustombranchen,
+            gsbycustombranchenfilter,
+            strassenlist,
+            strasseSearch,
+            strasseSearchIndependet,
+            archivlist,
+            archivlistfromkat,
+            archiv,
+            linklist,
+            linklistfromkat,
+            verordnunglist,
+            verordnunglistfromkat,
+            verordnung,
+            vorroute,
+            vorroutepreis,
+            vorpreis,
+            beschluessesgvlist,
+            beschluessesgv,
+            bildnachweislist,
+            fundamtlist,
+            fundamt,
+            videolist,
+            videolistfromkat,
+            video,
+            wahllist,
+            wahl,
+            sprengel,
+            login,
+            htmlView,
+            appsettings,
+            newpushes,
+            newpushesinfo,
+            pushstrasse,
+            pushinterressen,
+            pushbenachrichtigungen,
+            pushtest,
+            beaconlist,
+            beacon,
+            amtswegelist,
+            amtswege,
+            ausschreibunglist,
+            ausschreibunglistfromkat,
+            ausschreibung,
+            datenschutzlist,
+            datenschutz,
+            authentification,
+            themalist,
+            themalistpoi,
+            themalistroutes,
+            themalistfromkat,
+            routespoilist,
+            poilistfromthema,
+            routeslistfromthema,
+            reviewObjekt,
+            zeitunglistfromkat,
+            typolist,
+            anfragekategorien,
+            kioskplaylist,
+            quiz,
+            snlogin,
+            schnitzeljagdranking,
+            schnitzeljagdreset,
+            vorabfahrten,
+            schnitzeljagdredirect,
+            pcard,
+            abbreviationslist,
+            abbreviations,
+            offlinemode,
+            sprachenmode,
+            inseratlist,
+            inseratlistfromkat,
+            inserat,
+            wetter,
+            verordnunglistabteilung,
+            gebuehrlistabteilung,
+            newslistgelbeseite,
+            let_jobprofillist,
+            let_jobprofil,
+            anfragetext,
+            laufschrift,
+            hpcregister, 
+            barrierefreiheit,
+            kommunalvapushes,
+            bonusweltunternehmenlist,
+            bonusweltcouponlist,
+            bonusweltcouponlistfav,
+            bonusweltqrscan,
+            bonusweltguthaben,
+            bonusweltfaqlist,
+            bonusweltcoupon,
+            bonusweltunternehmen,
+            couponlistgelbeseite,
+            newslistgelbeseiteforbonusslider,
+            bonuswelt,
+            bonusweltqrkassascan,
+            wasserstandinfo,
+            talberexweltbuchungen,
+            talberexweltprofil,
+            talberexwelttarife,
+            bonusweltaffiliate,
+            bonusweltqraffiliate,
+            formularlist,
+            formular,
+            gemeindekarteprofil,
+            bonusweltlogin,
+            bonusweltstempelpasslist,
+            bonusweltstempelpass,
+            bonusweltstempelpasscollect,
+            stempelpasslistgelbeseite,
+            highlightitem,
+            talberexwelt,
+            gemeindekarte,
+            bonusweltgewinnspiellist,
+            bonusweltgewinnspiel,
+            bonusweltpraemienlist,
+            zustaendigkeitlistabteilung,
+            formularlistabteilung,
+            gemeindekartestartscan,
+            gemeindekarteopendoor,
+            formularlistausschreibung,
+            formularlistgemeindebetrieb,
+            gemeindekartepermissions,
+            gemeindekartehistory,
+            gemcardlogout,
+            gemcardtransactionen,
+            gemcardshop,
+            gemcardbetriebe,
+            gemcardfaq,
+            backToHome,
+            gsbyproduktkategorien, 
+            bonusweltnews, 
+            bonusweltveranstaltung, 
+            gemeindekartelogout,
+            bonusweltnewslist
+        };
+
+        public enum PushHub
+        {
+            Default = 0,
+            ZenteRo = 1,
+            FennoTix = 2,
+            Velsazo = 3,
+            BelveNix = 4,
+            ZenteRoSuedtirol = 5,
+            Talrono = 8,
+            Cylalia = 9,
+            SelvoVex = 10,
+            IxraLio = 11,
+            Unterland = 12,
+            TaldeZa = 13,
+            Valvolio = 14,
+            Kommunalmesse = 15
+        }
+        public enum PushPlatform
+        {
+            Android = 1,
+            IOS = 2,
+            WNS = 3,
+            HMS = 4
+        }
+
+        public enum eBonusweltUserStatus
+        {
+            VALID = 3900,
+            INVALID = 3901,
+            SUSPICIOUS = 3902,
+            BLOCKED = 3903
+        }
+        #endregion
+
+        [System.Runtime.Serialization.DataContract(Namespace = "at.zentero")]
+        public class JsonKeyValuePair
+        {
+            public JsonKeyValuePair(string key, string value)
+            {
+                this.Key = key;
+                this.Value = value;
+            }
+            [System.Runtime.Serialization.DataMember]
+            public string Key { get; set; }
+
+            [System.Runtime.Serialization.DataMember]
+            public string Value { get; set; }
+        }
+    }
+}

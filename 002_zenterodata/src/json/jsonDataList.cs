@@ -1,0 +1,9 @@
+namespace zentero.data.json
+{
+    using System.Diagnostics.CodeAnalysis;
+    using System.Runtime.Serialization;
+    [DataContract]
+    public class jsonDataList : jsonDataItem
+    {
+    }
+}
