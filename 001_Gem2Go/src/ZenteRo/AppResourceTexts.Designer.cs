@@ -1,4 +1,4 @@
-namespace ZenteRo {
+namespace Gem2Go {
     using System.Reflection;
     
     
@@ -20,7 +20,7 @@ namespace ZenteRo {
         
         public static bool SetResourceManager(string resourceKey) {
 
-            global::System.Resources.ResourceManager localResource = new global::System.Resources.ResourceManager("ZenteRo." + resourceKey, typeof(AppResourceTexts).GetTypeInfo().Assembly);
+            global::System.Resources.ResourceManager localResource = new global::System.Resources.ResourceManager("Gem2Go." + resourceKey, typeof(AppResourceTexts).GetTypeInfo().Assembly);
 
             if(localResource == null)
             {
@@ -29,7 +29,7 @@ namespace ZenteRo {
 
             resourceMan = localResource;
 
-            Syncfusion.SfPicker.XForms.PickerResourceManager.Manager = new System.Resources.ResourceManager("ZenteRo." + resourceKey, typeof(AppResourceTexts).GetTypeInfo().Assembly);
+            Syncfusion.SfPicker.XForms.PickerResourceManager.Manager = new System.Resources.ResourceManager("Gem2Go." + resourceKey, typeof(AppResourceTexts).GetTypeInfo().Assembly);
 
             return true;
         }
@@ -41,7 +41,7 @@ namespace ZenteRo {
         public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("ZenteRo.AppResourcesText", typeof(AppResourceTexts).GetTypeInfo().Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Gem2Go.AppResourcesText", typeof(AppResourceTexts).GetTypeInfo().Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;

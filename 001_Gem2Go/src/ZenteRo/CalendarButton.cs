@@ -5,13 +5,13 @@
 using Xamarin.Forms;
 using DataModel = zentero.data.json;
 
-namespace ZenteRo
+namespace Gem2Go
 {
 	public class CalendarButton : Button
 	{
-		public ZenteRo.views.MasterDetailView.ActionLoadEventArgs action;
+		public Gem2Go.views.MasterDetailView.ActionLoadEventArgs action;
 
-		public CalendarButton(ZenteRo.views.MasterDetailView.ActionLoadEventArgs action) {
+		public CalendarButton(Gem2Go.views.MasterDetailView.ActionLoadEventArgs action) {
 			this.action = action;
 		}
 	}

@@ -3,7 +3,7 @@
  */
 using DataModel = zentero.data.json;
 
-namespace ZenteRo
+namespace Gem2Go
 {
 	public class CalendarData
 	{

@@ -11,7 +11,7 @@ using FFImageLoading.Transformations;
 using SkiaSharp.Views.Forms;
 using Xamarin.Forms;
 
-namespace ZenteRo
+namespace Gem2Go
 {
     public class CircledImage : CachedImage
     {

@@ -7,7 +7,7 @@ using System;
 using System.Text.RegularExpressions;
 using System.Text;
 
-namespace ZenteRo
+namespace Gem2Go
 {
 	public class ContactData
 	{

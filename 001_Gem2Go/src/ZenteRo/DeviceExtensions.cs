@@ -7,7 +7,7 @@
 using System;
 using Xamarin.Forms;
 
-namespace ZenteRo
+namespace Gem2Go
 {
     public static class DeviceExtensions
     {

@@ -4,7 +4,7 @@
  */
 using Xamarin.Forms;
 
-namespace ZenteRo
+namespace Gem2Go
 {
     public partial class EditorRender : Editor
     {

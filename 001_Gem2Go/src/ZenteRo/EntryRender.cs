@@ -6,7 +6,7 @@
 using System;
 using Xamarin.Forms;
 
-namespace ZenteRo
+namespace Gem2Go
 {
     public partial class EntryRender : Entry
     {

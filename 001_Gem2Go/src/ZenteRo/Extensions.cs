@@ -4,7 +4,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace ZenteRo
+namespace Gem2Go
 {
 	public static class Extensions
 	{

@@ -6,7 +6,7 @@
 using System.Collections.Generic;
 using Xamarin.Forms;
 
-namespace ZenteRo
+namespace Gem2Go
 {
     public class FilterButtonsView : ContentView
     {

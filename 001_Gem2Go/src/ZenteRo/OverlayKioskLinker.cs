@@ -11,7 +11,7 @@ using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
-namespace ZenteRo
+namespace Gem2Go
 {
     public class OverlayKioskLinker : AbsoluteLayout
     {
@@ -33,7 +33,7 @@ namespace ZenteRo
         /// Link is both the QR code value and the text sent by e-mail; instanceHttpConnection is
         /// used only when the send button is clicked.
         /// </summary>
-        public OverlayKioskLinker(string HeaderText, string Link, ZenteRoHttpConnection instanceHttpConnection)
+        public OverlayKioskLinker(string HeaderText, string Link, Gem2GoHttpConnection instanceHttpConnection)
         {
             // These flags are replaced at the end of the constructor by SizeProportional; with
             // bounds (0,0,1,1) both settings fill the parent from its top-left corner.

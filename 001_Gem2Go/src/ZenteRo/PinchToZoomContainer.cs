@@ -17,7 +17,7 @@ using System.Threading.Tasks;
 using Syncfusion.SfImageEditor.XForms;
 using Xamarin.Forms;
 
-namespace ZenteRo
+namespace Gem2Go
 {
     public class PinchToZoomContainer : ContentView
     {

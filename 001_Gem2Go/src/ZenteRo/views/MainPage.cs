@@ -3,19 +3,18 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 
-using ZenteRo.views;
-using App = ZenteRo.App;
-using ZenteRo.helpers;
-using ZenteRo.customRenders;
+using Gem2Go.views;
+using Gem2Go.helpers;
+using Gem2Go.customRenders;
 using Xamarin.Forms;
 using ZXing.Net.Mobile.Forms;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
-using ZenteRo.Contracts.Views;
+using Gem2Go.Contracts.Views;
 using zentero.data;
 using zentero.data.sql;
-using ZenteRo.ViewModels.Detail;
-using ZenteRo.views.Xaml.Talberex.Detail;
+using Gem2Go.ViewModels.Detail;
+using Gem2Go.views.Xaml.Talberex.Detail;
 using Newtonsoft.Json;
 using Xamarin.Forms.PancakeView;
 using Syncfusion.SfRotator.XForms;
@@ -23,7 +22,7 @@ using System.IO;
 using Syncfusion.SfCalendar.XForms;
 using zentero.data.deserialize;
 
-namespace ZenteRo.views
+namespace Gem2Go.views
 {
 	public partial class MainPage : ContentPage
 	{
@@ -34,7 +33,7 @@ namespace ZenteRo.views
             if ((!(e is fotogalerieDetailView.LoadContentFotogalerieEventArgs)||
                 !(e as fotogalerieDetailView.LoadContentFotogalerieEventArgs).IsIdleTimerSlideshow) &&
                 !(e is kioskView.LoadContentKioskEventArgs) &&
-                !((e is LoadContentEventArgs) && ((LoadContentEventArgs)e).TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.zusatzseiteWbWebapp) &&
+                !((e is LoadContentEventArgs) && ((LoadContentEventArgs)e).TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.zusatzseiteWbWebapp) &&
                 !((e is LoadContentEventArgs) && ((LoadContentEventArgs)e).Target == LoadContentEventArgs.SwitchTarget.BarriereFreiheitsView && e is LoadContentEventArgs && ((LoadContentEventArgs)e).TypId == 1))
                 resetIdleTimer();
 
@@ -96,7 +95,7 @@ namespace ZenteRo.views
                     if (bclcd.Url != null && (bclcd.Url.Contains("campaigns-one.example/kampagne/") || bclcd.Url.Contains("campaigns-two.example/kampagne/")))
                     {
                         lcd = new LoadContentEventArgs();
-                        lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.generischView;
+                        lcd.TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.generischView;
                         lcd.SourceItemData = new htmlLinkItem { Url = bclcd.Url };
                         lcd.Target = LoadContentEventArgs.SwitchTarget.GenericView;
                         bclcd = null;
@@ -111,7 +110,7 @@ namespace ZenteRo.views
                         lcd.DeepLinkFromAppLinker = true;
                     }
 
-                    if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.highlight || lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.qrScanBonus)
+                    if (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.highlight || lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.qrScanBonus)
                     {
                         if (lcd.SourceItemData is menuItem)
                         {
@@ -121,7 +120,7 @@ namespace ZenteRo.views
                                    ((menuItem)lcd.SourceItemData).ExternalLink.Contains("campaigns-one.example/odata-torrevia/corona") ||
                                    ((menuItem)lcd.SourceItemData).ExternalLink.Contains("campaigns-two.example/odata-torrevia/corona"))
                                 {
-                                    lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.generischView;
+                                    lcd.TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.generischView;
                                     lcd.SourceItemData = new htmlLinkItem { Url = ((menuItem)lcd.SourceItemData).ExternalLink };
                                 }
                             }
@@ -132,11 +131,11 @@ namespace ZenteRo.views
                         if (instanceMenuItems.Any(i => i.Id == ((App.AppStartParameter)lcd.SourceItemData).MenuKachelId))
                         {
                             menuItem menuItemFound = instanceMenuItems.FirstOrDefault(i => i.Id == ((App.AppStartParameter)lcd.SourceItemData).MenuKachelId);
-                            if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.highlight)
+                            if (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.highlight)
                             {
                                 if (menuItemFound.OpenNativ && !string.IsNullOrEmpty(menuItemFound.ExternalLink))
                                 {
-                                    lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.generischView;
+                                    lcd.TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.generischView;
                                     lcd.SourceItemData = new htmlLinkItem { Url = menuItemFound.ExternalLink, additionalHeader = menuItemFound.Text };
                                 }
                             }
@@ -168,7 +167,7 @@ namespace ZenteRo.views
                         }
                     }
 
-                    if (lcd.TargetFunktion != ZenteRoHttpConnection.ZenteRoFunktion.favoriten && lcd.Target != LoadContentEventArgs.SwitchTarget.MenuView)
+                    if (lcd.TargetFunktion != Gem2GoHttpConnection.Gem2GoFunktion.favoriten && lcd.Target != LoadContentEventArgs.SwitchTarget.MenuView)
                         App.solvingQuiz = false;
 
                     if (lcd.Target != LoadContentEventArgs.SwitchTarget.MenuView)
@@ -212,7 +211,7 @@ namespace ZenteRo.views
                     {
                         if (((newsItem)lcd.SourceItemData).ExternalLink.Contains("campaigns-one.example/kampagne/") || ((newsItem)lcd.SourceItemData).ExternalLink.Contains("campaigns-two.example/kampagne/"))
                         {
-                            lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.news;
+                            lcd.TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.news;
                         }
                         else if (string.IsNullOrWhiteSpace(((newsItem)lcd.SourceItemData).VorschauText))
                             ale = new MasterDetailView.ActionLoadEventArgs { TypeOfAction = MasterDetailView.ActionType.Web, ActionValue = ((newsItem)lcd.SourceItemData).ExternalLink };
@@ -223,7 +222,7 @@ namespace ZenteRo.views
                     {
                         if (((highlightItem)lcd.SourceItemData).ExternalLink.Contains("campaigns-one.example/kampagne/") || ((highlightItem)lcd.SourceItemData).ExternalLink.Contains("campaigns-two.example/kampagne/"))
                         {
-                            lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.news;
+                            lcd.TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.news;
                             lcd.SourceItemData = new newsItem
                             {
                                 onr = ((highlightItem)lcd.SourceItemData).onr,
@@ -244,7 +243,7 @@ namespace ZenteRo.views
                     {
                         if (((notificationItem)lcd.SourceItemData).ExternalLink.Contains("campaigns-one.example/kampagne/") || ((notificationItem)lcd.SourceItemData).ExternalLink.Contains("campaigns-two.example/kampagne/"))
                         {
-                            lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.news;
+                            lcd.TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.news;
                             lcd.SourceItemData = new newsItem
                             {
                                 onr = ((notificationItem)lcd.SourceItemData).onr,
@@ -497,7 +496,7 @@ namespace ZenteRo.views
                                         param.onr = param.Onr.ToString();
                                         param.onrgnr = param.OnrGnr.ToString();
 
-                                        if (param.Funktion == ZenteRoHttpConnection.ZenteRoFunktion.unbekannt)
+                                        if (param.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.unbekannt)
                                         {
                                             MainPage_OnGemeindeSwitch(tmpgnr, FavoritenView.GemeindeSwitchMode.LoadGemeindeWithoutWelcome, null, null);
                                         }
@@ -566,7 +565,7 @@ namespace ZenteRo.views
                         String data = lcd.SourceItemData.getObjektlinkUrl();
                         if (!string.IsNullOrEmpty(data))
                         {
-                            lcd.TargetFunktion = (ZenteRoHttpConnection.ZenteRoFunktion)Enum.Parse(typeof(ZenteRoHttpConnection.ZenteRoFunktion), Regex.Match(data, @"category=(\w+)").Groups[1].Value);
+                            lcd.TargetFunktion = (Gem2GoHttpConnection.Gem2GoFunktion)Enum.Parse(typeof(Gem2GoHttpConnection.Gem2GoFunktion), Regex.Match(data, @"category=(\w+)").Groups[1].Value);
                             if (lcd.SourceItemData != null)
                                 if (!(lcd.SourceItemData is kalenderItem) || ((kalenderItem)lcd.SourceItemData).objektlink <= 0)
                                     lcd.SourceItemData.onr = Int32.Parse(Regex.Match(data, @"onr=(\d+)").Groups[1].Value).ToString();
@@ -785,7 +784,7 @@ namespace ZenteRo.views
                             mapView _mapView = masterListView.map;
                             if (_mapView == null)
                             {
-                                _mapView = new mapView(instanceHttpConnection, busyIndicator, instanceMenuItems, lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.geofence || viewContainers.Last().Content is IGemeindeStartView, Tools.instanceConfig.HasWikitude, Tools.instanceConfig.HasBaseMap);
+                                _mapView = new mapView(instanceHttpConnection, busyIndicator, instanceMenuItems, lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.geofence || viewContainers.Last().Content is IGemeindeStartView, Tools.instanceConfig.HasWikitude, Tools.instanceConfig.HasBaseMap);
                                 _mapView.SwitchContent += new ViewContainer.SwitchContentDelegate(MainPage_SwitchContent);
                                 masterListView.AddMap(_mapView);
                             }
@@ -796,19 +795,19 @@ namespace ZenteRo.views
                         }
                     }
 
-                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.MapView || (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.geofence) || lcd.Target == LoadContentEventArgs.SwitchTarget.MapViewRouteCar || lcd.Target == LoadContentEventArgs.SwitchTarget.MapViewRouteFoot)
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.MapView || (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.geofence) || lcd.Target == LoadContentEventArgs.SwitchTarget.MapViewRouteCar || lcd.Target == LoadContentEventArgs.SwitchTarget.MapViewRouteFoot)
                     {
                         var gmvc = viewContainers.Where(m => m.Content is mapView).FirstOrDefault();
                         if (gmvc != null)
                             removeViewContainer(gmvc);
 
-                        bool showSearch = lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.geofence || viewContainers.Last().Content is IGemeindeStartView;
+                        bool showSearch = lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.geofence || viewContainers.Last().Content is IGemeindeStartView;
 
                         Tools.piwikTracker.trackAction(null, "Karte aufrufen" + (showSearch ? " (Suche)" : ""), null);
 
 
                         //Wenn öffentl. Heizhaus, wird es eine MapData geben.
-                        if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.geofence)
+                        if (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.geofence)
                         {
                             mapViewData mapdata = new mapViewData();
                             mapdata.Pins = new System.Collections.Generic.List<mapViewDataPin>();
@@ -822,9 +821,9 @@ namespace ZenteRo.views
                         }
 
                         mapView _mapView;
-                        if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.schnitzeljagd || viewContainers.Last().Content is schnitzeljagdListView)
+                        if (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.schnitzeljagd || viewContainers.Last().Content is schnitzeljagdListView)
                         {
-                            if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.schnitzeljagd)
+                            if (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.schnitzeljagd)
                                 _mapView = new mapView(instanceHttpConnection, busyIndicator, instanceMenuItems, showSearch, Tools.instanceConfig.HasWikitude, Tools.instanceConfig.HasBaseMap, true, true);
                             else
                                 _mapView = new mapView(instanceHttpConnection, busyIndicator, instanceMenuItems, showSearch, Tools.instanceConfig.HasWikitude, Tools.instanceConfig.HasBaseMap, true);
@@ -945,12 +944,12 @@ namespace ZenteRo.views
                         busyIndicator.setLoading(true);
                         busyShown = true;
                         barrierefreiheitDetailView detailOverview = new barrierefreiheitDetailView(busyIndicator);
-                        detailOverview.LoadDetailData(instanceHttpConnection, new MasterDetailView.DetailLoadingData { Funktion = ZenteRoHttpConnection.ZenteRoFunktion.barrierefreiheit });
+                        detailOverview.LoadDetailData(instanceHttpConnection, new MasterDetailView.DetailLoadingData { Funktion = Gem2GoHttpConnection.Gem2GoFunktion.barrierefreiheit });
                         detailOverview.ContentLoaded += new ViewContainer.ContentLoadedDelegate(_barrierefreiheitView_ContentLoaded);
                         nextViewContainer = getGenericInnerContentPage(AppResourceTexts.lblBarrierefreiheitserklärung, AppResourceTexts.lblBarrierefreiheitserklärung, detailOverview, false);
                     }
 
-                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.SprachenVerwalten || lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.sprachenVerwalten)
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.SprachenVerwalten || lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.sprachenVerwalten)
                     {
                         keepMenuOnStack = true;
 
@@ -966,7 +965,7 @@ namespace ZenteRo.views
                         nextViewContainer = getGenericInnerContentPage("Sprachen verwalten", AppResourceTexts.lblSprachenVerw, sprachenView, false);
                     }
 
-                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.QrScanner || lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.qrScannerframework)
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.QrScanner || lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.qrScannerframework)
                     {
                         if (App.CheckPermission(new App.AppPermission[] { App.AppPermission.Camera }, true, (_result) =>
                         {
@@ -1029,7 +1028,7 @@ namespace ZenteRo.views
                             // GMKarte: Bei fehlender Session zum Login umleiten
                             if (lcd.TargetFunktion.ToString().Contains("gemeindekarte") && string.IsNullOrEmpty(instanceHttpConnection.SessionId))
                             {
-                                MainPage_SwitchContent(null, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.GenericView, SourceItemData = new menuItem(), TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.gemeindekarteLogin });
+                                MainPage_SwitchContent(null, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.GenericView, SourceItemData = new menuItem(), TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.gemeindekarteLogin });
                                 return;
                             }
                         }
@@ -1037,20 +1036,20 @@ namespace ZenteRo.views
                         // Bonuswelt: Bei fehlender Session zum Login umleiten
                         if (instanceHttpConnection != null)
                             if (instanceHttpConnection.UserOnr <= 0 || instanceHttpConnection.BonusweltUserStatus != BonusweltUserStatus.Verified)
-                                if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.bonuswelt || lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.bonusweltKampagne)
+                                if (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.bonuswelt || lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.bonusweltKampagne)
                                 {
                                     if (Tools.IsBonusWorld)
-                                        lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.gemeindekarteLogin;
+                                        lcd.TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.gemeindekarteLogin;
                                     else
                                         return;
                                 }
 
                         // Assets + Inventory Editing für Bonusweltbetriebe
-                        if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.RewarditAssets)
+                        if (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.RewarditAssets)
                             if (!instanceHttpConnection.IsValidToEditBonussystem)
                             {
                                 if (Tools.IsBonusWorld)
-                                    lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.gemeindekarteLogin;
+                                    lcd.TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.gemeindekarteLogin;
                                 else
                                     return;
                             }
@@ -1063,51 +1062,51 @@ namespace ZenteRo.views
                         Dictionary<string, string> logParam = new Dictionary<string, string>();
                         switch (lcd.TargetFunktion)
                         {
-                            case ZenteRoHttpConnection.ZenteRoFunktion.anfrageNichtVerfuegbar:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.anfrageNichtVerfuegbar:
                                 busyIndicator.setLoading(false);
                                 masterDetailView = new notavailableDetailView(busyIndicator);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.notificationList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.notificationList:
                                 masterListView = new notificationListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.notificationDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.notificationDetail:
                                 masterDetailView = new notificationDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.faqList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.faqList:
                                 keepMenuOnStack = true;
                                 masterListView = new faqListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.bildnachweisList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bildnachweisList:
                                 keepMenuOnStack = true;
                                 masterListView = new bildnachweisListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.datenschutz:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.datenschutz:
                                 keepMenuOnStack = true;
                                 masterListView = new datenschutzListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.faqDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.faqDetail:
                                 masterDetailView = new faqDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.text:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.text:
                                 masterDetailView = new textDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.veranstaltungDetailEvents:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungDetailEvents:
                                 masterDetailView = new veranstaltungDetailEventsView(busyIndicator);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.reviewObjektDetailView:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.reviewObjektDetailView:
                                 masterDetailView = new reviewObjektDetailView(busyIndicator);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.textSuche:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.textSuche:
                                 textSearchListView searchListView;
                                 nextViewContainer = new MainPageViewContainer { Content = (searchListView = new textSearchListView(instanceHttpConnection, instanceMenuItems)), ContentType = MainPageViewContainer.ViewContentType.Content, ParkPosition = MainPageViewContainer.ViewParking.Visible };
                                 addViewContainer(nextViewContainer);
@@ -1119,21 +1118,21 @@ namespace ZenteRo.views
                                 Tools.piwikTracker.trackAction("v1?view=textSearch", AppResourceTexts.lblSuche, null);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.pushStrassenList:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.pushGemeindeList:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.pushLebenslageList:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.pushPeopleList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.pushStrassenList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.pushGemeindeList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.pushLebenslageList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.pushPeopleList:
                                 keepMenuOnStack = false;
                                 masterDetailView = new pushListView(busyIndicator, lcd.SourceItemData is pushStrassenSaveItem ? (pushStrassenSaveItem)lcd.SourceItemData : null);
                                 ((pushListView)masterDetailView).PushesChanged += _pushListView_PushesChanged;
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.nachrichtencenterDetail:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.calpendePushState:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.nachrichtencenterDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.calpendePushState:
                                 masterDetailView = new nachrichtencenterView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.appsettings:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.appsettings:
                                 keepMenuOnStack = !(sender is menuGroupView.menuItemView);
                                 masterDetailView = new appsettingsDetailView(busyIndicator);
                                 ((appsettingsDetailView)masterDetailView).OnReloadMenu += new appsettingsDetailView.ReloadMenu(_appsettings_OnReloadMenu);
@@ -1141,12 +1140,12 @@ namespace ZenteRo.views
                                 ((appsettingsDetailView)masterDetailView).OnEnableTelteVia += new appsettingsDetailView.EnableTelteVia(MainPage_OnEnableTelteVia);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.offlineMode:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.offlineMode:
                                 keepMenuOnStack = !(sender is menuGroupView.menuItemView);
-                                masterDetailView = new offlinemodeDetailView(busyIndicator, instanceMenuItems != null && instanceMenuItems.Any(x => x.Funktion == ZenteRoHttpConnection.ZenteRoFunktion.notdienstTel) ? instanceMenuItems.FirstOrDefault(x => x.Funktion == ZenteRoHttpConnection.ZenteRoFunktion.notdienstTel).Text : null);
+                                masterDetailView = new offlinemodeDetailView(busyIndicator, instanceMenuItems != null && instanceMenuItems.Any(x => x.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.notdienstTel) ? instanceMenuItems.FirstOrDefault(x => x.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.notdienstTel).Text : null);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.userAuthentification:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.userAuthentification:
                                 var findVc2 = viewContainers.Where(vc => vc.Content is userAuthentificationDetailView).FirstOrDefault();
                                 if (findVc2 != null)
                                     removeViewContainer(findVc2);
@@ -1155,94 +1154,94 @@ namespace ZenteRo.views
                                 uadv.OnGemeindeSwitch += new userAuthentificationDetailView.SwitchGemeinde(LoginDetailView_OnGemeindeSwitchTalberex);
                                 masterDetailView = uadv;
                                 break;
-                            case ZenteRoHttpConnection.ZenteRoFunktion.anfrageTemplates:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.anfrageTemplates:
                                 masterDetailView = new sprechzeitenDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.anfrageMain:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.anfrageMain:
                                 masterListView = new anfrageListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.anfrageErweitertDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.anfrageErweitertDetail:
                                 masterDetailView = new anfrageDetailView(busyIndicator, true);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.anfrageDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.anfrageDetail:
                                 masterDetailView = new anfrageDetailView(busyIndicator, false);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.newsOverview:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gesundheitsamt:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.newsList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.newsOverview:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gesundheitsamt:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.newsList:
                                 masterListView = new newsListView();
-                                if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.newsOverview)
+                                if (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.newsOverview)
                                 {
                                     logParam.Add("gemeinde", Tools.instanceConfig.MobileName);
                                     App.LogEvent("startNews", logParam);
                                 }
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.newsFromGs_News:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.newsFromGs_News:
                                 masterListView = new newsFromGsListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.news:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gesundheitsamtNewsDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.news:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gesundheitsamtNewsDetail:
                                 masterDetailView = new newsDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.zusatzseiteZones:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.zusatzseiteList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.zusatzseiteZones:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.zusatzseiteList:
                                 masterListView = new zusatzseiteListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.zusatzseiteDetail:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.zusatzseiteWbDetail:
-                                if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.zusatzseiteWbDetail)
-                                    lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.zusatzseiteDetail;
+                            case Gem2GoHttpConnection.Gem2GoFunktion.zusatzseiteDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.zusatzseiteWbDetail:
+                                if (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.zusatzseiteWbDetail)
+                                    lcd.TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.zusatzseiteDetail;
                                 masterDetailView = new zusatzseiteDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.veranstaltungList:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.veranstaltungSearch:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungSearch:
                                 masterListView = new veranstaltungListView();
-                                if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.veranstaltungList)
+                                if (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungList)
                                 {
                                     logParam.Add("gemeinde", Tools.instanceConfig.MobileName);
                                     App.LogEvent("startVA", logParam);
                                 }
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.veranstaltungFromGs_VA:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungFromGs_VA:
                                 masterListView = new veranstaltungFromGsListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.veranstaltungDetail:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.veranstaltungRssDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungRssDetail:
                                 masterDetailView = new veranstaltungDetailView(busyIndicator);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.fotogalerieList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.fotogalerieList:
                                 masterListView = new fotogalerieListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.fotogalerieDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.fotogalerieDetail:
                                 masterDetailView = new fotogalerieDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.personList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.personList:
                                 masterListView = new personListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.personDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.personDetail:
                                 masterDetailView = new personDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.notdienstList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.notdienstList:
                                 masterListView = new notdienstListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.notdienstDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.notdienstDetail:
                                 if (lcd.SourceItemData != null && lcd.SourceItemData is notdienstItem)
                                 {
                                     notdienstItem notItem = (notdienstItem)lcd.SourceItemData;
@@ -1256,38 +1255,38 @@ namespace ZenteRo.views
                                 }
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteBranchenList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteBranchenList:
                                 masterListView = new branchenListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteList:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteListWrtV:
-                                if (miTapped != null && lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteListWrtV)
-                                    lcd.TargetFunktion = miTapped.KachelFunktion = ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteList;
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteListWrtV:
+                                if (miTapped != null && lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteListWrtV)
+                                    lcd.TargetFunktion = miTapped.KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteList;
                                 masterListView = new gelbeseiteListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteListWirtschaft:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteListWirtschaft:
                                 masterListView = new gelbeseiteListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteListGastro:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteListGastro:
                                 masterListView = new gelbeseiteListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteListView:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteListView:
                                 masterListView = new gelbeseiteListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteListKundenkarte:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteListKundenkarte:
                                 masterListView = new gelbeseiteListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteListView2:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteListView2:
                                 masterListView = new gelbeseiteListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gelbeseiteDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteDetail:
                                 masterDetailView = new gelbeseiteDetailView();
                                 // Vorhergehenden Stack Eintrag löschen, wenn Pushläuft (Notification)
                                 if (viewContainers != null && viewContainers.Any() && (viewContainers.LastOrDefault().Content != null) && viewContainers.LastOrDefault().Content.GetType() == typeof(pushListView))
@@ -1301,12 +1300,12 @@ namespace ZenteRo.views
                                 }
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.aktuelleZeitung:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.zeitungListView:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.aktuelleZeitung:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.zeitungListView:
                                 masterListView = new zeitungListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.zeitungDetailView:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.zeitungDetailView:
                                 new Task(() =>
                                 {
                                     MainPage_OnFavoritenUpdated(this, new EventArgs());
@@ -1314,187 +1313,187 @@ namespace ZenteRo.views
                                 busyIndicator.setLoading(false);
                                 return;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.kontaktList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.kontaktList:
                                 masterListView = new zustaendigkeitListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.kontaktDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.kontaktDetail:
                                 masterDetailView = new zustaendigkeitDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.abteilungList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.abteilungList:
                                 masterListView = new abteilungListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.abteilungDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.abteilungDetail:
                                 masterDetailView = new abteilungDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.amtList:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.amtDropdownList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.amtList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.amtDropdownList:
                                 masterListView = new gemeindebetriebListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.amtDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.amtDetail:
                                 masterDetailView = new gemeindebetriebDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.fuehrungspersonList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.fuehrungspersonList:
                                 masterListView = new fuehrungspersonListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.amtlicherTerminList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.amtlicherTerminList:
                                 masterListView = new amtlicherTerminListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.amtlicherTerminDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.amtlicherTerminDetail:
                                 masterDetailView = new amtlicherTerminDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.ausschusslisteList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.ausschusslisteList:
                                 masterListView = new gremiumListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.ausschusslisteDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.ausschusslisteDetail:
                                 masterDetailView = new gremiumDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gebuehrenList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gebuehrenList:
                                 masterListView = new gebuehrListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gebuehrenDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gebuehrenDetail:
                                 masterDetailView = new gebuehrDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.foerderdateienList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.foerderdateienList:
                                 masterListView = new foerderungListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.foerderdateienDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.foerderdateienDetail:
                                 masterDetailView = new foerderungDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.notrufnummernList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.notrufnummernList:
                                 masterListView = new notrufListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.notrufnummernDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.notrufnummernDetail:
                                 masterDetailView = new notrufDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.presseinfoList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.presseinfoList:
                                 masterListView = new presseinfoListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.presseinfoDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.presseinfoDetail:
                                 masterDetailView = new presseinfoDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.datei:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.dateiGratis:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.datei:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.dateiGratis:
                                 masterListView = new dateiListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.dateiDownload:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.dateiDownload:
                                 new Task(() =>
                                 {
                                     MainPage_OnFavoritenUpdated(this, new EventArgs());
                                 }).Start();
                                 return;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.archivMenu:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.archivList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.archivMenu:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.archivList:
                                 masterListView = new archivListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.archivDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.archivDetail:
                                 masterDetailView = new archivDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.linkList:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.linkPlusList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.linkList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.linkPlusList:
                                 masterListView = new linkListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.sitzungsprotokollList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.sitzungsprotokollList:
                                 masterListView = new sitzungsprotokollListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.sitzungsprotokollDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.sitzungsprotokollDetail:
                                 masterDetailView = new sitzungsprotokollDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.awKalenderTyp:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.awKalenderTyp:
                                 masterListView = new kalenderListView(null);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.awKalenderMonat:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.awKalenderMonat:
                                 masterListView = new kalenderTypListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gemAbfallkalender:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gemAbfallkalender:
                                 masterListView = new kalenderListView(busyIndicator);
                                 busyShown = true;
                                 logParam.Add("gemeinde", Tools.instanceConfig.MobileName);
                                 App.LogEvent("startMuell", logParam);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.kalenderDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.kalenderDetail:
                                 masterDetailView = new kalenderDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.amtstafelList:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.amtstafelSubList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.amtstafelList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.amtstafelSubList:
                                 int menuImageType = 0;
                                 if (lcd.SourceItemData is menuItem)
                                     menuImageType = ((menuItem)lcd.SourceItemData).ListImageTyp;
 
-                                if ((menuImageType == 8500 && ZenteRoHttpConnection.IfVersionId >= 314) ||
-                                    (ZenteRoHttpConnection.IfVersionId < 416 && App.KioskGnr > 0 && App.KioskGnr != 91) ||
-                                    (ZenteRoHttpConnection.IfVersionId >= 416 && (menuImageType == 8503 || menuImageType == 8504) && App.KioskGnr > 0))
+                                if ((menuImageType == 8500 && Gem2GoHttpConnection.IfVersionId >= 314) ||
+                                    (Gem2GoHttpConnection.IfVersionId < 416 && App.KioskGnr > 0 && App.KioskGnr != 91) ||
+                                    (Gem2GoHttpConnection.IfVersionId >= 416 && (menuImageType == 8503 || menuImageType == 8504) && App.KioskGnr > 0))
                                     masterDetailView = new amtstafelDetailView(true);
                                 else
                                     masterListView = new amtstafelListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.amtstafelDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.amtstafelDetail:
                                 masterDetailView = new amtstafelDetailView(false);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.amtstafelSolnorenList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.amtstafelSolnorenList:
                                 masterListView = new amtstafelSolnorenListView(lcd != null && lcd.SourceItemData != null && !(lcd.SourceItemData is AmtstafelSolnorenListItem), lcd.TypeIds);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.amtstafelSolnorenDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.amtstafelSolnorenDetail:
                                 masterDetailView = new amtstafelSolnorenDetailView(lcd.TypeIds);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.sehenswuerdigkeitList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.sehenswuerdigkeitList:
                                 masterListView = new sehenswuerdigkeitListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.sehenswuerdigkeitDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.sehenswuerdigkeitDetail:
                                 masterDetailView = new sehenswuerdigkeitDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.televotingList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.televotingList:
                                 masterListView = new televotingListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.televotingDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.televotingDetail:
                                 masterDetailView = new televotingDetailView(busyIndicator);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gemeindeInfo:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gemeindeInfo:
                                 masterDetailView = new gemeindeinfoDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.poiList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.poiList:
                                 masterListView = new poiListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.poiKatList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.poiKatList:
                                 masterListView = new poiListView();
                                 if (lcd.SourceItemData != null && lcd.SourceItemData is poiKat)
                                 {
@@ -1502,7 +1501,7 @@ namespace ZenteRo.views
                                 }
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.poiDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.poiDetail:
                                 if (lcd.SourceItemData != null && lcd.SourceItemData is poiKat)
                                 {
                                     masterListView = new poiListView();
@@ -1513,164 +1512,164 @@ namespace ZenteRo.views
                                 }
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.routesList:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.routesKatList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.routesList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.routesKatList:
                                 masterListView = new routeListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.routesDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.routesDetail:
                                 masterDetailView = new routeDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.themenweltenHighscoreListView:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.themenwelten1:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.themenwelten2:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.themenwelten3:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.themenwelten4:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.themenwelten5:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.themenwelten6:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.themenweltenHighscoreListView:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.themenwelten1:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.themenwelten2:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.themenwelten3:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.themenwelten4:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.themenwelten5:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.themenwelten6:
                                 masterListView = new themaListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.immobilienList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.immobilienList:
                                 masterListView = new immobilienListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.immobilienDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.immobilienDetail:
                                 masterDetailView = new immobilienDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.jobsList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.jobsList:
                                 masterListView = new jobsListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.jobsDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.jobsDetail:
                                 masterDetailView = new jobsDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.jobProfilList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.jobProfilList:
                                 masterListView = new jobProfilListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.jobProfilDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.jobProfilDetail:
                                 masterDetailView = new jobProfilDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.lebenslageList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.lebenslageList:
                                 masterListView = new lebenslageListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.lebenslagePageDetail:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.terminvereinbarungList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.lebenslagePageDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.terminvereinbarungList:
                                 masterDetailView = new lebenslageDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.schnitzeljagd:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.schnitzeljagd:
                                 masterListView = new schnitzeljagdListView();
                                 App.subscribeForSchnitzeljagd((schnitzeljagdListView)masterListView);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.schnitzeljagdDetail:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.schnitzeljagdDetailWithNextButton:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.schnitzeljagdFinish:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.schnitzeljagdDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.schnitzeljagdDetailWithNextButton:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.schnitzeljagdFinish:
                                 masterDetailView = new schnitzeljagdDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.launchSchnitzeljagdDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.launchSchnitzeljagdDetail:
                                 masterListView = new beaconListView();
                                 App.subscribeForBeacon((beaconListView)masterListView);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.awardDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.awardDetail:
                                 masterDetailView = new awardDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.pdfViewerDetailUrl:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.pdfViewerDetailData:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.pdfViewerDetailUrl:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.pdfViewerDetailData:
                                 masterDetailView = new PdfDetailView(busyIndicator);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.strassenSearch:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.directionPlanSearch:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.strassenSearch:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.directionPlanSearch:
                                 masterDetailView = new strassenSearchView(busyIndicator);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.verordnungList:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.genehmigungsverfahrenList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.verordnungList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.genehmigungsverfahrenList:
                                 masterListView = new verordnungListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.genehmigungsverfahrenDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.genehmigungsverfahrenDetail:
                                 masterDetailView = new verordnungDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.detailMitterminButton:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.detailOhneterminButton:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.anhang:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.anhang_barriere:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.detailMitterminButton:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.detailOhneterminButton:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.anhang:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.anhang_barriere:
                                 masterDetailView = new vorDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.billboardList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.billboardList:
                                 masterListView = new beschluesseSolnorenListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.billboardDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.billboardDetail:
                                 masterDetailView = new beschluesseSolnorenDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.fundamtList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.fundamtList:
                                 masterListView = new fundamtListView(busyIndicator);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.fundamtDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.fundamtDetail:
                                 masterDetailView = new fundamtDetailView(null);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.videoList:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.videoSectionList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.videoList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.videoSectionList:
                                 masterListView = new videoListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.videoDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.videoDetail:
                                 masterDetailView = new videoDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.wahlList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.wahlList:
                                 masterListView = new wahlListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.wahlDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.wahlDetail:
                                 masterDetailView = new wahlDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.wahlsprengelDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.wahlsprengelDetail:
                                 masterDetailView = new sprengelDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.loginCredentials2FA:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.loginCredentials:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.loginCredentialsDirect:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.registrationPromotor:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.loginCredentials2FA:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.loginCredentials:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.loginCredentialsDirect:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.registrationPromotor:
                                 var findVc = viewContainers.Where(vc => vc.Content is loginDetailView).FirstOrDefault();
                                 if (findVc != null)
                                     removeViewContainer(findVc);
 
-                                loginDetailView ldv = new loginDetailView(busyIndicator, ZenteRoHttpConnection.UserAgent, lcd.RedirectFunktion);
-                                ldv.ShowPromotion = lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.registrationPromotor;
+                                loginDetailView ldv = new loginDetailView(busyIndicator, Gem2GoHttpConnection.UserAgent, lcd.RedirectFunktion);
+                                ldv.ShowPromotion = lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.registrationPromotor;
                                 ldv.GemeindeSwitch += new ViewContainer.SwitchGemeinde(LoginDetailView_OnGemeindeSwitch);
                                 masterDetailView = ldv;
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.regionenWebApp:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.regionenWebApp:
                                 masterDetailView = new hpcloginDetailView(busyIndicator);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.generischView:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.generischView:
                                 masterDetailView = new htmlDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.Inbox:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.Inbox:
                                 masterDetailView = new beaconDetailView();
 
                                 if (App.BeaconView != null && App.BeaconView.Items != null)
@@ -1688,39 +1687,39 @@ namespace ZenteRo.views
                                 }
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.amtswegeMain:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.amtswegeMain:
                                 masterListView = new amtswegeListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.amtswegeRssFeed:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.amtswegeRssFeed:
                                 new Task(() =>
                                 {
                                     MainPage_OnFavoritenUpdated(this, new EventArgs());
                                 }).Start();
                                 return;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gemeindeAusschreibungMain:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gemeindeAusschreibungList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gemeindeAusschreibungMain:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gemeindeAusschreibungList:
                                 masterListView = new ausschreibungListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gemeindeAusschreibungDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gemeindeAusschreibungDetail:
                                 masterDetailView = new ausschreibungDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.quiz:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.quiz:
                                 masterDetailView = new quizDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.schnitzeljagdlogin:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.schnitzeljagdlogin:
                                 masterDetailView = new snloginDetailView(busyIndicator);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.snRankingList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.snRankingList:
                                 masterListView = new snRankingListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.pcardMain:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.pcardMain:
                                 bool showNavbar = false;
                                 if (viewContainers.Last().Content is pcardDetailView)
                                     showNavbar = true;
@@ -1731,31 +1730,31 @@ namespace ZenteRo.views
                                         showNavbar = true;
                                 }
 
-                                masterDetailView = new pcardDetailView(busyIndicator, showNavbar, instanceMenuItems != null && instanceMenuItems.Any(m => m.Funktion == ZenteRoHttpConnection.ZenteRoFunktion.pcardMain) ? instanceMenuItems.FirstOrDefault(m => m.Funktion == ZenteRoHttpConnection.ZenteRoFunktion.pcardMain).Text : null);
+                                masterDetailView = new pcardDetailView(busyIndicator, showNavbar, instanceMenuItems != null && instanceMenuItems.Any(m => m.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.pcardMain) ? instanceMenuItems.FirstOrDefault(m => m.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.pcardMain).Text : null);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.glossarMain:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.glossarMain:
                                 masterListView = new glossarListView(busyIndicator);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.glossarDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.glossarDetail:
                                 masterDetailView = new glossarDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.inseratList:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.inseratSearch:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.inseratList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.inseratSearch:
                                 masterListView = new inseratListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.inseratDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.inseratDetail:
                                 masterDetailView = new inseratDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.wetterWarnungDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.wetterWarnungDetail:
                                 masterDetailView = new wetterDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.unsubscribeWarningNotification:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.unsubscribeWarningNotification:
                                 App.GetMessageBoxDialog(AppResourceTexts.warngDlgTitle, string.Format(AppResourceTexts.warngSvcGemeinde, Tools.instanceConfig.HeaderTitle),
                                     Device.OnPlatform(
                                         App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
@@ -1783,58 +1782,58 @@ namespace ZenteRo.views
                                 );
                                 return;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltGuthabenView:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltGuthabenView:
                                 if (lcd.SourceItemData is menuItem)
                                     ((menuItem)lcd.SourceItemData).ListImageTyp = 8501;
                                 masterListView = new bonusweltGuthabenListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltCouponView:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.bonuswelt:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltCouponView:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonuswelt:
                                 masterListView = new bonusweltCouponListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltCouponDetail:
-                                masterDetailView = new bonusweltCouponDetailView(busyIndicator, ZenteRoHttpConnection.UserAgent);
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltCouponDetail:
+                                masterDetailView = new bonusweltCouponDetailView(busyIndicator, Gem2GoHttpConnection.UserAgent);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltUnternehmenView:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltUnternehmenView:
                                 masterListView = new bonusweltUnternehmenListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltUnternehmenDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltUnternehmenDetail:
                                 masterDetailView = new bonusweltUnternehmenDetailView();
                                 break;
 
                             // Stempelpass
-                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltStempelpassView:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltStempelpassView:
                                 masterListView = new bonusweltStempelpassListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltStempelpassPrintView:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltStempelpassDetail:
-                                masterDetailView = new bonusweltStempelpassDetailView(busyIndicator, ZenteRoHttpConnection.UserAgent);
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltStempelpassPrintView:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltStempelpassDetail:
+                                masterDetailView = new bonusweltStempelpassDetailView(busyIndicator, Gem2GoHttpConnection.UserAgent);
                                 break;
 
                             // Eigentliche Kampagnenansicht
-                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltPraemienView:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltPraemienView:
                                 masterListView = new bonusweltPraemienListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltGewinnspielList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltGewinnspielList:
                                 masterListView = new bonusweltGewinnspielListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltGewinnspielDetail:
-                                masterDetailView = new bonusweltGewinnspielDetailView(busyIndicator, ZenteRoHttpConnection.UserAgent);
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltGewinnspielDetail:
+                                masterDetailView = new bonusweltGewinnspielDetailView(busyIndicator, Gem2GoHttpConnection.UserAgent);
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltInfoDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltInfoDetail:
                                 masterDetailView = new bonusweltInfoDetailView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.qrScanBonus:
-                            case ZenteRoHttpConnection.ZenteRoFunktion.directItemInt:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.qrScanBonus:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.directItemInt:
                                 if (App.CheckPermission(new App.AppPermission[] { App.AppPermission.Camera }, true, (_result) =>
                                 {
                                     if (_result)
@@ -1843,13 +1842,13 @@ namespace ZenteRo.views
                                     }
                                 }))
                                 {
-                                    masterDetailView = new qrScanBonusView(busyIndicator, ZenteRoHttpConnection.UserAgent, lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.directItemInt);
+                                    masterDetailView = new qrScanBonusView(busyIndicator, Gem2GoHttpConnection.UserAgent, lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.directItemInt);
                                     App.SetScreenOrientation(false);
                                 }
                                 else return;
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltWasserstandInfo:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltWasserstandInfo:
                                 masterDetailView = new htmlDetailView();
                                 string url = AppResourceTexts.aspUrlWasserstandInfo;
                                 double latitude = Tools.instanceConfig.Latitude;
@@ -1878,25 +1877,25 @@ namespace ZenteRo.views
                                     Logger.Log("Could not parse Coordinates for Wasserstand.Info: " + _ex.Message);
                                 }
 
-                                lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.generischView;
+                                lcd.TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.generischView;
                                 lcd.SourceItemData = new htmlLinkItem { Url = url };
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltWelcome:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltWelcome:
                                 Device.BeginInvokeOnMainThread(() =>
                                 {
                                     LoadBonuswelt();
                                 });
                                 return;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.bonusweltReload:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltReload:
                                 Device.BeginInvokeOnMainThread(() =>
                                 {
                                     ReloadStatusBar();
                                 });
                                 return;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.TalberexTransactions:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.TalberexTransactions:
                                 var talberexTransactionsViewModel = new TalberexTransactionsViewModel(busyIndicator, TalberexApiInstance);
                                 talberexTransactionsViewModel.GemeindeSwitch += MainPage_OnGemeindeSwitch;
                                 masterDetailView = new TalberexTransactionsDetailView
@@ -1905,7 +1904,7 @@ namespace ZenteRo.views
                                 };
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.TalberexProfile:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.TalberexProfile:
                                 var talberexProfileViewModel = new TalberexProfileViewModel(busyIndicator, TalberexApiInstance);
                                 talberexProfileViewModel.InstanceHttpConnection = instanceHttpConnection;
                                 talberexProfileViewModel.GemeindeSwitch += MainPage_OnGemeindeSwitch;
@@ -1915,7 +1914,7 @@ namespace ZenteRo.views
                                 };
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.TalberexProduct:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.TalberexProduct:
                                 var talberexProductsViewModel = new TalberexProductsViewModel(busyIndicator, TalberexApiInstance);
                                 talberexProductsViewModel.GemeindeSwitch += MainPage_OnGemeindeSwitch;
                                 masterDetailView = new TalberexProductsDetailView
@@ -1924,24 +1923,24 @@ namespace ZenteRo.views
                                 };
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.formularList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.formularList:
                                 masterListView = new formularListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gemeindekarteProfil:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gemeindekarteProfil:
                                 masterDetailView = new gemeindekarteProfilDetailView(busyIndicator);
                                 masterDetailView.GemeindeSwitch += GemeindekarteProfilDetailView_OnGemeindeSwitchGemeindekarte;
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gemeindekarteBerechtigungList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gemeindekarteBerechtigungList:
                                 masterListView = new gemeindekartePermissionsListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gemeindekarteInformationList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gemeindekarteInformationList:
                                 masterListView = new gemeindekarteHistoryListView();
                                 break;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gemeindekarteLogout:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gemeindekarteLogout:
                                 App.GetMessageBoxDialog(AppResourceTexts.dlgTitleNote, AppResourceTexts.lblHinweisLogoutConfirm,
                                     Device.OnPlatform(
                                         App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
@@ -1969,7 +1968,7 @@ namespace ZenteRo.views
                                 );
                                 return;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gemeindekarteHistoryDelete:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gemeindekarteHistoryDelete:
                                 App.GetMessageBoxDialog(AppResourceTexts.dlgTitleNote, AppResourceTexts.lblHinweisDeleteHistory,
                                     Device.OnPlatform(
                                         App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
@@ -1997,7 +1996,7 @@ namespace ZenteRo.views
                                 );
                                 return;
 
-                            case ZenteRoHttpConnection.ZenteRoFunktion.gemCardTransaktionList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gemCardTransaktionList:
                                 masterListView = new gemCardTransaktionListView();
                                 break;
 
@@ -2023,7 +2022,7 @@ namespace ZenteRo.views
                                     uphv.Preselected2FAMethodGnr = _e.Preselected2FAMethodGnr;
 
                                     lcd = new LoadContentEventArgs();
-                                    lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.userAuthentification;
+                                    lcd.TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.userAuthentification;
 
                                     nextViewContainer = getGenericInnerContentPage(AppResourceTexts.hdrLogin2FASelection, AppResourceTexts.hdrLogin2FASelection, uphv, false);
                                 }
@@ -2190,7 +2189,7 @@ namespace ZenteRo.views
                                     SenderItem = lcd.SenderItem
                                 });
                             }
-                            else if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.schnitzeljagd && lcd.SourceItemData != null && (lcd.SourceItemData is schnitzeljagdItem))
+                            else if (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.schnitzeljagd && lcd.SourceItemData != null && (lcd.SourceItemData is schnitzeljagdItem))
                             {
                                 masterListView.LoadListData(instanceHttpConnection, new MasterListView.ListLoadingData
                                 {
@@ -2235,7 +2234,7 @@ namespace ZenteRo.views
                                     uphv.Preselected2FAMethodGnr = _e.Preselected2FAMethodGnr;
 
                                     lcd = new LoadContentEventArgs();
-                                    lcd.TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.userAuthentification;
+                                    lcd.TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.userAuthentification;
 
                                     nextViewContainer = getGenericInnerContentPage(AppResourceTexts.hdrLogin2FASelection, AppResourceTexts.hdrLogin2FASelection, uphv, false);
                                 }
@@ -2291,7 +2290,7 @@ namespace ZenteRo.views
                                 addViewContainer(viewContainer);
                             }
 
-                            if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.anfrageDetail || lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.anfrageErweitertDetail)
+                            if (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.anfrageDetail || lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.anfrageErweitertDetail)
                             {
                                 anfrageDetailView.AnfrageDetailLoadingData context = new anfrageDetailView.AnfrageDetailLoadingData();
                                 if (lcd.SourceItemData is App.AppStartParameter)
@@ -2316,7 +2315,7 @@ namespace ZenteRo.views
                                 context.longitude = Tools.instanceConfig.Longitude;
                                 masterDetailView.LoadDetailData(instanceHttpConnection, context);
                             }
-                            else if (lcd.TargetFunktion == ZenteRoHttpConnection.ZenteRoFunktion.poiDetail && lcd.SourceItemData is App.AppStartParameter)
+                            else if (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.poiDetail && lcd.SourceItemData is App.AppStartParameter)
                             {
                                 masterDetailView.LoadDetailData(instanceHttpConnection, new MasterDetailView.DetailLoadingData
                                 {
@@ -2465,7 +2464,7 @@ namespace ZenteRo.views
                     param.onr = param.Onr.ToString();
                     param.onrgnr = param.OnrGnr.ToString();
 
-                    if (param.Funktion == ZenteRoHttpConnection.ZenteRoFunktion.unbekannt)
+                    if (param.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.unbekannt)
                     {
                         MainPage_OnGemeindeSwitch(param.Gnr, FavoritenView.GemeindeSwitchMode.LoadGemeindeWithoutWelcome, null, param);
                     }

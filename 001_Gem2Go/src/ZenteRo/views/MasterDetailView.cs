@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ZenteRo.Contracts.Utils;
+using Gem2Go.Contracts.Utils;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
@@ -9,8 +9,8 @@ using Xamarin.Forms;
 using Syncfusion.XForms.Border;
 using Xamarin.Essentials;
 using System.Net.Http;
-using ZenteRo.Contracts.ViewModels;
-using ZenteRo.Contracts.ViewModels.shop;
+using Gem2Go.Contracts.ViewModels;
+using Gem2Go.Contracts.ViewModels.shop;
 using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
@@ -21,13 +21,13 @@ using System.IO;
 using FFImageLoading.Forms;
 using System.IO.IsolatedStorage;
 using XF.Material.Forms.UI.Dialogs;
-using ZenteRo.Contracts.ViewModels.shop.cart;
-using ZenteRo.Contracts.ViewModels.form;
+using Gem2Go.Contracts.ViewModels.shop.cart;
+using Gem2Go.Contracts.ViewModels.form;
 using Syncfusion.SfPicker.XForms;
 using System.Security.Cryptography;
 using Syncfusion.XForms.Shimmer;
 
-namespace ZenteRo.views
+namespace Gem2Go.views
 {
     #region MasterDetailView
     /// <summary>
@@ -452,7 +452,7 @@ namespace ZenteRo.views
             });
         }
 
-        public void LoadDetailData(ZenteRoHttpConnection connection, DetailLoadingData data, bool isRefresh = false)
+        public void LoadDetailData(Gem2GoHttpConnection connection, DetailLoadingData data, bool isRefresh = false)
         {
             this.connection = connection;
             Logger.Log("LoadDtailData(" + this.GetType().ToString() + ")");

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.ObjectModel;
 using Xamarin.Forms;
-using ZenteRo.controls;
+using Gem2Go.controls;
 using zentero.data;
 using zentero.data.sql;
 
-namespace ZenteRo.views
+namespace Gem2Go.views
 {
 	public class SettingsView : TorreviaColletionView
 	{
@@ -13,7 +13,7 @@ namespace ZenteRo.views
 		public event SwitchContentDelegate SwitchContent;
 
 		private readonly ObservableCollection<SettingsListItem> _settingsItems;
-		public SettingsView(bool isKiosk, ZenteRoHttpConnection instanceHttpConnection = null)
+		public SettingsView(bool isKiosk, Gem2GoHttpConnection instanceHttpConnection = null)
 		{
 			var settingsItems = new ObservableCollection<SettingsListItem>();
 
@@ -60,7 +60,7 @@ namespace ZenteRo.views
 						Title = AppResourceTexts.lblPushVerwalten,
 						FontAweSomeImage = FontAwesome.FABell,
 						Image = DeviceExtensions.OnPlatform("settingErinnerung.png", "settingErinnerung.png", "Assets/settingErinnerung.png"),
-						ea = new LoadContentEventArgs() { Target = LoadContentEventArgs.SwitchTarget.GenericView, SourceItemData = new menuItem(), TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.PUSH_GERAET_DETAIL_EINSTELLUNGEN }
+						ea = new LoadContentEventArgs() { Target = LoadContentEventArgs.SwitchTarget.GenericView, SourceItemData = new menuItem(), TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.PUSH_GERAET_DETAIL_EINSTELLUNGEN }
 					});
 				}
 
@@ -73,7 +73,7 @@ namespace ZenteRo.views
 					{
 						Target = Tools.IsBonusWorld ? LoadContentEventArgs.SwitchTarget.GenericView : LoadContentEventArgs.SwitchTarget.QrScanner,
 						SourceItemData = new menuItem(),
-						TargetFunktion = Tools.IsBonusWorld ? ZenteRoHttpConnection.ZenteRoFunktion.BONUS_QRCODE_EINSCANNEN : ZenteRoHttpConnection.ZenteRoFunktion.NONE
+						TargetFunktion = Tools.IsBonusWorld ? Gem2GoHttpConnection.Gem2GoFunktion.BONUS_QRCODE_EINSCANNEN : Gem2GoHttpConnection.Gem2GoFunktion.NONE
 					}
 				});
 
@@ -88,7 +88,7 @@ namespace ZenteRo.views
 						{
 							Target = LoadContentEventArgs.SwitchTarget.GenericView,
 							SourceItemData = new menuItem(),
-							TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.BONUS_CAMERA_EINSCANNEN
+							TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.BONUS_CAMERA_EINSCANNEN
 						}
 					});
 				}
@@ -103,7 +103,7 @@ namespace ZenteRo.views
 						Title = AppResourceTexts.frmLogin,
 						FontAweSomeImage = FontAwesome.FAUser,
 						Image = DeviceExtensions.OnPlatform("settingAppSettings.png", "settingAppSettings.png", "Assets/settingAppSettings.png"),
-						ea = new LoadContentEventArgs() { Target = LoadContentEventArgs.SwitchTarget.GenericView, SourceItemData = new menuItem(), TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.BENUTZER_ANMELDEN }
+						ea = new LoadContentEventArgs() { Target = LoadContentEventArgs.SwitchTarget.GenericView, SourceItemData = new menuItem(), TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.BENUTZER_ANMELDEN }
 					});
 				}
 			}
@@ -113,7 +113,7 @@ namespace ZenteRo.views
 				Title = AppResourceTexts.lblAppEinstellung,
 				FontAweSomeImage = FontAwesome.FASliders,
 				Image = DeviceExtensions.OnPlatform("settingAppSettings.png", "settingAppSettings.png", "Assets/settingAppSettings.png"),
-				ea = new LoadContentEventArgs() { Target = LoadContentEventArgs.SwitchTarget.GenericView, SourceItemData = new menuItem(), TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.APP_EINSTELLUNGEN_BEARBEITEN }
+				ea = new LoadContentEventArgs() { Target = LoadContentEventArgs.SwitchTarget.GenericView, SourceItemData = new menuItem(), TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.APP_EINSTELLUNGEN_BEARBEITEN }
 			});
 
 			if (App.ApplicationRunAs == App.AppRunAs.TVBRalsaZa && Tools.instanceConfig?.Gnr > 0)
@@ -122,7 +122,7 @@ namespace ZenteRo.views
 				{
 					Title = AppResourceTexts.lblSettingsOfflineMode,
 					FontAweSomeImage = FontAwesome.FAWifiSlash,
-					ea = new LoadContentEventArgs() { Target = LoadContentEventArgs.SwitchTarget.GenericView, SourceItemData = new menuItem(), TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.SAVE_SETTINGS_MODE }
+					ea = new LoadContentEventArgs() { Target = LoadContentEventArgs.SwitchTarget.GenericView, SourceItemData = new menuItem(), TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.SAVE_SETTINGS_MODE }
 				});
 			}
 			
@@ -136,10 +136,10 @@ namespace ZenteRo.views
 					ea = new LoadContentEventArgs
 					{
 						Target = LoadContentEventArgs.SwitchTarget.GenericView,
-						TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.BILDNACHWEIS,
+						TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.BILDNACHWEIS,
 						SourceItemData = new menuItem
 						{
-							KachelFunktion = ZenteRoHttpConnection.ZenteRoFunktion.BILDNACHWEIS,
+							KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.BILDNACHWEIS,
 							Text = AppResourceTexts.lblBildnachweis
 						}
 					}
@@ -155,10 +155,10 @@ namespace ZenteRo.views
 						ea = new LoadContentEventArgs
 						{
 							Target = LoadContentEventArgs.SwitchTarget.GenericView,
-							TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.KONTAKTABGLEICH_PRUEFEN,
+							TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.KONTAKTABGLEICH_PRUEFEN,
 							SourceItemData = new menuItem
 							{
-								KachelFunktion = ZenteRoHttpConnection.ZenteRoFunktion.KONTAKTABGLEICH_PRUEFEN,
+								KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.KONTAKTABGLEICH_PRUEFEN,
 								Text = AppResourceTexts.frmLogin
 							}
 						}
@@ -195,10 +195,10 @@ namespace ZenteRo.views
 					ea = new LoadContentEventArgs
 					{
 						Target = LoadContentEventArgs.SwitchTarget.GenericView,
-						TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.DATENSCHUTZ,
+						TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.DATENSCHUTZ,
 						SourceItemData = new menuItem
 						{
-							KachelFunktion = ZenteRoHttpConnection.ZenteRoFunktion.DATENSCHUTZ,
+							KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.DATENSCHUTZ,
 							Text = AppResourceTexts.lblDatenschutz
 						}
 					}
@@ -241,10 +241,10 @@ namespace ZenteRo.views
 						ea = new LoadContentEventArgs
 						{
 							Target = LoadContentEventArgs.SwitchTarget.GenericView,
-							TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.FAQ,
+							TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.FAQ,
 							SourceItemData = new menuItem
 							{
-								KachelFunktion = ZenteRoHttpConnection.ZenteRoFunktion.FAQ,
+								KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.FAQ,
 								Text = AppResourceTexts.lblFaq
 							}
 						}

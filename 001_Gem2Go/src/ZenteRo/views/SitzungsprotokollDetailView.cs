@@ -1,11 +1,11 @@
 using System;
-using ZenteRo.viewController;
+using Gem2Go.viewController;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
 using Xamarin.Forms;
 
-namespace ZenteRo.views
+namespace Gem2Go.views
 {
 	public class sitzungsprotokollDetailView : MasterDetailView
 	{
@@ -15,7 +15,7 @@ namespace ZenteRo.views
 
 		public override bool CanShare() => true;
 		
-		protected override void loadDetailData(ZenteRoHttpConnection connection, DetailLoadingData data)
+		protected override void loadDetailData(Gem2GoHttpConnection connection, DetailLoadingData data)
 		{
 			var presseList =connection.getDataList<jsonSitzungsprotokollListItem>(data.Funktion.ToString(), 
 				new System.Collections.Generic.KeyValuePair<string, string>("detailonr", data.DetailOnr.ToString()),

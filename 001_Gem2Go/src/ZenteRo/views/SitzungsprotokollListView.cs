@@ -1,18 +1,18 @@
-using ZenteRo.viewController;
+using Gem2Go.viewController;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
 using Xamarin.Forms;
 
-namespace ZenteRo.views
+namespace Gem2Go.views
 {
 	public class sitzungsprotokollListView : MasterListView
 	{
 		public sitzungsprotokollListView() : base(true, true) { }
 
-		protected override ZenteRoHttpConnection.ZenteRoFunktion ItemTappedFunction() => ZenteRoHttpConnection.ZenteRoFunktion.SITZUNGSPROTOKOLL_DETAIL;
+		protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction() => Gem2GoHttpConnection.Gem2GoFunktion.SITZUNGSPROTOKOLL_DETAIL;
 
-		protected override void loadListData(ZenteRoHttpConnection connection, ListLoadingData data)
+		protected override void loadListData(Gem2GoHttpConnection connection, ListLoadingData data)
 		{
 			var presseList = connection.getDataList<jsonSitzungsprotokollListItem>(data.Funktion.ToString(),
 				new System.Collections.Generic.KeyValuePair<string, string>("kachelgid", data.KachelGuid.ToString())

@@ -10,7 +10,7 @@ using XF.Material.Forms.UI;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
 
-namespace ZenteRo.views
+namespace Gem2Go.views
 {
     public class anfrageDetailView : MasterDetailView
     {
@@ -25,7 +25,7 @@ namespace ZenteRo.views
         }
 
         public object AutoResetEvent { get; private set; }
-        private ZenteRoHttpConnection httpConnection;
+        private Gem2GoHttpConnection httpConnection;
         private bool usedForTypo;
         private List<App.FotoData> fotoFiles;
 
@@ -92,7 +92,7 @@ namespace ZenteRo.views
             }
         }
 
-        protected virtual void DoSwitchContent(object sender, EventArgs e, ZenteRoHttpConnection.ZenteRoFunktion fnkt)
+        protected virtual void DoSwitchContent(object sender, EventArgs e, Gem2GoHttpConnection.Gem2GoFunktion fnkt)
         {
             if (e is ItemTappedEventArgs)
             {
@@ -117,7 +117,7 @@ namespace ZenteRo.views
             return;
         }
 
-        protected override void loadDetailData(ZenteRoHttpConnection connection, DetailLoadingData data)
+        protected override void loadDetailData(Gem2GoHttpConnection connection, DetailLoadingData data)
         {
             var loadingData = data as AnfrageDetailLoadingData;
 
@@ -127,7 +127,7 @@ namespace ZenteRo.views
             {
                 if (loadingData.DetailOnr > 0)
                 {
-                    var tmp2 = connection.getDataList<jsonAnfrageListItem>(ZenteRoHttpConnection.ZenteRoFunktion.AnfrageSetSb.ToString(), new KeyValuePair<string, string>("deviceId", Uri.EscapeDataString(ZenteRoHttpConnection.AppUniqueDeviceId ?? ZenteRoHttpConnection.AppDeviceId)), new KeyValuePair<string, string>("detailonr", data.DetailOnr.ToString()), new KeyValuePair<string, string>("onrgnr", data.DetailOnrGnr.ToString())).Result;
+                    var tmp2 = connection.getDataList<jsonAnfrageListItem>(Gem2GoHttpConnection.Gem2GoFunktion.AnfrageSetSb.ToString(), new KeyValuePair<string, string>("deviceId", Uri.EscapeDataString(Gem2GoHttpConnection.AppUniqueDeviceId ?? Gem2GoHttpConnection.AppDeviceId)), new KeyValuePair<string, string>("detailonr", data.DetailOnr.ToString()), new KeyValuePair<string, string>("onrgnr", data.DetailOnrGnr.ToString())).Result;
 
                     if (tmp2 != null && tmp2.Count == 1)
                     {
@@ -207,7 +207,7 @@ namespace ZenteRo.views
                                 var itemList = new TorreviaListView(false);
                                 itemList.ItemTapped += (sender, e) =>
                                 {
-                                    this.DoSwitchContent(sender, e, ZenteRoHttpConnection.ZenteRoFunktion.TorreviaDokSb);
+                                    this.DoSwitchContent(sender, e, Gem2GoHttpConnection.Gem2GoFunktion.TorreviaDokSb);
                                     ((ListView)sender).SelectedItem = null;
                                 };
                                 itemList.RowHeight = (int)LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem);
@@ -263,7 +263,7 @@ namespace ZenteRo.views
                                                 anfrage = itemData,
                                                 antwortOnr = answer.onrAsInt
                                             },
-                                            TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.AnfrageSetSb,
+                                            TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.AnfrageSetSb,
                                             Target = LoadContentEventArgs.SwitchTarget.GenericView
                                         });
                                     };
@@ -281,7 +281,7 @@ namespace ZenteRo.views
 
                     if (loadingData.erweiterteAnfrage)
                     { // Anfragetypen
-                        kategorien = connection.getDataList<jsonTypoListItem>(ZenteRoHttpConnection.ZenteRoFunktion.AnfragetypenGet.ToString(), new KeyValuePair<string, string>("katid", "ANFRAGE")).Result;
+                        kategorien = connection.getDataList<jsonTypoListItem>(Gem2GoHttpConnection.Gem2GoFunktion.AnfragetypenGet.ToString(), new KeyValuePair<string, string>("katid", "ANFRAGE")).Result;
                         if (kategorien != null && kategorien.Count() > 1 && usedForTypo == false)
                         {
                             typoFilter = new List<ListBoxHelper.ListBoxEntry>();
@@ -294,7 +294,7 @@ namespace ZenteRo.views
                     }
 
                     // Text
-                    var tmpText = connection.getDataList<jsonTextListItem>(ZenteRoHttpConnection.ZenteRoFunktion.AnfragetextGetSb.ToString(), null).Result;
+                    var tmpText = connection.getDataList<jsonTextListItem>(Gem2GoHttpConnection.Gem2GoFunktion.AnfragetextGetSb.ToString(), null).Result;
                     textItem itemDataAnfrageText = null;
                     if (tmpText != null && tmpText.Count == 1)
                     {
@@ -438,7 +438,7 @@ namespace ZenteRo.views
                                     OnSwitchContent(this, new LoadContentEventArgs()
                                     {
                                         Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                                        TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.DatenschutzlistGetSb,
+                                        TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.DatenschutzlistGetSb,
                                         SourceItemData = datenschutzItem
                                     });
                                 }
@@ -751,7 +751,7 @@ namespace ZenteRo.views
                             AbsoluteLayout.SetLayoutFlags(ahbSatelit, AbsoluteLayoutFlags.PositionProportional);
 
                             bool llsgEnabled = HttpRequest.EnableOfflineMode;
-                            if (ZenteRoHttpConnection.IsHuaweiMobileServicesAvailable == true)
+                            if (Gem2GoHttpConnection.IsHuaweiMobileServicesAvailable == true)
                             {
                                 map = new HuaweiMapViewRender(true, llsgEnabled ? 16f : 19f);
                             }
@@ -963,7 +963,7 @@ namespace ZenteRo.views
                                                             Gnr = httpConnection.Gnr,
                                                             Onr = onr,
                                                             OnrGnr = httpConnection.Gnr,
-                                                            FunktionTypId = (int)ZenteRoHttpConnection.ZenteRoFunktion.AnfrageSetSb,
+                                                            FunktionTypId = (int)Gem2GoHttpConnection.Gem2GoFunktion.AnfrageSetSb,
                                                             Bez = "Anfrage:" + sBetreff,
                                                             PushDelay = 0
                                                         },
@@ -1182,11 +1182,11 @@ namespace ZenteRo.views
                 this.OnSwitchContent(this, new LoadContentEventArgs()
                 {
                     Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                    TargetFunktion = ZenteRoHttpConnection.ZenteRoFunktion.AnfrageGet,
+                    TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.AnfrageGet,
                     SourceItemData = new menuItem()
                     {
                         Text = text,
-                        KachelFunktion = ZenteRoHttpConnection.ZenteRoFunktion.AnfrageGet
+                        KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.AnfrageGet
                     }
                 });
             }

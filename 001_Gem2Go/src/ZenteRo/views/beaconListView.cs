@@ -16,7 +16,7 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
-namespace ZenteRo.views
+namespace Gem2Go.views
 {
     /// <summary>
     /// List screen for beacons. It passes true, true to the base constructor and reports no
@@ -42,7 +42,7 @@ namespace ZenteRo.views
         /// Set by loadListData. The tap handler and SetBeaconFoundAsync both read it, so both
         /// depend on a load having run first.
         /// </summary>
-        public ZenteRoHttpConnection connection = null;
+        public Gem2GoHttpConnection connection = null;
 
         /// <summary>
         /// Read by GetTemplate: returning false means the subtitle label is never created or bound.
@@ -55,9 +55,9 @@ namespace ZenteRo.views
         /// <summary>
         /// Returns the GetBeacon function for the base class to use when an item is tapped.
         /// </summary>
-        protected override ZenteRoHttpConnection.ZenteRoFunktion ItemTappedFunction()
+        protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction()
         {
-            return ZenteRoHttpConnection.ZenteRoFunktion.GetBeacon;
+            return Gem2GoHttpConnection.Gem2GoFunktion.GetBeacon;
         }
 
         /// <summary>
@@ -204,7 +204,7 @@ namespace ZenteRo.views
         /// main-thread callback. If the list is null or empty, neither the items nor the header and
         /// button views are created.
         /// </summary>
-        protected override void loadListData(ZenteRoHttpConnection connection, ListLoadingData data)
+        protected override void loadListData(Gem2GoHttpConnection connection, ListLoadingData data)
         {
             // Stored before the fetch so that the tap handler and SetBeaconFoundAsync reach this
             // same connection.

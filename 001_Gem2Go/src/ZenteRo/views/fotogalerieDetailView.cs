@@ -17,7 +17,7 @@ using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 
-namespace ZenteRo.views
+namespace Gem2Go.views
 {
     public class fotogalerieDetailView : MasterDetailView
     {
@@ -73,7 +73,7 @@ namespace ZenteRo.views
         /// Fetches the items synchronously by blocking on Result. If this ran on the main thread,
         /// waiter.WaitOne would deadlock against the work queued with BeginInvokeOnMainThread.
         /// </summary>
-        protected override void loadDetailData(ZenteRoHttpConnection connection, MasterDetailView.DetailLoadingData data)
+        protected override void loadDetailData(Gem2GoHttpConnection connection, MasterDetailView.DetailLoadingData data)
         {
             List<jsonFotogalerieListItem> listDetail = connection.getDataList<jsonFotogalerieListItem>(data.Funktion.ToString(), new KeyValuePair<string, string>("detailonr", data.DetailOnr.ToString()), new KeyValuePair<string, string>("onrgnr", data.DetailOnrGnr.ToString())).Result;
             if (listDetail != null)

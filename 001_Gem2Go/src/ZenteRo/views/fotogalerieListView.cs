@@ -5,12 +5,12 @@
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using ZenteRo.Api.TalberexMobile;
-using ZenteRo.Contracts.Data;
+using Gem2Go.Api.TalberexMobile;
+using Gem2Go.Contracts.Data;
 using System.Collections.Generic;
 using Xamarin.Forms;
 
-namespace ZenteRo.views
+namespace Gem2Go.views
 {
     public class fotogalerieListView : MasterListView
     {
@@ -19,9 +19,9 @@ namespace ZenteRo.views
 
         }
 
-        protected override ZenteRoHttpConnection.ZenteRoFunktion ItemTappedFunction()
+        protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction()
         {
-            return ZenteRoHttpConnection.ZenteRoFunktion.fotogalerie_links_detail_2019;
+            return Gem2GoHttpConnection.Gem2GoFunktion.fotogalerie_links_detail_2019;
         }
 
         protected override bool ListHasSubtitle()
@@ -29,7 +29,7 @@ namespace ZenteRo.views
             return true;
         }
 
-        protected override void loadListData(ZenteRoHttpConnection connection, ListLoadingData data)
+        protected override void loadListData(Gem2GoHttpConnection connection, ListLoadingData data)
         {
             // Blocks on Result until the request finishes; a null result adds nothing to the list.
             List<jsonFotogalerieListItem> fotogalerielist = connection.getDataList<jsonFotogalerieListItem>(data.Funktion.ToString(), new KeyValuePair<string, string>("kachelgid", data.KachelGuid.ToString()), new KeyValuePair<string, string>("typ", data.TypoId.ToString())).Result;

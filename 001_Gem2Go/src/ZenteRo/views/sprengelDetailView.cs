@@ -12,7 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using ZenteRo.controls;
+using Gem2Go.controls;
 
 using Xamarin.Forms;
 using zentero.data;
@@ -20,7 +20,7 @@ using zentero.data.json;
 using Newtonsoft.Json;
 using zentero.data.sql;
 
-namespace ZenteRo.views
+namespace Gem2Go.views
 {
     /// <summary>
     /// Detail view for a sprengelItem source. It inherits page building (LoadStartElements,
@@ -42,7 +42,7 @@ namespace ZenteRo.views
         /// must be an itemBase, because the explicit cast throws InvalidCastException for anything
         /// else. fnkt is passed through unchanged as the function the target view should load.
         /// </summary>
-        protected virtual void DoSwitchContent(object sender, EventArgs e, ZenteRoHttpConnection.ZenteRoFunktion fnkt)
+        protected virtual void DoSwitchContent(object sender, EventArgs e, Gem2GoHttpConnection.Gem2GoFunktion fnkt)
         {
             if (e is ItemTappedEventArgs)
             {
@@ -65,7 +65,7 @@ namespace ZenteRo.views
         /// builds the page. Nothing happens when data is null, the source item is not a
         /// sprengelItem, or the server returns no rows.
         /// </summary>
-        protected override void loadDetailData(ZenteRoHttpConnection connection, DetailLoadingData data)
+        protected override void loadDetailData(Gem2GoHttpConnection connection, DetailLoadingData data)
         {
 
             // The cast to sprengelItem inside the request relies on this type check, because the
