@@ -39,44 +39,37 @@ namespace Gem2Go.views
     /// Subclasses supply the concrete screen; this base holds the shared filter, share-link and
     /// calendar-popup behaviour.
     /// </summary>
-    public abstract class MasterDetailView : ViewContainer
+    public abstract partial class MasterDetailView : ViewContainer
     {
         /// <summary>
         /// Root layout that the calendar overlay is added to when shown and removed from when
         /// closed.
         /// </summary>
-        protected AbsoluteLayout alRootLayout;
         /// <summary>
         /// Its RemoveAccessibility flag is set whenever the filter panel is shown.
         /// </summary>
-        protected TorreviaStacklayout slMain;
         /// <summary>
         /// Supplies Gnr and SprachId for share links and runs the domain lookup request.
         /// </summary>
-        Gem2GoHttpConnection connection;
         
         /// <summary>
         /// Filter panel that ShowFilter makes visible and moves to TranslationY 0.
         /// </summary>
-        public StackLayout slFilter;
         /// <summary>
         /// Scanned by ReloadMultiselectDD for multiselect FilterCombo controls nested two Grids
         /// deep.
         /// </summary>
-        public StackLayout slFilterContent;
 
         /// <summary>
         /// Null until the first SaveCalendar call that passes the permission and calendar checks;
         /// after that it is kept and re-added instead of rebuilt.
         /// </summary>
-        AbsoluteLayout overlayPopUp          = null;
 
         /// <summary>
         /// Its CommandParameter carries the latest ActionLoadEventArgs, so the Clicked handler
         /// attached once still reads the current action rather than the one captured when it was
         /// attached.
         /// </summary>
-        Button btnSaveCalenderOK        = null;
 
         /// <summary>
         /// With animations off, the panel is snapped into place; otherwise it is made visible and

@@ -34,43 +34,34 @@ namespace Gem2Go.views
 	/// that the provider popup is added to, and the BonusWeltInfo tap picks its value from the
 	/// concrete derived type.
 	/// </summary>
-	public abstract class MasterListView : ViewContainer
+	public abstract partial class MasterListView : ViewContainer
 	{
 		#region Instance Variables
 		/// <summary>
 		/// Root that the provider popup is added to on tap. The Provider and InfoSign handler
 		/// dereferences it, so it must be assigned before either button is tapped.
 		/// </summary>
-		protected AbsoluteLayout alRootLayout;
 		/// <summary>
 		/// Filter badge, created hidden; the field always points to the badge of the last Filter
 		/// item added.
 		/// </summary>
-		BadgeLabel lblBadge;
 		/// <summary>
 		/// Icon shared by the Filter and Reminder cases. The styling step after the switch uses it
 		/// whenever slCount is set, so both cases must assign it.
 		/// </summary>
-		FontAwesomeIconTextLabel imgFontFilter;
 		/// <summary>
 		/// Provider popup, built on the first Provider or InfoSign tap and reused by all later taps
 		/// of either button.
 		/// </summary>
-		AbsoluteLayout alProviderPopUp;
-		FontAwesomeIconTextLabel imgListIcon;
-		FontAwesomeIconTextLabel imgMapIcon;
 		/// <summary>
 		/// Number of slots added. A ListAndMap item adds two, one per recursive call, and unhandled
 		/// types add none.
 		/// </summary>
-		int actionBarItems = 0;
 		/// <summary>
 		/// The two bonus-wallet icons are fields so that each button's tap can recolor both: the
 		/// tapped one gets ColorHighlightFilterAction and the other gets
 		/// ColorHighlightFilterInaktiv.
 		/// </summary>
-		FontAwesomeIconTextLabel imgFontBonusRechnung;
-		FontAwesomeIconTextLabel imgFontBonusCoupon;
 		#endregion
 
 		#region Instane Methods

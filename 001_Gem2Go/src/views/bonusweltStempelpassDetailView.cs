@@ -10,7 +10,7 @@ using Xamarin.Forms;
 
 namespace Gem2Go.views
 {
-    public class bonusweltStempelpassDetailView : MasterDetailView
+    public partial class bonusweltStempelpassDetailView : MasterDetailView
     {
         private App.GpsLocation gpsLocation;
         private List<favoritObjektItem> favObj;

@@ -11,7 +11,7 @@ using zentero.data.json;
 using Gem2Go.Controls;
 namespace Gem2Go.views
 {
-    public class textDetailView : MasterDetailView
+    public partial class textDetailView : MasterDetailView
     {
         public textDetailView() : base()
         {
