@@ -49,7 +49,6 @@ namespace Gem2Go.views
                 this.ResetAllPushes.Invoke(sender, e);
         }
 		public event SwitchGemeinde OnGemeindeSwitch = null;
-		public delegate void FavoritesListChanged();
 		public FavoritesListChanged     OnFavoritesListChanged = null;
 
 

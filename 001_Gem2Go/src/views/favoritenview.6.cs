@@ -32,7 +32,6 @@ namespace Gem2Go.views
 		/// Callers can pass just a number and a mode, since every later argument has a default.
 		/// </summary>
 		public delegate void SwitchGemeinde(int gnr, GemeindeSwitchMode switchMode, System.Action afterPrepare = null, App.AppStartParameter Params = null, bool reload = false, bool isRedirect = false);
-		public delegate void ResetAllPushDelegate(object sender, EventArgs e);
 
 		public delegate void FavoritesListChanged(object sender, EventArgs e);
 

@@ -21,11 +21,6 @@ namespace Gem2Go.views
 {
     public partial class loginDetailView : MasterDetailView, IGemeindeStartView
     {
-        private TorreviaMaterialTextField entryUserName;
-        private TorreviaMaterialTextField entryPasswort;
-        private TorreviaMaterialTextField entryPasswortBestaetigen;
-        private bool rememberUserData = false;
-        private PushSwitch rememberDataCheckbox;
 
 
         private StackLayout GetChangeUserPwdView()

@@ -7,7 +7,6 @@ namespace Gem2Go.views.Xaml.Talberex
     using ZXing;
     using ZXing.Net.Mobile.Forms;
 
-    [XamlCompilationAttribute(XamlCompilationOptions.Compile)]
     public partial class TalberexDashboardView : ViewContainer
     {
         private TalberexDashboardView This;
@@ -15,11 +14,6 @@ namespace Gem2Go.views.Xaml.Talberex
         private Xamarin.Forms.IndicatorView IndicatorView;
         private StackLayout slTalberexQrCodeFull;
         private ZXingBarcodeImageView talberexQrCodeFull;
-
-        public TalberexDashboardView()
-        {
-            InitializeComponent();
-        }
 
         private void InitializeComponent()
         {
@@ -187,12 +181,7 @@ namespace Gem2Go.views.Xaml.Talberex
             capacityCarousel.IndicatorView = IndicatorView;
             capacityCarousel.HeightRequest = 85;
 
-            var capacityItemTemplate = new DataTemplate();
-            ((IDataTemplate)capacityItemTemplate).LoadTemplate = new CapacityItemTemplateLoader
-            {
-                parentValues = new object[] { capacityItemTemplate, capacityCarousel, capacityLayout, capacityGrid, capacityFrame, cardStack, contentStack, mainGrid, overlay, this },
-                root = this,
-            }.LoadDataTemplate;
+            var capacityItemTemplate = CreateCapacityTemplate();
             capacityCarousel.ItemTemplate = capacityItemTemplate;
             capacityLayout.Children.Add(capacityCarousel);
 
@@ -217,12 +206,7 @@ namespace Gem2Go.views.Xaml.Talberex
             shortCutLayout.SetBinding(BindableLayout.ItemsSourceProperty, "ShortCutItems");
             Grid.SetRow(shortCutLayout, 1);
 
-            var shortCutItemTemplate = new DataTemplate();
-            ((IDataTemplate)shortCutItemTemplate).LoadTemplate = new ShortCutItemTemplateLoader
-            {
-                parentValues = new object[] { shortCutItemTemplate, shortCutLayout, mainGrid, overlay, this },
-                root = this,
-            }.LoadDataTemplate;
+            var shortCutItemTemplate = CreateShortcutTemplate();
             BindableLayout.SetItemTemplate(shortCutLayout, shortCutItemTemplate);
             mainGrid.Children.Add(shortCutLayout);
 

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Gem2Go.views.Xaml.Talberex
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TalberexDashboardView : ViewContainer
     {
         private DataTemplate CreateCapacityTemplate()

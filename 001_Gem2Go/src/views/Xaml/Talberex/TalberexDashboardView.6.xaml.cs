@@ -4,13 +4,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Gem2Go.views.Xaml.Talberex {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TalberexDashboardView : ViewContainer {
-        public TalberexDashboardView() {
-            _ = new TalberexDashboardViewModel();
-            InitializeComponent();
-        }
-
         private DataTemplate CreateShortcutTemplate() {
             return new DataTemplate(CreateShortcutItem);
         }

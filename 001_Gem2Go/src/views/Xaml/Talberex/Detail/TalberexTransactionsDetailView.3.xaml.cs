@@ -8,7 +8,6 @@ using Gem2Go.Contracts.ViewModels.Talberex.Detail;
 
 namespace Gem2Go.views.Xaml.Talberex.Detail
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TalberexTransactionsDetailView: MasterDetailView
     {
         private DataTemplate LoadDataTemplate()

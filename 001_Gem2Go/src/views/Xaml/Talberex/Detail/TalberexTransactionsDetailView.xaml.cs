@@ -182,7 +182,7 @@ namespace Gem2Go.views.Xaml.Talberex.Detail
                 RemainingItemsThreshold = 3,
                 VerticalScrollBarVisibility = ScrollBarVisibility.Always,
                 ItemsLayout = new LinearItemsLayout(ItemsLayoutOrientation.Vertical) { ItemSpacing = 10 },
-                ItemTemplate = new DataTemplate(LoadTransactionTemplate)
+                ItemTemplate = LoadDataTemplate()
             };
             transactionsView.SetBinding(ItemsView.ItemsSourceProperty, nameof(ITalberexTransactionsViewModel.Transactions));
             transactionsView.SetBinding(ItemsView.RemainingItemsThresholdReachedCommandProperty, nameof(ITalberexTransactionsViewModel.FetchMoreCommand));
