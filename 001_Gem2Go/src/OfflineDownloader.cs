@@ -132,12 +132,12 @@ namespace Gem2Go
             };
             // The offline flag is read from setting 0, not from connection.Gnr, so it is shared
             // across connections. It defaults to false when nothing is stored.
-            swOfflineVerwenden.IsSwitchOn = SqlDatabase.getSetting(0, userSetting.SettingType.LAYOUT_OFFLINE_ENABLED, false) ? itemBase.SwitchStatus.ON : itemBase.SwitchStatus.OFF;
+            swOfflineVerwenden.IsSwitchOn = SqlDatabase.getSetting(0, userSetting.SettingType.EnableOfflineMode, false) ? itemBase.SwitchStatus.ON : itemBase.SwitchStatus.OFF;
             swOfflineVerwenden.OnSwitchStatusChanged += delegate(object s, PushSwitchSwitchedEventArgs e)
                 {
                     // Every change is saved at once under the same setting 0 that Stop later reads
                     // back.
-                    SqlDatabase.setSetting(0, userSetting.SettingType.LAYOUT_OFFLINE_ENABLED, e.NewState);
+                    SqlDatabase.setSetting(0, userSetting.SettingType.EnableOfflineMode, e.NewState);
                     // While a download runs, offline mode is kept off so that requests reach the
                     // network. The new choice is still saved, and Stop applies it from the setting
                     // when the run ends.
@@ -461,7 +461,7 @@ namespace Gem2Go
             {
                 // Offline mode goes back to the saved setting, which the switch may have changed
                 // during the run.
-                HttpRequest.EnableOfflineMode = SqlDatabase.getSetting(0, userSetting.SettingType.LAYOUT_OFFLINE_ENABLED, false);
+                HttpRequest.EnableOfflineMode = SqlDatabase.getSetting(0, userSetting.SettingType.EnableOfflineMode, false);
                 connection.ForceCaching = false;
             }
 
@@ -1584,7 +1584,7 @@ namespace Gem2Go
             // name yields a detail kind, each item is also fetched as that detail.
             if (_listItems != null && _listItems.Any())
             {
-                Gem2GoHttpConnection.Gem2GoFunktion parsedEnum = Gem2GoHttpConnection.Gem2GoFunktion.unknown;
+                Gem2GoHttpConnection.Gem2GoFunktion parsedEnum = Gem2GoHttpConnection.Gem2GoFunktion.undefined;
 
                 // The detail kind is the list name with "typlist", "listfromkat" and "list"
                 // removed, in that order. For example, personlistfromkat gives person and newslist
@@ -1597,7 +1597,7 @@ namespace Gem2Go
                 {
                     LoadImage(item.foto);
 
-                    if (parsedEnum != Gem2GoHttpConnection.Gem2GoFunktion.unknown)
+                    if (parsedEnum != Gem2GoHttpConnection.Gem2GoFunktion.undefined)
                     {
                         zentero.data.sql.menuItem _mi = new zentero.data.sql.menuItem();
                         string objLink = item.objektlink > 0 ? item.buildObjektlinkUrl() : null;

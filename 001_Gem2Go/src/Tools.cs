@@ -278,7 +278,7 @@ namespace Gem2Go
             Guid kachelGid = Guid.Empty;
             Guid msgId = Guid.Empty;
             bool b_schnitzeljagd = false;
-            zentero.data.Gem2GoHttpConnection.Gem2GoFunktion funktion = zentero.data.Gem2GoHttpConnection.Gem2GoFunktion.Nothing;
+            zentero.data.Gem2GoHttpConnection.Gem2GoFunktion funktion = zentero.data.Gem2GoHttpConnection.Gem2GoFunktion.undefined;
             int iWorlds = 0;
             string lk = null;
             string pCardId = null;
@@ -416,7 +416,7 @@ namespace Gem2Go
                     bonuspromotionid = match_bonuspromotionid.Groups[1].Value;
                     if (!string.IsNullOrEmpty(bonuspromotionid))
                     {
-                        SqlDatabase.setSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.BonuspromotionToRedeem,
+                        SqlDatabase.setSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.BonusPromotionId,
                             bonuspromotionid);
                     }
                 }
@@ -425,7 +425,7 @@ namespace Gem2Go
                     bonusqrpromotionid = match_bonusqrpromotionid.Groups[1].Value;
                     if (!string.IsNullOrEmpty(bonusqrpromotionid))
                     {
-                        SqlDatabase.setSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.BonuspromotionToRedeemByQr,
+                        SqlDatabase.setSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.BonusQrPromotionId,
                             bonusqrpromotionid);
                     }
                 }
@@ -485,7 +485,7 @@ namespace Gem2Go
                 {
                     iWorlds = 5;
                 }
-                else if (funktion == Gem2GoHttpConnection.Gem2GoFunktion.Nothing)
+                else if (funktion == Gem2GoHttpConnection.Gem2GoFunktion.undefined)
                 {
                     iWorlds = 0;
                 }
@@ -699,11 +699,11 @@ namespace Gem2Go
                             foreach (var newItem in SqlDatabase.gemeindeKachelGetListNew(con.Gnr))
                             {
                                 if (DateTime.Now.AddDays(-1) >= newItem.LastUsed && 
-                                    newItem.KachelFunktion != Gem2GoHttpConnection.Gem2GoFunktion.Nothing &&
+                                    newItem.KachelFunktion != Gem2GoHttpConnection.Gem2GoFunktion.undefined &&
                                     !string.IsNullOrEmpty(newItem.FontChar))
                                 {
                                     if (!intKachelId.Any(a => a.Equals(newItem.KachelId)) &&
-                                        newItem.KachelFunktion != Gem2GoHttpConnection.Gem2GoFunktion.Nothing)
+                                        newItem.KachelFunktion != Gem2GoHttpConnection.Gem2GoFunktion.undefined)
                                     {
                                         intKachelId.Add(newItem.KachelId);
 

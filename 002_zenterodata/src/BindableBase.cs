@@ -32,13 +32,15 @@ namespace zentero.data
         protected bool SetProperty<T>(
                     ref T storage,
                     T value,
-                    string propertyName = null)
+                    string propertyName = null,
+                    Action onChanged = null)
         {
 
             // Values that are equal by object.Equals return false and raise nothing.
             if (object.Equals(storage, value))
                 return false;
             storage = value;
+            onChanged?.Invoke();
             this.OnPropertyChanged(propertyName);
             return true;
         }

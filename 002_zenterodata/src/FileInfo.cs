@@ -5,7 +5,7 @@
  */
 using System;
 using System.IO;
-using zentero.data.sql.userSetting;
+using static zentero.data.sql.userSetting;
 using static zentero.data.FileInfo;
 
 namespace zentero.data

@@ -2,7 +2,7 @@ using System;
 using System.Net.Http;
 using System.Text;
 using zentero.data.sql;
-using zentero.data.sql.userSetting;
+using static zentero.data.sql.userSetting;
 using System.Linq;
 using System.Collections.Generic;
 
@@ -144,9 +144,9 @@ namespace zentero.data
 				{
 					sb.AppendFormat("&ua={0}", Uri.EscapeDataString(this._userAgent));
 				}
-				else if (!String.IsNullOrEmpty(ZenteRoHttpConnection.UserAgent))
+				else if (!String.IsNullOrEmpty(Gem2GoHttpConnection.UserAgent))
 				{
-					sb.AppendFormat("&ua={0}", Uri.EscapeDataString(ZenteRoHttpConnection.UserAgent));
+					sb.AppendFormat("&ua={0}", Uri.EscapeDataString(Gem2GoHttpConnection.UserAgent));
 				}
 				sb.AppendFormat("&rand={0}", DateTime.Now.Ticks);
 
@@ -205,9 +205,9 @@ namespace zentero.data
 				{
 					sb.AppendFormat("&ua={0}", Uri.EscapeDataString(this._userAgent));
 				}
-				else if (!String.IsNullOrEmpty(ZenteRoHttpConnection.UserAgent))
+				else if (!String.IsNullOrEmpty(Gem2GoHttpConnection.UserAgent))
 				{
-					sb.AppendFormat("&ua={0}", Uri.EscapeDataString(ZenteRoHttpConnection.UserAgent));
+					sb.AppendFormat("&ua={0}", Uri.EscapeDataString(Gem2GoHttpConnection.UserAgent));
 				}
 				sb.AppendFormat("&rand={0}", DateTime.Now.Ticks);
 
@@ -267,9 +267,9 @@ namespace zentero.data
 				{
 					sb.AppendFormat("&ua={0}", Uri.EscapeDataString(this._userAgent));
 				}
-				else if (!String.IsNullOrEmpty(ZenteRoHttpConnection.UserAgent))
+				else if (!String.IsNullOrEmpty(Gem2GoHttpConnection.UserAgent))
 				{
-					sb.AppendFormat("&ua={0}", Uri.EscapeDataString(ZenteRoHttpConnection.UserAgent));
+					sb.AppendFormat("&ua={0}", Uri.EscapeDataString(Gem2GoHttpConnection.UserAgent));
 				}
 				sb.AppendFormat("&rand={0}", DateTime.Now.Ticks);
 

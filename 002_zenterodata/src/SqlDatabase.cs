@@ -678,7 +678,7 @@ namespace zentero.data
 		/// <param name="type">userSetting.SettingType</param>
 		/// <param name="defaultValue">default value if not set</param>
 		/// <returns></returns>
-		public static T getSetting<T>(int gnr, userSetting.SettingType type, T defaultValue)
+		public static T getSetting<T>(int gnr, userSetting.SettingType type, T defaultValue = default)
 		{
 			T ret = defaultValue;
 			lock (SqlConnection)
@@ -722,7 +722,7 @@ namespace zentero.data
 			}
 		}
 
-		public static T getPushSetting<T>(int gnr, string key, pushSettings.PushSettingType type, T defaultValue)
+		public static T getPushSetting<T>(int gnr, string key, pushSettings.PushSettingType type, T defaultValue = default)
 		{
 			T ret = defaultValue;
 			lock (SqlConnection)

@@ -160,7 +160,7 @@ namespace Gem2Go.ViewModels
 				var countDown = interval;
 				// The auth token is read once per loop start and reused for every fetch in this
 				// run.
-				var authToken = SqlDatabase.getSetting<string>(Tools.instanceConfig.Gnr, userSetting.SettingType.AuthToken);
+				var authToken = SqlDatabase.getSetting<string>(Tools.instanceConfig.Gnr, userSetting.SettingType.TalberexApiAuthToken);
 				while (true)
 				{
 					if (cancellationToken.IsCancellationRequested)

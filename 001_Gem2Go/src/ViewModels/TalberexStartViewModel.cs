@@ -303,13 +303,13 @@ namespace Gem2Go.ViewModels
         private bool LoadApiCredentials()
         {
             var clientId = Tools.instanceConfig.Gnr;
-            _clientIdInt = SqlDatabase.getSetting<int>(clientId, userSetting.SettingType.TYPE_OTHER_SETTING_CLIENT_ID, 0);
-            _rfId = SqlDatabase.getSetting<string>(clientId, userSetting.SettingType.TYPE_OTHER_SETTING_API_RFID, null);
-            _deviceId = SqlDatabase.getSetting<string>(clientId, userSetting.SettingType.TYPE_OTHER_SETTING_API_DEVICEID, null);
-            _deviceName = SqlDatabase.getSetting<string>(clientId, userSetting.SettingType.TYPE_OTHER_SETTING_API_DEVICE_NAME, null);
-            _authToken = SqlDatabase.getSetting<string>(clientId, userSetting.SettingType.TYPE_OTHER_SETTING_ACCESS_TOKEN, null);
-            _autTokenExpiry = SqlDatabase.getSetting<DateTime>(clientId, userSetting.SettingType.TYPE_OTHER_SETTING_EXPIRES_IN, default(DateTime));
-            _isPCard = SqlDatabase.getSetting<bool>(clientId, userSetting.SettingType.TYPE_OTHER_SETTING_IS_PCARD_REGISTERED, false);
+            _clientIdInt = SqlDatabase.getSetting<int>(clientId, userSetting.SettingType.TalberexApiClientId, 0);
+            _rfId = SqlDatabase.getSetting<string>(clientId, userSetting.SettingType.TalberexApiRfId, null);
+            _deviceId = SqlDatabase.getSetting<string>(clientId, userSetting.SettingType.TalberexApiDeviceId, null);
+            _deviceName = SqlDatabase.getSetting<string>(clientId, userSetting.SettingType.TalberexApiDeviceName, null);
+            _authToken = SqlDatabase.getSetting<string>(clientId, userSetting.SettingType.TalberexApiAuthToken, null);
+            _autTokenExpiry = SqlDatabase.getSetting<DateTime>(clientId, userSetting.SettingType.TalberexApiAuthTokenExpiration, default(DateTime));
+            _isPCard = SqlDatabase.getSetting<bool>(clientId, userSetting.SettingType.TalberexApiIsPCard, false);
 
             // Returns if Credentails has been set
             if (_clientIdInt == 0 && _rfId == null && _deviceId == null && _deviceName == null && string.IsNullOrWhiteSpace(_authToken))

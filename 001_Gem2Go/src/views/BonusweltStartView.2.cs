@@ -65,7 +65,7 @@ namespace Gem2Go.views
                 param.Add(new KeyValuePair<string, string>("isslideshow", "true"));
 
                 #region getNews
-                var jsonList = await this.connection.getDataList<jsonNewsListItem>(Gem2GoHttpConnection.Gem2GoFunktion.News.ToString(), param.ToArray());
+                var jsonList = await this.connection.getDataList<jsonNewsListItem>(Gem2GoHttpConnection.Gem2GoFunktion.news.ToString(), param.ToArray());
 
                 // A null or empty news response leaves highlightList empty, which leads to the FAQ
                 // branch further down.
@@ -93,7 +93,7 @@ namespace Gem2Go.views
                             isrss = s.isrss,
                             objektlink = s.objektlink,
                             objekttyp = s.objekttyp,
-                            KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.News,
+                            KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.news,
                             isFavorit = favObj != null && favObj.Any(f => f.onrAsInt == s.gsonr && f.onrGnrAsInt == s.onrGnrAsInt)
                         }).Where(w => (w.datum != System.DateTime.MinValue) && (!string.IsNullOrEmpty(w.foto) || !string.IsNullOrEmpty(w.icon)))
                         .OrderByDescending(o => o.isFavorit).ThenByDescending(o => o.datum).Take(10));
@@ -115,7 +115,7 @@ namespace Gem2Go.views
                             isrss = s.isrss,
                             objektlink = s.objektlink,
                             objekttyp = s.objekttyp,
-                            KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.News
+                            KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.news
                         }).Where(w => (w.datum != System.DateTime.MinValue) && (!string.IsNullOrEmpty(w.foto) || !string.IsNullOrEmpty(w.icon)))
                         .OrderByDescending(o => o.datum).Take(10));
                     }
@@ -127,7 +127,7 @@ namespace Gem2Go.views
                 {
 
                     #region getFaq
-                    var jsonLa = await this.connection.getDataList<jsonFaqListItem>(Gem2GoHttpConnection.Gem2GoFunktion.Faq.ToString(), param.ToArray());
+                    var jsonLa = await this.connection.getDataList<jsonFaqListItem>(Gem2GoHttpConnection.Gem2GoFunktion.faq.ToString(), param.ToArray());
                     if (jsonLa != null && jsonLa.Any())
                     {
                         if (jsonLa != null && jsonLa.Any())
@@ -148,7 +148,7 @@ namespace Gem2Go.views
                                 isrss = 0,
                                 objektlink = s.objektlink,
                                 objekttyp = s.objekttyp,
-                                KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.Faq
+                                KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.faq
                             }).OrderBy(o => o.onrAsInt));
                         }
                     }
@@ -173,7 +173,7 @@ namespace Gem2Go.views
 
                             // The subtitle format is chosen from KachelFunktion as it stands after
                             // loadFromJson.
-                            if (highlightItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.NewsDetail)
+                            if (highlightItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.newsDetail)
                             {
                                 highlightItem.SubTitleFormat = AppResourceTexts.lblNewsPublished;
                             }

@@ -388,14 +388,14 @@ namespace Gem2Go.views
                     // user was never asked. For example, on the first empty list the dialog
                     // appears; choosing Cancel stores "Cancel", so later empty lists neither ask
                     // again nor add a town. A stored "Ok" adds the nearest town without asking.
-                    MessageBoxButtons messageBoxButtons = (MessageBoxButtons)Enum.Parse(typeof(MessageBoxButtons), SqlDatabase.getSetting(0, userSetting.SettingType.msgBoxGpsGroupButtons, MessageBoxButtons.None.ToString()));
+                    MessageBoxButtons messageBoxButtons = (MessageBoxButtons)Enum.Parse(typeof(MessageBoxButtons), SqlDatabase.getSetting(0, userSetting.SettingType.UseGPSGemeindesuche, MessageBoxButtons.None.ToString()));
                     if (messageBoxButtons == MessageBoxButtons.None)
                     {
                         Device.BeginInvokeOnMainThread(() =>
                         {
                             GetMessageBoxDialog(AppResourceTexts.dlgTitleGps, AppResourceTexts.dlgTextGpsDistance, MessageBoxButtons.Ok | MessageBoxButtons.Cancel, (object s, MessageBoxResult mbr) =>
                             {
-                                SqlDatabase.setSetting(0, userSetting.SettingType.msgBoxGpsGroupButtons, mbr.ButtonClicked.ToString());
+                                SqlDatabase.setSetting(0, userSetting.SettingType.UseGPSGemeindesuche, mbr.ButtonClicked.ToString());
                                 if (mbr.ButtonClicked == MessageBoxButtons.Ok)
                                 {
                                     InsertHomeFav(true);

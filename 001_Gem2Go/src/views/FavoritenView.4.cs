@@ -46,9 +46,9 @@ namespace Gem2Go.views
                 {
                     // The flag is read and then immediately stored as false, so it can be true for
                     // at most one load after it was set.
-                    addHomeGemeinde = SqlDatabase.getSetting<bool>(0, zentero.data.sql.userSetting.SettingType.AddHomeGemeindeToFavorites, true);
+                    addHomeGemeinde = SqlDatabase.getSetting<bool>(0, zentero.data.sql.userSetting.SettingType.InsertHomeFav, true);
                     gemeinden = gemeindeData.GetGemeindeList(false, true);
-                    SqlDatabase.setSetting<bool>(0, zentero.data.sql.userSetting.SettingType.AddHomeGemeindeToFavorites, false);
+                    SqlDatabase.setSetting<bool>(0, zentero.data.sql.userSetting.SettingType.InsertHomeFav, false);
                     // Only the Shell, SOLNOREN Shell and Valvolio variants seed or repair favourites
                     // here; other variants use whatever the database already holds.
                     if (App.ApplicationRunAs == App.AppRunAs.Shell || App.ApplicationRunAs == App.AppRunAs.Gem2GoSOLNORENShell || App.ApplicationRunAs == App.AppRunAs.Valvolio)

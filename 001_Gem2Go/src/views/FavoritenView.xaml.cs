@@ -301,16 +301,16 @@ namespace Gem2Go.views
                     // gpsAllowed holds the name of the button clicked in the location dialog.
                     // None, the default when nothing is stored, means the user has not been asked
                     // yet.
-                    var mbb = (MessageBoxButtons)Enum.Parse(typeof(MessageBoxButtons), SqlDatabase.getSetting<string>(0, userSetting.SettingType.gpsAllowed, MessageBoxButtons.None.ToString()));
+                    var mbb = (MessageBoxButtons)Enum.Parse(typeof(MessageBoxButtons), SqlDatabase.getSetting<string>(0, userSetting.SettingType.UseGPSGemeindesuche, MessageBoxButtons.None.ToString()));
                     if( mbb == MessageBoxButtons.None)
                     {
-                        var resetme = SqlDatabase.getSetting<string>(0, userSetting.SettingType.gpsAllowed, "");
+                        var resetme = SqlDatabase.getSetting<string>(0, userSetting.SettingType.UseGPSGemeindesuche, "");
                         // The choice is saved before GetGPS runs, so the dialog appears only once.
                         // A failed fix is reported right after asking (showError true), while a
                         // stored choice fetches silently.
                         GetMessageBoxDialog(AppResourceTexts.dlgTitleGps, AppResourceTexts.dlgTextGpsDistance, MessageBoxButtons.Cancel | MessageBoxButtons.Ok, (object s, MessageBoxResult mbr) =>
                         {
-                            SqlDatabase.setSetting<string>(0, userSetting.SettingType.gpsAllowed, mbr.ButtonClicked.ToString());
+                            SqlDatabase.setSetting<string>(0, userSetting.SettingType.UseGPSGemeindesuche, mbr.ButtonClicked.ToString());
                             GetGPS(mbr.ButtonClicked == MessageBoxButtons.Ok, true);
                         });
                     } else

@@ -130,7 +130,7 @@ namespace Gem2Go.views
         {
             OnBarButtons(MainPage.BarButtons.ButtonMap | MainPage.BarButtons.ButtonSearch);
 
-            citizenId = SqlDatabase.getSetting<string>(Tools.instanceConfig.Gnr, userSetting.SettingType.Gemeindekarten_ID, null);
+            citizenId = SqlDatabase.getSetting<string>(Tools.instanceConfig.Gnr, userSetting.SettingType.GemeindeKarteCitizenId, null);
         }
 
         protected void DoSwitchContent(object sender, EventArgs e)
@@ -870,7 +870,7 @@ namespace Gem2Go.views
                 if (resp != null && !string.IsNullOrEmpty(resp.data))
                 {
                     this.citizenId = resp.data;
-                    SqlDatabase.setSetting<string>(Tools.instanceConfig.Gnr, userSetting.SettingType.Gemeindekarten_ID, this.citizenId);
+                    SqlDatabase.setSetting<string>(Tools.instanceConfig.Gnr, userSetting.SettingType.GemeindeKarteCitizenId, this.citizenId);
 
                     await connection.setUserLoggedInForGemeindekarte(this.citizenId);
 

@@ -609,7 +609,7 @@ namespace Gem2Go.views
 
         private void SwitchByStartParam(App.AppStartParameter param)
         {
-            if(param.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.empty)
+            if(param.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.undefined)
             {
                 if (param.MenuKachelId > 0 && instanceMenuItems != null)
                 {

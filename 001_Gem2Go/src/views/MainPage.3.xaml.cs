@@ -38,7 +38,7 @@ namespace Gem2Go.views
         /// </summary>
         public void OnAppStart()
         {
-            if (SqlDatabase.getSetting(0, userSetting.SettingType.Offlinemodus, false))
+            if (SqlDatabase.getSetting(0, userSetting.SettingType.EnableOfflineMode, false))
             {
                 Device.BeginInvokeOnMainThread(delegate
                 {

@@ -83,7 +83,7 @@ namespace Gem2Go.views
                             });
                         }
 
-                        SqlDatabase.setSetting<DateTime>(Tools.instanceConfig.Gnr, userSetting.SettingType.PushAuswahlLetzteFrage, DateTime.UtcNow);
+                        SqlDatabase.setSetting<DateTime>(Tools.instanceConfig.Gnr, userSetting.SettingType.LastAskedPush, DateTime.UtcNow);
                     });
                 return t;
             });

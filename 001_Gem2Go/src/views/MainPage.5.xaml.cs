@@ -396,7 +396,7 @@ namespace Gem2Go.views
                                     // menu. Example: KachelId 42 first met in a Reihung 0 group
                                     // and later in a Reihung 3 group appears in neither.
                                     if (!restrictedKacheln.Any(x => x == ki.KachelId) &&
-                                        ki.KachelFunktion != Gem2GoHttpConnection.Gem2GoFunktion.Unknown)
+                                        ki.KachelFunktion != Gem2GoHttpConnection.Gem2GoFunktion.undefined)
                                     {
                                         restrictedKacheln.Add(ki.KachelId);
                                         if (mgj.Reihung != 0)

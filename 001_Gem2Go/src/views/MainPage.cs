@@ -87,7 +87,7 @@ namespace Gem2Go.views
 				{
 					App.LogEvent("rateApp", new Dictionary<string, string>{{"closeDialog","1"}} );
 					closeRatingOverlay();
-					SqlDatabase.setSetting<DateTime>(0,userSetting.SettingType.reviewAppTime,DateTime.Now.AddDays(1));
+					SqlDatabase.setSetting<DateTime>(0,userSetting.SettingType.RatingNextRemindDate,DateTime.Now.AddDays(1));
 					return true;
 				}
 				
@@ -189,18 +189,18 @@ namespace Gem2Go.views
 					
 					if (vcPrev.ContentType ==  MainPage.MainPageViewContainer.ViewContentType.Menu || (vcPrev.ContentType ==  MainPage.MainPageViewContainer.ViewContentType.GemeindeStart && vcLast != null &&  vcLast.ContentType !=  MainPage.MainPageViewContainer.ViewContentType.Menu)) {
 
-						if(App.KioskGnr <= 0 && SqlDatabase.getSetting(0,userSetting.SettingType.reviewAppEnabled,true))
+						if(App.KioskGnr <= 0 && SqlDatabase.getSetting(0,userSetting.SettingType.ShowRating,true))
 						{
-							int rCount = SqlDatabase.getSetting(0,userSetting.SettingType.reviewAppCount,0);
-							int rLaunchCount = SqlDatabase.getSetting(0,userSetting.SettingType.reviewAppLaunchCount,0);
-							DateTime rTime = SqlDatabase.getSetting(0,userSetting.SettingType.reviewAppTime,DateTime.MinValue);
+							int rCount = SqlDatabase.getSetting(0,userSetting.SettingType.RatingMenuCount,0);
+							int rLaunchCount = SqlDatabase.getSetting(0,userSetting.SettingType.RatingLaunchTimes,0);
+							DateTime rTime = SqlDatabase.getSetting(0,userSetting.SettingType.RatingNextRemindDate,DateTime.MinValue);
 							showRatingDialog = rCount > 0 && rLaunchCount > ( Device.RuntimePlatform == "iOS" ? 4 : 3 )  && rTime < DateTime.Now ? true : false;
 
 							if(LayoutSettings.appContainerWidthCurrent > LayoutSettings.appContainerHeightCurrent)
 								showRatingDialog = false;
 							
 							if(!showRatingDialog)
-								SqlDatabase.setSetting(0,userSetting.SettingType.reviewAppCount,++rCount);
+								SqlDatabase.setSetting(0,userSetting.SettingType.RatingMenuCount,++rCount);
 						}
 						
 						if (vcPrev.ContentType ==  MainPage.MainPageViewContainer.ViewContentType.Menu) {

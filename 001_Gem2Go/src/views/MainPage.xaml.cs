@@ -94,7 +94,7 @@ namespace Gem2Go.views
             Tools.piwikTracker = new PiwikTracking(false, 0);
             // The stored kiosk number defaults to 0. It has to be read before InitRating, which
             // skips counting when the number is greater than zero.
-            App.KioskGnr = SqlDatabase.getSetting<int>(0, userSetting.SettingType.WorldKioskGnr, 0);
+            App.KioskGnr = SqlDatabase.getSetting<int>(0, userSetting.SettingType.KioskGnr, 0);
             // A factor of 1.0 means no scaled-down layout. ReloadLayout only applies
             // MainTranslationX/Y when the factor is below 1.0.
             LayoutSettings.reduzeFaktor = 1.0;
@@ -621,10 +621,10 @@ namespace Gem2Go.views
         /// </summary>
         public void InitRating()
         {
-            if (App.KioskGnr <= 0 && SqlDatabase.getSetting<bool>(0, userSetting.SettingType.RatingInterruptUseApp, true))
+            if (App.KioskGnr <= 0 && SqlDatabase.getSetting<bool>(0, userSetting.SettingType.ShowRating, true))
             {
-                var value = SqlDatabase.getSetting<int>(0, userSetting.SettingType.RatingCounterAppOpen, 0);
-                SqlDatabase.setSetting(0, userSetting.SettingType.RatingCounterAppOpen, ++value);
+                var value = SqlDatabase.getSetting<int>(0, userSetting.SettingType.RatingLaunchTimes, 0);
+                SqlDatabase.setSetting(0, userSetting.SettingType.RatingLaunchTimes, ++value);
                 SqlDatabase.setSetting(0, userSetting.SettingType.RatingCounterAppOpenBackground, 0);
             }
         }

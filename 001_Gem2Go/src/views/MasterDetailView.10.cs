@@ -402,7 +402,7 @@ namespace Gem2Go.views
 			tgr.SetBinding(TapGestureRecognizer.CommandParameterProperty, "Item");
 			tgr.Tapped += (sender, e) =>
 			{
-				OnSwitchContent(sender, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.GenericView, TargetFunktion = Gem2GoFunktion.Faq, KachelPosition = _loaderData.KachelPosition, SourceItemData = new textItem { Text = (string)tgr.CommandParameter} });
+				OnSwitchContent(sender, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.GenericView, TargetFunktion = Gem2GoFunktion.faq, KachelPosition = _loaderData.KachelPosition, SourceItemData = new textItem { Text = (string)tgr.CommandParameter} });
 			};
 
 			var item = new StackLayout

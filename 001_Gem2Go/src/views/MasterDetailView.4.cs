@@ -91,7 +91,7 @@ namespace Gem2Go.views
                     tgr.CommandParameter = new LoadContentEventArgs
                     {
                         Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                        TargetFunktion = Gem2GoFunktion.SchnitzeljagdReset,
+                        TargetFunktion = Gem2GoFunktion.schnitzeljagdreset,
                         SourceItemData = (itemBase)data.actionData
 
                     };
@@ -110,7 +110,7 @@ namespace Gem2Go.views
                     tgr.CommandParameter = new LoadContentEventArgs
                     {
                         Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                        TargetFunktion = Gem2GoFunktion.SchnitzeljagdRanking,
+                        TargetFunktion = Gem2GoFunktion.schnitzeljagdranking,
                         SourceItemData = (itemBase)data.actionData
                     };
                 }
@@ -417,8 +417,8 @@ namespace Gem2Go.views
                         break;
 
                     case ActionType.SNLogin:
-                        string pw = SqlDatabase.getSetting<string>(0, userSetting.SettingType.SchnitzeljagdPassword, "");
-                        string username = SqlDatabase.getSetting<string>(0, userSetting.SettingType.SchnitzeljagdName, "");
+                        string pw = SqlDatabase.getSetting<string>(0, userSetting.SettingType.SNEmail, "");
+                        string username = SqlDatabase.getSetting<string>(0, userSetting.SettingType.SNUser, "");
                         bool loggedIn = !string.IsNullOrEmpty(pw) && !string.IsNullOrEmpty(username);
 
                         var imgBackgroundHorizontalSNLogin = new CircledImage();

@@ -350,7 +350,7 @@ namespace Gem2Go.views
 				{
 					if (OnRequestCurrentMenuItem != null)
 					{
-						currentMenuItem = this.OnRequestCurrentMenuItem(this, new DefaultImageRequestEventArgs() { KachelId = _loaderData != null ? _loaderData.KachelId : 0, KachelFunktion = _loaderData != null ? _loaderData.Funktion : Gem2GoHttpConnection.Gem2GoFunktion.Unbekannt });
+						currentMenuItem = this.OnRequestCurrentMenuItem(this, new DefaultImageRequestEventArgs() { KachelId = _loaderData != null ? _loaderData.KachelId : 0, KachelFunktion = _loaderData != null ? _loaderData.Funktion : Gem2GoHttpConnection.Gem2GoFunktion.undefined });
 					}
 					this.loadListData(connection, _loaderData);
 				loaded = true;

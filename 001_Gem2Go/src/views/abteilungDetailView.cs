@@ -195,7 +195,7 @@ namespace Gem2Go.views
 
                     lvPersons.ItemTapped += (sender, e) =>
                     {
-                        DoSwitchContent(sender, e, Gem2GoHttpConnection.Gem2GoFunktion.PERSONDETAIL);
+                        DoSwitchContent(sender, e, Gem2GoHttpConnection.Gem2GoFunktion.personDetail);
                         lvPersons.SelectedItem = null;
                     };
                     //listview für positionen
@@ -359,7 +359,7 @@ namespace Gem2Go.views
                             OnSwitchContent(sender, new LoadContentEventArgs()
                             {
                                 Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.GEBUEHRENDETAIL,
+                                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.gebuehrenDetail,
                                 SourceItemData = (itemBase)e.Item
                             });
                         }
@@ -402,7 +402,7 @@ namespace Gem2Go.views
                                         {
                                             Url = url
                                         },
-                                        TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.HTMLLINK,
+                                        TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.htmlLink,
                                         Target = LoadContentEventArgs.SwitchTarget.GenericView
                                     });
                                     return true;

@@ -21,7 +21,7 @@ namespace Gem2Go.views
         }
         protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction()
         {
-            return Gem2GoHttpConnection.Gem2GoFunktion.AnfrageDetail;
+            return Gem2GoHttpConnection.Gem2GoFunktion.anfrageDetail;
         }
 
         protected override void loadListData(Gem2GoHttpConnection connection, ListLoadingData data)

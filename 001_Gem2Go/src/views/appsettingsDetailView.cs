@@ -57,7 +57,7 @@ namespace Gem2Go.views
                 bool colFontSizeFound = false;
 
                 // faktor schriftgröße
-                var fontSizeFaktor = SqlDatabase.getSetting<double>(0, userSetting.SettingType.TextgrößeFaktor, 1.0);
+                var fontSizeFaktor = SqlDatabase.getSetting<double>(0, userSetting.SettingType.FontSizeFaktor, 1.0);
 
                 List<ListBoxHelper.ListBoxEntry> listSourceFontSize = new List<ListBoxHelper.ListBoxEntry>();
 
@@ -115,7 +115,7 @@ namespace Gem2Go.views
                 {
                     fontSizeFaktor = (double)_comboFontSize.SelectedItem.Value;
 
-                    SqlDatabase.setSetting(0, userSetting.SettingType.TextgrößeFaktor, fontSizeFaktor);
+                    SqlDatabase.setSetting(0, userSetting.SettingType.FontSizeFaktor, fontSizeFaktor);
 
                     LayoutSettings.fontSkaleFaktor = fontSizeFaktor;
 
@@ -236,10 +236,10 @@ namespace Gem2Go.views
                         PushSwitch sw = new PushSwitch(AppResourceTexts.lblShowTeltevia, null);
                         sw.VerticalOptions = LayoutOptions.Start;
                         sw.HorizontalOptions = LayoutOptions.End;
-                        sw.IsSwitchOn = SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.EnableTeltevia, false) ? itemBase.SwitchStatus.On : itemBase.SwitchStatus.Off;
+                        sw.IsSwitchOn = SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.ShowTeltevia, false) ? itemBase.SwitchStatus.On : itemBase.SwitchStatus.Off;
                         sw.OnSwitchStatusChanged += (s, e) =>
                         {
-                            SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.EnableTeltevia, e.NewState);
+                            SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.ShowTeltevia, e.NewState);
                             this.OnEnableTelteVia(null, e);
                         };
 
@@ -268,10 +268,10 @@ namespace Gem2Go.views
                 PushSwitch swEnableCache = new PushSwitch(AppResourceTexts.lblCacheAktivieren, null);
                 swEnableCache.VerticalOptions = LayoutOptions.Start;
                 swEnableCache.HorizontalOptions = LayoutOptions.End;
-                swEnableCache.IsSwitchOn = SqlDatabase.getSetting(0, userSetting.SettingType.EnableCache, true) ? itemBase.SwitchStatus.On : itemBase.SwitchStatus.Off;
+                swEnableCache.IsSwitchOn = SqlDatabase.getSetting(0, userSetting.SettingType.EnableCaching, true) ? itemBase.SwitchStatus.On : itemBase.SwitchStatus.Off;
                 swEnableCache.OnSwitchStatusChanged += (s, e) =>
                 {
-                    SqlDatabase.setSetting(0, userSetting.SettingType.EnableCache, e.NewState);
+                    SqlDatabase.setSetting(0, userSetting.SettingType.EnableCaching, e.NewState);
                     HttpRequest.EnableCaching = e.NewState;
                     swEnableCache.ForceLayout();
                 };
@@ -392,10 +392,10 @@ namespace Gem2Go.views
                 PushSwitch swEnableTestUrl = new PushSwitch("Verbindung über Testsystem", null);
                 swEnableTestUrl.VerticalOptions = LayoutOptions.Start;
                 swEnableTestUrl.HorizontalOptions = LayoutOptions.End;
-                swEnableTestUrl.IsSwitchOn = SqlDatabase.getSetting(0, userSetting.SettingType.EnableTestUrl, false) ? itemBase.SwitchStatus.On : itemBase.SwitchStatus.Off;
+                swEnableTestUrl.IsSwitchOn = SqlDatabase.getSetting(0, userSetting.SettingType.UseTestserverUrl, false) ? itemBase.SwitchStatus.On : itemBase.SwitchStatus.Off;
                 swEnableTestUrl.OnSwitchStatusChanged += (s, e) =>
                 {
-                    SqlDatabase.setSetting(0, userSetting.SettingType.EnableTestUrl, e.NewState);
+                    SqlDatabase.setSetting(0, userSetting.SettingType.UseTestserverUrl, e.NewState);
                     HttpRequest.EnableCaching = e.NewState;
                     swEnableTestUrl.ForceLayout();
                 };
@@ -430,7 +430,7 @@ namespace Gem2Go.views
                 if (App.KioskGnr > 0 && Device.RuntimePlatform == "Android")
                 {
                     lblKioskStats = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailViewText);
-                    lblKioskStats.Text = "Playeronr: " + SqlDatabase.getSetting<int>(0, userSetting.SettingType.KioskPlayerId, 0).ToString() + ", Service running: " + Tools.aliveTrigger.ToString();
+                    lblKioskStats.Text = "Playeronr: " + SqlDatabase.getSetting<int>(0, userSetting.SettingType.KioskPlayerOnr, 0).ToString() + ", Service running: " + Tools.aliveTrigger.ToString();
                     lblKioskStats.HorizontalTextAlignment = TextAlignment.Start;
                     lblKioskStats.IsVisible = false;
                     addContainer(ContainerType.Content, lblKioskStats, null, null, null);

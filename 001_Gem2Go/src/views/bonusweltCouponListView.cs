@@ -256,7 +256,7 @@ namespace Gem2Go.views
                             // The coupon-specific stored municipality takes precedence. It falls
                             // back to the general selected municipality setting, then to -1, which
                             // is never positive and so preselects nothing.
-                            lastUsedGnr = SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.SelectedGemeindeGnrBonusCoupon, SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.SelectedGemeindeGnr, -1));
+                            lastUsedGnr = SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.BonusCouponGmdFilter, SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.SelectedGemeindeGnr, -1));
                             gmdFilter = new List<ListBoxEntry>();
                             foreach (var gemeinde in gmdList)
                             {
@@ -361,7 +361,7 @@ namespace Gem2Go.views
                                 selGnrs = comboGmdFilter.SelectedItems;
                                 // Persists only the first selected municipality, or 0 when nothing
                                 // is selected, as the coupon-specific default for the next visit.
-                                SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.SelectedGemeindeGnrBonusCoupon, selGnrs?.FirstOrDefault() ?? 0);
+                                SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.BonusCouponGmdFilter, selGnrs?.FirstOrDefault() ?? 0);
                                 ReloadItems(connection.Gnr);
                             };
 

@@ -107,7 +107,7 @@ namespace Gem2Go.views
 
                             // Falls back to the business range municipality setting, then to -1,
                             // which, like 0, leaves nothing to restore.
-                            lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.BonusWeltGewinnspielGemeinde, SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.BusinessRangeGemeinde, -1));
+                            lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.BonusGewinnspielGmdFilter, SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.BusinessRangeGemeinde, -1));
 
                             gmdFilter = new List<ListBoxHelper.ListBoxEntry>();
                             foreach (var gemeinde in gemeinden)
@@ -172,7 +172,7 @@ namespace Gem2Go.views
                                 selGnrs = comboGmdFilter.SelectedItems;
                                 // Saves only the first selected number, or 0 when the selection is
                                 // cleared, so a later load restores at most one municipality.
-                                SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.BonusWeltGewinnspielGemeinde, selGnrs != null ? selGnrs.FirstOrDefault() : 0);
+                                SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.BonusGewinnspielGmdFilter, selGnrs != null ? selGnrs.FirstOrDefault() : 0);
 
                                 ReloadItems(connection.Gnr);
 

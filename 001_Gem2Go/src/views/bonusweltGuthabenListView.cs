@@ -30,7 +30,7 @@ namespace Gem2Go.views
 
         protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction()
         {
-            return Gem2GoHttpConnection.Gem2GoFunktion.None;
+            return Gem2GoHttpConnection.Gem2GoFunktion.undefined;
         }
 
         protected override void loadListData(Gem2GoHttpConnection connection, ListLoadingData data)

@@ -282,7 +282,7 @@ namespace Gem2Go.views {
 
                 TapGestureRecognizer tapTap = new TapGestureRecognizer();
                 tapTap.Tapped += (s, e) => {
-                    this.OnSwitchContent(s, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.GenericView, TargetFunktion = zentero.data.Gem2GoHttpConnection.Gem2GoFunktion.BonusweltUnternehmenDetail, SourceItemData = this.gsItemData });
+                    this.OnSwitchContent(s, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.GenericView, TargetFunktion = zentero.data.Gem2GoHttpConnection.Gem2GoFunktion.bonusweltUnternehmenDetail, SourceItemData = this.gsItemData });
                 };
                 gridUnternehmen.GestureRecognizers.Add(tapTap);
 

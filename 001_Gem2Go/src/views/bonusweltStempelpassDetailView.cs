@@ -83,7 +83,7 @@ namespace Gem2Go.views
                     _ = this.CollectStempelPass(connection, onr, data.DetailOnrGnr, false, false).Result;
                 }
             }
-            data.Funktion = Gem2GoHttpConnection.Gem2GoFunktion.BonusweltStempelpassDetail;
+            data.Funktion = Gem2GoHttpConnection.Gem2GoFunktion.bonusweltStempelpassDetail;
             List<jsonBonusStempelpasslist> jsonData =
                 connection.getDataList<jsonBonusStempelpasslist>(data.Funktion.ToString(),
                     new KeyValuePair<string, string>("detailonr", data.DetailOnr.ToString()),
@@ -148,7 +148,7 @@ namespace Gem2Go.views
                         new KeyValuePair<string, string>("onrgnr", bonusStempelpass.gslist.FirstOrDefault().onrGnrAsInt.ToString()),
                         new KeyValuePair<string, string>("isBonus", "true")};
 
-                    List<jsonGelbeSeiteListItem> jsonGetItem = connection.getDataList<jsonGelbeSeiteListItem>(Gem2GoHttpConnection.Gem2GoFunktion.GelbeSeiteDetail.ToString(), keyValue.ToArray()).Result;
+                    List<jsonGelbeSeiteListItem> jsonGetItem = connection.getDataList<jsonGelbeSeiteListItem>(Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteDetail.ToString(), keyValue.ToArray()).Result;
 
                     if (jsonGetItem != null && jsonGetItem.Any())
                     {
@@ -182,7 +182,7 @@ namespace Gem2Go.views
                     new KeyValuePair<string, string>("onrgnr", firstItemOnrGnr),
                     new KeyValuePair<string, string>("lockonr", firstItemOnr ),
                     new KeyValuePair<string, string>("lockonrgnr", firstItemOnrGnr)};
-                        jsonGelbeSeiteItem jsonGsItem = connection.getData<jsonGelbeSeiteItem>(Gem2GoHttpConnection.Gem2GoFunktion.GelbeSeiteDetail.ToString(), keyValue.ToArray()).Result;
+                        jsonGelbeSeiteItem jsonGsItem = connection.getData<jsonGelbeSeiteItem>(Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteDetail.ToString(), keyValue.ToArray()).Result;
 
                         SqlDatabase.gelbeseiteWrite(connection.Gnr, jsonGsItem.getSqlItem());
                         this.gsItemData = SqlDatabase.gelbeseiteGet(firstItemOnr, firstItemOnrGnr, connection.Gnr);

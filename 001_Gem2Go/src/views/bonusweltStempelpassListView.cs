@@ -255,7 +255,7 @@ namespace Gem2Go.views
                             // The event filter's setting, itself read with -1, is passed as the
                             // last argument when reading this list's own setting; a value not
                             // above 0 is ignored when restoring the selection below.
-                            lastUsedGnr = SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.bonusweltStempelpassListCboxFilterGnr, SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.eventFilterGnr, -1));
+                            lastUsedGnr = SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.BonusStempelpassGmdFilter, SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.eventFilterGnr, -1));
                             gmdFilter = new List<ListBoxHelper.ListBoxEntry>();
                             foreach (var gemeinde in filteredList)
                             {
@@ -375,7 +375,7 @@ namespace Gem2Go.views
                                 selGnrs = comboGmdFilter.SelectedItems;
 
                                 //gem2go: letzte Auswahl der Gemeinde merken für eigene Schlüssel Liste
-                                SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.bonusweltStempelpassListCboxFilterGnr, selGnrs != null ? selGnrs.FirstOrDefault() : 0);
+                                SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.BonusStempelpassGmdFilter, selGnrs != null ? selGnrs.FirstOrDefault() : 0);
 
                                 ReloadItems(connection.Gnr);
                             };

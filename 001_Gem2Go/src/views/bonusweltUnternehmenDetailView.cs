@@ -117,7 +117,7 @@ namespace Gem2Go.views
                 var slVeranstaltungen = new StackLayout();
                 var jObjHighlightList = new List<jsonHighlight>();
                
-                jCouponList = connection.getDataList<jsonBonusCouponlist>(Gem2GoHttpConnection.Gem2GoFunktion.bonusweltCouponList.ToString(), new KeyValuePair<string, string>("detailonr", this.itemData.onrAsInt.ToString()), new KeyValuePair<string, string>("onrgnr", this.itemData.onrGnrAsInt.ToString())).Result;
+                jCouponList = connection.getDataList<jsonBonusCouponlist>(Gem2GoHttpConnection.Gem2GoFunktion.bonusweltcouponlist.ToString(), new KeyValuePair<string, string>("detailonr", this.itemData.onrAsInt.ToString()), new KeyValuePair<string, string>("onrgnr", this.itemData.onrGnrAsInt.ToString())).Result;
                
                 if (jCouponList != null && jCouponList.Count > 0)
                 {
@@ -135,7 +135,7 @@ namespace Gem2Go.views
                             n.isrss = 0; 
                             n.objektlink = s.objektlink; 
                             n.objekttyp = s.objekttyp; 
-                            n.KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.bonusweltCoupons; 
+                            n.KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.bonusweltcoupons; 
                             return n; 
                         }).
                         Where(w => w.datum != DateTime.MinValue && (!string.IsNullOrEmpty(w.foto) || !string.IsNullOrEmpty(w.icon))));

@@ -21,7 +21,7 @@ namespace Gem2Go.views
         }
 
         protected override bool ListHasSubtitle() { return false; }
-        protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction() { return Gem2GoHttpConnection.Gem2GoFunktion.GelbeSeite; }
+        protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction() { return Gem2GoHttpConnection.Gem2GoFunktion.gelbeseite; }
 
         protected override void loadListData(Gem2GoHttpConnection connection, ListLoadingData data)
         {

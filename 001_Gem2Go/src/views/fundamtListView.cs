@@ -54,7 +54,7 @@ namespace Gem2Go.views
             this.connection = connection;
             this.data = data;
             #region filter data
-            var lastUmkreisTyp = zentero.data.SqlDatabase.getSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.lastFundamtTyp, int.MinValue);
+            var lastUmkreisTyp = zentero.data.SqlDatabase.getSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.FundamtUmkreis, int.MinValue);
 
             var foundLastUmkreisTyp = lastUmkreisTyp != int.MinValue;
 
@@ -72,7 +72,7 @@ namespace Gem2Go.views
                     lastUmkreisTyp = 4082;
                     fundamt = connection.getDataList<jsonFundamt>(data.Funktion.ToString(),
                         new KeyValuePair<string, string>("typ", lastUmkreisTyp.ToString())).Result;
-                    zentero.data.SqlDatabase.setSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.lastFundamtTyp, lastUmkreisTyp);
+                    zentero.data.SqlDatabase.setSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.FundamtUmkreis, lastUmkreisTyp);
                 }
             }
             if (fundamt != null)
@@ -200,7 +200,7 @@ namespace Gem2Go.views
         {
             var typ = (int)comboFundamtUmkreis.SelectedItem.Value;
 
-            zentero.data.SqlDatabase.setSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.lastFundamtTyp, typ);
+            zentero.data.SqlDatabase.setSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.FundamtUmkreis, typ);
 
             var loaded = false;
 

@@ -167,7 +167,7 @@ namespace Gem2Go.views
                 {
                     try
                     {
-                        pushGelbeSeiteSetting = zentero.data.SqlDatabase.getPushSetting<string>(connection.Gnr, itemData.onr, pushSettings.PushSettingType.SelectedOnrChannels);
+                        pushGelbeSeiteSetting = zentero.data.SqlDatabase.getPushSetting<string>(connection.Gnr, itemData.onr, pushSettings.PushSettingType.GSVereinFilterSetting);
 
                         if (pushGelbeSeiteSetting == null)
                         {
@@ -472,7 +472,7 @@ namespace Gem2Go.views
                         {
                             this.selFilterValObj = this.comboInteressenFilter.SelectedItems;
 
-                            SqlDatabase.setPushSetting(connection.Gnr, itemData.onr, pushSettings.PushSettingType.SelectedOnrChannels, this.selFilterValObj != null ? string.Join(";", this.selFilterValObj) : ""); //Bsp.: 1;2;3
+                            SqlDatabase.setPushSetting(connection.Gnr, itemData.onr, pushSettings.PushSettingType.GSVereinFilterSetting, this.selFilterValObj != null ? string.Join(";", this.selFilterValObj) : ""); //Bsp.: 1;2;3
 
                             var filteredNewsList = new List<jsonNewsListItem>();
                             if (NewsList != null && NewsList.Count != 0 && this.carousel != null && this.gridCarousel != null)
@@ -1132,7 +1132,7 @@ namespace Gem2Go.views
                         }
                     }
 
-                    if (itemData.IsVerein && App.KioskGnr <= 0 && SqlDatabase.getPushSetting<DateTime>(connection.Gnr, itemData.onr, pushSettings.PushSettingType.OnrChange) == DateTime.MinValue)
+                    if (itemData.IsVerein && App.KioskGnr <= 0 && SqlDatabase.getPushSetting<DateTime>(connection.Gnr, itemData.onr, pushSettings.PushSettingType.LastAskedVereine) == DateTime.MinValue)
                     {
                         App.GetMessageBoxDialog(AppResourceTexts.pushMsgBoxTitle, string.Format(AppResourceTexts.dlgHinweisVereinPush, itemData.Bez), DeviceExtensions.OnPlatform<App.MessageBoxButtons>(App.MessageBoxButtons.Yes | App.MessageBoxButtons.No, App.MessageBoxButtons.Yes | App.MessageBoxButtons.No, App.MessageBoxButtons.Cancel | App.MessageBoxButtons.Ok), (sender, e) =>
                         {
@@ -1147,7 +1147,7 @@ namespace Gem2Go.views
                             }
                         });
 
-                        SqlDatabase.setPushSetting<DateTime>(connection.Gnr, itemData.onr, pushSettings.PushSettingType.OnrChange, DateTime.UtcNow);
+                        SqlDatabase.setPushSetting<DateTime>(connection.Gnr, itemData.onr, pushSettings.PushSettingType.LastAskedVereine, DateTime.UtcNow);
                     }
                 });
             }

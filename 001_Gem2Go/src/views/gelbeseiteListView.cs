@@ -161,7 +161,7 @@ namespace Gem2Go.views
                         if (gemeindeList != null && gemeindeList.Any())
                         {
                             //Letzte Gnr
-                            lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.kioskgnr, SqlDatabase.getSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.debugGnr, -1));
+                            lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.GsGmdFilter, SqlDatabase.getSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.debugGnr, -1));
 
                             gmdFilter = new List<ListBoxHelper.ListBoxEntry>();
 
@@ -290,7 +290,7 @@ namespace Gem2Go.views
                             comboGsFilter.SelectionChanged += (object s, Syncfusion.XForms.ComboBox.SelectionChangedEventArgs e) => {
 
                                 selGnrs = comboGsFilter.SelectedItems;
-                                SqlDatabase.setSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.kioskgnr, selGnrs != null ? selGnrs.FirstOrDefault() : 0);
+                                SqlDatabase.setSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.GsGmdFilter, selGnrs != null ? selGnrs.FirstOrDefault() : 0);
 
                                 Items.Clear();
                                 bool hasCoordinates = false;

@@ -19,14 +19,14 @@ namespace Gem2Go.views
         #region Override Virtual
         protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction()
         {
-            return Gem2GoHttpConnection.Gem2GoFunktion.none;
+            return Gem2GoHttpConnection.Gem2GoFunktion.undefined;
         }
 
         protected override void loadListData(Gem2GoHttpConnection connection, ListLoadingData data)
         {
             List<jsonGemeindekartePermission> _gemeindekartePermission = null;
             
-            String _citizenID = SqlDatabase.getSetting<string>(Tools.instanceConfig.Gnr, userSetting.SettingType.GemeindekarteCitizenId);
+            String _citizenID = SqlDatabase.getSetting<string>(Tools.instanceConfig.Gnr, userSetting.SettingType.GemeindeKarteCitizenId);
 
             if (!String.IsNullOrEmpty(_citizenID))
             {

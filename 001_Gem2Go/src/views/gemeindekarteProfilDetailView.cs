@@ -18,7 +18,7 @@ namespace Gem2Go.views
         {
             this.connection = connection;
             zentero.data.json.jsonGemeindekarteCitizen gemeindekarte = null;
-            var citizenId = zentero.data.SqlDatabase.getSetting<string>(Tools.instanceConfig.Gnr, zentero.data.sql.userSetting.SettingType.GemeindekarteCitizenId, null);
+            var citizenId = zentero.data.SqlDatabase.getSetting<string>(Tools.instanceConfig.Gnr, zentero.data.sql.userSetting.SettingType.GemeindeKarteCitizenId, null);
 
             if (!String.IsNullOrEmpty(citizenId))
             {
@@ -201,7 +201,7 @@ namespace Gem2Go.views
                             await connection.setUserLoggedInForGemeindekarte(null, true);
                         }
 
-                        SqlDatabase.setSetting<string>(Tools.instanceConfig.Gnr, zentero.data.sql.userSetting.SettingType.GemeindekarteCitizenId, null);
+                        SqlDatabase.setSetting<string>(Tools.instanceConfig.Gnr, zentero.data.sql.userSetting.SettingType.GemeindeKarteCitizenId, null);
 
                         Device.BeginInvokeOnMainThread(() =>
                         {

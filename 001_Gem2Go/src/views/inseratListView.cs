@@ -62,7 +62,7 @@ namespace Gem2Go.views
 		/// </summary>
 		protected override zentero.data.Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction()
         {
-			return zentero.data.Gem2GoHttpConnection.Gem2GoFunktion.Inserat;
+			return zentero.data.Gem2GoHttpConnection.Gem2GoFunktion.inserat;
 		}
 
 		#endregion
@@ -156,7 +156,7 @@ namespace Gem2Go.views
 				// value 0.
 				if (t[0].filterkat != null && t[0].filterkat.Count > 0)
 				{
-					int lastUsedValue = zentero.data.SqlDatabase.getSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.LastUsedTyp, -1);
+					int lastUsedValue = zentero.data.SqlDatabase.getSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.InseratTypo, -1);
 
 					InseratTypos = new List<ListBoxHelper.ListBoxEntry>();
 					InseratTypos.Add(new ListBoxHelper.ListBoxEntry() { Value = 0, Text = AppResourceTexts.lblAlle });
@@ -187,7 +187,7 @@ namespace Gem2Go.views
 				var filterListRubriken = t[0].inserate.GroupBy(x => new { x.rubriktypid, x.rubriktypbez });
 				if (filterListRubriken != null && filterListRubriken.Count() > 1)
 				{
-					int lastUsedValue = zentero.data.SqlDatabase.getSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.LastUsedRubrik, -1);
+					int lastUsedValue = zentero.data.SqlDatabase.getSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.InseratRubrik, -1);
 
 					InseratRubrik = new List<ListBoxHelper.ListBoxEntry>();
 					InseratRubrik.Add(new ListBoxHelper.ListBoxEntry() { Value = 0, Text = AppResourceTexts.lblAlle });
@@ -215,7 +215,7 @@ namespace Gem2Go.views
 				var filterListinseratTyp = t[0].inserate.GroupBy(x => new { x.inserattypid, x.inserattypbez });
 				if (filterListinseratTyp != null && filterListinseratTyp.Count() > 0)
 				{
-					int lastUsedValue = zentero.data.SqlDatabase.getSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.LastUsedInseratTyp, -1);
+					int lastUsedValue = zentero.data.SqlDatabase.getSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.InseratTyp, -1);
 
 					InseratInseratTyp = new List<ListBoxHelper.ListBoxEntry>();
 					InseratInseratTyp.Add(new ListBoxHelper.ListBoxEntry() { Value = 0, Text = AppResourceTexts.lblAlle });
@@ -358,7 +358,7 @@ namespace Gem2Go.views
 								var filterVal = (int)this.comboInseratTypoFilterList.SelectedItem.Value;
 								this.selFilterValTypoOnr = filterVal;
 
-								zentero.data.SqlDatabase.setSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.LastUsedTyp, filterVal);
+								zentero.data.SqlDatabase.setSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.InseratTypo, filterVal);
 
 								this.Items.Clear();
 								foreach (var w in this.inserate.Where(w => FilterList(w)))
@@ -381,7 +381,7 @@ namespace Gem2Go.views
 								var filterVal = (int)this.comboInseratRubrikFilterList.SelectedItem.Value;
 								this.selFilterValRubrikTypId = filterVal;
 
-								zentero.data.SqlDatabase.setSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.LastUsedRubrik, filterVal);
+								zentero.data.SqlDatabase.setSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.InseratRubrik, filterVal);
 
 								this.Items.Clear();
 								foreach (var w in this.inserate.Where(w => FilterList(w)))
@@ -405,7 +405,7 @@ namespace Gem2Go.views
 								var filterVal = (int)this.comboInseratInseratTypFilterList.SelectedItem.Value;
 								this.selFilterValInseratTyp = filterVal;
 
-								zentero.data.SqlDatabase.setSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.LastUsedInseratTyp, filterVal);
+								zentero.data.SqlDatabase.setSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.InseratTyp, filterVal);
 
 								this.Items.Clear();
 								foreach (var w in this.inserate.Where(w => FilterList(w)))

@@ -102,7 +102,7 @@ namespace Gem2Go.views
                             // The remembered FilterGemeinde value wins; if it is absent, the
                             // SelectedCommunity setting is passed as the default, and -1 when that
                             // is absent too. A value of 0 or less later selects nothing.
-                            lastUsedGnr = SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.FilterGemeinde, SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.SelectedCommunity, -1));
+                            lastUsedGnr = SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.JobprofilGmdFilter, SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.SelectedCommunity, -1));
                             gmdFilter = new List<ListBoxHelper.ListBoxEntry>();
                             foreach (var gemeinde in gemeinden)
                             {
@@ -199,7 +199,7 @@ namespace Gem2Go.views
                                 this.selGnrs = comboGemeindeFilter.SelectedItems;
                                 // Saves only the first selected municipality; with no selection, 0
                                 // is stored, so the next load preselects nothing.
-                                SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.FilterGemeinde, this.selGnrs != null ? this.selGnrs.FirstOrDefault() : 0);
+                                SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.JobprofilGmdFilter, this.selGnrs != null ? this.selGnrs.FirstOrDefault() : 0);
                                 Items.Clear();
                                 // A job must match a selected municipality, the selected company
                                 // and the selected category. Example: selGnrs [12], selFirma 0,

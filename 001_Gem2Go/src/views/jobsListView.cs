@@ -75,7 +75,7 @@ namespace Gem2Go.views
 						{
 							// The saved filter choice is used; without one, the ShellOrgNo setting
 							// is used, and without that, -1.
-							lastUsedGnr = SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.ShellFilter, SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.ShellOrgNo, -1));
+							lastUsedGnr = SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.JobGmdFilter, SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.ShellOrgNo, -1));
 							gmdFilter = new List<ListBoxHelper.ListBoxEntry>();
 							foreach (var gemeinde in content)
 							{
@@ -125,7 +125,7 @@ namespace Gem2Go.views
 							selGnrs = comboJobFilter.SelectedItems;
 							// Only the first selected municipality is stored, or 0 when the
 							// selection is null.
-							SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.ShellFilter, selGnrs != null ? selGnrs.FirstOrDefault() : 0);
+							SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.JobGmdFilter, selGnrs != null ? selGnrs.FirstOrDefault() : 0);
 							Items.Clear();
 							if (typ == 0)
 							{

@@ -204,7 +204,7 @@ namespace Gem2Go.views
                 {
                   // The remembered UsedGnrId setting is read, with the KalenderTypeId setting as
                   // its default.
-                  lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.UsedGnrId, SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.KalenderTypeId));
+                  lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.KalenderGmdFilter, SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.KalenderTypeId));
                   gmdFilter = new List<ListBoxHelper.ListBoxEntry>();
                   foreach (var gemeinde in ga)
                     if (gnrs.Any(a => a.Equals(gemeinde.Gnr)))
@@ -248,7 +248,7 @@ namespace Gem2Go.views
               this.comboKalFilter.SelectionChanged += (s, e) =>
               {
                 var selGnrs = this.comboKalFilter.SelectedItems;
-                SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.UsedGnrId, selGnrs?.FirstOrDefault() ?? 0);
+                SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.KalenderGmdFilter, selGnrs?.FirstOrDefault() ?? 0);
                 if (kalenderlist.Any(a => a.kalenderitems != null && a.kalenderitems.Any()))
                 {
                   // A header is kept when at least one of its nested entries matches the
@@ -639,8 +639,8 @@ namespace Gem2Go.views
               try
               {
                 var selectedStrasseOnr = (int)comboBoxStrassen.SelectedItem.Value;
-                var lastUsedStrasseOnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.StreetId);
-                SqlDatabase.setSetting<int>(connection.Gnr, userSetting.SettingType.StreetId, selectedStrasseOnr);
+                var lastUsedStrasseOnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.MuellkalenderStrasse);
+                SqlDatabase.setSetting<int>(connection.Gnr, userSetting.SettingType.MuellkalenderStrasse, selectedStrasseOnr);
                 var hnrs = new List<jsonMuellkalenderStrassenHnr>();
                 // The index is reset to -1 before the source changes; the house-number handler
                 // ignores negative indices, so no reload starts for an entry from the old street.
@@ -657,7 +657,7 @@ namespace Gem2Go.views
                 // picking street 15 falls back to that street's first house number.
                 if (selectedStrasseOnr == lastUsedStrasseOnr)
                 {
-                  lastUsedHnrOnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.HnrId);
+                  lastUsedHnrOnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.MuellkalenderHnr);
                   // A negative HnrId falls back to the HnrOnr of the stored push address; if that
                   // does not parse, the value stays negative.
                   if (lastUsedHnrOnr < 0)
@@ -693,7 +693,7 @@ namespace Gem2Go.views
             {
               if (this.comboBoxHnr.SelectedIndex >= 0)
               {
-                SqlDatabase.setSetting<int>(connection.Gnr, userSetting.SettingType.HnrId, (int)this.comboBoxHnr.SelectedItem.Value);
+                SqlDatabase.setSetting<int>(connection.Gnr, userSetting.SettingType.MuellkalenderHnr, (int)this.comboBoxHnr.SelectedItem.Value);
                 rebindKalender();
               }
             };
@@ -702,14 +702,14 @@ namespace Gem2Go.views
             {
               // A negative StreetId falls back to the stored push address, matched by its string
               // onr; its int id is then written back so the setting matches directly next time.
-              var lastUsedStrasseOnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.StreetId);
+              var lastUsedStrasseOnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.MuellkalenderStrasse);
               if (lastUsedStrasseOnr < 0)
               {
                 var savedItem = SqlDatabase.gemeindeStrassenItemGet(connection.Gnr);
                 if (savedItem != null && this.strassenListe != null && this.strassenListe.Any(w => w.onr == savedItem.onr))
                 {
                   lastUsedStrasseOnr = this.strassenListe.FirstOrDefault(w => w.onr == savedItem.onr).onrAsInt;
-                  SqlDatabase.setSetting<int>(connection.Gnr, userSetting.SettingType.StreetId, lastUsedStrasseOnr);
+                  SqlDatabase.setSetting<int>(connection.Gnr, userSetting.SettingType.MuellkalenderStrasse, lastUsedStrasseOnr);
                 }
               }
               if (lastUsedStrasseOnr > 0)

@@ -222,7 +222,7 @@ namespace Gem2Go.views
                         {
                             line.curView = GetVANewsScreensaver(line, itemToShow, al);
                         }
-                        else if (line.funktion == Gem2GoHttpConnection.Gem2GoFunktion.Amtstafel
+                        else if (line.funktion == Gem2GoHttpConnection.Gem2GoFunktion.amtstafel
                                 && (line.currentTimelineItem.nrOfItemsPerLine > 1 || line.currentTimelineItem.nrOfLines > 1))
                         {
                             line.curView = GetAmtstafelMultiScreensaver(line, itemToShow, al);
@@ -246,7 +246,7 @@ namespace Gem2Go.views
                         AbsoluteLayout.SetLayoutBounds(line.curView, new Rectangle(0, 0, 1, 1));
                         AbsoluteLayout.SetLayoutFlags(line.curView, AbsoluteLayoutFlags.XProportional | AbsoluteLayoutFlags.WidthProportional | AbsoluteLayoutFlags.HeightProportional | AbsoluteLayoutFlags.YProportional);
 
-                        if (!(line.funktion == Gem2GoHttpConnection.Gem2GoFunktion.Amtstafel
+                        if (!(line.funktion == Gem2GoHttpConnection.Gem2GoFunktion.amtstafel
                                 || ((line.funktion == Gem2GoHttpConnection.Gem2GoFunktion.Blog
                                      || line.funktion == Gem2GoHttpConnection.Gem2GoFunktion.Text || line.funktion == Gem2GoHttpConnection.Gem2GoFunktion.Fremdeinträge)
                                     && (line.currentTimelineItem.nrOfItemsPerLine > 1 || line.currentTimelineItem.nrOfLines > 1))))

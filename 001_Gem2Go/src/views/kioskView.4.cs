@@ -357,7 +357,7 @@ namespace Gem2Go.views
 
             string id = rgx.Replace(kItem.Videourl, "_");
 
-            NativeFileInfo fInfo = NativeFile.Invoke(StreamMode.Read_Write, id);
+            NativeFileInfo fInfo = NativeFile.Invoke(StreamMode.WriteTime, id);
 
             if (fInfo.FileExists && fInfo.LastWriteTime >= DateTime.Now.AddMinutes(-90))
             {

@@ -144,7 +144,7 @@ namespace Gem2Go.views
             AbsoluteLayout.SetLayoutBounds(backgroundLayout, new Rectangle(0, 0, 1, 1));
             AbsoluteLayout.SetLayoutFlags(backgroundLayout, AbsoluteLayoutFlags.All);
 
-            if (line.funktion == Gem2GoHttpConnection.Gem2GoFunktion.Kiosk || line.funktion == Gem2GoHttpConnection.Gem2GoFunktion.Kiosk1)
+            if (line.funktion == Gem2GoHttpConnection.Gem2GoFunktion.kiosk || line.funktion == Gem2GoHttpConnection.Gem2GoFunktion.Kiosk1)
             {
                 
                 veranstaltungsLabelHeader.SetBinding(BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(nameof(ThemeColor.ColorAction)));

@@ -41,7 +41,7 @@ namespace Gem2Go.views
                 {
                     try
                     {
-                        SqlDatabase.setSetting(httpConnection.Gnr, settingType: userSetting.SettingType.RememberUserLogin, setValue: rememberDataCheckbox?.IsSwitchOn == itemBase.SwitchStatus.On);
+                        SqlDatabase.setSetting(httpConnection.Gnr, settingType: userSetting.SettingType.RememberUserData, setValue: rememberDataCheckbox?.IsSwitchOn == itemBase.SwitchStatus.On);
                         if (rememberDataCheckbox?.IsSwitchOn == itemBase.SwitchStatus.On)
                         {
                             await SecureStorage.SetAsync(String.Format("Gem2GoUsername{0}", httpConnection.Gnr), username);
@@ -96,7 +96,7 @@ namespace Gem2Go.views
                         }
                     }
 
-                    if (redirectfunkion != Gem2GoHttpConnection.Gem2GoFunktion.none)
+                    if (redirectfunkion != Gem2GoHttpConnection.Gem2GoFunktion.undefined)
                     {
                         OnSwitchContent(this, new LoadContentEventArgs
                         {

@@ -131,7 +131,7 @@ namespace Gem2Go.views
                                     {
                                         try
                                         {
-                                            SqlDatabase.setSetting(enh.httpConnection.Gnr, userSetting.SettingType.rememberPasswordLogin,
+                                            SqlDatabase.setSetting(enh.httpConnection.Gnr, userSetting.SettingType.RememberUserData,
                                                 enh.rememberDataCheckbox != null && enh.rememberDataCheckbox.IsSwitchOn == itemBase.SwitchStatus.On);
                                             if (enh.rememberDataCheckbox != null && enh.rememberDataCheckbox.IsSwitchOn == itemBase.SwitchStatus.On)
                                             {

@@ -266,7 +266,7 @@ namespace Gem2Go.views
 
                 try
                 {
-                    SqlDatabase.setSetting(httpConnection.Gnr, userSetting.SettingType.SaveUserName, rememberDataCheckbox?.IsSwitchOn == itemBase.SwitchStatus.On);
+                    SqlDatabase.setSetting(httpConnection.Gnr, userSetting.SettingType.RememberUserData, rememberDataCheckbox?.IsSwitchOn == itemBase.SwitchStatus.On);
 
                     if (rememberDataCheckbox?.IsSwitchOn == itemBase.SwitchStatus.On)
                     {

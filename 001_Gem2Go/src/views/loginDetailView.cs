@@ -158,7 +158,7 @@ namespace Gem2Go.views
         /// Only stores the arguments; no controls or data are created here, so loadDetailData
         /// supplies the connection later.
         /// </summary>
-        public loginDetailView(busyIndicatorView biv, string userAgent, Gem2GoHttpConnection.Gem2GoFunktion redirectfunkion = Gem2GoHttpConnection.Gem2GoFunktion.Startseite)
+        public loginDetailView(busyIndicatorView biv, string userAgent, Gem2GoHttpConnection.Gem2GoFunktion redirectfunkion = Gem2GoHttpConnection.Gem2GoFunktion.startseite)
         {
             busyLoader = biv;
             this.userAgent = userAgent;

@@ -222,7 +222,7 @@ namespace Gem2Go.views
                 actionPositionTap.Tapped += (s, e) =>
                 {
                     App.MessageBoxButtons lastButton = App.MessageBoxButtons.Ok;
-                    lastButton = (App.MessageBoxButtons)Enum.Parse(typeof(App.MessageBoxButtons), SqlDatabase.getSetting(0, userSetting.SettingType.GpsUserDecission, App.MessageBoxButtons.None.ToString())) == App.MessageBoxButtons.Ok ? App.MessageBoxButtons.Ok : App.MessageBoxButtons.Cancel;
+                    lastButton = (App.MessageBoxButtons)Enum.Parse(typeof(App.MessageBoxButtons), SqlDatabase.getSetting(0, userSetting.SettingType.UseGPSKartensuche, App.MessageBoxButtons.None.ToString())) == App.MessageBoxButtons.Ok ? App.MessageBoxButtons.Ok : App.MessageBoxButtons.Cancel;
                     askGpsMessageDlgResult(null, new App.MessageBoxResult
                     {
                         ButtonClicked = lastButton
@@ -492,9 +492,9 @@ namespace Gem2Go.views
                 alGPS.IsVisible = false;
             }
 
-            if (hasWikiAction && !SqlDatabase.getSetting(0, userSetting.SettingType.WikiAction, false))
+            if (hasWikiAction && !SqlDatabase.getSetting(0, userSetting.SettingType.WikitudeIntro, false))
             {
-                SqlDatabase.setSetting(0, userSetting.SettingType.WikiAction, true);
+                SqlDatabase.setSetting(0, userSetting.SettingType.WikitudeIntro, true);
                 alContent.Children.Add(CreatePopupPanel(AppResourceTexts.dlgTitleNote, AppResourceTexts.lblAugmentedReality, AppResourceTexts.lblAugmentedRealityText, PopUpType.AugmentedReality));
             }
 
@@ -846,7 +846,7 @@ namespace Gem2Go.views
                                 myLocation = App.GetGpsLocation(false);
                                 if (myLocation == null)
                                 {
-                                    SqlDatabase.setSetting(0, userSetting.SettingType.GpsUserDecission, App.MessageBoxButtons.Cancel.ToString());
+                                    SqlDatabase.setSetting(0, userSetting.SettingType.UseGPSKartensuche, App.MessageBoxButtons.Cancel.ToString());
                                     Device.BeginInvokeOnMainThread(() =>
                                     {
                                         if (actionPosition != null)
@@ -860,7 +860,7 @@ namespace Gem2Go.views
                                 }
                                 else
                                 {
-                                    SqlDatabase.setSetting(0, userSetting.SettingType.GpsUserDecission, App.MessageBoxButtons.Ok.ToString());
+                                    SqlDatabase.setSetting(0, userSetting.SettingType.UseGPSKartensuche, App.MessageBoxButtons.Ok.ToString());
                                     Device.BeginInvokeOnMainThread(() =>
                                     {
                                         if (actionPosition != null)
@@ -881,7 +881,7 @@ namespace Gem2Go.views
                             }
                             else
                             {
-                                SqlDatabase.setSetting(0, userSetting.SettingType.GpsUserDecission, App.MessageBoxButtons.Ok.ToString());
+                                SqlDatabase.setSetting(0, userSetting.SettingType.UseGPSKartensuche, App.MessageBoxButtons.Ok.ToString());
                                 Device.BeginInvokeOnMainThread(() =>
                                 {
                                     if (actionPosition != null)
@@ -907,7 +907,7 @@ namespace Gem2Go.views
                     }
                     else
                     {
-                        SqlDatabase.setSetting(0, userSetting.SettingType.GpsUserDecission, mbr.ButtonClicked.ToString());
+                        SqlDatabase.setSetting(0, userSetting.SettingType.UseGPSKartensuche, mbr.ButtonClicked.ToString());
                         Device.BeginInvokeOnMainThread(() =>
                         {
                             AbsoluteLayout.SetLayoutBounds(slMapTypes, new Rectangle(0.05, 10 * LayoutSettings.reduzeFaktor, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
@@ -989,13 +989,13 @@ namespace Gem2Go.views
             askGpsMessageDlgLngCnt = lngCnt;
             if (App.KioskGnr == 0)
             {
-                App.MessageBoxButtons lastButton = (App.MessageBoxButtons)Enum.Parse(typeof(App.MessageBoxButtons), SqlDatabase.getSetting(0, userSetting.SettingType.GpsUserDecission, App.MessageBoxButtons.None.ToString()));
+                App.MessageBoxButtons lastButton = (App.MessageBoxButtons)Enum.Parse(typeof(App.MessageBoxButtons), SqlDatabase.getSetting(0, userSetting.SettingType.UseGPSKartensuche, App.MessageBoxButtons.None.ToString()));
                 if (lastButton == App.MessageBoxButtons.None)
                 {
                     App.GetMessageBoxDialog(AppResourceTexts.dlgTitleGps, AppResourceTexts.dlgTextShowUmkreis,
                         App.MessageBoxButtons.Cancel | App.MessageBoxButtons.Ok, (s, mbr) =>
                     {
-                        SqlDatabase.setSetting(0, userSetting.SettingType.GpsUserDecission, mbr.ButtonClicked.ToString());
+                        SqlDatabase.setSetting(0, userSetting.SettingType.UseGPSKartensuche, mbr.ButtonClicked.ToString());
                         askGpsMessageDlgResult(s, mbr);
                     });
                 }
@@ -1203,7 +1203,7 @@ namespace Gem2Go.views
 
         private bool useKachelAsPinFilter(Gem2GoHttpConnection.Gem2GoFunktion funk, bool forUmkreisSuche = false)
         {
-            return (funk == Gem2GoHttpConnection.Gem2GoFunktion.Wetter ||
+            return (funk == Gem2GoHttpConnection.Gem2GoFunktion.wetter ||
                     funk == Gem2GoHttpConnection.Gem2GoFunktion.Muelltermin ||
                     funk == Gem2GoHttpConnection.Gem2GoFunktion.Muelltouren ||
                     funk == Gem2GoHttpConnection.Gem2GoFunktion.SchuelerTransport ||

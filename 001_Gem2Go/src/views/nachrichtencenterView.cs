@@ -501,7 +501,7 @@ namespace Gem2Go.views
                         OnSwitchContent(sender, new LoadContentEventArgs() { Target = SwitchTarget.GenericView, TargetFunktion = (Gem2GoFunktion)selectedItem.KachelFunktion, SourceItemData = nutzeKacheln.FirstOrDefault(a => a.KachelGid == selectedItem.Kachelgid) });
                     }
                 }
-                else if ((Gem2GoFunktion)selectedItem.KachelFunktion != Gem2GoFunktion.Nicht_Verwendet)
+                else if ((Gem2GoFunktion)selectedItem.KachelFunktion != Gem2GoFunktion.undefined)
                 {
                     OnSwitchContent(sender, new LoadContentEventArgs() { Target = SwitchTarget.GenericView, TargetFunktion = (Gem2GoFunktion)selectedItem.KachelFunktion, SourceItemData = selectedItem });
                 }

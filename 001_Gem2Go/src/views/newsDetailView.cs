@@ -296,7 +296,7 @@ namespace Gem2Go.views
                         tapGestureRecognizer.Tapped += (s, e) => {
                             this.OnSwitchContent(s, new LoadContentEventArgs {
                                 Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.bonusweltunternehmenDetail,
+                                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.bonusweltUnternehmenDetail,
                                 SourceItemData = gsItemData,
                             });
                         };

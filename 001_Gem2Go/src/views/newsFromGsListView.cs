@@ -78,7 +78,7 @@ namespace Gem2Go.views
             {
                 // Blocks on .Result until the news for this entry arrive; if the call yields null,
                 // no filters are built and Items is left untouched.
-                List<jsonNewsListItem> newslist = connection.getDataList<jsonNewsListItem>(Gem2GoHttpConnection.Gem2GoFunktion.gelbeseitenews.ToString(), new KeyValuePair<string, string>("detailonr", ((gelbeseiteItem)data.ListItems).onrAsInt.ToString()), new KeyValuePair<string, string>("onrgnr", ((gelbeseiteItem)data.ListItems).onrGnrAsInt.ToString()), new KeyValuePair<string, string>("isVerein", "true")).Result;
+                List<jsonNewsListItem> newslist = connection.getDataList<jsonNewsListItem>(Gem2GoHttpConnection.Gem2GoFunktion.GelbeSeiteNews.ToString(), new KeyValuePair<string, string>("detailonr", ((gelbeseiteItem)data.ListItems).onrAsInt.ToString()), new KeyValuePair<string, string>("onrgnr", ((gelbeseiteItem)data.ListItems).onrGnrAsInt.ToString()), new KeyValuePair<string, string>("isVerein", "true")).Result;
                 if (newslist != null)
                 {
                     List<jsonInteressenItem> gsInteressen = connection.getDataList<jsonInteressenItem>("interessenlistvereine").Result;

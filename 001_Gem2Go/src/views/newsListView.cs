@@ -43,7 +43,7 @@ namespace Gem2Go.views
                         var g = FavoritenView.gemeinden.Where(w=>filterList.Any(a => a.Key.Equals(w.Gnr))).OrderBy(o => o.Name).ToList();
                         if (g != null && g.Any())
                         {
-                            lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.NewsFilterGnr, SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.AddGmdGnr, -1));
+                            lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.NewsGmdFilter, SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.AddGmdGnr, -1));
                             gmdFilter = new List<ListBoxHelper.ListBoxEntry>();
                             foreach (var gemeinde in g)
                             {
@@ -68,7 +68,7 @@ namespace Gem2Go.views
                         comboNewsFilter.SelectionChanged += (s, e) =>
                         {
                             var selGnrs = comboNewsFilter.SelectedItems;
-                            SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.NewsFilterGnr, selGnrs != null ? selGnrs.FirstOrDefault() : 0);
+                            SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.NewsGmdFilter, selGnrs != null ? selGnrs.FirstOrDefault() : 0);
                             Items.Clear();
                             foreach (var n in newslist.Where(w => selGnrs == null || selGnrs.Any(a => a == w.onrGnrAsInt)))
                             {

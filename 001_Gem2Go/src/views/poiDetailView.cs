@@ -443,7 +443,7 @@ namespace Gem2Go.views
                 // person identifiers stored in settings under user 0.
                 if (data.Schnitzeljagd)
                 {
-                    List<schnitzeljagdUserPunkteItem> itemList = SqlDatabase.SchnitzelJagdList(poiItem.Gnr, SqlDatabase.getSetting<string>(0, sql.userSetting.SettingType.SchnitzelGerät, ""), SqlDatabase.getSetting<string>(0, sql.userSetting.SettingType.SchnitzelPersNr, ""));
+                    List<schnitzeljagdUserPunkteItem> itemList = SqlDatabase.SchnitzelJagdList(poiItem.Gnr, SqlDatabase.getSetting<string>(0, sql.userSetting.SettingType.SNUser, ""), SqlDatabase.getSetting<string>(0, sql.userSetting.SettingType.SNEmail, ""));
                     // The award loop runs only if some active, not-yet-sent hunt item points at
                     // this point's onr.
                     if (itemList != null && itemList.Any(a => a.aktiv && !a.sent && a.poiOnr == ((sql.poiItem)poiItem).onrAsInt))
@@ -465,7 +465,7 @@ namespace Gem2Go.views
                                 item.quizSolved = true;
                                 item.sent = true;
                                 sqlSchnitzelAlertItem = item;
-                                connection.setSchnitzelJagdGeraetePoi(sqlSchnitzelAlertItem.poiOnr, SqlDatabase.getSetting<string>(0, sql.userSetting.SettingType.SchnitzelGerät, ""), SqlDatabase.getSetting<string>(0, sql.userSetting.SettingType.SchnitzelPersNr, ""));
+                                connection.setSchnitzelJagdGeraetePoi(sqlSchnitzelAlertItem.poiOnr, SqlDatabase.getSetting<string>(0, sql.userSetting.SettingType.SNUser, ""), SqlDatabase.getSetting<string>(0, sql.userSetting.SettingType.SNEmail, ""));
                                 if (!string.IsNullOrEmpty(item.instanceId))
                                 {
                                     // Items tied to a beacon also report that beacon as
@@ -480,7 +480,7 @@ namespace Gem2Go.views
                         // App.nextPoi is set to int.MinValue.
                         if (data.SenderOnr > 0)
                         {
-                            itemList = SqlDatabase.SchnitzelJagdList(connection.Gnr, SqlDatabase.getSetting<string>(0, sql.userSetting.SettingType.SchnitzelGerät, ""), SqlDatabase.getSetting<string>(0, sql.userSetting.SettingType.SchnitzelPersNr, ""));
+                            itemList = SqlDatabase.SchnitzelJagdList(connection.Gnr, SqlDatabase.getSetting<string>(0, sql.userSetting.SettingType.SNUser, ""), SqlDatabase.getSetting<string>(0, sql.userSetting.SettingType.SNEmail, ""));
                             itemList = itemList.Where(w => w.onrAsInt == data.SenderOnr && !w.quizSolved).OrderBy(o => o.reihung).ToList();
                             if (itemList != null && itemList.Any())
                             {

@@ -178,7 +178,7 @@ namespace Gem2Go.views
                                 // The remembered choice is the stored poiGemeindeFilterGnr. The
                                 // standardGnr setting is passed as its default, and that in turn
                                 // defaults to -1.
-                                lastUsedGnr = SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.poiGemeindeFilterGnr, 
+                                lastUsedGnr = SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.PoiGmdFilter, 
                                     SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.standardGnr, -1));
                                 
                                 gmdFilter = new List<ListBoxHelper.ListBoxEntry>();
@@ -258,7 +258,7 @@ namespace Gem2Go.views
                                     selFilterVal = comboPoisFilter.SelectedItems;
                                     // Stores the first selected municipality number, or 0 when
                                     // nothing is selected, so the next build can preselect it.
-                                    SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.poiGemeindeFilterGnr,
+                                    SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.PoiGmdFilter,
                                         selFilterVal != null && selFilterVal.Any() ? selFilterVal.FirstOrDefault() : 0);
                                     
                                     // Items are cleared first so that repeated filter changes do
@@ -473,7 +473,7 @@ namespace Gem2Go.views
                                 {
                                     // Same fallback chain as the local path: the stored
                                     // poiGemeindeFilterGnr, then standardGnr, then -1.
-                                    lastUsedGnr = SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.poiGemeindeFilterGnr,
+                                    lastUsedGnr = SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.PoiGmdFilter,
                                         SqlDatabase.getSetting(connection.Gnr, userSetting.SettingType.standardGnr, -1));
 
                                     gmdFilter = new List<ListBoxHelper.ListBoxEntry>();
@@ -546,7 +546,7 @@ namespace Gem2Go.views
                                     // selection fills the list.
                                     comboPoisFilter.SelectionChanged += (s, e) => { 
                                         selFilterVal = comboPoisFilter.SelectedItems;
-                                        SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.poiGemeindeFilterGnr,
+                                        SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.PoiGmdFilter,
                                             selFilterVal != null && selFilterVal.Any() ? selFilterVal.FirstOrDefault() : 0);
                                         Items.Clear();
 

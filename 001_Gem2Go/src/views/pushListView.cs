@@ -442,7 +442,7 @@ namespace Gem2Go.views
                 // Relabelling runs once per language. The FaqDevices setting (default 1) holds the
                 // SprachId of the last run. It is written at the end even when the server returned
                 // nothing, so the work is not repeated until SprachId changes.
-                if (markingTags.Any() && SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.FaqDevices, 1) != connection.SprachId)
+                if (markingTags.Any() && SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.PushTagSprache, 1) != connection.SprachId)
                 {
                     List<string> markingTypoGuids = new List<string>();
                     List<pushTags> markingPushTags = pushTags.Where(x => x.Onr > 0 && string.IsNullOrEmpty(x.TypoOnr) || (x.FunktionTypId > 0 && (x.TypoOnr != null || (x.HnrId != null && x.StrassenName != null && x.Hausnummer != null)))).ToList();
@@ -489,7 +489,7 @@ namespace Gem2Go.views
                             }
                         }
                     }
-                    SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.FaqDevices, connection.SprachId);
+                    SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.PushTagSprache, connection.SprachId);
                 }
             }
 
@@ -515,7 +515,7 @@ namespace Gem2Go.views
                         // as found when the first result lists a street with the same onr or the
                         // same name. The list is then cut down to that one street, preferring an
                         // onr match, and its hnrs fill hnrList.
-                        this.StrassenList = connection.getDataList<jsonPushStrassen>(Gem2GoHttpConnection.Gem2GoFunktion.pushstrassenlist.ToString(), new KeyValuePair<string, string>("search", SavedItem.StrBezeichnung), new KeyValuePair<string, string>("detailonr", SavedItem.HnrOnr)).Result;
+                        this.StrassenList = connection.getDataList<jsonPushStrassen>(Gem2GoHttpConnection.Gem2GoFunktion.pushStrassenList.ToString(), new KeyValuePair<string, string>("search", SavedItem.StrBezeichnung), new KeyValuePair<string, string>("detailonr", SavedItem.HnrOnr)).Result;
                         if (this.StrassenList != null && this.StrassenList.Count > 0 && this.StrassenList[0].strassen != null && this.StrassenList[0].strassen.FirstOrDefault(x => x.onr == SavedItem.onr || x.bez == SavedItem.StrBezeichnung) != null)
                         {
                             var currentStrasse = this.StrassenList[0].strassen.FirstOrDefault(x => x.onr == SavedItem.onr);

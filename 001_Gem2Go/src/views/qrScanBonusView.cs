@@ -948,7 +948,7 @@ namespace Gem2Go.views
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
-                        OnSwitchContent(s, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.GenericView, TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.QrScanBonus });
+                        OnSwitchContent(s, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.GenericView, TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.qrScanBonus });
                         OnSwitchContent(s, new LoadBottomInfoSheetEventArgs());
                     });
                 };

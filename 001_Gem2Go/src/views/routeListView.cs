@@ -358,7 +358,7 @@ namespace Gem2Go.views
                                 {
                                     // The preselection is Last_Gde, falling back to Homegem_Gnr
                                     // and then to -1; -1 fails the > 0 check at preselection time.
-                                    filterAssemblies.lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.Last_Gde, SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.Homegem_Gnr, -1));
+                                    filterAssemblies.lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.RouteGmdFilter, SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.Heimatgemeinde, -1));
                                     filterAssemblies.gmdFilter = new List<ListBoxHelper.ListBoxEntry>();
                                     foreach (gemeindeListItem gemeinde in gmdList)
                                     {
@@ -403,7 +403,7 @@ namespace Gem2Go.views
                                     comboRoutesFilter.SelectionChanged += delegate (object s, SelectionChangedEventArgs e)
                                     {
                                         selFilterVal = comboRoutesFilter.SelectedItems;
-                                        SqlDatabase.setSetting<int>(connection.Gnr, userSetting.SettingType.Last_Gde, selFilterVal != null ? selFilterVal.FirstOrDefault() : 0);
+                                        SqlDatabase.setSetting<int>(connection.Gnr, userSetting.SettingType.RouteGmdFilter, selFilterVal != null ? selFilterVal.FirstOrDefault() : 0);
 
                                         Items.Clear();
                                         foreach (jsonRoutesKatListItem itm in routelist.Where(w => w.routes != null && w.routes.Any(a => (selFilterVal == null || selFilterVal.Any(x => x == a.gnr))) && w.routes.Any(a => selFilterValThema == 0 || (a.themen != null && a.themen.Any(b => Convert.ToInt32(b.katid) == selFilterValThema)))))
@@ -479,7 +479,7 @@ namespace Gem2Go.views
                 (List<ListBoxHelper.ListBoxEntry> gmdFilter, List<ListBoxHelper.ListBoxEntry> themenFilter, int lastUsedGnr) filterAssemblies = default;
                 // Same Last_Gde, Homegem_Gnr, -1 lookup as at the category level. It is read again
                 // below once a municipality list exists.
-                filterAssemblies.lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.Last_Gde, SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.Homegem_Gnr, -1));
+                filterAssemblies.lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.RouteGmdFilter, SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.Heimatgemeinde, -1));
                 if (routesList != null && routesList.Count() > 0)
                 {
                     addActionBarItem(ActionType.ListAndMap, null, null);
@@ -507,7 +507,7 @@ namespace Gem2Go.views
                         var gmdList = FavoritenView.gemeinden.Where(w => (filterList != null && filterList.Any(a => a.Key.onrGnrAsInt.Equals(w.Gnr)))).OrderBy(o => o.Name).ToList();
                         if (gmdList != null && gmdList.Any())
                         {
-                            filterAssemblies.lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.Last_Gde, SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.Homegem_Gnr, -1));
+                            filterAssemblies.lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.RouteGmdFilter, SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.Heimatgemeinde, -1));
                             filterAssemblies.gmdFilter = new List<ListBoxHelper.ListBoxEntry>();
                             foreach (gemeindeListItem gemeinde in gmdList)
                             {
@@ -550,7 +550,7 @@ namespace Gem2Go.views
                             comboRoutesFilter.SelectionChanged += delegate (object s, SelectionChangedEventArgs e)
                             {
                                 selFilterVal = comboRoutesFilter.SelectedItems;
-                                SqlDatabase.setSetting<int>(connection.Gnr, userSetting.SettingType.Last_Gde, selFilterVal != null ? selFilterVal.FirstOrDefault() : 0);
+                                SqlDatabase.setSetting<int>(connection.Gnr, userSetting.SettingType.RouteGmdFilter, selFilterVal != null ? selFilterVal.FirstOrDefault() : 0);
                                 Items.Clear();
                                 foreach (routesListListItem w in routesList.Where(w => (selFilterVal == null || selFilterVal.Any(a => a == w.onrGnrAsInt)) && (selFilterValThema == 0 || (w.Themen != null && w.Themen.Any(b => Convert.ToInt32(b.katid) == selFilterValThema)))))
                                 {

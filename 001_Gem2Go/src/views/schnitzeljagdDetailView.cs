@@ -169,8 +169,8 @@ namespace Gem2Go.views
             {
                 // The stored trail credentials default to empty strings when none are saved, and
                 // are passed to the server unchanged.
-                String username = SqlDatabase.getSetting<String>(0, userSetting.SettingType.SchnitzeljagdName, "");
-                String passwort = SqlDatabase.getSetting<String>(0, userSetting.SettingType.SchnitzeljagdPassword, "");
+                String username = SqlDatabase.getSetting<String>(0, userSetting.SettingType.SNUser, "");
+                String passwort = SqlDatabase.getSetting<String>(0, userSetting.SettingType.SNEmail, "");
 
                 // Local score records for this trail are deleted only when the server reports that
                 // the reset succeeded. On failure they stay, and the page is rebuilt from the
@@ -230,7 +230,7 @@ namespace Gem2Go.views
                     {
                         // The user's local score records, read with the same stored credentials as
                         // the reset above.
-                        var sjList = SqlDatabase.SchnitzelJagdList(itemData.Gnr, SqlDatabase.getSetting<String>(0, userSetting.SettingType.SchnitzeljagdName, ""), SqlDatabase.getSetting<String>(0, userSetting.SettingType.SchnitzeljagdPassword, ""));
+                        var sjList = SqlDatabase.SchnitzelJagdList(itemData.Gnr, SqlDatabase.getSetting<String>(0, userSetting.SettingType.SNUser, ""), SqlDatabase.getSetting<String>(0, userSetting.SettingType.SNEmail, ""));
                         bool askAccsessData = true;
                         foreach (poiItem poi in itemData.pois)
                         {

@@ -247,7 +247,7 @@ namespace Gem2Go.views
 
                     // Local hunt records for this Gnr, looked up with the stored hunt user and
                     // password, which default to "" when unset.
-                    var sjControll = SqlDatabase.SchnitzelJagdList(connection.Gnr, SqlDatabase.getSetting<string>(0, userSetting.SettingType.sjUser, ""), SqlDatabase.getSetting<string>(0, userSetting.SettingType.sjPassword, ""));
+                    var sjControll = SqlDatabase.SchnitzelJagdList(connection.Gnr, SqlDatabase.getSetting<string>(0, userSetting.SettingType.SNUser, ""), SqlDatabase.getSetting<string>(0, userSetting.SettingType.SNEmail, ""));
                     if(sjControll != null )
                     {
                         // Switches off every active non-quiz record whose onr is not among the

@@ -81,7 +81,7 @@ namespace Gem2Go.views
                 if (items[0].showkalendar == true)
                 {
                     jsonKalender = connection.getDataList<jsonKalenderListItem>(
-                        Gem2GoHttpConnection.Gem2GoFunktion.Kalender.ToString(),
+                        Gem2GoHttpConnection.Gem2GoFunktion.kalender.ToString(),
                         new[]
                         {
                             new KeyValuePair<string, string>("detailonr", itemData.onrAsInt.ToString()),
@@ -115,7 +115,7 @@ namespace Gem2Go.views
                             (LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem) *
                              kalender.Count) + (10 * LayoutSettings.reduzeFaktor);
                         kalenderList.ItemTapped +=
-                            (s, e) => DoSwitchContent(s, e, Gem2GoHttpConnection.Gem2GoFunktion.KalenderDetail);
+                            (s, e) => DoSwitchContent(s, e, Gem2GoHttpConnection.Gem2GoFunktion.kalenderDetail);
                         kalenderList.RowHeight =
                             (int) LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem);
 
@@ -837,7 +837,7 @@ namespace Gem2Go.views
             } else if (e is TappedEventArgs tappedEventArgs)
             {
                 if (fnkt == Gem2GoHttpConnection.Gem2GoFunktion.Veranstaltungen ||
-                    fnkt == Gem2GoHttpConnection.Gem2GoFunktion.News)
+                    fnkt == Gem2GoHttpConnection.Gem2GoFunktion.news)
                 {
                     var cItem = (gelbeseiteItem) tappedEventArgs.Parameter;
                     OnSwitchContent(sender, new LoadContentEventArgs

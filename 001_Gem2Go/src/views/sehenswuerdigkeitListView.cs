@@ -67,7 +67,7 @@ namespace Gem2Go.views
                                 List<gemeindeListItem> gmd = FavoritenView.gemeinden.Where(w => filterList != null && filterList.Any(a => a.Key.onrGnrAsInt.Equals(w.Gnr))).OrderBy(o => o.Name).ToList();
                                 if (gmd != null && gmd.Any())
                                 {
-                                    lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, SettingType.LastGemeindeTorrevia, SqlDatabase.getSetting<int>(connection.Gnr, SettingType.LetzeTorreviaGemeindeId, -1));
+                                    lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, SettingType.SehenswuerdigkeitGmdFilter, SqlDatabase.getSetting<int>(connection.Gnr, SettingType.LetzeTorreviaGemeindeId, -1));
                                     gmdFilter = new List<ListBoxHelper.ListBoxEntry>();
                                     foreach (gemeindeListItem gemeinde in gmd)
                                     {
@@ -114,7 +114,7 @@ namespace Gem2Go.views
                         comboSehenswuerdigkeitFilter.SelectionChanged += delegate (System.Object s, Syncfusion.XForms.ComboBox.SelectionChangedEventArgs e)
                         {
                             List<int> selGnrs = comboSehenswuerdigkeitFilter.SelectedItems;
-                            SqlDatabase.setSetting<int>(connection.Gnr, SettingType.LastGemeindeTorrevia, selGnrs != null ? selGnrs.FirstOrDefault() : 0);
+                            SqlDatabase.setSetting<int>(connection.Gnr, SettingType.SehenswuerdigkeitGmdFilter, selGnrs != null ? selGnrs.FirstOrDefault() : 0);
 
                             Items.Clear();
                             bool hasPositionData = false;

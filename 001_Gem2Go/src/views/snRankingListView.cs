@@ -27,7 +27,7 @@ namespace Gem2Go.views
 
         protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction()
 		{
-			return Gem2GoHttpConnection.Gem2GoFunktion.Undefined;
+			return Gem2GoHttpConnection.Gem2GoFunktion.undefined;
 		}
 
 		protected override void loadListData(Gem2GoHttpConnection connection, ListLoadingData data)
@@ -48,8 +48,8 @@ namespace Gem2Go.views
                 }
             }
 
-            string nickname = SqlDatabase.getSetting<string>(0, userSetting.SettingType.ProfileNickName, "");
-            string email = SqlDatabase.getSetting<string>(0, userSetting.SettingType.ProfileEmail, "");
+            string nickname = SqlDatabase.getSetting<string>(0, userSetting.SettingType.SNUser, "");
+            string email = SqlDatabase.getSetting<string>(0, userSetting.SettingType.SNEmail, "");
 
             if(schnitzeljagdtyp == 6993)
             {

@@ -97,8 +97,8 @@ namespace Gem2Go.views
                         {
                             // Both values are stored under id 0, which is the same id that the
                             // ranking list reads back for the nickname and e-mail.
-                            SqlDatabase.setSetting(0, userSetting.SettingType.ProfileNickName, NickName);
-                            SqlDatabase.setSetting(0, userSetting.SettingType.ProfileEmail, Email);
+                            SqlDatabase.setSetting(0, userSetting.SettingType.SNUser, NickName);
+                            SqlDatabase.setSetting(0, userSetting.SettingType.SNEmail, Email);
 
                             // lblLoggedInUser is only assigned further down in this same callback,
                             // but the handler cannot fire before that has happened, so the field
@@ -146,8 +146,8 @@ namespace Gem2Go.views
                     // Sign-out writes empty strings instead of removing the settings; an empty
                     // nickname is what the load step here and the ranking list treat as not signed
                     // in.
-                    SqlDatabase.setSetting(0, userSetting.SettingType.ProfileNickName, "");
-                    SqlDatabase.setSetting(0, userSetting.SettingType.ProfileEmail, "");
+                    SqlDatabase.setSetting(0, userSetting.SettingType.SNUser, "");
+                    SqlDatabase.setSetting(0, userSetting.SettingType.SNEmail, "");
 
                     if (App.taskSchnitzelJagd != null)
                         App.StopSchnitzelJagdTask();
@@ -165,7 +165,7 @@ namespace Gem2Go.views
                 layFormInput.Children.Add(lblLoggedInUser);
                 layFormInput.Children.Add(btnLogout);
 
-                string savedNickName = SqlDatabase.getSetting<string>(0, userSetting.SettingType.ProfileNickName, "");
+                string savedNickName = SqlDatabase.getSetting<string>(0, userSetting.SettingType.SNUser, "");
                 if (!string.IsNullOrEmpty(savedNickName))
                 {
                     lblLoggedInUser.Text = AppResourceTexts.frmLoggedIn + " " + savedNickName;

@@ -523,7 +523,7 @@ namespace Gem2Go.views
 							// The preselected municipality comes from the Gemeinde setting, then
 							// from the MapGemeinde setting, and finally from -1, which never
 							// matches an entry.
-							lastUsedGnr = getSetting(connection.Gnr, SettingType.Gemeinde, getSetting(connection.Gnr, SettingType.MapGemeinde, -1));
+							lastUsedGnr = getSetting(connection.Gnr, SettingType.ThemenGmdFilter, getSetting(connection.Gnr, SettingType.MapGemeinde, -1));
 							
 							gmdFilter = new List<ListBoxHelper.ListBoxEntry>();
 							foreach (var gemeinde in orderedGmd)
@@ -582,7 +582,7 @@ namespace Gem2Go.views
 										// The first selected municipality is stored as the new
 										// Gemeinde setting, or 0 when there is no selection; this
 										// is the value read back on the next load.
-										setSetting(connection.Gnr, SettingType.Gemeinde,
+										setSetting(connection.Gnr, SettingType.ThemenGmdFilter,
 											(selFilterVal != null
 												? selFilterVal.FirstOrDefault()
 												: 0));

@@ -175,7 +175,7 @@ namespace Gem2Go.views
                     // Stored answers have the form id;text. In IxraLio mode they are kept under 0
                     // instead of the municipality number, so one set of answers applies whichever
                     // municipality is loaded.
-                    string gastTypSetting = SqlDatabase.getSetting(App.ApplicationRunAs == App.AppRunAs.IxraLio ? 0 : connection.Gnr, zentero.data.sql.userSetting.SettingType.AuthentificationTyp, "");
+                    string gastTypSetting = SqlDatabase.getSetting(App.ApplicationRunAs == App.AppRunAs.IxraLio ? 0 : connection.Gnr, zentero.data.sql.userSetting.SettingType.AuthentificationUser, "");
                     int gastTypSettingId = -1;
                     // Example: "3;Text" splits into two parts and yields 3. A value without ';'
                     // leaves -1, and nothing is preselected. If the first part is not a number,
@@ -219,7 +219,7 @@ namespace Gem2Go.views
                     List<TerminFilter.FilterButton> userAges = new List<TerminFilter.FilterButton>();
 
                     // Same id;text format and key rule as the guest-type setting read above.
-                    string alterTypSetting = SqlDatabase.getSetting(App.ApplicationRunAs == App.AppRunAs.IxraLio ? 0 : connection.Gnr, zentero.data.sql.userSetting.SettingType.AuthentificationAge, "");
+                    string alterTypSetting = SqlDatabase.getSetting(App.ApplicationRunAs == App.AppRunAs.IxraLio ? 0 : connection.Gnr, zentero.data.sql.userSetting.SettingType.AuthentificationAlter, "");
                     int alterTypSettingId = -1;
                     if (alterTypSetting != null && alterTypSetting.Split(';').Length > 1)
                     {
@@ -340,7 +340,7 @@ namespace Gem2Go.views
 
                     //GESCHLECHT
 
-                    string geschlechtTypSetting = SqlDatabase.getSetting(App.ApplicationRunAs == App.AppRunAs.IxraLio ? 0 : connection.Gnr, zentero.data.sql.userSetting.SettingType.AuthentificationSex, "");
+                    string geschlechtTypSetting = SqlDatabase.getSetting(App.ApplicationRunAs == App.AppRunAs.IxraLio ? 0 : connection.Gnr, zentero.data.sql.userSetting.SettingType.AuthentificationGeschlecht, "");
                     int geschlechtTypSettingId = -1;
                     if (geschlechtTypSetting != null && geschlechtTypSetting.Split(';').Length > 1)
                     {
@@ -593,9 +593,9 @@ namespace Gem2Go.views
                         }
                         // Each answer is saved as id;text, the format parsed when the form is
                         // built, so the next opening of this view preselects it.
-                        SqlDatabase.setSetting(App.ApplicationRunAs == App.AppRunAs.IxraLio ? 0 : connection.Gnr, zentero.data.sql.userSetting.SettingType.AuthentificationTyp, gastTypId + ";" + gastTypBez);
-                        SqlDatabase.setSetting(App.ApplicationRunAs == App.AppRunAs.IxraLio ? 0 : connection.Gnr, zentero.data.sql.userSetting.SettingType.AuthentificationSex, geschlechtTypId + ";" + geschlechtTypBez);
-                        SqlDatabase.setSetting(App.ApplicationRunAs == App.AppRunAs.IxraLio ? 0 : connection.Gnr, zentero.data.sql.userSetting.SettingType.AuthentificationAge, alterTypId + ";" + alterTypBez);
+                        SqlDatabase.setSetting(App.ApplicationRunAs == App.AppRunAs.IxraLio ? 0 : connection.Gnr, zentero.data.sql.userSetting.SettingType.AuthentificationUser, gastTypId + ";" + gastTypBez);
+                        SqlDatabase.setSetting(App.ApplicationRunAs == App.AppRunAs.IxraLio ? 0 : connection.Gnr, zentero.data.sql.userSetting.SettingType.AuthentificationGeschlecht, geschlechtTypId + ";" + geschlechtTypBez);
+                        SqlDatabase.setSetting(App.ApplicationRunAs == App.AppRunAs.IxraLio ? 0 : connection.Gnr, zentero.data.sql.userSetting.SettingType.AuthentificationAlter, alterTypId + ";" + alterTypBez);
                         // Stored under 0 in every mode.
                         SqlDatabase.setSetting(0, zentero.data.sql.userSetting.SettingType.UserIsUsingApp, true);
 

@@ -65,7 +65,7 @@ namespace Gem2Go.views
 
 							if (gemeinden != null && gemeinden.Any())
 							{
-								lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.LastSelectedFavoritenEintrag,
+								lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.VaGmdFilter,
 														SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.LastSelectedGemeinde, -1));
 
 								gmdFilter = new List<ListBoxHelper.ListBoxEntry>();
@@ -209,7 +209,7 @@ namespace Gem2Go.views
 							comboVaFilter.SelectionChanged += (object s, Syncfusion.XForms.ComboBox.SelectionChangedEventArgs e) =>
 							{
 								selGnrs = comboVaFilter.SelectedItems;
-								SqlDatabase.setSetting<int>(connection.Gnr, userSetting.SettingType.LastSelectedFavoritenEintrag, selGnrs != null ? selGnrs.FirstOrDefault() : 0);
+								SqlDatabase.setSetting<int>(connection.Gnr, userSetting.SettingType.VaGmdFilter, selGnrs != null ? selGnrs.FirstOrDefault() : 0);
 
 								Items.Clear();
 								bool mapVisible = false;

@@ -48,7 +48,7 @@ namespace Gem2Go.views {
                         var gmdList = FavoritenView.gemeinden.Where(w => filterList != null && filterList.Any(a => a.Key.onrGnrAsInt.Equals(w.Gnr))).OrderBy(o => o.Name).ToList();
                         if (gmdList!=null && gmdList.Any()) {
 
-                            lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.zeitungFilter, SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.conGemeindeOnrGnr, -1));
+                            lastUsedGnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.ZeitungGmdFilter, SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.conGemeindeOnrGnr, -1));
 
                             gmdFilter = new List<ListBoxHelper.ListBoxEntry>();
                             foreach (var gemeinde in gmdList) {
@@ -75,7 +75,7 @@ namespace Gem2Go.views {
 
                         comboZeitungFilter.SelectionChanged += (s, e) => {
                             var selGnrs = comboZeitungFilter.SelectedItems;
-                            SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.zeitungFilter, selGnrs != null ? selGnrs.FirstOrDefault() : 0);
+                            SqlDatabase.setSetting(connection.Gnr, userSetting.SettingType.ZeitungGmdFilter, selGnrs != null ? selGnrs.FirstOrDefault() : 0);
                             Items.Clear();
 
                             foreach (var z in zeitunglist.Where(w => selGnrs == null || selGnrs.Any(a => a == w.onrGnrAsInt))) {

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using gem2go;
 
 namespace zentero.data.json
 {

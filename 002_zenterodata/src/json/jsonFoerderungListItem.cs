@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using gem2go.model;
 
 namespace zentero.data.json
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using zentero.data.model;
-using zentero.data.helper;
 
 namespace zentero.data.json
 {

@@ -1,7 +1,5 @@
 using zentero.data.sql;
-using zentero.data.sql.userSetting;
-using zentero.data.ui;
-using zentero.data.validation;
+using static zentero.data.sql.userSetting;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using zentero.data.model;
-using zentero.data.helper;
 
 namespace zentero.data.json
 {

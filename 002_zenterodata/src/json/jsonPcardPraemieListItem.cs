@@ -1,6 +1,4 @@
 using System.Runtime.Serialization;
-using zentero.data.model;
-using zentero.data.helper;
 
 namespace zentero.data.json
 {

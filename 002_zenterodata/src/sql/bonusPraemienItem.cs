@@ -1,4 +1,3 @@
-using Gem2Go.Views;
 using zentero.data.json;
 using System;
 using System.Collections.Generic;
@@ -9,6 +8,7 @@ namespace zentero.data.sql
     public partial class bonusPraemienItem : itemBase
     {
         private string _Bezeichnung;
+        private Color _BonusAreaColor;
         private DateTime _Datum = DateTime.MinValue;
         private DateTime _GueltigBis = DateTime.MinValue;
         private DateTime _GueltigAb = DateTime.MinValue;

@@ -1,5 +1,4 @@
 using zentero.data.json;
-using Gem2GoUtils;
 using Org.BouncyCastle.Cms;
 using System;
 using System.Web;

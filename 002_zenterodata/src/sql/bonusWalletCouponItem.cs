@@ -7,6 +7,7 @@ namespace zentero.data.sql
     {
         #region Fields
         private String _Bezeichnung;
+        private Xamarin.Forms.Color _BonusAreaColor;
         private DateTime _Datum;
         private String _DateString;
         private DateTime _BeginnDate;

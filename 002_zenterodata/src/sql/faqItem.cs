@@ -1,5 +1,4 @@
 using zentero.data.json;
-using gem2go.functions;
 using System;
 
 namespace zentero.data.sql

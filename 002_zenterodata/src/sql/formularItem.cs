@@ -1,5 +1,4 @@
 using zentero.data.json;
-using gem2go.functions;
 using System.Collections.Generic;
 
 namespace zentero.data.sql

@@ -1,6 +1,6 @@
 using System;
 using SQLite;
-using Gem2GoHttpConnection;
+using static zentero.data.Gem2GoHttpConnection;
 
 namespace zentero.data.sql
 {

@@ -1,7 +1,6 @@
 using System;
 using zentero.data.json;
-using zentero.data.objects;
-using Gem2GoHttpConnection;
+using static zentero.data.Gem2GoHttpConnection;
 using SQLite;
 using Xamarin.Forms;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using zentero.data.json;
-using zentero.data.objects;
 using SQLite;
 
 namespace zentero.data.sql

@@ -6,6 +6,7 @@ namespace zentero.data.sql
     {
         //-------------------------------------------------------------------------
         private string _Bezeichnung;
+        private Xamarin.Forms.Color _Color;
         public string Bezeichnung { get { return _Bezeichnung; } set { SetProperty(ref _Bezeichnung, value); } }
         //-------------------------------------------------------------------------
         private string _Text;

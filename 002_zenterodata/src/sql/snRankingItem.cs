@@ -10,6 +10,7 @@ namespace zentero.data.sql
         private string _email;
         private string _time;
         private bool _isOwner;
+        private Xamarin.Forms.Color _ownerTextColor;
         public int Ranking { get { return _ranking; } set { SetProperty(ref _ranking, value); } }
         public string nickname { get { return _nickname; } set { SetProperty(ref _nickname, value); } }
         public string email { get { return _email; } set { SetProperty(ref _email, value); } }

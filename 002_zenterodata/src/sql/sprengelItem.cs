@@ -1,6 +1,5 @@
 using System;
 
-using gnrData.Json;
 using zentero.data.json;
 using Xamarin.Forms;
 

@@ -1,5 +1,4 @@
 using System;
-using gnrData.Json;
 using zentero.data.json; 
 
 namespace zentero.data.sql

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using gnrData.Json;
 using zentero.data.json;
 using Xamarin.Forms;
 

@@ -105,7 +105,7 @@ namespace Gem2Go.Droid
             result.LastWriteTime = DateTime.MinValue;
             result.FileName = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "cache", fileName);
             result.FileExists = System.IO.File.Exists(result.FileName);
-            if (mode == zentero.data.FileInfo.StreamMode.Info && result.FileExists)
+            if (mode == zentero.data.FileInfo.StreamMode.WriteTime && result.FileExists)
             {
                 result.LastWriteTime = new System.IO.FileInfo(result.FileName).LastWriteTime;
             }

@@ -43,7 +43,7 @@ namespace Gem2Go.Shared
                 var url = urlProvider.GetTileUrl(x, y, zoom);
                 var filename = Regex.Replace(url.ToString(), "[^\\w]", "_") + ".img";
 
-                if (!zentero.data.FileInfo.NativeFile(zentero.data.FileInfo.StreamMode.none, filename, int.MinValue).FileExists)
+                if (!zentero.data.FileInfo.NativeFile(zentero.data.FileInfo.StreamMode.WriteTime, filename, int.MinValue).FileExists)
                 {
                     try
                     {
@@ -54,7 +54,7 @@ namespace Gem2Go.Shared
                         if (conn.ContentLength >= 0)
                         { 
                             Java.IO.InputStream isBuf = new Java.IO.BufferedInputStream(url2.OpenStream());
-                            using (var outStr = zentero.data.FileInfo.NativeFile(zentero.data.FileInfo.StreamMode.write, filename, int.MinValue).FileStream)
+                            using (var outStr = zentero.data.FileInfo.NativeFile(zentero.data.FileInfo.StreamMode.Write, filename, int.MinValue).FileStream)
                             {
                                 int numread = 0;
                                 byte[] data = new byte[1024];
@@ -73,11 +73,11 @@ namespace Gem2Go.Shared
                     }
                 }
 
-                if(zentero.data.FileInfo.NativeFile(zentero.data.FileInfo.StreamMode.none, filename, int.MinValue).FileExists)
+                if(zentero.data.FileInfo.NativeFile(zentero.data.FileInfo.StreamMode.WriteTime, filename, int.MinValue).FileExists)
                 {
                     using (MemoryStream memoryStream = new MemoryStream())
                     {
-                        using (var inStr = zentero.data.FileInfo.NativeFile(zentero.data.FileInfo.StreamMode.read, filename, int.MinValue).FileStream)
+                        using (var inStr = zentero.data.FileInfo.NativeFile(zentero.data.FileInfo.StreamMode.Read, filename, int.MinValue).FileStream)
                         {
                             inStr.CopyTo(memoryStream);
                         }

@@ -53,13 +53,13 @@ namespace Gem2Go.ViewModels.Base
         {
             var gnr = ((zentero.data.sql.itemBase)Tools.instanceConfig).Gnr;
 
-            zentero.data.SqlDatabase.setSetting<long>(gnr, zentero.data.sql.userSetting.SettingType.Assignment_ClientIdInt, clientIdInt);
-            zentero.data.SqlDatabase.setSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.Assignment_RfId, rfId);
-            zentero.data.SqlDatabase.setSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.Assignment_DeviceId, deviceId);
-            zentero.data.SqlDatabase.setSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.Assignment_DeviceName, deviceName);
-            zentero.data.SqlDatabase.setSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.Assignment_AuthToken, authToken);
-            zentero.data.SqlDatabase.setSetting<DateTime>(gnr, zentero.data.sql.userSetting.SettingType.Assignment_Expiration, expiration.DateTime);
-            zentero.data.SqlDatabase.setSetting<bool>(gnr, zentero.data.sql.userSetting.SettingType.Assignment_IsPCard, isPCard);
+            zentero.data.SqlDatabase.setSetting<long>(gnr, zentero.data.sql.userSetting.SettingType.TalberexApiClientId, clientIdInt);
+            zentero.data.SqlDatabase.setSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.TalberexApiRfId, rfId);
+            zentero.data.SqlDatabase.setSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.TalberexApiDeviceId, deviceId);
+            zentero.data.SqlDatabase.setSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.TalberexApiDeviceName, deviceName);
+            zentero.data.SqlDatabase.setSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.TalberexApiAuthToken, authToken);
+            zentero.data.SqlDatabase.setSetting<DateTime>(gnr, zentero.data.sql.userSetting.SettingType.TalberexApiAuthTokenExpiration, expiration.DateTime);
+            zentero.data.SqlDatabase.setSetting<bool>(gnr, zentero.data.sql.userSetting.SettingType.TalberexApiIsPCard, isPCard);
         }
 
         public delegate void SwitchGemeinde(int gnr, GemeindeSwitchMode switchMode, Action afterPrepare = null,
@@ -99,13 +99,13 @@ namespace Gem2Go.ViewModels.Base
         {
             var gnr = ((zentero.data.sql.itemBase)Tools.instanceConfig).Gnr;
 
-            var clientId = zentero.data.SqlDatabase.getSetting<int>(gnr, zentero.data.sql.userSetting.SettingType.Assignment_ClientIdInt);
-            var rfId = zentero.data.SqlDatabase.getSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.Assignment_RfId);
-            var deviceId = zentero.data.SqlDatabase.getSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.Assignment_DeviceId);
-            var deviceName = zentero.data.SqlDatabase.getSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.Assignment_DeviceName);
-            var oldToken = zentero.data.SqlDatabase.getSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.Assignment_AuthToken);
-            var expiration = zentero.data.SqlDatabase.getSetting<DateTime>(gnr, zentero.data.sql.userSetting.SettingType.Assignment_Expiration);
-            var isPCard = zentero.data.SqlDatabase.getSetting<bool>(gnr, zentero.data.sql.userSetting.SettingType.Assignment_IsPCard);
+            var clientId = zentero.data.SqlDatabase.getSetting<int>(gnr, zentero.data.sql.userSetting.SettingType.TalberexApiClientId);
+            var rfId = zentero.data.SqlDatabase.getSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.TalberexApiRfId);
+            var deviceId = zentero.data.SqlDatabase.getSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.TalberexApiDeviceId);
+            var deviceName = zentero.data.SqlDatabase.getSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.TalberexApiDeviceName);
+            var oldToken = zentero.data.SqlDatabase.getSetting<string>(gnr, zentero.data.sql.userSetting.SettingType.TalberexApiAuthToken);
+            var expiration = zentero.data.SqlDatabase.getSetting<DateTime>(gnr, zentero.data.sql.userSetting.SettingType.TalberexApiAuthTokenExpiration);
+            var isPCard = zentero.data.SqlDatabase.getSetting<bool>(gnr, zentero.data.sql.userSetting.SettingType.TalberexApiIsPCard);
 
             return new TalberexAuthCredentials(clientId, rfId, deviceId, deviceName, oldToken, expiration, isPCard);
         }

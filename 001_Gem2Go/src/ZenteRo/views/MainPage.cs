@@ -496,7 +496,7 @@ namespace Gem2Go.views
                                         param.onr = param.Onr.ToString();
                                         param.onrgnr = param.OnrGnr.ToString();
 
-                                        if (param.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.unbekannt)
+                                        if (param.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.undefined)
                                         {
                                             MainPage_OnGemeindeSwitch(tmpgnr, FavoritenView.GemeindeSwitchMode.LoadGemeindeWithoutWelcome, null, null);
                                         }
@@ -597,7 +597,7 @@ namespace Gem2Go.views
                     else if (lcd.Target == LoadContentEventArgs.SwitchTarget.RatingOverlay)
                     {
                         Tools.piwikTracker.trackAction(null, "Bewertung Weiterleitung zum Store", null);
-                        SqlDatabase.setSetting(0, userSetting.SettingType.RateThisApp, false);
+                        SqlDatabase.setSetting(0, userSetting.SettingType.ShowRating, false);
                         SetBarButtons(null, new ViewContainer.BarButtonEventArgs { addButton = false, barButtons = BarButtons.ButtonHome | BarButtons.ButtonNotification }, IconImage.TapImageType.None);
                         App.LogEvent("rateApp", new Dictionary<string, String>() { { "redirectToStore", "1" } });
                         App.RateApp();
@@ -1067,7 +1067,7 @@ namespace Gem2Go.views
                                 masterDetailView = new notavailableDetailView(busyIndicator);
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.notificationList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.notificationlist:
                                 masterListView = new notificationListView();
                                 break;
 
@@ -1075,12 +1075,12 @@ namespace Gem2Go.views
                                 masterDetailView = new notificationDetailView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.faqList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.faqlist:
                                 keepMenuOnStack = true;
                                 masterListView = new faqListView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.bildnachweisList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bildnachweislist:
                                 keepMenuOnStack = true;
                                 masterListView = new bildnachweisListView();
                                 break;
@@ -1094,7 +1094,7 @@ namespace Gem2Go.views
                                 masterDetailView = new faqDetailView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.text:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.Text:
                                 masterDetailView = new textDetailView();
                                 break;
 
@@ -1140,7 +1140,7 @@ namespace Gem2Go.views
                                 ((appsettingsDetailView)masterDetailView).OnEnableTelteVia += new appsettingsDetailView.EnableTelteVia(MainPage_OnEnableTelteVia);
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.offlineMode:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.offlinemode:
                                 keepMenuOnStack = !(sender is menuGroupView.menuItemView);
                                 masterDetailView = new offlinemodeDetailView(busyIndicator, instanceMenuItems != null && instanceMenuItems.Any(x => x.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.notdienstTel) ? instanceMenuItems.FirstOrDefault(x => x.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.notdienstTel).Text : null);
                                 break;
@@ -1172,7 +1172,7 @@ namespace Gem2Go.views
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.newsOverview:
                             case Gem2GoHttpConnection.Gem2GoFunktion.gesundheitsamt:
-                            case Gem2GoHttpConnection.Gem2GoFunktion.newsList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.newslist:
                                 masterListView = new newsListView();
                                 if (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.newsOverview)
                                 {
@@ -1191,7 +1191,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.zusatzseiteZones:
-                            case Gem2GoHttpConnection.Gem2GoFunktion.zusatzseiteList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.zusatzseitelist:
                                 masterListView = new zusatzseiteListView();
                                 break;
 
@@ -1202,10 +1202,10 @@ namespace Gem2Go.views
                                 masterDetailView = new zusatzseiteDetailView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltunglist:
                             case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungSearch:
                                 masterListView = new veranstaltungListView();
-                                if (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungList)
+                                if (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.veranstaltunglist)
                                 {
                                     logParam.Add("gemeinde", Tools.instanceConfig.MobileName);
                                     App.LogEvent("startVA", logParam);
@@ -1221,7 +1221,7 @@ namespace Gem2Go.views
                                 masterDetailView = new veranstaltungDetailView(busyIndicator);
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.fotogalerieList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.fotogalerielist:
                                 masterListView = new fotogalerieListView();
                                 break;
 
@@ -1229,7 +1229,7 @@ namespace Gem2Go.views
                                 masterDetailView = new fotogalerieDetailView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.personList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.personlist:
                                 masterListView = new personListView();
                                 break;
 
@@ -1237,7 +1237,7 @@ namespace Gem2Go.views
                                 masterDetailView = new personDetailView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.notdienstList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.notdienstlist:
                                 masterListView = new notdienstListView();
                                 break;
 
@@ -1259,10 +1259,10 @@ namespace Gem2Go.views
                                 masterListView = new branchenListView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gelbeseitelist:
                             case Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteListWrtV:
                                 if (miTapped != null && lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteListWrtV)
-                                    lcd.TargetFunktion = miTapped.KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteList;
+                                    lcd.TargetFunktion = miTapped.KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.gelbeseitelist;
                                 masterListView = new gelbeseiteListView();
                                 break;
 
@@ -1321,11 +1321,11 @@ namespace Gem2Go.views
                                 masterDetailView = new zustaendigkeitDetailView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.abteilungList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.abteilunglist:
                                 masterListView = new abteilungListView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.abteilungDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.ABTEILUNGDETAIL:
                                 masterDetailView = new abteilungDetailView();
                                 break;
 
@@ -1338,11 +1338,11 @@ namespace Gem2Go.views
                                 masterDetailView = new gemeindebetriebDetailView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.fuehrungspersonList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.fuehrungspersonlist:
                                 masterListView = new fuehrungspersonListView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.amtlicherTerminList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.amtlicherterminlist:
                                 masterListView = new amtlicherTerminListView();
                                 break;
 
@@ -1382,7 +1382,7 @@ namespace Gem2Go.views
                                 masterDetailView = new notrufDetailView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.presseinfoList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.presseinfolist:
                                 masterListView = new presseinfoListView();
                                 break;
 
@@ -1403,7 +1403,7 @@ namespace Gem2Go.views
                                 return;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.archivMenu:
-                            case Gem2GoHttpConnection.Gem2GoFunktion.archivList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.archivlist:
                                 masterListView = new archivListView();
                                 break;
 
@@ -1411,12 +1411,12 @@ namespace Gem2Go.views
                                 masterDetailView = new archivDetailView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.linkList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.linklist:
                             case Gem2GoHttpConnection.Gem2GoFunktion.linkPlusList:
                                 masterListView = new linkListView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.sitzungsprotokollList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.sitzungsprotokolllist:
                                 masterListView = new sitzungsprotokollListView();
                                 break;
 
@@ -1443,7 +1443,7 @@ namespace Gem2Go.views
                                 masterDetailView = new kalenderDetailView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.amtstafelList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.amtstafellist:
                             case Gem2GoHttpConnection.Gem2GoFunktion.amtstafelSubList:
                                 int menuImageType = 0;
                                 if (lcd.SourceItemData is menuItem)
@@ -1469,7 +1469,7 @@ namespace Gem2Go.views
                                 masterDetailView = new amtstafelSolnorenDetailView(lcd.TypeIds);
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.sehenswuerdigkeitList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.sehenswuerdigkeitlist:
                                 masterListView = new sehenswuerdigkeitListView();
                                 break;
 
@@ -1477,7 +1477,7 @@ namespace Gem2Go.views
                                 masterDetailView = new sehenswuerdigkeitDetailView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.televotingList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.televotinglist:
                                 masterListView = new televotingListView();
                                 break;
 
@@ -1485,15 +1485,15 @@ namespace Gem2Go.views
                                 masterDetailView = new televotingDetailView(busyIndicator);
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.gemeindeInfo:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gemeindeinfo:
                                 masterDetailView = new gemeindeinfoDetailView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.poiList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.poilist:
                                 masterListView = new poiListView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.poiKatList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.poikatlist:
                                 masterListView = new poiListView();
                                 if (lcd.SourceItemData != null && lcd.SourceItemData is poiKat)
                                 {
@@ -1512,7 +1512,7 @@ namespace Gem2Go.views
                                 }
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.routesList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.routeslist:
                             case Gem2GoHttpConnection.Gem2GoFunktion.routesKatList:
                                 masterListView = new routeListView();
                                 break;
@@ -1531,7 +1531,7 @@ namespace Gem2Go.views
                                 masterListView = new themaListView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.immobilienList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.immobilienlist:
                                 masterListView = new immobilienListView();
                                 break;
 
@@ -1539,7 +1539,7 @@ namespace Gem2Go.views
                                 masterDetailView = new immobilienDetailView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.jobsList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.jobslist:
                                 masterListView = new jobsListView();
                                 break;
 
@@ -1555,7 +1555,7 @@ namespace Gem2Go.views
                                 masterDetailView = new jobProfilDetailView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.lebenslageList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.lebenslagelist:
                                 masterListView = new lebenslageListView();
                                 break;
 
@@ -1594,7 +1594,7 @@ namespace Gem2Go.views
                                 masterDetailView = new strassenSearchView(busyIndicator);
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.verordnungList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.verordnunglist:
                             case Gem2GoHttpConnection.Gem2GoFunktion.genehmigungsverfahrenList:
                                 masterListView = new verordnungListView();
                                 break;
@@ -1618,7 +1618,7 @@ namespace Gem2Go.views
                                 masterDetailView = new beschluesseSolnorenDetailView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.fundamtList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.fundamtlist:
                                 masterListView = new fundamtListView(busyIndicator);
                                 break;
 
@@ -1626,7 +1626,7 @@ namespace Gem2Go.views
                                 masterDetailView = new fundamtDetailView(null);
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.videoList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.videolist:
                             case Gem2GoHttpConnection.Gem2GoFunktion.videoSectionList:
                                 masterListView = new videoListView();
                                 break;
@@ -1635,7 +1635,7 @@ namespace Gem2Go.views
                                 masterDetailView = new videoDetailView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.wahlList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.wahllist:
                                 masterListView = new wahlListView();
                                 break;
 
@@ -1741,7 +1741,7 @@ namespace Gem2Go.views
                                 masterDetailView = new glossarDetailView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.inseratList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.inseratlist:
                             case Gem2GoHttpConnection.Gem2GoFunktion.inseratSearch:
                                 masterListView = new inseratListView();
                                 break;
@@ -1820,7 +1820,7 @@ namespace Gem2Go.views
                                 masterListView = new bonusweltPraemienListView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltGewinnspielList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltgewinnspiellist:
                                 masterListView = new bonusweltGewinnspielListView();
                                 break;
 
@@ -1923,11 +1923,11 @@ namespace Gem2Go.views
                                 };
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.formularList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.formularlist:
                                 masterListView = new formularListView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.gemeindekarteProfil:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gemeindekarteprofil:
                                 masterDetailView = new gemeindekarteProfilDetailView(busyIndicator);
                                 masterDetailView.GemeindeSwitch += GemeindekarteProfilDetailView_OnGemeindeSwitchGemeindekarte;
                                 break;
@@ -1940,7 +1940,7 @@ namespace Gem2Go.views
                                 masterListView = new gemeindekarteHistoryListView();
                                 break;
 
-                            case Gem2GoHttpConnection.Gem2GoFunktion.gemeindekarteLogout:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gemeindekartelogout:
                                 App.GetMessageBoxDialog(AppResourceTexts.dlgTitleNote, AppResourceTexts.lblHinweisLogoutConfirm,
                                     Device.OnPlatform(
                                         App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
@@ -2464,7 +2464,7 @@ namespace Gem2Go.views
                     param.onr = param.Onr.ToString();
                     param.onrgnr = param.OnrGnr.ToString();
 
-                    if (param.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.unbekannt)
+                    if (param.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.undefined)
                     {
                         MainPage_OnGemeindeSwitch(param.Gnr, FavoritenView.GemeindeSwitchMode.LoadGemeindeWithoutWelcome, null, param);
                     }

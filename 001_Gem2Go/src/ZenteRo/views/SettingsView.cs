@@ -73,7 +73,7 @@ namespace Gem2Go.views
 					{
 						Target = Tools.IsBonusWorld ? LoadContentEventArgs.SwitchTarget.GenericView : LoadContentEventArgs.SwitchTarget.QrScanner,
 						SourceItemData = new menuItem(),
-						TargetFunktion = Tools.IsBonusWorld ? Gem2GoHttpConnection.Gem2GoFunktion.BONUS_QRCODE_EINSCANNEN : Gem2GoHttpConnection.Gem2GoFunktion.NONE
+						TargetFunktion = Tools.IsBonusWorld ? Gem2GoHttpConnection.Gem2GoFunktion.BONUS_QRCODE_EINSCANNEN : Gem2GoHttpConnection.Gem2GoFunktion.undefined
 					}
 				});
 
@@ -195,10 +195,10 @@ namespace Gem2Go.views
 					ea = new LoadContentEventArgs
 					{
 						Target = LoadContentEventArgs.SwitchTarget.GenericView,
-						TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.DATENSCHUTZ,
+						TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.datenschutz,
 						SourceItemData = new menuItem
 						{
-							KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.DATENSCHUTZ,
+							KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.datenschutz,
 							Text = AppResourceTexts.lblDatenschutz
 						}
 					}
@@ -241,10 +241,10 @@ namespace Gem2Go.views
 						ea = new LoadContentEventArgs
 						{
 							Target = LoadContentEventArgs.SwitchTarget.GenericView,
-							TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.FAQ,
+							TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.faq,
 							SourceItemData = new menuItem
 							{
-								KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.FAQ,
+								KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.faq,
 								Text = AppResourceTexts.lblFaq
 							}
 						}

@@ -498,13 +498,13 @@ namespace Gem2Go.views
                         entryName = new TorreviaMaterialTextField
                         {
                             Placeholder = AppResourceTexts.frmName + "*",
-                            Text = SqlDatabase.getSetting<String>(0, userSetting.SettingType.AnfrageFormName, "")
+                            Text = SqlDatabase.getSetting<String>(0, userSetting.SettingType.AnfrageName, "")
                         };
 
                         entryAnschrift = new TorreviaMaterialTextField
                         {
                             Placeholder = AppResourceTexts.frmAnschrift + (loadingData.adresseRequired ? "*" : ""),
-                            Text = SqlDatabase.getSetting<String>(0, userSetting.SettingType.AnfrageFormAnschrift, "")
+                            Text = SqlDatabase.getSetting<String>(0, userSetting.SettingType.AnfrageAnschrift, "")
                         };
 
                         entryTelefon = new TorreviaMaterialTextField
@@ -512,13 +512,13 @@ namespace Gem2Go.views
                             Placeholder = AppResourceTexts.frmTelefon ?? "",
                             InputType = MaterialTextFieldInputType.Telephone
                         };
-                        entryTelefon.Text = SqlDatabase.getSetting<String>(0, userSetting.SettingType.AnfrageFormTelefon, "");
+                        entryTelefon.Text = SqlDatabase.getSetting<String>(0, userSetting.SettingType.AnfrageTelefon, "");
 
                         entryEMail = new TorreviaMaterialTextField
                         {
                             Placeholder = AppResourceTexts.frmEMail + "*",
                             InputType = MaterialTextFieldInputType.Email,
-                            Text = SqlDatabase.getSetting<string>(0, userSetting.SettingType.AnfrageFormEMail, "")
+                            Text = SqlDatabase.getSetting<string>(0, userSetting.SettingType.AnfrageEmail, "")
                         };
 
                         entryBetreff = new TorreviaMaterialTextField { Placeholder = AppResourceTexts.frmBetreff + "*" };
@@ -920,10 +920,10 @@ namespace Gem2Go.views
                                     // Save Data
                                     if (App.KioskGnr == 0)
                                     {
-                                        SqlDatabase.setSetting<string>(0, userSetting.SettingType.AnfrageFormName, sName);
-                                        SqlDatabase.setSetting<string>(0, userSetting.SettingType.AnfrageFormAnschrift, sAnschrift);
-                                        SqlDatabase.setSetting<string>(0, userSetting.SettingType.AnfrageFormTelefon, sTelefon);
-                                        SqlDatabase.setSetting<string>(0, userSetting.SettingType.AnfrageFormEMail, sEMail);
+                                        SqlDatabase.setSetting<string>(0, userSetting.SettingType.AnfrageName, sName);
+                                        SqlDatabase.setSetting<string>(0, userSetting.SettingType.AnfrageAnschrift, sAnschrift);
+                                        SqlDatabase.setSetting<string>(0, userSetting.SettingType.AnfrageTelefon, sTelefon);
+                                        SqlDatabase.setSetting<string>(0, userSetting.SettingType.AnfrageEmail, sEMail);
                                     }
 
                                     // get maybe from Map
@@ -1155,13 +1155,13 @@ namespace Gem2Go.views
         void ClearAnfrageForm()
         {
             // wieder Standardwerte setzen
-            entryName.Text = zentero.data.SqlDatabase.getSetting<String>(0, zentero.data.sql.userSetting.SettingType.AnfrageFormName, "");
-            entryEMail.Text = zentero.data.SqlDatabase.getSetting<String>(0, zentero.data.sql.userSetting.SettingType.AnfrageFormEMail, "");
+            entryName.Text = zentero.data.SqlDatabase.getSetting<String>(0, zentero.data.sql.userSetting.SettingType.AnfrageName, "");
+            entryEMail.Text = zentero.data.SqlDatabase.getSetting<String>(0, zentero.data.sql.userSetting.SettingType.AnfrageEmail, "");
 
             editorAnfrage.Text = "";
 
-            entryAnschrift.Text = zentero.data.SqlDatabase.getSetting<String>(0, zentero.data.sql.userSetting.SettingType.AnfrageFormAnschrift, "");
-            entryTelefon.Text = zentero.data.SqlDatabase.getSetting<String>(0, zentero.data.sql.userSetting.SettingType.AnfrageFormTelefon, "");
+            entryAnschrift.Text = zentero.data.SqlDatabase.getSetting<String>(0, zentero.data.sql.userSetting.SettingType.AnfrageAnschrift, "");
+            entryTelefon.Text = zentero.data.SqlDatabase.getSetting<String>(0, zentero.data.sql.userSetting.SettingType.AnfrageTelefon, "");
 
             if (slFiles != null)
             {

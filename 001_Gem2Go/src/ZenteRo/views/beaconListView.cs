@@ -423,7 +423,7 @@ namespace Gem2Go.views
                             App.StopBeaconScannerTask();
 
                             // Stores runBeacon as false under id 0 so the off choice persists.
-                            SqlDatabase.setSetting(0, userSetting.SettingType.runBeacon, false);
+                            SqlDatabase.setSetting(0, userSetting.SettingType.Beaconscannerstarted, false);
                         }
                         else if (has_Permission)
                         {
@@ -435,7 +435,7 @@ namespace Gem2Go.views
                             App.StartBeaconScannerTask(connection.Gnr);
 
                             // Saves the on choice under the same setting.
-                            SqlDatabase.setSetting(0, userSetting.SettingType.runBeacon, true);
+                            SqlDatabase.setSetting(0, userSetting.SettingType.Beaconscannerstarted, true);
                         }
                     });
 

@@ -2,7 +2,7 @@ using System;
 using SQLite;
 namespace zentero.data.sql
 {
-    class gem2goTables
+    class zenteroTables
     {
         private Type _TableType;
         [PrimaryKey]

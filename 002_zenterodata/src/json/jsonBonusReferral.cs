@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace zentero.data.json
+{
+    [DataContract]
+    public class jsonBonusReferral : jsonDataItem
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace zentero.data.json
+{
+    [DataContract]
+    public class jsonHtmlLink : jsonDataItem
+    {
+        [DataMember] public string url { get; set; }
+    }
+}
