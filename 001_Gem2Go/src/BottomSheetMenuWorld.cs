@@ -1,6 +1,6 @@
 using System;
 using System.Threading.Tasks;
-using zentero.data.Logger;
+using static zentero.data.Logger;
 using Sharpnado.Shades;
 using Syncfusion.SfPicker.XForms;
 using Xamarin.Essentials;

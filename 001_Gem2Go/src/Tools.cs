@@ -12,7 +12,6 @@
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using Gem2Go.Util;
 using Gem2Go.views;
 using Plugin.NFC;
 using Syncfusion.SfRotator.XForms;

@@ -1,6 +1,5 @@
 namespace Gem2Go.Forms
 {
-    using Gem2Go.Api.Mobile.Services;
 
     using Xamarin.Forms;
 

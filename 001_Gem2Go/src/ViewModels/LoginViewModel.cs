@@ -17,7 +17,6 @@ using Plugin.NFC;
 using ITagInfo = Plugin.NFC.ITagInfo;
 using ZXing;
 using System.Text.RegularExpressions;
-using Gem2Go.Api.TalberexMobileApi._Misc;
 using Gem2Go.ViewModels.Base;
 
 namespace Gem2Go.ViewModels

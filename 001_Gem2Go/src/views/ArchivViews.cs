@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Gem2Go.Controls;
-using Gem2Go.Core.Controls;
 using zentero.data;
 using zentero.data.sql;
 using Xamarin.Forms;

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Gem2Go.Controls;
-using Gem2Go.Core.Controls;
 using zentero.data;
 using zentero.data.sql;
-using Gem2Go.Helpers;
 
 using Xamarin.Forms;
 using zentero.data.json;

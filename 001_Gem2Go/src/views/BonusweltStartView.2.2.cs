@@ -8,7 +8,6 @@ using zentero.data.json;
 using zentero.data.sql;
 using Gem2Go.Contracts.Models;
 using Gem2Go.Contracts.Views;
-using Gem2Go.DataControl;
 using Newtonsoft.Json;
 using Syncfusion.XForms.Shimmer;
 using Xamarin.Forms;

@@ -8,7 +8,6 @@
  */
 #pragma warning disable CS0436 // Typ stimmt mit importiertem Typ überein.
 
-using Gem2Go.Services;
 using System;
 using System.ComponentModel;
 using Gem2Go.Contracts.Views;

@@ -1,7 +1,4 @@
 using FFImageLoading.Transformations;
-using Gem2Go.controls;
-using Gem2Go.Models;
-using velriro.Framework.Views;
 using Syncfusion.DataSource.Extensions;
 using System;
 using System.Collections.Generic;
@@ -13,14 +10,9 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using static Gem2Go.App;
-using static Gem2Go.DataService;
-using static Gem2Go.DataService.GemeindeData;
 using Gem2Go.Contracts;
-using Gem2Go.controls.flyout_layout;
-using Gem2Go.views.mainlayout;
 using zentero.data.sql;
 using XF.Material.Forms.UI.Dialogs;
-using Gem2Go.controls.busy_loader;
 
 namespace Gem2Go.views
 {

@@ -14,7 +14,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using zentero.data;
-using Gem2Go.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;
 using System.Collections.ObjectModel;

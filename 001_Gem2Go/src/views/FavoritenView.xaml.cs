@@ -8,7 +8,6 @@
  * SetFavoritenAnzahl and ClearDataBaseForGemeinde send their server calls from background tasks
  * and only log failures.
  */
-using Gem2Go.Controls;
 using zentero.data;
 using zentero.data.sql;
 using SkiaSharp;
@@ -20,13 +19,10 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading.Tasks;
-using Gem2Go.Behaviors;
 using FFImageLoading.Svg.Forms;
-using Gem2Go.CustomRenderers;
 using Syncfusion.ListView.XForms;
 using Syncfusion.ListView.XForms.Control;
 using System.Resources;
-using Gem2Go.CustomMarkup;
 using App = Gem2Go.App;
 using static Gem2Go.App;
 

@@ -9,9 +9,6 @@
  * share handlers reload it, and shows the result on the main thread.
  */
 using Gem2Go.Contracts.Views;
-using Gem2Go.Models;
-using Gem2Go.Resources.Strings;
-using Gem2Go.Views.components;
 using Gem2Go.ViewModels;
 using zentero.data;
 using zentero.data.json;
@@ -23,36 +20,29 @@ using System.Linq;
 using System.Threading.Tasks;
 using static zentero.data.Gem2GoHttpConnection;
 using Xamarin.Forms;
-using Gem2Go.Views.components.general;
 using Newtonsoft.Json;
 using Gem2Go.Contracts.Helper;
 using Xamarin.Forms.Extended;
 using static zentero.data.Gem2GoHttpConnection.Gem2GoFunktion;
-using static Gem2Go.views.LoadContentEventArgs;
+using static Gem2Go.LoadContentEventArgs;
 using XF.Material.Forms.UI;
 using static zentero.data.sql.userSetting;
-using static zentero.data.Tools;
-using zentero.data.sql.Helpers;
+using static Gem2Go.Tools;
 using XF.Material.Forms.Resources;
 using Xamarin.Forms.Xaml;
 using Gem2Go.Api.TalberexMobileApi;
 using Xamarin.Forms.PancakeView;
-using static Gem2Go.views.LoginView;
-using static zentero.data.Gem2GoHttpConnection.LoginStatus;
 using ZXing.Net.Mobile.Forms;
 using ZXing.QrCode;
 using ZXing;
 using ZXing.Common;
 using Syncfusion.DataSource.Helper;
-using static zentero.data.sql.configData;
 using static Xamarin.Forms.PancakeView.Border;
 using Xamarin.Essentials;
-using static Gem2Go.views.GenericView;
 using FFImageLoading.Forms;
 using FFImageLoading.Svg.Forms;
 using FFImageLoading.Transformations;
 using Xamarin.Forms.Maps;
-using static Gem2Go.views.tutorial.WizardAppTutorial;
 
 namespace Gem2Go.views
 {

@@ -25,11 +25,6 @@ using Gem2Go.Contracts.Controls.Scanner;
 using System.Net.Http;
 using Newtonsoft.Json;
 
-using Gem2Go.Api.TalberexMobileApi.ApiEndpoints.Gemeinde;
-using Gem2Go.Api.TalberexMobileApi.ApiEndpoints.Wallet;
-using Gem2Go.Api.TalberexMobileApi.ApiEndpoints.Report;
-using Gem2Go.Api.TalberexMobileApi.ApiEndpoints.LinkerLink;
-using Gem2Go.Api.TalberexMobileApi.RequestModels.LinkerLink;
 
 using zentero.data;
 using zentero.data.sql;

@@ -12,9 +12,7 @@
 using FFImageLoading.Work;
 using zentero.data;
 using zentero.data.json;
-using zentero.data.model;
 using zentero.data.sql;
-using Gem2Go.Api.TalberexMobileApi.Models;
 using Gem2Go.Contracts.Models;
 using Syncfusion.Licensing;
 using Syncfusion.SfImageEditor.XForms;

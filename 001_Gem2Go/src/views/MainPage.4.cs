@@ -2,9 +2,8 @@ using FFImageLoading;
 using FFImageLoading.Extensions;
 using FFImageLoading.Work;
 using Gem2Go.Contracts.Views;
-using Gem2Go.DBModels;
 using Gem2Go.views;
-using zentero.data.Logger;
+using static zentero.data.Logger;
 using Plugin.NFC;
 using Syncfusion.DataSource.Extensions;
 using System;
@@ -14,7 +13,7 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using static zentero.data.Gem2GoHttpConnection;
-using static zentero.data.sql;
+using zentero.data.sql;
 
 namespace Gem2Go.views
 {

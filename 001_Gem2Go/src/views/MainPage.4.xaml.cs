@@ -6,32 +6,15 @@ using System.Threading.Tasks;
 using FFImageLoading.Forms;
 
 using zentero.data;
-using zentero.data.Logger;
+using static zentero.data.Logger;
 using zentero.data.sql;
 using Gem2Go.Contracts.Views;
-using Gem2Go.Controls;
-using Gem2Go.Helper;
-using Gem2Go.Util;
-using Gem2Go.views.Popups.AppTutorial;
-using Gem2Go.views.renderer;
 using Gem2Go.views.Xaml;
-using Gem2Go.views.Xaml.Agenda;
-using Gem2Go.views.Xaml.CareJob;
-using Gem2Go.views.Xaml.EWaste;
 using Gem2Go.views.Xaml.Talberex.Detail;
-using Gem2Go.views.Xaml.GVDetail;
-using Gem2Go.views.Xaml.Sozialinfo;
-using Gem2Go.views.Xaml.Termine;
-using Gem2Go.views.Xaml.IxsaRio;
-using Gem2Go.views.Xaml.TVBRalsaZa;
-using Gem2Go.views.Xaml.TVBRalsaza.Detail;
-using Gem2Go.ViewModels.HolidayBorder;
-using Gem2Go.views.Xaml.WasteDisposal;
 using Xamarin.Essentials;
 
 using ZXing.Mobile;
 
-using Kommunal.App.Extensions;
 
 using Plugin.NFC;
 

@@ -1,6 +1,4 @@
 using Xamarin.Forms;
-using Gem2Go.ViewModel;
-using Gem2Go.Models;
 using System.Collections.Generic;
 using zentero.data;
 using zentero.data.json;
@@ -9,28 +7,20 @@ using System.Linq;
 
 using static zentero.data.Gem2GoHttpConnection;
 using static zentero.data.SqlDatabase;
-using static zentero.data.Tools;
-using static zentero.data.json.jsonConnection;
+using static Gem2Go.Tools;
 using System;
-using static zentero.data.json.jsonLizenz;
 using System.Threading.Tasks;
-using zentero.data.Logger;
+using static zentero.data.Logger;
 
-using Gem2Go.Models.ViewModels;
-using Gem2Go.ViewModel.Models;
 
 using Syncfusion.SfRating.XForms;
 using Syncfusion.SfImageEditor.XForms;
 using FFImageLoading;
 using FFImageLoading.Views;
-using Gem2Go.ModelData;
-using Gem2Go.ModelData.DataFieldHelper;
-using Gem2Go.helper;
 using System.Diagnostics;
 using Syncfusion.XForms.ComboBox;
 using Syncfusion.SfComboBox.XForms;
 using Syncfusion.SfPdfViewer.XForms;
-using Gem2Go.Models.ViewModels.infoviews;
 using Xamarin.Essentials;
 using System.Collections.ObjectModel;
 using SkiaSharp.Views.Forms;
@@ -41,20 +31,10 @@ using Syncfusion.SfRotator.XForms;
 using System.Net.Http;
 using Xamarin.Forms.Maps;
 using Syncfusion.SfCalendar.XForms;
-using Gem2Go.enums;
-using Gem2Go.events;
-using Gem2Go.Handler;
 
-using static Gem2Go.enums.Xamarin_All_Enums;
-using static Gem2Go.ViewModel.viewModel_Ausflug;
-using Gem2Go.helper.forms;
-using TalberexMobileApiObjects;
 using static Gem2Go.views.ViewContainer;
 using ZXing.Net.Mobile.Forms;
-using zentero.data.sql.entitiy.initial;
 using Plugin.NFC;
-using Gem2Go.helper.extensions;
-using Gem2Go.Services;
 using Syncfusion.SfChart.XForms;
 
 namespace Gem2Go.views

@@ -14,7 +14,6 @@ namespace Gem2Go.views
 
     using Gem2Go.Contracts.api;
     using Gem2Go.Contracts.tools;
-    using Gem2Go.data.@object;
 
     using Syncfusion.XForms.Shimmer;
 

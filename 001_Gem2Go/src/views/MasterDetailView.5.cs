@@ -31,7 +31,7 @@ using FFImageLoading.Forms;
 
 using zentero.data;
 using zentero.data.json;
-using zentero.data.sql.userSetting;
+using static zentero.data.sql.userSetting;
 
 namespace Gem2Go.views
 {

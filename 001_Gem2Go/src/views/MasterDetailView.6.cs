@@ -1,4 +1,3 @@
-using Gem2Go.Src.Das.Services;
 using zentero.data;
 using zentero.data.sql;
 using Newtonsoft.Json;

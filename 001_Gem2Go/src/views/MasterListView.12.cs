@@ -11,19 +11,13 @@ using System;
 using System.Linq;
 using Xamarin.Forms;
 using zentero.data.sql;
-using Gem2Go.viewmodels;
-using gem2go.api.TalberexMobileApi;
-using Gem2Go.views.converter.listSource;
+using Gem2Go.ViewModels;
+using Gem2Go.Api.TalberexMobileApi;
 using Gem2Go.views;
 using zentero.data;
-using zentero.data.model;
-using AppCore;
 using System.ComponentModel;
 using Syncfusion.ListView.XForms;
-using gem2go.common;
 using Gem2Go.Contracts.Model;
-using zentero.data.model.bonusWelt;
-using zentero.data.model.food;
 
 namespace Gem2Go.views
 {

@@ -3,22 +3,16 @@
  * actions a list screen can offer, delegate signatures for asking which menu item is current and
  * for switching lists, and the kinds of image a list can show.
  */
-using Fonts;
 using zentero.data.sql;
 using Gem2Go.Api.TalberexMobileApi;
 using Gem2Go.Contracts.Adapter;
 using Gem2Go.Contracts.Extensions;
 using Gem2Go.Contracts.Helpers;
 using Gem2Go.Contracts.Models;
-using Gem2Go.FormControls;
-using Gem2Go.Helpers;
-using Weltario.Xamarin.Forms.Core;
 using System;
 using System.Collections.Generic;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Command = zentero.data.sql.Command;
-using DateTimePicker = Weltario.Xamarin.Forms.Core.DateTimePicker;
 using TableView = Xamarin.Forms.TableView;
 
 namespace Gem2Go.views

@@ -11,11 +11,9 @@ using System;
 using System.Linq;
 using Xamarin.Forms;
 using Gem2Go.views;
-using Gem2Go.converters;
 using zentero.data.sql;
 using Image = Xamarin.Forms.Image;
 using XF.Material.Forms.UI.Dialogs;
-using Gem2Go.dialogs;
 using Switch = Xamarin.Forms.Switch;
 
 namespace Gem2Go.views

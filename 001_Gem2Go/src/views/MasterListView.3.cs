@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Gem2Go.views.DataTemplates;
 using zentero.data.sql;
 using Xamarin.Forms;
 

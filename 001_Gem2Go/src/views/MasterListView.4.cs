@@ -9,11 +9,9 @@
  */
 using System;
 using Gem2Go;
-using Gem2Go.extensions;
 using System.Collections.ObjectModel;
 using System.Linq;
 using zentero.data.sql;
-using Gem2GoXF.services;
 using MvvmHelpers;
 using MvvmHelpers.Commands;
 

@@ -8,12 +8,6 @@
  * same view. Taps go to OnSwitchContent, OnSwitchList, ShowFilter, toggleListAndMap or a provider
  * popup that is attached to alRootLayout.
  */
-using zentero.data.bwfpWinQClassWrapper;
-using gem2go.models;
-using gem2go.models.menu;
-using gem2go.models.sql;
-using gem2go.models.style;
-using Gem2Go.views.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,7 +16,6 @@ using Xamarin.Forms;
 using Gem2Go.Api.TalberexMobileApi;
 
 using static zentero.data.Gem2GoHttpConnection;
-using static zentero.data.InternalStorageHandler;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

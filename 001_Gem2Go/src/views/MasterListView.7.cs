@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Gem2Go.views.item;
 using zentero.data.sql;
 using Sharpnado.Shades;
 using Syncfusion.DataSource;

@@ -3,8 +3,6 @@
  * image 71 percent of that size is centred inside it. The border and fill colours from the
  * constructor are stored in bindable properties.
  */
-using Fonts;
-using Gem2Go.Helpers;
 using Xamarin.Forms;
 
 namespace Gem2Go.views

@@ -1,9 +1,7 @@
 using System;
-using zentero.data.sql.appdata;
-using zentero.data.sql.itemBase;
+using static zentero.data.sql.itemBase;
 using Gem2Go;
-using Gem2Go.helper;
-using Gem2Go.viewmodels;
+using Gem2Go.ViewModels;
 using Xamarin.Forms;
 namespace Gem2Go.views
 {

@@ -2,8 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using Syncfusion.SfCalendar.XForms;
 using Xamarin.Forms;
-using Gem2Go.Views;
-using Gem2Go.NET.Standard.Facades;
+using Gem2Go.views;
 
 namespace Gem2Go.views
 {

@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using WebViewRender;
 using Xamarin.Forms;
 
 namespace Gem2Go.views

@@ -3,7 +3,6 @@
  * entry becomes an abteilungItem that is appended to Items on the main thread. Tapping an entry
  * requests the appAbteilungDetail function.
  */
-using Gem2Go.Subviews;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;

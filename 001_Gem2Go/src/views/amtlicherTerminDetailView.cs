@@ -5,7 +5,6 @@
  * handed to LoadStartElements, followed by the action grid, the place label and the HTML text. The
  * built item is kept in itemData and passed to the calendar action.
  */
-using Gem2Go.Subviews;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;

@@ -2,7 +2,6 @@
  * Loads the official dates for a tile from the server, turns each JSON record into an
  * amtlicherTerminItem added to Items, and leads taps to the appAmtlicherTerminDetail function.
  */
-using Gem2Go.Subviews;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;

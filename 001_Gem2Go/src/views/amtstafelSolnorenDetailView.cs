@@ -16,7 +16,7 @@ using zentero.data.sql;
 using Syncfusion.SfRotator.XForms;
 using Xamarin.Forms;
 using static Gem2Go.LayoutSettings;
-using static Gem2Go.MasterListView;
+using static Gem2Go.views.MasterListView;
 
 namespace Gem2Go.views
 {

@@ -6,11 +6,10 @@
  * into Items. If the first entry names a provider logo, it is shown as a provider action bar item,
  * and taps are routed to the base class through the function returned by ItemTappedFunction.
  */
-using Gem2Go.viewModels;
+using Gem2Go.ViewModels;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using zentero.data.Structs;
 using ListBoxHelper;
 using Syncfusion.XForms.ComboBox;
 using System.Collections.Generic;
@@ -18,8 +17,7 @@ using System.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using static zentero.data.Gem2GoHttpConnection;
-using static MasterListView;
-using static Gem2GoNavigation;
+using static Gem2Go.views.MasterListView;
 
 namespace Gem2Go.views
 {

@@ -1,6 +1,5 @@
 using zentero.data;
 using zentero.data.sql;
-using gem2go.services;
 using Syncfusion.Licensing;
 using System;
 using System.Collections.Generic;

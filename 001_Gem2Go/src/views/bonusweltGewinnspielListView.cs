@@ -9,15 +9,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Gem2Go.controls;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using Gem2Go.helpers;
-using Gem2Go.listbox;
-using Gem2Go.logging;
-using Gem2Go.logic;
-using Gem2Go.PopupViews;
 using Xamarin.Forms;
 
 namespace Gem2Go.views

@@ -10,11 +10,7 @@ using System.Linq;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using Gem2Go.logging;
-using Gem2Go.logic;
-using Gem2Go.PopupViews;
 using Xamarin.Forms;
-using DevicePositionPopup.Renderers;
 
 namespace Gem2Go.views
 {

@@ -15,7 +15,6 @@ using FFImageLoading.Transformations;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using Gem2Go.Controls;
 using Newtonsoft.Json;
 using Plugin.NFC;
 using Xamarin.Essentials;

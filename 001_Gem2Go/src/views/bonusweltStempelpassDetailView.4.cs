@@ -3,13 +3,12 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using ZXing.Net.Mobile.Forms;
-using gem2go.Contracts.Models;
+using Gem2Go.Contracts.Models;
 using System.Linq;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using gem2go.Api.TalberexMobileApi;
-using zentero.data.utils;
+using Gem2Go.Api.TalberexMobileApi;
 
 namespace Gem2Go.views {
     public partial class bonusweltStempelpassDetailView : MasterDetailView {

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using Gem2Go.Api;
 using Xamarin.Forms;
 
 namespace Gem2Go.views

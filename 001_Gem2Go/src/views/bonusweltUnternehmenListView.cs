@@ -11,7 +11,7 @@
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using zentero.data.sql.userSetting;
+using static zentero.data.sql.userSetting;
 using ListBoxHelper;
 using MvvmHelpers;
 using Syncfusion.XForms.ComboBox;

@@ -7,7 +7,6 @@
  * its next tick.
  */
 using ZXing.Mobile;
-using Gem2Go.CustomControl;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;

@@ -13,7 +13,6 @@ using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
 using Xamarin.Forms;
-using Gem2Go.CustomControl;
 
 namespace Gem2Go.views
 {

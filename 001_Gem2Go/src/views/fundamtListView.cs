@@ -1,5 +1,4 @@
 using Gem2Go;
-using Gem2Go.controls;
 using zentero.data;
 using zentero.data.json;
 using Syncfusion.XForms.ComboBox;

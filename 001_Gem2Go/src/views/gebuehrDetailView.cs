@@ -6,7 +6,6 @@
  * line only between sections that are actually shown. Tapping a person goes through
  * DoSwitchContent, which asks the surrounding view to open that person's detail.
  */
-using Gem2Go.views.TileSelectionViews;
 using System;
 using Xamarin.Forms;
 using zentero.data;
@@ -14,7 +13,6 @@ using zentero.data.sql;
 using zentero.data.json;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using gem2go.model;
 
 namespace Gem2Go.views
 {

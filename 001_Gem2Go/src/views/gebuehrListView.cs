@@ -8,7 +8,6 @@
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using gem2go.model;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;

@@ -8,7 +8,6 @@ using zentero.data;
 using Newtonsoft.Json;
 using static zentero.data.Gem2GoHttpConnection;
 using System.Collections.ObjectModel;
-using Gem2Go.views.loadContent;
 using Syncfusion.SfPicker.XForms;
 using Xamarin.Essentials;
 

@@ -8,9 +8,7 @@ using Xamarin.Forms;
 using FFImageLoading.Forms;
 using FFImageLoading;
 using static Gem2Go.App;
-using static Gem2Go.ContactBlock;
-using static Gem2Go.genericViewLayout;
-using static Gem2Go.MasterDetailView;
+using static Gem2Go.views.MasterDetailView;
 
 namespace Gem2Go.views
 {

@@ -4,7 +4,7 @@ using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
 using Xamarin.Forms;
-using static Gem2Go.MasterDetailView;
+using static Gem2Go.views.MasterDetailView;
 
 namespace Gem2Go.views
 {

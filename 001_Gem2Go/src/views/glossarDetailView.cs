@@ -15,7 +15,6 @@ using zentero.data.json;
 using zentero.data.sql;
 
 using static zentero.data.Gem2GoHttpConnection;
-using static zentero.data.ConnectionSettings;
 
 
 using FFImageLoading.Forms;

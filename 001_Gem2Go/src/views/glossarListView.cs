@@ -18,8 +18,7 @@ using zentero.data.json;
 using zentero.data.sql;
 
 using static zentero.data.Gem2GoHttpConnection;
-using static zentero.data.ConnectionSettings;
-using static Gem2Go.views.ListBoxHelper;
+using ListBoxHelper;
 
 namespace Gem2Go.views
 {

@@ -14,8 +14,6 @@ using Newtonsoft.Json;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using gem2go.model;
-using Gem2Go.Api.TalberexMobileApi.Model;
 
 
 namespace Gem2Go.views

@@ -1,4 +1,3 @@
-using Gem2Go.helper;
 using Xamarin.Forms;
 
 namespace Gem2Go.views

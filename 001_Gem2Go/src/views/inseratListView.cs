@@ -12,7 +12,6 @@ using System.Linq;
 using Xamarin.Forms;
 using SkiaSharp.Views.Forms;
 using SkiaSharp;
-using Gem2Go.Controls;
 using zentero.data.json;
 using Syncfusion.XForms.ComboBox;
 

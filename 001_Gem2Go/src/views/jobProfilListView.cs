@@ -16,7 +16,6 @@ using zentero.data;
 using zentero.data.sql;
 using zentero.data.json;
 using Xamarin.Forms;
-using zentero.data.Converters;
 using Syncfusion.XForms.ComboBox;
 using Syncfusion.CalendarEvents.JsonModels;
 using Gem2Go.Contracts.Cells;

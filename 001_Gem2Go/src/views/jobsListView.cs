@@ -13,7 +13,6 @@ using zentero.data.sql;
 using Xamarin.Forms;
 using zentero.data;
 using zentero.data.json;
-using zentero.data.sql.manager;
 
 namespace Gem2Go.views
 {

@@ -8,7 +8,6 @@
  * addActionsGrid call. Reminder state comes from the local push-tag list and is handed to
  * addPushEventLine.
  */
-using Gem2Go.converters;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;

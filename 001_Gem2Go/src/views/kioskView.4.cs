@@ -5,15 +5,13 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using zentero.data;
 using Gem2Go.Contracts;
-using Gem2Go.Data;
-using Gem2Go.Views;
-using Gem2Go.Views.renderer;
+using Gem2Go.views;
 using Lottie.Forms;
 using Sharpnado.Shades;
 using Syncfusion.ListView.XForms;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using zentero.data.FileInfo;
+using static zentero.data.FileInfo;
 using zentero.data.sql;
 
 namespace Gem2Go.views

@@ -1,6 +1,5 @@
 using zentero.data.json;
 using zentero.data.sql;
-using Gem2Go.helpers;
 using Lottie.Forms;
 using System;
 using System.Collections.Generic;

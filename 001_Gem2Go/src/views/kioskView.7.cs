@@ -1,9 +1,5 @@
 using Gem2Go.Contracts;
 using Gem2Go.Contracts.Data;
-using Gem2Go.Controls;
-using Gem2Go.Helpers;
-using Gem2Go.Pages.EventPages;
-using Gem2Go.Services;
 using SkiaSharp;
 using MvvmHelpers;
 using System;
@@ -15,7 +11,6 @@ using Syncfusion.SfListView.XForms;
 using Syncfusion.DataSource;
 using zentero.data;
 using zentero.data.json;
-using Gem2Go.Pages;
 using ZXing.Net.Mobile.Forms;
 using zentero.data.sql;
 

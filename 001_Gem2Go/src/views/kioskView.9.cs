@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
-using Gem2Go.contracts;
+using Gem2Go.Contracts;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
 using Xamarin.Forms;
 using static zentero.data.Gem2GoHttpConnection;
 using static zentero.data.Logger;
-using static zentero.data.sql.KioskDatabase;
 using System.Linq.Expressions;
 
 namespace Gem2Go.views

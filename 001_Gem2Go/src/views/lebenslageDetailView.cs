@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Gem2Go.contracts;
+using Gem2Go.Contracts;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;

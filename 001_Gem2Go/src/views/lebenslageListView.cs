@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Gem2Go.contracts;
+using Gem2Go.Contracts;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;

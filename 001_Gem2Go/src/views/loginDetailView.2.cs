@@ -1,5 +1,4 @@
-using zentero.data.sql.PushData;
-using zentero.data.sql.itemBase;
+using static zentero.data.sql.itemBase;
 using Gem2Go.Api.TalberexMobileApi;
 using Gem2Go.Contracts.Data;
 using Gem2Go.Contracts.Utilities;

@@ -5,21 +5,16 @@ using Gem2Go;
 using Gem2Go.Contracts;
 using Gem2Go.Contracts.Views;
 
-using Gem2Go.data.Models;
 
-using Gem2Go.Helpers;
 using zentero.data.sql;
 
 
 using static zentero.data.sql.itemBase;
 
-using Gem2Go.data;
-
-using static Gem2Go.helper.Enums;
-using Gem2Go.contracts;
 
 
-using Gem2Go.contracts.api.GM;
+
+using Gem2Go.Contracts.api.GM;
 
 using Syncfusion.SfRangeSlider.XForms;
 
@@ -31,7 +26,7 @@ using Syncfusion.SfImageEditor.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;
 using Xamarin.Forms.Shapes;
-using static Gem2Go.Helpers.LayoutSettings;
+using static Gem2Go.LayoutSettings;
 using System.Net.Http;
 using Xamarin.Essentials;
 using XF.Material.Forms.UI;

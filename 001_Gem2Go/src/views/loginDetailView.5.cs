@@ -6,9 +6,7 @@ using zentero.data.json;
 using zentero.data.sql;
 using Syncfusion.ListView.XForms;
 using FFImageLoading.Transformations;
-using Gem2Go.UserControl;
 using Gem2Go.Contracts.Views;
-using zentero.data.wsc;
 
 namespace Gem2Go.views
 {

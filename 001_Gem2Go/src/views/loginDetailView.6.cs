@@ -5,7 +5,6 @@ using Gem2Go.Contracts.Views;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using zentero.data.images;
 
 using Syncfusion.ListView.XForms;
 

@@ -6,12 +6,10 @@ using Syncfusion.XForms.ComboBox;
 using Gem2Go.Contracts.Controls;
 using zentero.data;
 using zentero.data.json;
-using zentero.data.net;
 using zentero.data.sql;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Color = Xamarin.Forms.Color;
-using minera.translate;
 using Gem2Go.Contracts.Views;
 
 namespace Gem2Go.views

@@ -24,7 +24,6 @@ using Gem2Go.Contracts.Models;
 using FFImageLoading.Forms;
 using FFImageLoading.Transformations;
 using FFImageLoading;
-using gem2go.TalberexMobileApi;
 using Syncfusion.SfListView.XForms;
 using FFImageLoading.Svg.Forms;
 

@@ -1,10 +1,7 @@
-using Gem2Go.services;
-using Gem2Go.Shared.Phone;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using zentero.data.Logger;
-using Gem2Go.Viewcontainer.TorreviaControls;
+using static zentero.data.Logger;
 using Plugin.NFC;
 using Sharpnado.Shades;
 using System;

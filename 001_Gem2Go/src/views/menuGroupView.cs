@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
 using zentero.data.sql;
-using Gem2Go.Helpers;
 
 namespace Gem2Go.views
 { 

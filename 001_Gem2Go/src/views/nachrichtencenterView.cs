@@ -5,13 +5,11 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using zentero.data;
 using Xamarin.Forms;
-using Gem2Go.App.Contracts.Models.User;
 using zentero.data.sql;
 using static Gem2Go.LoadContentEventArgs;
 using static zentero.data.Gem2GoHttpConnection;
 using Syncfusion.Data;
 using static FFImageLoading.Forms.CachedImage;
-using zentero.data.bll;
 
 namespace Gem2Go.views
 {

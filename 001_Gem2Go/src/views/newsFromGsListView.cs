@@ -11,7 +11,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Gem2Go.Views.Popups;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Xamarin.Forms;
-using Gem2Go.data;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;

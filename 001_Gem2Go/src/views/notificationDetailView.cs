@@ -1,4 +1,3 @@
-using Gem2Go.data;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;

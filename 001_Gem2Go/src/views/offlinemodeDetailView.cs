@@ -1,6 +1,5 @@
 using System;
 using zentero.data;
-using Gem2Go.services;
 using Xamarin.Forms;
 
 namespace Gem2Go.views

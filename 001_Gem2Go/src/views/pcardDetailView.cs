@@ -11,16 +11,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Gem2Go.Resources;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
 using Xamarin.Forms;
 using ZXing;
 using ZXing.QrCode;
-using static zentero.data.LayoutSettings;
+using static Gem2Go.LayoutSettings;
 using static zentero.data.sql.pcardItem;
-using static Gem2Go.views.App;
+using static Gem2Go.App;
 
 namespace Gem2Go.views
 {

@@ -11,7 +11,7 @@
 using FFImageLoading.Work;
 using zentero.data;
 using zentero.data.json;
-using zentero.data.Logger;
+using static zentero.data.Logger;
 using zentero.data.sql;
 using MvvmHelpers;
 using SkiaSharp;

@@ -16,7 +16,6 @@ using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
 using static zentero.data.Gem2GoHttpConnection;
-using static Gem2Go.views.GenericPoiDetailListView;
 
 namespace Gem2Go.views
 {

@@ -1,8 +1,7 @@
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using zentero.data.sql.userSetting;
-using Gem2Go.models;
+using static zentero.data.sql.userSetting;
 using Gem2Go.views;
 using Syncfusion.XForms.ComboBox;
 using System;

@@ -1,4 +1,3 @@
-using Gem2Go.controls;
 using zentero.data.json;
 using zentero.data.sql;
 using System;

@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Gem2Go;
-using Gem2Go.abstractClasses;
 using Gem2Go.views;
 
 using Xamarin.Forms;
 
 using zentero.data;
 using zentero.data.json;
-using Gem2Go.Controls;
 namespace Gem2Go.views
 {
     public partial class textDetailView : MasterDetailView

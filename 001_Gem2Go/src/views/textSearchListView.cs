@@ -7,7 +7,7 @@ using Xamarin.Forms.PancakeView;
 using zentero.data;
 using zentero.data.sql;
 using zentero.data.json;
-using zentero.data.Logger;
+using static zentero.data.Logger;
 using static zentero.data.Gem2GoHttpConnection;
 using System.Threading.Tasks;
 using Sharpnado.Shades;

@@ -10,12 +10,9 @@ using static zentero.data.Gem2GoHttpConnection;
 using static zentero.data.sql.userSetting;
 using zentero.data.sql;
 using zentero.data.json;
-using Gem2Go.views.util;
-using Gem2Go.helper;
 using Gem2Go.Contracts;
 using Gem2Go.views;
 using Syncfusion.XForms.ComboBox;
-using Gem2Go.controls;
 using Gem2Go.Contracts.Controls;
 
 namespace Gem2Go.views

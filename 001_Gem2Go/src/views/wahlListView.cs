@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using FFImageLoading.Forms;
 using XF.Material.Forms.UI;
 using MvvmHelpers;
-using gem2go.controls;
 using FFImageLoading.Transformations;
 using Gem2Go.Contracts;
 using zentero.data.json;

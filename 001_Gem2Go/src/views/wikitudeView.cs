@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Net.Http;
-using Gem2Go.controls;
-using Gem2Go.data;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using zentero.data;

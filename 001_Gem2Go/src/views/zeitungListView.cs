@@ -1,9 +1,7 @@
 using System.Linq;
-using com.talberex.test1.utils;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using Gem2Go.data;
 using Xamarin.Forms;
 using System.Collections.Generic;
 using Gem2Go;

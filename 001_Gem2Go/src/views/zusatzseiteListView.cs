@@ -1,10 +1,7 @@
 using Xamarin.Forms;
 using System.Collections.Generic;
 using zentero.data.json;
-using com.talberex.test1;
-using com.talberex.test1.simple_json;
 using zentero.data;
-using com.talberex.test1.utils;
 using zentero.data.sql;
 using FFImageLoading.Forms;
 using ZXing;

@@ -4,7 +4,6 @@
  * tapped entry opens with getzustaendigkeitDetails, and rows show no subtitle.
  */
 using System.Collections.Generic;
-using Gem2Go.Helpers;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;

@@ -4,8 +4,6 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 
 using Gem2Go.views;
-using Gem2Go.helpers;
-using Gem2Go.customRenders;
 using Xamarin.Forms;
 using ZXing.Net.Mobile.Forms;
 using System.Collections.Generic;
@@ -13,14 +11,12 @@ using System.Collections.Concurrent;
 using Gem2Go.Contracts.Views;
 using zentero.data;
 using zentero.data.sql;
-using Gem2Go.ViewModels.Detail;
 using Gem2Go.views.Xaml.Talberex.Detail;
 using Newtonsoft.Json;
 using Xamarin.Forms.PancakeView;
 using Syncfusion.SfRotator.XForms;
 using System.IO;
 using Syncfusion.SfCalendar.XForms;
-using zentero.data.deserialize;
 
 namespace Gem2Go.views
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using Xamarin.Forms;
-using Gem2Go.controls;
 using zentero.data;
 using zentero.data.sql;
 

@@ -1,5 +1,4 @@
 using System;
-using Gem2Go.viewController;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;

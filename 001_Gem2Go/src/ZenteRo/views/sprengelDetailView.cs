@@ -12,7 +12,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Gem2Go.controls;
 
 using Xamarin.Forms;
 using zentero.data;

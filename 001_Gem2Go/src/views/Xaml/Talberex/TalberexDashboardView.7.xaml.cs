@@ -4,14 +4,10 @@
  * replaced.
  */
 using zentero.data.sql;
-using Gem2Go.Api.decorator;
-using Gem2Go.Api.decorator.service;
 using Gem2Go.Api.TalberexMobileApi;
 
 using Gem2Go.Contracts;
 using Gem2Go.Contracts.mvvm.service;
-using Gem2Go.Utils;
-using Gem2Go.viewmodels.mvvm.mvvm.Dashboard;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

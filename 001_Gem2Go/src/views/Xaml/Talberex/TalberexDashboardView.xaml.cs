@@ -1,7 +1,4 @@
 using System;
-using Gem2Go.Api.XammingApi;
-using Gem2Go.DataModels;
-using Gem2Go.Helper;
 using Plugin.NFC;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,5 +1,4 @@
 using Gem2Go.Contracts.Extensions;
-using Gem2Go.ViewModels.Base.Views;
 using Xamarin.Forms.Xaml;
 
 namespace Gem2Go.views.Xaml.Talberex.Detail

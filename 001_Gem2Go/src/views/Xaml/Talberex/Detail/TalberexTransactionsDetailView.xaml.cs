@@ -1,6 +1,5 @@
 using Gem2Go.Contracts.Models.Api.AccessControl.Transactions;
 using Gem2Go.Contracts.ViewModels.Talberex.Detail;
-using Gem2Go.ViewModels.Talberex.Detail;
 using Sharpnado.Shades;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
