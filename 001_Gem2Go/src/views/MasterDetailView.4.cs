@@ -1,6 +1,5 @@
 using zentero.data;
-using zentero.data.Gem2GoHttpConnection;
-using zentero.data.interfaces;
+using static zentero.data.Gem2GoHttpConnection;
 using zentero.data.sql;
 using MvvmHelpers;
 using Plugin.NFC;

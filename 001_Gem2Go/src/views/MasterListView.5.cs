@@ -9,7 +9,6 @@
  * hasMoreFilters flags, and these choose whether the back label is shown and where the filter
  * label sits.
  */
-using TalberexMobile.api;
 using Plugin.NFC;
 using Syncfusion.SfCalendar.XForms;
 using Syncfusion.SfComboBox.XForms;
