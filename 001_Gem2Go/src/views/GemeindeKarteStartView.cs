@@ -118,7 +118,7 @@ namespace Gem2Go.views
                         alStartImage.RowSpacing = LayoutSettings.appContainerHeight * 0.025d;
                         alStartImage.RowDefinitions[0].Height = imgHeight;
                         alStartImage.ColumnDefinitions[0].Width = imgWidth;
-                        alStartImage.RowDefinitions[1].Height = RowDefinition.Star;
+                        alStartImage.RowDefinitions[1].Height = GridLength.Star;
 
                         BuildMostUsed(this.lastUsed);
                     }
@@ -206,7 +206,7 @@ namespace Gem2Go.views
             this.alStartImage.ColumnDefinitions.Add(new ColumnDefinition() { Width = imgWidth });
             this.alStartImage.RowDefinitions.Add(new RowDefinition() { Height = imgHeight });
 
-            thirdRow = new RowDefinition() { Height = RowDefinition.Star };
+            thirdRow = new RowDefinition() { Height = GridLength.Star };
             alStartImage.RowDefinitions.Add(thirdRow);
 
             var absl = new AbsoluteLayout();

@@ -93,8 +93,8 @@ namespace Gem2Go.views
 
 			// Proportional bounds (0,0,1,1) make the image wrapper fill the whole absolute layout.
 			alImage.Children.Add(new StackLayout { Children = { img } },
-				AbsoluteLayoutFlags.WidthProportional | AbsoluteLayoutFlags.HeightProportional,
-				new Rectangle(0, 0, 1, 1));
+				new Rectangle(0, 0, 1, 1),
+				AbsoluteLayoutFlags.WidthProportional | AbsoluteLayoutFlags.HeightProportional);
 			
 			// Overlay for Copyright Foto
 			TextLabel lblFotoCopyRight = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelFotoOverlay);
@@ -899,7 +899,7 @@ namespace Gem2Go.views
 			{
 				// Looks for a Grid with ClassId barcodeDetailGrid among the tapped grid's own
 				// visual descendants and scrolls it to the top of scrollView.
-				await scrollView.ScrollToAsync((View)((Grid)sender).GetVisualTreeDescendants().FirstOrDefault(obj => obj is Grid && ((Grid)obj).ClassId == "barcodeDetailGrid"), ScrollToPosition.Start, true);
+				await scrollView.ScrollToAsync((View)((Grid)sender).Descendants().FirstOrDefault(obj => obj is Grid && ((Grid)obj).ClassId == "barcodeDetailGrid"), ScrollToPosition.Start, true);
 			};
 
 			gDetailBarcode.GestureRecognizers.Add(tgrsDetailBarcode);

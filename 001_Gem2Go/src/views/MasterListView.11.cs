@@ -29,10 +29,10 @@ namespace Gem2Go.views
             shell.View = this.LoadFromXaml("Gem2Go.views.sub.MasterListViewItemEmpty.xaml");
 
             if (inf != null)
-                (shell.View as ContentView).GetChildElements<View>().loadData(inf);
+                (shell.View as ContentView).Descendants().OfType<View>().loadData(inf);
 
 
-            var itemRow = (Grid)(shell.View as ContentView).GetChildElements<View>().Where(c => c.IsDefined("id", "itemtemplate")).FirstOrDefault();
+            var itemRow = (Grid)(shell.View as ContentView).Descendants().OfType<View>().Where(c => c.IsDefined("id", "itemtemplate")).FirstOrDefault();
 
 
             itemRow.RowDefinitions[0].Height = GridLength.Auto;
@@ -55,7 +55,7 @@ namespace Gem2Go.views
 
 
 
-            var switch1 = (PushSwitch)shell.View.GetChildElements<View>().Where(c => c.IsDefined("id", "sw")).FirstOrDefault();
+            var switch1 = (PushSwitch)shell.View.Descendants().OfType<View>().Where(c => c.IsDefined("id", "sw")).FirstOrDefault();
             if (switch1 != null)
                 switch1.OnSwitchStatusChanged +=  (s, e) => this.Sw_OnSwitchStatusChanged(s, e);
 
