@@ -14,7 +14,6 @@ using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
 using Gem2Go.views;
-using SkiaSharp;
 using Xamarin.Forms;
 
 

@@ -14,7 +14,6 @@ using System.Threading.Tasks;
 using System.Linq;
 
 using Xamarin.Forms;
-using SkiaSharp;
 using FFImageLoading.Svg;
 
 using Sharpnado.Shades;

@@ -10,7 +10,6 @@
  */
 using zentero.data;
 using zentero.data.sql;
-using SkiaSharp;
 using SkiaSharp.Views.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -2,7 +2,6 @@ using Gem2Go.Contracts.Models;
 using Gem2Go.Contracts.Views;
 using zentero.data;
 using zentero.data.sql;
-using SkiaSharp;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -20,7 +20,6 @@ using Gem2Go.views;
 using Xamarin.Forms.PancakeView;
 using Rotator = Syncfusion.SfRotator.XForms.Rotator;
 using Xamarin.Forms.BehaviorsPack;
-using SkiaSharp;
 using SkiaSharp.Views.Forms;
 
 namespace Gem2Go.views {

@@ -26,7 +26,6 @@ using System.Collections.ObjectModel;
 using SkiaSharp.Views.Forms;
 using Gem2Go.Api.TalberexMobileApi;
 using Gem2Go.Contracts;
-using SkiaSharp;
 using Syncfusion.SfRotator.XForms;
 using System.Net.Http;
 using Xamarin.Forms.Maps;

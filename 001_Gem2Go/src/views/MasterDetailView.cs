@@ -8,7 +8,6 @@ using Gem2Go.Contracts.TalberexMobileService;
 using zentero.data;
 using Newtonsoft.Json;
 using Plugin.NFC;
-using SkiaSharp;
 using Syncfusion.SfCalendar.XForms;
 using Syncfusion.SfPdfViewer.XForms;
 using XF.Material.Forms.UI;

@@ -3,7 +3,6 @@ using FFImageLoading;
 using FFImageLoading.Work;
 using zentero.data;
 using Newtonsoft.Json;
-using SkiaSharp;
 using Syncfusion.SfPdfViewer.XForms;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -4,7 +4,6 @@ using Gem2Go.Contracts;
 using FFImageLoading.Forms;
 using Syncfusion.XForms.ComboBox;
 using Syncfusion.XForms.Shimmer;
-using SkiaSharp;
 using System.Xml.Serialization;
 using Syncfusion.ListView.XForms;
 using Gem2Go.Contracts.Collection;

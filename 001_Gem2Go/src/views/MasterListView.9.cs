@@ -2,7 +2,6 @@ using zentero.data;
 using zentero.data.sql;
 using Gem2Go.Api.TalberexMobileApi;
 using Gem2Go.Contracts;
-using SkiaSharp;
 using Syncfusion.Data.Extensions;
 using Syncfusion.SfListView.XForms;
 using System;

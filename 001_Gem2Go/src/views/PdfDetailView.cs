@@ -10,7 +10,6 @@ using Gem2Go;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using SkiaSharp;
 using Syncfusion.SfPdfViewer.XForms;
 using Syncfusion.XForms.ImageEditor;
 using System;

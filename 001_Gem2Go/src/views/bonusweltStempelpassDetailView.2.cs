@@ -4,7 +4,6 @@ using FFImageLoading.Forms;
 using Gem2Go.Api.TalberexMobileApi;
 using zentero.data;
 using zentero.data.sql;
-using SkiaSharp;
 using Syncfusion.XForms.Shimmer;
 using Xamarin.Essentials;
 using Xamarin.Forms;

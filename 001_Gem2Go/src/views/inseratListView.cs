@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
 using SkiaSharp.Views.Forms;
-using SkiaSharp;
 using zentero.data.json;
 using Syncfusion.XForms.ComboBox;
 

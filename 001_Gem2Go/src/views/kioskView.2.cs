@@ -1,7 +1,6 @@
 using FFImageLoading.Forms;
 using Newtonsoft.Json;
 using zentero.data.json;
-using SkiaSharp;
 using SkiaSharp.Views.Forms;
 using Syncfusion.SfImageEditor.XForms;
 using Syncfusion.XForms.ComboBox;

@@ -1,6 +1,5 @@
 using Gem2Go.Contracts;
 using Gem2Go.Contracts.Data;
-using SkiaSharp;
 using MvvmHelpers;
 using System;
 using System.Linq;

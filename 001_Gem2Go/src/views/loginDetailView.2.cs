@@ -5,7 +5,6 @@ using Gem2Go.Contracts.Utilities;
 using Gem2Go.Contracts.Views;
 using MvvmHelpers;
 using Plugin.NFC;
-using SkiaSharp;
 using SkiaSharp.Views.Forms;
 using System.Net.Http;
 using XF.Material.Forms.UI;

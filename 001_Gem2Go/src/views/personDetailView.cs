@@ -11,7 +11,6 @@
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using SkiaSharp;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -14,7 +14,6 @@ using zentero.data.json;
 using static zentero.data.Logger;
 using zentero.data.sql;
 using MvvmHelpers;
-using SkiaSharp;
 using Syncfusion.SfCalendar.XForms;
 using Syncfusion.XForms.ComboBox;
 using Syncfusion.XForms.TextInputLayout;

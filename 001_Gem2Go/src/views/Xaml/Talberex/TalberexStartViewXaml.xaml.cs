@@ -14,7 +14,6 @@ using MvvmHelpers;
 
 using Plugin.NFC;
 
-using SkiaSharp;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
