@@ -79,7 +79,7 @@ namespace AT.Teltevia.Sdk.Bluetooth {
 				id_didConnect_Lat_teltevia_sdk_bluetooth_BCVendingMachine_Ljava_lang_Exception_ = JNIEnv.GetMethodID (class_ref, "didConnect", "(Lat/teltevia/sdk/bluetooth/BCVendingMachine;Ljava/lang/Exception;)V");
 			JValue* __args = stackalloc JValue [2];
 			__args [0] = new JValue (p0 == null ? IntPtr.Zero : ((global::Java.Lang.Object) p0).Handle);
-			__args [1] = new JValue (p1 == null ? IntPtr.Zero : ((global::Java.Lang.Object) p1).Handle);
+			__args [1] = new JValue (p1 == null ? IntPtr.Zero : ((global::Java.Lang.Throwable) p1).Handle);
 			JNIEnv.CallVoidMethod (Handle, id_didConnect_Lat_teltevia_sdk_bluetooth_BCVendingMachine_Ljava_lang_Exception_, __args);
 		}
 
@@ -108,7 +108,7 @@ namespace AT.Teltevia.Sdk.Bluetooth {
 				id_didDisconnect_Lat_teltevia_sdk_bluetooth_BCVendingMachine_Ljava_lang_Exception_ = JNIEnv.GetMethodID (class_ref, "didDisconnect", "(Lat/teltevia/sdk/bluetooth/BCVendingMachine;Ljava/lang/Exception;)V");
 			JValue* __args = stackalloc JValue [2];
 			__args [0] = new JValue (p0 == null ? IntPtr.Zero : ((global::Java.Lang.Object) p0).Handle);
-			__args [1] = new JValue (p1 == null ? IntPtr.Zero : ((global::Java.Lang.Object) p1).Handle);
+			__args [1] = new JValue (p1 == null ? IntPtr.Zero : ((global::Java.Lang.Throwable) p1).Handle);
 			JNIEnv.CallVoidMethod (Handle, id_didDisconnect_Lat_teltevia_sdk_bluetooth_BCVendingMachine_Ljava_lang_Exception_, __args);
 		}
 

@@ -238,19 +238,19 @@ namespace AT.Teltevia.Sdk.UI
         [global::Android.Runtime.Register("at/teltevia/sdk/ui/TelteViaNumberPad$BCNumberPadCallback", "", "AT.Teltevia.Sdk.UI.TelteViaNumberPad/IBCNumberPadCallbackInvoker")]
         public interface IBCNumberPadCallback : global::Android.Runtime.IJavaObject, global::System.IDisposable, IJavaPeerable
         {
-            [global::Android.Runtime.Register("onEnteredPin", "([B)V", "GetOnEnteredPin_arrayBHandler:AT.Teltevia.Sdk.UI.TelteViaNumberPad/IBCNumberPadCallbackInvoker, FENNOFEN")]
+            [global::Android.Runtime.Register("onEnteredPin", "([B)V", "GetOnEnteredPin_arrayBHandler:AT.Teltevia.Sdk.UI.TelteViaNumberPad/IBCNumberPadCallbackInvoker, BCUI")]
             void OnEnteredPin(byte[] p0);
 
-            [global::Android.Runtime.Register("onFingerprintClicked", "()V", "GetOnFingerprintClickedHandler:AT.Teltevia.Sdk.UI.TelteViaNumberPad/IBCNumberPadCallbackInvoker, FENNOFEN")]
+            [global::Android.Runtime.Register("onFingerprintClicked", "()V", "GetOnFingerprintClickedHandler:AT.Teltevia.Sdk.UI.TelteViaNumberPad/IBCNumberPadCallbackInvoker, BCUI")]
             void OnFingerprintClicked();
 
-            [global::Android.Runtime.Register("onSetupPin", "([B)V", "GetOnSetupPin_arrayBHandler:AT.Teltevia.Sdk.UI.TelteViaNumberPad/IBCNumberPadCallbackInvoker, FENNOFEN")]
+            [global::Android.Runtime.Register("onSetupPin", "([B)V", "GetOnSetupPin_arrayBHandler:AT.Teltevia.Sdk.UI.TelteViaNumberPad/IBCNumberPadCallbackInvoker, BCUI")]
             void OnSetupPin(byte[] p0);
 
-            [global::Android.Runtime.Register("onShowTermsClicked", "()V", "GetOnShowTermsClickedHandler:AT.Teltevia.Sdk.UI.TelteViaNumberPad/IBCNumberPadCallbackInvoker, FENNOFEN")]
+            [global::Android.Runtime.Register("onShowTermsClicked", "()V", "GetOnShowTermsClickedHandler:AT.Teltevia.Sdk.UI.TelteViaNumberPad/IBCNumberPadCallbackInvoker, BCUI")]
             void OnShowTermsClicked();
 
-            [global::Android.Runtime.Register("showUrl", "(Ljava/lang/String;)V", "GetShowUrl_Ljava_lang_String_Handler:AT.Teltevia.Sdk.UI.TelteViaNumberPad/IBCNumberPadCallbackInvoker, FENNOFEN")]
+            [global::Android.Runtime.Register("showUrl", "(Ljava/lang/String;)V", "GetShowUrl_Ljava_lang_String_Handler:AT.Teltevia.Sdk.UI.TelteViaNumberPad/IBCNumberPadCallbackInvoker, BCUI")]
             void ShowUrl(string p0);
         }
 

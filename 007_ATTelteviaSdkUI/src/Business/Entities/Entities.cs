@@ -4,10 +4,10 @@ using Android.Runtime;
 using Java.Interop;
 namespace AT.Teltevia.Sdk.UI.Business.Entities
 {
-	// Metadata.xml XPath class reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfigOptionals']"
-	[global::Android.Runtime.Register("at/teltevia/sdk/ui/business/entities/FENNOFENConfigOptionals", DoNotGenerateAcw=true)]
-	public abstract class FENNOFENConfigOptionals : global::Java.Lang.Object {
-		static readonly JniPeerMembers _members = new XAPeerMembers ("at/teltevia/sdk/ui/business/entities/FENNOFENConfigOptionals", typeof (FENNOFENConfigOptionals));
+	// Metadata.xml XPath class reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfigOptionals']"
+	[global::Android.Runtime.Register("at/teltevia/sdk/ui/business/entities/BCUIConfigOptionals", DoNotGenerateAcw=true)]
+	public abstract class BCUIConfigOptionals : global::Java.Lang.Object {
+		static readonly JniPeerMembers _members = new XAPeerMembers ("at/teltevia/sdk/ui/business/entities/BCUIConfigOptionals", typeof (BCUIConfigOptionals));
 
 		internal static new IntPtr class_ref {
 			get {
@@ -27,13 +27,13 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
 			get { return _members.ManagedPeerType; }
 		}
 
-		protected FENNOFENConfigOptionals (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		protected BCUIConfigOptionals (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
 
-		// Metadata.xml XPath constructor reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfigOptionals']/constructor[@name='FENNOFENConfigOptionals' and count(parameter)=0]"
+		// Metadata.xml XPath constructor reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfigOptionals']/constructor[@name='BCUIConfigOptionals' and count(parameter)=0]"
 		[Register (".ctor", "()V", "")]
-		public unsafe FENNOFENConfigOptionals () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe BCUIConfigOptionals () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			if (((global::Java.Interop.IJavaPeerable) this).Handle != IntPtr.Zero)
 				return;
@@ -55,12 +55,12 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
 
 		static IntPtr n_CardsTopPadding (IntPtr jnienv, IntPtr native__this)
 		{
-			global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENConfigOptionals __this = global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENConfigOptionals> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIConfigOptionals __this = global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIConfigOptionals> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.CardsTopPadding ());
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfigOptionals']/method[@name='cardsTopPadding' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfigOptionals']/method[@name='cardsTopPadding' and count(parameter)=0]"
 		[Register ("cardsTopPadding", "()Ljava/lang/Integer;", "GetCardsTopPaddingHandler")]
 		public virtual unsafe global::Java.Lang.Integer? CardsTopPadding ()
 		{
@@ -80,12 +80,12 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
 
 		static IntPtr n_LocationData (IntPtr jnienv, IntPtr native__this)
 		{
-			global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENConfigOptionals __this = global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENConfigOptionals> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIConfigOptionals __this = global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIConfigOptionals> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.LocationData ());
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfigOptionals']/method[@name='locationData' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfigOptionals']/method[@name='locationData' and count(parameter)=0]"
 		[Register ("locationData", "()Landroid/location/Location;", "GetLocationDataHandler")]
 		public virtual unsafe global::Android.Locations.Location? LocationData ()
 		{
@@ -105,12 +105,12 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
 
 		static bool n_OverrideLocationData (IntPtr jnienv, IntPtr native__this)
 		{
-			global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENConfigOptionals __this = global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENConfigOptionals> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIConfigOptionals __this = global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIConfigOptionals> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return __this.OverrideLocationData ();
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfigOptionals']/method[@name='overrideLocationData' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfigOptionals']/method[@name='overrideLocationData' and count(parameter)=0]"
 		[Register ("overrideLocationData", "()Z", "GetOverrideLocationDataHandler")]
 		public virtual unsafe bool OverrideLocationData ()
 		{
@@ -130,12 +130,12 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
 
 		static IntPtr n_TopBackgroundColor (IntPtr jnienv, IntPtr native__this)
 		{
-			global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENConfigOptionals __this = global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENConfigOptionals> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIConfigOptionals __this = global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIConfigOptionals> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.TopBackgroundColor ());
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfigOptionals']/method[@name='topBackgroundColor' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfigOptionals']/method[@name='topBackgroundColor' and count(parameter)=0]"
 		[Register ("topBackgroundColor", "()Ljava/lang/Integer;", "GetTopBackgroundColorHandler")]
 		public virtual unsafe global::Java.Lang.Integer? TopBackgroundColor ()
 		{
@@ -155,12 +155,12 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
 
 		static bool n_UserNotificationGranted (IntPtr jnienv, IntPtr native__this)
 		{
-			global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENConfigOptionals __this = global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENConfigOptionals> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIConfigOptionals __this = global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIConfigOptionals> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return __this.UserNotificationGranted ();
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfigOptionals']/method[@name='userNotificationGranted' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfigOptionals']/method[@name='userNotificationGranted' and count(parameter)=0]"
 		[Register ("userNotificationGranted", "()Z", "GetUserNotificationGrantedHandler")]
 		public virtual unsafe bool UserNotificationGranted ()
 		{
@@ -170,53 +170,53 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
 		}
 	}
 
-	[global::Android.Runtime.Register ("at/teltevia/sdk/ui/business/entities/FENNOFENConfigOptionals", DoNotGenerateAcw=true)]
-	internal class FENNOFENConfigOptionalsInvoker : FENNOFENConfigOptionals {
-		public FENNOFENConfigOptionalsInvoker (IntPtr handle, JniHandleOwnership transfer) : base (handle, transfer)
+	[global::Android.Runtime.Register ("at/teltevia/sdk/ui/business/entities/BCUIConfigOptionals", DoNotGenerateAcw=true)]
+	internal class BCUIConfigOptionalsInvoker : BCUIConfigOptionals {
+		public BCUIConfigOptionalsInvoker (IntPtr handle, JniHandleOwnership transfer) : base (handle, transfer)
 		{
 		}
 
 		public override global::Java.Interop.JniPeerMembers JniPeerMembers => _members;
 
-		static readonly JniPeerMembers _members = new XAPeerMembers ("at/teltevia/sdk/ui/business/entities/FENNOFENConfigOptionals", typeof (FENNOFENConfigOptionalsInvoker));
+		static readonly JniPeerMembers _members = new XAPeerMembers ("at/teltevia/sdk/ui/business/entities/BCUIConfigOptionals", typeof (BCUIConfigOptionalsInvoker));
 
 		protected override global::System.Type ThresholdType => _members.ManagedPeerType;
 
 	}
-	// Metadata.xml XPath class reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENEnvironment']"
-	[global::Android.Runtime.Register ("at/teltevia/sdk/ui/business/entities/FENNOFENEnvironment", DoNotGenerateAcw=true)]
-	public sealed class FENNOFENEnvironment : global::Java.Lang.Enum {
+	// Metadata.xml XPath class reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIEnvironment']"
+	[global::Android.Runtime.Register ("at/teltevia/sdk/ui/business/entities/BCUIEnvironment", DoNotGenerateAcw=true)]
+	public sealed class BCUIEnvironment : global::Java.Lang.Enum {
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENEnvironment']/field[@name='PRODUCTION']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIEnvironment']/field[@name='PRODUCTION']"
 		[Register ("PRODUCTION")]
-		public static global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENEnvironment Production {
+		public static global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIEnvironment Production {
 			get {
-				const string __id = "PRODUCTION.Lat/teltevia/sdk/ui/business/entities/FENNOFENEnvironment;";
+				const string __id = "PRODUCTION.Lat/teltevia/sdk/ui/business/entities/BCUIEnvironment;";
 				var __v = _members.StaticFields.GetObjectValue (__id);
-				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENEnvironment> (__v.Handle, JniHandleOwnership.TransferLocalRef)!;
+				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIEnvironment> (__v.Handle, JniHandleOwnership.TransferLocalRef)!;
 			}
 		}
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENEnvironment']/field[@name='SANDBOX']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIEnvironment']/field[@name='SANDBOX']"
 		[Register ("SANDBOX")]
-		public static global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENEnvironment Sandbox {
+		public static global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIEnvironment Sandbox {
 			get {
-				const string __id = "SANDBOX.Lat/teltevia/sdk/ui/business/entities/FENNOFENEnvironment;";
+				const string __id = "SANDBOX.Lat/teltevia/sdk/ui/business/entities/BCUIEnvironment;";
 				var __v = _members.StaticFields.GetObjectValue (__id);
-				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENEnvironment> (__v.Handle, JniHandleOwnership.TransferLocalRef)!;
+				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIEnvironment> (__v.Handle, JniHandleOwnership.TransferLocalRef)!;
 			}
 		}
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENEnvironment']/field[@name='STAGING']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIEnvironment']/field[@name='STAGING']"
 		[Register ("STAGING")]
-		public static global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENEnvironment Staging {
+		public static global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIEnvironment Staging {
 			get {
-				const string __id = "STAGING.Lat/teltevia/sdk/ui/business/entities/FENNOFENEnvironment;";
+				const string __id = "STAGING.Lat/teltevia/sdk/ui/business/entities/BCUIEnvironment;";
 				var __v = _members.StaticFields.GetObjectValue (__id);
-				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENEnvironment> (__v.Handle, JniHandleOwnership.TransferLocalRef)!;
+				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIEnvironment> (__v.Handle, JniHandleOwnership.TransferLocalRef)!;
 			}
 		}
-		static readonly JniPeerMembers _members = new XAPeerMembers ("at/teltevia/sdk/ui/business/entities/FENNOFENEnvironment", typeof (FENNOFENEnvironment));
+		static readonly JniPeerMembers _members = new XAPeerMembers ("at/teltevia/sdk/ui/business/entities/BCUIEnvironment", typeof (BCUIEnvironment));
 
 		internal static new IntPtr class_ref {
 			get {
@@ -236,98 +236,98 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
 			get { return _members.ManagedPeerType; }
 		}
 
-		internal FENNOFENEnvironment (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		internal BCUIEnvironment (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
-		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENEnvironment']/method[@name='valueOf' and count(parameter)=1 and parameter[1][@type='java.lang.String']]"
-		[Register ("valueOf", "(Ljava/lang/String;)Lat/teltevia/sdk/ui/business/entities/FENNOFENEnvironment;", "")]
-		public static unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENEnvironment ValueOf (string p0)
+		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIEnvironment']/method[@name='valueOf' and count(parameter)=1 and parameter[1][@type='java.lang.String']]"
+		[Register ("valueOf", "(Ljava/lang/String;)Lat/teltevia/sdk/ui/business/entities/BCUIEnvironment;", "")]
+		public static unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIEnvironment ValueOf (string p0)
 		{
 			IntPtr native_p0 = JNIEnv.NewString (p0);
 			try {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 				__args [0] = new JniArgumentValue (native_p0);
-				var __rm = _members.StaticMethods.InvokeObjectMethod ("valueOf.(Ljava/lang/String;)Lat/teltevia/sdk/ui/business/entities/FENNOFENEnvironment;", __args);
-				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENEnvironment> (__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
+				var __rm = _members.StaticMethods.InvokeObjectMethod ("valueOf.(Ljava/lang/String;)Lat/teltevia/sdk/ui/business/entities/BCUIEnvironment;", __args);
+				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIEnvironment> (__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
 			} finally {
 				JNIEnv.DeleteLocalRef (native_p0);
 			}
 		}
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENEnvironment']/method[@name='values' and count(parameter)=0]"
-		[Register ("values", "()[Lat/teltevia/sdk/ui/business/entities/FENNOFENEnvironment;", "")]
-		public static unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENEnvironment[]? Values ()
+		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIEnvironment']/method[@name='values' and count(parameter)=0]"
+		[Register ("values", "()[Lat/teltevia/sdk/ui/business/entities/BCUIEnvironment;", "")]
+		public static unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIEnvironment[]? Values ()
 		{
-			const string __id = "values.()[Lat/teltevia/sdk/ui/business/entities/FENNOFENEnvironment;";
+			const string __id = "values.()[Lat/teltevia/sdk/ui/business/entities/BCUIEnvironment;";
 			var __rm = _members.StaticMethods.InvokeObjectMethod (__id, null);
-			return (global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENEnvironment[]?) JNIEnv.GetArray (__rm.Handle, JniHandleOwnership.TransferLocalRef, typeof (global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENEnvironment));
+			return (global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIEnvironment[]?) JNIEnv.GetArray (__rm.Handle, JniHandleOwnership.TransferLocalRef, typeof (global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIEnvironment));
 		}
 
 	}
-	// Metadata.xml XPath class reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENErrorType']"
-	[global::Android.Runtime.Register ("at/teltevia/sdk/ui/business/entities/FENNOFENErrorType", DoNotGenerateAcw=true)]
-	public sealed class FENNOFENErrorType : global::Java.Lang.Enum {
+	// Metadata.xml XPath class reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIErrorType']"
+	[global::Android.Runtime.Register ("at/teltevia/sdk/ui/business/entities/BCUIErrorType", DoNotGenerateAcw=true)]
+	public sealed class BCUIErrorType : global::Java.Lang.Enum {
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENErrorType']/field[@name='BLUEBUY_CONNECTION_ISSUE']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIErrorType']/field[@name='BLUEBUY_CONNECTION_ISSUE']"
 		[Register ("BLUEBUY_CONNECTION_ISSUE")]
-		public static global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType BluebuyConnectionIssue {
+		public static global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType BluebuyConnectionIssue {
 			get {
-				const string __id = "BLUEBUY_CONNECTION_ISSUE.Lat/teltevia/sdk/ui/business/entities/FENNOFENErrorType;";
+				const string __id = "BLUEBUY_CONNECTION_ISSUE.Lat/teltevia/sdk/ui/business/entities/BCUIErrorType;";
 				var __v = _members.StaticFields.GetObjectValue (__id);
-				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType> (__v.Handle, JniHandleOwnership.TransferLocalRef)!;
+				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType> (__v.Handle, JniHandleOwnership.TransferLocalRef)!;
 			}
 		}
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENErrorType']/field[@name='BLUEBUY_NOT_SUPPORTED']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIErrorType']/field[@name='BLUEBUY_NOT_SUPPORTED']"
 		[Register ("BLUEBUY_NOT_SUPPORTED")]
-		public static global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType BluebuyNotSupported {
+		public static global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType BluebuyNotSupported {
 			get {
-				const string __id = "BLUEBUY_NOT_SUPPORTED.Lat/teltevia/sdk/ui/business/entities/FENNOFENErrorType;";
+				const string __id = "BLUEBUY_NOT_SUPPORTED.Lat/teltevia/sdk/ui/business/entities/BCUIErrorType;";
 				var __v = _members.StaticFields.GetObjectValue (__id);
-				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType> (__v.Handle, JniHandleOwnership.TransferLocalRef)!;
+				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType> (__v.Handle, JniHandleOwnership.TransferLocalRef)!;
 			}
 		}
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENErrorType']/field[@name='BLUEBUY_NO_MACHINE_FOUND']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIErrorType']/field[@name='BLUEBUY_NO_MACHINE_FOUND']"
 		[Register ("BLUEBUY_NO_MACHINE_FOUND")]
-		public static global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType BluebuyNoMachineFound {
+		public static global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType BluebuyNoMachineFound {
 			get {
-				const string __id = "BLUEBUY_NO_MACHINE_FOUND.Lat/teltevia/sdk/ui/business/entities/FENNOFENErrorType;";
+				const string __id = "BLUEBUY_NO_MACHINE_FOUND.Lat/teltevia/sdk/ui/business/entities/BCUIErrorType;";
 				var __v = _members.StaticFields.GetObjectValue (__id);
-				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType> (__v.Handle, JniHandleOwnership.TransferLocalRef)!;
+				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType> (__v.Handle, JniHandleOwnership.TransferLocalRef)!;
 			}
 		}
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENErrorType']/field[@name='MCOMMERCE_FAILED']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIErrorType']/field[@name='MCOMMERCE_FAILED']"
 		[Register ("MCOMMERCE_FAILED")]
-		public static global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType McommerceFailed {
+		public static global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType McommerceFailed {
 			get {
-				const string __id = "MCOMMERCE_FAILED.Lat/teltevia/sdk/ui/business/entities/FENNOFENErrorType;";
+				const string __id = "MCOMMERCE_FAILED.Lat/teltevia/sdk/ui/business/entities/BCUIErrorType;";
 				var __v = _members.StaticFields.GetObjectValue (__id);
-				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType> (__v.Handle, JniHandleOwnership.TransferLocalRef)!;
+				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType> (__v.Handle, JniHandleOwnership.TransferLocalRef)!;
 			}
 		}
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENErrorType']/field[@name='NO_NETWORK_NO_TOKEN']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIErrorType']/field[@name='NO_NETWORK_NO_TOKEN']"
 		[Register ("NO_NETWORK_NO_TOKEN")]
-		public static global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType NoNetworkNoToken {
+		public static global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType NoNetworkNoToken {
 			get {
-				const string __id = "NO_NETWORK_NO_TOKEN.Lat/teltevia/sdk/ui/business/entities/FENNOFENErrorType;";
+				const string __id = "NO_NETWORK_NO_TOKEN.Lat/teltevia/sdk/ui/business/entities/BCUIErrorType;";
 				var __v = _members.StaticFields.GetObjectValue (__id);
-				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType> (__v.Handle, JniHandleOwnership.TransferLocalRef)!;
+				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType> (__v.Handle, JniHandleOwnership.TransferLocalRef)!;
 			}
 		}
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENErrorType']/field[@name='TOKEN_VALIDITY_EXPIRED']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIErrorType']/field[@name='TOKEN_VALIDITY_EXPIRED']"
 		[Register ("TOKEN_VALIDITY_EXPIRED")]
-		public static global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType TokenValidityExpired {
+		public static global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType TokenValidityExpired {
 			get {
-				const string __id = "TOKEN_VALIDITY_EXPIRED.Lat/teltevia/sdk/ui/business/entities/FENNOFENErrorType;";
+				const string __id = "TOKEN_VALIDITY_EXPIRED.Lat/teltevia/sdk/ui/business/entities/BCUIErrorType;";
 				var __v = _members.StaticFields.GetObjectValue (__id);
-				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType> (__v.Handle, JniHandleOwnership.TransferLocalRef)!;
+				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType> (__v.Handle, JniHandleOwnership.TransferLocalRef)!;
 			}
 		}
-		static readonly JniPeerMembers _members = new XAPeerMembers ("at/teltevia/sdk/ui/business/entities/FENNOFENErrorType", typeof (FENNOFENErrorType));
+		static readonly JniPeerMembers _members = new XAPeerMembers ("at/teltevia/sdk/ui/business/entities/BCUIErrorType", typeof (BCUIErrorType));
 
 		internal static new IntPtr class_ref {
 			get {
@@ -347,31 +347,31 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
 			get { return _members.ManagedPeerType; }
 		}
 
-		internal FENNOFENErrorType (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		internal BCUIErrorType (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
-		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENErrorType']/method[@name='valueOf' and count(parameter)=1 and parameter[1][@type='java.lang.String']]"
-		[Register ("valueOf", "(Ljava/lang/String;)Lat/teltevia/sdk/ui/business/entities/FENNOFENErrorType;", "")]
-		public static unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType ValueOf (string p0)
+		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIErrorType']/method[@name='valueOf' and count(parameter)=1 and parameter[1][@type='java.lang.String']]"
+		[Register ("valueOf", "(Ljava/lang/String;)Lat/teltevia/sdk/ui/business/entities/BCUIErrorType;", "")]
+		public static unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType ValueOf (string p0)
 		{
 			IntPtr native_p0 = JNIEnv.NewString (p0);
 			try {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 				__args [0] = new JniArgumentValue (native_p0);
-				var __rm = _members.StaticMethods.InvokeObjectMethod ("valueOf.(Ljava/lang/String;)Lat/teltevia/sdk/ui/business/entities/FENNOFENErrorType;", __args);
-				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType> (__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
+				var __rm = _members.StaticMethods.InvokeObjectMethod ("valueOf.(Ljava/lang/String;)Lat/teltevia/sdk/ui/business/entities/BCUIErrorType;", __args);
+				return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType> (__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
 			} finally {
 				JNIEnv.DeleteLocalRef (native_p0);
 			}
 		}
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENErrorType']/method[@name='values' and count(parameter)=0]"
-		[Register ("values", "()[Lat/teltevia/sdk/ui/business/entities/FENNOFENErrorType;", "")]
-		public static unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType[]? Values ()
+		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIErrorType']/method[@name='values' and count(parameter)=0]"
+		[Register ("values", "()[Lat/teltevia/sdk/ui/business/entities/BCUIErrorType;", "")]
+		public static unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType[]? Values ()
 		{
-			const string __id = "values.()[Lat/teltevia/sdk/ui/business/entities/FENNOFENErrorType;";
+			const string __id = "values.()[Lat/teltevia/sdk/ui/business/entities/BCUIErrorType;";
 			var __rm = _members.StaticMethods.InvokeObjectMethod (__id, null);
-			return (global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType[]?) JNIEnv.GetArray (__rm.Handle, JniHandleOwnership.TransferLocalRef, typeof (global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType));
+			return (global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType[]?) JNIEnv.GetArray (__rm.Handle, JniHandleOwnership.TransferLocalRef, typeof (global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType));
 		}
 
 	}
@@ -474,10 +474,10 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
 		}
 
 	}
-	// Metadata.xml XPath class reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENLoyaltyData']"
-	[global::Android.Runtime.Register ("at/teltevia/sdk/ui/business/entities/FENNOFENLoyaltyData", DoNotGenerateAcw=true)]
-	public sealed class FENNOFENLoyaltyData : global::Java.Lang.Object {
-		static readonly JniPeerMembers _members = new XAPeerMembers ("at/teltevia/sdk/ui/business/entities/FENNOFENLoyaltyData", typeof (FENNOFENLoyaltyData));
+	// Metadata.xml XPath class reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUILoyaltyData']"
+	[global::Android.Runtime.Register ("at/teltevia/sdk/ui/business/entities/BCUILoyaltyData", DoNotGenerateAcw=true)]
+	public sealed class BCUILoyaltyData : global::Java.Lang.Object {
+		static readonly JniPeerMembers _members = new XAPeerMembers ("at/teltevia/sdk/ui/business/entities/BCUILoyaltyData", typeof (BCUILoyaltyData));
 
 		internal static new IntPtr class_ref {
 			get {
@@ -497,13 +497,13 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
 			get { return _members.ManagedPeerType; }
 		}
 
-		internal FENNOFENLoyaltyData (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		internal BCUILoyaltyData (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
 
-		// Metadata.xml XPath constructor reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENLoyaltyData']/constructor[@name='FENNOFENLoyaltyData' and count(parameter)=0]"
+		// Metadata.xml XPath constructor reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUILoyaltyData']/constructor[@name='BCUILoyaltyData' and count(parameter)=0]"
 		[Register (".ctor", "()V", "")]
-		public unsafe FENNOFENLoyaltyData () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe BCUILoyaltyData () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			if (((global::Java.Interop.IJavaPeerable) this).Handle != IntPtr.Zero)
 				return;
@@ -514,7 +514,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
 			_members.InstanceMethods.FinishCreateInstance (__id, this, null);
 		}
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENLoyaltyData']/method[@name='addLoyaltyData' and count(parameter)=2 and parameter[1][@type='java.lang.String'] and parameter[2][@type='java.lang.String']]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUILoyaltyData']/method[@name='addLoyaltyData' and count(parameter)=2 and parameter[1][@type='java.lang.String'] and parameter[2][@type='java.lang.String']]"
 		[Register ("addLoyaltyData", "(Ljava/lang/String;Ljava/lang/String;)V", "")]
 		public unsafe void AddLoyaltyData (string? loyaltyIdentifier, string? value)
 		{
@@ -532,7 +532,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
 			}
 		}
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENLoyaltyData']/method[@name='clearData' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUILoyaltyData']/method[@name='clearData' and count(parameter)=0]"
 		[Register ("clearData", "()V", "")]
 		public unsafe void ClearData ()
 		{

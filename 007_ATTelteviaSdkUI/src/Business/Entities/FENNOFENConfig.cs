@@ -4,11 +4,11 @@ using System;
 
 namespace AT.Teltevia.Sdk.UI.Business.Entities
 {
-    // Metadata.xml XPath class reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfig']"
-    [global::Android.Runtime.Register("at/teltevia/sdk/ui/business/entities/FENNOFENConfig", DoNotGenerateAcw = true)]
-    public sealed class FENNOFENConfig : global::Java.Lang.Object
+    // Metadata.xml XPath class reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfig']"
+    [global::Android.Runtime.Register("at/teltevia/sdk/ui/business/entities/BCUIConfig", DoNotGenerateAcw = true)]
+    public sealed class BCUIConfig : global::Java.Lang.Object
     {
-        static readonly JniPeerMembers _members = new XAPeerMembers ("at/teltevia/sdk/ui/business/entities/FENNOFENConfig", typeof (FENNOFENConfig));
+        static readonly JniPeerMembers _members = new XAPeerMembers ("at/teltevia/sdk/ui/business/entities/BCUIConfig", typeof (BCUIConfig));
 
         internal static new IntPtr class_ref {
             get {
@@ -28,7 +28,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             get { return _members.ManagedPeerType; }
         }
 
-        internal FENNOFENConfig (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
+        internal BCUIConfig (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
 
         public unsafe string AppScheme {
             [global::Android.Runtime.Register ("getAppScheme", "()Ljava/lang/String;", "")]
@@ -49,29 +49,29 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
         }
 
         public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIMainFragmentCardMenu? CardMenuCallback {
-            [global::Android.Runtime.Register ("getCardMenuCallback", "()Lat/teltevia/sdk/ui/business/entities/FENNOFENMainFragmentCardMenu;", "")]
+            [global::Android.Runtime.Register ("getCardMenuCallback", "()Lat/teltevia/sdk/ui/business/entities/BCUIMainFragmentCardMenu;", "")]
             get {
-                const string __id = "getCardMenuCallback.()Lat/teltevia/sdk/ui/business/entities/FENNOFENMainFragmentCardMenu;";
+                const string __id = "getCardMenuCallback.()Lat/teltevia/sdk/ui/business/entities/BCUIMainFragmentCardMenu;";
                 var __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod (__id, this, null);
                 return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIMainFragmentCardMenu> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
             }
         }
 
         public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIMainFragmentCardMenuCustomItems? CustomCardMenuItems {
-            [global::Android.Runtime.Register ("getCustomCardMenuItems", "()Lat/teltevia/sdk/ui/business/entities/FENNOFENMainFragmentCardMenuCustomItems;", "")]
+            [global::Android.Runtime.Register ("getCustomCardMenuItems", "()Lat/teltevia/sdk/ui/business/entities/BCUIMainFragmentCardMenuCustomItems;", "")]
             get {
-                const string __id = "getCustomCardMenuItems.()Lat/teltevia/sdk/ui/business/entities/FENNOFENMainFragmentCardMenuCustomItems;";
+                const string __id = "getCustomCardMenuItems.()Lat/teltevia/sdk/ui/business/entities/BCUIMainFragmentCardMenuCustomItems;";
                 var __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod (__id, this, null);
                 return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIMainFragmentCardMenuCustomItems> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
             }
         }
 
-        public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENEnvironment Environment {
-            [global::Android.Runtime.Register ("getEnvironment", "()Lat/teltevia/sdk/ui/business/entities/FENNOFENEnvironment;", "")]
+        public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIEnvironment Environment {
+            [global::Android.Runtime.Register ("getEnvironment", "()Lat/teltevia/sdk/ui/business/entities/BCUIEnvironment;", "")]
             get {
-                const string __id = "getEnvironment.()Lat/teltevia/sdk/ui/business/entities/FENNOFENEnvironment;";
+                const string __id = "getEnvironment.()Lat/teltevia/sdk/ui/business/entities/BCUIEnvironment;";
                 var __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod (__id, this, null);
-                return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENEnvironment> (__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
+                return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIEnvironment> (__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
             }
         }
 
@@ -93,12 +93,12 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             }
         }
 
-        public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENConfigOptionals Optionals {
-            [global::Android.Runtime.Register ("getOptionals", "()Lat/teltevia/sdk/ui/business/entities/FENNOFENConfigOptionals;", "")]
+        public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIConfigOptionals Optionals {
+            [global::Android.Runtime.Register ("getOptionals", "()Lat/teltevia/sdk/ui/business/entities/BCUIConfigOptionals;", "")]
             get {
-                const string __id = "getOptionals.()Lat/teltevia/sdk/ui/business/entities/FENNOFENConfigOptionals;";
+                const string __id = "getOptionals.()Lat/teltevia/sdk/ui/business/entities/BCUIConfigOptionals;";
                 var __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod (__id, this, null);
-                return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENConfigOptionals> (__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
+                return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIConfigOptionals> (__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
             }
         }
 
@@ -138,9 +138,9 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             }
         }
 
-        // Metadata.xml XPath constructor reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfig']/constructor[@name='FENNOFENConfig' and count(parameter)=12 and parameter[1][@type='java.lang.String'] and parameter[2][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentCallback'] and parameter[3][@type='java.lang.String'] and parameter[4][@type='at.teltevia.sdk.ui.business.entities.FENNOFENEnvironment'] and parameter[5][@type='java.lang.String'] and parameter[6][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentPaymentCallback'] and parameter[7][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentExtendedCallback'] and parameter[8][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentExtendedWebViewCallback'] and parameter[9][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentStateCallback'] and parameter[10][@type='at.teltevia.sdk.ui.business.entities.FENNOFENConfigOptionals'] and parameter[11][@type='at.teltevia.sdk.ui.business.entities.FENNOFENMainFragmentCardMenu'] and parameter[12][@type='at.teltevia.sdk.ui.business.entities.FENNOFENMainFragmentCardMenuCustomItems']]"
-        [Register (".ctor", "(Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentCallback;Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/FENNOFENEnvironment;Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentPaymentCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentExtendedCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentExtendedWebViewCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentStateCallback;Lat/teltevia/sdk/ui/business/entities/FENNOFENConfigOptionals;Lat/teltevia/sdk/ui/business/entities/FENNOFENMainFragmentCardMenu;Lat/teltevia/sdk/ui/business/entities/FENNOFENMainFragmentCardMenuCustomItems;)V", "")]
-        public unsafe FENNOFENConfig (string appScheme, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallback callback, string sdkHost, global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENEnvironment environment, string urlScheme, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentPaymentCallback paymentCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentExtendedCallback extendedCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentExtendedWebViewCallback extendedWebViewCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentStateCallback stateCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENConfigOptionals optionals, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIMainFragmentCardMenu cardMenuCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIMainFragmentCardMenuCustomItems customCardMenuItems) : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+        // Metadata.xml XPath constructor reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfig']/constructor[@name='BCUIConfig' and count(parameter)=12 and parameter[1][@type='java.lang.String'] and parameter[2][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentCallback'] and parameter[3][@type='java.lang.String'] and parameter[4][@type='at.teltevia.sdk.ui.business.entities.BCUIEnvironment'] and parameter[5][@type='java.lang.String'] and parameter[6][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentPaymentCallback'] and parameter[7][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentExtendedCallback'] and parameter[8][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentExtendedWebViewCallback'] and parameter[9][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentStateCallback'] and parameter[10][@type='at.teltevia.sdk.ui.business.entities.BCUIConfigOptionals'] and parameter[11][@type='at.teltevia.sdk.ui.business.entities.BCUIMainFragmentCardMenu'] and parameter[12][@type='at.teltevia.sdk.ui.business.entities.BCUIMainFragmentCardMenuCustomItems']]"
+        [Register (".ctor", "(Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentCallback;Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIEnvironment;Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentPaymentCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentExtendedCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentExtendedWebViewCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentStateCallback;Lat/teltevia/sdk/ui/business/entities/BCUIConfigOptionals;Lat/teltevia/sdk/ui/business/entities/BCUIMainFragmentCardMenu;Lat/teltevia/sdk/ui/business/entities/BCUIMainFragmentCardMenuCustomItems;)V", "")]
+        public unsafe BCUIConfig (string appScheme, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallback callback, string sdkHost, global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIEnvironment environment, string urlScheme, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentPaymentCallback paymentCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentExtendedCallback extendedCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentExtendedWebViewCallback extendedWebViewCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentStateCallback stateCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIConfigOptionals optionals, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIMainFragmentCardMenu cardMenuCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIMainFragmentCardMenuCustomItems customCardMenuItems) : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
         {
             if (((global::Java.Lang.Object) this).Handle != IntPtr.Zero)
                 return;
@@ -148,7 +148,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             IntPtr native_appScheme = JNIEnv.NewString (appScheme);
             IntPtr native_sdkHost = JNIEnv.NewString (sdkHost);
             IntPtr native_urlScheme = JNIEnv.NewString (urlScheme);
-            const string __id = "(Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentCallback;Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/FENNOFENEnvironment;Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentPaymentCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentExtendedCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentExtendedWebViewCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentStateCallback;Lat/teltevia/sdk/ui/business/entities/FENNOFENConfigOptionals;Lat/teltevia/sdk/ui/business/entities/FENNOFENMainFragmentCardMenu;Lat/teltevia/sdk/ui/business/entities/FENNOFENMainFragmentCardMenuCustomItems;)V";
+            const string __id = "(Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentCallback;Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIEnvironment;Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentPaymentCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentExtendedCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentExtendedWebViewCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentStateCallback;Lat/teltevia/sdk/ui/business/entities/BCUIConfigOptionals;Lat/teltevia/sdk/ui/business/entities/BCUIMainFragmentCardMenu;Lat/teltevia/sdk/ui/business/entities/BCUIMainFragmentCardMenuCustomItems;)V";
             try {
                 var __p = stackalloc JniArgumentValue [12];
                 __p [0] = new JniArgumentValue (native_appScheme);
@@ -182,7 +182,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             }
         }
 
-        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfig']/method[@name='component1' and count(parameter)=0]"
+        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfig']/method[@name='component1' and count(parameter)=0]"
         [Register ("component1", "()Ljava/lang/String;", "")]
         public unsafe string? Component1 ()
         {
@@ -191,34 +191,34 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             return JNIEnv.GetString (__rm.Handle, JniHandleOwnership.TransferLocalRef);
         }
 
-        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfig']/method[@name='component10' and count(parameter)=0]"
-        [Register ("component10", "()Lat/teltevia/sdk/ui/business/entities/FENNOFENConfigOptionals;", "")]
-        public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENConfigOptionals? Component10 ()
+        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfig']/method[@name='component10' and count(parameter)=0]"
+        [Register ("component10", "()Lat/teltevia/sdk/ui/business/entities/BCUIConfigOptionals;", "")]
+        public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIConfigOptionals? Component10 ()
         {
-            const string __id = "component10.()Lat/teltevia/sdk/ui/business/entities/FENNOFENConfigOptionals;";
+            const string __id = "component10.()Lat/teltevia/sdk/ui/business/entities/BCUIConfigOptionals;";
             var __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod (__id, this, null);
-            return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENConfigOptionals> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
+            return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIConfigOptionals> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
         }
 
-        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfig']/method[@name='component11' and count(parameter)=0]"
-        [Register ("component11", "()Lat/teltevia/sdk/ui/business/entities/FENNOFENMainFragmentCardMenu;", "")]
+        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfig']/method[@name='component11' and count(parameter)=0]"
+        [Register ("component11", "()Lat/teltevia/sdk/ui/business/entities/BCUIMainFragmentCardMenu;", "")]
         public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIMainFragmentCardMenu? Component11 ()
         {
-            const string __id = "component11.()Lat/teltevia/sdk/ui/business/entities/FENNOFENMainFragmentCardMenu;";
+            const string __id = "component11.()Lat/teltevia/sdk/ui/business/entities/BCUIMainFragmentCardMenu;";
             var __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod (__id, this, null);
             return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIMainFragmentCardMenu> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
         }
 
-        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfig']/method[@name='component12' and count(parameter)=0]"
-        [Register ("component12", "()Lat/teltevia/sdk/ui/business/entities/FENNOFENMainFragmentCardMenuCustomItems;", "")]
+        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfig']/method[@name='component12' and count(parameter)=0]"
+        [Register ("component12", "()Lat/teltevia/sdk/ui/business/entities/BCUIMainFragmentCardMenuCustomItems;", "")]
         public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIMainFragmentCardMenuCustomItems? Component12 ()
         {
-            const string __id = "component12.()Lat/teltevia/sdk/ui/business/entities/FENNOFENMainFragmentCardMenuCustomItems;";
+            const string __id = "component12.()Lat/teltevia/sdk/ui/business/entities/BCUIMainFragmentCardMenuCustomItems;";
             var __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod (__id, this, null);
             return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIMainFragmentCardMenuCustomItems> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
         }
 
-        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfig']/method[@name='component2' and count(parameter)=0]"
+        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfig']/method[@name='component2' and count(parameter)=0]"
         [Register ("component2", "()Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentCallback;", "")]
         public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallback? Component2 ()
         {
@@ -227,7 +227,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallback> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
         }
 
-        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfig']/method[@name='component3' and count(parameter)=0]"
+        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfig']/method[@name='component3' and count(parameter)=0]"
         [Register ("component3", "()Ljava/lang/String;", "")]
         public unsafe string? Component3 ()
         {
@@ -236,16 +236,16 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             return JNIEnv.GetString (__rm.Handle, JniHandleOwnership.TransferLocalRef);
         }
 
-        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfig']/method[@name='component4' and count(parameter)=0]"
-        [Register ("component4", "()Lat/teltevia/sdk/ui/business/entities/FENNOFENEnvironment;", "")]
-        public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENEnvironment? Component4 ()
+        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfig']/method[@name='component4' and count(parameter)=0]"
+        [Register ("component4", "()Lat/teltevia/sdk/ui/business/entities/BCUIEnvironment;", "")]
+        public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIEnvironment? Component4 ()
         {
-            const string __id = "component4.()Lat/teltevia/sdk/ui/business/entities/FENNOFENEnvironment;";
+            const string __id = "component4.()Lat/teltevia/sdk/ui/business/entities/BCUIEnvironment;";
             var __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod (__id, this, null);
-            return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENEnvironment> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
+            return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIEnvironment> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
         }
 
-        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfig']/method[@name='component5' and count(parameter)=0]"
+        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfig']/method[@name='component5' and count(parameter)=0]"
         [Register ("component5", "()Ljava/lang/String;", "")]
         public unsafe string? Component5 ()
         {
@@ -254,7 +254,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             return JNIEnv.GetString (__rm.Handle, JniHandleOwnership.TransferLocalRef);
         }
 
-        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfig']/method[@name='component6' and count(parameter)=0]"
+        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfig']/method[@name='component6' and count(parameter)=0]"
         [Register ("component6", "()Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentPaymentCallback;", "")]
         public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentPaymentCallback? Component6 ()
         {
@@ -263,7 +263,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentPaymentCallback> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
         }
 
-        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfig']/method[@name='component7' and count(parameter)=0]"
+        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfig']/method[@name='component7' and count(parameter)=0]"
         [Register ("component7", "()Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentExtendedCallback;", "")]
         public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentExtendedCallback? Component7 ()
         {
@@ -272,7 +272,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentExtendedCallback> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
         }
 
-        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfig']/method[@name='component8' and count(parameter)=0]"
+        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfig']/method[@name='component8' and count(parameter)=0]"
         [Register ("component8", "()Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentExtendedWebViewCallback;", "")]
         public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentExtendedWebViewCallback? Component8 ()
         {
@@ -281,7 +281,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentExtendedWebViewCallback> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
         }
 
-        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfig']/method[@name='component9' and count(parameter)=0]"
+        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfig']/method[@name='component9' and count(parameter)=0]"
         [Register ("component9", "()Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentStateCallback;", "")]
         public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentStateCallback? Component9 ()
         {
@@ -290,9 +290,9 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentStateCallback> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
         }
 
-        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENConfig']/method[@name='copy' and count(parameter)=12 and parameter[1][@type='java.lang.String'] and parameter[2][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentCallback'] and parameter[3][@type='java.lang.String'] and parameter[4][@type='at.teltevia.sdk.ui.business.entities.FENNOFENEnvironment'] and parameter[5][@type='java.lang.String'] and parameter[6][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentPaymentCallback'] and parameter[7][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentExtendedCallback'] and parameter[8][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentExtendedWebViewCallback'] and parameter[9][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentStateCallback'] and parameter[10][@type='at.teltevia.sdk.ui.business.entities.FENNOFENConfigOptionals'] and parameter[11][@type='at.teltevia.sdk.ui.business.entities.FENNOFENMainFragmentCardMenu'] and parameter[12][@type='at.teltevia.sdk.ui.business.entities.FENNOFENMainFragmentCardMenuCustomItems']]"
-        [Register ("copy", "(Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentCallback;Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/FENNOFENEnvironment;Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentPaymentCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentExtendedCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentExtendedWebViewCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentStateCallback;Lat/teltevia/sdk/ui/business/entities/FENNOFENConfigOptionals;Lat/teltevia/sdk/ui/business/entities/FENNOFENMainFragmentCardMenu;Lat/teltevia/sdk/ui/business/entities/FENNOFENMainFragmentCardMenuCustomItems;)Lat/teltevia/sdk/ui/business/entities/FENNOFENConfig;", "")]
-        public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENConfig Copy (string appScheme, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallback callback, string sdkHost, global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENEnvironment environment, string urlScheme, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentPaymentCallback paymentCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentExtendedCallback extendedCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentExtendedWebViewCallback extendedWebViewCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentStateCallback stateCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENConfigOptionals optionals, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIMainFragmentCardMenu cardMenuCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIMainFragmentCardMenuCustomItems customCardMenuItems)
+        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUIConfig']/method[@name='copy' and count(parameter)=12 and parameter[1][@type='java.lang.String'] and parameter[2][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentCallback'] and parameter[3][@type='java.lang.String'] and parameter[4][@type='at.teltevia.sdk.ui.business.entities.BCUIEnvironment'] and parameter[5][@type='java.lang.String'] and parameter[6][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentPaymentCallback'] and parameter[7][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentExtendedCallback'] and parameter[8][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentExtendedWebViewCallback'] and parameter[9][@type='at.teltevia.sdk.ui.business.entities.BCUIIMainFragmentStateCallback'] and parameter[10][@type='at.teltevia.sdk.ui.business.entities.BCUIConfigOptionals'] and parameter[11][@type='at.teltevia.sdk.ui.business.entities.BCUIMainFragmentCardMenu'] and parameter[12][@type='at.teltevia.sdk.ui.business.entities.BCUIMainFragmentCardMenuCustomItems']]"
+        [Register ("copy", "(Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentCallback;Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIEnvironment;Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentPaymentCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentExtendedCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentExtendedWebViewCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentStateCallback;Lat/teltevia/sdk/ui/business/entities/BCUIConfigOptionals;Lat/teltevia/sdk/ui/business/entities/BCUIMainFragmentCardMenu;Lat/teltevia/sdk/ui/business/entities/BCUIMainFragmentCardMenuCustomItems;)Lat/teltevia/sdk/ui/business/entities/BCUIConfig;", "")]
+        public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIConfig Copy (string appScheme, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallback callback, string sdkHost, global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIEnvironment environment, string urlScheme, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentPaymentCallback paymentCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentExtendedCallback extendedCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentExtendedWebViewCallback extendedWebViewCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentStateCallback stateCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIConfigOptionals optionals, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIMainFragmentCardMenu cardMenuCallback, global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIMainFragmentCardMenuCustomItems customCardMenuItems)
         {
             IntPtr native_appScheme = JNIEnv.NewString (appScheme);
             IntPtr native_sdkHost = JNIEnv.NewString (sdkHost);
@@ -311,8 +311,8 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
                 __args [9] = new JniArgumentValue (optionals == null ? IntPtr.Zero : ((global::Java.Lang.Object) optionals).Handle);
                 __args [10] = new JniArgumentValue (cardMenuCallback == null ? IntPtr.Zero : ((global::Java.Lang.Object) cardMenuCallback).Handle);
                 __args [11] = new JniArgumentValue (customCardMenuItems == null ? IntPtr.Zero : ((global::Java.Lang.Object) customCardMenuItems).Handle);
-                var __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod ("copy.(Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentCallback;Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/FENNOFENEnvironment;Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentPaymentCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentExtendedCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentExtendedWebViewCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentStateCallback;Lat/teltevia/sdk/ui/business/entities/FENNOFENConfigOptionals;Lat/teltevia/sdk/ui/business/entities/FENNOFENMainFragmentCardMenu;Lat/teltevia/sdk/ui/business/entities/FENNOFENMainFragmentCardMenuCustomItems;)Lat/teltevia/sdk/ui/business/entities/FENNOFENConfig;", this, __args);
-                return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENConfig> (__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
+                var __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod ("copy.(Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentCallback;Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIEnvironment;Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentPaymentCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentExtendedCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentExtendedWebViewCallback;Lat/teltevia/sdk/ui/business/entities/BCUIIMainFragmentStateCallback;Lat/teltevia/sdk/ui/business/entities/BCUIConfigOptionals;Lat/teltevia/sdk/ui/business/entities/BCUIMainFragmentCardMenu;Lat/teltevia/sdk/ui/business/entities/BCUIMainFragmentCardMenuCustomItems;)Lat/teltevia/sdk/ui/business/entities/BCUIConfig;", this, __args);
+                return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIConfig> (__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
             } finally {
                 JNIEnv.DeleteLocalRef (native_appScheme);
                 JNIEnv.DeleteLocalRef (native_sdkHost);

@@ -5,10 +5,10 @@ using System;
 
 namespace AT.Teltevia.Sdk.UI.Business.Entities
 {
-    [global::Android.Runtime.Register("at/teltevia/sdk/ui/business/entities/FENNOFENNotification", DoNotGenerateAcw=true)]
-    public sealed class FENNOFENNotification : global::Java.Lang.Object
+    [global::Android.Runtime.Register("at/teltevia/sdk/ui/business/entities/BCUINotification", DoNotGenerateAcw=true)]
+    public sealed class BCUINotification : global::Java.Lang.Object
     {
-        static readonly JniPeerMembers _members = new XAPeerMembers("at/teltevia/sdk/ui/business/entities/FENNOFENNotification", typeof (FENNOFENNotification));
+        static readonly JniPeerMembers _members = new XAPeerMembers("at/teltevia/sdk/ui/business/entities/BCUINotification", typeof (BCUINotification));
 
         internal static new IntPtr class_ref {
             get {
@@ -34,12 +34,12 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             }
         }
 
-        internal FENNOFENNotification (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {
+        internal BCUINotification (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {
         }
 
-        // Metadata.xml XPath constructor reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENNotification']/constructor[@name='FENNOFENNotification' and count(parameter)=5 and parameter[1][@type='long'] and parameter[2][@type='java.lang.String'] and parameter[3][@type='java.lang.String'] and parameter[4][@type='boolean'] and parameter[5][@type='at.teltevia.sdk.token.BCNotificationType']]"
+        // Metadata.xml XPath constructor reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUINotification']/constructor[@name='BCUINotification' and count(parameter)=5 and parameter[1][@type='long'] and parameter[2][@type='java.lang.String'] and parameter[3][@type='java.lang.String'] and parameter[4][@type='boolean'] and parameter[5][@type='at.teltevia.sdk.token.BCNotificationType']]"
         [Register (".ctor", "(JLjava/lang/String;Ljava/lang/String;ZLat/teltevia/sdk/token/BCNotificationType;)V", "")]
-        public unsafe FENNOFENNotification (long identifier, string title, string message, bool isError, global::AT.Teltevia.Sdk.Token.BCNotificationType notificationType) : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+        public unsafe BCUINotification (long identifier, string title, string message, bool isError, global::AT.Teltevia.Sdk.Token.BCNotificationType notificationType) : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
         {
             const string __id = "(JLjava/lang/String;Ljava/lang/String;ZLat/teltevia/sdk/token/BCNotificationType;)V";
 
@@ -66,7 +66,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
         }
 
         public unsafe long Identifier {
-            // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENNotification']/method[@name='getIdentifier' and count(parameter)=0]"
+            // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUINotification']/method[@name='getIdentifier' and count(parameter)=0]"
             [Register ("getIdentifier", "()J", "")]
             get {
                 const string __id = "getIdentifier.()J";
@@ -77,7 +77,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
         }
 
         public unsafe bool IsError {
-            // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENNotification']/method[@name='isError' and count(parameter)=0]"
+            // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUINotification']/method[@name='isError' and count(parameter)=0]"
             [Register ("isError", "()Z", "")]
             get {
                 const string __id = "isError.()Z";
@@ -88,7 +88,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
         }
 
         public unsafe string Message {
-            // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENNotification']/method[@name='getMessage' and count(parameter)=0]"
+            // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUINotification']/method[@name='getMessage' and count(parameter)=0]"
             [Register ("getMessage", "()Ljava/lang/String;", "")]
             get {
                 const string __id = "getMessage.()Ljava/lang/String;";
@@ -99,7 +99,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
         }
 
         public unsafe global::AT.Teltevia.Sdk.Token.BCNotificationType NotificationType {
-            // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENNotification']/method[@name='getNotificationType' and count(parameter)=0]"
+            // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUINotification']/method[@name='getNotificationType' and count(parameter)=0]"
             [Register ("getNotificationType", "()Lat/teltevia/sdk/token/BCNotificationType;", "")]
             get {
                 const string __id = "getNotificationType.()Lat/teltevia/sdk/token/BCNotificationType;";
@@ -110,7 +110,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
         }
 
         public unsafe string Title {
-            // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENNotification']/method[@name='getTitle' and count(parameter)=0]"
+            // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUINotification']/method[@name='getTitle' and count(parameter)=0]"
             [Register ("getTitle", "()Ljava/lang/String;", "")]
             get {
                 const string __id = "getTitle.()Ljava/lang/String;";
@@ -120,7 +120,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             }
         }
 
-        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENNotification']/method[@name='component1' and count(parameter)=0]"
+        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUINotification']/method[@name='component1' and count(parameter)=0]"
         [Register ("component1", "()J", "")]
         public unsafe long Component1 ()
         {
@@ -130,7 +130,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             return __rm;
         }
 
-        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENNotification']/method[@name='component2' and count(parameter)=0]"
+        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUINotification']/method[@name='component2' and count(parameter)=0]"
         [Register ("component2", "()Ljava/lang/String;", "")]
         public unsafe string Component2 ()
         {
@@ -140,7 +140,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             return JNIEnv.GetString (__rm.Handle, JniHandleOwnership.TransferLocalRef);
         }
 
-        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENNotification']/method[@name='component3' and count(parameter)=0]"
+        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUINotification']/method[@name='component3' and count(parameter)=0]"
         [Register ("component3", "()Ljava/lang/String;", "")]
         public unsafe string Component3 ()
         {
@@ -150,7 +150,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             return JNIEnv.GetString (__rm.Handle, JniHandleOwnership.TransferLocalRef);
         }
 
-        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENNotification']/method[@name='component4' and count(parameter)=0]"
+        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUINotification']/method[@name='component4' and count(parameter)=0]"
         [Register ("component4", "()Z", "")]
         public unsafe bool Component4 ()
         {
@@ -160,7 +160,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             return __rm;
         }
 
-        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENNotification']/method[@name='component5' and count(parameter)=0]"
+        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUINotification']/method[@name='component5' and count(parameter)=0]"
         [Register ("component5", "()Lat/teltevia/sdk/token/BCNotificationType;", "")]
         public unsafe global::AT.Teltevia.Sdk.Token.BCNotificationType Component5 ()
         {
@@ -170,11 +170,11 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
             return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.Token.BCNotificationType> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
         }
 
-        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='FENNOFENNotification']/method[@name='copy' and count(parameter)=5 and parameter[1][@type='long'] and parameter[2][@type='java.lang.String'] and parameter[3][@type='java.lang.String'] and parameter[4][@type='boolean'] and parameter[5][@type='at.teltevia.sdk.token.BCNotificationType']]"
-        [Register ("copy", "(JLjava/lang/String;Ljava/lang/String;ZLat/teltevia/sdk/token/BCNotificationType;)Lat/teltevia/sdk/ui/business/entities/FENNOFENNotification;", "")]
-        public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENNotification Copy (long identifier, string title, string message, bool isError, global::AT.Teltevia.Sdk.Token.BCNotificationType notificationType)
+        // Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/class[@name='BCUINotification']/method[@name='copy' and count(parameter)=5 and parameter[1][@type='long'] and parameter[2][@type='java.lang.String'] and parameter[3][@type='java.lang.String'] and parameter[4][@type='boolean'] and parameter[5][@type='at.teltevia.sdk.token.BCNotificationType']]"
+        [Register ("copy", "(JLjava/lang/String;Ljava/lang/String;ZLat/teltevia/sdk/token/BCNotificationType;)Lat/teltevia/sdk/ui/business/entities/BCUINotification;", "")]
+        public unsafe global::AT.Teltevia.Sdk.UI.Business.Entities.BCUINotification Copy (long identifier, string title, string message, bool isError, global::AT.Teltevia.Sdk.Token.BCNotificationType notificationType)
         {
-            const string __id = "copy.(JLjava/lang/String;Ljava/lang/String;ZLat/teltevia/sdk/token/BCNotificationType;)Lat/teltevia/sdk/ui/business/entities/FENNOFENNotification;";
+            const string __id = "copy.(JLjava/lang/String;Ljava/lang/String;ZLat/teltevia/sdk/token/BCNotificationType;)Lat/teltevia/sdk/ui/business/entities/BCUINotification;";
 
             IntPtr native_title = JNIEnv.NewString (title);
             IntPtr native_message = JNIEnv.NewString (message);
@@ -186,7 +186,7 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
                 __args [3] = new JniArgumentValue (isError);
                 __args [4] = new JniArgumentValue (notificationType == null ? IntPtr.Zero : ((global::Java.Lang.Object) notificationType).Handle);
                 var __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod (__id, this, __args);
-                return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENNotification> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
+                return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUINotification> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
             } finally {
                 JNIEnv.DeleteLocalRef (native_title);
                 JNIEnv.DeleteLocalRef (native_message);

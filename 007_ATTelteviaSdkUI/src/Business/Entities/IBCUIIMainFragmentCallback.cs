@@ -9,32 +9,32 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities
 	public interface IBCUIIMainFragmentCallback : IJavaObject {
 		bool IsSound {
 			// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/interface[@name='BCUIIMainFragmentCallback']/method[@name='isSound' and count(parameter)=0]"
-			[Register ("isSound", "()Z", "GetIsSoundHandler:AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallbackInvoker, FENNOFEN")] get;
+			[Register ("isSound", "()Z", "GetIsSoundHandler:AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallbackInvoker, BCUI")] get;
 		}
 
 		bool IsVibration {
 			// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/interface[@name='BCUIIMainFragmentCallback']/method[@name='isVibration' and count(parameter)=0]"
-			[Register ("isVibration", "()Z", "GetIsVibrationHandler:AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallbackInvoker, FENNOFEN")] get;
+			[Register ("isVibration", "()Z", "GetIsVibrationHandler:AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallbackInvoker, BCUI")] get;
 		}
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/interface[@name='BCUIIMainFragmentCallback']/method[@name='onError' and count(parameter)=1 and parameter[1][@type='java.lang.Exception']]"
-		[Register ("onError", "(Ljava/lang/Exception;)V", "GetOnError_Ljava_lang_Exception_Handler:AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallbackInvoker, FENNOFEN")]
+		[Register ("onError", "(Ljava/lang/Exception;)V", "GetOnError_Ljava_lang_Exception_Handler:AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallbackInvoker, BCUI")]
 		void OnError (global::Java.Lang.Exception exception);
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/interface[@name='BCUIIMainFragmentCallback']/method[@name='onReceiveNotification' and count(parameter)=5 and parameter[1][@type='long'] and parameter[2][@type='java.lang.String'] and parameter[3][@type='java.lang.String'] and parameter[4][@type='boolean'] and parameter[5][@type='at.teltevia.sdk.token.BCNotificationType']]"
-		[Register ("onReceiveNotification", "(JLjava/lang/String;Ljava/lang/String;ZLat/teltevia/sdk/token/BCNotificationType;)V", "GetOnReceiveNotification_JLjava_lang_String_Ljava_lang_String_ZLat_teltevia_sdk_token_BCNotificationType_Handler:AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallbackInvoker, FENNOFEN")]
+		[Register ("onReceiveNotification", "(JLjava/lang/String;Ljava/lang/String;ZLat/teltevia/sdk/token/BCNotificationType;)V", "GetOnReceiveNotification_JLjava_lang_String_Ljava_lang_String_ZLat_teltevia_sdk_token_BCNotificationType_Handler:AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallbackInvoker, BCUI")]
 		void OnReceiveNotification (long identifier, string title, string message, bool isError, global::AT.Teltevia.Sdk.Token.BCNotificationType notificationType);
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/interface[@name='BCUIIMainFragmentCallback']/method[@name='onReset' and count(parameter)=0]"
-		[Register ("onReset", "()V", "GetOnResetHandler:AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallbackInvoker, FENNOFEN")]
+		[Register ("onReset", "()V", "GetOnResetHandler:AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallbackInvoker, BCUI")]
 		void OnReset ();
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/interface[@name='BCUIIMainFragmentCallback']/method[@name='overrideNavigation' and count(parameter)=3 and parameter[1][@type='java.lang.String'] and parameter[2][@type='at.teltevia.sdk.ui.business.entities.BCUIINavigationItem'] and parameter[3][@type='at.teltevia.sdk.ui.business.entities.BCUIINavigationItem']]"
-		[Register ("overrideNavigation", "(Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIINavigationItem;Lat/teltevia/sdk/ui/business/entities/BCUIINavigationItem;)V", "GetOverrideNavigation_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_BCUIINavigationItem_Lat_teltevia_sdk_ui_business_entities_BCUIINavigationItem_Handler:AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallbackInvoker, FENNOFEN")]
+		[Register ("overrideNavigation", "(Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIINavigationItem;Lat/teltevia/sdk/ui/business/entities/BCUIINavigationItem;)V", "GetOverrideNavigation_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_BCUIINavigationItem_Lat_teltevia_sdk_ui_business_entities_BCUIINavigationItem_Handler:AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallbackInvoker, BCUI")]
 		void OverrideNavigation (string title, global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIINavigationItem leftItem, global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIINavigationItem rightItem);
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.business.entities']/interface[@name='BCUIIMainFragmentCallback']/method[@name='resetNavigation' and count(parameter)=0]"
-		[Register ("resetNavigation", "()V", "GetResetNavigationHandler:AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallbackInvoker, FENNOFEN")]
+		[Register ("resetNavigation", "()V", "GetResetNavigationHandler:AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentCallbackInvoker, BCUI")]
 		void ResetNavigation ();
 
 	}

@@ -272,47 +272,47 @@ namespace AT.Teltevia.Sdk.UI.Business.Entities {
 	}
 
 	/// <summary>
-	/// Cached delegate for showError, which carries two strings and a FENNOFENErrorType object.
+	/// Cached delegate for showError, which carries two strings and a BCUIErrorType object.
 	/// </summary>
-	static Delegate cb_showError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_FENNOFENErrorType_;
+	static Delegate cb_showError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_BCUIErrorType_;
 #pragma warning disable 0169
-	static Delegate GetShowError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_FENNOFENErrorType_Handler ()
+	static Delegate GetShowError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_BCUIErrorType_Handler ()
 	{
-		if (cb_showError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_FENNOFENErrorType_ == null)
-			cb_showError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_FENNOFENErrorType_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr, IntPtr, IntPtr>) n_ShowError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_FENNOFENErrorType_);
-		return cb_showError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_FENNOFENErrorType_;
+		if (cb_showError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_BCUIErrorType_ == null)
+			cb_showError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_BCUIErrorType_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr, IntPtr, IntPtr>) n_ShowError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_BCUIErrorType_);
+		return cb_showError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_BCUIErrorType_;
 	}
 
 	/// <summary>
-	/// Wraps the errorType handle as its managed FENNOFENErrorType peer, alongside the two copied
+	/// Wraps the errorType handle as its managed BCUIErrorType peer, alongside the two copied
 	/// strings, before calling ShowError.
 	/// </summary>
-	static void n_ShowError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_FENNOFENErrorType_ (IntPtr jnienv, IntPtr native__this, IntPtr native_title, IntPtr native_message, IntPtr native_errorType)
+	static void n_ShowError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_BCUIErrorType_ (IntPtr jnienv, IntPtr native__this, IntPtr native_title, IntPtr native_message, IntPtr native_errorType)
 	{
 		global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentExtendedCallback __this = global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.IBCUIIMainFragmentExtendedCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 		string title = JNIEnv.GetString (native_title, JniHandleOwnership.DoNotTransfer);
 		string message = JNIEnv.GetString (native_message, JniHandleOwnership.DoNotTransfer);
-		global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType errorType = global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType> (native_errorType, JniHandleOwnership.DoNotTransfer);
+		global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType errorType = global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType> (native_errorType, JniHandleOwnership.DoNotTransfer);
 		__this.ShowError (title, message, errorType);
 	}
 #pragma warning restore 0169
 
-	IntPtr id_showError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_FENNOFENErrorType_;
+	IntPtr id_showError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_BCUIErrorType_;
 	/// <summary>
 	/// Sends title and message as new local Java strings, and errorType as its existing handle, or
 	/// as null when errorType is null.
 	/// </summary>
-	public unsafe void ShowError (string title, string message, global::AT.Teltevia.Sdk.UI.Business.Entities.FENNOFENErrorType errorType)
+	public unsafe void ShowError (string title, string message, global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIErrorType errorType)
 	{
-		if (id_showError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_FENNOFENErrorType_ == IntPtr.Zero)
-			id_showError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_FENNOFENErrorType_ = JNIEnv.GetMethodID (class_ref, "showError", "(Ljava/lang/String;Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/FENNOFENErrorType;)V");
+		if (id_showError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_BCUIErrorType_ == IntPtr.Zero)
+			id_showError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_BCUIErrorType_ = JNIEnv.GetMethodID (class_ref, "showError", "(Ljava/lang/String;Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIErrorType;)V");
 		IntPtr native_title = JNIEnv.NewString (title);
 		IntPtr native_message = JNIEnv.NewString (message);
 		JValue* __args = stackalloc JValue [3];
 		__args [0] = new JValue (native_title);
 		__args [1] = new JValue (native_message);
 		__args [2] = new JValue (errorType == null ? IntPtr.Zero : ((global::Java.Lang.Object) errorType).Handle);
-		JNIEnv.CallVoidMethod  (((global::Java.Lang.Object) this).Handle, id_showError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_FENNOFENErrorType_, __args);
+		JNIEnv.CallVoidMethod  (((global::Java.Lang.Object) this).Handle, id_showError_Ljava_lang_String_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_BCUIErrorType_, __args);
 		// Frees only the two strings made by this call; this method does not own errorType's
 		// reference.
 		JNIEnv.DeleteLocalRef (native_title);

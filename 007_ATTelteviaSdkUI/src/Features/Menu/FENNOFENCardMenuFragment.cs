@@ -4,10 +4,10 @@ using Android.Runtime;
 using Java.Interop;
 
 namespace AT.Teltevia.Sdk.UI.Features.Menu {
-	// Metadata.xml XPath class reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='FENNOFENCardMenuFragment']"
-	[Register ("at/teltevia/sdk/ui/features/menu/FENNOFENCardMenuFragment", DoNotGenerateAcw=true)]
-	public sealed class FENNOFENCardMenuFragment : global::AndroidX.Fragment.App.Fragment {
-		static readonly JniPeerMembers _members = new XAPeerMembers ("at/teltevia/sdk/ui/features/menu/FENNOFENCardMenuFragment", typeof (FENNOFENCardMenuFragment));
+	// Metadata.xml XPath class reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='BCUICardMenuFragment']"
+	[Register ("at/teltevia/sdk/ui/features/menu/BCUICardMenuFragment", DoNotGenerateAcw=true)]
+	public sealed class BCUICardMenuFragment : global::AndroidX.Fragment.App.Fragment {
+		static readonly JniPeerMembers _members = new XAPeerMembers ("at/teltevia/sdk/ui/features/menu/BCUICardMenuFragment", typeof (BCUICardMenuFragment));
 
 		internal static IntPtr class_ref {
 			get {
@@ -27,11 +27,11 @@ namespace AT.Teltevia.Sdk.UI.Features.Menu {
 			get { return _members.ManagedPeerType; }
 		}
 
-		internal FENNOFENCardMenuFragment (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
+		internal BCUICardMenuFragment (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
 
-		// Metadata.xml XPath constructor reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='FENNOFENCardMenuFragment']/constructor[@name='FENNOFENCardMenuFragment' and count(parameter)=0]"
+		// Metadata.xml XPath constructor reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='BCUICardMenuFragment']/constructor[@name='BCUICardMenuFragment' and count(parameter)=0]"
 		[Register (".ctor", "()V", "")]
-		public unsafe FENNOFENCardMenuFragment () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe BCUICardMenuFragment () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			const string __id = "()V";
 
@@ -43,7 +43,7 @@ namespace AT.Teltevia.Sdk.UI.Features.Menu {
 			_members.InstanceMethods.FinishCreateInstance (__id, this, null);
 		}
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='FENNOFENCardMenuFragment']/method[@name='navigateBack' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='BCUICardMenuFragment']/method[@name='navigateBack' and count(parameter)=0]"
 		[Register ("navigateBack", "()V", "")]
 		public unsafe void NavigateBack ()
 		{
@@ -52,7 +52,7 @@ namespace AT.Teltevia.Sdk.UI.Features.Menu {
 			_members.InstanceMethods.InvokeAbstractVoidMethod (__id, this, __args);
 		}
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='FENNOFENCardMenuFragment']/method[@name='navigateWithClose' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='BCUICardMenuFragment']/method[@name='navigateWithClose' and count(parameter)=0]"
 		[Register ("navigateWithClose", "()V", "")]
 		public unsafe void NavigateWithClose ()
 		{
@@ -61,7 +61,7 @@ namespace AT.Teltevia.Sdk.UI.Features.Menu {
 			_members.InstanceMethods.InvokeAbstractVoidMethod (__id, this, __args);
 		}
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='FENNOFENCardMenuFragment']/method[@name='notifyOverrideNavigation' and count(parameter)=3 and parameter[1][@type='java.lang.String'] and parameter[2][@type='at.teltevia.sdk.ui.business.entities.BCUIINavigationItem'] and parameter[3][@type='at.teltevia.sdk.ui.business.entities.BCUIINavigationItem']]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='BCUICardMenuFragment']/method[@name='notifyOverrideNavigation' and count(parameter)=3 and parameter[1][@type='java.lang.String'] and parameter[2][@type='at.teltevia.sdk.ui.business.entities.BCUIINavigationItem'] and parameter[3][@type='at.teltevia.sdk.ui.business.entities.BCUIINavigationItem']]"
 		[Register ("notifyOverrideNavigation", "(Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIINavigationItem;Lat/teltevia/sdk/ui/business/entities/BCUIINavigationItem;)V", "")]
 		public unsafe void NotifyOverrideNavigation (string title, global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIINavigationItem leftItem, global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIINavigationItem rightItem)
 		{
@@ -79,7 +79,7 @@ namespace AT.Teltevia.Sdk.UI.Features.Menu {
 			}
 		}
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='FENNOFENCardMenuFragment']/method[@name='notifyResetNavigation' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='BCUICardMenuFragment']/method[@name='notifyResetNavigation' and count(parameter)=0]"
 		[Register ("notifyResetNavigation", "()V", "")]
 		public unsafe void NotifyResetNavigation ()
 		{
@@ -88,7 +88,7 @@ namespace AT.Teltevia.Sdk.UI.Features.Menu {
 			_members.InstanceMethods.InvokeAbstractVoidMethod (__id, this, __args);
 		}
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='FENNOFENCardMenuFragment']/method[@name='onBackPressed' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='BCUICardMenuFragment']/method[@name='onBackPressed' and count(parameter)=0]"
 		[Register ("onBackPressed", "()Z", "")]
 		public unsafe bool OnBackPressed ()
 		{
@@ -97,7 +97,7 @@ namespace AT.Teltevia.Sdk.UI.Features.Menu {
 			return _members.InstanceMethods.InvokeNonvirtualBooleanMethod (__id, this, __args);
 		}
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='FENNOFENCardMenuFragment']/method[@name='showSubPage' and count(parameter)=1 and parameter[1][@type='androidx.fragment.app.Fragment']]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='BCUICardMenuFragment']/method[@name='showSubPage' and count(parameter)=1 and parameter[1][@type='androidx.fragment.app.Fragment']]"
 		[Register ("showSubPage", "(Landroidx/fragment/app/Fragment;)V", "")]
 		public unsafe void ShowSubPage (global::AndroidX.Fragment.App.Fragment fragment)
 		{
@@ -107,23 +107,23 @@ namespace AT.Teltevia.Sdk.UI.Features.Menu {
 			GC.KeepAlive (fragment);
 		}
 
-		// Metadata.xml XPath class reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='FENNOFENCardMenuFragment$FENNOFENCardMenuFragmentCallback']"
-		[Register ("at/teltevia/sdk/ui/features/menu/FENNOFENCardMenuFragment$FENNOFENCardMenuFragmentCallback", "", "AT.Teltevia.Sdk.UI.Features.Menu.FENNOFENCardMenuFragment/IBCUICardMenuFragmentCallbackInvoker")]
+		// Metadata.xml XPath class reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='BCUICardMenuFragment$BCUICardMenuFragmentCallback']"
+		[Register ("at/teltevia/sdk/ui/features/menu/BCUICardMenuFragment$BCUICardMenuFragmentCallback", "", "AT.Teltevia.Sdk.UI.Features.Menu.BCUICardMenuFragment/IBCUICardMenuFragmentCallbackInvoker")]
 		public interface IBCUICardMenuFragmentCallback : IJavaObject {
 
-			// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='FENNOFENCardMenuFragment$FENNOFENCardMenuFragmentCallback']/method[@name='overrideNavigation' and count(parameter)=3 and parameter[1][@type='java.lang.String'] and parameter[2][@type='at.teltevia.sdk.ui.business.entities.BCUIINavigationItem'] and parameter[3][@type='at.teltevia.sdk.ui.business.entities.BCUIINavigationItem']]"
-			[Register ("overrideNavigation", "(Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIINavigationItem;Lat/teltevia/sdk/ui/business/entities/BCUIINavigationItem;)V", "GetOverrideNavigation_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_BCUIINavigationItem_Lat_teltevia_sdk_ui_business_entities_BCUIINavigationItem_Handler:AT.Teltevia.Sdk.UI.Features.Menu.FENNOFENCardMenuFragment/IBCUICardMenuFragmentCallbackInvoker, FENNOFEN")]
+			// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='BCUICardMenuFragment$BCUICardMenuFragmentCallback']/method[@name='overrideNavigation' and count(parameter)=3 and parameter[1][@type='java.lang.String'] and parameter[2][@type='at.teltevia.sdk.ui.business.entities.BCUIINavigationItem'] and parameter[3][@type='at.teltevia.sdk.ui.business.entities.BCUIINavigationItem']]"
+			[Register ("overrideNavigation", "(Ljava/lang/String;Lat/teltevia/sdk/ui/business/entities/BCUIINavigationItem;Lat/teltevia/sdk/ui/business/entities/BCUIINavigationItem;)V", "GetOverrideNavigation_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_BCUIINavigationItem_Lat_teltevia_sdk_ui_business_entities_BCUIINavigationItem_Handler:AT.Teltevia.Sdk.UI.Features.Menu.BCUICardMenuFragment/IBCUICardMenuFragmentCallbackInvoker, BCUI")]
 			void OverrideNavigation (string title, global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIINavigationItem leftItem, global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIINavigationItem rightItem);
 
-			// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='FENNOFENCardMenuFragment$FENNOFENCardMenuFragmentCallback']/method[@name='resetNavigation' and count(parameter)=0]"
-			[Register ("resetNavigation", "()V", "GetResetNavigationHandler:AT.Teltevia.Sdk.UI.Features.Menu.FENNOFENCardMenuFragment/IBCUICardMenuFragmentCallbackInvoker, FENNOFEN")]
+			// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='BCUICardMenuFragment$BCUICardMenuFragmentCallback']/method[@name='resetNavigation' and count(parameter)=0]"
+			[Register ("resetNavigation", "()V", "GetResetNavigationHandler:AT.Teltevia.Sdk.UI.Features.Menu.BCUICardMenuFragment/IBCUICardMenuFragmentCallbackInvoker, BCUI")]
 			void ResetNavigation ();
 		}
 
-		[global::Android.Runtime.Register ("at/teltevia/sdk/ui/features/menu/FENNOFENCardMenuFragment$FENNOFENCardMenuFragmentCallback", DoNotGenerateAcw=true)]
+		[global::Android.Runtime.Register ("at/teltevia/sdk/ui/features/menu/BCUICardMenuFragment$BCUICardMenuFragmentCallback", DoNotGenerateAcw=true)]
 		internal class IBCUICardMenuFragmentCallbackInvoker : global::Java.Lang.Object, IBCUICardMenuFragmentCallback {
 
-			static readonly JniPeerMembers _members = new XAPeerMembers ("at/teltevia/sdk/ui/features/menu/FENNOFENCardMenuFragment$FENNOFENCardMenuFragmentCallback", typeof (IBCUICardMenuFragmentCallbackInvoker));
+			static readonly JniPeerMembers _members = new XAPeerMembers ("at/teltevia/sdk/ui/features/menu/BCUICardMenuFragment$BCUICardMenuFragmentCallback", typeof (IBCUICardMenuFragmentCallbackInvoker));
 
 			static IntPtr java_class_ref {
 				get { return _members.JniPeerType.PeerReference.Handle; }
@@ -144,16 +144,16 @@ namespace AT.Teltevia.Sdk.UI.Features.Menu {
 
 			public static new IBCUICardMenuFragmentCallback GetObject (IntPtr handle, JniHandleOwnership transfer)
 			{
-				return global::Java.Lang.Object.GetObject<AT.Teltevia.Sdk.UI.Features.Menu.FENNOFENCardMenuFragment.IBCUICardMenuFragmentCallback> (handle, transfer);
+				return global::Java.Lang.Object.GetObject<AT.Teltevia.Sdk.UI.Features.Menu.BCUICardMenuFragment.IBCUICardMenuFragmentCallback> (handle, transfer);
 			}
 
 			[global::System.Diagnostics.CodeAnalysis.SuppressMessage ("Trimming", "IL2067:UnrecognizedReflectionPattern",
-				Justification = "Interface types are preserved in FENNOFENCardMenuFragment.IBCUICardMenuFragmentCallbackInvoker.")]
+				Justification = "Interface types are preserved in BCUICardMenuFragment.IBCUICardMenuFragmentCallbackInvoker.")]
 			static IntPtr Validate (IntPtr handle)
 			{
 				if (!JNIEnv.IsInstanceOf (handle, java_class_ref))
 					throw new InvalidCastException (string.Format ("Unable to convert instance of type '{0}' to type '{1}'.",
-								JNIEnv.GetClassNameFromInstance (handle), "at.teltevia.sdk.ui.features.menu.FENNOFENCardMenuFragment.FENNOFENCardMenuFragmentCallback"));
+								JNIEnv.GetClassNameFromInstance (handle), "at.teltevia.sdk.ui.features.menu.BCUICardMenuFragment.BCUICardMenuFragmentCallback"));
 				return handle;
 			}
 
@@ -183,7 +183,7 @@ namespace AT.Teltevia.Sdk.UI.Features.Menu {
 
 			static void n_OverrideNavigation_Ljava_lang_String_Lat_teltevia_sdk_ui_business_entities_BCUIINavigationItem_Lat_teltevia_sdk_ui_business_entities_BCUIINavigationItem_ (IntPtr jnienv, IntPtr native__this, IntPtr native_title, IntPtr native_leftItem, IntPtr native_rightItem)
 			{
-				AT.Teltevia.Sdk.UI.Features.Menu.FENNOFENCardMenuFragment.IBCUICardMenuFragmentCallback __this = global::Java.Lang.Object.GetObject<AT.Teltevia.Sdk.UI.Features.Menu.FENNOFENCardMenuFragment.IBCUICardMenuFragmentCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+				AT.Teltevia.Sdk.UI.Features.Menu.BCUICardMenuFragment.IBCUICardMenuFragmentCallback __this = global::Java.Lang.Object.GetObject<AT.Teltevia.Sdk.UI.Features.Menu.BCUICardMenuFragment.IBCUICardMenuFragmentCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 				string? title = JNIEnv.GetString (native_title, JniHandleOwnership.DoNotTransfer)!;
 				global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIINavigationItem leftItem = global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIINavigationItem> (native_leftItem, JniHandleOwnership.DoNotTransfer)!;
 				global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIINavigationItem rightItem = global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Business.Entities.BCUIINavigationItem> (native_rightItem, JniHandleOwnership.DoNotTransfer)!;
@@ -216,7 +216,7 @@ namespace AT.Teltevia.Sdk.UI.Features.Menu {
 
 			static void n_ResetNavigation (IntPtr jnienv, IntPtr native__this)
 			{
-				AT.Teltevia.Sdk.UI.Features.Menu.FENNOFENCardMenuFragment.IBCUICardMenuFragmentCallback __this = global::Java.Lang.Object.GetObject<AT.Teltevia.Sdk.UI.Features.Menu.FENNOFENCardMenuFragment.IBCUICardMenuFragmentCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+				AT.Teltevia.Sdk.UI.Features.Menu.BCUICardMenuFragment.IBCUICardMenuFragmentCallback __this = global::Java.Lang.Object.GetObject<AT.Teltevia.Sdk.UI.Features.Menu.BCUICardMenuFragment.IBCUICardMenuFragmentCallback> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 				__this.ResetNavigation ();
 			}
 #pragma warning restore 0169
@@ -231,11 +231,11 @@ namespace AT.Teltevia.Sdk.UI.Features.Menu {
 
 		}
 
-		// Metadata.xml XPath class reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='FENNOFENCardMenuFragment$Companion']"
-		[Register ("at/teltevia/sdk/ui/features/menu/FENNOFENCardMenuFragment$Companion", DoNotGenerateAcw=true)]
+		// Metadata.xml XPath class reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='BCUICardMenuFragment$Companion']"
+		[Register ("at/teltevia/sdk/ui/features/menu/BCUICardMenuFragment$Companion", DoNotGenerateAcw=true)]
 		public sealed class Companion : global::Java.Lang.Object {
 
-			static readonly JniPeerMembers _members = new XAPeerMembers ("at/teltevia/sdk/ui/features/menu/FENNOFENCardMenuFragment$Companion", typeof (Companion));
+			static readonly JniPeerMembers _members = new XAPeerMembers ("at/teltevia/sdk/ui/features/menu/BCUICardMenuFragment$Companion", typeof (Companion));
 
 			internal static IntPtr class_ref {
 				get {
@@ -257,11 +257,11 @@ namespace AT.Teltevia.Sdk.UI.Features.Menu {
 
 			internal Companion (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
 
-			// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='FENNOFENCardMenuFragment$Companion']/method[@name='createInstance' and count(parameter)=3 and parameter[1][@type='at.teltevia.sdk.token.BCCardMenu'] and parameter[2][@type='java.lang.String'] and parameter[3][@type='at.teltevia.sdk.ui.features.menu.FENNOFENCardMenuFragment.FENNOFENCardMenuFragmentCallback']"
-			[Register ("createInstance", "(Lat/teltevia/sdk/token/BCCardMenu;Ljava/lang/String;Lat/teltevia/sdk/ui/features/menu/FENNOFENCardMenuFragment$FENNOFENCardMenuFragmentCallback;)Lat/teltevia/sdk/ui/features/menu/FENNOFENCardMenuFragment;", "")]
-			public unsafe global::AT.Teltevia.Sdk.UI.Features.Menu.FENNOFENCardMenuFragment CreateInstance (global::AT.Teltevia.Sdk.Token.BCCardMenu cardMenu, string cardId, global::AT.Teltevia.Sdk.UI.Features.Menu.FENNOFENCardMenuFragment.IBCUICardMenuFragmentCallback callback)
+			// Metadata.xml XPath method reference: path="/api/package[@name='at.teltevia.sdk.ui.features.menu']/class[@name='BCUICardMenuFragment$Companion']/method[@name='createInstance' and count(parameter)=3 and parameter[1][@type='at.teltevia.sdk.token.BCCardMenu'] and parameter[2][@type='java.lang.String'] and parameter[3][@type='at.teltevia.sdk.ui.features.menu.BCUICardMenuFragment.BCUICardMenuFragmentCallback']"
+			[Register ("createInstance", "(Lat/teltevia/sdk/token/BCCardMenu;Ljava/lang/String;Lat/teltevia/sdk/ui/features/menu/BCUICardMenuFragment$BCUICardMenuFragmentCallback;)Lat/teltevia/sdk/ui/features/menu/BCUICardMenuFragment;", "")]
+			public unsafe global::AT.Teltevia.Sdk.UI.Features.Menu.BCUICardMenuFragment CreateInstance (global::AT.Teltevia.Sdk.Token.BCCardMenu cardMenu, string cardId, global::AT.Teltevia.Sdk.UI.Features.Menu.BCUICardMenuFragment.IBCUICardMenuFragmentCallback callback)
 			{
-				const string __id = "createInstance.(Lat/teltevia/sdk/token/BCCardMenu;Ljava/lang/String;Lat/teltevia/sdk/ui/features/menu/FENNOFENCardMenuFragment$FENNOFENCardMenuFragmentCallback;)Lat/teltevia/sdk/ui/features/menu/FENNOFENCardMenuFragment;";
+				const string __id = "createInstance.(Lat/teltevia/sdk/token/BCCardMenu;Ljava/lang/String;Lat/teltevia/sdk/ui/features/menu/BCUICardMenuFragment$BCUICardMenuFragmentCallback;)Lat/teltevia/sdk/ui/features/menu/BCUICardMenuFragment;";
 				IntPtr native_cardId = JNIEnv.NewString (cardId);
 				try {
 					JniArgumentValue* __args = stackalloc JniArgumentValue [3];
@@ -269,7 +269,7 @@ namespace AT.Teltevia.Sdk.UI.Features.Menu {
 					__args [1] = new JniArgumentValue (native_cardId);
 					__args [2] = new JniArgumentValue (callback == null ? IntPtr.Zero : ((global::Java.Lang.Object) callback).Handle);
 					var __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod (__id, this, __args);
-					return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Features.Menu.FENNOFENCardMenuFragment> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
+					return global::Java.Lang.Object.GetObject<global::AT.Teltevia.Sdk.UI.Features.Menu.BCUICardMenuFragment> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
 				} finally {
 					JNIEnv.DeleteLocalRef (native_cardId);
 					GC.KeepAlive (cardMenu);
