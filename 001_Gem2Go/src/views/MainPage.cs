@@ -16,12 +16,12 @@ namespace Gem2Go.views
 {
 	public partial class MainPage : ContentPage
 	{
-		MainPage.MainPageViewContainer getGenericInnerContentPage(string piwikPageTrackingName, string headTitle, ViewContainer innerContent, bool ViewStackClearParents = false)
+		MainPageViewContainer getGenericInnerContentPage(string piwikPageTrackingName, string headTitle, ViewContainer innerContent, bool ViewStackClearParents = false)
 		{
-			MainPage.MainPageViewContainer result = new MainPage.MainPageViewContainer()
+			MainPageViewContainer result = new MainPageViewContainer()
 			{
-				ContentType = MainPage.MainPageViewContainer.ViewContentType.InnerLayout,
-				ParkPosition = MainPage.MainPageViewContainer.ViewParking.Right,
+				ContentType = MainPageViewContainer.ViewContentType.InnerLayout,
+				ParkPosition = MainPageViewContainer.ViewParking.Right,
 				ViewStackClearParents = ViewStackClearParents,
 				Content = new Grid() {
 					RowDefinitions = { new RowDefinition () },
@@ -97,8 +97,8 @@ namespace Gem2Go.views
 					return true;
 				}
 
-				MainPage.MainPageViewContainer vcLast = viewContainers.LastOrDefault();
-				MainPage.MainPageViewContainer vcPrev = viewContainers.Count >= 2 ? viewContainers[viewContainers.Count - 2] : null;
+				MainPageViewContainer vcLast = viewContainers.LastOrDefault();
+				MainPageViewContainer vcPrev = viewContainers.Count >= 2 ? viewContainers[viewContainers.Count - 2] : null;
 
                 if (vcLast != null && vcLast.Content != null && vcLast.Content is IGemeindeStartView && !(vcLast.Content is loginDetailView) && Tools.eWorlds != Tools.Worlds.Default)
                 {
@@ -121,11 +121,11 @@ namespace Gem2Go.views
 						App.SetScreenOrientation(false);
 				}
 				
-				if (vcPrev != null && vcPrev.ContentType ==  MainPage.MainPageViewContainer.ViewContentType.FavoritenLayout)
+				if (vcPrev != null && vcPrev.ContentType ==  MainPageViewContainer.ViewContentType.FavoritenLayout)
 				{
 					SetBackButtonAccessibility(vcPrev != null && vcPrev.Content != null && ((FavoritenView)vcPrev.Content).slSearchView != null && ((FavoritenView)vcPrev.Content).slSearchView.IsVisible);
 				}
-				else if (vcPrev != null && vcPrev.ContentType ==  MainPage.MainPageViewContainer.ViewContentType.GemeindeStart)
+				else if (vcPrev != null && vcPrev.ContentType ==  MainPageViewContainer.ViewContentType.GemeindeStart)
 				{
 					if (vcPrev != null && vcLast != null && vcLast.Content is MasterListView && ((MasterListView)vcLast.Content).IsFilterVisible())
 						SetBackButtonAccessibility(true);
@@ -134,7 +134,7 @@ namespace Gem2Go.views
 					else if (vcPrev != null && vcLast != null && vcLast.Content is textSearchListView && ((textSearchListView)vcLast.Content).IsFilterVisible())
 						SetBackButtonAccessibility(true);
 					else
-						SetBackButtonAccessibility(App.KioskGnr > 0 || (viewContainers!=null && viewContainers.Any() && viewContainers.First().ContentType == MainPage.MainPageViewContainer.ViewContentType.FavoritenLayout && Tools.eWorlds != Tools.Worlds.Default));
+						SetBackButtonAccessibility(App.KioskGnr > 0 || (viewContainers!=null && viewContainers.Any() && viewContainers.First().ContentType == MainPageViewContainer.ViewContentType.FavoritenLayout && Tools.eWorlds != Tools.Worlds.Default));
 				}
 				else if (vcPrev == null)
 					SetBackButtonAccessibility(App.KioskGnr > 0);
@@ -161,7 +161,7 @@ namespace Gem2Go.views
 					return true;
 				}
 				
-				if (settingLayout.ParkPosition == MainPage.MainPageViewContainer.ViewParking.Visible)
+				if (settingLayout.ParkPosition == MainPageViewContainer.ViewParking.Visible)
 				{
 					EnableVoiceOver();
 					isSettingsAktiv = false;
@@ -182,12 +182,12 @@ namespace Gem2Go.views
 				// move viewContainers
 				if (vcPrev != null)
 				{
-					if(vcLast != null && vcLast.ContentType == MainPage.MainPageViewContainer.ViewContentType.GemeindeStart && IsBottomSheetWorldAvailable && Tools.eWorlds == Tools.Worlds.Default && App.KioskGnr ==0)
+					if(vcLast != null && vcLast.ContentType == MainPageViewContainer.ViewContentType.GemeindeStart && IsBottomSheetWorldAvailable && Tools.eWorlds == Tools.Worlds.Default && App.KioskGnr ==0)
 						return false;
 					
 					Task<bool> taskMove = null;
 					
-					if (vcPrev.ContentType ==  MainPage.MainPageViewContainer.ViewContentType.Menu || (vcPrev.ContentType ==  MainPage.MainPageViewContainer.ViewContentType.GemeindeStart && vcLast != null &&  vcLast.ContentType !=  MainPage.MainPageViewContainer.ViewContentType.Menu)) {
+					if (vcPrev.ContentType ==  MainPageViewContainer.ViewContentType.Menu || (vcPrev.ContentType ==  MainPageViewContainer.ViewContentType.GemeindeStart && vcLast != null &&  vcLast.ContentType !=  MainPageViewContainer.ViewContentType.Menu)) {
 
 						if(App.KioskGnr <= 0 && SqlDatabase.getSetting(0,userSetting.SettingType.ShowRating,true))
 						{
@@ -203,22 +203,22 @@ namespace Gem2Go.views
 								SqlDatabase.setSetting(0,userSetting.SettingType.RatingMenuCount,++rCount);
 						}
 						
-						if (vcPrev.ContentType ==  MainPage.MainPageViewContainer.ViewContentType.Menu) {
+						if (vcPrev.ContentType ==  MainPageViewContainer.ViewContentType.Menu) {
 							SetBarButtons(null,new ViewContainer.BarButtonEventArgs(){addButton=false,barButtons= BarButtons.ButtonHome | BarButtons.ButtonNotification },IconImage.TapImageType.None);
 						}
 					}
 					
 					if (vcPrev.ContentType != vcLast.ContentType) {
-						vcPrev.viewMove (MainPage.MainPageViewContainer.ViewParking.Visible);
+						vcPrev.viewMove (MainPageViewContainer.ViewParking.Visible);
 						
-						if (vcLast.ContentType ==  MainPage.MainPageViewContainer.ViewContentType.Content && vcPrev != settingLayout) {
-							taskMove = innerLayout.viewMove (MainPage.MainPageViewContainer.ViewParking.Right);
+						if (vcLast.ContentType ==  MainPageViewContainer.ViewContentType.Content && vcPrev != settingLayout) {
+							taskMove = innerLayout.viewMove (MainPageViewContainer.ViewParking.Right);
 						} else {
-							taskMove = vcLast.viewMove (MainPage.MainPageViewContainer.ViewParking.Right);
+							taskMove = vcLast.viewMove (MainPageViewContainer.ViewParking.Right);
 						}
 					} else {
-						vcPrev.viewMove (MainPage.MainPageViewContainer.ViewParking.Visible);
-						taskMove = vcLast.viewMove (MainPage.MainPageViewContainer.ViewParking.Right);
+						vcPrev.viewMove (MainPageViewContainer.ViewParking.Visible);
+						taskMove = vcLast.viewMove (MainPageViewContainer.ViewParking.Right);
 					}
 
 					if (taskMove != null) {
@@ -232,9 +232,9 @@ namespace Gem2Go.views
 								
 								if(vcPrev.Content is ViewContainer)
 									((ViewContainer)vcPrev.Content).RestoreBarButtons();
-								else if(vcPrev.ContentType == MainPage.MainPageViewContainer.ViewContentType.InnerLayout && ((Grid)vcPrev.Content).Children[0] is ViewContainer)
+								else if(vcPrev.ContentType == MainPageViewContainer.ViewContentType.InnerLayout && ((Grid)vcPrev.Content).Children[0] is ViewContainer)
 									((ViewContainer)((Grid)vcPrev.Content).Children[0]).RestoreBarButtons();
-								else if(vcPrev.ContentType == MainPage.MainPageViewContainer.ViewContentType.Settings)
+								else if(vcPrev.ContentType == MainPageViewContainer.ViewContentType.Settings)
 									SetBarButtons(null,new ViewContainer.BarButtonEventArgs(){addButton=false,barButtons= BarButtons.None },IconImage.TapImageType.None);
 								}catch(Exception e){
 								Logger.Log("Exception: "+e.ToString());

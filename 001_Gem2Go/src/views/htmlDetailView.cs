@@ -12,6 +12,7 @@ using System.Linq;
 
 using Xamarin.Forms;
 
+using zentero.data;
 using zentero.data.sql;
 using zentero.data.json;
 

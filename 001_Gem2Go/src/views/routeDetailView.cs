@@ -87,7 +87,7 @@ namespace Gem2Go.views
 
         //-----------------------------------------------------------------------------------------------------------------
 
-        public override MasterDetailView.mapViewData getOnMapClickData()
+        public override mapViewData getOnMapClickData()
         {
             // Collects everything the full-screen map needs: a start pin, one clickable pin per
             // POI and the route line.
