@@ -581,7 +581,7 @@ namespace Gem2Go.views
                                         Device.BeginInvokeOnMainThread(() =>
                                         {
                                             busyIndicator.setLoading(true);
-                                            MainPage_OnGemeindeSwitch();
+                                            MainPage_OnGemeindeSwitch(this, EventArgs.Empty);
                                         });
                                     }
                                     else
