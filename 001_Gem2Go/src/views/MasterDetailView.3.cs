@@ -131,7 +131,7 @@ namespace Gem2Go.views
             return url != "about:blank";
         }
 
-        protected void addActionBarItem(ActionType type, object actionData, string sText = null, List<View> filters = null, string FAIcon = null, bool isAktiv = false)
+        protected void addActionBarItem(ActionType type, object actionData = null, string sText = null, List<View> filters = null, string FAIcon = null, bool isAktiv = false)
         {
             if (actionItemsData == null)
             {

@@ -28,7 +28,7 @@ namespace Gem2Go.views
 
             tgr = new TapGestureRecognizer();
 
-            if (data.actionType != ActionType.scrollViewScrollToPosKalender && data.actionType != ActionType.scrollViewScrollToPosKalender)
+            if (data.actionType != ActionType.scrollViewScrollToPosKalender && data.actionType != ActionType.scrollViewScrollToPosAnhang)
             {
                 if (data.actionType == ActionType.Review)
                 {
@@ -828,6 +828,7 @@ namespace Gem2Go.views
 
                     if (data.actionData is View)
                     {
+                        tgr.CommandParameter = data.actionData;
                         tgr.Tapped += AmtlicherTerminKalenderScroll;
                     }
                 }
@@ -883,6 +884,7 @@ namespace Gem2Go.views
 
                     if (data.actionData is View)
                     {
+                        tgr.CommandParameter = data.actionData;
                         tgr.Tapped += AmtlicherTerminKalenderScroll;
                     }
                 }

@@ -104,10 +104,11 @@ namespace Gem2Go.views
 			public string FileBez { get; set; }
 			public string FileSize { get; set; }
 			public string FileExtension { get; set; }
+			public string Base64Content { get; set; }
 			public itemBase Item { get; set; }
 		}
 
-		private class ActionBarItem
+		public class ActionBarItem
 		{
 			public ActionType actionType { get; set; }
 			public object actionData { get; set; }

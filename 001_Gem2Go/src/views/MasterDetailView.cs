@@ -31,7 +31,7 @@ namespace Gem2Go.views {
 		protected TorreviaStacklayout stackView;
 		protected TorreviaStacklayout slMain;
 		ActionImage actionImage;
-		Gem2GoHttpConnection connection;
+		protected Gem2GoHttpConnection connection;
 		public StackLayout slSearchView;
 		public AbsoluteLayout alSlSearch;
 		public StackLayout slFilter;

@@ -88,7 +88,7 @@ namespace Gem2Go.views
 
                     slBonusArea.Children.Add(slProgress);
                  
-                    slProgress.SetBinding(StackLayout.IsVisibleProperty, nameof(HVMBonusWallet<bonusWalletCouponItem>.IsProgressVisible));
+                    slProgress.SetBinding(StackLayout.IsVisibleProperty, nameof(bonusWalletCouponItem.IsProgressVisible));
                 }
 
                 var lblCoins = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelListCoins);
@@ -96,7 +96,7 @@ namespace Gem2Go.views
                 lblCoins.VerticalOptions = LayoutOptions.Center;
                 lblCoins.HorizontalOptions = LayoutOptions.Center;
                 lblCoins.VerticalTextAlignment = TextAlignment.Center;
-                lblCoins.SetBinding(TextLabel.TextProperty, nameof(bonusWalletItemBase.PunkteString));
+                lblCoins.SetBinding(TextLabel.TextProperty, nameof(bonusWalletCouponItem.PunkteString));
                 AutomationProperties.SetIsInAccessibleTree(lblCoins, false);
                 grid.Children.Add(lblCoins, 0, 0);
 
@@ -140,7 +140,7 @@ namespace Gem2Go.views
 
                 if (this is bonusweltPraemienListView)
                 {
-                    slBonus.SetBinding(StackLayout.IsVisibleProperty, nameof(HVMBonusWallet<bonusWalletCouponItem>.BonusAreaProgressColorIsVisible));
+                    slBonus.SetBinding(StackLayout.IsVisibleProperty, nameof(bonusPraemienItem.BonusAreaProgressColorIsVisible));
                 }
 
                 slBonus.Children.Add(rightPancake);

@@ -509,7 +509,7 @@ namespace Gem2Go.views
         /// This only queues an item. Nothing is shown until addActionsGrid runs. The call order
         /// becomes the button order, and the cap of five keeps the first four and the last.
         /// </summary>
-        protected void addActionBarItem(ActionType type, object actionData, string sText = null, List<View> filters = null)
+        protected void addActionBarItem(ActionType type, object actionData = null, string sText = null, List<View> filterViewElemts = null)
         {
             // The list is created on first use, so the first addActionBarItem call also makes
             // addActionsGrid stop returning early.
@@ -521,7 +521,7 @@ namespace Gem2Go.views
                 actionData = actionData,
                 actionText = sText,
                 actionType = type,
-                filters = filters
+                filters = filterViewElemts
             });
         }
     }

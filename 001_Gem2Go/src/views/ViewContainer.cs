@@ -30,7 +30,7 @@ namespace Gem2Go.views
 
         public delegate void SwitchContentDelegate(object sender, EventArgs e);
 
-        public delegate void GoBackDelegate(object sender, EventArgs e);
+        public delegate void GoBackDelegate(object sender, GoBackEventArgs e);
 
         public delegate void BarButtonDelegate(object sender, BarButtonEventArgs e, IconImage.TapImageType tapImageType);
 
@@ -59,7 +59,7 @@ namespace Gem2Go.views
 
         protected void OnGoBack(EventArgs e)
         {
-            GoBack?.Invoke(this, e);
+            GoBack?.Invoke(this, e as GoBackEventArgs ?? new GoBackEventArgs());
         }
 
         protected void OnContentLoaded(EventArgs args = null)
@@ -80,7 +80,7 @@ namespace Gem2Go.views
             OnBarButtons(supportedButtons ^ barButtons, false);
         }
 
-        protected void OnBarButtons(MainPage.BarButtons barButtons, bool addButtons)
+        protected void OnBarButtons(MainPage.BarButtons barButtons, bool addButtons = true)
         {
             // keep orig supportedButtons
             supportedButtons = (addButtons ? supportedButtons : 0) | barButtons;
@@ -1026,6 +1026,21 @@ namespace Gem2Go.views
         public class ShowMapEventArgs : EventArgs
         {
             public bool showMap;
+        }
+
+        /// <summary>
+        /// Raised with GoBack. A plain back carries no data; after a login that needs a second
+        /// factor it carries the credentials and the preselected method for the 2FA view.
+        /// </summary>
+        public class GoBackEventArgs : EventArgs
+        {
+            public bool IsLogin2FA { get; set; }
+            public string CredUsername { get; set; }
+            public string CredSalt { get; set; }
+            public string CredPswHash { get; set; }
+            public bool CredRemember { get; set; }
+            public int Preselected2FAMethodId { get; set; }
+            public int Preselected2FAMethodGnr { get; set; }
         }
 
         public class ContentLoadedEventArgs : EventArgs
