@@ -83,7 +83,7 @@ namespace Gem2Go
                             SqlDatabase.userLoginDel(instanceHttpConnection.Gnr);
                             instanceHttpConnection.SessionId = null;
                             instanceHttpConnection.UserOnr = Int32.MinValue;
-                            instanceHttpConnection.BonusStatusTypId = (int)Gem2GoHttpConnection.BonusStatusTyp.NichtVorhanden;
+                            instanceHttpConnection.BonusStatusTypId = (int)zentero.data.Gem2GoHttpConnection.eBonusweltUserStatus.INVALID;
                             Device.BeginInvokeOnMainThread(() => OnGemeindeSwitch(instanceHttpConnection.Gnr, FavoritenView.GemeindeSwitchMode.ReloadGemeinde));
                             return;
                         }
@@ -108,7 +108,7 @@ namespace Gem2Go
 
                     // Points are shown only for a successful reply and a BonusweltUserStatus of
                     // spielberechtigt. Otherwise the bar shows a sign-in or join prompt.
-                    if (userPunkte != null && userPunkte.Count > 0 && userPunkte[0].success && ((int)instanceHttpConnection.BonusweltUserStatus == (int)Gem2GoHttpConnection.BonusStatusTyp.spielberechtigt))
+                    if (userPunkte != null && userPunkte.Count > 0 && userPunkte[0].success && ((int)instanceHttpConnection.BonusweltUserStatus == (int)zentero.data.Gem2GoHttpConnection.eBonusweltUserStatus.VALID))
                     {
                         isLoggedIn = true;
                         // Zero or negative points show as 0, and the int cast drops any fraction,
@@ -258,7 +258,7 @@ namespace Gem2Go
 
                             // A signed-in user who is not spielberechtigt gets the join text;
                             // everyone else reaching this branch gets the sign-in text.
-                            statusBarContent.Text = instanceHttpConnection.BonusweltUserStatus != Gem2GoHttpConnection.BonusStatusTyp.spielberechtigt && instanceHttpConnection.UserOnr > 0 ? AppResourceTexts.lblBonusHierMitmachen : AppResourceTexts.lblBonusHierAnmelden;
+                            statusBarContent.Text = instanceHttpConnection.BonusweltUserStatus != zentero.data.Gem2GoHttpConnection.eBonusweltUserStatus.VALID && instanceHttpConnection.UserOnr > 0 ? AppResourceTexts.lblBonusHierMitmachen : AppResourceTexts.lblBonusHierAnmelden;
                             statusBarContent.HorizontalOptions = LayoutOptions.CenterAndExpand;
                             statusBarContent.VerticalOptions = LayoutOptions.CenterAndExpand;
                             AutomationProperties.SetIsInAccessibleTree(statusBarContent, false);

@@ -121,14 +121,15 @@ namespace zentero.data
 
         public Gem2GoHttpConnection(int gnr, int sprachId, string domain, bool initOnlyClass = false)
         { 
-            BaseUrl = "https://io-secure.service.example/mobileapp/";
+            BaseUrl = Gem2GoServer.Rebase("https://io-secure.service.example/mobileapp/");
             this.Gnr = gnr;
             if (!string.IsNullOrWhiteSpace(domain) && domain.StartsWith("https"))
             {
-                BaseUrl = domain + "system/mobileapp/";
+                BaseUrl = Gem2GoServer.Rebase(domain + "system/mobileapp/");
             }
             if (!initOnlyClass)
             {
+                instance = this;
                 this.SprachId = sprachId;
 
                 if (string.IsNullOrEmpty(IfCode))
@@ -150,7 +151,7 @@ namespace zentero.data
                     if (!string.IsNullOrWhiteSpace(domain) && SqlDatabase.getSetting<bool>(0, userSetting.SettingType.UseTestserverUrl))
                     {
                         domain = "https://test.service.example/";
-                        BaseUrl = domain + "system/mobileapp/";
+                        BaseUrl = Gem2GoServer.Rebase(domain + "system/mobileapp/");
                     }
                     
                     //load saved user informations
@@ -924,6 +925,11 @@ namespace zentero.data
                 {
                     return null;
                 }
+                if (!string.IsNullOrEmpty(list[0].response))
+                {
+                    Username = userName;
+                    Password = pwd;
+                }
                 return list;
             }
         }
@@ -1670,6 +1676,133 @@ namespace zentero.data
         }
 
         #endregion        
+
+        #region members the app's screens call
+
+        public Gem2GoHttpConnection(int gnr, int sprachId) : this(gnr, sprachId, null)
+        {
+        }
+
+        /// <summary>
+        /// the connection opened last (not a class-only one)
+        /// </summary>
+        public static Gem2GoHttpConnection instance { get; private set; }
+
+        /// <summary>
+        /// user name and password of the last successful login over this connection
+        /// </summary>
+        public string Username { get; private set; }
+        public string Password { get; private set; }
+
+        /// <summary>
+        /// a session id is set after login
+        /// </summary>
+        public bool loggedIn
+        {
+            get { return !string.IsNullOrEmpty(SessionId); }
+        }
+
+        /// <summary>
+        /// http request for getData.axd with the given parameters; first element of the reply
+        /// </summary>
+        public async Task<T> getData<T>(string cmd, params KeyValuePair<string, string>[] parms) where T : jsonDataItem
+        {
+            List<T> list = await getDataList<T>(cmd, parms);
+            if (list == null || list.Count == 0)
+            {
+                return null;
+            }
+            return list[0];
+        }
+
+        /// <summary>
+        /// whether onr is one of the first five top entries of the municipality's start page
+        /// </summary>
+        public Task<bool> isTop5(int onr)
+        {
+            return Task.FromResult(SqlDatabase.gemeindeTopNewsGet(Gnr).Take(5).Any(x => x.Onr == onr));
+        }
+
+        /// <summary>
+        /// tells the server about a change (cmd, e.g. setfav) with the given values; returns the reply's status under "status"
+        /// </summary>
+        public async Task<Dictionary<string, int>> getNotification(string cmd, int detailOnr, Dictionary<string, int> values)
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter();
+            param.Add(new KeyValuePair<string, string>("cmd", cmd));
+            if (detailOnr > 0)
+            {
+                param.Add(new KeyValuePair<string, string>("detailonr", detailOnr.ToString()));
+            }
+            if (values != null)
+            {
+                foreach (var v in values)
+                {
+                    param.Add(new KeyValuePair<string, string>(Uri.EscapeDataString(v.Key), v.Value.ToString()));
+                }
+            }
+
+            var list = await postData("setdata.axd", param);
+            return new Dictionary<string, int>() { { "status", list == null || list.Count == 0 ? -1 : list[0].status } };
+        }
+
+        /// <summary>
+        /// referral programme of the logged-in user; a non-empty referralCode asks to change the user's code to it
+        /// </summary>
+        public async Task<jsonReferral> GetReferralData(string referralCode)
+        {
+            List<KeyValuePair<string, string>> param = new List<KeyValuePair<string, string>>();
+            if (!string.IsNullOrEmpty(referralCode))
+            {
+                param.Add(new KeyValuePair<string, string>("referralcode", Uri.EscapeDataString(referralCode)));
+            }
+            return await getData<jsonReferral>("bonusweltreferral", param.ToArray());
+        }
+
+        /// <summary>
+        /// saves the contact data of the logged-in user (updateUser); returns the saved data, or null when the server refused
+        /// </summary>
+        public async Task<jsonKontaktdaten> saveKontaktAsync(string anrede, string email, string vtitel, string vname, string ntitel, string name, string str, string hnr, string plz, string ort, string telefon, string www, string user, string pwd)
+        {
+            int.TryParse(anrede, out int anredeId);
+            var list = await updateUser(anredeId, vtitel, vname, name, ntitel, plz, ort, str, hnr, telefon, www);
+            if (!isSetDataSuccess(list))
+            {
+                return null;
+            }
+            return new jsonKontaktdaten() { anrede = anrede, email = email, vtitel = vtitel, vname = vname, ntitel = ntitel, name = name, str = str, hnr = hnr, plz = plz, ort = ort, telefon = telefon, www = www };
+        }
+
+        /// <summary>
+        /// logs the user out of the Gemeindekarte on the server
+        /// </summary>
+        public async Task<bool> gemeindekarteLogout()
+        {
+            return await setUserLoggedInForGemeindekarte(null, true);
+        }
+
+        /// <summary>
+        /// deletes the Gemeindekarte history of the stored citizen on the server
+        /// </summary>
+        public async Task<bool> gemeindekarteDeleteHistory()
+        {
+            List<KeyValuePair<string, string>> param = getCommonParameter(true);
+            param.Add(new KeyValuePair<string, string>("cmd", "gemeindekartedeletehistory"));
+
+            List<KeyValuePair<string, string>> values = new List<KeyValuePair<string, string>>();
+            string citizenId = SqlDatabase.getSetting<string>(Gnr, userSetting.SettingType.GemeindeKarteCitizenId);
+            if (!string.IsNullOrEmpty(citizenId))
+            {
+                values.Add(new KeyValuePair<string, string>("citizenId", citizenId));
+            }
+
+            var list = await postData("setdata.axd", param, new FormUrlEncodedContent(values));
+            return isSetDataSuccess(list);
+        }
+
+        #endregion
 
         #region intern helper
         /// <summary>
@@ -2503,7 +2636,20 @@ namespace zentero.data
             VALID = 3900,
             INVALID = 3901,
             SUSPICIOUS = 3902,
-            BLOCKED = 3903
+            BLOCKED = 3903,
+            InvitationlistAccessDenied = 3904,
+            AccountEdit = 3905,
+            IsGuestsVisit = 3906,
+            bonusWorldAccountCreateCompleted = 3907
+        }
+
+        /// <summary>
+        /// quiz question types the server sends as typ
+        /// </summary>
+        public enum Gem2GoEntityTypen
+        {
+            QUIZ_L_FRAGE_LUECKE = 1,
+            QUIZ_L_FRAGE_RICHTIGFALSCH = 2
         }
         #endregion
 

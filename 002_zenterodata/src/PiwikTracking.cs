@@ -107,7 +107,7 @@ namespace zentero.data
 			if (_piwikId > 0)
 			{
 				// Set Tracking URL
-				StringBuilder sb = new StringBuilder("https://statistics.tracking.example/piwik.php");
+				StringBuilder sb = new StringBuilder(Gem2GoServer.Rebase("https://statistics.tracking.example/piwik.php"));
 
 				// Add General Tracking Parameters
 				sb.AppendFormat("?idsite={0}", this._piwikId);
@@ -173,9 +173,9 @@ namespace zentero.data
 				StringBuilder sb = new StringBuilder();
 				// PiwikID 5 is sent to the extra tracking endpoint
 				if (_globalPiwikId == 5)
-					sb.Append("https://statistics.tracking.example/extra/piwik.php");
+					sb.Append(Gem2GoServer.Rebase("https://statistics.tracking.example/extra/piwik.php"));
 				else
-					sb.Append("https://statistics.tracking.example/piwik.php");
+					sb.Append(Gem2GoServer.Rebase("https://statistics.tracking.example/piwik.php"));
 
 				// Add General Tracking Parameters
 				sb.AppendFormat("?idsite={0}", this._globalPiwikId);
@@ -237,7 +237,7 @@ namespace zentero.data
 			if (_extraPiwikId > 0)
 			{
 				// Set Tracking URL
-				StringBuilder sb = new StringBuilder("https://statistics.tracking.example/extra/piwik.php");
+				StringBuilder sb = new StringBuilder(Gem2GoServer.Rebase("https://statistics.tracking.example/extra/piwik.php"));
 
 				// Add General Tracking Parameters
 				sb.AppendFormat("?idsite={0}", _extraPiwikId);

@@ -1,3 +1,4 @@
+using zentero.data.json;
 using zentero.data.sql;
 using SQLite;
 using System;
@@ -107,6 +108,8 @@ namespace zentero.data
 					//version 24
 					new zenteroTables(){ TableType = typeof(menuItemGemCard), TableVersion = 1 },//to ensure primary key!
 					new zenteroTables(){ TableType = typeof(menuGroupGemCard), TableVersion = 1 },//to ensure primary key!
+					new zenteroTables(){ TableType = typeof(languageItem), TableVersion = 1 },
+					new zenteroTables(){ TableType = typeof(gelbeseiteItem), TableVersion = 1 },
 				};
 
 				//create table structure to remember database sturcture and version if not exists
@@ -701,6 +704,21 @@ namespace zentero.data
 		}
 
 		/// <summary>
+		/// get a setting of the app (gnr 0) stored as json, by the name of its SettingType
+		/// </summary>
+		/// <param name="name">name of a userSetting.SettingType member</param>
+		/// <returns>the stored value, or default when it is not set</returns>
+		public static T getSetting<T>(string name)
+		{
+			if (!Enum.TryParse(name, out userSetting.SettingType type))
+			{
+				return default(T);
+			}
+			string json = getSetting<string>(0, type);
+			return string.IsNullOrEmpty(json) ? default(T) : Newtonsoft.Json.JsonConvert.DeserializeObject<T>(json);
+		}
+
+		/// <summary>
 		/// set setting for user
 		/// </summary>
 		/// <param name="gnr">gemeinde.Nr</param>
@@ -992,6 +1010,61 @@ namespace zentero.data
 			{
 				return SqlConnection.InsertAll(favobjekts, runInTransaction: true) > 0;
 			}
+		}
+		#endregion
+
+		public static bool favoritObjektExist(string onr, string onrgnr, int gnr, Gem2GoHttpConnection connection)
+		{
+			return favoritObjektGet(onr, onrgnr, gnr) != null;
+		}
+
+		#region gelbeseite
+		public static gelbeseiteItem gelbeseiteGet(string onr, string onrgnr, int gnr)
+		{
+			lock (SqlConnection)
+			{
+				return SqlConnection.Table<gelbeseiteItem>().FirstOrDefault(x => x.Gnr == gnr && x.onrgnr == onrgnr && x.onr == onr);
+			}
+		}
+
+		/// <summary>
+		/// store a business entry for gemeinde gnr, replacing the one stored under the same onr and onrgnr
+		/// </summary>
+		public static bool gelbeseiteWrite(int gnr, gelbeseiteItem item)
+		{
+			lock (SqlConnection)
+			{
+				item.Gnr = gnr;
+				var old = gelbeseiteGet(item.onr, item.onrgnr, gnr);
+				if (old != null)
+				{
+					SqlConnection.Delete(old);
+				}
+				return SqlConnection.Insert(item) > 0;
+			}
+		}
+		#endregion
+
+		#region app menu
+		/// <summary>
+		/// kind of a tile that shows current news (menuItem.Kachel_Art)
+		/// </summary>
+		public const string tileAktuel = "aktuell";
+
+		/// <summary>
+		/// get all municipalities of the local list
+		/// </summary>
+		public static List<gemeindeListItem> gemeindeGet()
+		{
+			return gemeindeListItemGetList();
+		}
+
+		/// <summary>
+		/// the app's own menu pages kept on the device (setting localMobileMenu)
+		/// </summary>
+		public static List<jsonMenu> loadLocalMobileMenu()
+		{
+			return getSetting<List<jsonMenu>>(nameof(userSetting.SettingType.localMobileMenu)) ?? new List<jsonMenu>();
 		}
 		#endregion
 

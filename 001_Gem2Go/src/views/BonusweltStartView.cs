@@ -147,7 +147,7 @@ namespace Gem2Go.views
             {
                 this.instanceMenuItems = instanceMenuItems.Where(x => x.Kachel_Art != zentero.data.SqlDatabase.tileAktuel).Take(3).ToList();
 
-                showBonusweltOverlay = zentero.data.SqlDatabase.getSetting<bool>(0, zentero.data.sql.userSetting.SettingType.showBonusweltOverlay, connection.UserOnr<=0 || connection.BonusweltUserStatus != zentero.data.Gem2GoHttpConnection.BonusweltUserStatus.IsGuestsVisit);
+                showBonusweltOverlay = zentero.data.SqlDatabase.getSetting<bool>(0, zentero.data.sql.userSetting.SettingType.showBonusweltOverlay, connection.UserOnr<=0 || connection.BonusweltUserStatus != zentero.data.Gem2GoHttpConnection.eBonusweltUserStatus.IsGuestsVisit);
                 zentero.data.SqlDatabase.setSetting<bool>(0, zentero.data.sql.userSetting.SettingType.showBonusweltOverlay, false);
             }
 

@@ -475,7 +475,7 @@ namespace Gem2Go.views
             // Redemption requires the bonus world, an active session and a completed bonus-world
             // account; otherwise nothing is sent, the stored codes stay as they are, and the
             // method returns false.
-            if (IsBonusWorld && !string.IsNullOrEmpty(httpConnection.SessionId) && httpConnection.BonusweltUserStatus == LoginStatus.bonusWorldAccountCreateCompleted)
+            if (IsBonusWorld && !string.IsNullOrEmpty(httpConnection.SessionId) && httpConnection.BonusweltUserStatus == zentero.data.Gem2GoHttpConnection.eBonusweltUserStatus.bonusWorldAccountCreateCompleted)
             {
                 // The work is awaited, and the server calls inside block on .Result, so the
                 // returned task completes only after both the referral and the QR redemption have

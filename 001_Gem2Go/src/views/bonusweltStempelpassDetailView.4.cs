@@ -63,7 +63,7 @@ namespace Gem2Go.views {
                 grid.Children.Add(icon, 1, 0);
 
                 bool isEinloesbar = false;
-                if ((this.itemData.CanBenutzerCashStempelpass || this.itemData.CanBenutzerInsertStempelpass) && connection.UserOnr > 0 && (connection.BonusweltUserStatus == jsonStatusCodes.BonusweltVerifiziert)) {
+                if ((this.itemData.CanBenutzerCashStempelpass || this.itemData.CanBenutzerInsertStempelpass) && connection.UserOnr > 0 && (connection.BonusweltUserStatus == zentero.data.Gem2GoHttpConnection.eBonusweltUserStatus.VALID)) {
 
                     if (bonusStempelpass.gueltigBis == DateTime.MinValue || bonusStempelpass.gueltigBis.ToLocalTime() >= DateTime.Now) {
 

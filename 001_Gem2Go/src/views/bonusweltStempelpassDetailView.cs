@@ -181,7 +181,7 @@ namespace Gem2Go.views
                     new KeyValuePair<string, string>("onrgnr", firstItemOnrGnr),
                     new KeyValuePair<string, string>("lockonr", firstItemOnr ),
                     new KeyValuePair<string, string>("lockonrgnr", firstItemOnrGnr)};
-                        jsonGelbeSeiteItem jsonGsItem = connection.getData<jsonGelbeSeiteItem>(Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteDetail.ToString(), keyValue.ToArray()).Result;
+                        jsonGelbeSeiteListItem jsonGsItem = connection.getData<jsonGelbeSeiteListItem>(Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteDetail.ToString(), keyValue.ToArray()).Result;
 
                         SqlDatabase.gelbeseiteWrite(connection.Gnr, jsonGsItem.getSqlItem());
                         this.gsItemData = SqlDatabase.gelbeseiteGet(firstItemOnr, firstItemOnrGnr, connection.Gnr);

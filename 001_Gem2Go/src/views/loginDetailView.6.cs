@@ -104,14 +104,14 @@ namespace Gem2Go.views
                             SourceItemData = null
                         });
                     }
-                    else if (Tools.IsBonusWorld && httpConnection.BonusweltUserStatus == Gem2GoHttpConnection.BonusStatus.InvitationlistAccessDenied)
+                    else if (Tools.IsBonusWorld && httpConnection.BonusweltUserStatus == zentero.data.Gem2GoHttpConnection.eBonusweltUserStatus.InvitationlistAccessDenied)
                     {
                         ToggleForm(!String.IsNullOrEmpty(httpConnection.SessionId));
                         busyLoader.setLoading(false);
                         OnGemeindeSwitch(httpConnection.Gnr, FavoritenView.GemeindeSwitchMode.ReloadGemeinde,
                                          false, null);
                     }
-                    else if (Tools.IsBonusWorld && httpConnection.BonusweltUserStatus == Gem2GoHttpConnection.BonusStatus.AccountEdit)
+                    else if (Tools.IsBonusWorld && httpConnection.BonusweltUserStatus == zentero.data.Gem2GoHttpConnection.eBonusweltUserStatus.AccountEdit)
                     {
                         var message = getUserBlockedBottomInfoSheet(false);
                         OnGemeindeSwitch(httpConnection.Gnr, FavoritenView.GemeindeSwitchMode.ReloadGemeinde,

@@ -233,7 +233,7 @@ namespace Gem2Go.views
                         {
                             if (gotoCategory == Gem2GoHttpConnection.Gem2GoFunktion.PromotionCardDetail
                                 && connection.UserOnr > 0
-                                && connection.BonusweltUserStatus == Gem2GoHttpConnection.BonusweltStatus.Verified)
+                                && connection.BonusweltUserStatus == zentero.data.Gem2GoHttpConnection.eBonusweltUserStatus.VALID)
                             {
                                 // gem2go://detailview?category=pcard&gnr=1967&pcardid=6228ca24bc43ca5377e8da2e&bonusqrpromotionid=1
                                 var urlCustomActionMatch = System.Text.RegularExpressions.Regex.Match(result, @"bonusqrpromotionid=([^&?]+)");

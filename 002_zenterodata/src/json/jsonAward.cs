@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace zentero.data.json
@@ -5,5 +6,7 @@ namespace zentero.data.json
     [DataContract]
     public class jsonAward : jsonDataItem
     {
+        [DataMember] public List<jsonAwardItem> awards { get; set; }
+        [DataMember] public List<jsonAwardItem> filter { get; set; }
     }
 }

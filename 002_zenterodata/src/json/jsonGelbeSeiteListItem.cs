@@ -762,5 +762,15 @@ namespace zentero.data.json
             get { return _produktkategorien; }
             set { SetProperty(ref _produktkategorien, value); }
         }
+
+        /// <summary>
+        /// The entry as the sql item the local store keeps (gnr taken from onrgnr).
+        /// </summary>
+        public sql.gelbeseiteItem getSqlItem()
+        {
+            var item = new sql.gelbeseiteItem();
+            item.loadFromJson(onrGnrAsInt, false, this);
+            return item;
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace zentero.data.json
@@ -5,5 +6,7 @@ namespace zentero.data.json
     [DataContract]
     public class jsonSchnitzeljagd : jsonDataItem
     {
+        [DataMember] public string helptext { get; set; }
+        [DataMember] public List<jsonRouteListItem> routes { get; set; }
     }
 }

@@ -11,6 +11,9 @@ namespace zentero.data.sql
     {
         #region Properties
 
+        [SQLite.Ignore]
+        public int Onr => onrAsInt;
+
         private int _IMenuAsInt;
         public int IMenuAsInt
         {
@@ -620,6 +623,7 @@ namespace zentero.data.sql
 
 
         private List<branchenItem> _BranchenFilter;
+        [SQLite.Ignore]
         public List<branchenItem> BranchenFilter
         {
             set { _BranchenFilter = value; }
@@ -627,6 +631,7 @@ namespace zentero.data.sql
         }
 
         private List<bonusCouponItem> _CouponList;
+        [SQLite.Ignore]
         public List<bonusCouponItem> CouponList
         {
             set { _CouponList = value; }
@@ -635,6 +640,7 @@ namespace zentero.data.sql
 
 
         private List<fotogalerieItem> _Fotos;
+        [SQLite.Ignore]
         public List<fotogalerieItem> Fotos
         {
             set { _Fotos = value; }
@@ -643,6 +649,7 @@ namespace zentero.data.sql
 
 
         private List<typoItem> _TagList;
+        [SQLite.Ignore]
         public List<typoItem> TagList
         {
             set { _TagList = value; }
@@ -650,6 +657,7 @@ namespace zentero.data.sql
         }
 
         private List<typoItem> _ProduktKategorieList;
+        [SQLite.Ignore]
         public List<typoItem> ProduktKategorieList
         {
             set { _ProduktKategorieList = value; }

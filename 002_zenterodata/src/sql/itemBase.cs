@@ -264,7 +264,7 @@ namespace zentero.data.sql
 
                     if (fileid != 0 && fileid != int.MinValue)
                     {
-                        return string.Format("{0}?fileid={1}&mode=T&width={2}&height={3}&cropping={4}&cts={5}", m.Groups[1].Value,
+                        return string.Format("{0}?fileid={1}&mode=T&width={2}&height={3}&cropping={4}&cts={5}", Gem2GoServer.Rebase(m.Groups[1].Value),
                         fileid, width, height, (useCentering ? "CENTER" : ""), cts);
                     }
                 }
@@ -286,7 +286,7 @@ namespace zentero.data.sql
 
                     if (objId > 0 && !String.IsNullOrEmpty(id))
                     {
-                        return string.Format("{0}?id={1}&objid={2}&mode=T&width={3}&height={4}", m.Groups[1].Value,
+                        return string.Format("{0}?id={1}&objid={2}&mode=T&width={3}&height={4}", Gem2GoServer.Rebase(m.Groups[1].Value),
                         id, objId, width, height);
                     }
                 }

@@ -119,6 +119,28 @@ namespace zentero.data.sql
                 }
             }
         }
+        /// <summary>
+        /// kind of the tile: SqlDatabase.tileAktuel for tiles of current news, else its function name
+        /// </summary>
+        [Ignore]
+        public string Kachel_Art
+        {
+            get
+            {
+                switch (KachelFunktion)
+                {
+                    case Gem2GoFunktion.newslist:
+                    case Gem2GoFunktion.newslistfromkat:
+                    case Gem2GoFunktion.bonusweltnews:
+                    case Gem2GoFunktion.bonusweltnewslist:
+                    case Gem2GoFunktion.newslistgelbeseiteforbonusslider:
+                        return SqlDatabase.tileAktuel;
+                    default:
+                        return KachelFunktion.ToString();
+                }
+            }
+        }
+
         public Gem2GoFunktion KachelFunktion
         {
             get

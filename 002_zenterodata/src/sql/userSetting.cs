@@ -186,6 +186,8 @@ namespace zentero.data.sql
             standardGnr = 168,
             ui_last_selected_filter_ort = 169,
             va = 170,
+            defaultHomeMenu = 171,
+            localMobileMenu = 172,
         }
     }
 }

@@ -1031,7 +1031,7 @@ namespace Gem2Go.views
 
                         // Bonuswelt: Bei fehlender Session zum Login umleiten
                         if (instanceHttpConnection != null)
-                            if (instanceHttpConnection.UserOnr <= 0 || instanceHttpConnection.BonusweltUserStatus != BonusweltUserStatus.Verified)
+                            if (instanceHttpConnection.UserOnr <= 0 || instanceHttpConnection.BonusweltUserStatus != zentero.data.Gem2GoHttpConnection.eBonusweltUserStatus.VALID)
                                 if (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.bonuswelt || lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.bonusweltKampagne)
                                 {
                                     if (Tools.IsBonusWorld)

@@ -1,9 +1,0 @@
-using System.Runtime.Serialization;
-
-namespace zentero.data.json
-{
-    [DataContract]
-    public class jsonBonusReferral : jsonDataItem
-    {
-    }
-}
