@@ -10,6 +10,7 @@ using System;
 
 using Syncfusion.XForms.Pickers;
 using Xamarin.Forms;
+using DateChangedEventArgs = Syncfusion.XForms.Pickers.DateChangedEventArgs;
 
 namespace Gem2Go
 {
