@@ -6,6 +6,7 @@ using System.Linq;
 using ListBoxHelper;
 using Syncfusion.XForms.ComboBox;
 using Xamarin.Forms;
+using SelectionChangedEventArgs = Syncfusion.XForms.ComboBox.SelectionChangedEventArgs;
 
 namespace Gem2Go
 {
@@ -53,7 +54,6 @@ namespace Gem2Go
             {
                 DisplayMemberPath = nameof(ListBoxEntry.Text),
                 MultiSelectMode = isMultiselect ? MultiSelectMode.Token : MultiSelectMode.None,
-                IsEditableMode = !isPicker,
                 Watermark = comboTextNoSelection ?? title,
                 ShowBorder = true,
                 HorizontalOptions = LayoutOptions.FillAndExpand,

@@ -30,6 +30,7 @@ namespace Gem2Go.views
     using System.Linq.Expressions;
     using MvvmHelpers.Commands;
     using MvvmHelpers;
+    using Gem2Go.Api.TalberexMobileApi._Misc;
     using System.Security.Cryptography;
     using System.Collections.Concurrent;
 
