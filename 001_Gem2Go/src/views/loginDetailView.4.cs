@@ -151,17 +151,17 @@ public partial class loginDetailView : MasterDetailView, IGemeindeStartView
         label.CustomFontSize = entryUserName.TextFontSize;
 
         comboAnrede = new FilterCombo(AppResourceTexts.frmAnrede, false,false,null,label, false, false);
-        var list = new List<zentero.data.ListBoxHelper.ListBoxEntry>();
+        var list = new List<ListBoxHelper.ListBoxEntry>();
 
 
-        list.Add(new zentero.data.ListBoxHelper.ListBoxEntry() { Text = AppResourceTexts.frmAnredeKeineAuswahl, Value = 523 });
-        list.Add(new zentero.data.ListBoxHelper.ListBoxEntry() { Text = AppResourceTexts.frmAnredeHerr, Value = 520 });
-        list.Add(new zentero.data.ListBoxHelper.ListBoxEntry() { Text = AppResourceTexts.frmAnredeFrau, Value = 521 });
-        list.Add(new zentero.data.ListBoxHelper.ListBoxEntry() { Text = AppResourceTexts.frmAnredeDamenHerren, Value = 522 });
-        list.Add(new zentero.data.ListBoxHelper.ListBoxEntry() { Text = AppResourceTexts.frmAnredeFamilie, Value = 524 });
-        list.Add(new zentero.data.ListBoxHelper.ListBoxEntry() { Text = AppResourceTexts.frmAnredeVerein, Value = 525 });
-        list.Add(new zentero.data.ListBoxHelper.ListBoxEntry() { Text = AppResourceTexts.frmAnredeOrg, Value = 526 });
-        list.Add(new zentero.data.ListBoxHelper.ListBoxEntry() { Text = AppResourceTexts.frmAnredeFirma, Value = 527 });
+        list.Add(new ListBoxHelper.ListBoxEntry() { Text = AppResourceTexts.frmAnredeKeineAuswahl, Value = 523 });
+        list.Add(new ListBoxHelper.ListBoxEntry() { Text = AppResourceTexts.frmAnredeHerr, Value = 520 });
+        list.Add(new ListBoxHelper.ListBoxEntry() { Text = AppResourceTexts.frmAnredeFrau, Value = 521 });
+        list.Add(new ListBoxHelper.ListBoxEntry() { Text = AppResourceTexts.frmAnredeDamenHerren, Value = 522 });
+        list.Add(new ListBoxHelper.ListBoxEntry() { Text = AppResourceTexts.frmAnredeFamilie, Value = 524 });
+        list.Add(new ListBoxHelper.ListBoxEntry() { Text = AppResourceTexts.frmAnredeVerein, Value = 525 });
+        list.Add(new ListBoxHelper.ListBoxEntry() { Text = AppResourceTexts.frmAnredeOrg, Value = 526 });
+        list.Add(new ListBoxHelper.ListBoxEntry() { Text = AppResourceTexts.frmAnredeFirma, Value = 527 });
 
         comboAnrede.ComboBoxSource = list;
         comboAnrede.comboBox.ShowBorder = false;
