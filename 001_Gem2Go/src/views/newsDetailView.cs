@@ -14,7 +14,7 @@ using zentero.data.json;
 using zentero.data.sql;
 using Syncfusion.XForms.Shimmer;
 using Xamarin.Forms;
-using static Gem2Go.Contracts.AppResourceTexts;
+using static Gem2Go.AppResourceTexts;
 
 namespace Gem2Go.views
 {
