@@ -82,7 +82,9 @@ namespace Gem2Go.views
         /// <summary>
         /// Sets the wait budget back to 30 polls for the next queued switch. Sets isInitialRegister
         /// so that the next push sync sends its list as an initial registration. Stores the started
-        /// task in gemeindeSwitchLoaderTask.
+        /// task in gemeindeSwitchLoaderTask. The task loads the municipality's configuration and
+        /// tiles (unless it is already open), shows the start screen of the current world and at
+        /// last runs afterPrepareOnUiThread on the main thread; it always clears isGemeindeLoading.
         /// </summary>
         private void LoadGemeinde(int gnr, FavoritenView.GemeindeSwitchMode mode, Action afterPrepareOnUiThread = null, AppStartParameter Params = null, bool ForceNewList = false, bool IsRedirect = false)
         {
@@ -91,9 +93,94 @@ namespace Gem2Go.views
 
             Logger.Log("OnGemeindeSwitch(" + gnr + ", " + mode + ")");
 
-            gemeindeSwitchLoaderTask = Task.Factory.StartNew(async () =>
+            gemeindeSwitchLoaderTask = Task.Factory.StartNew(() =>
             {
+                try
+                {
+                    App.LoadingGemeinde = true;
+                    // A municipality already open on the instance connection is not fetched again,
+                    // unless a reload or a new list is asked for.
+                    bool isPrepared = instanceHttpConnection != null && instanceHttpConnection.Gnr == gnr && mode != FavoritenView.GemeindeSwitchMode.ReloadGemeinde && !ForceNewList;
+                    if (!isPrepared)
+                    {
+                        Device.BeginInvokeOnMainThread(() => busyIndicator.setLoading(gnr > 0));
+                        if (gnr <= 0 || !loadGemeindeKonfig(gnr))
+                        {
+                            Device.BeginInvokeOnMainThread(() =>
+                            {
+                                busyIndicator.setLoading(false);
+                                if (gnr > 0)
+                                {
+                                    GetMessageBoxDialog(AppResourceTexts.dlgTitleError, AppResourceTexts.dlgErrCouldNotLoadData, MessageBoxButtons.Ok, null);
+                                }
+                            });
+                            isGemeindeLoading = false;
+                            App.LoadingGemeinde = false;
+                            return;
+                        }
+                        pushNeedResync = true;
+                    }
 
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        try
+                        {
+                            // PrepareGemeinde only readies configuration and connection; every other
+                            // mode shows the start screen, a new one after a fresh load.
+                            if (mode != FavoritenView.GemeindeSwitchMode.PrepareGemeinde)
+                            {
+                                BindingContext = Tools.instanceConfig;
+                                showGemeindeStart(!isPrepared && mode != FavoritenView.GemeindeSwitchMode.ReloadGemeinde);
+                            }
+
+                            if (!isPrepared)
+                            {
+                                InitHandicappedView(Tools.instanceConfig);
+                                InitHandicappedStartupScreen(Tools.instanceConfig);
+                                if (MenuController != null)
+                                {
+                                    MenuController.UpdateMenuList();
+                                }
+                                ReloadLayout(true);
+                                ReloadBottomSheetContent();
+                                ReloadStatusBar();
+                                Tools.piwikTracker.trackAction("v1?view=home", Tools.eWorlds == Tools.Worlds.Default ? "Startseite" : Tools.eWorlds.ToString());
+                                App.LogEvent("startCommunity", new Dictionary<string, string> { { "gemeinde", Tools.instanceConfig.MobileName } });
+                                if (App.KioskGnr == 0 && (Params == null || (!Params.isPush && string.IsNullOrEmpty(Params.InstanceId))))
+                                {
+                                    tools.PreLoadLargeLists(gnr, instanceHttpConnection.SprachId, instanceMenuItems);
+                                    askForStandardPushes();
+                                }
+                                ResumeTasks();
+                                if (taskGuard == null)
+                                {
+                                    StartKioskGuard();
+                                }
+                            }
+
+                            App.SetScreenOrientation(Tools.AllowLandscape);
+                            busyIndicator.setLoading(false);
+                            afterPrepareOnUiThread?.Invoke();
+                        }
+                        catch (Exception ex)
+                        {
+                            Logger.Log(ex.ToString());
+                            busyIndicator.setLoading(false);
+                        }
+                        finally
+                        {
+                            isGemeindeLoading = false;
+                            App.LoadingGemeinde = false;
+                        }
+                    });
+                }
+                catch (Exception ex)
+                {
+                    Logger.Log(ex.ToString());
+                    isGemeindeLoading = false;
+                    App.LoadingGemeinde = false;
+                    Device.BeginInvokeOnMainThread(() => busyIndicator.setLoading(false));
+                }
             });
         }
 

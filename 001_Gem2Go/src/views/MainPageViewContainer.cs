@@ -168,6 +168,20 @@ namespace Gem2Go.views
             return sumTask;
         }
 
+        /// <summary>
+        /// Detaches the content and attaches it again, so the platform builds its renderers anew
+        /// (e.g. a scanner view that opens its camera again).
+        /// </summary>
+        public void removeContentRendererIfNeeded()
+        {
+            View content = base.Content;
+            if (content != null)
+            {
+                base.Content = null;
+                base.Content = content;
+            }
+        }
+
         public async Task<bool> DelayTaskAsync(int milliSeconds)
         {
             await Task.Delay(milliSeconds);

@@ -2027,14 +2027,8 @@ namespace Gem2Go.views
                                     MainPage_SwitchContent(ssender, lcd);
                                 }
                             };
-                            masterListView.OnRequestCurrentMenuItem += delegate (object ssender, MasterListView.RequestEventArgs e3)
-                            {
-                                if (lcd != null && lcd.SourceItemData != null)
-                                {
-                                    if (lcd.SourceItemData is menuItem)
-                                        e3.LinkUrl = ((menuItem)lcd.SourceItemData).ExternalLink;
-                                }
-                            };
+                            masterListView.OnRequestCurrentMenuItem += masterListView_DefaultImageRequest;
+                            masterListView.ContentLoaded += (ssender, e3) => masterListView_OnLoaded(masterListView, lcd, miTapped, ssender, e3);
 
                             keepMenuOnStack = lcd.SourceItemData is menuItem
                                                 || masterListView is anfrageListView
@@ -2239,7 +2233,8 @@ namespace Gem2Go.views
                                     MainPage_SwitchContent(ssender, lcd);
                                 }
                             };
-                            masterDetailView.ContentLoaded += delegate (ViewContainer _s, ContentLoadedEventArgs _e)
+                            masterDetailView.ContentLoaded += (ssender, e3) => masterDetailView_OnLoaded(masterDetailView, lcd, ssender, e3);
+                            masterDetailView.ContentLoaded += delegate (object _s, EventArgs _e)
                             {
                                 if (_s.GetType() == typeof(FavoritenView) || _s.GetType() == typeof(userAuthentificationDetailView))
                                     Content.Focus();
