@@ -71,7 +71,7 @@ namespace Android.Content
 	public enum ActivityFlags
 	{
 		NoHistory = 0x40000000, SingleTop = 0x20000000, NewTask = 0x10000000, MultipleTask = 0x08000000,
-		ClearTop = 0x04000000, NewDocument = 0x00080000, ClearTask = 0x00008000
+		ClearTop = 0x04000000, NewDocument = 0x00080000, ClearTask = 0x00008000, LaunchedFromHistory = 0x00100000
 	}
 
 	public enum TrimMemory { Complete = 80, Moderate = 60, Background = 40, UiHidden = 20, RunningCritical = 15, RunningLow = 10, RunningModerate = 5 }

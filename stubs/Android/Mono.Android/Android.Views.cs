@@ -468,4 +468,7 @@ namespace Android.Text.Util
 	public enum MatchOptions { WebUrls = 1, EmailAddresses = 2, PhoneNumbers = 4, All = 15 }
 }
 
-namespace Android.Gestures { }
+namespace Android.Gestures
+{
+	public class Gesture : Java.Lang.Object { }
+}

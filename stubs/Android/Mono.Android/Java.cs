@@ -145,6 +145,16 @@ namespace Java.Lang
 		public OutOfMemoryError (string message) : base (message) { }
 	}
 
+	public static class JavaSystem
+	{
+		// the system properties a program reads: the HTTP agent names this device
+		public static string GetProperty (string key) => key switch {
+			"http.agent" => "Dalvik/2.1.0 (Linux; U; Android " + Android.OS.Build.VERSION.Release + "; " + Android.OS.Build.Model + ")",
+			"line.separator" => "\n",
+			_ => null
+		};
+	}
+
 	public interface IRunnable : IJavaObject
 	{
 		void Run ();
@@ -256,6 +266,16 @@ namespace Java.Net
 
 namespace Java.Util
 {
+	public static class Arrays
+	{
+		public static byte[] CopyOfRange (byte[] original, int from, int to)
+		{
+			var r = new byte [to - from];
+			Array.Copy (original, from, r, 0, Math.Min (to, original.Length) - from);
+			return r;
+		}
+	}
+
 	public class Date : Java.Lang.Object
 	{
 		public Date () : this (DateTimeOffset.UtcNow.ToUnixTimeMilliseconds ()) { }
