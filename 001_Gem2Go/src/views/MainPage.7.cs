@@ -209,9 +209,10 @@ namespace Gem2Go.views
         }
 
         /// <summary>
-        /// Puts the start screen on the stack (a new one when rebuild is set, when there is none or
-        /// when it belongs to another world), parks the favourites and loads the start screen with
-        /// the instance data. The "discover" part is shown on the first visit of a municipality.
+        /// Puts the start screen on the stack (a new one, on a cleared stack, when rebuild is set,
+        /// when there is none or when it belongs to another world), parks the favourites and loads
+        /// the start screen with the instance data. The "discover" part is shown on the first visit
+        /// of a municipality.
         /// </summary>
         private void showGemeindeStart(bool rebuild)
         {
@@ -221,6 +222,8 @@ namespace Gem2Go.views
                 {
                     gsv.StopTasks();
                 }
+                // Screens of the previous start stay behind; only the bottom entry is kept.
+                cleanViewContainer(false);
                 foreach (MainPageViewContainer oldStart in viewContainers.Where(w => w.ContentType == MainPageViewContainer.ViewContentType.GemeindeStart).ToList())
                 {
                     removeViewContainer(oldStart);

@@ -12,6 +12,7 @@ using Gem2Go.Contracts.Views;
 using zentero.data;
 using zentero.data.sql;
 using Gem2Go.views.Xaml.Talberex.Detail;
+using Gem2Go.ViewModels.Talberex.Detail;
 using Newtonsoft.Json;
 using Xamarin.Forms.PancakeView;
 using Syncfusion.SfRotator.XForms;
