@@ -246,7 +246,7 @@ namespace Gem2Go.views
 		/// Entry 0 is always kept; with keepStartAndMenu the start, menu and settings entries
 		/// survive too.
 		/// </summary>
-		private void cleanViewContainer(bool keepStartAndMenu)
+		private void cleanViewContainer(bool keepStartAndMenu = false)
 		{
 			EnableVoiceOver();
 
@@ -656,7 +656,7 @@ namespace Gem2Go.views
 
 			// The layout is rebuilt first, and then the stack is cleared down to its bottom entry,
 			// with start and menu not kept.
-			ReloadLayout(haveToChange: true);
+			ReloadLayout(force: true);
 			cleanViewContainer(false);
 
 			if(gsv != null)

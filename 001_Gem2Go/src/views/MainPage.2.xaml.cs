@@ -398,8 +398,10 @@ namespace Gem2Go.views
             {
                 busyIndicator.setLoading(true);
                 userAuthentificationDetailView userView = new userAuthentificationDetailView(busyIndicator, true);
-                userView.ContentLoaded += (sender, e) =>
+                userView.ContentLoaded += (sender, ev) =>
                 {
+                    if (!(ev is LoadContentEventArgs e))
+                        return;
                     switch (e.Target)
                     {
                         case LoadContentEventArgs.SwitchTarget.ViewGemeindeStart:
@@ -431,7 +433,7 @@ namespace Gem2Go.views
                     {
                         Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
                         {
-                            removeViewContainer(viewContainers[viewContainers.IndexOf(viewContainers.First(f => f.ContentType == MainPageViewContainer.ViewContentType.GemeindeStart))], false);
+                            removeViewContainer(viewContainers[viewContainers.IndexOf(viewContainers.First(f => f.ContentType == MainPageViewContainer.ViewContentType.GemeindeStart))]);
 
                             MainPage_SwitchContent(sender, new LoadContentEventArgs()
                             {
@@ -483,7 +485,14 @@ namespace Gem2Go.views
                         favoritenLayout.SetBarButtons += SetBarButtons;
                         favoritenLayout.ContentLoaded += (sender, e) =>
                         {
-                            if (e == null || e.Target == LoadContentEventArgs.SwitchTarget.ViewIntro)
+                            // The favourites report the municipality to prepare; a single one is
+                            // opened right away.
+                            if (e is FavoritenView.FavoriteViewContentLoadedEventArgs fe && fe.GnrToPrepare > 0)
+                            {
+                                MainPage_OnGemeindeSwitch(fe.GnrToPrepare, fe.SwitchTo ? FavoritenView.GemeindeSwitchMode.LoadGemeindeWithoutWelcome : FavoritenView.GemeindeSwitchMode.PrepareGemeinde);
+                            }
+
+                            if (!(e is LoadContentEventArgs) || ((LoadContentEventArgs)e).Target == LoadContentEventArgs.SwitchTarget.ViewIntro)
                             {
                                 isUrlLoading = false;
                                 Device.BeginInvokeOnMainThread(() =>
