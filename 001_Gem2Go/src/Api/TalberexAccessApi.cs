@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
@@ -10,6 +12,8 @@ using Gem2Go.Contracts.Models.Api.AccessControl._Base;
 using Gem2Go.Contracts.Models.Api.AccessControl.Auth;
 using Gem2Go.Contracts.Models.Api.AccessControl.Capacity;
 using Gem2Go.Contracts.Models.Api.AccessControl.Card;
+using Gem2Go.Contracts.Models.Api.AccessControl.Products;
+using Gem2Go.Contracts.Models.Api.AccessControl.Transactions;
 using Newtonsoft.Json;
 using zentero.data;
 
@@ -104,6 +108,22 @@ namespace Gem2Go.Api.TalberexMobileApi
         public Task<(TalberexApiResponse<CapacityData>, TalberexApiErrorResponse)> GetCapacityData(string authToken, CancellationToken cancellationToken = default)
         {
             return Send<CapacityData>(HttpMethod.Get, "capacity", authToken, null, cancellationToken);
+        }
+
+        public Task<(TalberexApiResponse<TransactionsPage>, TalberexApiErrorResponse)> GetTransactions(string authToken, DateTime from, DateTime until, int page, string search, CancellationToken cancellationToken = default)
+        {
+            var query = $"transactions?from={from.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)}&until={until.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)}&page={page}";
+            if (!string.IsNullOrWhiteSpace(search))
+            {
+                query += "&search=" + Uri.EscapeDataString(search);
+            }
+            return Send<TransactionsPage>(HttpMethod.Get, query, authToken, null, cancellationToken);
+        }
+
+        public Task<(TalberexApiResponse<List<Product>>, TalberexApiErrorResponse)> GetProducts(string authToken, string search, CancellationToken cancellationToken = default)
+        {
+            var query = string.IsNullOrWhiteSpace(search) ? "products" : "products?search=" + Uri.EscapeDataString(search);
+            return Send<List<Product>>(HttpMethod.Get, query, authToken, null, cancellationToken);
         }
 
         /// <summary>

@@ -7,6 +7,8 @@ using Gem2Go.Contracts.Models.Api.AccessControl._Base;
 using Gem2Go.Contracts.Models.Api.AccessControl.Auth;
 using Gem2Go.Contracts.Models.Api.AccessControl.Capacity;
 using Gem2Go.Contracts.Models.Api.AccessControl.Card;
+using Gem2Go.Contracts.Models.Api.AccessControl.Products;
+using Gem2Go.Contracts.Models.Api.AccessControl.Transactions;
 using Newtonsoft.Json;
 using Xamarin.Forms;
 
@@ -29,6 +31,10 @@ namespace Gem2Go.Contracts.Api.AccessControl
         Task<(TalberexApiResponse<CardData>, TalberexApiErrorResponse)> GetCardData(string authToken, CancellationToken cancellationToken = default);
 
         Task<(TalberexApiResponse<CapacityData>, TalberexApiErrorResponse)> GetCapacityData(string authToken, CancellationToken cancellationToken = default);
+
+        Task<(TalberexApiResponse<TransactionsPage>, TalberexApiErrorResponse)> GetTransactions(string authToken, DateTime from, DateTime until, int page, string search, CancellationToken cancellationToken = default);
+
+        Task<(TalberexApiResponse<List<Product>>, TalberexApiErrorResponse)> GetProducts(string authToken, string search, CancellationToken cancellationToken = default);
     }
 }
 
@@ -201,5 +207,33 @@ namespace Gem2Go.Contracts.Models.Api.AccessControl.Transactions
     public class TransactionTerminal
     {
         [JsonProperty("name")] public string Name { get; set; }
+    }
+
+    /// <summary>
+    /// One page of the bookings asked for, and how many pages there are.
+    /// </summary>
+    public class TransactionsPage
+    {
+        [JsonProperty("transactions")] public List<TransactionsData> Transactions { get; set; }
+        [JsonProperty("page")] public int Page { get; set; }
+        [JsonProperty("page_count")] public int PageCount { get; set; }
+    }
+}
+
+namespace Gem2Go.Contracts.Models.Api.AccessControl.Products
+{
+    /// <summary>
+    /// A product the card pays for: its unit and its prices for citizens and for businesses.
+    /// </summary>
+    public class Product
+    {
+        [JsonProperty("name")] public string Name { get; set; }
+        [JsonProperty("unit")] public string Unit { get; set; }
+        [JsonProperty("price")] public decimal Price { get; set; }
+        [JsonProperty("price_business")] public decimal PriceBusiness { get; set; }
+        [JsonProperty("currency")] public string Currency { get; set; }
+
+        public string PriceUnit => $"{Price:0.00} {Currency}".Trim();
+        public string PriceBusinessUnit => $"{PriceBusiness:0.00} {Currency}".Trim();
     }
 }

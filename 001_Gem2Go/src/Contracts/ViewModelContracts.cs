@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Gem2Go.Contracts.Api.AccessControl;
+using Gem2Go.Contracts.Models.Api.AccessControl.Products;
 using Gem2Go.Contracts.Models.Api.AccessControl.Transactions;
 using Gem2Go.Contracts.Views;
 using MvvmHelpers;
@@ -85,5 +86,14 @@ namespace Gem2Go.Contracts.ViewModels.Talberex.Detail
         ICommand PerformSearchCommand { get; }
         ICommand FetchCommand { get; }
         ICommand FetchMoreCommand { get; }
+    }
+
+    /// <summary>
+    /// The products the card pays for, searched by name.
+    /// </summary>
+    public interface ITalberexProductsViewModel
+    {
+        ObservableRangeCollection<Product> ProductSearchResult { get; }
+        ICommand PerformSearchCommand { get; }
     }
 }
