@@ -44,20 +44,11 @@ namespace Syncfusion.XForms.ComboBox
         public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
         /// <summary>Position of the chosen item in DataSource, -1 for none (single selection).</summary>
         public int SelectedIndex { get => (int)GetValue(SelectedIndexProperty); set => SetValue(SelectedIndexProperty, value); }
-        /// <summary>Positions of the chosen items in DataSource.</summary>
-        public IEnumerable<int> SelectedIndices
-        {
-            get => Selected().Select(item => items.IndexOf(item)).Where(i => i >= 0).ToList();
-            set => SelectedItem = new ObservableCollection<object>((value ?? Enumerable.Empty<int>()).Where(i => i >= 0 && i < items.Count).Select(i => items[i]));
-        }
         public MultiSelectMode MultiSelectMode { get => (MultiSelectMode)GetValue(MultiSelectModeProperty); set => SetValue(MultiSelectModeProperty, value); }
         public bool IsDropDownOpen { get => (bool)GetValue(IsDropDownOpenProperty); set => SetValue(IsDropDownOpenProperty, value); }
         public string Watermark { get => (string)GetValue(WatermarkProperty); set => SetValue(WatermarkProperty, value); }
         public bool ShowBorder { get => (bool)GetValue(ShowBorderProperty); set => SetValue(ShowBorderProperty, value); }
         public Color BorderColor { get => (Color)GetValue(BorderColorProperty); set => SetValue(BorderColorProperty, value); }
-
-        /// <summary>The text shown for the selection.</summary>
-        public string Text => string.Join(", ", Selected().Select(DisplayText));
 
         public event SelectionChangedEventHandler SelectionChanged;
 
@@ -135,7 +126,7 @@ namespace Syncfusion.XForms.ComboBox
 
         void Refresh()
         {
-            string text = Text;
+            string text = string.Join(", ", Selected().Select(DisplayText));
             header.Text = string.IsNullOrEmpty(text) ? Watermark : text;
             dropDown.Children.Clear();
             if (!IsDropDownOpen)
