@@ -1,0 +1,9 @@
+namespace Gem2Go
+{
+    /// <summary>
+    /// The image of a list row.
+    /// </summary>
+    public class TorreviaImage : Forms.CachedImageFF
+    {
+    }
+}
