@@ -29,6 +29,26 @@ namespace Android.OS
 		{
 			MainLooper.Thread = Thread.CurrentThread;
 			current = main;
+			SynchronizationContext.SetSynchronizationContext (new LooperSynchronizationContext (main));
+		}
+
+		// awaits on the main thread come back to it through the looper, as on the device
+		sealed class LooperSynchronizationContext : SynchronizationContext
+		{
+			readonly Looper looper;
+			public LooperSynchronizationContext (Looper looper) { this.looper = looper; }
+			public override void Post (SendOrPostCallback d, object state) => looper.Post (() => d (state), 0);
+			public override void Send (SendOrPostCallback d, object state)
+			{
+				if (looper.IsCurrentThread) {
+					d (state);
+					return;
+				}
+				using var done = new ManualResetEventSlim ();
+				looper.Post (() => { try { d (state); } finally { done.Set (); } }, 0);
+				done.Wait ();
+			}
+			public override SynchronizationContext CreateCopy () => this;
 		}
 
 		public bool IsCurrentThread => Thread == Thread.CurrentThread;
