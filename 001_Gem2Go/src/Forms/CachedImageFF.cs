@@ -1,4 +1,4 @@
-namespace Gem2Go.Forms
+namespace Gem2Go
 {
 
     using System;
