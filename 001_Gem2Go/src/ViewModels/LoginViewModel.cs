@@ -462,12 +462,12 @@ namespace Gem2Go.ViewModels
                     var assessToken = data.Data.AccessToken;
                     var expireTime = data.Data.ExpiresIn;
                     SetApiCredentials(
-                        clientId: clientIdInt,
-                        rfIdCardId: rfId,
+                        clientIdInt: clientIdInt,
+                        rfId: rfId,
                         deviceId: deviceId,
                         deviceName: deviceName,
-                        ressenceAssessToken: assessToken,
-                        tokenExpiresIn: expireTime,
+                        authToken: assessToken,
+                        expiration: expireTime,
                         isPCard);
 
                     ClientId = null;
