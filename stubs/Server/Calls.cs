@@ -1,0 +1,847 @@
+// Stands in for the back end's cmds: getData.axd answers computed from the records, setdata.axd / setpush.axd changing them, and the access APIs' sign-in services.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Funktion = zentero.data.Gem2GoHttpConnection.Gem2GoFunktion;
+
+namespace Gem2Go.Server
+{
+    public partial class Store
+    {
+        /// <summary>session id → user onr</summary>
+        readonly Dictionary<string, int> sessions = new();
+        /// <summary>Talberex access tokens → rfid card</summary>
+        readonly Dictionary<string, string> tokens = new();
+        int lastOnr = 900000;
+        public int Hits;
+
+        int NextOnr() => ++lastOnr;
+
+        public int SessionUser(Params p)
+        {
+            lock (gate)
+            {
+                return p["sessionid"] != null && sessions.TryGetValue(p["sessionid"], out int u) ? u : 0;
+            }
+        }
+
+        JsonObject User(Params p)
+        {
+            int u = SessionUser(p);
+            return u == 0 ? null : Table("benutzer").OfType<JsonObject>().FirstOrDefault(b => (int)b["onr"] == u);
+        }
+
+        public void CountHit(Params p)
+        {
+            lock (gate)
+            {
+                Hits++;
+            }
+            Log("piwik", p);
+        }
+
+        static string Now() => DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
+
+        #region getData.axd
+
+        public JsonArray GetData(Params p)
+        {
+            Log("get " + p["cmd"], p);
+            lock (gate)
+            {
+                return Get(p);
+            }
+        }
+
+        JsonArray Get(Params p)
+        {
+            string cmd = p["cmd"] ?? "";
+            int gnr = Set(p["onrgnr"]) != null ? p.Int("onrgnr") : p.Int("gnr");
+            switch (cmd)
+            {
+                case "gemeindelist":
+                case "gemeindelistforshell":
+                    return new JsonArray(Table("gemeinden").OfType<JsonObject>()
+                        .Where(g => Set(p["blnr"]) == null || (string)g["blnr"]?.ToString() == p["blnr"])
+                        .Select(g => { var c = (JsonObject)Expand(g); c.Remove("konfig"); return (JsonNode)c; }).ToArray());
+                case "gemeindeliststatus":
+                case "gemeindelistforshellstatus":
+                    {
+                        var last = Table("gemeinden").OfType<JsonObject>().Max(g => DateTime.Parse((string)Expand(g["lastModifyDate"]), CultureInfo.InvariantCulture));
+                        long since = long.TryParse(p["lastmodified"], out long l) ? l : 0;
+                        var known = since > 100000000000000000 ? new DateTime(since) : since > 100000000000 ? DateTime.UnixEpoch.AddMilliseconds(since) : DateTime.UnixEpoch.AddSeconds(since);
+                        return new JsonArray(Status(last > known ? 0 : 1));
+                    }
+                case "gmdconfig":
+                case "getdomain":
+                    {
+                        var konfig = Gemeinde(gnr)?["konfig"];
+                        if (konfig == null)
+                        {
+                            return new JsonArray();
+                        }
+                        var c = (JsonObject)Expand(konfig);
+                        c["onr"] = gnr.ToString();
+                        c["onrgnr"] = gnr.ToString();
+                        return new JsonArray(c);
+                    }
+                case "suche":
+                    return Search(p, gnr, false);
+                case "suchekarte":
+                    return Search(p, gnr, true);
+                case "getbenutzer":
+                    {
+                        var u = User(p);
+                        if (u == null)
+                        {
+                            return new JsonArray();
+                        }
+                        var c = (JsonObject)Expand(u);
+                        c.Remove("pwd");
+                        return new JsonArray(c);
+                    }
+                case "bonusweltuserpunkte":
+                    {
+                        var u = User(p);
+                        return new JsonArray(new JsonObject { ["success"] = u != null, ["punkte"] = u?["punkte"]?.DeepClone() ?? 0, ["bonusStatusTypId"] = u?["bonusStatusTypId"]?.DeepClone() ?? 0 });
+                    }
+                case "bonusweltguthaben":
+                    {
+                        var u = User(p);
+                        if (u == null)
+                        {
+                            return new JsonArray();
+                        }
+                        return new JsonArray(new JsonObject { ["onr"] = u["onr"].ToString(), ["walletbeleg"] = Expand(u["belege"] ?? new JsonArray()), ["walletCoupon"] = Expand(u["gutscheine"] ?? new JsonArray()) });
+                    }
+                case "userinteressen":
+                    {
+                        var mine = Interessen(p.Int("useronr", SessionUser(p)));
+                        return new JsonArray(Table("interessen").Concat(Table("vereinsinteressen")).OfType<JsonObject>().Where(i => mine.Contains((string)i["onr"])).Select(Expand).ToArray());
+                    }
+                case "fotoinfo":
+                    {
+                        var all = Table("fotoinfo").OfType<JsonObject>().ToList();
+                        var hit = all.Where(f => f["fotourl"] != null && (p["fotourl"] ?? "").Contains((string)f["fotourl"])).ToList();
+                        return new JsonArray((hit.Any() ? hit : all.Where(f => f["fotourl"] == null)).Select(Expand).ToArray());
+                    }
+            }
+            if (getCmds.TryGetValue(cmd, out string rule))
+            {
+                if (rule == "snranking")
+                {
+                    return Ranking(p);
+                }
+                return Query(rule, p);
+            }
+            Console.WriteLine("unknown cmd " + cmd);
+            return new JsonArray();
+        }
+
+        /// <summary>
+        /// Full-text search (suche) and map pins (suchekarte) over the tables that the
+        /// municipality's tiles open: each hit names its tile and links to its detail.
+        /// </summary>
+        JsonArray Search(Params p, int gnr, bool map)
+        {
+            string text = Uri.UnescapeDataString(p["search"] ?? "").Trim();
+            if (!map && text.Length < 3)
+            {
+                return new JsonArray();
+            }
+            var kachelids = (p["kachelids"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).ToList();
+            var hits = new JsonArray();
+            var seen = new HashSet<string>();
+            foreach (var tile in Tiles(gnr))
+            {
+                string funktion = ((Funktion)(int)tile["funktiontypid"]).ToString();
+                if ((kachelids.Any() && !kachelids.Contains(tile["kachelId"].ToString())) || !getCmds.TryGetValue(funktion, out string rule) || rule == "snranking")
+                {
+                    continue;
+                }
+                string table = rule.Split('!')[0].Split(':')[0];
+                var q = new Params
+                {
+                    new("gnr", gnr.ToString()),
+                    new("kachelgid", (string)tile["kachelgid"]),
+                    new("search", text)
+                };
+                foreach (var rec in Query(table, q).SelectMany(Descendants))
+                {
+                    string bez = (string)(rec["bez"] ?? rec["name"] ?? rec["titel"]);
+                    bool located = double.TryParse((string)rec["lat"], NumberStyles.Float, CultureInfo.InvariantCulture, out double lat) & double.TryParse((string)rec["lng"], NumberStyles.Float, CultureInfo.InvariantCulture, out double lng);
+                    string onr = (string)rec["onr"];
+                    if (bez == null || onr == null || (map && !located) || (text.Length > 0 && !Matches(rec, text)) || !seen.Add(table + "/" + onr))
+                    {
+                        continue;
+                    }
+                    string onrgnr = (string)rec["onrgnr"] ?? gnr.ToString();
+                    hits.Add(new JsonObject
+                    {
+                        ["onr"] = onr,
+                        ["onrgnr"] = onrgnr,
+                        ["bez"] = bez,
+                        ["text"] = (string)(rec["vorschautext"] ?? rec["kurztext"] ?? tile["icontext"]),
+                        ["kachelId"] = (int)tile["kachelId"],
+                        ["typoOnr"] = (int?)tile["typoonr"] ?? 0,
+                        ["lat"] = located ? lat : 0,
+                        ["lng"] = located ? lng : 0,
+                        ["foto"] = (string)rec["foto"],
+                        ["mapicon"] = (string)rec["mapicon"],
+                        ["mapicondesc"] = (string)rec["mapicondesc"],
+                        ["link"] = detailOf.TryGetValue(table, out string detail) ? $"gem2go://detailview?gnr={gnr}&onr={onr}&onrgnr={onrgnr}&category={detail}" : null
+                    });
+                }
+            }
+            return hits;
+        }
+
+        /// <summary>Scavenger-hunt ranking: players by stations found, the asking player marked.</summary>
+        JsonArray Ranking(Params p)
+        {
+            var found = Table("snfunde").OfType<JsonObject>().ToList();
+            var players = found.GroupBy(f => ((string)f["nickname"], (string)f["email"]))
+                .Select(g => (g.Key.Item1, g.Key.Item2, count: g.Count(), last: g.Max(f => (string)f["datum"])))
+                .OrderByDescending(x => x.count).ThenBy(x => x.last).ToList();
+            string email = Uri.UnescapeDataString(p["email"] ?? "");
+            return new JsonArray(players.Select((x, i) => (JsonNode)new JsonObject
+            {
+                ["onr"] = (i + 1).ToString(),
+                ["ranking"] = i + 1,
+                ["nickname"] = x.Item1,
+                ["email"] = x.Item2,
+                ["time"] = x.count + " Stationen",
+                ["isowner"] = string.Equals(x.Item2, email, StringComparison.OrdinalIgnoreCase)
+            }).ToArray());
+        }
+
+        List<string> Interessen(int user)
+        {
+            var u = Table("benutzer").OfType<JsonObject>().FirstOrDefault(b => (int)b["onr"] == user);
+            if (u != null)
+            {
+                return (u["interessen"] ??= new JsonArray()).AsArray().Select(i => i.ToString()).ToList();
+            }
+            return Table("geraeteinteressen").Select(i => i.ToString()).ToList();
+        }
+
+        #endregion
+
+        #region setdata.axd, setpush.axd
+
+        static JsonObject Status(int status, string response = null) => new JsonObject
+        {
+            ["success"] = status == 0,
+            ["status"] = status,
+            ["response"] = response
+        };
+
+        static JsonObject Rec(JsonObject o, Params p, params string[] keys)
+        {
+            foreach (var k in keys)
+            {
+                if (p[k] != null)
+                {
+                    o[k] = p[k];
+                }
+            }
+            return o;
+        }
+
+        JsonObject Find(string table, string field, string value) =>
+            Table(table).OfType<JsonObject>().FirstOrDefault(r => Same(r[field]?.ToString(), value));
+
+        /// <summary>A set call: changes the records and answers as jsonStatusResponse.</summary>
+        public JsonObject[] SetData(string cmd, Params p)
+        {
+            Log("set " + cmd, p);
+            lock (gate)
+            {
+                var answer = Change(cmd ?? "", p);
+                if (answer == null)
+                {
+                    Console.WriteLine("unknown cmd " + cmd);
+                    return new JsonObject[0];
+                }
+                return new[] { answer };
+            }
+        }
+
+        JsonObject Change(string cmd, Params p)
+        {
+            var user = User(p);
+            int gnr = p.Int("gnr");
+            string detail = Set(p["detailonr"]);
+            switch (cmd)
+            {
+                case "registeruser-json":
+                    {
+                        if (string.IsNullOrWhiteSpace(p["username"]) || string.IsNullOrWhiteSpace(p["password"]) || Find("benutzer", "login", p["username"]) != null)
+                        {
+                            return Status(1);
+                        }
+                        var u = Rec(new JsonObject { ["onr"] = NextOnr(), ["login"] = p["username"], ["pwd"] = p["password"], ["punkte"] = 0, ["bonusStatusTypId"] = 0 }, p,
+                            "email", "anrede", "vtitel", "vname", "nname", "htitel", "plz", "ort", "strasse", "hnr", "tel", "mobil", "fax", "web");
+                        Table("benutzer").Add(u);
+                        return Status(0);
+                    }
+                case "updateuser-json":
+                    if (user == null)
+                    {
+                        return Status(1);
+                    }
+                    Rec(user, p, "anrede", "vtitel", "vname", "nname", "htitel", "plz", "ort", "strasse", "hnr", "tel", "mobil", "fax", "web");
+                    return Status(0);
+                case "updateuserpwd-json":
+                    if (user == null || string.IsNullOrWhiteSpace(p["password"]))
+                    {
+                        return Status(1);
+                    }
+                    user["pwd"] = p["password"];
+                    if (p.Bool("changelogin") && !string.IsNullOrWhiteSpace(p["username"]))
+                    {
+                        user["login"] = p["username"];
+                    }
+                    return Status(0);
+                case "userpwdforgotten-json":
+                    return Status(Find("benutzer", "login", p["username"]) != null || Find("benutzer", "email", p["username"]) != null ? 0 : 1);
+                case "registerhpc-json":
+                    if (string.IsNullOrWhiteSpace(p["email"]))
+                    {
+                        return Status(1);
+                    }
+                    Table("hpcanmeldungen").Add(Rec(new JsonObject { ["onr"] = NextOnr(), ["datum"] = Now() }, p, "email", "vname", "nname", "plz", "ort", "strasse", "hnr", "tel", "kundennummer", "gebdatum"));
+                    return Status(0);
+                case "login":
+                    {
+                        var u = Table("benutzer").OfType<JsonObject>().FirstOrDefault(b => Same((string)b["login"], p["username"]) && (string)b["pwd"] == p["pwd"]);
+                        if (u == null)
+                        {
+                            return Status(1);
+                        }
+                        string sid = Guid.NewGuid().ToString("N");
+                        sessions[sid] = (int)u["onr"];
+                        var s = Status(0, sid);
+                        s["onr"] = u["onr"].ToString();
+                        s["onrgnr"] = gnr.ToString();
+                        s["bonusStatusTypId"] = u["bonusStatusTypId"]?.DeepClone() ?? 0;
+                        s["isValidToEditBonussystem"] = (int?)u["bonusStatusTypId"] >= 3900;
+                        s["interessen"] = new JsonArray(Table("interessen").OfType<JsonObject>().Where(i => Interessen((int)u["onr"]).Contains((string)i["onr"])).Select(Expand).ToArray());
+                        return s;
+                    }
+                case "logout":
+                    if (p["sessionid"] != null)
+                    {
+                        sessions.Remove(p["sessionid"]);
+                    }
+                    return Status(0);
+                case "joinbonusprogram":
+                    if (user == null)
+                    {
+                        return Status(1);
+                    }
+                    user["bonusStatusTypId"] = p.Bool("abmelden") ? 0 : 3900;
+                    user["agbid"] = p["agbid"];
+                    return Status(0);
+                case "setbonuspromotion":
+                    {
+                        var werber = Find("benutzer", "promotionid", p["promotionId"]);
+                        if (user == null || werber == null || werber == user)
+                        {
+                            return Status(1);
+                        }
+                        user["promoted"] = true;
+                        werber["werberpunkte"] = (decimal?)werber["werberpunkte"] + 50 ?? 50;
+                        return Status(0);
+                    }
+                case "setbonusqr":
+                    return Points(user, 10, "QR-Aktion " + p["qrcodeonr"]);
+                case "sendrechnung-json":
+                    if (string.IsNullOrWhiteSpace(p["signature"]))
+                    {
+                        return Status(1);
+                    }
+                    return Points(user, 5, p.Bool("isefstat") ? "Beleg (efsta)" : "Beleg");
+                case "sendcollectstempelpass-json":
+                    {
+                        var pass = Find("bonusstempelpass", "onr", detail);
+                        if (user == null || pass == null)
+                        {
+                            return Status(1);
+                        }
+                        int have = Math.Min(((int?)pass["anzahlgesammelt"] ?? 0) + 1, (int?)pass["anzahlstempel"] ?? 10);
+                        pass["anzahlgesammelt"] = have;
+                        pass["canBenutzerCashStempelpass"] = have >= ((int?)pass["anzahlstempel"] ?? 10);
+                        return Status(0);
+                    }
+                case "sendcashstempelpass-json":
+                    {
+                        var pass = Find("bonusstempelpass", "onr", detail);
+                        if (user == null || pass == null || !((bool?)pass["canBenutzerCashStempelpass"] ?? false))
+                        {
+                            return Status(1);
+                        }
+                        pass["anzahlgesammelt"] = 0;
+                        pass["canBenutzerCashStempelpass"] = false;
+                        Wallet(user, "gutscheine", (string)pass["bez"], 0);
+                        return Status(0);
+                    }
+                case "sendcoupon-json":
+                    {
+                        var coupon = Find("bonuscoupons", "onr", detail);
+                        if (user == null || coupon == null)
+                        {
+                            return Status(1);
+                        }
+                        decimal cost = (decimal?)coupon["punkte"] ?? 0, have = (decimal?)user["punkte"] ?? 0;
+                        if (have < cost)
+                        {
+                            return Status(2);
+                        }
+                        user["punkte"] = have - cost;
+                        coupon["anzahleingeloest"] = ((int?)coupon["anzahleingeloest"] ?? 0) + 1;
+                        Wallet(user, "gutscheine", (string)coupon["bez"], cost);
+                        return Status(0);
+                    }
+                case "setbonusfavorit":
+                    {
+                        if (user == null)
+                        {
+                            return Status(1);
+                        }
+                        var favs = Table("bonusfavoriten");
+                        foreach (var old in favs.OfType<JsonObject>().Where(f => (int)f["_user"] == (int)user["onr"] && Same((string)f["onr"], detail)).ToList())
+                        {
+                            favs.Remove(old);
+                        }
+                        if (!p.Bool("geloescht"))
+                        {
+                            var gs = Find("gelbeseiten", "onr", detail);
+                            favs.Add(new JsonObject { ["onr"] = detail, ["onrgnr"] = p["onrgnr"], ["bez"] = (string)gs?["bez"], ["objekttyp"] = "gelbeseite", ["objektlink"] = int.Parse(detail ?? "0"), ["_user"] = (int)user["onr"] });
+                        }
+                        return Status(0);
+                    }
+                case "setbonusgewinnspielanmeldung":
+                    {
+                        var draw = Find("bonusgewinnspiele", "onr", detail);
+                        if (user == null || draw == null)
+                        {
+                            return Status(1);
+                        }
+                        bool join = !p.Bool("abmelden");
+                        draw["angemeldet"] = join;
+                        draw["anzahllosegesammelt"] = join ? Math.Max(1, (int?)draw["anzahllosegesammelt"] ?? 0) : 0;
+                        return Status(0);
+                    }
+                case "sendlink-json":
+                    if (string.IsNullOrWhiteSpace(p["email"]) || !p["email"].Contains('@'))
+                    {
+                        return Status(1);
+                    }
+                    Table("links").Add(Rec(new JsonObject { ["datum"] = Now(), ["gnr"] = gnr }, p, "link", "email"));
+                    return Status(0);
+                case "setinteresse":
+                case "setfav":
+                    {
+                        int owner = user != null ? (int)user["onr"] : 0;
+                        var mine = user != null ? (user["interessen"] ??= new JsonArray()).AsArray() : Table("geraeteinteressen");
+                        string onr = detail ?? p["onr"];
+                        foreach (var old in mine.Where(i => i.ToString() == onr).ToList())
+                        {
+                            mine.Remove(old);
+                        }
+                        if (cmd == "setfav" || p.Bool("enabled"))
+                        {
+                            mine.Add(onr);
+                        }
+                        var s = Status(0);
+                        s["interessen"] = new JsonArray(Table("interessen").Concat(Table("vereinsinteressen")).OfType<JsonObject>().Where(i => Interessen(owner).Contains((string)i["onr"])).Select(Expand).ToArray());
+                        return s;
+                    }
+                case "setstarttransaktion":
+                    {
+                        string nr = "T" + NextOnr();
+                        Table("pcardtransaktionen").Add(new JsonObject { ["onr"] = nr, ["transaktionsnummer"] = nr, ["fahrgastOnr"] = p.Int("fahrgastonr"), ["praemie"] = p.Int("pramieonr"), ["betrag"] = p["betrag"], ["userOnr"] = (int?)user?["onr"] ?? 0, ["started"] = Now() });
+                        return Status(0, nr);
+                    }
+                case "setstoptransaktion":
+                    {
+                        var t = Find("pcardtransaktionen", "transaktionsnummer", p["transaktionsnummer"]);
+                        if (t == null)
+                        {
+                            return Status(1);
+                        }
+                        t["stopped"] = Now();
+                        t["canceled"] = p.Bool("stopped");
+                        return Status(0);
+                    }
+                case "setpoireview":
+                case "setroutereview":
+                    {
+                        var ratings = Table("bewertungen");
+                        var old = Find("bewertungen", "onr", Set(p["id"]));
+                        if (p.Bool("del"))
+                        {
+                            if (old == null)
+                            {
+                                return Status(1);
+                            }
+                            ratings.Remove(old);
+                            return Status(0);
+                        }
+                        int stars = p.Int("rating");
+                        if (stars < 1 || stars > 5)
+                        {
+                            return Status(1);
+                        }
+                        var r = old ?? new JsonObject { ["onr"] = NextOnr().ToString(), ["onrgnr"] = p["onrgnr"], ["objOnr"] = p.Int("objOnr"), ["objekttyp"] = cmd == "setpoireview" ? "poi" : "route" };
+                        r["rating"] = stars;
+                        r["ratingText"] = p["ratingText"];
+                        r["answerUser"] = p["userInfo"];
+                        r["deviceId"] = p["deviceId"];
+                        r["datum"] = Now();
+                        if (old == null)
+                        {
+                            ratings.Add(r);
+                        }
+                        return Status(0);
+                    }
+                case "setvaanmeldungverein":
+                    {
+                        var a = Find("vaanmeldungen", "onr", detail);
+                        if (a == null)
+                        {
+                            Table("vaanmeldungen").Add(a = new JsonObject { ["onr"] = NextOnr().ToString(), ["onrgnr"] = p["gnr"] });
+                        }
+                        a["vaonr"] = p["vaonr"];
+                        a["statusTypId"] = p.Int("statustypid");
+                        a["anmerkung"] = p["anmerkung"];
+                        a["datum"] = p["datum"] ?? Now();
+                        a["benutzerOnr"] = (int?)user?["onr"] ?? 0;
+                        a["vorname"] = (string)user?["vname"];
+                        a["nachname"] = (string)user?["nname"];
+                        a["isUser"] = user != null;
+                        return Status(0);
+                    }
+                case "setkioskplayer":
+                    {
+                        var k = Find("kioskplayer", "playerid", p["playerid"]);
+                        if (k == null)
+                        {
+                            Table("kioskplayer").Add(k = new JsonObject { ["onr"] = NextOnr().ToString(), ["playerid"] = p["playerid"] });
+                        }
+                        k["playerbez"] = p["playerbez"];
+                        var s = Status(0, (string)k["onr"]);
+                        s["onr"] = (string)k["onr"];
+                        return s;
+                    }
+                case "setkiosklastseen":
+                    {
+                        var k = Find("kioskplayer", "onr", p["playeronr"]);
+                        if (k == null)
+                        {
+                            return Status(1);
+                        }
+                        k["lastseen"] = Now();
+                        k["gnr"] = gnr;
+                        return Status(0);
+                    }
+                case "schnitzeljagdgeraete":
+                    Table("snfunde").Add(new JsonObject { ["poionr"] = detail, ["nickname"] = Uri.UnescapeDataString(p["nickname"] ?? ""), ["email"] = Uri.UnescapeDataString(p["email"] ?? ""), ["datum"] = Now() });
+                    return Status(0);
+                case "resetschnitzeljagd":
+                    {
+                        var found = Table("snfunde");
+                        foreach (var f in found.OfType<JsonObject>().Where(f => Same((string)f["email"], p["email"]) && Same((string)f["nickname"], p["nickname"])).ToList())
+                        {
+                            found.Remove(f);
+                        }
+                        return Status(0);
+                    }
+                case "setfavorit":
+                    {
+                        var favs = Table("favoriten");
+                        string device = p["deviceId"] ?? p["pgid"];
+                        foreach (var f in favs.OfType<JsonObject>().Where(f => Same((string)f["device"], device) && (int)f["gnr"] == p.Int("favgnr")).ToList())
+                        {
+                            favs.Remove(f);
+                        }
+                        if (!p.Bool("removed"))
+                        {
+                            favs.Add(new JsonObject { ["gnr"] = p.Int("favgnr"), ["device"] = device });
+                        }
+                        return Status(0);
+                    }
+                case "setfavoritencount":
+                    Push(p)["favoriten"] = p.Int("favoritenanzahl", p.Int("anzahl"));
+                    return Status(0, (string)Push(p)["pgid"]);
+                case "registertag":
+                    {
+                        var device = Push(p);
+                        device["tags"] = JsonNode.Parse(string.IsNullOrWhiteSpace(p["tags"]) ? "[]" : p["tags"]);
+                        device["platformid"] = p["platformid"];
+                        var s = Status(0, (string)device["pgid"]);
+                        s["tags"] = device["tags"].DeepClone();
+                        return s;
+                    }
+                case "testpush":
+                    {
+                        var device = Push(p);
+                        Table("nachrichten").Add(new JsonObject
+                        {
+                            ["onr"] = NextOnr().ToString(),
+                            ["onrgnr"] = gnr.ToString(),
+                            ["msgid"] = Guid.NewGuid().ToString(),
+                            ["pgid"] = (string)device["pgid"],
+                            ["bez"] = "Testnachricht",
+                            ["text"] = "Diese Nachricht bestätigt, dass Push-Nachrichten ankommen.",
+                            ["datum"] = Now(),
+                            ["sendedatum"] = Now(),
+                            ["gelesen"] = false
+                        });
+                        return Status(0, (string)device["pgid"]);
+                    }
+                case "setpushempfangsdatum":
+                case "setpushgelesen":
+                    {
+                        var m = Find("nachrichten", "msgid", p["msgid"]) ?? Find("nachrichten", "pushid", Set(p["pushtrackingid"])) ?? Find("nachrichten", "onr", detail);
+                        if (m == null)
+                        {
+                            return Status(1);
+                        }
+                        m[cmd == "setpushgelesen" ? "gelesen" : "empfangen"] = cmd == "setpushgelesen" ? true : Now();
+                        return Status(0);
+                    }
+                case "setpushgeloescht":
+                    {
+                        var m = Find("nachrichten", "msgid", p["msgid"]) ?? Find("nachrichten", "onr", detail);
+                        if (m == null)
+                        {
+                            return Status(1);
+                        }
+                        Table("nachrichten").Remove(m);
+                        return Status(0);
+                    }
+                case "settelevotingaccess-json":
+                    {
+                        var v = Find("televotings", "onr", detail);
+                        return Status(v != null && Same((string)v["_code"], p["sicherheitscode"]) ? 0 : 1);
+                    }
+                case "settelevoting":
+                case "settelevoting-json":
+                    {
+                        var v = Find("televotings", "onr", detail);
+                        if (v == null || ((bool?)v["abgelaufen"] ?? false) || !((bool?)v["canvote"] ?? true))
+                        {
+                            return Status(1);
+                        }
+                        if (v["_code"] != null && !Same((string)v["_code"], p["sicherheitscode"]))
+                        {
+                            return Status(2);
+                        }
+                        var werte = v["werte"].AsArray();
+                        var given = (p["values"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(x => int.TryParse(x, out int n) ? n : 0).ToList();
+                        for (int i = 0; i < werte.Count && i < given.Count; i++)
+                        {
+                            werte[i]["anzahl"] = (int)werte[i]["anzahl"] + given[i];
+                        }
+                        v["canvote"] = false;
+                        return Status(0);
+                    }
+                case "notavailable":
+                    Table("nichtverfuegbar").Add(new JsonObject { ["gnr"] = gnr, ["datum"] = Now() });
+                    return Status(0);
+                case "setbeacondiscovered":
+                    Table("beaconsgesehen").Add(Rec(new JsonObject { ["datum"] = Now() }, p, "instanceid", "batterylevel", "gesehen"));
+                    return Status(0);
+                case "setuserloggedinfortalberex":
+                case "setuserloggedinforgemeindekarte":
+                    {
+                        string key = cmd == "setuserloggedinfortalberex" ? "talberex" : "gemeindekarte";
+                        bool logout = p.Bool(key + "logout");
+                        string id = p["rfId"] ?? p["kundennummer"] ?? p["citizenId"];
+                        if (user != null)
+                        {
+                            user[key] = logout ? null : id;
+                        }
+                        Table("kartenanmeldungen").Add(new JsonObject { ["karte"] = key, ["id"] = id, ["abgemeldet"] = logout, ["datum"] = Now() });
+                        return Status(0);
+                    }
+                case "gemeindekartedeletehistory":
+                    {
+                        var history = Table("gk_verlauf");
+                        foreach (var h in history.OfType<JsonObject>().Where(h => Same((string)h["citizenid"], p["citizenId"])).ToList())
+                        {
+                            history.Remove(h);
+                        }
+                        return Status(0);
+                    }
+                case "anfrage-json":
+                    return Anfrage(p, gnr);
+            }
+            return null;
+        }
+
+        JsonObject Points(JsonObject user, decimal punkte, string bez)
+        {
+            if (user == null)
+            {
+                return Status(1);
+            }
+            user["punkte"] = ((decimal?)user["punkte"] ?? 0) + punkte;
+            Wallet(user, "belege", bez, punkte);
+            var s = Status(0);
+            s["bonusStatusTypId"] = user["bonusStatusTypId"]?.DeepClone() ?? 0;
+            return s;
+        }
+
+        void Wallet(JsonObject user, string list, string bez, decimal punkte)
+        {
+            (user[list] ??= new JsonArray()).AsArray().Add(new JsonObject { ["onr"] = NextOnr().ToString(), ["bez"] = bez, ["datum"] = Now(), ["punkte"] = punkte, ["anzahl"] = 1 });
+        }
+
+        /// <summary>The push registration of the asking device (pgid), made on its first call.</summary>
+        JsonObject Push(Params p)
+        {
+            var device = Find("pushgeraete", "pgid", Set(p["pgid"]));
+            if (device == null)
+            {
+                Table("pushgeraete").Add(device = new JsonObject { ["pgid"] = Guid.NewGuid().ToString() });
+            }
+            device["deviceRegId"] = p["deviceRegId"];
+            device["deviceId"] = p["deviceId"];
+            return device;
+        }
+
+        /// <summary>A citizen request with its photos, or an answer to an earlier one (anfrageOnr).</summary>
+        JsonObject Anfrage(Params p, int gnr)
+        {
+            if (string.IsNullOrWhiteSpace(p["anfrage"]))
+            {
+                return Status(1);
+            }
+            var dateien = new JsonArray();
+            for (int i = 0; i < p.Int("files"); i++)
+            {
+                int fileId = NextOnr();
+                Table("anfragefotos").Add(new JsonObject { ["fileid"] = fileId, ["name"] = p["filename" + i], ["foto"] = p["foto" + i] });
+                dateien.Add(new JsonObject { ["onr"] = fileId.ToString(), ["bez"] = p["filename" + i], ["datei"] = "{server}/getimage.ashx?fileid=" + fileId, ["fileextenstion"] = "jpg" });
+            }
+            var earlier = Find("anfragen", "onr", Set(p["anfrageOnr"]));
+            if (earlier != null)
+            {
+                (earlier["antworten"] ??= new JsonArray()).AsArray().Add(new JsonObject { ["onr"] = NextOnr().ToString(), ["bez"] = p["betreff"], ["text"] = p["anfrage"], ["datum"] = Now() });
+                return Status(0);
+            }
+            var typ = Find("anfragetypen", "onr", Set(p["typoonr"]));
+            Table("anfragen").Add(Rec(new JsonObject
+            {
+                ["onr"] = NextOnr().ToString(),
+                ["onrgnr"] = gnr.ToString(),
+                ["bez"] = p["betreff"],
+                ["text"] = p["anfrage"],
+                ["datum"] = Now(),
+                ["typoonr"] = p.Int("typoonr"),
+                ["typobez"] = (string)typ?["bez"],
+                ["antworten"] = new JsonArray(),
+                ["dateien"] = dateien
+            }, p, "deviceId", "absender", "email", "tel", "adresse", "lat", "lng"));
+            return Status(0);
+        }
+
+        #endregion
+
+        #region access APIs
+
+        /// <summary>
+        /// The Talberex access API (authenticate, checkvalid, getcarddata, getcapacitydata) and
+        /// the Gemeindekarte access API (activate-citizen, trigger-vs-relay, get-citizen,
+        /// get-permissions, get-full-history): plain answers that let the app run. Null for any
+        /// other path.
+        /// </summary>
+        public JsonNode AccessApi(string method, Params p)
+        {
+            Log("api " + method, p);
+            lock (gate)
+            {
+                string token = (p["Authorization"] ?? "").Replace("Bearer ", "").Trim();
+                if (token.Length == 0)
+                {
+                    token = p["access_token"] ?? p["token"] ?? "";
+                }
+                string citizen = p["citizenid"];
+                switch (method)
+                {
+                    case "authenticate":
+                        {
+                            string rfid = p["rfid_card_id"] ?? p["rfIdCardId"] ?? p["rfid"];
+                            if (string.IsNullOrWhiteSpace(rfid))
+                            {
+                                return new JsonObject { ["code"] = 400, ["message"] = "Invalid", ["missingInput"] = "rfid_card_id" };
+                            }
+                            string t = Guid.NewGuid().ToString("N");
+                            tokens[t] = rfid;
+                            return new JsonObject { ["code"] = 200, ["data"] = new JsonObject { ["accessToken"] = t, ["expiresIn"] = 3600 } };
+                        }
+                    case "checkvalid":
+                        return tokens.ContainsKey(token) ? new JsonObject { ["code"] = 200 } : new JsonObject { ["code"] = 401, ["message"] = "token invalid" };
+                    case "getcarddata":
+                        if (!tokens.TryGetValue(token, out string card))
+                        {
+                            return new JsonObject { ["code"] = 401, ["message"] = "token invalid" };
+                        }
+                        return new JsonObject
+                        {
+                            ["code"] = 200,
+                            ["data"] = new JsonObject
+                            {
+                                ["cardHashed"] = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(card + DateTime.Now.Ticks))),
+                                ["cardNumber"] = card,
+                                ["info"] = "Saisonkarte Freizeitzentrum",
+                                ["validFrom"] = DateTime.Today.AddMonths(-1).ToString("yyyy-MM-dd"),
+                                ["validUntil"] = DateTime.Today.AddMonths(11).ToString("yyyy-MM-dd")
+                            }
+                        };
+                    case "getcapacitydata":
+                        if (!tokens.ContainsKey(token))
+                        {
+                            return new JsonObject { ["code"] = 401, ["message"] = "token invalid" };
+                        }
+                        return new JsonObject { ["code"] = 200, ["data"] = new JsonObject { ["capacity"] = Expand(Table("talberex_auslastung")) } };
+                    case "activate-citizen":
+                        {
+                            var c = Table("gk_buerger").OfType<JsonObject>().FirstOrDefault(b => p["c"] == null || Same((string)b["_code"], p["c"]));
+                            return c == null
+                                ? new JsonObject { ["message"] = "unknown card", ["statusCode"] = "404" }
+                                : new JsonObject { ["message"] = "activated", ["data"] = (string)c["id"], ["statusCode"] = "200" };
+                        }
+                    case "trigger-vs-relay":
+                        {
+                            bool allowed = Table("gk_rechte").OfType<JsonObject>().Any(r => Same((string)r["citizenid"], citizen) && (p["relayid"] == null || Same((string)r["action_id"], p["relayid"])));
+                            var c = Find("gk_buerger", "id", citizen);
+                            Table("gk_verlauf").Add(new JsonObject
+                            {
+                                ["citizenid"] = citizen,
+                                ["name"] = (string)Find("gk_rechte", "action_id", p["relayid"])?["name"] ?? "Zutritt",
+                                ["activity_result"] = allowed ? "success" : "denied",
+                                ["activity_result_desc"] = allowed ? "Tür geöffnet" : "Keine Berechtigung",
+                                ["time"] = Now()
+                            });
+                            return new JsonObject { ["message"] = allowed ? "ok" : "forbidden", ["data"] = (string)c?["id"], ["statusCode"] = allowed ? "200" : "403" };
+                        }
+                    case "get-citizen":
+                        return Expand(Find("gk_buerger", "id", citizen)) ?? new JsonObject();
+                    case "get-permissions":
+                        return new JsonArray(Table("gk_rechte").OfType<JsonObject>().Where(r => Same((string)r["citizenid"], citizen)).Select(Expand).ToArray());
+                    case "get-full-history":
+                        return new JsonArray(Table("gk_verlauf").OfType<JsonObject>().Where(r => Same((string)r["citizenid"], citizen)).Select(Expand).ToArray());
+                }
+                return null;
+            }
+        }
+
+        #endregion
+    }
+}
