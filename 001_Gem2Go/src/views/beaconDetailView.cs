@@ -42,7 +42,9 @@ namespace Gem2Go.views
                 instanceId = ((App.AppStartParameter)data.SourceItem).InstanceId;
             }
 
-            List<jsonBeacon> beaconlist = connection.getDataList<jsonBeacon>(data.Funktion.ToString(),
+            // Opened as inbox entry or as beacon link, the beacon is requested under the beacon
+            // function.
+            List<jsonBeacon> beaconlist = connection.getDataList<jsonBeacon>(Gem2GoHttpConnection.Gem2GoFunktion.beacon.ToString(),
                 new KeyValuePair<string, string>("detailonr", data.DetailOnr.ToString()),
                 new KeyValuePair<string, string>("onrgnr", data.DetailOnrGnr.ToString()),
                 new KeyValuePair<string, string>("instanceid", instanceId ?? "")).Result;
