@@ -107,15 +107,6 @@ namespace Gem2Go.Server
                         var u = User(p);
                         return new JsonArray(new JsonObject { ["success"] = u != null, ["punkte"] = u?["punkte"]?.DeepClone() ?? 0, ["bonusStatusTypId"] = u?["bonusStatusTypId"]?.DeepClone() ?? 0 });
                     }
-                case "bonusweltguthaben":
-                    {
-                        var u = User(p);
-                        if (u == null)
-                        {
-                            return new JsonArray();
-                        }
-                        return new JsonArray(new JsonObject { ["onr"] = u["onr"].ToString(), ["walletbeleg"] = Expand(u["belege"] ?? new JsonArray()), ["walletCoupon"] = Expand(u["gutscheine"] ?? new JsonArray()) });
-                    }
                 case "userinteressen":
                     {
                         var mine = Interessen(p.Int("useronr", SessionUser(p)));
@@ -130,9 +121,13 @@ namespace Gem2Go.Server
             }
             if (getCmds.TryGetValue(cmd, out string rule))
             {
-                if (rule == "snranking")
+                switch (rule)
                 {
-                    return Ranking(p);
+                    case "snranking":
+                        return Ranking(p);
+                    case "wallet":
+                        var u = User(p);
+                        return u == null ? new JsonArray() : new JsonArray(new JsonObject { ["onr"] = u["onr"].ToString(), ["walletbeleg"] = Expand(u["belege"] ?? new JsonArray()), ["walletCoupon"] = Expand(u["gutscheine"] ?? new JsonArray()) });
                 }
                 return Query(rule, p);
             }
@@ -157,11 +152,11 @@ namespace Gem2Go.Server
             foreach (var tile in Tiles(gnr))
             {
                 string funktion = ((Funktion)(int)tile["funktiontypid"]).ToString();
-                if ((kachelids.Any() && !kachelids.Contains(tile["kachelId"].ToString())) || !getCmds.TryGetValue(funktion, out string rule) || rule == "snranking")
+                if ((kachelids.Any() && !kachelids.Contains(tile["kachelId"].ToString())) || !getCmds.TryGetValue(funktion, out string rule) || rule == "snranking" || rule == "wallet")
                 {
                     continue;
                 }
-                string table = rule.Split('!')[0].Split(':')[0];
+                string table = rule.Split('!')[0].Split(':')[0].TrimEnd('^');
                 var q = new Params
                 {
                     new("gnr", gnr.ToString()),
@@ -173,11 +168,12 @@ namespace Gem2Go.Server
                     string bez = (string)(rec["bez"] ?? rec["name"] ?? rec["titel"]);
                     bool located = double.TryParse((string)rec["lat"], NumberStyles.Float, CultureInfo.InvariantCulture, out double lat) & double.TryParse((string)rec["lng"], NumberStyles.Float, CultureInfo.InvariantCulture, out double lng);
                     string onr = (string)rec["onr"];
-                    if (bez == null || onr == null || (map && !located) || (text.Length > 0 && !Matches(rec, text)) || !seen.Add(table + "/" + onr))
+                    if (bez == null || onr == null || (map && !located) || (text.Length > 0 && !Matches(rec, text)) || !detailOf.ContainsKey((string)rec["_table"] ?? table.Split('#')[0]) || !seen.Add(table + "/" + onr))
                     {
                         continue;
                     }
                     string onrgnr = (string)rec["onrgnr"] ?? gnr.ToString();
+                    string source = (string)rec["_table"] ?? table.Split('#')[0];
                     hits.Add(new JsonObject
                     {
                         ["onr"] = onr,
@@ -191,7 +187,7 @@ namespace Gem2Go.Server
                         ["foto"] = (string)rec["foto"],
                         ["mapicon"] = (string)rec["mapicon"],
                         ["mapicondesc"] = (string)rec["mapicondesc"],
-                        ["link"] = detailOf.TryGetValue(table, out string detail) ? $"gem2go://detailview?gnr={gnr}&onr={onr}&onrgnr={onrgnr}&category={detail}" : null
+                        ["link"] = detailOf.TryGetValue(source, out string detail) ? $"gem2go://detailview?gnr={gnr}&onr={onr}&onrgnr={onrgnr}&category={detail}" : null
                     });
                 }
             }
@@ -755,91 +751,119 @@ namespace Gem2Go.Server
 
         #region access APIs
 
+        static JsonObject ApiError(int code, string message, string missing = null) => new JsonObject { ["code"] = code, ["message"] = message, ["missing_input"] = missing };
+
         /// <summary>
-        /// The Talberex access API (authenticate, checkvalid, getcarddata, getcapacitydata) and
-        /// the Gemeindekarte access API (activate-citizen, trigger-vs-relay, get-citizen,
-        /// get-permissions, get-full-history): plain answers that let the app run. Null for any
-        /// other path.
+        /// The Talberex access API (".../talberex/auth", check-valid, card, capacity,
+        /// transactions, products; the token as bearer; an error answers its code as HTTP status)
+        /// and the Gemeindekarte access API (".../gemeindekarte/activate-citizen",
+        /// trigger-vs-relay, get-citizen, get-permissions, get-full-history): plain answers that
+        /// let the app run. Null for any other path.
         /// </summary>
-        public JsonNode AccessApi(string method, Params p)
+        public (JsonNode, int) AccessApi(string path, string method, Params p)
         {
-            Log("api " + method, p);
             lock (gate)
             {
-                string token = (p["Authorization"] ?? "").Replace("Bearer ", "").Trim();
-                if (token.Length == 0)
+                if (path.Contains("/talberex/"))
                 {
-                    token = p["access_token"] ?? p["token"] ?? "";
+                    Log("talberex " + method, p);
+                    return Talberex(method, p);
                 }
-                string citizen = p["citizenid"];
-                switch (method)
+                if (path.Contains("/gemeindekarte/"))
                 {
-                    case "authenticate":
-                        {
-                            string rfid = p["rfid_card_id"] ?? p["rfIdCardId"] ?? p["rfid"];
-                            if (string.IsNullOrWhiteSpace(rfid))
-                            {
-                                return new JsonObject { ["code"] = 400, ["message"] = "Invalid", ["missingInput"] = "rfid_card_id" };
-                            }
-                            string t = Guid.NewGuid().ToString("N");
-                            tokens[t] = rfid;
-                            return new JsonObject { ["code"] = 200, ["data"] = new JsonObject { ["accessToken"] = t, ["expiresIn"] = 3600 } };
-                        }
-                    case "checkvalid":
-                        return tokens.ContainsKey(token) ? new JsonObject { ["code"] = 200 } : new JsonObject { ["code"] = 401, ["message"] = "token invalid" };
-                    case "getcarddata":
-                        if (!tokens.TryGetValue(token, out string card))
-                        {
-                            return new JsonObject { ["code"] = 401, ["message"] = "token invalid" };
-                        }
-                        return new JsonObject
-                        {
-                            ["code"] = 200,
-                            ["data"] = new JsonObject
-                            {
-                                ["cardHashed"] = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(card + DateTime.Now.Ticks))),
-                                ["cardNumber"] = card,
-                                ["info"] = "Saisonkarte Freizeitzentrum",
-                                ["validFrom"] = DateTime.Today.AddMonths(-1).ToString("yyyy-MM-dd"),
-                                ["validUntil"] = DateTime.Today.AddMonths(11).ToString("yyyy-MM-dd")
-                            }
-                        };
-                    case "getcapacitydata":
-                        if (!tokens.ContainsKey(token))
-                        {
-                            return new JsonObject { ["code"] = 401, ["message"] = "token invalid" };
-                        }
-                        return new JsonObject { ["code"] = 200, ["data"] = new JsonObject { ["capacity"] = Expand(Table("talberex_auslastung")) } };
-                    case "activate-citizen":
-                        {
-                            var c = Table("gk_buerger").OfType<JsonObject>().FirstOrDefault(b => p["c"] == null || Same((string)b["_code"], p["c"]));
-                            return c == null
-                                ? new JsonObject { ["message"] = "unknown card", ["statusCode"] = "404" }
-                                : new JsonObject { ["message"] = "activated", ["data"] = (string)c["id"], ["statusCode"] = "200" };
-                        }
-                    case "trigger-vs-relay":
-                        {
-                            bool allowed = Table("gk_rechte").OfType<JsonObject>().Any(r => Same((string)r["citizenid"], citizen) && (p["relayid"] == null || Same((string)r["action_id"], p["relayid"])));
-                            var c = Find("gk_buerger", "id", citizen);
-                            Table("gk_verlauf").Add(new JsonObject
-                            {
-                                ["citizenid"] = citizen,
-                                ["name"] = (string)Find("gk_rechte", "action_id", p["relayid"])?["name"] ?? "Zutritt",
-                                ["activity_result"] = allowed ? "success" : "denied",
-                                ["activity_result_desc"] = allowed ? "Tür geöffnet" : "Keine Berechtigung",
-                                ["time"] = Now()
-                            });
-                            return new JsonObject { ["message"] = allowed ? "ok" : "forbidden", ["data"] = (string)c?["id"], ["statusCode"] = allowed ? "200" : "403" };
-                        }
-                    case "get-citizen":
-                        return Expand(Find("gk_buerger", "id", citizen)) ?? new JsonObject();
-                    case "get-permissions":
-                        return new JsonArray(Table("gk_rechte").OfType<JsonObject>().Where(r => Same((string)r["citizenid"], citizen)).Select(Expand).ToArray());
-                    case "get-full-history":
-                        return new JsonArray(Table("gk_verlauf").OfType<JsonObject>().Where(r => Same((string)r["citizenid"], citizen)).Select(Expand).ToArray());
+                    Log("gemeindekarte " + method, p);
+                    return (Gemeindekarte(method, p), 200);
                 }
-                return null;
+                return (null, 404);
             }
+        }
+
+        (JsonNode, int) Talberex(string method, Params p)
+        {
+            string token = (p["Authorization"] ?? "").Replace("Bearer ", "").Trim();
+            if (method == "auth")
+            {
+                string rfid = p["rfid_card_id"];
+                if (string.IsNullOrWhiteSpace(rfid))
+                {
+                    return (ApiError(422, "Invalid", "rfid_card_id"), 422);
+                }
+                string t = Guid.NewGuid().ToString("N");
+                tokens[t] = rfid;
+                return (new JsonObject { ["code"] = 200, ["data"] = new JsonObject { ["access_token"] = t, ["expires_in"] = DateTimeOffset.Now.AddHours(1).ToString("o") } }, 200);
+            }
+            if (!tokens.TryGetValue(token, out string card))
+            {
+                return (ApiError(401, "token invalid"), 401);
+            }
+            string search = p["search"];
+            switch (method)
+            {
+                case "check-valid":
+                    return (new JsonObject { ["code"] = 200, ["message"] = "valid" }, 200);
+                case "card":
+                    return (new JsonObject
+                    {
+                        ["code"] = 200,
+                        ["data"] = new JsonObject
+                        {
+                            ["card_hashed"] = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(card + DateTime.Now.Ticks))),
+                            ["card_number"] = card,
+                            ["info"] = "Saisonkarte Freizeitzentrum",
+                            ["valid_from"] = DateTime.Today.AddMonths(-1).ToString("dd.MM.yyyy"),
+                            ["valid_until"] = DateTime.Today.AddMonths(11).ToString("dd.MM.yyyy")
+                        }
+                    }, 200);
+                case "capacity":
+                    return (new JsonObject { ["code"] = 200, ["data"] = new JsonObject { ["capacity"] = Expand(Table("talberex_auslastung")) } }, 200);
+                case "transactions":
+                    {
+                        DateTime from = DateTime.TryParse(p["from"], CultureInfo.InvariantCulture, DateTimeStyles.None, out var f) ? f : DateTime.MinValue;
+                        DateTime until = DateTime.TryParse(p["until"], CultureInfo.InvariantCulture, DateTimeStyles.None, out var u) ? u.AddDays(1) : DateTime.MaxValue;
+                        var list = Table("talberex_buchungen").OfType<JsonObject>().Select(b => (JsonObject)Expand(b))
+                            .Where(b => DateTime.Parse((string)b["date_time"], CultureInfo.InvariantCulture) is var t && t >= from && t < until)
+                            .Where(b => string.IsNullOrWhiteSpace(search) || Matches(b, search)).ToList();
+                        return (new JsonObject { ["code"] = 200, ["data"] = new JsonObject { ["transactions"] = new JsonArray(list.ToArray()), ["page"] = 1, ["page_count"] = 1 } }, 200);
+                    }
+                case "products":
+                    return (new JsonObject { ["code"] = 200, ["data"] = new JsonArray(Table("talberex_produkte").OfType<JsonObject>().Where(x => string.IsNullOrWhiteSpace(search) || Matches(x, search)).Select(Expand).ToArray()) }, 200);
+            }
+            return (ApiError(404, "unknown call " + method), 404);
+        }
+
+        JsonNode Gemeindekarte(string method, Params p)
+        {
+            string citizen = p["citizenid"];
+            switch (method)
+            {
+                case "activate-citizen":
+                    {
+                        var c = Table("gk_buerger").OfType<JsonObject>().FirstOrDefault(b => p["c"] == null || Same((string)b["_code"], p["c"]));
+                        return c == null
+                            ? new JsonObject { ["message"] = "unknown card", ["statusCode"] = "404" }
+                            : new JsonObject { ["message"] = "activated", ["data"] = (string)c["id"], ["statusCode"] = "200" };
+                    }
+                case "trigger-vs-relay":
+                    {
+                        var right = Table("gk_rechte").OfType<JsonObject>().FirstOrDefault(r => Same((string)r["citizenid"], citizen) && (p["relayid"] == null || Same((string)r["action_id"], p["relayid"])));
+                        Table("gk_verlauf").Add(new JsonObject
+                        {
+                            ["citizenid"] = citizen,
+                            ["name"] = (string)right?["name"] ?? "Zutritt " + p["relayid"],
+                            ["activity_result"] = right != null ? "success" : "denied",
+                            ["activity_result_desc"] = right != null ? "Tür geöffnet" : "Keine Berechtigung",
+                            ["time"] = Now()
+                        });
+                        return new JsonObject { ["message"] = right != null ? "ok" : "forbidden", ["data"] = citizen, ["statusCode"] = right != null ? "200" : "403" };
+                    }
+                case "get-citizen":
+                    return Expand(Find("gk_buerger", "id", citizen)) ?? new JsonObject();
+                case "get-permissions":
+                    return new JsonArray(Table("gk_rechte").OfType<JsonObject>().Where(r => Same((string)r["citizenid"], citizen)).Select(Expand).ToArray());
+                case "get-full-history":
+                    return new JsonArray(Table("gk_verlauf").OfType<JsonObject>().Where(r => Same((string)r["citizenid"], citizen)).Select(Expand).ToArray());
+            }
+            return null;
         }
 
         #endregion

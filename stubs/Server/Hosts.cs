@@ -15,15 +15,43 @@ namespace Gem2Go.Server
     {
         public string ContentType;
         public byte[] Body;
+        public int Status = 200;
 
         static readonly JsonSerializerOptions Plain = new() { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
         /// <summary>JSON; "{server}" in the data stands for this server's own address.</summary>
+        /// <summary>JSON without the fields only the server reads (_name); "{server}" in the data stands for this server's own address.</summary>
         public static Reply Json(JsonNode node, string server) => new Reply
         {
             ContentType = "application/json; charset=utf-8",
-            Body = Encoding.UTF8.GetBytes(node.ToJsonString(Plain).Replace("{server}", server))
+            Body = Encoding.UTF8.GetBytes(Public(node?.DeepClone()).ToJsonString(Plain).Replace("{server}", server))
         };
+
+        static JsonNode Public(JsonNode node)
+        {
+            if (node is JsonObject o)
+            {
+                foreach (var kv in o.ToList())
+                {
+                    if (kv.Key.StartsWith("_"))
+                    {
+                        o.Remove(kv.Key);
+                    }
+                    else
+                    {
+                        Public(kv.Value);
+                    }
+                }
+            }
+            else if (node is JsonArray a)
+            {
+                foreach (var n in a)
+                {
+                    Public(n);
+                }
+            }
+            return node;
+        }
 
         public static Reply Text(string text) => new Reply { ContentType = "text/plain", Body = Encoding.UTF8.GetBytes(text) };
     }
@@ -68,8 +96,14 @@ namespace Gem2Go.Server
                 return new Reply { ContentType = ext == ".pdf" ? "application/pdf" : ext == ".mp4" ? "video/mp4" : "application/octet-stream", Body = File.ReadAllBytes(file) };
             }
             p.AddBody(body);
-            var access = store.AccessApi(last, p);
-            return access == null ? null : Reply.Json(access, server);
+            var (access, status) = store.AccessApi(path, last, p);
+            if (access == null)
+            {
+                return null;
+            }
+            var reply = Reply.Json(access, server);
+            reply.Status = status;
+            return reply;
         }
 
         /// <summary>

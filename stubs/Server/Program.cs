@@ -86,6 +86,7 @@ namespace Gem2Go.Server
                 ctx.Response.StatusCode = 404;
                 return;
             }
+            ctx.Response.StatusCode = reply.Status;
             ctx.Response.ContentType = reply.ContentType;
             ctx.Response.ContentLength = reply.Body.Length;
             await ctx.Response.Body.WriteAsync(reply.Body);

@@ -245,56 +245,87 @@ namespace Gem2Go.Server
         #region reading
 
         /// <summary>
-        /// Answers a getData cmd from its table: with detailonr the record of that onr (or the
-        /// records whose field named in the cmd map holds it), else the records of the asked
-        /// municipality; then every other parameter that a record carries as a field must match,
-        /// a search text must occur in it, and records of one user are shown to that user only.
+        /// Answers a getData cmd by its rule "table[#key][:field][^][!param,param]": the records
+        /// of the table (those whose _key is key). With detailonr the record of that onr, also one
+        /// nested in a record (^: the record around it, its lists cut down to it), or with :field
+        /// the records whose field holds detailonr; else the records of the asked municipality.
+        /// Every other parameter that a record carries as a field must match (but the !params), a
+        /// search text must occur in it, and records of one user are shown to that user only.
         /// </summary>
         public JsonArray Query(string rule, Params p)
         {
             string[] ignore = rule.Contains('!') ? rule.Substring(rule.IndexOf('!') + 1).Split(',') : new string[0];
-            string[] parts = rule.Split('!')[0].Split(':');
+            rule = rule.Split('!')[0];
+            bool around = rule.EndsWith("^");
+            rule = rule.TrimEnd('^');
+            string[] parts = rule.Split(':');
             string by = parts.Length > 1 ? parts[1] : null;
+            string[] tk = parts[0].Split('#');
             string detail = Set(p["detailonr"]);
             int user = SessionUser(p);
             IEnumerable<JsonObject> recs;
             lock (gate)
             {
-                recs = Table(parts[0]).OfType<JsonObject>().ToList();
+                recs = Table(tk[0]).OfType<JsonObject>().Where(r => tk.Length == 1 || Same((string)r["_key"], tk[1])).Select(r => (JsonObject)Expand(r)).ToList();
             }
-            if (by != null && detail != null)
-            {
-                recs = recs.Where(r => Values(r, by).Any(v => Same(v, detail)));
-            }
-            else if (detail != null)
-            {
-                recs = recs.Where(r => Same((string)r["onr"]?.ToString(), detail));
-            }
-            else
+            if (detail == null || by != null)
             {
                 string gnr = Set(p["onrgnr"]) ?? Set(p["gnr"]);
-                if (gnr != null)
+                if (gnr != null && detail == null)
                 {
                     recs = recs.Where(r => Set(r["onrgnr"]?.ToString()) == null || Same(r["onrgnr"].ToString(), gnr));
+                }
+                if (by != null && detail != null)
+                {
+                    recs = recs.Where(r => Values(r, by).Any(v => Same(v, detail)));
                 }
             }
             foreach (var kv in p.Where(kv => !NoFilter.Contains(kv.Key) && !ignore.Contains(kv.Key, StringComparer.OrdinalIgnoreCase) && Set(kv.Value) != null))
             {
                 string field = FieldOf.TryGetValue(kv.Key, out var f) ? f : kv.Key;
-                var wanted = kv.Value.Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToList();
+                var wanted = Uri.UnescapeDataString(kv.Value).Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToList();
                 recs = recs.Where(r =>
                 {
                     var have = Field(r, field);
                     return have == null || Values(r, have.Value.Key).Any(v => wanted.Any(w => Same(v, w)));
                 });
             }
-            string search = p["search"];
+            string search = Uri.UnescapeDataString(p["search"] ?? "");
             if (!string.IsNullOrWhiteSpace(search))
             {
                 recs = recs.Where(r => Matches(r, search));
             }
-            recs = recs.Where(r => r["_user"] == null || (int)r["_user"] == user);
-            return new JsonArray(recs.Select(Expand).ToArray());
+            recs = recs.Where(r => r["_user"] == null || (int)r["_user"] == user).ToList();
+            var result = recs.ToList();
+            if (detail != null && by == null)
+            {
+                var top = result.Where(r => Same(r["onr"]?.ToString(), detail)).ToList();
+                if (top.Any())
+                {
+                    result = top;
+                }
+                else
+                {
+                    result = result.Select(r => around ? Around(r, detail) : Descendants(r).Skip(1).FirstOrDefault(d => Same(d["onr"]?.ToString(), detail)))
+                        .Where(r => r != null).Take(1).ToList();
+                }
+            }
+            return new JsonArray(result.Select(r => (JsonNode)(r.Parent == null ? r : r.DeepClone())).ToArray());
+        }
+
+        /// <summary>The record with its lists cut down to the entries that hold the record of that onr; null if none does.</summary>
+        static JsonObject Around(JsonObject r, string onr)
+        {
+            bool found = false;
+            foreach (var kv in r.ToList())
+            {
+                if (kv.Value is JsonArray a && a.OfType<JsonObject>().Any(d => Descendants(d).Any(x => Same(x["onr"]?.ToString(), onr))))
+                {
+                    r[kv.Key] = new JsonArray(a.OfType<JsonObject>().Where(d => Descendants(d).Any(x => Same(x["onr"]?.ToString(), onr))).Select(d => d.DeepClone()).ToArray());
+                    found = true;
+                }
+            }
+            return found ? r : null;
         }
 
         /// <summary>A parameter value that says something (not empty, 0, -1, int.MinValue or an empty Guid).</summary>
@@ -375,13 +406,18 @@ namespace Gem2Go.Server
         static readonly Regex DateTemplate = new(@"\{today([+-]\d+)?(T\d\d:\d\d)?(?::([^}]+))?\}");
 
         /// <summary>
-        /// A copy of a record with its dates made from today: "{today+3}" is in three days
+        /// A copy of a record, {"$ref": "table/onr"} replaced by that record (marked with its
+        /// _table), with its dates made from today: "{today+3}" is in three days
         /// (ISO), "{today-1T18:30}" yesterday evening, "{today+2:dd.MM.yyyy}" in the given format.
         /// </summary>
-        public static JsonNode Expand(JsonNode node)
+        public JsonNode Expand(JsonNode node)
         {
             if (node is JsonObject o)
             {
+                if (o.Count == 1 && o["$ref"] is JsonValue rv)
+                {
+                    return Expand(Ref((string)rv));
+                }
                 var c = new JsonObject();
                 foreach (var kv in o)
                 {
@@ -406,6 +442,21 @@ namespace Gem2Go.Server
                 }));
             }
             return node?.DeepClone();
+        }
+
+        /// <summary>The record of that onr in a table, also one nested in its records.</summary>
+        JsonObject Ref(string reference)
+        {
+            string[] tr = reference.Split('/');
+            var hit = Table(tr[0]).OfType<JsonObject>().SelectMany(Descendants).FirstOrDefault(d => Same(d["onr"]?.ToString(), tr[1]));
+            if (hit == null)
+            {
+                Console.WriteLine("data: no record " + reference);
+                return new JsonObject();
+            }
+            var c = (JsonObject)hit.DeepClone();
+            c["_table"] ??= tr[0];
+            return c;
         }
 
         #endregion
