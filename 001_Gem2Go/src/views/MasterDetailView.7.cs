@@ -17,7 +17,6 @@ using zentero.data.sql;
 using zentero.data.json;
 using SkiaSharp.Views.Forms;
 using Xamarin.Forms;
-using Xamarin.Forms.Internals;
 using Grid = Xamarin.Forms.Grid;
 using Image = Xamarin.Forms.Image;
 using Label = Xamarin.Forms.Label;
