@@ -19,6 +19,24 @@ namespace Gem2Go.Server
 
         int NextOnr() => ++lastOnr;
 
+        /// <summary>How many of the next token requests fail, as when the back end's token service is down.</summary>
+        public int RefuseTokens;
+
+        /// <summary>generateAccess.axd: a fresh token (any or no X-API-KEY is accepted).</summary>
+        public JsonArray Token(Params p)
+        {
+            Log("token", p);
+            lock (gate)
+            {
+                if (RefuseTokens > 0)
+                {
+                    RefuseTokens--;
+                    return new JsonArray();
+                }
+            }
+            return new JsonArray(new JsonObject { ["status"] = 0, ["query"] = Guid.NewGuid().ToString() });
+        }
+
         public int SessionUser(Params p)
         {
             lock (gate)

@@ -63,7 +63,7 @@ namespace Gem2Go.Server
             switch (last)
             {
                 case "generateaccess.axd":
-                    return Reply.Json(new JsonArray(new JsonObject { ["status"] = 0, ["query"] = Guid.NewGuid().ToString() }), server);
+                    return Reply.Json(store.Token(p), server);
                 case "getdata.axd":
                     return Reply.Json(store.GetData(p), server);
                 case "setdata.axd":
