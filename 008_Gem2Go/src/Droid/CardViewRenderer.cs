@@ -150,7 +150,7 @@ namespace Gem2Go.Droid
                 gpsLocation = Gem2Go.App.GetGpsLocation(false);
                 if (gpsLocation == null)
                 {
-                    gpsLocation = Gem2Go.Code.Tools.gemeindeLocation;
+                    gpsLocation = Gem2Go.Tools.gemeindeLocation;
                 }
                 if (gpsLocation != null)
                 {
@@ -172,7 +172,7 @@ namespace Gem2Go.Droid
                 gpsLocation = Gem2Go.App.GetGpsLocation(false);
                 if (gpsLocation == null)
                 {
-                    gpsLocation = Gem2Go.Code.Tools.gemeindeLocation;
+                    gpsLocation = Gem2Go.Tools.gemeindeLocation;
                 }
                 if (gpsLocation != null)
                     return true;

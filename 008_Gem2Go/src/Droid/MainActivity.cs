@@ -30,14 +30,12 @@ using Xamarin.Facebook.AppEvents;
 using Firebase.Analytics;
 
 using ZXing.Net.Mobile.Forms.Android;
-using Rg.Plugins.Popup.Services;
 using AndroidX.Core.Content;
 using AndroidX.Core.App;
 using Microsoft.AppCenter;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using Syncfusion.SfPdfViewer.XForms.Android;
-using BCToken;
 using Plugin.NFC;
 using ZXingBarcode = ZXing;
 using zentero.data;

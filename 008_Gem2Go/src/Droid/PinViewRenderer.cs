@@ -10,7 +10,6 @@ using Java.Lang;
 using Java.Security;
 using Android.Views;
 using Gem2Go;
-using Gem2Go.Code;
 
 [assembly: ExportRenderer(typeof(TelteviaPinRender), typeof(PinViewRenderer))]
 namespace Gem2Go.Droid

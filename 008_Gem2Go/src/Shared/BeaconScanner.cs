@@ -17,7 +17,7 @@ using zentero.data;
 namespace Gem2Go.Shared
 {
     [Service]
-    public class BeaconScanner
+    public class BeaconScanner : Service
     {
         private const byte TYPE_UID = 0;
         private const byte TYPE_URL = 16;
@@ -37,6 +37,11 @@ namespace Gem2Go.Shared
         {
             this.context = context;
             this.isRunning = false;
+        }
+
+        public override IBinder OnBind(Intent intent)
+        {
+            return null;
         }
 
         public class ScannerCallback

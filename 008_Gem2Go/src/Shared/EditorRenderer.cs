@@ -8,6 +8,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using AEditorRenderer=Xamarin.Forms.Platform.Android.EditorRenderer;
 
+[assembly: ExportRenderer(typeof(Gem2Go.EditorRender), typeof(Gem2Go.Shared.EditorRenderer))]
 namespace Gem2Go.Shared
 {
     class EditorRenderer: AEditorRenderer

@@ -8,14 +8,13 @@ using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.OS;
-using BCUI;
 using Gem2Go.Shared;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using InputType = Android.Text.InputTypes;
 using Android.Views.InputMethods;
 
-[assembly: ExportRenderer(typeof(EntryRender), typeof(EntryRenderer))]
+[assembly: ExportRenderer(typeof(EntryRender), typeof(Gem2Go.Shared.EntryRenderer))]
 namespace Gem2Go.Shared
 {
     public class EntryRenderer : Xamarin.Forms.Platform.Android.EntryRenderer

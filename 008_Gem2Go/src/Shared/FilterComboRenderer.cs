@@ -6,6 +6,7 @@ using Syncfusion.XForms.ComboBox;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(Gem2Go.TorreviaSfComboBox), typeof(Gem2Go.Shared.FilterComboRenderer))]
 namespace Gem2Go.Shared
 {
     class FilterComboRenderer : SfComboBoxRenderer

@@ -8,6 +8,7 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(Gem2Go.views.MainPage), typeof(Gem2Go.Shared.MainPageRenderer))]
 namespace Gem2Go.Shared
 {
     public class MainPageRenderer : PageRenderer

@@ -13,7 +13,6 @@ using Firebase;
 using Firebase.ML.Vision;
 using Firebase.ML.Vision.Common;
 using Firebase.ML.Vision.Text;
-using Gem2Go.DO.Device;
 using Google.Common.Util.Concurrent;
 using Java.Lang;
 using Java.Util.Concurrent;
@@ -21,6 +20,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using System.Threading.Tasks;
 
+[assembly: ExportRenderer(typeof(Gem2Go.OcrViewRender), typeof(Gem2Go.Shared.OcrViewRenderer))]
 namespace Gem2Go.Shared
 {
     public class OcrViewRenderer : ViewRenderer<OcrViewRender, PreviewView>, IRunnable, ImageAnalysis.IAnalyzer

@@ -8,6 +8,7 @@ using ZXing.Mobile;
 using System.Collections.Generic;
 using System.ComponentModel;
 
+[assembly: ExportRenderer(typeof(Gem2Go.QrScanRender), typeof(Gem2Go.Shared.QrScanRenderer))]
 namespace Gem2Go.Shared
 {
 

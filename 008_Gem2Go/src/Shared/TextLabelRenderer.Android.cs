@@ -12,9 +12,7 @@ using Gem2Go.Shared;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using System.Linq;
-using BCUI;
 using System.Collections.Generic;
-using static BCUI.GlobalFunctions;
 using Android.Views.InputMethods;
 
 [assembly: ExportRenderer(typeof(TextLabel), typeof(TextLabelRenderer))]

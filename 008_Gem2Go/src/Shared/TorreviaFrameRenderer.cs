@@ -6,6 +6,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using xPlatForm = Xamarin.Forms.Platform.Android.AppCompat;
 
+[assembly: ExportRenderer(typeof(Gem2Go.TorreviaFrame), typeof(Gem2Go.Shared.TorreviaFrameRenderer))]
 namespace Gem2Go.Shared
 {
     public class TorreviaFrameRenderer : xPlatForm.FrameRenderer

@@ -31,6 +31,7 @@ using AbsoluteLayout = Xamarin.Forms.AbsoluteLayout;
 using Color = Xamarin.Forms.Color;
 using Gem2Go.views;
 
+[assembly: ExportRenderer(typeof(Gem2Go.VideoViewRender), typeof(Gem2Go.Shared.VideoViewRenderer))]
 namespace Gem2Go.Shared
 {
     public partial class VideoViewRenderer : ViewRenderer<VideoViewRender, RelativeLayout>, MediaPlayer.IOnPreparedListener, TextureView.ISurfaceTextureListener, MediaController.IMediaPlayerControl

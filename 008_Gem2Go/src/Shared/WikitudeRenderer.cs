@@ -11,6 +11,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using AColor = Android.Graphics.Color;
 
+[assembly: ExportRenderer(typeof(Gem2Go.WikitudeRender), typeof(Gem2Go.Shared.WikitudeRenderer))]
 namespace Gem2Go.Shared
 {
     class WikitudeRenderer : ViewRenderer, ILocationListener, IArchitectJavaScriptInterfaceListener

@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace ZenteRo.Droid
+namespace Gem2Go.Droid
 {
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.0.93")]
 	public partial class Resource
@@ -8,12 +8,51 @@ namespace ZenteRo.Droid
 		public partial class Drawable
 		{
 			
+			// aapt resource value: 0x7f080000
+			public const int notification = 2131230720;
+			
 			static Drawable()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
 			
 			private Drawable()
+			{
+			}
+		}
+		public partial class Id
+		{
+			
+			// aapt resource value: 0x7f0b004f
+			public const int numberPad = 2131427407;
+			
+			// aapt resource value: 0x7f0b012b
+			public const int tokenFragmentContainer = 2131427627;
+			
+			static Id()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Id()
+			{
+			}
+		}
+		public partial class Layout
+		{
+			
+			// aapt resource value: 0x7f0e001c
+			public const int teltevia_card_view = 2131623964;
+			
+			// aapt resource value: 0x7f0e001d
+			public const int teltevia_pin_view = 2131623965;
+			
+			static Layout()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Layout()
 			{
 			}
 		}

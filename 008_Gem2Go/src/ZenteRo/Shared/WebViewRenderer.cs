@@ -2,17 +2,16 @@ using Android.Content;
 using Android.Graphics;
 using Android.Views;
 using Android.Webkit;
-using AppScaleBID;
 using System;
 using System.Threading.Tasks;
-using ZenteRo.Shared;
+using Gem2Go.Shared;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Android.OS;
 using Android.Util;
 
-[assembly: ExportRenderer(typeof(WebViewRender), typeof(WebViewRenderer))]
-namespace ZenteRo.Shared
+[assembly: ExportRenderer(typeof(WebViewRender), typeof(Gem2Go.Shared.WebViewRenderer))]
+namespace Gem2Go.Shared
 {
     public class WebViewRenderer : Xamarin.Forms.Platform.Android.WebViewRenderer, IValueCallback
     {
