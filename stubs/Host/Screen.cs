@@ -1,0 +1,621 @@
+// Stands in for the device's display and touch screen: what the shown page holds, read off its element tree, and the touches that reach its views.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xamarin.Forms.Platform.Android;
+using AActivity = Android.App.Activity;
+
+namespace Gem2Go.Host
+{
+	sealed class Screen
+	{
+		// one thing the screen shows: its element, how it shows, its text and the list row it belongs to
+		sealed class Node
+		{
+			public Element Element;
+			public string Kind;
+			public string Text;
+			public Row Row;
+			public string[] Names;
+		}
+
+		// a row of a list: a tap on it selects the row as the list does
+		sealed class Row
+		{
+			public Action Select;
+		}
+
+		sealed class Realized
+		{
+			public object Source;
+			public List<(object Item, View View)> Items = new List<(object, View)> ();
+		}
+
+		static readonly MethodInfo sendTapped = typeof (TapGestureRecognizer).GetMethod ("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+		static readonly MethodInfo cellTapped = typeof (Cell).GetMethod ("OnTapped", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+		static readonly MethodInfo sendClicked = typeof (ClickGestureRecognizer).GetMethod ("SendClicked", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+
+		readonly AActivity activity;
+		readonly ConditionalWeakTable<ItemsView, Realized> realized = new ConditionalWeakTable<ItemsView, Realized> ();
+		readonly Dictionary<Element, Row> rows = new Dictionary<Element, Row> ();
+		readonly List<(VisualElement Element, IVisualElementRenderer Renderer)> renderers = new List<(VisualElement, IVisualElementRenderer)> ();
+		readonly HashSet<VisualElement> tried = new HashSet<VisualElement> ();
+
+		public Screen (AActivity activity)
+		{
+			this.activity = activity;
+		}
+
+		// the renderers made for the elements shown so far: element type and renderer type
+		public IReadOnlyList<(Type Element, Type Renderer)> Renderers => renderers.Select (r => (r.Element.GetType (), r.Renderer.GetType ())).ToList ();
+
+		// what the user sees: the top modal page, else the main page, down to the page it currently shows
+		static Page ShownPage ()
+		{
+			Page page = Application.Current?.MainPage;
+			if (page == null)
+				return null;
+			var modal = page.Navigation.ModalStack;
+			if (modal.Count > 0)
+				page = modal [modal.Count - 1];
+			while (true) {
+				switch (page) {
+				case NavigationPage navigation when navigation.CurrentPage != null:
+					page = navigation.CurrentPage;
+					continue;
+				case FlyoutPage flyout:
+					page = flyout.IsPresented ? flyout.Flyout : flyout.Detail;
+					continue;
+				case MultiPage<Page> multi when multi.CurrentPage != null:
+					page = multi.CurrentPage;
+					continue;
+				}
+				return page;
+			}
+		}
+
+		List<Node> Read ()
+		{
+			var nodes = new List<Node> ();
+			rows.Clear ();
+			Page page = ShownPage ();
+			if (page == null)
+				return nodes;
+			foreach (ToolbarItem item in page.ToolbarItems)
+				Add (nodes, item, "button", item.Text, null);
+			Walk (page, null, nodes);
+			return nodes;
+		}
+
+		static bool Shown (Element element) => !(element is VisualElement v) || (v.IsVisible && v.Opacity > 0);
+
+		void Walk (Element element, Row row, List<Node> nodes)
+		{
+			if (element == null || !Shown (element))
+				return;
+			if (rows.TryGetValue (element, out Row own))
+				row = own;
+			if (Describe (element, row, nodes))
+				return;
+			switch (element) {
+			case ListView list:
+				WalkList (list, nodes);
+				return;
+			case ItemsView items:
+				WalkItems (items, nodes);
+				return;
+			case TableView table:
+				foreach (TableSection section in table.Root)
+					foreach (Cell cell in section)
+						WalkCell (cell, new Row { Select = () => cellTapped.Invoke (cell, null) }, nodes);
+				return;
+			case IndicatorView _:
+				return;
+			}
+			foreach (Element child in ((IElementController) element).LogicalChildren.ToList ())
+				Walk (child, row, nodes);
+		}
+
+		void WalkList (ListView list, List<Node> nodes)
+		{
+			if (list.HeaderElement != null)
+				Walk (list.HeaderElement, null, nodes);
+			var templated = ((ITemplatedItemsView<Cell>) list).TemplatedItems;
+			if (list.IsGroupingEnabled) {
+				for (int g = 0; g < templated.Count; g++) {
+					var group = templated.GetGroup (g);
+					int groupIndex = g;
+					if (group.HeaderContent != null)
+						WalkCell (group.HeaderContent, null, nodes);
+					for (int i = 0; i < group.Count; i++) {
+						Cell cell = group [i];
+						int index = i;
+						WalkCell (cell, new Row { Select = () => list.NotifyRowTapped (groupIndex, index, cell) }, nodes);
+					}
+				}
+			} else {
+				for (int i = 0; i < templated.Count; i++) {
+					Cell cell = templated [i];
+					int index = i;
+					WalkCell (cell, new Row { Select = () => list.NotifyRowTapped (index, cell) }, nodes);
+				}
+			}
+			if (list.FooterElement != null)
+				Walk (list.FooterElement, null, nodes);
+		}
+
+		void WalkCell (Cell cell, Row row, List<Node> nodes)
+		{
+			if (row != null)
+				rows [cell] = row;
+			switch (cell) {
+			case ViewCell view:
+				if (view.View != null) {
+					rows [view.View] = row ?? new Row ();
+					Walk (view.View, row, nodes);
+				}
+				break;
+			case TextCell text:
+				Add (nodes, cell, "label", Join (text.Text, text.Detail), row);
+				break;
+			case SwitchCell toggle:
+				Add (nodes, cell, "switch", toggle.Text + (toggle.On ? " (on)" : " (off)"), row);
+				break;
+			case EntryCell entry:
+				Add (nodes, cell, "field", "<" + Join (entry.Label, entry.Placeholder) + "> " + entry.Text, row, entry.Label, entry.Placeholder);
+				break;
+			}
+		}
+
+		// the items of a collection or carousel view, each from its template; a carousel shows its current item
+		void WalkItems (ItemsView view, List<Node> nodes)
+		{
+			var structured = view as StructuredItemsView;
+			if (structured?.Header is View header)
+				Walk (header, null, nodes);
+			var items = Realize (view);
+			if (items.Count == 0) {
+				if (view.EmptyView is View empty)
+					Walk (empty, null, nodes);
+				else if (view.EmptyView != null)
+					Add (nodes, view, "label", view.EmptyView.ToString (), null);
+			}
+			if (view is CarouselView carousel && items.Count > 0)
+				items = new List<(object, View)> { items [Math.Max (0, Math.Min (items.Count - 1, carousel.Position))] };
+			foreach (var (item, itemView) in items) {
+				object chosen = item;
+				var row = new Row { Select = () => Choose (view, chosen) };
+				rows [itemView] = row;
+				Walk (itemView, row, nodes);
+			}
+			if (structured?.Footer is View footer)
+				Walk (footer, null, nodes);
+		}
+
+		List<(object Item, View View)> Realize (ItemsView view)
+		{
+			var known = realized.GetOrCreateValue (view);
+			var items = view.ItemsSource?.Cast<object> ().ToList () ?? new List<object> ();
+			bool same = ReferenceEquals (known.Source, view.ItemsSource) && known.Items.Count == items.Count
+				&& known.Items.Select (i => i.Item).Zip (items, ReferenceEquals).All (x => x);
+			if (!same) {
+				known.Source = view.ItemsSource;
+				known.Items = new List<(object, View)> ();
+				foreach (object item in items) {
+					DataTemplate template = view.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate (item, view) : view.ItemTemplate;
+					object content = template?.CreateContent ();
+					View itemView = content as View ?? (content as ViewCell)?.View ?? new Label { Text = item?.ToString () };
+					itemView.BindingContext = item;
+					itemView.Parent = view;
+					known.Items.Add ((item, itemView));
+				}
+			}
+			return known.Items;
+		}
+
+		static void Choose (ItemsView view, object item)
+		{
+			if (view is CarouselView carousel) {
+				carousel.CurrentItem = item;
+				return;
+			}
+			if (view is SelectableItemsView selectable) {
+				if (selectable.SelectionMode == SelectionMode.Multiple) {
+					if (!selectable.SelectedItems.Remove (item))
+						selectable.SelectedItems.Add (item);
+				} else if (selectable.SelectionMode == SelectionMode.Single)
+					selectable.SelectedItem = item;
+			}
+		}
+
+		// adds what the element shows; true when its children are part of it (not walked on their own)
+		bool Describe (Element element, Row row, List<Node> nodes)
+		{
+			switch (element) {
+			case Label label:
+				Add (nodes, element, "label", label.Text ?? label.FormattedText?.ToString (), row);
+				return true;
+			case Button button:
+				Add (nodes, element, "button", button.Text, row);
+				return true;
+			case ImageButton imageButton:
+				Add (nodes, element, "button", "image " + Source (imageButton.Source), row);
+				return true;
+			case SearchBar search:
+				Add (nodes, element, "field", "<" + search.Placeholder + "> " + search.Text, row, search.Placeholder);
+				return true;
+			case InputView input:
+				string placeholder = (input as Entry)?.Placeholder ?? (input as Editor)?.Placeholder;
+				Add (nodes, element, "field", "<" + placeholder + "> " + TextOf (input), row, placeholder);
+				return true;
+			case Picker picker:
+				Add (nodes, element, "field", "<" + picker.Title + "> " + (picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items [picker.SelectedIndex] : ""), row, picker.Title);
+				return true;
+			case DatePicker date:
+				Add (nodes, element, "field", "<date> " + date.Date.ToString (string.IsNullOrEmpty (date.Format) ? "d" : date.Format, CultureInfo.CurrentCulture), row);
+				return true;
+			case TimePicker time:
+				Add (nodes, element, "field", "<time> " + time.Time, row);
+				return true;
+			case Switch toggle:
+				Add (nodes, element, "switch", toggle.IsToggled ? "on" : "off", row);
+				return true;
+			case CheckBox check:
+				Add (nodes, element, "switch", check.IsChecked ? "checked" : "unchecked", row);
+				return true;
+			case Image image:
+				if (image.Source != null)
+					Add (nodes, element, "image", Source (image.Source), row);
+				return true;
+			case WebView web:
+				Add (nodes, element, "web", WebText (web.Source), row);
+				return true;
+			case ActivityIndicator busy:
+				if (busy.IsRunning)
+					Add (nodes, element, "busy", "", row);
+				return true;
+			}
+			// a text field of a library (a layout holding its own entry): shown and typed into as one field
+			if (!element.GetType ().Namespace.StartsWith ("Xamarin.Forms", StringComparison.Ordinal)
+				&& element.GetType ().GetProperty ("Placeholder")?.PropertyType == typeof (string)
+				&& element.GetType ().GetProperty ("Text")?.PropertyType == typeof (string)) {
+				string placeholder = (string) element.GetType ().GetProperty ("Placeholder").GetValue (element);
+				Add (nodes, element, "field", "<" + placeholder + "> " + (string) element.GetType ().GetProperty ("Text").GetValue (element), row, placeholder);
+				return true;
+			}
+			return false;
+		}
+
+		static string TextOf (InputView input) => input is Entry entry && entry.IsPassword && !string.IsNullOrEmpty (entry.Text) ? new string ('*', entry.Text.Length) : input.Text;
+
+		static void Add (List<Node> nodes, Element element, string kind, string text, Row row, params string[] names)
+		{
+			text = Clean (text);
+			if (kind == "label" && string.IsNullOrEmpty (text))
+				return;
+			string alt = element.GetType ().GetProperty ("AltText")?.GetValue (element) as string;
+			var all = new List<string> { text, alt, AutomationProperties.GetName (element), element.AutomationId };
+			all.AddRange (names);
+			nodes.Add (new Node { Element = element, Kind = kind, Text = text, Row = row, Names = all.Select (Clean).Where (n => !string.IsNullOrEmpty (n)).ToArray () });
+		}
+
+		// icon glyphs (private use characters) are no text; lines and runs of spaces become one space
+		static string Clean (string text)
+		{
+			if (text == null)
+				return "";
+			text = new string (text.Where (c => c < '\uE000' || c > '\uF8FF').ToArray ());
+			return Regex.Replace (text, @"\s+", " ").Trim ();
+		}
+
+		static string Join (params string[] parts) => string.Join (" ", parts.Where (p => !string.IsNullOrEmpty (p)));
+
+		static string Source (ImageSource source)
+		{
+			switch (source) {
+			case null:
+				return "";
+			case FileImageSource file:
+				return file.File;
+			case UriImageSource uri:
+				return uri.Uri?.ToString ();
+			case StreamImageSource _:
+				return "(stream)";
+			case FontImageSource font:
+				return "(icon)";
+			}
+			// a library's source wraps another (an SVG of a file)
+			if (source.GetType ().GetProperty ("ImageSource")?.GetValue (source) is ImageSource inner)
+				return Source (inner);
+			return "(" + source.GetType ().Name + ")";
+		}
+
+		static string WebText (WebViewSource source)
+		{
+			switch (source) {
+			case UrlWebViewSource url:
+				return url.Url;
+			case HtmlWebViewSource html:
+				string text = Regex.Replace (html.Html ?? "", @"<(script|style)[^>]*>.*?</\1>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+				text = System.Net.WebUtility.HtmlDecode (Regex.Replace (text, "<[^>]+>", " "));
+				text = Clean (text);
+				return text.Length > 400 ? text.Substring (0, 400) + " …" : text;
+			}
+			return "";
+		}
+
+		public void Print (StringBuilder output)
+		{
+			Page page = ShownPage ();
+			output.AppendLine ("== " + (page == null ? "(no page)" : page.GetType ().Name + (string.IsNullOrEmpty (page.Title) ? "" : " \"" + page.Title + "\"")));
+			Row current = null;
+			var line = new List<string> ();
+			void flush ()
+			{
+				if (line.Count > 0)
+					output.AppendLine ("- " + string.Join (" | ", line));
+				line.Clear ();
+			}
+			foreach (Node node in Read ()) {
+				string shown = node.Kind switch {
+					"button" => "[" + node.Text + "]",
+					"image" => "(image " + node.Text + ")",
+					"web" => "(web " + node.Text + ")",
+					"switch" => "(" + node.Text + ")",
+					"busy" => "(busy)",
+					_ => node.Text
+				};
+				if (node.Row != current)
+					flush ();
+				current = node.Row;
+				if (node.Row != null)
+					line.Add (shown);
+				else
+					output.AppendLine (shown);
+			}
+			flush ();
+			List<Android.Host.Phone.Dialog> dialogs;
+			lock (Android.Host.Phone.Dialogs)
+				dialogs = Android.Host.Phone.Dialogs.ToList ();
+			foreach (var dialog in dialogs)
+				output.AppendLine ("dialog: " + dialog);
+		}
+
+		// the shown element whose text (or label, placeholder, alternative text) is the given text, else
+		// the one that contains it; the later in the page, the nearer the top
+		Node Find (string text, Func<Node, bool> which)
+		{
+			string wanted = Clean (text);
+			var nodes = Read ().Where (which).ToList ();
+			return nodes.LastOrDefault (n => n.Names.Any (s => string.Equals (s, wanted, StringComparison.OrdinalIgnoreCase)))
+				?? nodes.LastOrDefault (n => n.Names.Any (s => s.Contains (wanted, StringComparison.OrdinalIgnoreCase)));
+		}
+
+		public bool Tap (string text)
+		{
+			Node node = Find (text, n => true);
+			if (node == null)
+				return false;
+			if (node.Element is ToolbarItem item) {
+				((IMenuItemController) item).Activate ();
+				return true;
+			}
+			for (Element e = node.Element; e != null && !(e is Page); e = e.Parent) {
+				if (e is VisualElement v && !v.IsEnabled)
+					return true;
+				switch (e) {
+				case Button button:
+					button.SendClicked ();
+					return true;
+				case ImageButton imageButton:
+					((IButtonController) imageButton).SendClicked ();
+					return true;
+				case Switch toggle:
+					toggle.IsToggled = !toggle.IsToggled;
+					return true;
+				case CheckBox check:
+					check.IsChecked = !check.IsChecked;
+					return true;
+				case RadioButton radio:
+					radio.IsChecked = true;
+					return true;
+				case InputView _:
+				case Picker _:
+					((VisualElement) e).Focus ();
+					return true;
+				}
+				if (e is View view) {
+					var taps = view.GestureRecognizers.OfType<TapGestureRecognizer> ().ToList ();
+					var clicks = view.GestureRecognizers.OfType<ClickGestureRecognizer> ().ToList ();
+					if (taps.Count > 0 || clicks.Count > 0) {
+						foreach (var tap in taps)
+							sendTapped.Invoke (tap, new object [] { view });
+						foreach (var click in clicks)
+							sendClicked.Invoke (click, new object [] { view, ButtonsMask.Primary });
+						return true;
+					}
+				}
+				if (rows.TryGetValue (e, out Row row) && row.Select != null) {
+					row.Select ();
+					return true;
+				}
+			}
+			if (node.Row?.Select != null) {
+				node.Row.Select ();
+				return true;
+			}
+			return false;
+		}
+
+		// types into the field whose placeholder, title or label is the given name; a text ending in a
+		// line break completes the field (the keyboard's return key)
+		public bool Type (string field, string text, bool complete)
+		{
+			Node node = Find (field, n => n.Kind == "field");
+			if (node == null)
+				return false;
+			switch (node.Element) {
+			case Picker picker:
+				int index = picker.Items.ToList ().FindIndex (i => string.Equals (i, text, StringComparison.OrdinalIgnoreCase));
+				if (index < 0)
+					index = picker.Items.ToList ().FindIndex (i => i.Contains (text, StringComparison.OrdinalIgnoreCase));
+				if (index < 0)
+					return false;
+				picker.SelectedIndex = index;
+				return true;
+			case DatePicker date:
+				if (!DateTime.TryParse (text, CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime day)
+					&& !DateTime.TryParse (text, CultureInfo.InvariantCulture, DateTimeStyles.None, out day))
+					return false;
+				date.Date = day;
+				return true;
+			case EntryCell cell:
+				cell.Text = text;
+				if (complete)
+					cell.SendCompleted ();
+				return true;
+			case SearchBar search:
+				search.Text = text;
+				if (complete)
+					((ISearchBarController) search).OnSearchButtonPressed ();
+				return true;
+			case InputView input:
+				input.Text = text;
+				if (complete)
+					Complete (input);
+				return true;
+			}
+			node.Element.GetType ().GetProperty ("Text").SetValue (node.Element, text);
+			if (complete) {
+				var inner = ((Element) node.Element).Descendants ().OfType<InputView> ().FirstOrDefault ();
+				if (inner != null)
+					Complete (inner);
+			}
+			return true;
+		}
+
+		static void Complete (InputView input)
+		{
+			if (input is Entry entry)
+				entry.SendCompleted ();
+			else if (input is Editor editor)
+				editor.SendCompleted ();
+		}
+
+		// a swipe over the shown page: the views that take swipes in that direction get it, else a
+		// carousel moves on (left: the next item, right: the previous one)
+		public bool Swipe (string direction)
+		{
+			if (!Enum.TryParse (direction, true, out SwipeDirection wanted))
+				return false;
+			var nodes = new List<Element> ();
+			Collect (ShownPage (), nodes);
+			bool done = false;
+			foreach (View view in nodes.OfType<View> ())
+				foreach (var swipe in view.GestureRecognizers.OfType<SwipeGestureRecognizer> ().Where (s => s.Direction.HasFlag (wanted)).ToList ()) {
+					swipe.SendSwiped (view, wanted);
+					done = true;
+				}
+			if (done)
+				return true;
+			var carousel = nodes.OfType<CarouselView> ().FirstOrDefault ();
+			if (carousel == null || (wanted != SwipeDirection.Left && wanted != SwipeDirection.Right))
+				return false;
+			int count = carousel.ItemsSource?.Cast<object> ().Count () ?? 0;
+			int position = carousel.Position + (wanted == SwipeDirection.Left ? 1 : -1);
+			if (position < 0 || position >= count)
+				return true;
+			carousel.Position = position;
+			return true;
+		}
+
+		// every shown element of the page, list items included
+		void Collect (Element element, List<Element> all)
+		{
+			if (element == null || !Shown (element))
+				return;
+			all.Add (element);
+			if (element is ItemsView items) {
+				var realizedItems = Realize (items);
+				if (items is CarouselView carousel && realizedItems.Count > 0)
+					realizedItems = new List<(object, View)> { realizedItems [Math.Max (0, Math.Min (realizedItems.Count - 1, carousel.Position))] };
+				foreach (var (_, view) in realizedItems)
+					Collect (view, all);
+				return;
+			}
+			if (element is ListView list) {
+				foreach (var cell in list.TemplatedItems.OfType<ViewCell> ())
+					Collect (cell.View, all);
+				return;
+			}
+			foreach (Element child in ((IElementController) element).LogicalChildren.ToList ())
+				Collect (child, all);
+		}
+
+		// the camera read a code: the scanners on the device (the platform's scan views, the library's
+		// scanner views, the app's own camera views) get it
+		public bool Scan (string text)
+		{
+			bool platform = ZXing.Mobile.ZXingSurfaceView.Deliver (text);
+			bool forms = ZXing.Net.Mobile.Forms.ZXingScannerView.DeliverScan (text) > 0;
+			var all = new List<Element> ();
+			Collect (ShownPage (), all);
+			var cameras = all.OfType<TorreviaCameraView> ().ToList ();
+			foreach (var camera in cameras)
+				camera.SendDetected (text);
+			return platform || forms || cameras.Count > 0;
+		}
+
+		// the platform makes a renderer for each element it shows that has one registered, and lets it go
+		// when the element leaves the app
+		public void AttachRenderers ()
+		{
+			var all = new List<Element> ();
+			Collect (ShownPage (), all);
+			if (ShownPage () is Page page) {
+				for (Element e = page; e != null; e = e.Parent)
+					if (!all.Contains (e))
+						all.Add (e);
+			}
+			foreach (var element in all.OfType<VisualElement> ()) {
+				if (!tried.Add (element))
+					continue;
+				Type type = Registrar.Registered.GetHandlerType (element.GetType ());
+				if (type == null || !typeof (IVisualElementRenderer).IsAssignableFrom (type))
+					continue;
+				try {
+					var renderer = (IVisualElementRenderer) Activator.CreateInstance (type, activity);
+					renderer.SetElement (element);
+					renderers.Add ((element, renderer));
+				} catch (Exception e) {
+					while (e is TargetInvocationException && e.InnerException != null)
+						e = e.InnerException;
+					Console.Error.WriteLine ("! " + type.Name + " for " + element.GetType ().Name + ": " + e.GetType ().Name + ": " + e.Message);
+				}
+			}
+			foreach (var gone in renderers.Where (r => !InApp (r.Element)).ToList ()) {
+				renderers.Remove (gone);
+				tried.Remove (gone.Element);
+				try {
+					((IDisposable) gone.Renderer).Dispose ();
+				} catch (Exception) {
+				}
+			}
+		}
+
+		static bool InApp (Element element)
+		{
+			while (element.Parent != null)
+				element = element.Parent;
+			return element is Application;
+		}
+	}
+}
