@@ -143,6 +143,8 @@ namespace Gem2Go.Server
                 {
                     case "snranking":
                         return Ranking(p);
+                    case "referral":
+                        return Referral(p);
                     case "wallet":
                         var u = User(p);
                         return u == null ? new JsonArray() : new JsonArray(new JsonObject { ["onr"] = u["onr"].ToString(), ["walletbeleg"] = Expand(u["belege"] ?? new JsonArray()), ["walletCoupon"] = Expand(u["gutscheine"] ?? new JsonArray()) });
@@ -229,6 +231,38 @@ namespace Gem2Go.Server
                 ["time"] = x.count + " Stationen",
                 ["isowner"] = string.Equals(x.Item2, email, StringComparison.OrdinalIgnoreCase)
             }).ToArray());
+        }
+
+        /// <summary>The user's referral code (changed when another free one is asked for) and the users it brought.</summary>
+        JsonArray Referral(Params p)
+        {
+            var u = User(p);
+            if (u == null)
+            {
+                return new JsonArray();
+            }
+            string wanted = Uri.UnescapeDataString(p["referralcode"] ?? "").Trim();
+            string error = null;
+            if (wanted.Length > 0 && wanted != (string)u["promotionid"])
+            {
+                if (Find("benutzer", "promotionid", wanted) != null)
+                {
+                    error = "Dieser Code ist bereits vergeben.";
+                }
+                else
+                {
+                    u["promotionid"] = wanted;
+                }
+            }
+            return new JsonArray(new JsonObject
+            {
+                ["onr"] = u["onr"].ToString(),
+                ["Error"] = error,
+                ["Text"] = new JsonObject { ["ReferralProgramIntro"] = "Laden Sie Freunde ein: Für jede Anmeldung mit Ihrem Code erhalten Sie 50 Punkte." },
+                ["UserReferralData"] = new JsonObject { ["ReferralCode"] = (string)u["promotionid"], ["ReferralCodeIsEditable"] = true },
+                ["ReferralList"] = new JsonArray(Table("benutzer").OfType<JsonObject>().Where(b => Same((string)b["geworbenvon"], (string)u["onr"].ToString()))
+                    .Select(b => (JsonNode)new JsonObject { ["ReferralCode"] = (string)b["login"], ["ReferralCodeIsEditable"] = false }).ToArray())
+            });
         }
 
         List<string> Interessen(int user)
@@ -367,6 +401,7 @@ namespace Gem2Go.Server
                             return Status(1);
                         }
                         user["promoted"] = true;
+                        user["geworbenvon"] = werber["onr"].ToString();
                         werber["werberpunkte"] = (decimal?)werber["werberpunkte"] + 50 ?? 50;
                         return Status(0);
                     }

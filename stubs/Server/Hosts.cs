@@ -81,7 +81,7 @@ namespace Gem2Go.Server
             {
                 return Reply.Json(Route(path), server);
             }
-            if (path.EndsWith(".png", StringComparison.OrdinalIgnoreCase))
+            if (path.EndsWith(".png", StringComparison.OrdinalIgnoreCase) || path.Contains("/basemap/"))
             {
                 return new Reply { ContentType = "image/png", Body = Png(256, 256) };
             }

@@ -80,7 +80,17 @@ namespace Gem2Go.Server
             {
                 q.Add(new System.Collections.Generic.KeyValuePair<string, string>("Authorization", auth.ToString()));
             }
-            var reply = Hosts.Answer(store, ctx.Request.Scheme + "://" + ctx.Request.Host, path, last.ToLowerInvariant(), q, body);
+            Reply reply;
+            try
+            {
+                reply = Hosts.Answer(store, ctx.Request.Scheme + "://" + ctx.Request.Host, path, last.ToLowerInvariant(), q, body);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("error " + path + ": " + ex.Message);
+                ctx.Response.StatusCode = 500;
+                return;
+            }
             if (reply == null)
             {
                 ctx.Response.StatusCode = 404;
