@@ -491,17 +491,34 @@ namespace Gem2Go.Server
                     }
                     Table("links").Add(Rec(new JsonObject { ["datum"] = Now(), ["gnr"] = gnr }, p, "link", "email"));
                     return Status(0);
-                case "setinteresse":
                 case "setfav":
+                    {
+                        var favs = Table("objektfavoriten");
+                        string del = p["del"], add = p["onr"];
+                        foreach (var f in favs.OfType<JsonObject>().Where(f => Same((string)f["onr"], del ?? add)).ToList())
+                        {
+                            favs.Remove(f);
+                        }
+                        if (del == null && add != null)
+                        {
+                            favs.Add(new JsonObject { ["onr"] = add, ["onrgnr"] = gnr.ToString(), ["datum"] = Now() });
+                        }
+                        return Status(del == null && add == null ? 1 : 0);
+                    }
+                case "setinteresse":
                     {
                         int owner = user != null ? (int)user["onr"] : 0;
                         var mine = user != null ? (user["interessen"] ??= new JsonArray()).AsArray() : Table("geraeteinteressen");
-                        string onr = detail ?? p["onr"];
+                        string onr = detail;
+                        if (onr == null)
+                        {
+                            return Status(1);
+                        }
                         foreach (var old in mine.Where(i => i.ToString() == onr).ToList())
                         {
                             mine.Remove(old);
                         }
-                        if (cmd == "setfav" || p.Bool("enabled"))
+                        if (p.Bool("enabled"))
                         {
                             mine.Add(onr);
                         }
