@@ -254,7 +254,7 @@ namespace Gem2Go.views
 
             switch (favoritenMode)
             {
-                case FavoriteViewMode.favoriten:
+                case FavoriteViewMode.ViewFavoriten:
                     if (itemGnr == 0)
                     {
                         toggleSearch();
@@ -414,7 +414,7 @@ namespace Gem2Go.views
 
             // Outside the Shell modes, favourites mode ends the list with a pseudo entry: Gnr 0
             // marks it for the tap and swipe handlers, and DateTime.MinValue keeps it last.
-            if (favoritenMode == FavoriteViewMode.favoriten && ApplicationRunAs != AppRunAs.Shell && ApplicationRunAs != AppRunAs.Gem2GoSOLNORENShell)
+            if (favoritenMode == FavoriteViewMode.ViewFavoriten && ApplicationRunAs != AppRunAs.Shell && ApplicationRunAs != AppRunAs.Gem2GoSOLNORENShell)
             {
                 favoriteList.Add(new gemeindeFavorite { Gnr = 0, Name = AppResourceTexts.gemeindeHinzufuegen, LastUsed = DateTime.MinValue });
             }

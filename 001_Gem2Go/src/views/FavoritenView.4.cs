@@ -132,7 +132,7 @@ namespace Gem2Go.views
                         // favourites prepare the first without switching. With none, non-shell
                         // variants switch to Intro and the SOLNOREN variants report -1. Any other
                         // mode always reports -1, whatever fireOnContentLoaded is.
-                        if (favoritenMode == FavoriteViewMode.Favoriten)
+                        if (favoritenMode == FavoriteViewMode.ViewFavoriten)
                         {
                             if (fireOnContentLoaded)
                             {

@@ -17,7 +17,13 @@ namespace Gem2Go.views
             ButtonHome = 4,
             ButtonNotification = 8,
             ButtonMapActive = 16,
-            ButtonSearchActive = 32
+            ButtonSearchActive = 32,
+            Search = ButtonSearch,
+            Back = 64,
+            Ok = 128,
+            All = 256,
+            Left = 512,
+            Right = 1024
         }
     }
 }

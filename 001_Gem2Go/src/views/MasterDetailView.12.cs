@@ -53,7 +53,10 @@ namespace Gem2Go.views
             Line,
             FullWidth,
             ListOnDetail,
-            FormInput
+            FormInput,
+            Info,
+            Map,
+            TextBlock
         }
 
         public delegate void SwitchBonusFlashDelegate(object sender, EventArgs e);

@@ -230,7 +230,7 @@ namespace Gem2Go.views
                     OnSwitchContent(s, new ActionLoadEventArgs
                     {
                         ActionValue = ((PushSwitch)s).Tag,
-                        TypeOfAction = e.NewState ? ActionType.PushSave : ActionType.PushRemove
+                        TypeOfAction = e.NewState ? ActionType.PushTagAdd : ActionType.PushTagDel
                     });
                     // Label changes are queued to the main thread, so they apply on the UI thread
                     // wherever the event is raised.
@@ -410,7 +410,7 @@ namespace Gem2Go.views
                     OnSwitchContent(s, new ActionLoadEventArgs
                     {
                         ActionValue = ((PushSwitch)s).Tag,
-                        TypeOfAction = e.NewState ? ActionType.PushSave : ActionType.PushRemove
+                        TypeOfAction = e.NewState ? ActionType.PushTagAdd : ActionType.PushTagDel
                     });
                     if (e.NewState)
                     {

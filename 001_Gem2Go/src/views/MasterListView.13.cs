@@ -55,7 +55,8 @@ namespace Gem2Go.views
             None = Int32.MinValue,
             Foto = 8500,
             Datum = 8501,
-            Ranking = 8502
+            Ranking = 8502,
+            Float = 8503
         }
 
         #endregion

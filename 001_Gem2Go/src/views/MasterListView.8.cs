@@ -172,7 +172,7 @@ namespace Gem2Go.views
                                                       (mapPins.Route != null && mapPins.Route.Any()));
                 // The map is shown again only if it was visible and has pins or a route to
                 // display. In every other case the list is shown.
-                toggleListAndMap(slMap.IsVisible && withMapPins ? ActionType.ShowInMap : ActionType.ShowAsListView, true);
+                toggleListAndMap(slMap.IsVisible && withMapPins ? ActionType.Map : ActionType.List, true);
                 return true;
             }
 

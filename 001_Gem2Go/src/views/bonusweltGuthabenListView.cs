@@ -139,7 +139,7 @@ namespace Gem2Go.views
                             }
                             RebindListSource();
                         }
-                        else if (e.eListType == ListSwitchEventArgs.ListType.BelegList)
+                        else if (e.eListType == ListSwitchEventArgs.ListType.RechnungList)
                         {
                             Items.Clear();
 

@@ -24,10 +24,12 @@ namespace Gem2Go.views
 			LoadGemeindeWithoutWelcome,
 			LoadGemeindeWithWelcome,
 			LoadGemeindeNoForeground,
-			ReloadGemeinde
+			ReloadGemeinde,
+			AskForKioskConfig,
+			PreviewDefault
 		}
 
-		public enum FavoriteViewMode { ViewFavoriten, ViewVerwalten };
+		public enum FavoriteViewMode { ViewFavoriten, ViewVerwalten, Simple, OnlyCommunities };
 		/// <summary>
 		/// Callers can pass just a number and a mode, since every later argument has a default.
 		/// </summary>

@@ -40,11 +40,11 @@ namespace Gem2Go.views
 				var item = (formularItem)((ItemTappedEventArgs)e).Item;
 				if (!string.IsNullOrEmpty(item.Datei))
 				{
-					OnSwitchContent(sender, new ActionLoadEventArgs() { TypeOfAction = ActionType.File, ActionValue = new FileData() { FileUrl = item.Datei, FileSize = item.Dateisize, FileBez = item.DateiBez, FileExtension = item.Dateiextension } });
+					OnSwitchContent(sender, new MasterDetailView.ActionLoadEventArgs() { TypeOfAction = MasterDetailView.ActionType.File, ActionValue = new MasterDetailView.FileData() { FileUrl = item.Datei, FileSize = item.Dateisize, FileBez = item.DateiBez, FileExtension = item.Dateiextension } });
 				}
 				else if (!string.IsNullOrEmpty(item.Externallink))
 				{
-					OnSwitchContent(sender, new ActionLoadEventArgs() { TypeOfAction = ActionType.Web, ActionValue = item.Externallink });
+					OnSwitchContent(sender, new MasterDetailView.ActionLoadEventArgs() { TypeOfAction = MasterDetailView.ActionType.Web, ActionValue = item.Externallink });
 				}
 			}
 		}

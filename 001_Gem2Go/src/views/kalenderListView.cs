@@ -471,7 +471,7 @@ namespace Gem2Go.views
           filterViews.Add(this.comboBoxHnr);
           // The action is ReminderFilter when App.KioskGnr is 0 and a plain Filter otherwise,
           // matching whether the picker was added.
-          this.addActionBarItem(App.KioskGnr == 0 ? MasterListView.ActionType.ReminderFilter : MasterListView.ActionType.Filter, filterViewElemts: filterViews);
+          this.addActionBarItem(App.KioskGnr == 0 ? MasterListView.ActionType.Reminder : MasterListView.ActionType.Filter, filterViewElemts: filterViews);
           this.addActionsGrid(false);
           if (App.KioskGnr == 0)
           {

@@ -28,9 +28,9 @@ namespace Gem2Go.views
                 string LinkUrl = ((linkItem)((ItemTappedEventArgs)e).Item).Url;
 
                 // The URL is handed on unchanged inside a Web action.
-                OnSwitchContent(this, new ActionLoadEventArgs()
+                OnSwitchContent(this, new MasterDetailView.ActionLoadEventArgs()
                 {
-                    TypeOfAction = ActionType.Web,
+                    TypeOfAction = MasterDetailView.ActionType.Web,
                     ActionValue = LinkUrl
                 });
             }
