@@ -11,7 +11,7 @@ using Java.Security;
 using Android.Views;
 using Gem2Go;
 
-[assembly: ExportRenderer(typeof(TelteviaPinRender), typeof(PinViewRenderer))]
+[assembly: ExportRenderer(typeof(TelteviaPinRender), typeof(Gem2Go.Droid.PinViewRenderer))]
 namespace Gem2Go.Droid
 {
     public class PinViewRenderer : ViewRenderer
