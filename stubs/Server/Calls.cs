@@ -156,8 +156,9 @@ namespace Gem2Go.Server
         }
 
         /// <summary>
-        /// Full-text search (suche) and map pins (suchekarte) over the tables that the
-        /// municipality's tiles open: each hit names its tile and links to its detail.
+        /// Full-text search (suche) and map pins (suchekarte) over the tables that the tiles of
+        /// the municipality's start page (or of the asked world) open: each hit names its tile and
+        /// links to its detail.
         /// </summary>
         JsonArray Search(Params p, int gnr, bool map)
         {
@@ -166,10 +167,16 @@ namespace Gem2Go.Server
             {
                 return new JsonArray();
             }
-            var kachelids = (p["kachelids"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).ToList();
+            // "151" a tile; "102-0" / "102-1" / "102-2" a tile's dates of today, the next two days, the weekend; "alle" every tile
+            var kachelids = (p["kachelids"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).Where(s => s != "alle").ToList();
+            var windows = kachelids.Where(k => k.Contains('-')).ToLookup(k => k.Split('-')[0], k => Window(int.Parse(k.Split('-')[1])));
+            kachelids = kachelids.Select(k => k.Split('-')[0]).ToList();
             var hits = new JsonArray();
             var seen = new HashSet<string>();
-            foreach (var tile in Tiles(gnr))
+            string world = new[] { null, null, "bonuswelt", "talberexwelt", "gemeindekarte", "gemcard" }.ElementAtOrDefault(p.Int("world"));
+            var konfig = Gemeinde(gnr)?["konfig"];
+            var groups = (world == null ? konfig?["kachelgruppen"] : konfig?[world]?["kachelgruppen"]) as JsonArray ?? new JsonArray();
+            foreach (var tile in groups.OfType<JsonObject>().SelectMany(g => (g["kacheln"] as JsonArray ?? new JsonArray()).OfType<JsonObject>()))
             {
                 string funktion = ((Funktion)(int)tile["funktiontypid"]).ToString();
                 if ((kachelids.Any() && !kachelids.Contains(tile["kachelId"].ToString())) || !getCmds.TryGetValue(funktion, out string rule) || rule == "snranking" || rule == "wallet")
@@ -188,7 +195,11 @@ namespace Gem2Go.Server
                     string bez = (string)(rec["bez"] ?? rec["name"] ?? rec["titel"]);
                     bool located = double.TryParse((string)rec["lat"], NumberStyles.Float, CultureInfo.InvariantCulture, out double lat) & double.TryParse((string)rec["lng"], NumberStyles.Float, CultureInfo.InvariantCulture, out double lng);
                     string onr = (string)rec["onr"];
-                    if (bez == null || onr == null || (map && !located) || (text.Length > 0 && !Matches(rec, text)) || !detailOf.ContainsKey((string)rec["_table"] ?? table.Split('#')[0]) || !seen.Add(table + "/" + onr))
+                    if (windows.Contains(tile["kachelId"].ToString()) && !windows[tile["kachelId"].ToString()].Any(w => Dates(rec).Any(t => t >= w.Item1 && t < w.Item2)))
+                    {
+                        continue;
+                    }
+                    if (bez == null || onr == null || (map && !located) || (text.Length > 0 && !Matches(rec, text)) || !detailOf.ContainsKey((string)rec["_table"] ?? table.Split('#')[0]) || !seen.Add(((string)rec["_table"] ?? table.Split('#')[0]) + "/" + onr))
                     {
                         continue;
                     }
@@ -212,6 +223,30 @@ namespace Gem2Go.Server
                 }
             }
             return hits;
+        }
+
+        /// <summary>0: today, 1: today and tomorrow, 2: the (coming) weekend.</summary>
+        static (DateTime, DateTime) Window(int kind)
+        {
+            var today = DateTime.Today;
+            if (kind == 2)
+            {
+                var saturday = today.DayOfWeek == DayOfWeek.Sunday ? today.AddDays(-1) : today.AddDays(((int)DayOfWeek.Saturday - (int)today.DayOfWeek + 7) % 7);
+                return (saturday, saturday.AddDays(2));
+            }
+            return (today, today.AddDays(kind == 1 ? 2 : 1));
+        }
+
+        /// <summary>The dates a record takes place on (beginndate, datum, dates[].datumvon).</summary>
+        static IEnumerable<DateTime> Dates(JsonObject rec)
+        {
+            foreach (var v in Values(rec, "beginndate").Concat(Values(rec, "dates.datumvon")).Concat(Values(rec, "datum")))
+            {
+                if (DateTime.TryParse(v, CultureInfo.GetCultureInfo("de-AT"), DateTimeStyles.None, out var t))
+                {
+                    yield return t;
+                }
+            }
         }
 
         /// <summary>Scavenger-hunt ranking: players by stations found, the asking player marked.</summary>

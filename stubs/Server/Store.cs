@@ -200,13 +200,6 @@ namespace Gem2Go.Server
 
         public static string TileGid(int gnr, int kachelId) => string.Format("{0:x8}-0000-4000-8000-{1:x12}", gnr, kachelId);
 
-        /// <summary>All tiles of a municipality (start page and worlds).</summary>
-        public IEnumerable<JsonObject> Tiles(int gnr)
-        {
-            var konfig = Gemeinde(gnr)?["konfig"];
-            return konfig == null ? Enumerable.Empty<JsonObject>() : Descendants(konfig).Where(o => o["kachelId"] != null && o["funktiontypid"] != null);
-        }
-
         static IEnumerable<JsonObject> Descendants(JsonNode node)
         {
             if (node is JsonObject o)
