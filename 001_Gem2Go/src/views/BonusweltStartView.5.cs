@@ -133,7 +133,7 @@ namespace Gem2Go.views {
 
 							mostUsedItemStack.Children.Add(mostUsedContentStack);
 
-							TorreviaPancake lastUsedStack = new TorreviaPancake () {
+							TorreviaPancake lastUsedEntryStack = new TorreviaPancake () {
 								Border = new TorreviaBorder { Thickness = 0, Color = Color.Transparent },
 								CornerRadius = 10 * LayoutSettings.reduzeFaktor,
 								Padding = 0,
@@ -142,7 +142,7 @@ namespace Gem2Go.views {
 								IsClippedToBounds = true
 							};
  
-							lastUsedPageStack.Children.Add(lastUsedStack);
+							lastUsedPageStack.Children.Add(lastUsedEntryStack);
 						}
 
 						slMainLastUsed.Children.Add(svAll);

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
+using zentero.data;
 using static zentero.data.Gem2GoHttpConnection;
 using zentero.data.json;
 using zentero.data.sql;

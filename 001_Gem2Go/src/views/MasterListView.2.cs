@@ -212,7 +212,7 @@ namespace Gem2Go.views
                     {
                         // Photo path: a cached image layered over a shimmer placeholder, with a
                         // font icon fallback, all inside a rounded clipping container.
-                        Native.Forms.CachedImageFF s = new Native.Forms.CachedImageFF();
+                        CachedImageFF s = new CachedImageFF();
                         s.Aspect = Aspect.AspectFill;
                         // setLayoutImage supplies the image size; every later size in this branch
                         // (shimmer, fallback icon, type badge) is derived from s after the

@@ -634,7 +634,7 @@ namespace Gem2Go.views
 
             StackLayout popUpMain = new StackLayout();
             popUpMain.VerticalOptions = LayoutOptions.Center;
-            popUpMain.SetBinding(Layout.BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(nameof(ThemeColor.ColorWhite)));
+            popUpMain.SetBinding(VisualElement.BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(nameof(ThemeColor.ColorWhite)));
             AbsoluteLayout.SetLayoutBounds(popUpMain, new Rectangle(0.5, 0.5, LayoutSettings.appContainerWidth * 0.9, AbsoluteLayout.AutoSize));
             AbsoluteLayout.SetLayoutFlags(popUpMain, AbsoluteLayoutFlags.PositionProportional);
 
@@ -649,7 +649,7 @@ namespace Gem2Go.views
             ColumnDefinition colHeadlineR = new ColumnDefinition();
             headline.ColumnDefinitions.Add(colHeadlineR);
 
-            headline.SetBinding(Layout.BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(nameof (ThemeColor.ColorActionBar)));
+            headline.SetBinding(VisualElement.BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(nameof (ThemeColor.ColorActionBar)));
 
             TextLabel lblHeader = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailHeaderTitle);
             lblHeader.SetBinding(Label.TextColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(nameof(ThemeColor.ColorActionBarText)));
@@ -787,7 +787,7 @@ namespace Gem2Go.views
 
             StackLayout popUpMain = new StackLayout();
             popUpMain.VerticalOptions = LayoutOptions.Center;
-            popUpMain.SetBinding(Layout.BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(nameof(ThemeColor.ColorWhite)));
+            popUpMain.SetBinding(VisualElement.BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(nameof(ThemeColor.ColorWhite)));
             AbsoluteLayout.SetLayoutBounds(popUpMain, new Rectangle(0.5, 0.5, LayoutSettings.appContainerWidth * 0.9, AbsoluteLayout.AutoSize));
             AbsoluteLayout.SetLayoutFlags(popUpMain, AbsoluteLayoutFlags.PositionProportional);
             
@@ -802,7 +802,7 @@ namespace Gem2Go.views
             ColumnDefinition colHeadlineR = new ColumnDefinition();
             headline.ColumnDefinitions.Add(colHeadlineR);
 
-            headline.SetBinding(Layout.BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(nameof(ThemeColor.ColorActionBar)));
+            headline.SetBinding(VisualElement.BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(nameof(ThemeColor.ColorActionBar)));
 
             TextLabel lblHeader = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailHeaderTitle);
             lblHeader.SetBinding(Label.TextColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(nameof(ThemeColor.ColorActionBarText)));

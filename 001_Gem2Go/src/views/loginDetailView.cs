@@ -550,7 +550,7 @@ namespace Gem2Go.views
                     slLoading.AbsoluteLayoutFlags = AbsoluteLayoutFlags.None;
                     gLoading.AbsoluteLayoutFlags = AbsoluteLayoutFlags.None;
                     gLoading.IsVisible = true;
-                    data.json.jsonKontaktdaten kk = await httpConnection.saveKontaktAsync(anrede, email, vtitel: entryVTitel.Text, vname: vorname, ntitel: entryHTitel.Text, name: nachname, str: strasse, hnr: hnr, plz: plz, ort: ort, telefon: entryMobil.Text, www: wwwLink, user:userName, pwd: pwd);
+                    zentero.data.json.jsonKontaktdaten kk = await httpConnection.saveKontaktAsync(anrede, email, vtitel: entryVTitel.Text, vname: vorname, ntitel: entryHTitel.Text, name: nachname, str: strasse, hnr: hnr, plz: plz, ort: ort, telefon: entryMobil.Text, www: wwwLink, user:userName, pwd: pwd);
                     ResetLayout();
                     // The confirmation uses the first and last name returned by the server in kk,
                     // not the values that were typed in.

@@ -726,7 +726,7 @@ namespace Gem2Go.views
                 viewCellContainer.RowDefinitions = new RowDefinitionCollection { new RowDefinition { Height = LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem) } };
                 // The background binds to the even or odd theme color, so a theme change recolors
                 // rows without rebuilding them.
-                viewCellContainer.SetBinding(Layout.BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(even ? nameof(ThemeColor.ColorBackgroundEven) : nameof(ThemeColor.ColorBackgroundOdd)));
+                viewCellContainer.SetBinding(VisualElement.BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(even ? nameof(ThemeColor.ColorBackgroundEven) : nameof(ThemeColor.ColorBackgroundOdd)));
                 viewCellContainer.Padding = new Thickness(0, 0, LayoutSettings.getLayoutWidth(LayoutSettings.LayoutWidth.ContentSpacingRight), 0);
 
                 CachedImageFF img = new CachedImageFF();

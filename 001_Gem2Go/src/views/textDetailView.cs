@@ -106,13 +106,13 @@ namespace Gem2Go.views
                 return;
             }
 
-            var text = connection.getDataList<zentero.data.json.jsonTextListItem>(data.Funktion.ToString(), new KeyValuePair<string, string>("detailonr", data.DetailOnr.ToString()), new KeyValuePair<string, string>("onrgnr", data.DetailOnrGnr.ToString())).Result;
+            var textList = connection.getDataList<zentero.data.json.jsonTextListItem>(data.Funktion.ToString(), new KeyValuePair<string, string>("detailonr", data.DetailOnr.ToString()), new KeyValuePair<string, string>("onrgnr", data.DetailOnrGnr.ToString())).Result;
 
-            if (text != null && text.Count == 1)
+            if (textList != null && textList.Count == 1)
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    var item = text[0];
+                    var item = textList[0];
 
                     contView.HeightRequest = item.high + 30;
                     ((MasterDetailView)this).baseWebView.Navigating -= BaseWebView_Navigating;
