@@ -30,7 +30,7 @@ namespace Gem2Go.views
 
                     if (!string.IsNullOrEmpty(itemData.datei))
                     {
-                        this.addActionBarItem(ActionType.File, data: new FileData { FileUrl = itemData.datei, FileSize = itemData.dateisize, FileBez = itemData.dateibez, FileExtension = itemData.dateiExtension }, name: AppResourceTexts.lblFile);
+                        this.addActionBarItem(ActionType.File, actionData: new FileData { FileUrl = itemData.datei, FileSize = itemData.dateisize, FileBez = itemData.dateibez, FileExtension = itemData.dateiExtension }, sText: AppResourceTexts.lblFile);
                     }
 
                     LoadStartElements(itemData.Image, itemData.Title, itemData.SubTitle != null ? AppResourceTexts.lblDatum + ": " + itemData.SubTitle : null, !this.hasActionBarItems(), false, fullScreenHeader: true);

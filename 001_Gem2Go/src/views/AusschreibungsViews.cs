@@ -41,7 +41,7 @@ namespace Gem2Go.views
                     itemData.loadFromJson(connection.Gnr, false, ausschreibunglist[0]);
                     if (!string.IsNullOrEmpty(itemData.datei))
                     {
-                        this.addActionBarItem(ActionType.File, data: new FileData {  FileUrl = itemData.datei, FileSize = itemData.dateisize, FileBez = itemData.dateibez, FileExtension = itemData.dateiExtension }, name: AppResourceTexts.lblFile);
+                        this.addActionBarItem(ActionType.File, actionData: new FileData {  FileUrl = itemData.datei, FileSize = itemData.dateisize, FileBez = itemData.dateibez, FileExtension = itemData.dateiExtension }, sText: AppResourceTexts.lblFile);
                     }
                     LoadStartElements(itemData.Image, itemData.Title, !string.IsNullOrEmpty(itemData.SubTitle) ? AppResourceTexts.lblDatum + ": " + itemData.SubTitle : null, !this.hasActionBarItems(), false, fullScreenHeader: true);
                     addActionsGrid(false);

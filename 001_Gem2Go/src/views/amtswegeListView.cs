@@ -101,7 +101,7 @@ namespace Gem2Go.views
                                 comboBoxKat = new FilterCombo(AppResourceTexts.lblKategorie, false);
                                 comboBoxKat.ComboBoxSource = katFilter;
 
-                                addActionBarItem(ActionType.Filter, title: AppResourceTexts.lblFilter, items: new List<View> { comboBoxKat });
+                                addActionBarItem(ActionType.Filter, sText: AppResourceTexts.lblFilter, filterViewElemts: new List<View> { comboBoxKat });
                                 addActionsGrid(false);
 
                                 // The handler is attached before SelectedIndex is set below, so a

@@ -233,7 +233,7 @@ namespace Gem2Go.views
                 this.addActionsGrid(false);
                 // This panel is replaced by the selection handler every time the municipality
                 // selection changes.
-                this.alReminder = this.getReminderPushSettings(true, 7106, data.TypoId > 0 ? data.TypoId.ToString() : data.KatId, push: pt);
+                this.alReminder = this.getReminderPushSettings(true, 7106, data.TypoId > 0 ? data.TypoId.ToString() : data.KatId, pt: pt);
                 addViewBeforeList(alReminder);
               }
               else
@@ -332,7 +332,7 @@ namespace Gem2Go.views
                 {
                   if (this.alReminder != null)
                     this.RemoveViewBeforeList(this.alReminder);
-                  this.alReminder = this.getReminderPushSettings(true, 7106, data.TypoId > 0 ? data.TypoId.ToString() : data.KatId, push: pt);
+                  this.alReminder = this.getReminderPushSettings(true, 7106, data.TypoId > 0 ? data.TypoId.ToString() : data.KatId, pt: pt);
                   addViewBeforeList(alReminder);
                 }
               };
@@ -422,7 +422,7 @@ namespace Gem2Go.views
                 if (!string.IsNullOrEmpty(kalenderTypText))
                   this.addActionBarItem(MasterListView.ActionType.Info, kalenderTypText);
                 this.addActionsGrid(false);
-                this.alReminder = this.getReminderPushSettings(true, 7106, data.TypoId > 0 ? data.TypoId.ToString() : data.KatId, push: pt);
+                this.alReminder = this.getReminderPushSettings(true, 7106, data.TypoId > 0 ? data.TypoId.ToString() : data.KatId, pt: pt);
                 addViewBeforeList(alReminder);
               }
               else
@@ -475,7 +475,7 @@ namespace Gem2Go.views
           this.addActionsGrid(false);
           if (App.KioskGnr == 0)
           {
-            this.alReminder = this.getReminderPushSettings(true, 7165, push: pt);
+            this.alReminder = this.getReminderPushSettings(true, 7165, pt: pt);
             addViewBeforeList(alReminder);
           }
 
