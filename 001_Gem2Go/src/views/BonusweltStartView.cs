@@ -231,7 +231,7 @@ namespace Gem2Go.views
                     };
 
 
-            TextLabel lblTitle = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelHighlightHeaderTitle);
+            lblTitle = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelHighlightHeaderTitle);
 
             lblTitle.LineBreakMode = LineBreakMode.TailTruncation;
             lblTitle.VerticalTextAlignment = TextAlignment.Center;

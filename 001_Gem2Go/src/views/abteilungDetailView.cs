@@ -150,7 +150,7 @@ namespace Gem2Go.views
                         needline = true;
 
 
-                        var wvDescription = new WebViewRender.WebViewRender(false, false);
+                        var wvDescription = new WebViewRender(false, false);
                         string html = itemData.Text;
                         if (!string.IsNullOrWhiteSpace(itemData.Amtsgebaeude))
                         {
@@ -386,7 +386,7 @@ namespace Gem2Go.views
                     //load foldertext in webview
                     if (!string.IsNullOrEmpty(itemData.VorHtml))
                     {
-                        var wvDescription = new WebViewRender.WebViewRender(true, false);
+                        var wvDescription = new WebViewRender(true, false);
                         if (App.KioskGnr > 0)
                         {
                             wvDescription.AllowLinkKlick = true;
