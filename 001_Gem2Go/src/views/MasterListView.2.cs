@@ -355,9 +355,9 @@ namespace Gem2Go.views
 
                         // The cache source comes from Image through imageSrcConverter, and OneWay
                         // is enough because the view never writes back.
-                        s.SetBinding(Native.Forms.CachedImageFF.CacheUrlSource, "Image", converter: imageSrcConverter, mode: BindingMode.OneWay);
-                        s.SetBinding(Native.Forms.CachedImageFF.IsVisibleProperty, "HasImage");
-                        shimmer.SetBinding(Native.Forms.CachedImageFF.IsVisibleProperty, "HasImage");
+                        s.SetBinding(CachedImageFF.CacheUrlSource, "Image", converter: imageSrcConverter, mode: BindingMode.OneWay);
+                        s.SetBinding(CachedImageFF.IsVisibleProperty, "HasImage");
+                        shimmer.SetBinding(CachedImageFF.IsVisibleProperty, "HasImage");
                         imgFA.Padding = new Thickness(5 * LayoutSettings.reduzeFaktor);
                         // The fallback glyph is half the image height; for example, 80 gives 40.
                         imgFA.CustomFontSize = s.HeightRequest / 2;

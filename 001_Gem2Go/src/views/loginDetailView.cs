@@ -203,7 +203,7 @@ namespace Gem2Go.views
             if (Tools.IsBonusWorld && httpConnection.BonusweltUserStatus != gem2go.TalberexMobileApi.TalberexMobileApi_BonusweltUserStatus.Status3WochenNichtTeilnehmend)
                 teilnahmebedinungtext = connection.getDataList<jsonTextListItem>("getBonusWeltTeilnahmebedingungText").Result;
             jsonBenutzer user = SqlDatabase.userLoginGet(httpConnection.Gnr);
-            rememberUserData = SqlDatabase.getSetting(httpConnection.Gnr, sql.userSetting.SettingType.RememberUserData, false);
+            rememberUserData = SqlDatabase.getSetting(httpConnection.Gnr, zentero.data.sql.userSetting.SettingType.RememberUserData, false);
             // All control changes are made here, so the page is updated on the UI thread only
             // after every blocking read has finished.
             Device.BeginInvokeOnMainThread(() =>
