@@ -55,6 +55,9 @@ namespace Gem2Go.Host
 			Environment.SetEnvironmentVariable ("HOME", dir);
 			foreach (string xdg in new [] { "XDG_CONFIG_HOME", "XDG_DATA_HOME", "XDG_CACHE_HOME", "XDG_DOCUMENTS_DIR" })
 				Environment.SetEnvironmentVariable (xdg, null);
+			// the folders the app's documents and data go to (a folder that is missing reads as none)
+			foreach (var folder in new [] { Environment.SpecialFolder.MyDocuments, Environment.SpecialFolder.ApplicationData, Environment.SpecialFolder.LocalApplicationData })
+				Directory.CreateDirectory (Environment.GetFolderPath (folder, Environment.SpecialFolderOption.DoNotVerify));
 		}
 
 		// counts the HTTP requests in flight, so that a command waits for the answers it caused
