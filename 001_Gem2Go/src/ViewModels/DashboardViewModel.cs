@@ -13,7 +13,6 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Gem2Go.Contracts.Extensions;
 using Gem2Go.Contracts.Models;
 using Gem2Go.Contracts.Models.Api;
 using Gem2Go.Contracts.Models.Api.AccessControl._Base;

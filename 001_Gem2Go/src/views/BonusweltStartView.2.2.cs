@@ -11,7 +11,6 @@ using Gem2Go.Contracts.Views;
 using Newtonsoft.Json;
 using Syncfusion.XForms.Shimmer;
 using Xamarin.Forms;
-using Color = Gem2Go.Contracts.Models.Color;
 
 namespace Gem2Go.views
 {

@@ -13,7 +13,6 @@ namespace Gem2Go.views
     using zentero.data;
     using zentero.data.json;
     using zentero.data.sql;
-    using Gem2Go.Contracts.Interfaces;
     using Gem2Go.Contracts.Models;
     using Gem2Go.Contracts.Views;
     using System;

@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Syncfusion.XForms.Shimmer;
 using Gem2Go.Contracts.Views;
 using Xamarin.Forms.PancakeView;
-using Gem2Go.Contracts.ViewModel;
 using Gem2Go.Contracts.Models;
 
 namespace Gem2Go.views

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Gem2Go.Api.TalberexMobileApi;
-using Gem2Go.Contracts.Managers;
-using Gem2Go.Contracts.Services;
 using Gem2Go.Contracts.Views;
 using Gem2Go.ViewModels;
 using zentero.data.sql;

@@ -21,7 +21,6 @@ using System.Threading.Tasks;
 using static zentero.data.Gem2GoHttpConnection;
 using Xamarin.Forms;
 using Newtonsoft.Json;
-using Gem2Go.Contracts.Helper;
 using Xamarin.Forms.Extended;
 using static zentero.data.Gem2GoHttpConnection.Gem2GoFunktion;
 using static Gem2Go.LoadContentEventArgs;

@@ -18,10 +18,7 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Gem2Go.Contracts;
 using Gem2Go.Contracts.Views;
-using Gem2Go.Contracts.Controls;
-using Gem2Go.Contracts.Responses;
 
-using Gem2Go.Contracts.Controls.Scanner;
 using System.Net.Http;
 using Newtonsoft.Json;
 

@@ -12,8 +12,7 @@ namespace Gem2Go.views
     using System;
     using System.Linq;
 
-    using Gem2Go.Contracts.api;
-    using Gem2Go.Contracts.tools;
+    using Gem2Go.Contracts.Api;
 
     using Syncfusion.XForms.Shimmer;
 

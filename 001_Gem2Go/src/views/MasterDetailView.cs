@@ -4,7 +4,6 @@ using System.Linq;
 using FFImageLoading;
 using FFImageLoading.Transformations;
 using FFImageLoading.Work;
-using Gem2Go.Contracts.TalberexMobileService;
 using zentero.data;
 using Newtonsoft.Json;
 using Plugin.NFC;

@@ -6,8 +6,6 @@ using Syncfusion.XForms.ComboBox;
 using Syncfusion.XForms.Shimmer;
 using System.Xml.Serialization;
 using Syncfusion.ListView.XForms;
-using Gem2Go.Contracts.Collection;
-using Gem2Go.Contracts.GasInterface;
 using Xamarin.Forms.PancakeView;
 using System.Diagnostics;
 using ZXing;

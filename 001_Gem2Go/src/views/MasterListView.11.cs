@@ -7,7 +7,6 @@ using FFImageLoading.Forms;
 using FFImageLoading.Transformations;
 using Gem2Go.Contracts;
 using zentero.data;
-using Gem2Go.Forms;
 using Newtonsoft.Json;
 using Sharpnado.Shadows;
 using Syncfusion.XForms.Shimmer;

@@ -17,7 +17,6 @@ using Gem2Go.views;
 using zentero.data;
 using System.ComponentModel;
 using Syncfusion.ListView.XForms;
-using Gem2Go.Contracts.Model;
 
 namespace Gem2Go.views
 {

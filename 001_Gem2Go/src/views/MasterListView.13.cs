@@ -5,9 +5,6 @@
  */
 using zentero.data.sql;
 using Gem2Go.Api.TalberexMobileApi;
-using Gem2Go.Contracts.Adapter;
-using Gem2Go.Contracts.Extensions;
-using Gem2Go.Contracts.Helpers;
 using Gem2Go.Contracts.Models;
 using System;
 using System.Collections.Generic;

@@ -11,14 +11,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Gem2Go.Contracts;
-using Gem2Go.Contracts.Navigation;
 using zentero.data;
 using zentero.data.sql;
 using zentero.data.json;
 using Xamarin.Forms;
 using Syncfusion.XForms.ComboBox;
 using Syncfusion.CalendarEvents.JsonModels;
-using Gem2Go.Contracts.Cells;
 using static zentero.data.Gem2GoHttpConnection;
 
 namespace Gem2Go.views

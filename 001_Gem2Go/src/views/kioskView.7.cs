@@ -1,5 +1,4 @@
 using Gem2Go.Contracts;
-using Gem2Go.Contracts.Data;
 using MvvmHelpers;
 using System;
 using System.Linq;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using FFImageLoading;
 using FFImageLoading.Svg.Forms;
-using Gem2Go.Contracts.DataAccess;
 using zentero.data.json;
 using zentero.data.sql;
 using Xamarin.Forms;

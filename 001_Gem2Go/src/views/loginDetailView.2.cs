@@ -1,7 +1,5 @@
 using static zentero.data.sql.itemBase;
 using Gem2Go.Api.TalberexMobileApi;
-using Gem2Go.Contracts.Data;
-using Gem2Go.Contracts.Utilities;
 using Gem2Go.Contracts.Views;
 using MvvmHelpers;
 using Plugin.NFC;

@@ -14,14 +14,12 @@ using static zentero.data.sql.itemBase;
 
 
 
-using Gem2Go.Contracts.api.GM;
 
 using Syncfusion.SfRangeSlider.XForms;
 
 using FFImageLoading;
 using FFImageLoading.Transformations;
 using Gem2Go.Api.TalberexMobileApi;
-using Gem2Go.Contracts.Api.GM;
 using Syncfusion.SfImageEditor.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;

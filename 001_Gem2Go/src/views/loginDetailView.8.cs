@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Syncfusion.XForms.ComboBox;
-using Gem2Go.Contracts.Controls;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;

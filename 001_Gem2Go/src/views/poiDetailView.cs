@@ -27,7 +27,6 @@ using Gem2Go.Contracts;
 using System.Linq.Expressions;
 
 using sql = zentero.data.sql;
-using Gem2Go.Contracts.util;
 
 namespace Gem2Go.views
 {

@@ -13,7 +13,6 @@ using zentero.data.json;
 using Gem2Go.Contracts;
 using Gem2Go.views;
 using Syncfusion.XForms.ComboBox;
-using Gem2Go.Contracts.Controls;
 
 namespace Gem2Go.views
 {

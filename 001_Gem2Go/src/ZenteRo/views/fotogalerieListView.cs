@@ -5,7 +5,6 @@
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using Gem2Go.Contracts.Data;
 using System.Collections.Generic;
 using Xamarin.Forms;
 

@@ -7,7 +7,6 @@ using zentero.data.sql;
 using Gem2Go.Api.TalberexMobileApi;
 
 using Gem2Go.Contracts;
-using Gem2Go.Contracts.mvvm.service;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -7,7 +7,6 @@
 using Gem2Go.Contracts;
 using Gem2Go.Contracts.ViewModels;
 using Gem2Go.Contracts.ViewModels.Talberex;
-using Gem2Go.Contracts.Common;
 using Gem2Go.Contracts.Views;
 using Gem2Go.Contracts.Models;
 

@@ -17,7 +17,6 @@ using Plugin.NFC;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Gem2Go.Contracts.Common;
 
 namespace Gem2Go.views.Xaml.Talberex
 {

@@ -1,4 +1,3 @@
-using Gem2Go.Contracts.Extensions;
 using Xamarin.Forms.Xaml;
 
 namespace Gem2Go.views.Xaml.Talberex.Detail
