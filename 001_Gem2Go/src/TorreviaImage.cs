@@ -3,7 +3,7 @@ namespace Gem2Go
     /// <summary>
     /// The image of a list row.
     /// </summary>
-    public class TorreviaImage : Forms.CachedImageFF
+    public class TorreviaImage : CachedImageFF
     {
     }
 }
