@@ -253,6 +253,10 @@ namespace Gem2Go
         public static bool SPECIALBUILD;
         public static bool SchnellStart;
         public static bool PopUpVisible;
+        /// <summary>
+        /// A municipality is being loaded.
+        /// </summary>
+        public static bool LoadingGemeinde;
         public static bool autoSwitched;
         public static bool appIsSleeping;
         public static bool solvingQuiz;

@@ -39,7 +39,7 @@ namespace Gem2Go
             LabelDetailHeaderSubTitleBonus,
             LabelDetailHeaderTitle,
             LabelDetailHeaderTitleBonus,
-            LabelDetailTextErkl,
+            LabelDetailTextErklärung,
             LabelDetailViewBoard,
             LabelDetailViewName,
             LabelDetailViewNewContactBlock,
@@ -456,7 +456,7 @@ namespace Gem2Go
                 case LabelLayout.LabelDetailViewBoard: return new LabelSpec { Size = 15, Color = detail };
                 case LabelLayout.LabelDetailViewName: return new LabelSpec { Size = 17, Font = bold, Attributes = FontAttributes.Bold };
                 case LabelLayout.LabelDetailViewNewContactBlock: return new LabelSpec { Size = 15 };
-                case LabelLayout.LabelDetailTextErkl: return new LabelSpec { Size = 13, Font = italic, Attributes = FontAttributes.Italic, Color = detail };
+                case LabelLayout.LabelDetailTextErklärung: return new LabelSpec { Size = 13, Font = italic, Attributes = FontAttributes.Italic, Color = detail };
                 case LabelLayout.InhaltDetailText: return new LabelSpec { Size = 15 };
                 case LabelLayout.Description: return new LabelSpec { Size = 14 };
                 case LabelLayout.SubDescription: return new LabelSpec { Size = 13, Color = detail };
@@ -502,19 +502,33 @@ namespace Gem2Go
         }
 
         /// <summary>
-        /// A label of the given kind; without autoHeight it keeps to one line.
+        /// A label of the given kind; without autoHeight it keeps to one line unless lineBreakMode
+        /// says otherwise.
         /// </summary>
-        public static TextLabel getLayoutLabel(LabelLayout layout, string text = null, bool autoHeight = true)
+        public static TextLabel getLayoutLabel(LabelLayout layout, string text = null, bool autoHeight = true, LineBreakMode? lineBreakMode = null)
+        {
+            TextLabel label = getLayoutLabel(layout, new TextLabel());
+            if (text != null)
+            {
+                label.Text = text;
+            }
+            label.LineBreakMode = lineBreakMode ?? (autoHeight ? LineBreakMode.WordWrap : LineBreakMode.TailTruncation);
+            return label;
+        }
+
+        /// <summary>
+        /// Gives an existing label the font, size and colour of the given kind.
+        /// </summary>
+        public static TextLabel getLayoutLabel(LabelLayout layout, TextLabel label)
         {
             LabelSpec spec = getLabelSpec(layout);
-            TextLabel label = new TextLabel
+            label.CustomFont = spec.Font;
+            label.CustomFontSize = fontSize(spec.Size);
+            label.FontAttributes = spec.Attributes;
+            if (spec.Text != null && string.IsNullOrEmpty(label.Text))
             {
-                CustomFont = spec.Font,
-                CustomFontSize = fontSize(spec.Size),
-                FontAttributes = spec.Attributes,
-                Text = text ?? spec.Text,
-                LineBreakMode = autoHeight ? LineBreakMode.WordWrap : LineBreakMode.TailTruncation
-            };
+                label.Text = spec.Text;
+            }
             label.SetBinding(Label.TextColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(spec.Color));
             if (layout == LabelLayout.LineLabel)
             {

@@ -47,6 +47,16 @@ namespace Gem2Go
             ReloadStatusBar
         }
 
+        public LoadContentEventArgs()
+        {
+        }
+
+        public LoadContentEventArgs(SwitchTarget target, object sourceItemData)
+        {
+            Target = target;
+            SourceItemData = sourceItemData;
+        }
+
         public SwitchTarget Target { get; set; }
         public Gem2GoHttpConnection.Gem2GoFunktion TargetFunktion { get; set; }
         public Guid TargetFunktionGid { get; set; }
@@ -109,6 +119,10 @@ namespace Gem2Go
         public bool AutoHide { get; set; }
         public Status EStatus { get; set; }
         public View Content { get; set; }
+        /// <summary>
+        /// Set before the sheet is told about a tap; a handler clears it to keep the sheet's owner open.
+        /// </summary>
+        public bool automaticClose { get; set; }
     }
 }
 

@@ -55,6 +55,7 @@ namespace Gem2Go
         private double _customFontSize;
         private int _lines;
         private bool _applyingMarkdown;
+        private bool _autoSizeLengthDependent;
 
         public TextLabel()
         {
@@ -77,6 +78,7 @@ namespace Gem2Go
                 if (value > 0)
                     FontSize = value;
                 OnPropertyChanged();
+                ApplyAutoSize();
             }
         }
 
@@ -132,6 +134,20 @@ namespace Gem2Go
         /// </summary>
         public bool Selectable { get; set; }
 
+        /// <summary>
+        /// Long texts get a smaller font so that they fit: beyond 20 characters the size falls
+        /// with the length, down to 60 percent.
+        /// </summary>
+        public bool AutoSizeLengthDependent
+        {
+            get { return _autoSizeLengthDependent; }
+            set
+            {
+                _autoSizeLengthDependent = value;
+                ApplyAutoSize();
+            }
+        }
+
         protected override void OnPropertyChanged(string propertyName = null)
         {
             base.OnPropertyChanged(propertyName);
@@ -139,7 +155,16 @@ namespace Gem2Go
             {
                 ApplyMarkdown();
                 ApplyPlaceHolder();
+                ApplyAutoSize();
             }
+        }
+
+        private void ApplyAutoSize()
+        {
+            if (!_autoSizeLengthDependent || _customFontSize <= 0)
+                return;
+            int length = Text != null ? Text.Length : 0;
+            FontSize = length > 20 ? _customFontSize * Math.Max(0.6, 20.0 / length) : _customFontSize;
         }
 
         private void ApplyFontStyle()
@@ -194,6 +219,11 @@ namespace Gem2Go
     /// </summary>
     public class FontAwesomeIconTextLabel : TextLabel
     {
+        /// <summary>
+        /// A value the owner keeps with the glyph (e.g. whether a choice is ticked).
+        /// </summary>
+        public object Tag { get; set; }
+
         public FontAwesomeIconTextLabel()
         {
             CustomFont = FontStyle.FontAwesomeRegular;

@@ -133,6 +133,11 @@ namespace Gem2Go
         /// </summary>
         public Binding GetBinding<T>(string propertyName)
         {
+            return GetBinding(propertyName);
+        }
+
+        public Binding GetBinding(string propertyName)
+        {
             return new Binding(propertyName, BindingMode.OneWay, source: this);
         }
 
@@ -151,7 +156,7 @@ namespace Gem2Go
             var resources = Application.Current?.Resources;
             foreach (var entry in palette)
             {
-                if (resources != null && resources.ContainsKey(entry.Key))
+                if (resources != null && resources.TryGetValue(entry.Key, out _))
                 {
                     resources[entry.Key] = entry.Value[IsDark ? 1 : 0];
                 }

@@ -451,7 +451,7 @@ namespace Gem2Go.views {
 					// Wait CloseSheetAnimation has finished
 					while(bottomInfoSheet.closingSheet) { await Task.Delay(100); }
 					Device.BeginInvokeOnMainThread(async () => {
-						callback(ButtonClicked);
+						callback(this, new App.MessageBoxResult { ButtonClicked = ButtonClicked });
 					});
 				});
 			}

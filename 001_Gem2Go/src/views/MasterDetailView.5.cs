@@ -101,7 +101,7 @@ namespace Gem2Go.views
         /// </summary>
         private void ReloadMultiselectDD()
         {
-            if (Device.RuntimePlatform == App.iOS && slFilterContent != null && slFilterContent.Children != null && slFilterContent.Children.Any())
+            if (Device.RuntimePlatform == Device.iOS && slFilterContent != null && slFilterContent.Children != null && slFilterContent.Children.Any())
             {
                 foreach (var child in slFilterContent.Children)
                 {
@@ -171,14 +171,14 @@ namespace Gem2Go.views
 
             // WPF cannot take several dates at once, so it shows a note and stops; a single date
             // or a null Daten falls through.
-            if (Device.RuntimePlatform == App.WPF && ((CalendarData)action.ActionValue).Daten != null && ((CalendarData)action.ActionValue).Daten.Length > 1)
+            if (Device.RuntimePlatform == Device.WPF && ((CalendarData)action.ActionValue).Daten != null && ((CalendarData)action.ActionValue).Daten.Length > 1)
             {
                 App.GetMessageBoxDialog(AppResourceTexts.dlgTitleNote, AppResourceTexts.dlgNotSupportedMultipleAppointments, App.MessageBoxButtons.Ok);
                 return;
             }
 
             // Desktop platforms skip the calendar picker and hand the action on directly.
-            if (Device.RuntimePlatform == App.UWP || Device.RuntimePlatform == App.WPF)
+            if (Device.RuntimePlatform == Device.UWP || Device.RuntimePlatform == Device.WPF)
             {
                 OnSwitchContent(sender, action);
                 return;
@@ -186,7 +186,7 @@ namespace Gem2Go.views
 
             // Without calendar read permission, or with no calendars returned, the method does
             // nothing further.
-            if (App.CheckPermission(new App.AppPermission[] { App.AppPermission.CalenderRead }))
+            if (App.CheckPermission(new App.AppPermission[] { App.AppPermission.CalendarRead }))
             {
                 Dictionary<string, string> Calendars = App.GetUserCalender();
                 if (Calendars != null && Calendars.Any())

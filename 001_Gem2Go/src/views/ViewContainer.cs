@@ -411,7 +411,7 @@ namespace Gem2Go.views
 
             var mapType = SqlDatabase.getSetting<string>(0, userSetting.SettingType.StandardMapType, MapType.Street.ToString());
             
-            if (mapType == "Basemap" || offlineMode || ( App.KioskGnr > 0 && App.ApplicationRunAs == App.RunAsType.Client ) )
+            if (mapType == "Basemap" || offlineMode || ( App.KioskGnr > 0 && App.ApplicationRunAs == App.AppRunAs.EasyClick ) )
             {
                 if (hasBaseMap) // only show BaseMap if base map data is available at all 
                     mvp.ShowBaseMap = true;

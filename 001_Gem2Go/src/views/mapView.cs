@@ -1063,19 +1063,19 @@ namespace Gem2Go.views
                                 {
                                     switch (pos.accuracy)
                                     {
-                                        case App.GpsAccurracy.None:
+                                        case App.GpsAccurracy.UNAVAILABLE:
                                             lblGpsSignal.SetBinding(Label.TextColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>("ColorDetailText"));
                                             lblGpsSignal.AltText = AppResourceTexts.sprnogps;
                                             break;
-                                        case App.GpsAccurracy.Poor:
+                                        case App.GpsAccurracy.BAD:
                                             lblGpsSignal.TextColor = Color.Red;
                                             lblGpsSignal.AltText = AppResourceTexts.sprweekgps;
                                             break;
-                                        case App.GpsAccurracy.Average:
+                                        case App.GpsAccurracy.MODERATE:
                                             lblGpsSignal.TextColor = Color.FromHex("FFA500");
                                             lblGpsSignal.AltText = AppResourceTexts.sprmediumgps;
                                             break;
-                                        case App.GpsAccurracy.Good:
+                                        case App.GpsAccurracy.PERFEKT:
                                             lblGpsSignal.TextColor = Color.Green;
                                             lblGpsSignal.AltText = AppResourceTexts.sprgoodgps;
                                             break;

@@ -69,7 +69,7 @@ namespace Gem2Go.views
         protected override void loadDetailData(Gem2GoHttpConnection connection, DetailLoadingData data)
         {
             App.AppStartParameter startParam = (App.AppStartParameter)data.SourceItem;
-            int lgnr = startParam.InstanceId;
+            string lgnr = startParam.InstanceId;
 
             // Blocks on the request with .Result and passes the detail numbers as query pairs; the
             // page is built only if exactly one quiz comes back, so a null result, an empty list

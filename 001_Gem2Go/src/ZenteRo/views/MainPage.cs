@@ -266,7 +266,7 @@ namespace Gem2Go.views
                     {
                         Tools.piwikTracker.trackAction(null, "Aktion, Kalendereintrag hinzufügen", null);
                         if (App.GetCalendarManager != null)
-                            if (ale.ActionValue is CalendarData && App.CheckPermission(new App.AppPermission[] { App.AppPermission.Calender, App.AppPermission.CalenderRead }, true, null))
+                            if (ale.ActionValue is CalendarData && App.CheckPermission(new App.AppPermission[] { App.AppPermission.CalendarWrite, App.AppPermission.CalendarRead }, true, null))
                                 App.GetCalendarManager((CalendarData)ale.ActionValue);
                     }
                     else if (ale.TypeOfAction == MasterDetailView.ActionType.Contact)
@@ -274,7 +274,7 @@ namespace Gem2Go.views
                         Tools.piwikTracker.trackAction(null, "Aktion, Kontakt hinzufügen", null);
                         if (App.GetContactManager != null)
                         {
-                            if (ale.ActionValue is ContactData && App.CheckPermission(new App.AppPermission[] { App.AppPermission.Contact }, true, null))
+                            if (ale.ActionValue is ContactData && App.CheckPermission(new App.AppPermission[] { App.AppPermission.Contacts }, true, null))
                             {
                                 string contactAdd = string.Format("{0}{1}", !string.IsNullOrEmpty(((ContactData)ale.ActionValue).Vorname) ? ((ContactData)ale.ActionValue).Vorname + " " : "", ((ContactData)ale.ActionValue).Nachname);
                                 if (string.IsNullOrEmpty(contactAdd))
@@ -285,9 +285,9 @@ namespace Gem2Go.views
                                          App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
                                          App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
                                          App.MessageBoxButtons.Ok | App.MessageBoxButtons.Cancel),
-                                        new App.MessageBoxButtonCallback(async (_result) =>
+                                        new App.MessageBoxButtonCallback(async (_sender, _result) =>
                                         {
-                                            if (_result == App.MessageBoxButtons.Yes)
+                                            if (_result.ButtonClicked == App.MessageBoxButtons.Yes)
                                             {
                                                 Contact contact = new Contact();
                                                 contact.FirstName = !string.IsNullOrEmpty(((ContactData)ale.ActionValue).Vorname) ? ((ContactData)ale.ActionValue).Vorname : "";
@@ -375,28 +375,28 @@ namespace Gem2Go.views
                                                 App.MessageBoxButtons.Download | App.MessageBoxButtons.Open | App.MessageBoxButtons.CancelNo,
                                                 App.MessageBoxButtons.Download | App.MessageBoxButtons.Open | App.MessageBoxButtons.CancelNo,
                                                 App.MessageBoxButtons.Open | App.MessageBoxButtons.Download | App.MessageBoxButtons.Cancel),
-                                            new App.MessageBoxButtonCallback(async (_result) =>
+                                            new App.MessageBoxButtonCallback(async (_sender, _result) =>
                                             {
-                                                if (_result == App.MessageBoxButtons.Open)
+                                                if (_result.ButtonClicked == App.MessageBoxButtons.Open)
                                                 {
                                                     App.GetUriLauncher(((MasterDetailView.FileData)ale.ActionValue).FileUrl);
                                                 }
-                                                else if (_result == App.MessageBoxButtons.Download)
+                                                else if (_result.ButtonClicked == App.MessageBoxButtons.Download)
                                                 {
                                                     App.GetMessageBoxDialog(AppResourceTexts.dlgTitleDownload, string.Format(AppResourceTexts.dlgDownload, dlgFileName, ((MasterDetailView.FileData)ale.ActionValue).FileSize),
                                                     Device.OnPlatform(
                                                         App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
                                                         App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
                                                         App.MessageBoxButtons.Ok | App.MessageBoxButtons.Cancel),
-                                                        new App.MessageBoxButtonCallback(async (_result2) =>
+                                                        new App.MessageBoxButtonCallback(async (_sender, _result2) =>
                                                         {
-                                                            if (_result2 == App.MessageBoxButtons.Yes)
+                                                            if (_result2.ButtonClicked == App.MessageBoxButtons.Yes)
                                                             {
                                                                 if (!string.IsNullOrEmpty(((MasterDetailView.FileData)ale.ActionValue).FileUrl))
                                                                 {
                                                                     App.GetMessageBoxDialog(AppResourceTexts.dlgTitleDownload, AppResourceTexts.mgsbDownloadGewaehlt,
                                                                        App.MessageBoxButtons.Ok,
-                                                                        new App.MessageBoxButtonCallback(async (_result3) =>
+                                                                        new App.MessageBoxButtonCallback(async (_sender, _result3) =>
                                                                         {
                                                                         })
                                                                     );
@@ -415,7 +415,7 @@ namespace Gem2Go.views
 
                                                                         App.GetMessageBoxDialog(AppResourceTexts.dlgTitleDownload, AppResourceTexts.dlgExporting_02,
                                                                            App.MessageBoxButtons.Ok,
-                                                                            new App.MessageBoxButtonCallback(async (_result3) =>
+                                                                            new App.MessageBoxButtonCallback(async (_sender, _result3) =>
                                                                             {
 
                                                                             })
@@ -440,15 +440,15 @@ namespace Gem2Go.views
                                             App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
                                             App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
                                             App.MessageBoxButtons.Ok | App.MessageBoxButtons.Cancel),
-                                        new App.MessageBoxButtonCallback(async (_result) =>
+                                        new App.MessageBoxButtonCallback(async (_sender, _result) =>
                                         {
-                                            if (_result == App.MessageBoxButtons.Yes)
+                                            if (_result.ButtonClicked == App.MessageBoxButtons.Yes)
                                             {
                                                 if (!string.IsNullOrEmpty(((MasterDetailView.FileData)ale.ActionValue).FileUrl))
                                                 {
                                                     App.GetMessageBoxDialog(AppResourceTexts.dlgTitleDownload, AppResourceTexts.mgsbDownloadGewaehlt,
                                                        App.MessageBoxButtons.Ok,
-                                                        new App.MessageBoxButtonCallback(async (_result2) =>
+                                                        new App.MessageBoxButtonCallback(async (_sender, _result2) =>
                                                         {
                                                         })
                                                     );
@@ -467,7 +467,7 @@ namespace Gem2Go.views
 
                                                         App.GetMessageBoxDialog(AppResourceTexts.dlgTitleDownload, AppResourceTexts.dlgExporting_02,
                                                            App.MessageBoxButtons.Ok,
-                                                            new App.MessageBoxButtonCallback(async (_result2) =>
+                                                            new App.MessageBoxButtonCallback(async (_sender, _result2) =>
                                                             {
 
                                                             })
@@ -1757,11 +1757,11 @@ namespace Gem2Go.views
                                         App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
                                         App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
                                         App.MessageBoxButtons.Ok | App.MessageBoxButtons.Cancel),
-                                    new App.MessageBoxButtonCallback(async (_result) =>
+                                    new App.MessageBoxButtonCallback(async (_sender, _result) =>
                                     {
                                         try
                                         {
-                                            if (_result == App.MessageBoxButtons.Yes)
+                                            if (_result.ButtonClicked == App.MessageBoxButtons.Yes)
                                             {
                                                 new System.Threading.Tasks.Task(() =>
                                                 {
@@ -1943,11 +1943,11 @@ namespace Gem2Go.views
                                         App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
                                         App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
                                         App.MessageBoxButtons.Ok | App.MessageBoxButtons.Cancel),
-                                    new App.MessageBoxButtonCallback(async (_result) =>
+                                    new App.MessageBoxButtonCallback(async (_sender, _result) =>
                                     {
                                         try
                                         {
-                                            if (_result == App.MessageBoxButtons.Yes)
+                                            if (_result.ButtonClicked == App.MessageBoxButtons.Yes)
                                             {
                                                 new System.Threading.Tasks.Task(() =>
                                                 {
@@ -1971,11 +1971,11 @@ namespace Gem2Go.views
                                         App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
                                         App.MessageBoxButtons.Yes | App.MessageBoxButtons.No,
                                         App.MessageBoxButtons.Ok | App.MessageBoxButtons.Cancel),
-                                    new App.MessageBoxButtonCallback(async (_result) =>
+                                    new App.MessageBoxButtonCallback(async (_sender, _result) =>
                                     {
                                         try
                                         {
-                                            if (_result == App.MessageBoxButtons.Yes)
+                                            if (_result.ButtonClicked == App.MessageBoxButtons.Yes)
                                             {
                                                 new System.Threading.Tasks.Task(() =>
                                                 {

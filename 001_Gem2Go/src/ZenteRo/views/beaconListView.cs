@@ -409,7 +409,7 @@ namespace Gem2Go.views
                     {
                         // Permission is read on every tap, so a permission granted later takes
                         // effect without reloading the screen.
-                        var has_Permission = App.CheckPermission(App.AppPermission.Location);
+                        var has_Permission = App.CheckPermission(new[] { App.AppPermission.Location });
                         Logger.Log("LocationPermission = " + has_Permission);
 
                         // A running scanner is stopped whatever the permission is. Starting
