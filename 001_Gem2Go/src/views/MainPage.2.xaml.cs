@@ -543,7 +543,8 @@ namespace Gem2Go.views
             {
                 Task.Factory.StartNew(async () =>
                 {
-                    await Tools.awaitPageLoading();
+                    // Waits until no municipality is loading.
+                    while (App.LoadingGemeinde || isGemeindeLoading) await Task.Delay(100);
                     if (param.isPush || !string.IsNullOrEmpty(param.InstanceId))
                     {
                         // push was clicked -> don't show intro and search for gnr
@@ -557,19 +558,19 @@ namespace Gem2Go.views
                     }
 
                     await Task.Delay(5000);
-                    bool isGnrAvailable = await tools.isGemeindeDataAvailable(param.Gnr, false, false, true);
+                    bool isGnrAvailable = new GemeindeData(App.IndependentGnr).GetGemeindeList().Any(g => g.Gnr == param.Gnr);
 
                     if (isGnrAvailable)
                     {
-                        zentero.data.Logger.Log("Guid not fonund? " + param.UrlGid + "-" + param.Gnr);
                         isUrlLoading = false;
+                        Device.BeginInvokeOnMainThread(() => SwitchByStartParam(param));
                     }
                     else
                     {
                         zentero.data.Logger.Log("Guid not fonund? " + param.UrlGid + "-" + param.Gnr);
                         isUrlLoading = false;
 
-                        bool isGMM = tools.isGemeindeDataComplete(Tools.instanceConfig.Gnr);
+                        bool isGMM = Tools.instanceConfig.Gnr > 0 && SqlDatabase.gemeindeKonfigGet(Tools.instanceConfig.Gnr) != null;
 
                         Device.BeginInvokeOnMainThread(() =>
                         {
@@ -630,7 +631,7 @@ namespace Gem2Go.views
                             {
                                 Target = LoadContentEventArgs.SwitchTarget.GenericView,
                                 TargetFunktion = mi.KachelFunktion,
-                                TargetFunktionGid = (Guid)mi.KachelFunktionGid,
+                                TargetFunktionGid = mi.KachelGid,
                                 SourceItemData = mi
                             });
                         }, param);

@@ -948,7 +948,7 @@ namespace Gem2Go.views
                                     menuItem mnu = null;
                                     // If no menu item has the readBeacon function, accepting the
                                     // prompt opens nothing.
-                                    mnu = instanceMenuItems.FirstOrDefault(x => x.KachelFunktion == (int)Gem2GoHttpConnection.Gem2GoFunktion.readBeacon);
+                                    mnu = instanceMenuItems.FirstOrDefault(x => x.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.readBeacon);
                                     if(mnu != null)
                                     {
                                         MainPage_SwitchContent(

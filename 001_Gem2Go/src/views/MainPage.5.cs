@@ -121,7 +121,7 @@ namespace Gem2Go.views
             {
                 Device.BeginInvokeOnMainThread(() => this.busyIndicator.setLoading(false));
                 Logger.Log(ex.ToString());
-                Device.BeginInvokeOnMainThread(() => { Tools.ShowToast(AppResourceTexts.dlgErrCouldNotLoadData, App.ToastDuration.Short); });
+                Device.BeginInvokeOnMainThread(() => { MainPage_SwitchContent(this, new LoadBottomInfoSheetEventArgs { Meldung = AppResourceTexts.dlgErrCouldNotLoadData.ToUpper(), FAMeldungIcon = FontAwesome.FAExclamationCircle, AutoHide = true, EStatus = LoadBottomInfoSheetEventArgs.Status.Red }); });
             }
         }
 

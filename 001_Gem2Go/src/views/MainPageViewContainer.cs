@@ -169,6 +169,21 @@ namespace Gem2Go.views
         }
 
         /// <summary>
+        /// Takes this container out of the layout (or content view) that holds it.
+        /// </summary>
+        public void RemoveFromParent()
+        {
+            if (Parent is Layout<View>)
+            {
+                ((Layout<View>)Parent).Children.Remove(this);
+            }
+            else if (Parent is ContentView && ((ContentView)Parent).Content == this)
+            {
+                ((ContentView)Parent).Content = null;
+            }
+        }
+
+        /// <summary>
         /// Detaches the content and attaches it again, so the platform builds its renderers anew
         /// (e.g. a scanner view that opens its camera again).
         /// </summary>

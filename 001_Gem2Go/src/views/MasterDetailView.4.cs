@@ -599,7 +599,7 @@ namespace Gem2Go.views
 
                         imgFont = LayoutSettings.getFontAwesomeIconsLabel(LayoutSettings.IconTextLabelLayout.IconTextLabelFontAwesomeRegularAction);
                         imgFont.Text = FontAwesome.FABell;
-                        pushAboImgFont = imgFont;
+                        pushAboImgFont = (FontAwesomeIconTextLabel)imgFont;
                         break;
 
                     case ActionType.Firma:

@@ -226,7 +226,7 @@ public abstract partial class MasterDetailView : ViewContainer
         webBonusMitglied.AllowLinkKlick = true;
         webBonusMitglied.OnNavigateTo += (baseUrl, url) =>
         {
-            return Task.FromResult(true);
+            return true;
         };
 
         webBonusMitglied.SetBinding(BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>("ColorBackgroundOdd"));

@@ -169,6 +169,7 @@ namespace Gem2Go.views
             public object ListItems { get; set; }
             public bool ShowAdditionalFilter { get; set; }
             public itemBase SenderItem { get; set; }
+            public Color RoutesColor { get; set; }
         }
 
         /// <summary>

@@ -80,7 +80,7 @@ namespace Gem2Go.views
             {
                 jsonBonusCouponlist bonusCoupon = jsonData[0];
                 List<favoritObjektItem> favObj = SqlDatabase.favoritObjektGetList(connection.Gnr);
-                bonusCoupon.IsFavorit = favObj != null && favObj.Any(x => x.Onr == bonusCoupon.onr && x.Onrgnr == bonusCoupon.onrgnr);
+                bonusCoupon.IsFavorit = favObj != null && favObj.Any(x => x.onrAsInt == bonusCoupon.onrAsInt && x.onrGnrAsInt == bonusCoupon.onrGnrAsInt);
                 bonusTicketEingeloestItem ticket = SqlDatabase.ticketEingeloestGet(connection.Gnr);
                 bonusCoupon.IsCouponAktiv = ticket != null && ticket.onrAsInt == bonusCoupon.onrAsInt && ticket.onrGnrAsInt == bonusCoupon.onrGnrAsInt;
                 userBonus userBonus = SqlDatabase.userBonusGet(connection.Gnr, connection.UserOnr);

@@ -125,9 +125,9 @@ namespace Gem2Go.views
                     }
 
                     if (lcd.SourceItemData is App.AppStartParameter && instanceMenuItems != null && ((App.AppStartParameter)lcd.SourceItemData).MenuKachelId > 0)
-                        if (instanceMenuItems.Any(i => i.Id == ((App.AppStartParameter)lcd.SourceItemData).MenuKachelId))
+                        if (instanceMenuItems.Any(i => i.KachelId == ((App.AppStartParameter)lcd.SourceItemData).MenuKachelId))
                         {
-                            menuItem menuItemFound = instanceMenuItems.FirstOrDefault(i => i.Id == ((App.AppStartParameter)lcd.SourceItemData).MenuKachelId);
+                            menuItem menuItemFound = instanceMenuItems.FirstOrDefault(i => i.KachelId == ((App.AppStartParameter)lcd.SourceItemData).MenuKachelId);
                             if (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.highlight)
                             {
                                 if (menuItemFound.OpenNativ && !string.IsNullOrEmpty(menuItemFound.ExternalLink))
@@ -289,40 +289,8 @@ namespace Gem2Go.views
                                         {
                                             if (_result.ButtonClicked == App.MessageBoxButtons.Yes)
                                             {
-                                                Contact contact = new Contact();
-                                                contact.FirstName = !string.IsNullOrEmpty(((ContactData)ale.ActionValue).Vorname) ? ((ContactData)ale.ActionValue).Vorname : "";
-                                                contact.LastName = !string.IsNullOrEmpty(((ContactData)ale.ActionValue).Nachname) ? ((ContactData)ale.ActionValue).Nachname : "";
-                                                contact.Organization = !string.IsNullOrEmpty(((ContactData)ale.ActionValue).Firma) ? ((ContactData)ale.ActionValue).Firma : "";
-                                                if (!string.IsNullOrEmpty(((ContactData)ale.ActionValue).Mobile))
-                                                    contact.Phones.Add(new Phone(ContactData.getNormalizedTelefon(((ContactData)ale.ActionValue).Mobile), PhoneType.Mobile));
-                                                if (!string.IsNullOrEmpty(((ContactData)ale.ActionValue).Telefon1))
-                                                    contact.Phones.Add(new Phone(ContactData.getNormalizedTelefon(((ContactData)ale.ActionValue).Telefon1), PhoneType.Home));
-                                                if (!string.IsNullOrEmpty(((ContactData)ale.ActionValue).EMail))
-                                                    contact.Emails.Add(new Email(((ContactData)ale.ActionValue).EMail));
-                                                if (!string.IsNullOrEmpty(((ContactData)ale.ActionValue).Website))
-                                                {
-                                                    contact.Urls.Add(((ContactData)ale.ActionValue).Website);
-                                                    contact.SocialProfiles.Add(new ContactAddress { Value = ((ContactData)ale.ActionValue).Website });
-                                                }
-                                                if (!string.IsNullOrEmpty(((ContactData)ale.ActionValue).Strasse) || ((ContactData)ale.ActionValue).Gemeinde != null)
-                                                    contact.Addresses.Add(new Address { AddressLine1 = ((ContactData)ale.ActionValue).Strasse, CountryCode = "AT", Locality = ((ContactData)ale.ActionValue).Gemeinde != null ? ((ContactData)ale.ActionValue).Gemeinde.Title : "", PostalCode = ((ContactData)ale.ActionValue).Gemeinde != null ? ((ContactData)ale.ActionValue).Gemeinde.Plz : "" });
-                                                if (!string.IsNullOrEmpty(((ContactData)ale.ActionValue).Address2))
-                                                    contact.Addresses.Add(new Address { AddressLine1 = ((ContactData)ale.ActionValue).Address2, Locality = ((ContactData)ale.ActionValue).Gemeinde != null ? ((ContactData)ale.ActionValue).Gemeinde.Title : "", PostalCode = ((ContactData)ale.ActionValue).Gemeinde != null ? ((ContactData)ale.ActionValue).Gemeinde.Plz : "" });
-
-                                                //Contact features
-                                                if ((!string.IsNullOrEmpty(((ContactData)ale.ActionValue).Mobile) ||
-                                                    !string.IsNullOrEmpty(((ContactData)ale.ActionValue).Telefon1)) &&
-                                                    (((ContactData)ale.ActionValue).Is_AdrKon_Tel_hat == true))
-                                                {
-                                                    contact.SocialProfiles.Add(new ContactAddress { Value = AppResourceTexts.lblTelNrIsMobile });
-                                                }
-                                                if (!string.IsNullOrEmpty(((ContactData)ale.ActionValue).EMail) &&
-                                                    ((ContactData)ale.ActionValue).Is_AdrKon_EMail_hat == true)
-                                                {
-                                                    contact.SocialProfiles.Add(new ContactAddress { Value = AppResourceTexts.lblEMailIsContact });
-                                                }
-
-                                                App.GetContactManager(contact);
+                                                // The platform builds the device contact from the contact data.
+                                                App.GetContactManager((ContactData)ale.ActionValue);
                                             }
                                         })
                                     );
@@ -757,7 +725,7 @@ namespace Gem2Go.views
                         showSettings(true);
                         nextViewContainer = settingLayout;
                         addViewContainer(settingLayout);
-                        foreach (MainPageViewContainer vc in viewContainers.Where(vc => !(vc.Content is MainPageMenu)))
+                        foreach (MainPageViewContainer vc in viewContainers.Where(vc => vc.ContentType != MainPageViewContainer.ViewContentType.Menu))
                         {
                             vc.RemoveAccessibility = true;
                             if (vc.Content is mapView)
@@ -1108,10 +1076,7 @@ namespace Gem2Go.views
                                 nextViewContainer = new MainPageViewContainer { Content = (searchListView = new textSearchListView(instanceHttpConnection, instanceMenuItems)), ContentType = MainPageViewContainer.ViewContentType.Content, ParkPosition = MainPageViewContainer.ViewParking.Visible };
                                 addViewContainer(nextViewContainer);
                                 searchListView.RestoreBarButtons();
-                                searchListView.LoadContentByUrl += delegate (object ssender, LoadContentByUrlEventArgs e3)
-                                {
-                                    MainPage_SwitchContent(ssender, e3);
-                                };
+                                searchListView.LoadContentByUrl += url => textSearchListView_TapLinkCallback(searchListView, url);
                                 Tools.piwikTracker.trackAction("v1?view=textSearch", AppResourceTexts.lblSuche, null);
                                 break;
 
@@ -1139,7 +1104,7 @@ namespace Gem2Go.views
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.offlinemode:
                                 keepMenuOnStack = !(sender is menuGroupView.menuItemView);
-                                masterDetailView = new offlinemodeDetailView(busyIndicator, instanceMenuItems != null && instanceMenuItems.Any(x => x.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.notdienstTel) ? instanceMenuItems.FirstOrDefault(x => x.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.notdienstTel).Text : null);
+                                masterDetailView = new offlinemodeDetailView(busyIndicator, instanceMenuItems != null && instanceMenuItems.Any(x => x.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.notdienstTel) ? instanceMenuItems.FirstOrDefault(x => x.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.notdienstTel).Text : null);
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.userAuthentification:
@@ -1723,11 +1688,11 @@ namespace Gem2Go.views
 
                                 if (viewContainers.Last().Content is Grid)
                                 {
-                                    if (((Grid)viewContainers.Last().Content).Children.Any(m => m is MainPageMenu))
+                                    if (((Grid)viewContainers.Last().Content).Children.Any(m => m == Menu))
                                         showNavbar = true;
                                 }
 
-                                masterDetailView = new pcardDetailView(busyIndicator, showNavbar, instanceMenuItems != null && instanceMenuItems.Any(m => m.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.pcardMain) ? instanceMenuItems.FirstOrDefault(m => m.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.pcardMain).Text : null);
+                                masterDetailView = new pcardDetailView(busyIndicator, showNavbar, instanceMenuItems != null && instanceMenuItems.Any(m => m.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.pcardMain) ? instanceMenuItems.FirstOrDefault(m => m.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.pcardMain).Text : null);
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.glossarMain:
