@@ -4807,5 +4807,263 @@ namespace Gem2Go {
                 return ResourceManager.GetString("lblStandortOnly", resourceCulture);
             }
         }
+        
+        public static string ProgramDownloadReferralCode {
+            get {
+                return ResourceManager.GetString("ProgramDownloadReferralCode", resourceCulture);
+            }
+        }
+
+        public static string ScanBarcodeCouponText1 {
+            get {
+                return ResourceManager.GetString("ScanBarcodeCouponText1", resourceCulture);
+            }
+        }
+
+        public static string ScanBarcodeCouponText2 {
+            get {
+                return ResourceManager.GetString("ScanBarcodeCouponText2", resourceCulture);
+            }
+        }
+
+        public static string aspUrlWasserstandInfo {
+            get {
+                return ResourceManager.GetString("aspUrlWasserstandInfo", resourceCulture);
+            }
+        }
+
+        public static string btDetailNotAvailable {
+            get {
+                return ResourceManager.GetString("btDetailNotAvailable", resourceCulture);
+            }
+        }
+
+        public static string btDetailNotAvailableDesc {
+            get {
+                return ResourceManager.GetString("btDetailNotAvailableDesc", resourceCulture);
+            }
+        }
+
+        public static string btnRemove {
+            get {
+                return ResourceManager.GetString("btnRemove", resourceCulture);
+            }
+        }
+
+        public static string dlgExporting_02 {
+            get {
+                return ResourceManager.GetString("dlgExporting_02", resourceCulture);
+            }
+        }
+
+        public static string dlgLoad {
+            get {
+                return ResourceManager.GetString("dlgLoad", resourceCulture);
+            }
+        }
+
+        public static string dlgTextRemoveFavorit {
+            get {
+                return ResourceManager.GetString("dlgTextRemoveFavorit", resourceCulture);
+            }
+        }
+
+        public static string dlgTitleInfo {
+            get {
+                return ResourceManager.GetString("dlgTitleInfo", resourceCulture);
+            }
+        }
+
+        public static string dlgTitleRemoveFavorit {
+            get {
+                return ResourceManager.GetString("dlgTitleRemoveFavorit", resourceCulture);
+            }
+        }
+
+        public static string filterTopActionBar {
+            get {
+                return ResourceManager.GetString("filterTopActionBar", resourceCulture);
+            }
+        }
+
+        public static string gnrNotAvailable {
+            get {
+                return ResourceManager.GetString("gnrNotAvailable", resourceCulture);
+            }
+        }
+
+        public static string hdrLogin2FASelection {
+            get {
+                return ResourceManager.GetString("hdrLogin2FASelection", resourceCulture);
+            }
+        }
+
+        public static string lblBitteWarten {
+            get {
+                return ResourceManager.GetString("lblBitteWarten", resourceCulture);
+            }
+        }
+
+        public static string lblButFilterAendern {
+            get {
+                return ResourceManager.GetString("lblButFilterAendern", resourceCulture);
+            }
+        }
+
+        public static string lblEMailIsContact {
+            get {
+                return ResourceManager.GetString("lblEMailIsContact", resourceCulture);
+            }
+        }
+
+        public static string lblFavoritIstFav {
+            get {
+                return ResourceManager.GetString("lblFavoritIstFav", resourceCulture);
+            }
+        }
+
+        public static string lblFavoritIstTop5 {
+            get {
+                return ResourceManager.GetString("lblFavoritIstTop5", resourceCulture);
+            }
+        }
+
+        public static string lblGemeindeSwitch {
+            get {
+                return ResourceManager.GetString("lblGemeindeSwitch", resourceCulture);
+            }
+        }
+
+        public static string lblHinweisDeleteHistory {
+            get {
+                return ResourceManager.GetString("lblHinweisDeleteHistory", resourceCulture);
+            }
+        }
+
+        public static string lblQuit {
+            get {
+                return ResourceManager.GetString("lblQuit", resourceCulture);
+            }
+        }
+
+        public static string lblSearch {
+            get {
+                return ResourceManager.GetString("lblSearch", resourceCulture);
+            }
+        }
+
+        public static string lblTelNrIsMobile {
+            get {
+                return ResourceManager.GetString("lblTelNrIsMobile", resourceCulture);
+            }
+        }
+
+        public static string lblUserDatenSaved {
+            get {
+                return ResourceManager.GetString("lblUserDatenSaved", resourceCulture);
+            }
+        }
+
+        public static string lblWarning {
+            get {
+                return ResourceManager.GetString("lblWarning", resourceCulture);
+            }
+        }
+
+        public static string lblactionDetailInceptSearch {
+            get {
+                return ResourceManager.GetString("lblactionDetailInceptSearch", resourceCulture);
+            }
+        }
+
+        public static string lblactionDetailSearch {
+            get {
+                return ResourceManager.GetString("lblactionDetailSearch", resourceCulture);
+            }
+        }
+
+        public static string lblactionNFCRead {
+            get {
+                return ResourceManager.GetString("lblactionNFCRead", resourceCulture);
+            }
+        }
+
+        public static string lblactionNFCReadHint {
+            get {
+                return ResourceManager.GetString("lblactionNFCReadHint", resourceCulture);
+            }
+        }
+
+        public static string mgsbDownloadGewaehlt {
+            get {
+                return ResourceManager.GetString("mgsbDownloadGewaehlt", resourceCulture);
+            }
+        }
+
+        public static string msgErrBonusZustimmung {
+            get {
+                return ResourceManager.GetString("msgErrBonusZustimmung", resourceCulture);
+            }
+        }
+
+        public static string msgErrorConnect {
+            get {
+                return ResourceManager.GetString("msgErrorConnect", resourceCulture);
+            }
+        }
+
+        public static string msgErrorConnectForm {
+            get {
+                return ResourceManager.GetString("msgErrorConnectForm", resourceCulture);
+            }
+        }
+
+        public static string msgErrorPlausi {
+            get {
+                return ResourceManager.GetString("msgErrorPlausi", resourceCulture);
+            }
+        }
+
+        public static string msgcOk {
+            get {
+                return ResourceManager.GetString("msgcOk", resourceCulture);
+            }
+        }
+
+        public static string scannerfooterbarcode {
+            get {
+                return ResourceManager.GetString("scannerfooterbarcode", resourceCulture);
+            }
+        }
+
+        public static string scannerfooternfc {
+            get {
+                return ResourceManager.GetString("scannerfooternfc", resourceCulture);
+            }
+        }
+
+        public static string sprclickclose {
+            get {
+                return ResourceManager.GetString("sprclickclose", resourceCulture);
+            }
+        }
+
+        public static string sprselectpage {
+            get {
+                return ResourceManager.GetString("sprselectpage", resourceCulture);
+            }
+        }
+
+        public static string warngDlgTitle {
+            get {
+                return ResourceManager.GetString("warngDlgTitle", resourceCulture);
+            }
+        }
+
+        public static string warngSvcGemeinde {
+            get {
+                return ResourceManager.GetString("warngSvcGemeinde", resourceCulture);
+            }
+        }
     }
 }
