@@ -286,6 +286,40 @@ namespace Gem2Go.views
         }
         #endregion
 
+        /// <summary>
+        /// Brings a container the dispatcher opened into view, the reverse of the back button: a
+        /// page goes into the inner layout, which slides in; a page of its own slides in itself
+        /// (a loading page follows once it has loaded); the panel it covers is parked left. Menu
+        /// and settings move by themselves.
+        /// </summary>
+        private void showViewContainer(MainPageViewContainer next)
+        {
+            int idx = viewContainers.IndexOf(next);
+            if (idx < 0 || next.ContentType == MainPageViewContainer.ViewContentType.Menu || next.ContentType == MainPageViewContainer.ViewContentType.Settings)
+            {
+                return;
+            }
+
+            if (next.ContentType == MainPageViewContainer.ViewContentType.Content)
+            {
+                if (innerLayout.ParkPosition != MainPageViewContainer.ViewParking.Visible)
+                {
+                    innerLayout.viewMove(MainPageViewContainer.ViewParking.Visible);
+                }
+            }
+            else if (!(next.Content is ViewContainer))
+            {
+                next.viewMove(MainPageViewContainer.ViewParking.Visible);
+            }
+
+            MainPageViewContainer prev = idx > 0 ? viewContainers[idx - 1] : null;
+            if (prev != null && prev.ContentType != MainPageViewContainer.ViewContentType.Content && prev.ContentType != MainPageViewContainer.ViewContentType.Menu
+                && prev.ContentType != MainPageViewContainer.ViewContentType.Settings && prev.ParkPosition == MainPageViewContainer.ViewParking.Visible)
+            {
+                prev.viewMove(MainPageViewContainer.ViewParking.Left);
+            }
+        }
+
         #region Handler der Ansichten
         /// <summary>
         /// Removes a full-screen photo or kiosk view from the page and shows the page below again.

@@ -2475,6 +2475,8 @@ namespace Gem2Go.views
             {
                 if (!busyShown)
                     busyIndicator.setLoading(false);
+                if (nextViewContainer != null)
+                    showViewContainer(nextViewContainer);
             }
         }
     }
