@@ -537,6 +537,12 @@ namespace Gem2Go.views
                     }
 
                 }
+                else if (!isValidGnr && viewContainers.Count == 0)
+                {
+                    // A kiosk terminal starts with its own municipality.
+                    isUrlLoading = false;
+                    MainPage_OnGemeindeSwitch(App.KioskGnr, FavoritenView.GemeindeSwitchMode.LoadGemeindeWithoutWelcome);
+                }
             }
 
             if (isValidGnr)
