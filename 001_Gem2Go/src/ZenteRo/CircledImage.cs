@@ -57,5 +57,15 @@ namespace Gem2Go
         {
             BorderWidth = 1;
         }
+
+        public string AltText
+        {
+            get => AutomationProperties.GetName(this);
+            set
+            {
+                AutomationProperties.SetIsInAccessibleTree(this, value != null);
+                AutomationProperties.SetName(this, value);
+            }
+        }
     }
 }

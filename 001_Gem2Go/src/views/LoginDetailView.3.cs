@@ -153,11 +153,11 @@ namespace Gem2Go.views
             btnScanCode.Clicked += (s, e) =>
             {
                 // Scanning happens in another view: the event switches to GenericView with the
-                // PromotionScan function and an empty menuItem as its source item.
+                // qrScanBonus function and an empty menuItem as its source item.
                 this.OnSwitchContent(this, new LoadContentEventArgs()
                 {
                     Target = SwitchTarget.GenericView,
-                    TargetFunktion = PromotionScan,
+                    TargetFunktion = qrScanBonus,
                     SourceItemData = new menuItem(),
                 });
             };
@@ -390,17 +390,17 @@ namespace Gem2Go.views
             {
                 this.TogglePromotionView
                 (
-                    senderView: frameExpander,
-                    referral: gReferral, 
-                    referralLink: gMyReferalCodeMain, 
+                    frameExpander: frameExpander,
+                    gReferral: gReferral, 
+                    gMyReferalCodeMain: gMyReferalCodeMain, 
                     lblReferralIntro: lblReferralIntro, 
-                    referralIntro: lblYourCode, 
+                    lblYourCode: lblYourCode, 
                     qrCode: qrCode, 
-                    content: slChangeUserDataContent, 
-                    expanderHeader: gridHeader, 
-                    expanderHeaderLbl: lblHeader,
-                    expanderHeaderIconLeft: imgFont,
-                    expanderHeaderIconRight: imgFontExpander
+                    slChangeUserDataContent: slChangeUserDataContent, 
+                    gridHeader: gridHeader, 
+                    lblHeader: lblHeader,
+                    imgFont: imgFont,
+                    imgFontExpander: imgFontExpander
                 );
             };
 
@@ -448,17 +448,17 @@ namespace Gem2Go.views
             {
                 this.TogglePromotionView
                 (
-                    senderView: frameExpander,
-                    referral: gReferral,
-                    referralLink: gMyReferalCodeMain,
+                    frameExpander: frameExpander,
+                    gReferral: gReferral,
+                    gMyReferalCodeMain: gMyReferalCodeMain,
                     lblReferralIntro: lblReferralIntro,
-                    referralIntro: lblYourCode,
+                    lblYourCode: lblYourCode,
                     qrCode: qrCode,
-                    content: slChangeUserDataContent,
-                    expanderHeader: gridHeader,
-                    expanderHeaderLbl: lblHeader,
-                    expanderHeaderIconLeft: imgFont,
-                    expanderHeaderIconRight: imgFontExpander
+                    slChangeUserDataContent: slChangeUserDataContent,
+                    gridHeader: gridHeader,
+                    lblHeader: lblHeader,
+                    imgFont: imgFont,
+                    imgFontExpander: imgFontExpander
                 );
             }
 

@@ -20,6 +20,7 @@ namespace Gem2Go.views
         private TapGestureRecognizer gestureRecognizer;
         private Grid menuItems;
         private gemeindeKonfig instanceConfig;
+        private Color fgColor;
 
         public delegate void MenuItemClicked(object sender, Contracts.Models.MenuItemClickedEventArgs e);
 
@@ -30,6 +31,12 @@ namespace Gem2Go.views
             this.instanceConfig = instanceConfig;
 
             var TxtMenu = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelMenuGroup, null);
+            // The group colour is the tiles' last text colour fallback; without one they take the header's colour.
+            fgColor = instanceConfig.getColor(groupColor);
+            if (fgColor == Color.Transparent)
+            {
+                fgColor = TxtMenu.TextColor;
+            }
             // Only Normal groups bind to the theme's white colour. TopUsed groups keep the default
             // background.
             if (mode == GroupMode.Normal)

@@ -70,7 +70,7 @@ namespace Gem2Go.views
                         new KeyValuePair<string, string>("detailonr", newslist[0].gsonr.ToString()), new KeyValuePair<string, string>("onrgnr", data.DetailOnrGnr.ToString())).Result;
                     if (currentItemsGS != null && currentItemsGS.Count == 1) {
                         gsItemData = new gelbeseiteItem();
-                        gsItemData.loadFromJson(connection.Gnr, ignorePermissions: false, currentItemsGS[0]);
+                        gsItemData.loadFromJson(connection.Gnr, jsonIsList: false, currentItemsGS[0]);
                     }
                 }
 
@@ -79,7 +79,7 @@ namespace Gem2Go.views
                 Device.BeginInvokeOnMainThread(delegate
                 {
                     newsItem itemData = new newsItem();
-                    itemData.loadFromJson(connection.Gnr, ignorePermissions: false, newslist[0]);
+                    itemData.loadFromJson(connection.Gnr, jsonIsList: false, newslist[0]);
 
                     // Datei Download
                     if (!string.IsNullOrEmpty(itemData.Datei))
@@ -96,7 +96,7 @@ namespace Gem2Go.views
                     }
 
                     // UI zusammen bauen
-                    LoadStartElements(itemData.BildUrl, itemData.Title, noTopBorder: !hasActionBarItems());
+                    LoadStartElements(itemData.BildUrl, itemData.Title, coloredBackground: !hasActionBarItems());
                     addActionsGrid();
                     // Collects the HTML body. It stays empty when there is no external link, no
                     // news text and no RSS link, and then no text container is added.

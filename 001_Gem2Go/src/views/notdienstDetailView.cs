@@ -74,7 +74,7 @@ namespace Gem2Go.views
                         TextLabel txtBlockTitle = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailHeaderBlock);
                         txtBlockTitle.Text = AppResourceTexts.lblNotdienstZeiten;
                         txtBlockTitle.AltText = txtBlockTitle.Text + " " + AppResourceTexts.lblUeberschrift;
-                        WebViewRender content = new WebViewRender(darkMode: true);
+                        WebViewRender content = new WebViewRender(center: true);
                         content.HtmlBodyContent = itemData.Zeiten;
                         addContainer(ContainerType.FullWidth, content, txtBlockTitle);
                     }
@@ -89,7 +89,7 @@ namespace Gem2Go.views
                         Hausnummer = itemData.HNr,
                         Plz = itemData.Plz,
                         Ort = itemData.Ort
-                    });
+                    }, ContactBlockVerwendung.Kontakt);
                     if (contactBlock != null)
                     {
                         if (contentAdded)
@@ -106,14 +106,14 @@ namespace Gem2Go.views
                             addContainer(ContainerType.Line, LayoutSettings.getLayoutLine());
                         }
                         contentAdded = true;
-                        var webView = new WebViewRender(darkMode: false);
+                        var webView = new WebViewRender(center: false);
                         webView.HtmlBodyContent = itemData.Info;
                         addContainer(ContainerType.FullWidth, webView);
                     }
 
                     if (!string.IsNullOrEmpty(itemData.VorHtml))
                     {
-                        var webView = new WebViewRender(darkMode: true);
+                        var webView = new WebViewRender(center: true);
                         if (App.KioskGnr > 0)
                         {
                             webView.AllowLinkKlick = true;

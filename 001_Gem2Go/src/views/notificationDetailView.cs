@@ -39,7 +39,7 @@ namespace Gem2Go.views
                         }
                         contrast = !contrast;
 
-                        var webView = new WebViewRender(darkMode: false);
+                        var webView = new WebViewRender(center: false);
                         webView.HtmlBodyContent = data.Text;
                         addContainer(ContainerType.FullWidth, webView);
                     }

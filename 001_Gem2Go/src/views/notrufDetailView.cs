@@ -37,7 +37,7 @@ namespace Gem2Go.views
                     LoadStartElements(null, itemData.Title, null, !hasActionBarItems());
 
                     addActionsGrid();
-                    StackLayout contactBlock = addContactBlock(AppResourceTexts.contactContact, new ContactBlockData() { Nachname = itemData.Title, Telefon1=itemData.tel, Web=itemData.web });
+                    StackLayout contactBlock = addContactBlock(AppResourceTexts.contactContact, new ContactBlockData() { Nachname = itemData.Title, Telefon1=itemData.tel, Web=itemData.web }, ContactBlockVerwendung.Kontakt);
                     if (contactBlock != null)
                     {
                         if (contentAdded)
@@ -50,7 +50,7 @@ namespace Gem2Go.views
 
                     if (!string.IsNullOrEmpty(itemData.text))
                     {
-                        var webView = new WebViewRender(darkMode: false);
+                        var webView = new WebViewRender(center: false);
                         webView.HtmlBodyContent = itemData.text;
                         if (contentAdded)
                         {

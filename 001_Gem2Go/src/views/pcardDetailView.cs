@@ -119,7 +119,7 @@ namespace Gem2Go.views
                     {
                         case pcardItem.PCardUser.PCardCustomer:
                             //Kunde
-                            WebViewRender wbCustomer = new WebViewRender(blockLinks: true, standartfont: false, copyselect: true);
+                            WebViewRender wbCustomer = new WebViewRender(center: true, useCookies: false, usePadding: true);
                             wbCustomer.HtmlBodyContent = itemData.Text;
                             addContainer(MasterDetailView.ContainerType.FullWidth, wbCustomer);
 
@@ -678,7 +678,7 @@ namespace Gem2Go.views
                 //Login
                 LoadStartElements(null, AppResourceTexts.frmLogin, null, hasActionBarItems() == false, false,true, false, null);
 
-                WebViewRender wbLoginContent = new WebViewRender(blockLinks: true, standartfont: false, copyselect: true);
+                WebViewRender wbLoginContent = new WebViewRender(center: true, useCookies: false, usePadding: true);
                 // The link is built from the instance root domain and the connection's language
                 // id. It is inserted into the hint text through String.Format.
                 String LinkToUserMgmt = Tools.instanceRootDomain + "system/web/benutzer.aspx?sprache" + connection.SprachId.ToString();
@@ -725,7 +725,7 @@ namespace Gem2Go.views
                         {
                             // The push list for the configured Gnr is sent along with the
                             // credentials.
-                            var pushlist = gemeindePushList(Tools.instanceConfig.Gnr);
+                            var pushlist = SqlDatabase.gemeindePushList(Tools.instanceConfig.Gnr);
 
                             var resp = await connection.setLogin(username, pw, pushlist);
                             // A reply counts only if it has at least one item with a non-empty

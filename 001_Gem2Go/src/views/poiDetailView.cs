@@ -406,7 +406,7 @@ namespace Gem2Go.views
                     slMain.Children.Add(lvPois);
                     // The list fills the container, and the scroll position is kept when the
                     // content reloads.
-                    addContainer(ContainerType.FullWidth, slMain, slowLoading:false, keepFocus:false, keepScrollPostionOnContentReload: true);
+                    addContainer(ContainerType.FullWidth, slMain, useTopSpacing: false, useBotSpacing: false, autoColor: true);
                     OnBarButtons(MainPage.BarButtons.ButtonMap);
                 });
 
@@ -774,7 +774,7 @@ namespace Gem2Go.views
                 };
                 shimmer.SetBinding(Syncfusion.XForms.Shimmer.SfShimmer.IsActiveProperty, nameof(poiItem.HasImage));
                 img.SetBinding(Xamarin.Forms.View.IsVisibleProperty, nameof(poiItem.HasImage));
-                img.SetBinding(CachedImageFF.CacheUrlSource, new Binding(nameof(poiItem.Image), BindingMode.OneWay, bildAdressConverter));
+                img.SetBinding(CachedImageFF.CacheUrlSource, new Binding(nameof(poiItem.Image), BindingMode.OneWay, fvl));
 
                 shimmer.SetBinding(Xamarin.Forms.View.IsVisibleProperty, nameof(poiItem.HasImage));
 

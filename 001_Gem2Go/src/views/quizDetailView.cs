@@ -88,7 +88,7 @@ namespace Gem2Go.views
 
                     // The header shows share but no filter icon, and the last flag is true only
                     // when the view has no action bar items.
-                    LoadStartElements(itemData.Foto, itemData.Title, null, hasActionBarItems() == false, showFilterIcon: false, showShareOption: true);
+                    LoadStartElements(itemData.Foto, itemData.Title, null, hasActionBarItems() == false, headerSubTitleLineWrap: false, ShowHeader: true);
 
                     if (!String.IsNullOrEmpty(itemData.Text))
                     {

@@ -669,7 +669,7 @@ namespace Gem2Go.views
                         lvPois.HeightRequest = lvPois.RowHeight * itemData.pois.Count + 5;
 
                         // Passed as a detail list container with the POI header.
-                        addContainer(ContainerType.ListOnDetail, lvPois, textBlock: lbl);
+                        addContainer(ContainerType.ListOnDetail, lvPois, layoutHeader: lbl);
 
                         #endregion
                     }

@@ -316,7 +316,7 @@ namespace Gem2Go.views
                         }
                     }
 
-                    LoadStartElements(itemData.Image, itemData.Title, additinslInfoGrid: !hasActionBarItems());
+                    LoadStartElements(itemData.Image, itemData.Title, coloredBackground: !hasActionBarItems());
 
                     addActionsGrid();
 
@@ -432,7 +432,7 @@ namespace Gem2Go.views
                         lblHeader.Text = AppResourceTexts.lblDetails;
                         lblHeader.AltText = lblHeader.Text + " " + AppResourceTexts.lblUeberschrift;
 
-                        addContainer(ContainerType.Content, this.detailGrid, header: lblHeader);
+                        addContainer(ContainerType.Content, this.detailGrid, layoutHeader: lblHeader);
                     }
 
                     // The address block needs both postcode and town; street and house number may
@@ -494,7 +494,7 @@ namespace Gem2Go.views
                         // changes to nextPois do not reach the list.
                         lvPois.ItemsSource = new ObservableCollection<itemBase> (nextPois);
 
-                        addContainer(ContainerType.ListOnDetail, lvPois, header: lblHeader);
+                        addContainer(ContainerType.ListOnDetail, lvPois, layoutHeader: lblHeader);
                         
                     }
 

@@ -81,7 +81,7 @@ public class televotingDetailView : MasterDetailView
 
                 LoadStartElements(itemData.Image, itemData.Title,
                                   string.IsNullOrEmpty(itemData.datum) ? null : itemData.datum,
-                                  showInterpret: true, titleDoubled: false);
+                                  coloredBackground: true, headerSubTitleLineWrap: false);
 
 
                 string votingElementsText = null;
@@ -109,11 +109,11 @@ public class televotingDetailView : MasterDetailView
 
                     };
                     entryVName = new TorreviaMaterialTextField { Placeholder = AppResourceTexts.frmVorname };
-                    var entryVNameCont = entryVName.GetFormInput(isPrimary: true, isMandatory: true);
+                    var entryVNameCont = entryVName.GetFormInput(isRequired: true, validateInputChange: true);
                     gridNames.Children.Add(entryVNameCont, 0, 0);
 
                     entryNName = new TorreviaMaterialTextField { Placeholder = AppResourceTexts.frmNachname };
-                    var entryNNameCont = entryNName.GetFormInput(isPrimary: true, isMandatory: true);
+                    var entryNNameCont = entryNName.GetFormInput(isRequired: true, validateInputChange: true);
                     gridNames.Children.Add(entryNNameCont, 1, 0);
 
 
@@ -241,7 +241,7 @@ public class televotingDetailView : MasterDetailView
 
                     var slDatum = new StackLayout() { Spacing = 0 };
                     entryGebDatum = new TorreviaMaterialTextField { Placeholder = AppResourceTexts.lblGeburtsdatum };
-                    var entryGebDatumCont = entryGebDatum.GetFormInput(isPrimary: true, isMandatory: true);
+                    var entryGebDatumCont = entryGebDatum.GetFormInput(isRequired: true, validateInputChange: true);
 
                     bool datePickerInit = true;
                     datePickerGebDatum = new TorreviaDatePicker();
@@ -276,7 +276,7 @@ public class televotingDetailView : MasterDetailView
                     gridGeb.Children.Add(slDatum, 0, 0);
 
                     entrySecurityCode = new TorreviaMaterialTextField { Placeholder = AppResourceTexts.frmSecurityCode };
-                    var entrySecurityCodeCont = entrySecurityCode.GetFormInput(isPrimary: true, isMandatory: true);
+                    var entrySecurityCodeCont = entrySecurityCode.GetFormInput(isRequired: true, validateInputChange: true);
 
                     TorreviaPancake frameSecureCode = entrySecurityCodeCont;
 
@@ -394,7 +394,7 @@ public class televotingDetailView : MasterDetailView
                                     else if (status[0].status == 0) // Voting möglich
                                     {
                                         afterLogin = true;
-                                        LoadDetailData(connection, _loaderData, createList: true); // Jetzt wird die Liste neu geladen
+                                        LoadDetailData(connection, _loaderData, isRefresh: true); // Jetzt wird die Liste neu geladen
                                     }
                                 }
                             }
@@ -431,7 +431,7 @@ public class televotingDetailView : MasterDetailView
                         if (lastElementLine)
                             addContainer(ContainerType.Line, LayoutSettings.getLayoutLine());
                         lastElementLine = true;
-                        WebViewRender wbv = new WebViewRender(isScrollable: false, zoomable: false, useShadow: true)
+                        WebViewRender wbv = new WebViewRender(center: false, useCookies: false, usePadding: true)
                         {
                             HtmlBodyContent = votingElementsText
                         };
@@ -448,7 +448,7 @@ public class televotingDetailView : MasterDetailView
                             if (lastElementLine)
                                 addContainer(ContainerType.Line, LayoutSettings.getLayoutLine());
                             lastElementLine = true;
-                            WebViewRender wbv = new WebViewRender(isScrollable: false, zoomable: false, useShadow: true)
+                            WebViewRender wbv = new WebViewRender(center: false, useCookies: false, usePadding: true)
                             {
                                 HtmlBodyContent = itemData.textalreadyvoted
                             };
@@ -578,7 +578,7 @@ public class televotingDetailView : MasterDetailView
                                         await connection.setTelevotingJson(itemData.onrAsInt, null, vorname, nachname, plz, ort, strasse, hnr, gebDatum, sicherheitscode);
                                         _loaderData.PageReload = true;
                                         ButtonShowResultClicked = true;
-                                        LoadDetailData(connection, _loaderData, createList: false); // Jetzt wird die Liste neu geladen
+                                        LoadDetailData(connection, _loaderData, isRefresh: false); // Jetzt wird die Liste neu geladen
                                     }
                                     catch (Exception ex)
                                     {

@@ -202,7 +202,7 @@ namespace Gem2Go.views
 					{
 						additionalFilter.Insert(0, terminfilter);
 						addActionBarItem(ActionType.Filter, null, AppResourceTexts.lblFilter, additionalFilter);
-						addActionsGrid(iconsdesigngridColor: false);
+						addActionsGrid(addOnlyLast: false);
 
 						if (comboVaFilter != null)
 						{
@@ -340,7 +340,7 @@ namespace Gem2Go.views
 					else
 					{
 						addActionBarItem(ActionType.Filter, null, AppResourceTexts.lblFilter, new List<View>() { terminfilter });
-						addActionsGrid(iconsdesigngridColor: false);
+						addActionsGrid(addOnlyLast: false);
 					}
 					terminFilter.SelectedValue = terminfilterValue;
 				});

@@ -33,7 +33,7 @@ namespace Gem2Go.views
 					bool containerContentAvaliable = false;
 
 					itemData = new verordnungItem();
-					itemData.loadFromJson(connection.Gnr, isListItem: false, itemData: verordnunglist[0]);
+					itemData.loadFromJson(connection.Gnr, jsonIsList: false, source: verordnunglist[0]);
 
 					if (!string.IsNullOrEmpty(itemData.datei))
 					{
@@ -48,8 +48,8 @@ namespace Gem2Go.views
 							AppResourceTexts.lblFile);
 					}
 
-					LoadStartElements(itemData.Image, itemData.Title, itemData.datum, !hasActionBarItems(), showVote: false, contributionOverlay: true);
-					addActionsGrid(iconsdesigngridColor: false);
+					LoadStartElements(itemData.Image, itemData.Title, itemData.datum, !hasActionBarItems(), headerSubTitleLineWrap: false, ShowHeader: true);
+					addActionsGrid(addOnlyLast: false);
 
 					if (!string.IsNullOrEmpty(itemData.text))
 					{
