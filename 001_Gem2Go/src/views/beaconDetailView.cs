@@ -20,16 +20,6 @@ namespace Gem2Go.views
         {
         }
 
-        public override string getTrackingTitle()
-        {
-            if (!string.IsNullOrEmpty(itemData.Title))
-            {
-                return itemData.Title;
-            }
-
-            return base.getTrackingTitle();
-        }
-
         protected override void loadDetailData(Gem2GoHttpConnection connection, DetailLoadingData data)
         {
             string instanceId = null;

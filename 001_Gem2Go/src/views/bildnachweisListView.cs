@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using Xamarin.Forms;
 
 namespace Gem2Go.views
 {
@@ -40,19 +39,7 @@ namespace Gem2Go.views
 
         protected override void loadListData(Gem2GoHttpConnection connection, ListLoadingData data)
         {
-            List<jsonFotoInfo> bildnachweislist = connection.getDataList<jsonFotoInfo>(data.Funktion.ToString(), null).Result;
-            if (bildnachweislist != null)
-            {
-                Device.BeginInvokeOnMainThread(() =>
-                {
-                    foreach (jsonFotoInfo f in bildnachweislist)
-                    {
-                        fotoinfoItem fItem = new fotoinfoItem();
-                        fItem.loadFromJson(connection.Gnr, true, f);
-                        this.Items.Add(fItem);
-                    }
-                });
-            }
+            loadItems<jsonFotoInfo, fotoinfoItem>(connection, data);
         }
     }
 }

@@ -40,16 +40,6 @@ namespace Gem2Go.views
             return true;
         }
 
-        public override string getTrackingTitle()
-        {
-            if (itemData != null && !string.IsNullOrEmpty(itemData.Title))
-            {
-                return itemData.Title;
-            }
-
-            return base.getTrackingTitle();
-        }
-
         public override mapViewData getOnMapClickData()
         {
             if (itemData == null || itemData.GelbeSeiteList == null)

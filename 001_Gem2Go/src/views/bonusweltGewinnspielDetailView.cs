@@ -33,16 +33,6 @@ namespace Gem2Go.views
             return true;
         }
 
-        public override string getTrackingTitle()
-        {
-            if (itemData != null && !string.IsNullOrEmpty(itemData.Title))
-            {
-                return itemData.Title;
-            }
-
-            return base.getTrackingTitle();
-        }
-
         protected override void loadDetailData(Gem2GoHttpConnection connection, DetailLoadingData data)
         {
             List<jsonBonusGewinnspiellist> jsonData = connection.getDataList<jsonBonusGewinnspiellist>(data.Funktion.ToString(),

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using Xamarin.Forms;
 
 namespace Gem2Go.views
 {
@@ -30,21 +29,7 @@ namespace Gem2Go.views
 
         protected override void loadListData(Gem2GoHttpConnection connection, ListLoadingData data)
         {
-            List<jsonKalenderListItem> kalendertyplist = connection.getDataList<jsonKalenderListItem>(data.Funktion.ToString(),
-                new KeyValuePair<string, string>("kachelgid", data.KachelGuid.ToString()),
-                new KeyValuePair<string, string>("kachelid", data.KachelId.ToString())).Result;
-            if (kalendertyplist != null)
-            {
-                Device.BeginInvokeOnMainThread(() =>
-                {
-                    foreach (jsonKalenderListItem k in kalendertyplist)
-                    {
-                        kalenderItem kItem = new kalenderItem();
-                        kItem.loadFromJson(connection.Gnr, true, k);
-                        this.Items.Add(kItem);
-                    }
-                });
-            }
+            loadItems<jsonKalenderListItem, kalenderItem>(connection, data, new KeyValuePair<string, string>("kachelgid", data.KachelGuid.ToString()), new KeyValuePair<string, string>("kachelid", data.KachelId.ToString()));
         }
     }
 }

@@ -4,7 +4,6 @@
  * and adds it to the list. Tapping an entry opens the person detail.
  */
 using System.Collections.Generic;
-using Xamarin.Forms;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
@@ -24,22 +23,7 @@ namespace Gem2Go.views
 
         protected override void loadListData(Gem2GoHttpConnection connection, ListLoadingData data)
         {
-            List<jsonPersonListItem> personlist = connection.getDataList<jsonPersonListItem>(data.Funktion.ToString(),
-                new KeyValuePair<string, string>("kachelgid", data.KachelGuid.ToString())).Result;
-            // A null reply adds nothing to the list.
-            if (personlist != null)
-            {
-                // Items is changed only on the main thread, because it feeds the visible list.
-                Device.BeginInvokeOnMainThread(() =>
-                {
-                    foreach (jsonPersonListItem lst in personlist)
-                    {
-                        personItem pItem = new personItem();
-                        pItem.loadFromJson(connection.Gnr, true, lst);
-                        this.Items.Add(pItem);
-                    }
-                });
-            }
+            loadItems<jsonPersonListItem, personItem>(connection, data, new KeyValuePair<string, string>("kachelgid", data.KachelGuid.ToString()));
         }
     }//end class
 }//end namespace

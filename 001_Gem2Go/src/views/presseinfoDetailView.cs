@@ -27,16 +27,6 @@ namespace Gem2Go.views
             return true;
         }
 
-        public override string getTrackingTitle()
-        {
-            if (!string.IsNullOrEmpty(itemData.Title))
-            {
-                return itemData.Title;
-            }
-
-            return base.getTrackingTitle();
-        }
-
         /// <summary>
         /// Nothing is shown unless the fetch returns exactly one entry.
         /// </summary>

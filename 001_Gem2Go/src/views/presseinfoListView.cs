@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using Xamarin.Forms;
 
 namespace Gem2Go.views
 {
@@ -27,20 +26,7 @@ namespace Gem2Go.views
 
         protected override void loadListData(Gem2GoHttpConnection connection, ListLoadingData data)
         {
-            var presseinfolist = connection.getDataList<jsonPresseinfoListItem>(data.Funktion.ToString(), new KeyValuePair<string, string>("kachelgid", data.KachelGuid.ToString()), new KeyValuePair<string, string>("typ", data.TypoId.ToString())).Result;
-
-            if (presseinfolist != null)
-            {
-                Device.BeginInvokeOnMainThread(() =>
-                {
-                    foreach (var p in presseinfolist)
-                    {
-                        var presseinfoitem = new presseinfoItem();
-                        presseinfoitem.loadFromJson(connection.Gnr, true, p);
-                        Items.Add(presseinfoitem);
-                    }
-                });
-            }
+            loadItems<jsonPresseinfoListItem, presseinfoItem>(connection, data, new KeyValuePair<string, string>("kachelgid", data.KachelGuid.ToString()), new KeyValuePair<string, string>("typ", data.TypoId.ToString()));
         }
     }
 }

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using zentero.data;
 using zentero.data.json;
 using zentero.data.sql;
-using Xamarin.Forms;
 
 namespace Gem2Go.views
 {
@@ -29,20 +28,7 @@ namespace Gem2Go.views
 
         protected override void loadListData(Gem2GoHttpConnection connection, ListLoadingData data)
         {
-            List<jsonTelevotingListItem> televotinglist = connection.getDataList<jsonTelevotingListItem>(data.Funktion.ToString(),
-                new KeyValuePair<string, string>("kachelgid", data.KachelGuid.ToString())).Result;
-            if (televotinglist != null)
-            {
-                Device.BeginInvokeOnMainThread(() =>
-                {
-                    foreach (jsonTelevotingListItem t in televotinglist)
-                    {
-                        televotingItem tItem = new televotingItem();
-                        tItem.loadFromJson(connection.Gnr, true, t);
-                        this.Items.Add(tItem);
-                    }
-                });
-            }
+            loadItems<jsonTelevotingListItem, televotingItem>(connection, data, new KeyValuePair<string, string>("kachelgid", data.KachelGuid.ToString()));
         }
     }
 }
