@@ -482,12 +482,12 @@ namespace Gem2Go.Droid
             GetSystemService(TelephonyService);
 
 
-            SetLanguage((int)App.Language.DeDe);
+            SetLanguage((int)App.Language.German);
             //FontScalefactor haben alle 3 Systeme von Haus aus - na fast ... iOS hat es erst später
             LayoutSettings.fontSkaleFaktor = zentero.data.SqlDatabase.getSetting<double>(0, SettingType.Dynamic_TEXT_MULTIPLICATOR, (kioskGnr > 0 ? 0.875 : 1)); //Kiosk mode
 
 
-            var darkmode = zentero.data.SqlDatabase.getSetting<int>(0, SettingType.UI_DARK_MODE, 0);
+            var darkmode = zentero.data.SqlDatabase.getSetting<int>(0, SettingType.ThemeMode, 0);
             if ((int)Build.VERSION.SdkInt >= 8 && darkmode == 0)
             {
                 darkmode = (Android.App.Application.Context.Resources.Configuration.UiMode & Android.Content.Res.UiMode.NightMask) ==
@@ -1350,7 +1350,7 @@ namespace Gem2Go.Droid
             AppResourceTexts.SetResourceManager("AppResourcesText");
             var cultureInfo = new CultureInfo("de-DE");
             System.Threading.Thread.CurrentThread.CurrentCulture = cultureInfo;
-            App.CurrentLanguage = App.Language.DeDe; //nur de-de liefert Texte
+            App.CurrentLanguage = App.Language.German; //nur de-de liefert Texte
         }
     }
     #endregion

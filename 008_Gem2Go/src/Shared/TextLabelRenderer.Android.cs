@@ -83,29 +83,29 @@ namespace Gem2Go.Shared
 
 			switch(((TextLabel)Element).CustomFont)
 			{
-				case TextLabel.FontStyle.Brands:
+				case TextLabel.FontStyle.FontAwesomeBrands:
 					fontName = "Font Awesome 5 Brands-Regular-400.otf";
 					break;
-				case TextLabel.FontStyle.ProRegular:
+				case TextLabel.FontStyle.FontAwesomeRegular:
 					fontName = "Font Awesome 5 Pro-Regular-400.otf";
 					break;
-				case TextLabel.FontStyle.ProSolid:
+				case TextLabel.FontStyle.FontAwesomeSolid:
 					fontName = "Font Awesome 5 Pro-Solid-900.otf";
 					break;
-				case TextLabel.FontStyle.ProLight:
+				case TextLabel.FontStyle.FontAwesomeLight:
 					fontName = "Font Awesome 5 Pro-Light-300.otf";
 					break;
 				case TextLabel.FontStyle.Campton:
 				case TextLabel.FontStyle.Campton_Bold:
 					fontName = "Rene Bieder - Campton Light.otf";
 					break;
-				case TextLabel.FontStyle.OpenSans:
+				case TextLabel.FontStyle.Regular:
 					fontName = "OpenSans-Regular-webfont.ttf";
 					break;
-				case TextLabel.FontStyle.OpenSans_Italic:
+				case TextLabel.FontStyle.OpenSansItalic:
 					fontName = "OpenSans-Italic-webfont.ttf";
 					break;
-				case TextLabel.FontStyle.OpenSans_Bold:
+				case TextLabel.FontStyle.OpenSansBold:
 					fontName = "OpenSans-Bold-webfont.ttf";
 					break;
 			}
