@@ -1,3 +1,7 @@
+using System;
+using System.Threading.Tasks;
+using zentero.data;
+using zentero.data.sql;
 using static zentero.data.sql.itemBase;
 using Gem2Go.Api.TalberexMobileApi;
 using Gem2Go.Contracts.Views;
@@ -19,6 +23,234 @@ namespace Gem2Go.views
     {
 
 
+        #region password change controls
+
+        Grid gUserData;
+        StackLayout slChangeUserDataContent;
+        Grid gridHeader;
+        TextLabel lblHeader;
+        FontAwesomeIconTextLabel imgFont;
+        FontAwesomeIconTextLabel imgFontExpander;
+        TorreviaPancake frameExpander;
+
+        #endregion password change controls
+
+        #region <<<< toggle >>>> opens or closes the frame with user data
+
+        /// <summary>
+        /// expands und closes user data frame
+        /// </summary>
+        /// <param name="s"></param>
+        /// <param name="e"></param>
+        void hl_Tapped(object s, EventArgs e)
+        {
+            if (slChangeUserDataContent.IsVisible)
+            {
+                imgFontExpander.Text = FontAwesome.FAChevronDown;
+
+                lblHeader.SetBinding(Label.TextColorProperty, ThemeColor.Instance.GetBinding(nameof(ThemeColor.ColorDetailText)));
+                imgFont.SetBinding(Label.TextColorProperty, ThemeColor.Instance.GetBinding(nameof(ThemeColor.ColorDetailText)));
+                imgFontExpander.SetBinding(Label.TextColorProperty, ThemeColor.Instance.GetBinding(nameof(ThemeColor.ColorDetailText)));
+                gridHeader.SetBinding(Frame.BackgroundColorProperty, ThemeColor.Instance.GetBinding(nameof(ThemeColor.ColorBackgroundOdd)));
+                frameExpander.Border.SetBinding(Xamarin.Forms.PancakeView.Border.ColorProperty,
+                    ThemeColor.Instance.GetBinding(nameof(ThemeColor.ColorBackgroundOdd)));
+
+                slChangeUserDataContent.IsVisible = false;
+                setIsVisible(gUserData, false);
+
+                AutomationProperties.SetName(gridHeader, $"{lblHeader.Text} {AppResourceTexts.sprclicktoopen}");
+            }
+            else
+            {
+                Task.Factory.StartNew(async () =>
+                {
+                    try
+                    {
+                        busyLoader.setLoading(true);
+                        userLoging user = SqlDatabase.userLoginGet(httpConnection.Gnr);
+                        Device.BeginInvokeOnMainThread(() =>
+                        {
+                            // remove red warning on all input fields
+                            entryUserName.SetInputBackgroundColor(nameof(ThemeColor.ColorBackgroundOdd), null);
+                            entryPasswort.SetInputBackgroundColor(nameof(ThemeColor.ColorBackgroundOdd), null);
+                            entryPasswortBestaetigen.SetInputBackgroundColor(nameof(ThemeColor.ColorBackgroundOdd), null);
+
+                            if (user != null)
+                            {
+                                imgFontExpander.Text = FontAwesome.FAChevronUp;
+
+                                lblHeader.SetBinding(Label.TextColorProperty, ThemeColor.Instance.GetBinding(nameof(ThemeColor.ColorActionBarText)));
+                                imgFont.SetBinding(Label.TextColorProperty, ThemeColor.Instance.GetBinding(nameof(ThemeColor.ColorActionBarText)));
+                                imgFontExpander.SetBinding(Label.TextColorProperty, ThemeColor.Instance.GetBinding(nameof(ThemeColor.ColorActionBarText)));
+
+                                if (Tools.IsBonusWorld)
+                                {
+                                    gridHeader.SetBinding(Frame.BackgroundColorProperty, ThemeColor.Instance.GetBinding(nameof(ThemeColor.ColorBonusWeltMainColor)));
+                                    frameExpander.Border.SetBinding(Xamarin.Forms.PancakeView.Border.ColorProperty,
+                                        ThemeColor.Instance.GetBinding(nameof(ThemeColor.ColorBonusWeltMainColor)));
+                                }
+                                else
+                                {
+                                    gridHeader.SetBinding(Frame.BackgroundColorProperty, ThemeColor.Instance.GetBinding(nameof(ThemeColor.ColorActionBar)));
+                                    frameExpander.Border.SetBinding(Xamarin.Forms.PancakeView.Border.ColorProperty, 
+                                        ThemeColor.Instance.GetBinding(nameof(ThemeColor.ColorActionBar)));
+                                }
+                                
+                                setIsVisible(gUserData, true);
+
+                                AutomationProperties.SetName(gridHeader, $"{lblHeader.Text} {string.Format(AppResourceTexts.lblClickToClose, lblHeader.Text)}");
+
+                                entryUserName.Text = user.UserName;
+
+                                slChangeUserDataContent.IsVisible = true;
+                            }
+                            busyLoader.setLoading(false);
+
+                        });
+                    }
+                    catch (Exception)
+                    {
+                        busyLoader.setLoading(false);
+                    }
+                });
+            }
+        }
+
+        #endregion <<<< toggle >>>>
+
+        #region >>>> password chage <<<<
+
+        /// <summary>
+        /// save changings to user data
+        /// </summary>
+        /// <param name="s"></param>
+        /// <param name="e"></param>
+        async void saveChanges(object s, EventArgs e)
+        {
+            string s_ButtonText = "";
+
+            bool error = false;
+
+            error |= entryUserName.isInputInvalid("\\w+", out string validationText);
+            error |= entryPasswort.isInputInvalid("\\w+", out string message);
+            error |= entryPasswortBestaetigen.isInputInvalid("\\w+", out string messageConfirm);
+
+            if (!error && (message == null || message.Length < 4))
+            {
+                entryPasswort.SetInputBackgroundColor(nameof(ThemeColor.ColorRed), "White");
+                entryPasswortBestaetigen.SetInputBackgroundColor(nameof(ThemeColor.ColorRed), "White");
+                ShowMessageInfoSheet(AppResourceTexts.frmPasswordToShort, true, LoadBottomInfoSheetEventArgs.Status.Red);
+
+                error = true;
+            }
+            if (!error && (message == null || message != messageConfirm))
+            {
+                entryPasswort.SetInputBackgroundColor(nameof(ThemeColor.ColorRed), "White");
+                entryPasswortBestaetigen.SetInputBackgroundColor(nameof(ThemeColor.ColorRed), "White");
+                ShowMessageInfoSheet(AppResourceTexts.frmPasswordDifferent, true, LoadBottomInfoSheetEventArgs.Status.Red);
+                error = true;
+            }
+            // check if message is present and show on screen
+            if (!string.IsNullOrEmpty(s_ButtonText))
+            {
+                ShowMessageInfoSheet(s_ButtonText, true, LoadBottomInfoSheetEventArgs.Status.Red);
+            }
+            if (error)
+            {
+                return;
+            }
+            try
+            {
+                busyLoader.setLoading(true);
+
+                userLoging userForUpdate = SqlDatabase.userLoginGet(httpConnection.Gnr);
+                bool isUserNameChanged = false;
+
+                if (userForUpdate != null)
+                    isUserNameChanged = (entryUserName.Text ?? "").Trim() != userForUpdate.UserName;
+
+                var response = await httpConnection.updateUserPwd((entryUserName.Text ?? "").Trim(),
+                                                                  (entryPasswort.Text ?? "").Trim(),
+                                                                  isUserNameChanged);
+
+                if (response == null)
+                {
+                    busyLoader.setLoading(false);
+                    ShowMessageInfoSheet(AppResourceTexts.lblPasswordChangeError, true, LoadBottomInfoSheetEventArgs.Status.Red);
+                    return;
+                }
+                if (response[0].status == -1)
+                {
+                    busyLoader.setLoading(false);
+                    ShowMessageInfoSheet(AppResourceTexts.errUserExists, true, LoadBottomInfoSheetEventArgs.Status.Red);
+                    return;
+                }
+                else if (response[0].status == -2)
+                {
+                    busyLoader.setLoading(false);
+                    entryPasswort.Text = "";
+                    entryPasswortBestaetigen.Text = "";
+
+                    ShowMessageInfoSheet(AppResourceTexts.lblPasswordChangeSuccessWithHint, true, LoadBottomInfoSheetEventArgs.Status.Green);
+                    return;
+                }
+                else if (response[0].status == -3)
+                {
+                    busyLoader.setLoading(false);
+                    ShowMessageInfoSheet(AppResourceTexts.lblPasswordChangeError, true, LoadBottomInfoSheetEventArgs.Status.Red);
+                    return;
+                }
+                else if (response[0].status == -4)
+                {
+                    busyLoader.setLoading(false);
+                    ShowMessageInfoSheet(response[0].response, true, LoadBottomInfoSheetEventArgs.Status.Red);
+                    return;
+                }
+
+                try
+                {
+                    SqlDatabase.setSetting(httpConnection.Gnr, userSetting.SettingType.RememberUserData, rememberDataCheckbox?.IsSwitchOn == itemBase.SwitchStatus.On);
+
+                    if (rememberDataCheckbox?.IsSwitchOn == itemBase.SwitchStatus.On)
+                    {
+                        await SecureStorage.SetAsync($"Gem2GoUsername{httpConnection.Gnr}", entryUserName.Text.Trim());
+                        await SecureStorage.SetAsync($"Gem2GoPWD{httpConnection.Gnr}", entryPasswort.Text.Trim());
+                    }
+                    else
+                    {
+                        SecureStorage.Remove($"Gem2GoUsername{httpConnection.Gnr}");
+                        SecureStorage.Remove($"Gem2GoPWD{httpConnection.Gnr}");
+                    }
+                }
+                catch(Exception) { }
+
+                if (userForUpdate != null)
+                {
+                    userForUpdate.SessionId = response[0].response;  // set new sesionID after password update!
+                    userForUpdate.UserName = (entryUserName.Text ?? "").Trim(); // update username
+                    if (lblLoggedInUser != null)
+                        lblLoggedInUser.Text = AppResourceTexts.frmLoggedIn + " " + (entryUserName.Text ?? "").Trim();
+                    userForUpdate.LastLoggedIn = DateTime.Now;
+                    SqlDatabase.userLoginAdd(userForUpdate);
+
+                    httpConnection.SessionId = userForUpdate.SessionId;
+
+                    entryPasswort.Text = "";
+                    entryPasswortBestaetigen.Text = "";
+                }
+
+                busyLoader.setLoading(false);
+                ShowMessageInfoSheet(AppResourceTexts.lblPasswordChangeSuccess, true, LoadBottomInfoSheetEventArgs.Status.Green);
+                OnGemeindeSwitch(httpConnection.Gnr, FavoritenView.GemeindeSwitchMode.ReloadGemeinde, false, null);
+            }
+            catch (Exception)
+            {
+                busyLoader.setLoading(false);
+            }
+        }
+
+        #endregion >>>> password chage <<<<
+
         private StackLayout GetChangeUserPwdView()
         {
 
@@ -32,7 +264,7 @@ namespace Gem2Go.views
 
             #region UserData
 
-            Grid gUserData = new Xamarin.Forms.Grid()
+            gUserData = new Xamarin.Forms.Grid()
             {
                 ColumnDefinitions = new ColumnDefinitionCollection()
                 {
@@ -114,7 +346,7 @@ namespace Gem2Go.views
 
             TorreviaButton btnPwdChange = new TorreviaButton(AppResourceTexts.lblSpeichern);
 
-            btnPwdChange.Clicked += this.btnChangeUserLoginData_Clicked;
+            btnPwdChange.Clicked += this.saveChanges;
 
 
 
@@ -126,14 +358,14 @@ namespace Gem2Go.views
 
             StackLayout slHeader = new StackLayout();
 
-            StackLayout slChangeUserDataContent = new StackLayout()
+            slChangeUserDataContent = new StackLayout()
             {
                 Spacing = 0,
                 IsVisible = false
             };
 
 
-            Grid gridHeader = new Grid()
+            gridHeader = new Grid()
             {
                 ColumnSpacing = 0,
                 Padding = new Thickness(LayoutSettings.getLayoutWidth(LayoutSettings.LayoutWidth.ContentSpacingLeft), 10, LayoutSettings.getLayoutWidth(LayoutSettings.LayoutWidth.ContentSpacingRight) / 2, 10),
@@ -145,7 +377,7 @@ namespace Gem2Go.views
                     new ColumnDefinition() { Width =GridLength.Auto }
                 }
             };
-            TextLabel lblHeader = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailViewTextBold, null);
+            lblHeader = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailViewTextBold, null);
 
             lblHeader.Text = AppResourceTexts.lblChangePassword;
             lblHeader.HorizontalTextAlignment = TextAlignment.Start;
@@ -154,7 +386,7 @@ namespace Gem2Go.views
             gridHeader.Children.Add(lblHeader, 0, 0);
             AutomationProperties.SetIsInAccessibleTree(lblHeader, false);
 
-            var imgFont = LayoutSettings.getFontAwesomeIconsLabel(LayoutSettings.IconTextLabelLayout.IconTextLabelFontAwesomeSolidAction, null);
+            imgFont = LayoutSettings.getFontAwesomeIconsLabel(LayoutSettings.IconTextLabelLayout.IconTextLabelFontAwesomeSolidAction, null);
 
             imgFont.Text = FontAwesome.FAKey;
 
@@ -167,7 +399,7 @@ namespace Gem2Go.views
             gridHeader.Children.Add(imgFont, 1, 0);
             AutomationProperties.SetIsInAccessibleTree(imgFont, false);
 
-            var imgFontExpander = LayoutSettings.getFontAwesomeIconsLabel(LayoutSettings.IconTextLabelLayout.IconTextLabelFontAwesomeSolidAction, null);
+            imgFontExpander = LayoutSettings.getFontAwesomeIconsLabel(LayoutSettings.IconTextLabelLayout.IconTextLabelFontAwesomeSolidAction, null);
 
             imgFontExpander.Text = FontAwesome.FAChevronDown;
 
@@ -189,11 +421,11 @@ namespace Gem2Go.views
             imgFontExpander.SetBinding(Label.TextColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>("ColorDetailText"));
             gridHeader.SetBinding(VisualElement.BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>("ColorBackgroundOdd"));
 
-            TorreviaPancake frameExpander = new TorreviaPancake();
+            frameExpander = new TorreviaPancake();
 
             TapGestureRecognizer tabHeaderSchuelerListe = new TapGestureRecognizer();
 
-            tabHeaderSchuelerListe.Tapped += expandablePasswordChangeView_Tapped;
+            tabHeaderSchuelerListe.Tapped += hl_Tapped;
             slChangeUserDataContent.Children.Add(gUserData);
 
             gridHeader.GestureRecognizers.Add(tabHeaderSchuelerListe);
