@@ -190,6 +190,14 @@ namespace zentero.data
         }
 
         /// <summary>
+        /// true while the device has network access
+        /// </summary>
+        public static Task<bool> CheckInteretConnection()
+        {
+            return Task.FromResult(Xamarin.Essentials.Connectivity.NetworkAccess != Xamarin.Essentials.NetworkAccess.None);
+        }
+
+        /// <summary>
         /// check if token is expired and renew it
         /// </summary>
         async Task VerifyAccessToken()

@@ -40,7 +40,7 @@ namespace Gem2Go.views
                 {
                     try
                     {
-                        SqlDatabase.setSetting(httpConnection.Gnr, settingType: userSetting.SettingType.RememberUserData, setValue: rememberDataCheckbox?.IsSwitchOn == itemBase.SwitchStatus.On);
+                        SqlDatabase.setSetting(httpConnection.Gnr, type: userSetting.SettingType.RememberUserData, value: rememberDataCheckbox?.IsSwitchOn == itemBase.SwitchStatus.On);
                         if (rememberDataCheckbox?.IsSwitchOn == itemBase.SwitchStatus.On)
                         {
                             await SecureStorage.SetAsync(String.Format("Gem2GoUsername{0}", httpConnection.Gnr), username);

@@ -202,7 +202,7 @@ namespace Gem2Go.views
             // slBonusPromotion.
             if (Tools.IsBonusWorld && httpConnection.BonusweltUserStatus != gem2go.TalberexMobileApi.TalberexMobileApi_BonusweltUserStatus.Status3WochenNichtTeilnehmend)
                 teilnahmebedinungtext = connection.getDataList<jsonTextListItem>("getBonusWeltTeilnahmebedingungText").Result;
-            jsonBenutzer user = SqlDatabase.userLoginGet(httpConnection.Gnr);
+            zentero.data.sql.userLoging user = SqlDatabase.userLoginGet(httpConnection.Gnr);
             rememberUserData = SqlDatabase.getSetting(httpConnection.Gnr, zentero.data.sql.userSetting.SettingType.RememberUserData, false);
             // All control changes are made here, so the page is updated on the UI thread only
             // after every blocking read has finished.
@@ -227,12 +227,12 @@ namespace Gem2Go.views
                     }
 
                 }
-                // A stored database login fills both fields directly, and secure storage is
-                // consulted only when there is none.
+                // A stored database login fills the user name, and the password the connection
+                // logged in with; secure storage is consulted only when there is none.
                 if (user != null)
                 {
-                    entryUserName.Text = user.USERNAME;
-                    entryPasswort.Text = user.PASSWORD;
+                    entryUserName.Text = user.UserName;
+                    entryPasswort.Text = httpConnection.Password;
                 }
                 else if (rememberUserData)
                 {
@@ -513,10 +513,10 @@ namespace Gem2Go.views
             TorreviaButton btnSubmit = new TorreviaButton(AppResourceTexts.lblSpeichern);
             // Stops silently without a connection, then shows a plausibility alert if validation
             // blocks sending. Otherwise it shows the loading overlay and awaits the server save.
-            // ResetLayout runs on both success and failure, before the alert appears.
+            // The overlay is hidden on both success and failure, before the alert appears.
             btnSubmit.Clicked += async (s, e) =>
             {
-                if (!(await gem2go.TalberexMobileApi.Gem2GoHttpConnection.CheckInteretConnection())) return;
+                if (!(await Gem2GoHttpConnection.CheckInteretConnection())) return;
 
 
                 bool absendeSperre = CheckKontaktFields(out string errorText);
@@ -544,14 +544,10 @@ namespace Gem2Go.views
                     // the save is sent under the logged-in account.
                     string userName = httpConnection.Username;
                     string pwd = httpConnection.Password;
-                    // Removes padding and layout flags so the loading grid is shown in its own
-                    // layout while the save is running.
-                    gLoading.Padding = 0;
-                    slLoading.AbsoluteLayoutFlags = AbsoluteLayoutFlags.None;
-                    gLoading.AbsoluteLayoutFlags = AbsoluteLayoutFlags.None;
-                    gLoading.IsVisible = true;
+                    // The busy overlay covers the page while the save is running.
+                    busyLoader.setLoading(true);
                     zentero.data.json.jsonKontaktdaten kk = await httpConnection.saveKontaktAsync(anrede, email, vtitel: entryVTitel.Text, vname: vorname, ntitel: entryHTitel.Text, name: nachname, str: strasse, hnr: hnr, plz: plz, ort: ort, telefon: entryMobil.Text, www: wwwLink, user:userName, pwd: pwd);
-                    ResetLayout();
+                    busyLoader.setLoading(false);
                     // The confirmation uses the first and last name returned by the server in kk,
                     // not the values that were typed in.
                     await App.Current.MainPage.DisplayAlert("ok", string.Format(AppResourceTexts.lblUserDatenSaved, kk.vname, kk.name), AppResourceTexts.msgcOk);
@@ -560,8 +556,8 @@ namespace Gem2Go.views
                 {
                     // Only the exception message is logged, and the user sees a general connection
                     // error whatever the cause was.
-                    file.datei.WriteToLogFile("SaveFrmKontakt: " + ex.Message);
-                    ResetLayout();
+                    Logger.Log("SaveFrmKontakt: " + ex.Message);
+                    busyLoader.setLoading(false);
                     await App.Current.MainPage.DisplayAlert(AppResourceTexts.msgErrorConnect, AppResourceTexts.msgErrorConnectForm, AppResourceTexts.msgcOk);
                 }
 

@@ -388,8 +388,32 @@ namespace Gem2Go.views
                     gridHeader.SetBinding(VisualElement.BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>("ColorDetailHeaderBackground"));
                     frameExpander.Border.SetBinding(Xamarin.Forms.PancakeView.Border.ColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>("ColorDetailHeaderBackground"));
                     AutomationProperties.SetName(gridHeader, lblHeader.Text + " " + AppResourceTexts.sprclickclose);
-                    OnSwitchContent(this, new ActionLoadEventArgs(loginDetailViewType.InfoUserView));
+                    // the loading sheet opened above (AutoHide off) closes once the code is shown
+                    OnSwitchContent(this, new LoadBottomInfoSheetEventArgs());
                 });
+            }
+        }
+
+        /// <summary>
+        /// The code entries of the referral view take the size of the code label they stand for.
+        /// </summary>
+        void UpdateEntryFont()
+        {
+            double size = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailViewTextBold).CustomFontSize;
+            foreach (EditableText editableText in this.Descendants().OfType<EditableText>())
+            {
+                editableText.FontSize = size;
+            }
+        }
+
+        /// <summary>
+        /// Scrolls the page so that the focused element shows.
+        /// </summary>
+        void OnEntryFocused(object sender, FocusEventArgs e)
+        {
+            if (e.IsFocused)
+            {
+                scrollView.ScrollToAsync(e.VisualElement, ScrollToPosition.MakeVisible, true);
             }
         }
         #endregion Referral
@@ -397,7 +421,7 @@ namespace Gem2Go.views
         { }
         public void LoadData(Gem2GoHttpConnection instanceHttpConnection, gemeindeKonfig instanceConfig, List<menuItem> instanceMenuItems, List<menuItem> newItems, bool v)
         {
-            Task.Factory.StartNew(() => loadDetailData(instanceHttpConnection));
+            Task.Factory.StartNew(() => loadDetailData(instanceHttpConnection, new DetailLoadingData()));
         }
 
         public void BuildMostUsed(List<menuItem> newItems)

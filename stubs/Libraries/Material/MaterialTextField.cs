@@ -26,6 +26,7 @@ namespace XF.Material.Forms.UI
         public static readonly BindableProperty FloatingPlaceholderColorProperty = BindableProperty.Create(nameof(FloatingPlaceholderColor), typeof(Color), typeof(MaterialTextField), Color.Default);
         public static readonly BindableProperty TintColorProperty = BindableProperty.Create(nameof(TintColor), typeof(Color), typeof(MaterialTextField), Color.Default);
         public static readonly BindableProperty ShouldAnimateUnderlineProperty = BindableProperty.Create(nameof(ShouldAnimateUnderline), typeof(bool), typeof(MaterialTextField), true);
+        public static readonly BindableProperty TextFontSizeProperty = BindableProperty.Create(nameof(TextFontSize), typeof(double), typeof(MaterialTextField), 16d);
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
         public string Placeholder { get => (string)GetValue(PlaceholderProperty); set => SetValue(PlaceholderProperty, value); }
@@ -36,6 +37,7 @@ namespace XF.Material.Forms.UI
         public Color FloatingPlaceholderColor { get => (Color)GetValue(FloatingPlaceholderColorProperty); set => SetValue(FloatingPlaceholderColorProperty, value); }
         public Color TintColor { get => (Color)GetValue(TintColorProperty); set => SetValue(TintColorProperty, value); }
         public bool ShouldAnimateUnderline { get => (bool)GetValue(ShouldAnimateUnderlineProperty); set => SetValue(ShouldAnimateUnderlineProperty, value); }
+        public double TextFontSize { get => (double)GetValue(TextFontSizeProperty); set => SetValue(TextFontSizeProperty, value); }
 
         public event EventHandler<TextChangedEventArgs> TextChanged;
 
@@ -48,6 +50,7 @@ namespace XF.Material.Forms.UI
             entry.SetBinding(Entry.ReturnTypeProperty, new Binding(nameof(ReturnType), source: this));
             entry.SetBinding(Entry.TextColorProperty, new Binding(nameof(TextColor), source: this));
             entry.SetBinding(Entry.PlaceholderColorProperty, new Binding(nameof(PlaceholderColor), source: this));
+            entry.SetBinding(Entry.FontSizeProperty, new Binding(nameof(TextFontSize), source: this));
             // The field is focused while its entry is, and focusing the field focuses the entry.
             entry.Focused += (s, e) => SetFocused(true);
             entry.Unfocused += (s, e) => SetFocused(false);
