@@ -89,6 +89,7 @@ namespace Gem2Go
             {
                 Gnr = j.gnr,
                 Blnr = j.blnr,
+                Depend = j.depend,
                 Name = j.ortname,
                 Plz = j.plz,
                 Latitude = j.Latitude,

@@ -229,6 +229,28 @@ namespace Gem2Go
         }
 
         /// <summary>
+        /// A municipality name for running text: without surrounding blanks and with line breaks
+        /// and runs of blanks inside it as one space.
+        /// </summary>
+        public static string cleanUpGemeindename(string name)
+        {
+            return string.IsNullOrEmpty(name) ? name : Regex.Replace(name.Trim(), @"\s+", " ");
+        }
+
+        /// <summary>
+        /// True when a file of that name lies in the app's own folder, where the files it ships
+        /// with are; with alsoDataFolder, a copy in the app's data folder counts too.
+        /// </summary>
+        public static bool isFileInLocalFileSoftware(string fileName, bool alsoDataFolder)
+        {
+            if (string.IsNullOrEmpty(fileName))
+                return false;
+            if (System.IO.File.Exists(System.IO.Path.Combine(AppContext.BaseDirectory, fileName)))
+                return true;
+            return alsoDataFolder && System.IO.File.Exists(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), fileName));
+        }
+
+        /// <summary>
         /// Gets the start parameter.
         /// </summary>
         /// <returns>The start parameter.</returns>

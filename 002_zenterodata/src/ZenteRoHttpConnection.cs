@@ -2152,7 +2152,7 @@ namespace zentero.data
             Fnktn_save_strasse_muellkalender,
             Fnktn_save_strasse_push,
             Fnktn_search_strasse_erfassung,
-            Fremdeintr,
+            Fremdeinträge,
             FuehrungspersonDetail,
             Fundstuecke,
             GM2GO_ARCHIV_DETAIL,
@@ -2648,7 +2648,10 @@ namespace zentero.data
             InvitationlistAccessDenied = 3904,
             AccountEdit = 3905,
             IsGuestsVisit = 3906,
-            bonusWorldAccountCreateCompleted = 3907
+            bonusWorldAccountCreateCompleted = 3907,
+            // login screen names: a user who has not joined yet, and one taking part (may leave, may name a promoter)
+            nochNichtTeilnehmend = INVALID,
+            Status3WochenNichtTeilnehmend = VALID
         }
 
         /// <summary>

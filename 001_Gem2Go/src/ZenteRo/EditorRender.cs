@@ -9,6 +9,7 @@ namespace Gem2Go
     public partial class EditorRender : Editor
     {
         private bool _ShowBorder;
+        private Color _BorderColor;
 
         public EditorRender()
         {

@@ -11,6 +11,7 @@ namespace Gem2Go
     public partial class EntryRender : Entry
     {
         private bool _ShowBorder;
+        private Color _BorderColor;
 
         public Color BorderColor
         {

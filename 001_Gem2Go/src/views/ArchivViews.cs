@@ -33,7 +33,7 @@ namespace Gem2Go.views
                         this.addActionBarItem(ActionType.File, actionData: new FileData { FileUrl = itemData.datei, FileSize = itemData.dateisize, FileBez = itemData.dateibez, FileExtension = itemData.dateiExtension }, sText: AppResourceTexts.lblFile);
                     }
 
-                    LoadStartElements(itemData.Image, itemData.Title, itemData.SubTitle != null ? AppResourceTexts.lblDatum + ": " + itemData.SubTitle : null, !this.hasActionBarItems(), false, fullScreenHeader: true);
+                    LoadStartElements(itemData.Image, itemData.Title, itemData.SubTitle != null ? AppResourceTexts.lblDatum + ": " + itemData.SubTitle : null, !this.hasActionBarItems(), false, ShowHeader: true);
 
                     addActionsGrid(false);
 
@@ -44,7 +44,7 @@ namespace Gem2Go.views
                             addContainer(ContainerType.Line, LayoutSettings.getLayoutLine());
                         }
                         addedView = true;
-                        WebViewRender wRender = new WebViewRender(false, isResizable: true);
+                        WebViewRender wRender = new WebViewRender(false);
                         wRender.HtmlBodyContent = itemData.text;
                         addContainer(ContainerType.FullWidth, wRender);
                     }

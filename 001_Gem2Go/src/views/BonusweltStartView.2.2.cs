@@ -206,7 +206,7 @@ namespace Gem2Go.views
                 }
             });
 
-            isvc.PreferedWidth = (int)maxWidth;
+            isvc.PreferedWidth = (int)LayoutSettings.appContainerWidthCurrentWithFaktor;
             
             showSlider = gmdConfig.HasApp && highlightItems.Count > 0;
 

@@ -304,12 +304,12 @@ namespace Gem2Go.views
                 ShowSlider();
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                 DrawFeedbackSlider();
+                 _ = LoadHighlights();
                 });
 
                 Task.Factory.StartNew(async () =>
                 {
-                    _introImagesBonusWelt = _introImagesBonusWelt.Where(x => zentero.data.Tools.isFileInLocalFileSoftware(x, true)).ToArray();
+                    _introImagesBonusWelt = _introImagesBonusWelt.Where(x => Tools.isFileInLocalFileSoftware(x, true)).ToArray();
                 });
 
             }

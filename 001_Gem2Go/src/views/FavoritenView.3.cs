@@ -321,6 +321,22 @@ namespace Gem2Go.views
         }
 
         /// <summary>
+        /// Asks through the app's message box: the text with the subject on a line of its own.
+        /// A first button text answers Ok, a second Cancel, a third No; an empty one is left out.
+        /// </summary>
+        private void showDialog(string title, string text, string subject, string firstButton, string secondButton, string thirdButton, MessageBoxButtonCallback callback)
+        {
+            MessageBoxButtons buttons = MessageBoxButtons.None;
+            if (!string.IsNullOrEmpty(firstButton))
+                buttons |= MessageBoxButtons.Ok;
+            if (!string.IsNullOrEmpty(secondButton))
+                buttons |= MessageBoxButtons.Cancel;
+            if (!string.IsNullOrEmpty(thirdButton))
+                buttons |= MessageBoxButtons.No;
+            GetMessageBoxDialog(title, string.IsNullOrEmpty(subject) ? text : text + "\n" + subject, buttons, callback);
+        }
+
+        /// <summary>
         /// Stores a favourite only when the number is positive, belongs to a loaded town and is not
         /// stored yet, so repeated calls add nothing twice. The fixed old LastUsed value sorts the
         /// new entry behind any favourite that has been opened.

@@ -3,8 +3,8 @@
  * the FavoriteViewMode, a hidden search overlay with its own list, and a sort-by-distance bar, all
  * stacked in one absolute layout set as Content. The constructor creates the favourites list
  * before the search overlay, so in the absolute layout the overlay is the later child and draws
- * above the list. Choosing a search result hands the entry to a background task that decides which
- * municipality to open. OnSizeAllocated resizes the favourites list and its entries when the size
+ * above the list. Choosing a search result makes that municipality a favourite (onSelectGem).
+ * OnSizeAllocated resizes the favourites list and its entries when the size
  * changes, using the same converters, remembered size and favoriteList that the constructor set
  * up.
  */
@@ -15,7 +15,6 @@ using zentero.data;
 using zentero.data.sql;
 using Gem2Go.Contracts;
 using Xamarin.Forms;
-using storage = zentero.data.StorageHandler; 
 
 namespace Gem2Go.views
 {
@@ -328,41 +327,8 @@ namespace Gem2Go.views
 			lvSearch.ItemTemplate		= adts;
 
 			lvSearch.ItemSize           = (double)(int)LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem);
-            // Handles a tap on a search result: it shows the busy indicator and clears the
-            // selection. The null check makes the event raised by that clearing do nothing.
-            lvSearch.SelectionChanged	+= ((sender, item) =>
-			{
-                if (((Syncfusion.ListView.XForms.SfListView)sender).SelectedItem != null)
-				{
-                    busyLoader.setLoading(true);
-                    SearchListItem sli = (SearchListItem)((Syncfusion.ListView.XForms.SfListView)sender).SelectedItem;
-					lvSearch.SelectedItem = null;
-					// The decision runs on a background task, not on the UI thread.
-					Task.Factory.StartNew(() => {
-						D();
-						void D() {
-							// Do not switch directly from Favorite to another Gemeinde.
-							// Gemeinde only from HomeGemeinde is allowed
-							if (sli.gListItem != null)
-							{
-								// Only the home municipality can be opened from here; any other
-								// result opens the home municipality instead. A home entry with
-								// hatTouristik goes straight to App.OnCommunitySelected, and
-								// otherwise to triggerGemeindeAuswahl.
-								if (sli.gListItem.Gnr == storage.HomeGemeinde.Gnr)
-								{
-									if (sli.gListItem.hatTouristik)
-										App.OnCommunitySelected(sli.gListItem);
-									else
-										triggerGemeindeAuswahl(sli);
-								}
-								else
-									App.OnCommunitySelected(storage.HomeGemeinde);
-							}
-						}
-					});
-				}
-			});
+            // A tap on a search result makes the municipality a favourite (onSelectGem).
+            lvSearch.SelectionChanged	+= onSelectGem;
 
 			slList = new StackLayout()
 			{

@@ -438,7 +438,7 @@ namespace Gem2Go.views
                         Gem2GoHttpConnection Gem2GoWebService = new Gem2GoHttpConnection(gnr, (int)CurrentLanguage);
                         // A second connection is built from the first one's Gnr and SprachId, so
                         // both target the same town and language.
-                        bool ret = new Gem2GoHttpConnection(Gem2GoWebService.Gnr, Gem2GoWebService.SprachId).setFavoritenAnzahl(GetFavoritenCount()).Result;
+                        var ret = new Gem2GoHttpConnection(Gem2GoWebService.Gnr, Gem2GoWebService.SprachId).setFavoritenAnzahl(GetFavoritenCount()).Result;
                     }
                     catch (Exception ex)
                     {

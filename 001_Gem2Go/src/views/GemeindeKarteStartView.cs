@@ -497,8 +497,8 @@ namespace Gem2Go.views
                 // höhe ermitteln
                 double lastUsedHeight = (int)(innerHeight - imgHeight);
 
-                bool isMultipleLine = ((int)(innerHeight - imgHeight) / (int)gmdConfig.ListMenuHeight == 1 ? false : true);
-                if (lastUsedHeight < gmdConfig.ListMenuHeight * lastUsed.Count(i => i.Text != "" ? true : false) || isMultipleLine)
+                bool isMultipleLine = ((int)(innerHeight - imgHeight) / (int)LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem) == 1 ? false : true);
+                if (lastUsedHeight < LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem) * lastUsed.Count(i => i.Text != "" ? true : false) || isMultipleLine)
                 {
                     lastUsedHeight = (int)(innerHeight - imgHeight);
                 }

@@ -173,7 +173,7 @@ namespace Gem2Go.views
                         Hausnummer = itemData.HNr,
                         Telefon1 = itemData.Tel,
                         EMail = itemData.Email
-                    });
+                    }, ContactBlockVerwendung.Kontakt);
                     if (slContact != null)
                     {
                         if (needline)
@@ -425,7 +425,7 @@ namespace Gem2Go.views
                                         Latitude = itemData.Latitude,
                                         Longitude = itemData.Longitude,
                                         PinTitle = itemData.Title
-                        }, connection));
+                        }, connection, this));
                         //show button in navbar
                         OnBarButtons(MainPage.BarButtons.ButtonMap, true);
                     }

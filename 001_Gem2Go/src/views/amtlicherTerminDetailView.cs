@@ -104,7 +104,7 @@ namespace Gem2Go.views
                     {
                         if (br) { addContainer(ContainerType.Line, LayoutSettings.getLayoutLine()); }
                         br = true;
-                        WebViewRender wvr = new WebViewRender(false, isfullwidth: true);
+                        WebViewRender wvr = new WebViewRender(false, usePadding: false);
                         wvr.HtmlBodyContent = itemData.Text;
                         addContainer(ContainerType.FullWidth, wvr);
                     }

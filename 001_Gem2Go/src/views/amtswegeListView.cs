@@ -29,7 +29,7 @@ namespace Gem2Go.views
         /// </summary>
         List<amtswegeItem> List;
         FilterCombo comboBoxKat;
-        public amtswegeListView() : base(printButton: false, ismapbutton: true)
+        public amtswegeListView() : base(setRowHeight: false, useCollectionView: true)
         {
         }
 

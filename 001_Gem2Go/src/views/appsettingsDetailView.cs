@@ -215,7 +215,7 @@ namespace Gem2Go.views
                 #endregion
 
                 #region Teltevia
-                if (App.KioskGnr == 0 && App.ApplicationRunAs == gem2go.services.Tools.appRunAs.service) //läuft im service (sync job)
+                if (App.KioskGnr == 0 && App.ApplicationRunAs == App.AppRunAs.Gem2Go)
                 {
                     if (Tools.instanceConfig != null && Tools.instanceConfig.Gnr > 0 && Tools.instanceConfig.DisableTeltevia == true)
                     {

@@ -32,7 +32,7 @@ namespace Gem2Go.views
         List<ListBoxHelper.ListBoxEntry> beschluesseYear;
         List<ListBoxHelper.ListBoxEntry> beschluesseAnzahl;
 
-        public beschluesseSolnorenListView() : base(resetTopTabIndex:true, newSortColumn:true)
+        public beschluesseSolnorenListView() : base(setRowHeight:true, useCollectionView:true)
         {
         }
 

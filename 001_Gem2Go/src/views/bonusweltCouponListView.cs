@@ -57,6 +57,7 @@ namespace Gem2Go.views
         /// </summary>
         int selGsOnr = 0;
         int userPunkte = 0;
+        List<jsonBonusCouponlist> bonusCouponList = null;
 
         bool onlyEinloesbar = false;
 
@@ -383,7 +384,7 @@ namespace Gem2Go.views
                             if (selGmd != null)
                                 comboGmdFilter.SelectedIndices = new List<int>() {comboGmdFilter.ComboBoxSource.IndexOf(selGmd)};
                             else
-                                comboGmdFilter.OnSelectionChange(this);
+                                comboGmdFilter.OnSelectionChange(this, null);
                         }
                     }
                     else

@@ -25,6 +25,7 @@ namespace Gem2Go.views
         private Gem2GoHttpConnection.Gem2GoFunktion selObjId = 0;
         private int userPunkte;
         private bool onlyEinloesbar;
+        private List<jsonBonusPraemienlist> bonusPraemienList;
 
         public bonusweltPraemienListView() : base(true, false)
         {

@@ -241,7 +241,7 @@ namespace Gem2Go.views
                 var tapGestureRecognizer = new TapGestureRecognizer();
                 tapGestureRecognizer.Tapped += (s, e) =>
                 {
-                    LoadShopDetails(gsItem, stampelpassIcon: true);
+                    LoadShopDetails(gsItem);
                 };
                 pcShopInfoMaster.GestureRecognizers.Add(tapGestureRecognizer);
                 stackTorreviaLayout.Children.Add(pcShopInfoMaster);
@@ -308,6 +308,36 @@ namespace Gem2Go.views
             sheetEvent.Content = stackTorreviaLayout;
 
             OnSwitchContent(this, sheetEvent);
+        }
+
+        /// <summary>
+        /// Raised when the redeemed-pass sheet is tapped at its foot; a handler may clear
+        /// automaticClose to keep the pass open.
+        /// </summary>
+        public event EventHandler<LoadBottomInfoSheetEventArgs> LoadBottomInfoSheet;
+
+        private void OnLoadBottomInfoSheet(object sender, LoadBottomInfoSheetEventArgs e)
+        {
+            LoadBottomInfoSheet?.Invoke(sender, e);
+        }
+
+        /// <summary>
+        /// Ends the redeemed pass: its stored redemption goes, the status bar reloads and the sheet
+        /// closes.
+        /// </summary>
+        private void CloseBonusStempel()
+        {
+            SqlDatabase.ticketEingeloestDel(itemData.Gnr);
+            OnSwitchContent(this, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.ReloadStatusBar });
+            OnSwitchContent(this, new LoadBottomInfoSheetEventArgs());
+        }
+
+        /// <summary>
+        /// Opens the detail page of the business where the pass is redeemed.
+        /// </summary>
+        private void LoadShopDetails(gelbeseiteItem gsItem)
+        {
+            OnSwitchContent(this, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.GenericView, TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.bonusweltUnternehmenDetail, SourceItemData = gsItem });
         }
     }
 }

@@ -155,24 +155,22 @@ namespace Gem2Go.views
                     }
                 }
 
-                bonusStempelpass.IsFavorit = this.favObj != null && this.favObj.Any(x => x.Onr == bonusStempelpass.onr && x.Onrgnr == bonusStempelpass.onrgnr);
+                bonusStempelpass.IsFavorit = this.favObj != null && this.favObj.Any(x => x.onr == bonusStempelpass.onr && x.onrgnr == bonusStempelpass.onrgnr);
                 var ticket = SqlDatabase.ticketEingeloestGet(connection.Gnr);
                 bonusStempelpass.IsStempelAktiv = ticket != null && ticket.onrAsInt == bonusStempelpass.onrAsInt && ticket.onrGnrAsInt == bonusStempelpass.onrGnrAsInt;
-                bonusStempelpass.IsGelbeseiteFavorit = this.favObj != null && this.favObj.Any(x => x.Onr == bonusStempelpass.gslist.FirstOrDefault().onr && x.Onrgnr == bonusStempelpass.gslist.FirstOrDefault().onrgnr);
+                bonusStempelpass.IsGelbeseiteFavorit = this.favObj != null && this.favObj.Any(x => x.onr == bonusStempelpass.gslist.FirstOrDefault().onr && x.onrgnr == bonusStempelpass.gslist.FirstOrDefault().onrgnr);
 
                 bool isFavorit = SqlDatabase.favoritObjektGet(data.DetailOnr.ToString(), data.DetailOnrGnr.ToString(), connection.Gnr) != null;
 
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    Base.Title = bonusStempelpass.GelbeseiteName.ToUpper();
-                    itemData = bonusStempelpass;
-                    this.isFavorit = isFavorit;
+                    SetPageTitle(bonusStempelpass.GelbeseiteName.ToUpper());
                     string firstItemOnr = ((jsonGelbeSeiteListItem)(bonusStempelpass.gslist.FirstOrDefault())).onr;
                     string firstItemOnrGnr = ((jsonGelbeSeiteListItem)(bonusStempelpass.gslist.FirstOrDefault())).onrgnr;
                     gsItemData = SqlDatabase.gelbeseiteGet(firstItemOnr, firstItemOnrGnr, connection.Gnr);
                     if (gsItemData != null && gsItemData.Onr != 0)
                     {
-                        GoToItem();
+                        createLayout(data.DetailOnr, data.DetailOnrGnr, isFavorit, bonusStempelpass);
                     }
                     else
                     {
@@ -185,7 +183,7 @@ namespace Gem2Go.views
 
                         SqlDatabase.gelbeseiteWrite(connection.Gnr, jsonGsItem.getSqlItem());
                         this.gsItemData = SqlDatabase.gelbeseiteGet(firstItemOnr, firstItemOnrGnr, connection.Gnr);
-                        GoToItem();
+                        createLayout(data.DetailOnr, data.DetailOnrGnr, isFavorit, bonusStempelpass);
                     }
                 });
             }

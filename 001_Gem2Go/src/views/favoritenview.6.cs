@@ -69,9 +69,9 @@ namespace Gem2Go.views
 
 			}
 
-			// First() throws unless gemeinden holds this.Gnr. Unlike the loop above, this insert
+			// First() throws unless gemeinden holds App.IndependentGnr. Unlike the loop above, this insert
 			// happens without checking favoriteList first.
-			var gfi = Tools.GetFavoriteFromGemeindeItem(gemeinden.Where(x => x.Gnr == this.Gnr).First(), DateTime.Now);
+			var gfi = Tools.GetFavoriteFromGemeindeItem(gemeinden.Where(x => x.Gnr == App.IndependentGnr).First(), DateTime.Now);
 			this.favoriteList.Insert(0, gfi);
 
 			if (!SqlDatabase.gemeindeFavoriteGetList().Where(x => x.Gnr == gfi.Gnr).Any())
@@ -82,9 +82,9 @@ namespace Gem2Go.views
 
 				if (favoritenMode == FavoriteViewMode.ViewFavoriten)
 				{
-					// Here the event fires only when Preferences.FirstGnr is a favourite, naming
+					// Here the event fires only when App.IndependentGnr is a favourite, naming
 					// the entry now first in the list.
-					if (favoriteList.Where(x => x.Gnr == Preferences.FirstGnr).Any())
+					if (favoriteList.Where(x => x.Gnr == App.IndependentGnr).Any())
 					{
 						OnContentLoaded(new FavoriteViewContentLoadedEventArgs() { GnrToPrepare = favoriteList.First().Gnr });
 						return;

@@ -113,7 +113,7 @@ namespace Gem2Go.views
                         Telefon1 = itemData.Tel,
                         FaxNummer = itemData.Fax,
                         EMail = itemData.Email
-                    });
+                    }, ContactBlockVerwendung.Kontakt);
                     if (kontactDaten != null)
                     {
                         if (lastControlEmpty)

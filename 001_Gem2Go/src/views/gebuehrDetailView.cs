@@ -106,13 +106,13 @@ namespace Gem2Go.views
                         }
 
 
-                        LoadStartElements(I: itemData.Image,
-                                            T: itemData.Title,
-                                            SubTitleBlock: null,
-                                            Time: !hasActionBarItems(),
-                                            SubTitel: false,
-                                            ShowBackToStart: true,
-                                            ImageIsPath: false);
+                        LoadStartElements(headerImage: itemData.Image,
+                                            headerTitle: itemData.Title,
+                                            headerSubTitle: null,
+                                            coloredBackground: !hasActionBarItems(),
+                                            headerSubTitleLineWrap: false,
+                                            ShowHeader: true,
+                                            addTitle: false);
 
                         addActionsGrid(false);
 
@@ -155,10 +155,10 @@ namespace Gem2Go.views
 
                             // The amount is rendered as HTML body content, with its height
                             // adjusted to the content and no scrollbar.
-                            WebViewRender wvEuroExclusive = new WebViewRender(_excexternal: true, _showScrollBar: false,  _adjustheight: true);
+                            WebViewRender wvEuroExclusive = new WebViewRender(center: true, useCookies: false,  usePadding: true);
                             wvEuroExclusive.HtmlBodyContent = _text;
 
-                            addContainer(contentForm: ContainerType.FullWidth, content: wvEuroExclusive, contentHeader: lbl);
+                            addContainer(type: ContainerType.FullWidth, layout: wvEuroExclusive, layoutHeader: lbl);
 
                         }
 
@@ -192,10 +192,10 @@ namespace Gem2Go.views
                             lbl.Text = itemData.euroinclusiveText;
                             lbl.AltText = lbl.Text + " " + AppResourceTexts.lblUeberschrift;
 
-                            WebViewRender wvEuroExclusive = new WebViewRender(_excexternal: true, _showScrollBar: false,  _adjustheight: true);
+                            WebViewRender wvEuroExclusive = new WebViewRender(center: true, useCookies: false,  usePadding: true);
                             wvEuroExclusive.HtmlBodyContent = _text;
 
-                            addContainer(contentForm: ContainerType.FullWidth, content: wvEuroExclusive, contentHeader: lbl);
+                            addContainer(type: ContainerType.FullWidth, layout: wvEuroExclusive, layoutHeader: lbl);
                         }
 
                         if (!string.IsNullOrEmpty(itemData.text))
@@ -209,7 +209,7 @@ namespace Gem2Go.views
                             // The description is passed on as HTML body content as it stands.
                             WebViewRender wvDescription = new WebViewRender(false);
                             wvDescription.HtmlBodyContent = itemData.text;
-                            addContainer(contentForm: ContainerType.FullWidth, content: wvDescription, contentHeader: null);
+                            addContainer(type: ContainerType.FullWidth, layout: wvDescription, layoutHeader: null);
                         }
 
                         if (itemData.personen.Count > 0)
@@ -235,8 +235,8 @@ namespace Gem2Go.views
                             // left out when the app runs as Gem2GoSOLNOREN.
                             AlternateColorDataTemplateSelector alternatingSelector = new AlternateColorDataTemplateSelector
                             {
-                                EvenTemplate = getPersonItemTemplateItem(_even: true, _showorder: false, _hastrailing: (App.ApplicationRunAs != App.AppRunAs.Gem2GoSOLNOREN)),
-                                OddTemplate = getPersonItemTemplateItem(_even: false, _showorder: false, _hastrailing: (App.ApplicationRunAs != App.AppRunAs.Gem2GoSOLNOREN))
+                                EvenTemplate = getPersonItemTemplateItem(even: true, showPartei: false, showImage: (App.ApplicationRunAs != App.AppRunAs.Gem2GoSOLNOREN)),
+                                OddTemplate = getPersonItemTemplateItem(even: false, showPartei: false, showImage: (App.ApplicationRunAs != App.AppRunAs.Gem2GoSOLNOREN))
                             };
 
 
@@ -257,7 +257,7 @@ namespace Gem2Go.views
                             }
                             hasContainerYet = true;
 
-                            addContainer(contentForm: ContainerType.ListOnDetail, content: lvPersons);
+                            addContainer(type: ContainerType.ListOnDetail, layout: lvPersons);
 
                         }
 

@@ -615,7 +615,7 @@ namespace Gem2Go.views
                         lblBranchen.Text = this.itemData.BranchenUe;
                         lblBranchen.AltText = lblBranchen.Text + " " + AppResourceTexts.lblUeberschrift;
 
-                        var wvBranchen = new WebViewRender(readonlyMode: true, readonlyMobileOnly: false, showProgressIndicator: true)
+                        var wvBranchen = new WebViewRender(center: true, useCookies: false, usePadding: true)
                         {
                             HtmlBodyContent = this.itemData.Branchen,
                         };
@@ -703,7 +703,7 @@ namespace Gem2Go.views
                             lblVorstand.Text = AppResourceTexts.lblVorstand;
                             lblVorstand.AltText = lblVorstand.Text + " " + AppResourceTexts.lblUeberschrift;
 
-                            var wvVorstand = new WebViewRender(readonlyMode: true, readonlyMobileOnly: false, showProgressIndicator: true)
+                            var wvVorstand = new WebViewRender(center: true, useCookies: false, usePadding: true)
                             {
                                 HtmlBodyContent = this.itemData.Vorstand,
                             };
@@ -807,7 +807,7 @@ namespace Gem2Go.views
                                 };
 
                                 //Webview unsichtbar machen
-                                WebViewRender wvr = new WebViewRender(readonlyMode: false, readonlyMobileOnly: false, showProgressIndicator: true) { IsVisible = false }; //Webview hinzufügen
+                                WebViewRender wvr = new WebViewRender(center: false, useCookies: false, usePadding: true) { IsVisible = false }; //Webview hinzufügen
 
                                 //Label
                                 slCell.Children.Add(lblDescription);
@@ -841,7 +841,7 @@ namespace Gem2Go.views
                             }
                             else
                             {
-                                WebViewRender wvText = new WebViewRender(readonlyMode: false, readonlyMobileOnly: false, showProgressIndicator: true); //Webview hinzufügen
+                                WebViewRender wvText = new WebViewRender(center: false, useCookies: false, usePadding: true); //Webview hinzufügen
                                 wvText.HtmlBodyContent = this.itemData.Text;
 
                                 addContainer(ContainerType.FullWidth, wvText, null, null, null); //Webview so übernehmen wie es kommt
@@ -849,7 +849,7 @@ namespace Gem2Go.views
                         }
                         else
                         {
-                            WebViewRender wvText = new WebViewRender(readonlyMode: false, readonlyMobileOnly: false, showProgressIndicator: true); //Webview hinzufügen
+                            WebViewRender wvText = new WebViewRender(center: false, useCookies: false, usePadding: true); //Webview hinzufügen
 
                             wvText.HtmlBodyContent = this.itemData.Text;
 
@@ -912,7 +912,7 @@ namespace Gem2Go.views
                                 var lblProduktKategorien = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailHeaderBlock);
                                 lblProduktKategorien.Text = AppResourceTexts.lblProduktKategorien;
                                 lblProduktKategorien.AltText = lblProduktKategorien.Text + " " + AppResourceTexts.lblUeberschrift;
-                                var wvProduktKategorien = new WebViewRender(readonlyMode: true, readonlyMobileOnly: false, showProgressIndicator: true);
+                                var wvProduktKategorien = new WebViewRender(center: true, useCookies: false, usePadding: true);
 
                                 string ProduktKategorien = "<p>";
                                 int i = 0;
@@ -938,7 +938,7 @@ namespace Gem2Go.views
                                 var lblProduktMarkmale = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailHeaderBlock);
                                 lblProduktMarkmale.Text = AppResourceTexts.lblMerkmale;
                                 lblProduktMarkmale.AltText = lblProduktMarkmale.Text + " " + AppResourceTexts.lblUeberschrift;
-                                var wvProduktMarkmale = new WebViewRender(readonlyMode: true, readonlyMobileOnly: false, showProgressIndicator: true);
+                                var wvProduktMarkmale = new WebViewRender(center: true, useCookies: false, usePadding: true);
 
                                 string ProduktMerkmale = "<p>";
                                 int i = 0;
@@ -964,7 +964,7 @@ namespace Gem2Go.views
                             var lblProdukte = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailHeaderBlock);
                             lblProdukte.Text = AppResourceTexts.lblProducts;
                             lblProdukte.AltText = lblProdukte.Text + " " + AppResourceTexts.lblUeberschrift;
-                            var wvProdukte = new WebViewRender(readonlyMode: true, readonlyMobileOnly: false, showProgressIndicator: true)
+                            var wvProdukte = new WebViewRender(center: true, useCookies: false, usePadding: true)
                             {
                                 HtmlBodyContent = this.itemData.Produkte,
                             };
@@ -1004,7 +1004,7 @@ namespace Gem2Go.views
 
                             if (!string.IsNullOrEmpty(this.itemData.Oeffnungszeiten))
                             {
-                                var wvOeffnungszeiten = new WebViewRender(readonlyMode: true, readonlyMobileOnly: false, showProgressIndicator: true)
+                                var wvOeffnungszeiten = new WebViewRender(center: true, useCookies: false, usePadding: true)
                                 {
                                     HtmlBodyContent = this.itemData.Oeffnungszeiten
                                 };
@@ -1021,7 +1021,7 @@ namespace Gem2Go.views
                             var lblZeiten = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailHeaderBlock);
                             lblZeiten.Text = AppResourceTexts.lblNotdienstZeiten;
                             lblZeiten.AltText = lblZeiten.Text + " " + AppResourceTexts.lblUeberschrift;
-                            var wvZeiten = new WebViewRender(readonlyMode: true, readonlyMobileOnly: false, showProgressIndicator: true)
+                            var wvZeiten = new WebViewRender(center: true, useCookies: false, usePadding: true)
                             {
                                 HtmlBodyContent = this.itemData.Zeiten
                             };
@@ -1049,7 +1049,7 @@ namespace Gem2Go.views
                                 var lblVorstand = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailHeaderBlock);
                                 lblVorstand.Text = AppResourceTexts.lblVorstand;
                                 lblVorstand.AltText = lblVorstand.Text + " " + AppResourceTexts.lblUeberschrift;
-                                var wvVorstand = new WebViewRender(readonlyMode: true, readonlyMobileOnly: false, showProgressIndicator: true)
+                                var wvVorstand = new WebViewRender(center: true, useCookies: false, usePadding: true)
                                 {
                                     HtmlBodyContent = this.itemData.Vorstand,
                                 };
@@ -1159,7 +1159,7 @@ namespace Gem2Go.views
             {
                 bool allowKlick = App.KioskGnr > 0;
 
-                var wvText = new WebViewRender(readonlyMode: true, readonlyMobileOnly: false, showProgressIndicator: true);
+                var wvText = new WebViewRender(center: true, useCookies: false, usePadding: true);
                 if (allowKlick)
                 {
                     wvText.AllowLinkKlick = true;

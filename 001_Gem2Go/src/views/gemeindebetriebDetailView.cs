@@ -246,7 +246,7 @@ namespace Gem2Go.views
                             DoSwitchContent(sender, e, Gem2GoFunktion.GetPerson3View);
                             lvPersons.SelectedItem = null;
                         };
-                        lvPersons.RowHeight = LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem);
+                        lvPersons.RowHeight = (int)LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem);
                         lvPersons.HeightRequest = (lvPersons.RowHeight * f.Count) + 5;
                         lvPersons.ItemTemplate = new AlternateColorDataTemplateSelector()
                         {
@@ -278,7 +278,7 @@ namespace Gem2Go.views
                             DoSwitchContent(sender, e, Gem2GoFunktion.GetZusAngebView);
                             lvZustaendigkeiten.SelectedItem = null;
                         };
-                        lvZustaendigkeiten.RowHeight = LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem);
+                        lvZustaendigkeiten.RowHeight = (int)LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem);
                         lvZustaendigkeiten.HeightRequest = (lvZustaendigkeiten.RowHeight * itemData.Zustaendigkeiten.Count) + 5;
                         lvZustaendigkeiten.ItemTemplate = new AlternateColorDataTemplateSelector()
                         {
@@ -364,7 +364,7 @@ namespace Gem2Go.views
 
                                     lvFormular.SelectedItem = null;
                                 };
-                                lvFormular.RowHeight = LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem);
+                                lvFormular.RowHeight = (int)LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem);
                                 lvFormular.ItemTemplate = new AlternateColorDataTemplateSelector()
                                 {
                                     EvenTemplate = getSimpleItemTemplate(true),

@@ -67,7 +67,7 @@ namespace Gem2Go.views
                         Hausnummer = gemeindekarte.street_number,
                         Ort = gemeindekarte.city,
                         Plz = gemeindekarte.postal_code
-                    });
+                    }, ContactBlockVerwendung.Kontakt);
 
                     if (slContact == null)
                     {

@@ -191,7 +191,7 @@ namespace Gem2Go.views
 				// add local weather
 				foreach (kioskWetterItem item in weatherDay)
 				{
-					weatherStack.Children.Add(GetPancakeWeatherGrid(item, weatherMaxFont));
+					weatherStack.Children.Add(GetPancakeWeatherGrid(item, weatherMaxFont, false));
 				}
 
 				// add weather foreacst

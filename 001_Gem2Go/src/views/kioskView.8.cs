@@ -72,7 +72,7 @@ namespace Gem2Go.views
                     var pz = new PinchToZoomContainer(img, false, true);
                     grid.Children.Add(pz, contentColumn, contentRow);
                     var neededImageWidth = (int)(img.WidthRequest * LayoutSettings.appDisplayDensity);
-                    img.UrlSource = item.getResizedImageUrl(item.Foto, neededImageWidth, (int)(neededImageWidth * 1.414), doNotSetStandardImageIfNoImage: false, useExactImageSize: false);
+                    img.UrlSource = item.getResizedImageUrl(item.Foto, neededImageWidth, (int)(neededImageWidth * 1.414), usePredefined: true);
                     img.AltText = item.Bezeichnung;
                     TapGestureRecognizer tgr = new TapGestureRecognizer();
                     tgr.Tapped += (s, e) =>

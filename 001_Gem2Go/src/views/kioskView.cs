@@ -532,7 +532,7 @@ namespace Gem2Go.views {
 			line.currentTimelineItemList = timelineitem;
 			line.currentTimelineItem = line.currentTimelineItemList != null ? line.currentTimelineItemList.FirstOrDefault() : null;
 			line.nextTimer = line.currentTimelineItem != null ? line.currentTimelineItem.duration : -1;
-			line.eStatus = timelineitem != null ? KioskLine.Status.None : KioskLine.Status.Stopped;
+			line.eStatus = timelineitem != null ? KioskLine.Status.Running : KioskLine.Status.Stopped;
 			line.eLoadTimelineItem = timelineitem != null ? KioskLine.LoadTimelineItem.Yes : KioskLine.LoadTimelineItem.No;
 			line.loadNextItem = timelineitem != null;
 		}

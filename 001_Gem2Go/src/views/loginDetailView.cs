@@ -200,7 +200,7 @@ namespace Gem2Go.views
             // The terms are fetched only in the bonus world and only when the user status is not
             // Status3WochenNichtTeilnehmend; otherwise the list stays null and nothing is added to
             // slBonusPromotion.
-            if (Tools.IsBonusWorld && httpConnection.BonusweltUserStatus != gem2go.TalberexMobileApi.TalberexMobileApi_BonusweltUserStatus.Status3WochenNichtTeilnehmend)
+            if (Tools.IsBonusWorld && httpConnection.BonusweltUserStatus != Gem2GoHttpConnection.eBonusweltUserStatus.Status3WochenNichtTeilnehmend)
                 teilnahmebedinungtext = connection.getDataList<jsonTextListItem>("getBonusWeltTeilnahmebedingungText").Result;
             zentero.data.sql.userLoging user = SqlDatabase.userLoginGet(httpConnection.Gnr);
             rememberUserData = SqlDatabase.getSetting(httpConnection.Gnr, zentero.data.sql.userSetting.SettingType.RememberUserData, false);
@@ -268,13 +268,13 @@ namespace Gem2Go.views
                 // The join section appears only for a logged-in user whose status is
                 // nochNichtTeilnehmend. The cancel button and the promotion appear only for status
                 // Status3WochenNichtTeilnehmend.
-                setIsVisible(slJoinBonusProgram, loggedIn && httpConnection.BonusweltUserStatus == TalberexMobileApi_BonusweltUserStatus.nochNichtTeilnehmend);
+                setIsVisible(slJoinBonusProgram, loggedIn && httpConnection.BonusweltUserStatus == Gem2GoHttpConnection.eBonusweltUserStatus.nochNichtTeilnehmend);
                 // These two views may not exist, so they are checked before visibility is set;
                 // setIsVisible would skip a null view anyway.
                 if (btnCancelBonusWorld != null)
-                    setIsVisible(btnCancelBonusWorld, loggedIn && httpConnection.BonusweltUserStatus == TalberexMobileApi_BonusweltUserStatus.Status3WochenNichtTeilnehmend);
+                    setIsVisible(btnCancelBonusWorld, loggedIn && httpConnection.BonusweltUserStatus == Gem2GoHttpConnection.eBonusweltUserStatus.Status3WochenNichtTeilnehmend);
                 if(slBonusPromotion!=null)
-                    setIsVisible(slBonusPromotion, loggedIn && httpConnection.BonusweltUserStatus == TalberexMobileApi_BonusweltUserStatus.Status3WochenNichtTeilnehmend);
+                    setIsVisible(slBonusPromotion, loggedIn && httpConnection.BonusweltUserStatus == Gem2GoHttpConnection.eBonusweltUserStatus.Status3WochenNichtTeilnehmend);
                 // These two buttons are made visible regardless of login state.
                 setIsVisible(btnJoinBonusWorld, true);
                 setIsVisible(btnCancelJoinBonusWorld, true);

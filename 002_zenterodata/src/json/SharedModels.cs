@@ -100,6 +100,9 @@ namespace zentero.data.json
             set { SetProperty(ref _lastModifyDate, value); }
         }
 
+        [DataMember]
+        public int depend { get; set; }
+
         private string _suchbegriffe;
         [DataMember]
         public string suchbegriffe

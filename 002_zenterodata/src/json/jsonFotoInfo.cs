@@ -9,5 +9,6 @@ namespace zentero.data.json
         [DataMember] public string copyright { get; set; }
         [DataMember] public string quelle { get; set; }
         [DataMember] public string altbez { get; set; }
+        [DataMember] public int typid { get; set; }
     }
 }

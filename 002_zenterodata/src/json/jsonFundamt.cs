@@ -7,5 +7,8 @@ namespace zentero.data.json
     public class jsonFundamt : jsonDataItem
     {
         [DataMember] public List<jsonFundamtTyp> filter { get; set; }
+        [DataMember] public List<jsonFundamtUmkreis> umkreis { get; set; }
+        [DataMember] public List<jsonFundamtListItem> fundamt { get; set; }
+        [DataMember] public string meldungstext { get; set; }
     }
 }

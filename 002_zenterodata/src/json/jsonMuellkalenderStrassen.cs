@@ -11,5 +11,13 @@ namespace zentero.data.json
         [DataMember] public string ort { get; set; }
         [DataMember] public string plz { get; set; }
         [DataMember] public List<jsonMuellkalenderStrassenHnr> hnrs { get; set; }
+
+        /// <summary>
+        /// The street name with its collection zone in brackets, when it has one.
+        /// </summary>
+        public string bezWithFraktion
+        {
+            get { return string.IsNullOrEmpty(fraktion) ? bez : bez + " (" + fraktion + ")"; }
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace zentero.data.json
@@ -7,5 +8,6 @@ namespace zentero.data.json
     {
         [DataMember] public string bez { get; set; }
         [DataMember] public int strassenid { get; set; }
+        [DataMember] public List<int> muellkalendertypoonrs { get; set; }
     }
 }

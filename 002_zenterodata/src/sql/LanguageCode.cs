@@ -4,6 +4,9 @@ namespace zentero.data.sql
     {
         Deutsch = 0,
         English = 1,
-        Italian = 2
+        Italian = 2,
+        // the names the language list uses
+        GermanAustria = Deutsch,
+        ItalianSouthtyrol = Italian
     }
 }

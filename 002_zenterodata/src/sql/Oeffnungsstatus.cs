@@ -4,6 +4,10 @@ namespace zentero.data.sql
     {
         unknown = 0,
         open = 1,
-        closed = 2
+        closed = 2,
+        // the names the screens use for the same states
+        Unknown = unknown, Unbekannt = unknown, None = unknown, Neutral = unknown, Nicht_festgelegt = unknown, keineInformation = unknown, nichtVorhanden = unknown,
+        Open = open, Geoeffnet = open, geoeffnet = open,
+        Closed = closed, Geschlossen = closed, geschlossen = closed
     }
 }

@@ -285,6 +285,12 @@ namespace zentero.data.sql
             get { return HeaderIcon != null; }
         }
 
+        /// <summary>
+        /// The layout of the app the municipality is shown in; the standard one unless set.
+        /// </summary>
+        [Ignore]
+        public Config.LayoutType AppLayout { get; set; }
+
         protected override string getTitle()
         {
             return HeaderTitle;

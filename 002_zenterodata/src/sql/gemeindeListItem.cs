@@ -45,6 +45,10 @@ namespace zentero.data.sql
 			get { return _Blnr; }
 			set { SetProperty(ref _Blnr, value); }
 		}
+		/// <summary>
+		/// The Gnr of the region (shell) the municipality belongs to; 0 for none.
+		/// </summary>
+		public int Depend { get; set; }
 
 		[MaxLength(56)]
 		public string Name

@@ -145,7 +145,7 @@ namespace Gem2Go.views
                                     return url != "about:blank";
                                 };
 
-                                LoadStartElements(imgHeader: item.GalleryBez, plattformSpecificSpacer: true);
+                                LoadStartElements(headerImage: null, headerTitle: item.GalleryBez);
                                 slDescription = new Xamarin.Forms.StackLayout();
                                 var slDescriptionText = new Xamarin.Forms.StackLayout { Padding = new Xamarin.Forms.Thickness(LayoutSettings.getLayoutWidth(LayoutSettings.LayoutWidth.ContentSpacingLeft), 0.0, LayoutSettings.getLayoutWidth(LayoutSettings.LayoutWidth.ContentSpacingRight), 0.0), Children = { lblDescription } };
                                 slDescription.Children.Add(slDescriptionText);

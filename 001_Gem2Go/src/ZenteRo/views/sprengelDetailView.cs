@@ -99,7 +99,7 @@ namespace Gem2Go.views
                             // The action area is requested only when the view has no action bar
                             // items of its own. Terms and the header are hidden, and links are
                             // shown.
-                            LoadStartElements(Top: null, Title: itemData.Title, MainAreaUri: null, ShowActions: (!hasActionBarItems()), ShowTerms: false, ShowLinks: true, ShowHeader: false, centerButtons: null);
+                            LoadStartElements(headerImage: null, headerTitle: itemData.Title, headerSubTitle: null, coloredBackground: (!hasActionBarItems()), headerSubTitleLineWrap: false, ShowHeader: false);
                             addActionsGrid(false);
 
 
