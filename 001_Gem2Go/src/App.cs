@@ -102,12 +102,6 @@ namespace Gem2Go
             PERFEKT
         }
 
-        public enum ToastDuration
-        {
-            Short,
-            Long
-        }
-
         /// <summary>
         /// The button the user chose in a dialog, and the text entered where the dialog asks for one.
         /// </summary>
@@ -334,19 +328,6 @@ namespace Gem2Go
         {
             gemeindeKonfig konfig = Tools.instanceConfig != null && Tools.instanceConfig.Gnr == gnr ? Tools.instanceConfig : SqlDatabase.gemeindeKonfigGet(gnr);
             return konfig != null && konfig.IsShell;
-        }
-
-        /// <summary>
-        /// Opens the chosen municipality as its app link does.
-        /// </summary>
-        public static void OnCommunitySelected(gemeindeListItem community)
-        {
-            if (community == null)
-                return;
-            Device.BeginInvokeOnMainThread(() =>
-            {
-                ((App)Current)?.loadContentFromUrl("gem2go://home?gnr=" + community.Gnr);
-            });
         }
 
         /// <summary>
