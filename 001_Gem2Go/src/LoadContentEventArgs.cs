@@ -51,7 +51,7 @@ namespace Gem2Go
         {
         }
 
-        public LoadContentEventArgs(SwitchTarget target, object sourceItemData)
+        public LoadContentEventArgs(SwitchTarget target, itemBase sourceItemData)
         {
             Target = target;
             SourceItemData = sourceItemData;
@@ -62,7 +62,7 @@ namespace Gem2Go
         public Guid TargetFunktionGid { get; set; }
         public Gem2GoHttpConnection.Gem2GoFunktion RedirectFunktion { get; set; }
         public Uri TargetUri { get; set; }
-        public object SourceItemData { get; set; }
+        public itemBase SourceItemData { get; set; }
         public itemBase SenderItem { get; set; }
         public int SenderOnr { get; set; }
         public int MenuId { get; set; }
