@@ -36,14 +36,10 @@ namespace Gem2Go
             nameof(Item), typeof(object), typeof(CachedImageFF), null);
 
         public CachedImageFF(bool useRounded = false, bool downsampleToViewSize = false, ImageSource loadingPlaceholder = null, ImageSource errorPlaceholder = null)
+            : base(useRounded, downsampleToViewSize)
         {
-            DownsampleToViewSize = downsampleToViewSize;
             LoadingPlaceholder = loadingPlaceholder;
             ErrorPlaceholder = errorPlaceholder;
-            if (useRounded)
-            {
-                Transformations.Add(new global::FFImageLoading.Transformations.RoundedTransformation(30));
-            }
         }
 
         public CachedImageFF(ImageSource loadingPlaceholder, ImageSource errorPlaceholder, bool useRounded = false)

@@ -28,6 +28,14 @@ namespace FFImageLoading.Forms
         public bool TransformPlaceholders { get; set; } = true;
         public List<ITransformation> Transformations { get; set; } = new List<ITransformation>();
 
+        public CachedImage() { }
+
+        public CachedImage(bool useRounded, bool downsampleToViewSize)
+        {
+            if (useRounded) Transformations.Add(new Transformations.RoundedTransformation(30));
+            DownsampleToViewSize = downsampleToViewSize;
+        }
+
         /// <summary>Loads the current Source again, as after a change of its transformations.</summary>
         public void ReloadImage()
         {
