@@ -41,7 +41,8 @@ namespace Gem2Go
             Company,
             CompanyGreen,
             KioskMode,
-            EasyClick
+            EasyClick,
+            service
         }
 
         public enum Gem2GoLaunchMode

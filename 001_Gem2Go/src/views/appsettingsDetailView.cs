@@ -215,7 +215,7 @@ namespace Gem2Go.views
                 #endregion
 
                 #region Teltevia
-                if (App.KioskGnr == 0 && App.ApplicationRunAs == App.AppRunAs.Gem2Go)
+                if (App.KioskGnr == 0 && App.ApplicationRunAs == App.AppRunAs.service) //läuft im service (sync job)
                 {
                     if (Tools.instanceConfig != null && Tools.instanceConfig.Gnr > 0 && Tools.instanceConfig.DisableTeltevia == true)
                     {
