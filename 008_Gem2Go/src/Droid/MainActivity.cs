@@ -455,7 +455,7 @@ namespace Gem2Go.Droid
             AppCenter.Start("<AppCenter-App-Secret>", typeof(Analytics), typeof(Crashes));
             zentero.data.Gem2GoHttpConnection.PkgAppName = AppResourceTexts.appTitle;
             zentero.data.Gem2GoHttpConnection.IfDevice = "Android";
-            zentero.data.Gem2GoHttpConnection.AppPushHubId = zentero.data.Gem2GoHttpConnection.PushHub.GEM2GO;
+            zentero.data.Gem2GoHttpConnection.AppPushHubId = zentero.data.Gem2GoHttpConnection.PushHub.ZenteRo;
             zentero.data.Gem2GoHttpConnection.AppPushPlatform = zentero.data.Gem2GoHttpConnection.PushPlatform.Android;
             zentero.data.Gem2GoHttpConnection.UserAgent = Java.Lang.JavaSystem.GetProperty("http.agent");
 

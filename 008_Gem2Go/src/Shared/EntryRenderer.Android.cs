@@ -14,7 +14,7 @@ using Xamarin.Forms.Platform.Android;
 using InputType = Android.Text.InputTypes;
 using Android.Views.InputMethods;
 
-[assembly: ExportRenderer(typeof(EntryRender), typeof(Gem2Go.Shared.EntryRenderer))]
+[assembly: ExportRenderer(typeof(Gem2Go.EntryRender), typeof(Gem2Go.Shared.EntryRenderer))]
 namespace Gem2Go.Shared
 {
     public class EntryRenderer : Xamarin.Forms.Platform.Android.EntryRenderer

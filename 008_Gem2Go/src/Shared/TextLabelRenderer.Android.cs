@@ -15,7 +15,7 @@ using System.Linq;
 using System.Collections.Generic;
 using Android.Views.InputMethods;
 
-[assembly: ExportRenderer(typeof(TextLabel), typeof(TextLabelRenderer))]
+[assembly: ExportRenderer(typeof(Gem2Go.TextLabel), typeof(Gem2Go.Shared.TextLabelRenderer))]
 namespace Gem2Go.Shared
 {
 	internal class TextLabelRenderer : LabelRenderer

@@ -10,7 +10,7 @@ using Xamarin.Forms.Platform.Android;
 using Android.OS;
 using Android.Util;
 
-[assembly: ExportRenderer(typeof(WebViewRender), typeof(Gem2Go.Shared.WebViewRenderer))]
+[assembly: ExportRenderer(typeof(Gem2Go.WebViewRender), typeof(Gem2Go.Shared.WebViewRenderer))]
 namespace Gem2Go.Shared
 {
     public class WebViewRenderer : Xamarin.Forms.Platform.Android.WebViewRenderer, IValueCallback
