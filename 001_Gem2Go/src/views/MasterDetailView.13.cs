@@ -21,10 +21,13 @@ namespace Gem2Go.views
     public abstract partial class MasterDetailView : ViewContainer
     {
         private WebViewRender _baseWebView;
+        private ContentView _contView;
 
         /// <summary>
-        /// A full-width web view for screens that show one HTML page. It is created hidden and
-        /// added as a container on first use; the screen sets its source and shows it.
+        /// A full-width web view for screens that show one HTML page. It is created hidden inside
+        /// contView, which is added as a container on first use; the screen sets its source and
+        /// shows both. Links tapped in it go through BaseWebView_Navigating unless the screen
+        /// takes them over.
         /// </summary>
         public WebViewRender baseWebView
         {
@@ -33,9 +36,39 @@ namespace Gem2Go.views
                 if (_baseWebView == null)
                 {
                     _baseWebView = new WebViewRender(false, false, true) { IsVisible = false };
-                    addContainer(ContainerType.FullWidth, _baseWebView, null, null, null);
+                    _baseWebView.Navigating += BaseWebView_Navigating;
+                    _contView = new ContentView { Content = _baseWebView, IsVisible = false };
+                    addContainer(ContainerType.FullWidth, _contView, null, null, null);
                 }
                 return _baseWebView;
+            }
+        }
+
+        /// <summary>
+        /// The container of baseWebView; its height follows the page's content.
+        /// </summary>
+        protected ContentView contView
+        {
+            get
+            {
+                if (_contView == null)
+                {
+                    _ = baseWebView;
+                }
+                return _contView;
+            }
+        }
+
+        /// <summary>
+        /// A link tapped in baseWebView (web, mail, phone or app link) opens in the app (its
+        /// content, a photo, the browser) and the web view stays on its page.
+        /// </summary>
+        protected void BaseWebView_Navigating(object sender, WebNavigatingEventArgs e)
+        {
+            bool isLink = !string.IsNullOrEmpty(e.Url) && (e.Url.StartsWith("http") || e.Url.StartsWith("mailto:") || e.Url.StartsWith("tel:") || e.Url.StartsWith("gem2go://"));
+            if (isLink && Uri.TryCreate(e.Url, UriKind.Absolute, out Uri uri) && NavigateTo(uri))
+            {
+                e.Cancel = true;
             }
         }
 
