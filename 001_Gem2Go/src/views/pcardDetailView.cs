@@ -117,7 +117,7 @@ namespace Gem2Go.views
                     // gets only the header and the actions grid.
                     switch (itemData.eUser)
                     {
-                        case pcardItem.PCardUser.PCardCustomer:
+                        case pcardItem.PCardUser.DEFAULT:
                             //Kunde
                             WebViewRender wbCustomer = new WebViewRender(center: true, useCookies: false, usePadding: true);
                             wbCustomer.HtmlBodyContent = itemData.Text;
@@ -131,7 +131,7 @@ namespace Gem2Go.views
 
                             break;
 
-                        case pcardItem.PCardUser.PCardUser:
+                        case pcardItem.PCardUser.GEMEINDEBUERGER:
                             //Begleitung
                             GenerateUser(itemData);
 
@@ -139,7 +139,7 @@ namespace Gem2Go.views
                             addContainer(MasterDetailView.ContainerType.FullWidth, GenerateQR("gem2go://detailview?category=pcard&gnr=" + itemData.Gnr + "&onr=" + itemData.onrAsInt));
                             break;
 
-                        case pcardItem.PCardUser.PCardFahrer:
+                        case pcardItem.PCardUser.FAHRER:
                             //Fahrer
                             transaction = SqlDatabase.transaktionGet(connection.Gnr, itemData.onrAsInt);
                             if (transaction == null && itemData.Transaktion != null && itemData.Transaktion.Any())

@@ -13,7 +13,9 @@ namespace zentero.data.sql
         {
 			DEFAULT,
             GEMEINDEBUERGER,
-			FAHRER
+			FAHRER,
+			// a pupil's card (server string "student"); the Talberex start shows the P-card with it
+			student
 		}
 
         private string _Bezeichnung;
