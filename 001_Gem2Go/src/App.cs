@@ -298,6 +298,14 @@ namespace Gem2Go
             AppMainPage?.loadContentFromUrl(Tools.GetStartParameter(url));
         }
 
+        /// <summary>
+        /// The head of an HTML page the app shows itself: fitted to the screen width, no page margins.
+        /// </summary>
+        public static string GetSmallClearHeader()
+        {
+            return "<head><meta name=\"viewport\" content=\"width=device-width, initial-scale=1\"><style>body{margin:0;padding:0;}</style></head>";
+        }
+
         #region lifecycle
         protected override void OnStart()
         {

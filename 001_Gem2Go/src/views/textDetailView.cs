@@ -76,7 +76,7 @@ namespace Gem2Go.views
                         };
                         ((MasterDetailView)this).baseWebView.Navigate = navigateTo;
 
-                        ((MasterDetailView)this).baseWebView.Source = new WebViewRender.WebViewSourceHtml(Gem2GoMobileApp.GetSmallClearHeader() + "<div style=\"background-color:white\">" + item.text + "</div>");
+                        ((MasterDetailView)this).baseWebView.Source = new WebViewRender.WebViewSourceHtml(App.GetSmallClearHeader() + "<div style=\"background-color:white\">" + item.text + "</div>");
 
                         contView.IsVisible = true;
                         baseWebView.IsVisible = true;
@@ -150,7 +150,7 @@ namespace Gem2Go.views
                     };
                     ((MasterDetailView)this).baseWebView.Navigate = navigateTo;
 
-                    ((MasterDetailView)this).baseWebView.Source = new WebViewRender.WebViewSourceHtml(Gem2GoMobileApp.GetSmallClearHeader() + "<div style=\"background-color:white\">" + item.text + "</div>");
+                    ((MasterDetailView)this).baseWebView.Source = new WebViewRender.WebViewSourceHtml(App.GetSmallClearHeader() + "<div style=\"background-color:white\">" + item.text + "</div>");
 
                     contView.IsVisible = true;
                     baseWebView.IsVisible = true;
