@@ -62,6 +62,30 @@ namespace Gem2Go
         public delegate bool NavigateTo(object sender, Uri to);
         public event NavigateTo OnNavigateTo;
 
+        /// <summary>
+        /// Set by a screen that takes over the links tapped in this view: it gets each address
+        /// first and its result is returned (true: handled, the view stays on its page).
+        /// </summary>
+        public NavigateTo Navigate { get; set; }
+
+        /// <summary>
+        /// The address relative links of the next WebViewSourceHtml resolve against; null leaves
+        /// them as they are.
+        /// </summary>
+        public static string BaseUrl { get; set; }
+
+        /// <summary>
+        /// An HTML page as the view's source, based on BaseUrl as it stands when it is made.
+        /// </summary>
+        public class WebViewSourceHtml : HtmlWebViewSource
+        {
+            public WebViewSourceHtml(string html)
+            {
+                Html = html;
+                BaseUrl = WebViewRender.BaseUrl;
+            }
+        }
+
         public delegate void LoadStarted(object sender, Uri to);
         public event LoadStarted OnLoadStarted;
 
@@ -206,12 +230,16 @@ namespace Gem2Go
             }
         }
         /// <summary>
-        /// Returns true on every path except when OnNavigateTo is called, whose result is passed
-        /// through. Anchor URIs are handled here only when link clicks are allowed and a handler is
-        /// attached.
+        /// Returns true on every path except when Navigate or OnNavigateTo is called, whose result
+        /// is passed through. Anchor URIs are handled here only when link clicks are allowed and a
+        /// handler is attached.
         /// </summary>
         public bool CheckNavigation(Uri to)
         {
+            if (Navigate != null)
+            {
+                return Navigate(this, to);
+            }
             if (AllowLinkKlick)
             {
 

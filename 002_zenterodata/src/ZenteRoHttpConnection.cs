@@ -1554,6 +1554,29 @@ namespace zentero.data
             return isSetDataSuccess(list);
         }
 
+        /// <summary>
+        /// Ends this device's warning notifications of the municipality (Gnr) on the push server.
+        /// </summary>
+        public async Task<bool> unsubscribeWarningNotification()
+        {
+            await VerifyAccessToken();
+
+            List<KeyValuePair<string, string>> param = getCommonParameter(true);
+            param.Add(new KeyValuePair<string, string>("cmd", "unsubscribewarningnotification"));
+            if (PushGid != null)
+            {
+                param.Add(new KeyValuePair<string, string>("pgid", PushGid.ToString()));
+            }
+            param.Add(new KeyValuePair<string, string>("deviceRegId", Uri.EscapeDataString(AppDeviceId)));
+            if (!string.IsNullOrEmpty(AppUniqueDeviceId))
+            {
+                param.Add(new KeyValuePair<string, string>("deviceId", Uri.EscapeDataString(AppUniqueDeviceId)));
+            }
+
+            var list = await postData("setpush.axd", param);
+            return isSetDataSuccess(list);
+        }
+
         public async Task<bool> setBeaconDiscovered(string instanceId, float Voltage, bool gesehen)
         {
             await VerifyAccessToken();

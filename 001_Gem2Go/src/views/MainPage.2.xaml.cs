@@ -428,7 +428,7 @@ namespace Gem2Go.views
                 userView.Submit += (sender, e) =>
                 {
                     vcAuth.RemoveFromParent();
-                    userAuthentificationDetailView.AuthSubmitModel model = (userAuthentificationDetailView.AuthSubmitModel)sender;
+                    userAuthentificationDetailView.AuthSubmitModel model = sender as userAuthentificationDetailView.AuthSubmitModel;
                     if(model != null)
                     {
                         Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>

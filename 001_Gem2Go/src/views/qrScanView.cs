@@ -23,6 +23,13 @@ namespace Gem2Go.views
     {
         QrScanRender qsr;
 
+        public delegate void QrScanned(object sender, string result);
+
+        /// <summary>
+        /// Raised with the text of every QR code read, before the view opens what it holds.
+        /// </summary>
+        public event QrScanned OnQrKodeScanned;
+
         /// <summary>
         /// The renderer is subscribed before it becomes the page content, so the handler is
         /// attached before the renderer is shown.
@@ -32,6 +39,14 @@ namespace Gem2Go.views
             qsr = new QrScanRender ();
             qsr.OnScanResult += Qsr_OnScanResult;
             this.Content = qsr;
+        }
+
+        /// <summary>
+        /// Starts the camera again, e.g. once the permission to use it has been granted.
+        /// </summary>
+        public void OpenScanner()
+        {
+            qsr.OnStartScan ();
         }
 
         string[] tmpQrCodeSplit;
@@ -48,6 +63,7 @@ namespace Gem2Go.views
                 return true;
             } else if (res.BarcodeFormat == BarcodeFormat.QR_CODE && !string.IsNullOrEmpty (res.Text)) {
                 string result = res.Text;
+                OnQrKodeScanned?.Invoke (this, result);
 
                 if (Tools.instanceConfig != null && (Tools.instanceConfig.Gnr == 1967 || Tools.instanceConfig.Gnr == 3070))
                 {

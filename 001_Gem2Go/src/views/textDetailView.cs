@@ -97,9 +97,9 @@ namespace Gem2Go.views
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     //fix for strange html formats ...
-                    textItem.text = textItem.text.Replace("<div id=\"srtext\" dir=\"ltr\"><p>", "<span id=\"srtext\" dir=\"ltr\">");
+                    textItem.Text = textItem.Text.Replace("<div id=\"srtext\" dir=\"ltr\"><p>", "<span id=\"srtext\" dir=\"ltr\">");
 
-                    textItem.text = textItem.text.Replace("</p></div>", "</span>");
+                    textItem.Text = textItem.Text.Replace("</p></div>", "</span>");
 
                     loadDetailByTextItem(textItem);
                 });
@@ -159,5 +159,16 @@ namespace Gem2Go.views
 
         }
         
+        /// <summary>
+        /// Shows the text the opening screen handed over (an info text) in the page's web view;
+        /// links in it open in the app through the base handler.
+        /// </summary>
+        void loadDetailByTextItem(zentero.data.sql.textItem textItem)
+        {
+            baseWebView.Source = new WebViewRender.WebViewSourceHtml(App.GetSmallClearHeader() + "<div style=\"background-color:white\">" + textItem.Text + "</div>");
+
+            contView.IsVisible = !string.IsNullOrEmpty(textItem.Text);
+            baseWebView.IsVisible = contView.IsVisible;
+        }
     }
 }

@@ -60,6 +60,32 @@ namespace Gem2Go.views
         int errors;
 
         /// <summary>
+        /// The credentials of a login that asks for a second factor, carried over from the
+        /// screen that went back with them (GoBackEventArgs), with the method to preselect.
+        /// </summary>
+        public string Username { get; set; }
+        public string salt { get; set; }
+        public string passhash { get; set; }
+        public bool Remember { get; set; }
+        public int Preselected2FAMethodId { get; set; }
+        public int Preselected2FAMethodGnr { get; set; }
+
+        /// <summary>
+        /// What a guest submits to be looked up by name or legitimation number.
+        /// </summary>
+        public class AuthSubmitModel
+        {
+            public string Name { get; set; }
+            public string LastName { get; set; }
+            public string LegitimationsNr { get; set; }
+            public bool IsCar { get; set; }
+            public bool IsBike { get; set; }
+            public bool IsMobilityScooter { get; set; }
+            public bool HasRoomKey { get; set; }
+            public bool IsPoolPass { get; set; }
+        }
+
+        /// <summary>
         /// Only stores the arguments; the form itself is built later in loadDetailData.
         /// </summary>
         public userAuthentificationDetailView(busyIndicatorView busyLoader, bool FirstStart = false)

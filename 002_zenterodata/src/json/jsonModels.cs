@@ -19,6 +19,12 @@ namespace zentero.data.json
         [DataMember]
         public string text { get; set; }
 
+        /// <summary>
+        /// The height the text takes when shown, as the server measures it.
+        /// </summary>
+        [DataMember]
+        public int high { get; set; }
+
         #endregion
     }
 

@@ -22,6 +22,8 @@ namespace Gem2Go.views
             public bool adresseRequired;
             public jsonAnfrageListItem anfrage;
             public int antwortOnr;
+            // the sender states the place (address, position on the map, photos) in the form
+            public bool ManualAddresse = true;
         }
 
         public object AutoResetEvent { get; private set; }
