@@ -301,7 +301,7 @@ namespace Android.Webkit
 		public WebViewClient Client { get; private set; }
 		public void SetWebViewClient (WebViewClient client) => Client = client;
 		public void SetWebChromeClient (WebChromeClient client) { }
-		public void LoadUrl (string url) { if (Client == null || !Client.ShouldOverrideUrlLoading (this, url)) Url = url; }
+		public void LoadUrl (string url) => Url = url;
 		public void LoadDataWithBaseURL (string baseUrl, string data, string mimeType, string encoding, string historyUrl) => Url = baseUrl;
 		public void EvaluateJavascript (string script, IValueCallback resultCallback) => resultCallback?.OnReceiveValue (null);
 		public void AddJavascriptInterface (Java.Lang.Object obj, string name) { }

@@ -192,6 +192,7 @@ namespace Java.IO
 
 	public class File : Java.Lang.Object
 	{
+		public static readonly string Separator = "/";
 		public File (string path) { Path = path; }
 		public File (File dir, string name) { Path = System.IO.Path.Combine (dir.Path, name); }
 		public File (string dir, string name) { Path = System.IO.Path.Combine (dir, name); }

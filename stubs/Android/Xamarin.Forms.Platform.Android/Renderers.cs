@@ -26,6 +26,7 @@ namespace Xamarin.Forms.Platform.Android
 			Application.SetCurrentApplication (application);
 			application.DescendantAdded += (s, e) => Enable (e.Element);
 			application.ModalPushed += (s, e) => Enable (e.Modal);
+			application.PropertyChanged += (s, e) => { if (e.PropertyName == nameof (Application.MainPage) && application.MainPage != null) Enable (application.MainPage); };
 			Enable (application);
 		}
 
