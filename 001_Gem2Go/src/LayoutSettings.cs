@@ -517,10 +517,12 @@ namespace Gem2Go
         }
 
         /// <summary>
-        /// Gives an existing label the font, size and colour of the given kind.
+        /// Gives an existing label the font, size and colour of the given kind; a call with null
+        /// (the text-less form) gets a new label.
         /// </summary>
         public static TextLabel getLayoutLabel(LabelLayout layout, TextLabel label)
         {
+            label = label ?? new TextLabel();
             LabelSpec spec = getLabelSpec(layout);
             label.CustomFont = spec.Font;
             label.CustomFontSize = fontSize(spec.Size);

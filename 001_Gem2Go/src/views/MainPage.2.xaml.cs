@@ -669,6 +669,7 @@ namespace Gem2Go.views
                         Target = LoadContentEventArgs.SwitchTarget.GenericView,
                         TargetFunktion = param.Funktion,
                         TargetFunktionGid = param.FunktionGid,
+                        SourceItemData = param,
                         Parameters = new Dictionary<string, dynamic>
                         {
                             { "onr", param.Onr.ToString() },

@@ -149,11 +149,13 @@ namespace Gem2Go.views
             }
 
             if (destination != ViewParking.Visible && hide)
-                //hide complete and accelerate vie performance
+                //hide complete and accelerate vie performance (unless the view was brought back meanwhile)
                 sumTask = sumTask.ContinueWith((t) =>
                     {
                         Device.BeginInvokeOnMainThread(() =>
                     {
+                        if (ParkPosition == ViewParking.Visible)
+                            return;
                         this.IsVisible = false;
                         this.TranslationY = LayoutSettings.appContainerOutOfBounds;
                     });
