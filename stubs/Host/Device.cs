@@ -18,7 +18,7 @@ namespace Gem2Go.Host
 	{
 		// a command is done when nothing has run, no request has been open and no pool work has been
 		// queued for this long; a command that keeps the device busy longer ends after MaxBusy
-		static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds (250);
+		static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds (750);
 		static readonly TimeSpan MaxBusy = TimeSpan.FromSeconds (20);
 
 		readonly BlockingCollection<(string Line, ManualResetEventSlim Done, StringBuilder Output)> commands = new BlockingCollection<(string, ManualResetEventSlim, StringBuilder)> ();
@@ -105,6 +105,7 @@ namespace Gem2Go.Host
 				Layouts.Load (typeof (Gem2Go.Droid.Resource));
 				activity = Phone.Launch<Gem2Go.Droid.MainActivity> (intent);
 				Animations.Install ();
+				if (Environment.GetEnvironmentVariable ("H8DEBUG") != null) zentero.data.Logger.Log = m => Console.Error.WriteLine ("log: " + m);
 				screen = new Screen (activity);
 				Settle (output);
 				shownSeen = Phone.Shown.Count;
@@ -138,6 +139,7 @@ namespace Gem2Go.Host
 			} catch (Exception e) {
 				// the app failed on the main thread; the device says so and goes on with the next work
 				(output ?? between).AppendLine ("! " + Describe (e));
+				if (Environment.GetEnvironmentVariable ("H8DEBUG") != null) Console.Error.WriteLine (e);
 				return 1;
 			}
 		}
@@ -160,6 +162,7 @@ namespace Gem2Go.Host
 			while (clock.Elapsed - lastBusy < Quiet && clock.Elapsed < MaxBusy) {
 				Animations.Step ();
 				bool busy = RunPending (output) > 0;
+				busy |= Screen.LayoutPages ();
 				busy |= Interlocked.Read (ref openRequests) > 0;
 				long nowCompleted = ThreadPool.CompletedWorkItemCount;
 				busy |= ThreadPool.PendingWorkItemCount > 0 || nowCompleted != completed;
@@ -195,6 +198,9 @@ namespace Gem2Go.Host
 			case "screen":
 				screen.Print (output);
 				PrintEvents (output);
+				break;
+			case "tree":
+				screen.Tree (output);
 				break;
 			case "tap":
 				if (!screen.Tap (rest) && !Phone.TapNotification (rest))

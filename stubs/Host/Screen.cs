@@ -95,7 +95,99 @@ namespace Gem2Go.Host
 			return nodes;
 		}
 
-		static bool Shown (Element element) => !(element is VisualElement v) || (v.IsVisible && v.Opacity > 0);
+		public static Rectangle Display {
+			get {
+				var metrics = Android.Content.Res.Resources.System.DisplayMetrics;
+				return new Rectangle (0, 0, metrics.WidthPixels / metrics.Density, metrics.HeightPixels / metrics.Density);
+			}
+		}
+
+		// the platform gives the shown pages the display's size; answers whether one got a new size
+		public static bool LayoutPages ()
+		{
+			Page main = Application.Current?.MainPage;
+			if (main == null)
+				return false;
+			bool changed = false;
+			foreach (Page page in new [] { main }.Concat (main.Navigation.ModalStack)) {
+				if (page.Bounds != Display) {
+					page.Layout (Display);
+					changed = true;
+				}
+			}
+			return changed;
+		}
+
+		static bool Shown (Element element) => !(element is VisualElement v) || (v.IsVisible && v.Opacity > 0 && OnScreen (v) && !Covered (v));
+
+		// where a view is on the display, from its place in its parents (moved views included); none
+		// before it has been laid out
+		static Rectangle? Place (VisualElement view)
+		{
+			if (view.Width < 0 || view.Height < 0)
+				return null;
+			double x = view.X + view.TranslationX, y = view.Y + view.TranslationY;
+			for (Element e = view.Parent; e is VisualElement parent && !(e is Page); e = e.Parent) {
+				x += parent.X + parent.TranslationX - ((parent as ScrollView)?.ScrollX ?? 0);
+				y += parent.Y + parent.TranslationY - ((parent as ScrollView)?.ScrollY ?? 0);
+			}
+			return new Rectangle (x, y, view.Width, view.Height);
+		}
+
+		static bool Scrolled (Element view)
+		{
+			for (Element e = view.Parent; e != null; e = e.Parent)
+				if (e is ScrollView || e is ItemsView || e is ListView)
+					return true;
+			return false;
+		}
+
+		// a view moved or laid out beside the display is not seen; what a scroll view holds is (it can be
+		// scrolled to), as long as it is not moved a display's size away
+		static bool OnScreen (VisualElement view)
+		{
+			Rectangle display = Display;
+			Rectangle? place = Place (view);
+			if (place == null || Scrolled (view)) {
+				double x = 0, y = 0;
+				for (Element e = view; e != null; e = e.Parent)
+					if (e is VisualElement v) {
+						x += v.TranslationX;
+						y += v.TranslationY;
+					}
+				return Math.Abs (x) < display.Width && Math.Abs (y) < display.Height;
+			}
+			return place.Value.Width <= 0 && place.Value.Height <= 0 ? display.Contains (place.Value.Location)
+				: place.Value.IntersectsWith (display) && !(place.Value.Right <= 0 || place.Value.Bottom <= 0);
+		}
+
+		// a view lying under an opaque view drawn after it (a later child of a layout it is in) is not seen
+		static bool Covered (VisualElement view)
+		{
+			Rectangle? place = Place (view);
+			if (place == null || place.Value.Width <= 0 || place.Value.Height <= 0)
+				return false;
+			Element child = view;
+			for (Element parent = view.Parent; parent != null && !(parent is Page); child = parent, parent = parent.Parent) {
+				if (!(parent is Layout))
+					continue;
+				var siblings = ((IElementController) parent).LogicalChildren;
+				for (int i = siblings.IndexOf (child) + 1; i > 0 && i < siblings.Count; i++) {
+					if (!(siblings [i] is VisualElement above) || !above.IsVisible || above.Opacity < 1 || !Opaque (above))
+						continue;
+					Rectangle? over = Place (above);
+					if (over != null && over.Value.Contains (place.Value))
+						return true;
+				}
+			}
+			return false;
+		}
+
+		static bool Opaque (VisualElement view)
+		{
+			Color color = view is BoxView box && !box.Color.IsDefault ? box.Color : view.BackgroundColor;
+			return !color.IsDefault && color.A >= 1;
+		}
 
 		void Walk (Element element, Row row, List<Node> nodes)
 		{
@@ -118,6 +210,11 @@ namespace Gem2Go.Host
 						WalkCell (cell, new Row { Select = () => cellTapped.Invoke (cell, null) }, nodes);
 				return;
 			case IndicatorView _:
+				return;
+			case Syncfusion.ListView.XForms.SfListView rowList:
+				// the library's list: each of its row views is a row (a tap on it selects it)
+				foreach (View rowView in rowList.GetVisualContainer ().Children)
+					Walk (rowView, new Row (), nodes);
 				return;
 			}
 			foreach (Element child in ((IElementController) element).LogicalChildren.ToList ())
@@ -241,7 +338,12 @@ namespace Gem2Go.Host
 		{
 			switch (element) {
 			case Label label:
-				Add (nodes, element, "label", label.Text ?? label.FormattedText?.ToString (), row);
+				string text = Clean (label.Text ?? label.FormattedText?.ToString ());
+				string alt = element.GetType ().GetProperty ("AltText")?.GetValue (element) as string;
+				if (text.Length == 0 && !string.IsNullOrEmpty (alt))
+					Add (nodes, element, "icon", alt, row);
+				else
+					Add (nodes, element, "label", text, row);
 				return true;
 			case Button button:
 				Add (nodes, element, "button", button.Text, row);
@@ -276,7 +378,9 @@ namespace Gem2Go.Host
 					Add (nodes, element, "image", Source (image.Source), row);
 				return true;
 			case WebView web:
-				Add (nodes, element, "web", WebText (web.Source), row);
+				// the app's web views may hold their page as html of their own
+				string html = web.Source == null ? element.GetType ().GetProperty ("HtmlBodyContent")?.GetValue (element) as string : null;
+				Add (nodes, element, "web", WebText (html != null ? new HtmlWebViewSource { Html = html } : web.Source), row);
 				return true;
 			case ActivityIndicator busy:
 				if (busy.IsRunning)
@@ -352,6 +456,23 @@ namespace Gem2Go.Host
 			return "";
 		}
 
+		public void Tree (StringBuilder output)
+		{
+			void dump (Element e, int depth)
+			{
+				var v = e as VisualElement;
+				string text = (e as Label)?.Text ?? (e as Button)?.Text ?? "";
+				if (e is ItemsView iv) output.AppendLine (new string (' ', depth) + "items: " + (iv.ItemsSource == null ? "null" : iv.ItemsSource.Cast<object> ().Count ().ToString ()) + " template " + iv.ItemTemplate?.GetType ().Name + " empty " + iv.EmptyView);
+				output.AppendLine (new string (' ', depth) + e.GetType ().Name + (v == null ? "" : $" vis={v.IsVisible} op={v.Opacity} b={v.Bounds} t=({v.TranslationX},{v.TranslationY}) bg={v.BackgroundColor.A} place={Place (v)} on={OnScreen (v)} cov={Covered (v)}") + " " + Clean (text) + (e is Label ? " ctx=" + e.BindingContext?.GetType ().Name : ""));
+				foreach (Element c in ((IElementController) e).LogicalChildren)
+					dump (c, depth + 1);
+				if (e is ItemsView items)
+					foreach (var (_, view) in Realize (items))
+						dump (view, depth + 1);
+			}
+			dump (ShownPage (), 0);
+		}
+
 		public void Print (StringBuilder output)
 		{
 			Page page = ShownPage ();
@@ -368,6 +489,7 @@ namespace Gem2Go.Host
 				string shown = node.Kind switch {
 					"button" => "[" + node.Text + "]",
 					"image" => "(image " + node.Text + ")",
+					"icon" => "(icon " + node.Text + ")",
 					"web" => "(web " + node.Text + ")",
 					"switch" => "(" + node.Text + ")",
 					"busy" => "(busy)",
@@ -435,6 +557,7 @@ namespace Gem2Go.Host
 				if (e is View view) {
 					var taps = view.GestureRecognizers.OfType<TapGestureRecognizer> ().ToList ();
 					var clicks = view.GestureRecognizers.OfType<ClickGestureRecognizer> ().ToList ();
+					if (Environment.GetEnvironmentVariable ("H8DEBUG") != null) Console.Error.WriteLine ("tap: " + node.Element.GetType ().Name + " via " + view.GetType ().Name + " taps " + taps.Count + " param " + taps.FirstOrDefault ()?.CommandParameter);
 					if (taps.Count > 0 || clicks.Count > 0) {
 						foreach (var tap in taps)
 							sendTapped.Invoke (tap, new object [] { view });
