@@ -603,11 +603,11 @@ namespace Gem2Go.views
                         var url = "";
                         if (target == LoadContentEventArgs.SwitchTarget.MapViewRouteCar)
                         {
-                            url = "http://router.project-osrm.org/route/v1/driving/" + kioskLocationLong + "," + kioskLocationLat + ";" + qrLongCoordinate + "," + qrLatCoordinate + "?geometries=polyline&overview=full";
+                            url = Gem2GoServer.Rebase("http://router.project-osrm.org/route/v1/driving/" + kioskLocationLong + "," + kioskLocationLat + ";" + qrLongCoordinate + "," + qrLatCoordinate + "?geometries=polyline&overview=full");
                         }
                         else
                         {
-                            url = "http://routing.openstreetmap.de/routed-foot/route/v1/driving/" + kioskLocationLong + "," + kioskLocationLat + ";" + qrLongCoordinate + "," + qrLatCoordinate + "?geometries=polyline&overview=full";
+                            url = Gem2GoServer.Rebase("http://routing.openstreetmap.de/routed-foot/route/v1/driving/" + kioskLocationLong + "," + kioskLocationLat + ";" + qrLongCoordinate + "," + qrLatCoordinate + "?geometries=polyline&overview=full");
                         }
                         routeList = connection.getRouteList<jsonOpenStreetMapRoute>(url).Result;
                     }).Wait();

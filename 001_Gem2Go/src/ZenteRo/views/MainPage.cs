@@ -1071,6 +1071,7 @@ namespace Gem2Go.views
                                 masterDetailView = new reviewObjektDetailView(busyIndicator);
                                 break;
 
+                            case Gem2GoHttpConnection.Gem2GoFunktion.getGemeindenSearch:
                             case Gem2GoHttpConnection.Gem2GoFunktion.textSuche:
                                 textSearchListView searchListView;
                                 nextViewContainer = new MainPageViewContainer { Content = (searchListView = new textSearchListView(instanceHttpConnection, instanceMenuItems)), ContentType = MainPageViewContainer.ViewContentType.Content, ParkPosition = MainPageViewContainer.ViewParking.Visible };
@@ -1084,12 +1085,15 @@ namespace Gem2Go.views
                             case Gem2GoHttpConnection.Gem2GoFunktion.pushGemeindeList:
                             case Gem2GoHttpConnection.Gem2GoFunktion.pushLebenslageList:
                             case Gem2GoHttpConnection.Gem2GoFunktion.pushPeopleList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.push_Verwaltung:
                                 keepMenuOnStack = false;
                                 masterDetailView = new pushListView(busyIndicator, lcd.SourceItemData is pushStrassenSaveItem ? (pushStrassenSaveItem)lcd.SourceItemData : null);
                                 ((pushListView)masterDetailView).PushesChanged += _pushListView_PushesChanged;
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.nachrichtencenterDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.getNotification:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.getNotificationList:
                             case Gem2GoHttpConnection.Gem2GoFunktion.calpendePushState:
                                 masterDetailView = new nachrichtencenterView();
                                 break;
@@ -1553,6 +1557,7 @@ namespace Gem2Go.views
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.strassenSearch:
                             case Gem2GoHttpConnection.Gem2GoFunktion.directionPlanSearch:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.Fnktn_search_strasse_erfassung:
                                 masterDetailView = new strassenSearchView(busyIndicator);
                                 break;
 
