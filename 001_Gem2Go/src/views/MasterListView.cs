@@ -499,7 +499,7 @@ namespace Gem2Go.views
             if (Tools.IsBonusWorld)
                 return this.BonusTemplate(even);
             
-            return this.GemeindeTemplate(even);
+            return this.CreateItemTemplate(even);
             
         }
 
