@@ -197,6 +197,11 @@ namespace Gem2Go.Host
 				row = own;
 			if (Describe (element, row, nodes))
 				return;
+			// a touchable icon (no text of its own) is shown by its accessible name
+			if (element is View touchable && !string.IsNullOrEmpty (AutomationProperties.GetName (touchable))
+				&& touchable.GestureRecognizers.Any (g => g is TapGestureRecognizer)
+				&& !touchable.Descendants ().OfType<Label> ().Any (l => Clean (l.Text ?? l.FormattedText?.ToString ()).Length > 0))
+				Add (nodes, element, "icon", AutomationProperties.GetName (touchable), row);
 			switch (element) {
 			case ListView list:
 				WalkList (list, nodes);

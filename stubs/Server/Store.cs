@@ -229,7 +229,7 @@ namespace Gem2Go.Server
 
         public void Log(string what, Params p)
         {
-            lock (gate)
+            lock (Received)
             {
                 Received.Add(what + " " + string.Join("&", p.Select(kv => kv.Key + "=" + kv.Value)));
             }

@@ -8,6 +8,8 @@ using zentero.data.json;
 
 namespace Gem2Go.Tests.Data
 {
+    // the data layer keeps its store, its cache switches and its file hook in statics, as the app does
+    [Collection("data layer statics")]
     public class CacheTests : DataLayerTest
     {
         readonly TinyServer server = new TinyServer();

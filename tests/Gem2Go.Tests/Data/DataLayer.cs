@@ -8,8 +8,6 @@ using System.Threading.Tasks;
 using Xunit;
 using zentero.data;
 
-// The data layer keeps its store, its cache switches and its file hook in statics, as the app does.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Gem2Go.Tests.Data
 {

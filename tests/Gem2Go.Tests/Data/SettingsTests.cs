@@ -5,6 +5,8 @@ using zentero.data.sql;
 
 namespace Gem2Go.Tests.Data
 {
+    // the data layer keeps its store, its cache switches and its file hook in statics, as the app does
+    [Collection("data layer statics")]
     public class SettingsTests : DataLayerTest
     {
         [Fact]

@@ -14,6 +14,8 @@ namespace Gem2Go.Tests.Server
     /// The back end stand-in, started in this process on a free port, asked through the data
     /// layer's own client (GEM2GO_SERVER points it there).
     /// </summary>
+    // the data layer keeps its store, its cache switches and its file hook in statics, as the app does
+    [Collection("data layer statics")]
     public class ServerTests : Data.DataLayerTest
     {
         readonly WebApplication app;

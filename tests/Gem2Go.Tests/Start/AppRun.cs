@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Gem2Go.Server;
+using Microsoft.AspNetCore.Builder;
+
+namespace Gem2Go.Tests.Start
+{
+    /// <summary>
+    /// Runs the program as README's start does: the server stand-in (here in this process, one for all
+    /// tests) and the device stand-in (stubs/Host) on a fresh device, fed the given commands. Answers
+    /// what the device printed and which requests the server received meanwhile.
+    /// </summary>
+    public sealed class AppRun
+    {
+        static readonly object Gate = new object();
+        static WebApplication server;
+        static Store store;
+
+        public string Output { get; private set; }
+        public List<string> Received { get; private set; }
+        /// <summary>The device's folder (settings, database, cache); hand it to the next run to go on with the same device.</summary>
+        public string DeviceDir { get; private set; }
+
+        public static AppRun Run(params string[] commands) => Run(null, commands);
+
+        public static AppRun Run(string deviceDir, params string[] commands)
+        {
+            string url = Server();
+            int before;
+            lock (store.Received)
+                before = store.Received.Count;
+            var run = new AppRun { DeviceDir = deviceDir ?? Path.Combine(Path.GetTempPath(), "gem2go-test-" + Guid.NewGuid().ToString("N")) };
+            var start = new ProcessStartInfo("dotnet", HostDll())
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            start.Environment["GEM2GO_SERVER"] = url;
+            start.Environment["GEM2GO_DEVICE_DIR"] = run.DeviceDir;
+            using var host = Process.Start(start);
+            var error = host.StandardError.ReadToEndAsync();
+            foreach (string command in commands.Append("quit"))
+                host.StandardInput.WriteLine(command);
+            host.StandardInput.Close();
+            run.Output = host.StandardOutput.ReadToEnd() + error.Result;
+            host.WaitForExit();
+            lock (store.Received)
+                run.Received = store.Received.Skip(before).ToList();
+            return run;
+        }
+
+        /// <summary>What the last <c>screen</c> command printed.</summary>
+        public string LastScreen => Output.Substring(Math.Max(0, Output.LastIndexOf("== ", StringComparison.Ordinal)));
+
+        static string Server()
+        {
+            lock (Gate)
+            {
+                if (server == null)
+                {
+                    server = ServerApp.Create(new[] { "--urls", "http://127.0.0.1:0" }, null, out store);
+                    server.StartAsync().Wait();
+                }
+                return server.Urls.First() + "/";
+            }
+        }
+
+        static string HostDll()
+        {
+            string dir = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "Gem2Go.sln")))
+                dir = Path.GetDirectoryName(dir);
+            return Path.Combine(dir, "stubs", "Host", "bin", "Debug", "net10.0", "Gem2Go.Host.dll");
+        }
+    }
+}
