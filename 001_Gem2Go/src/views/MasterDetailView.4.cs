@@ -35,7 +35,7 @@ namespace Gem2Go.views
                     tgr.CommandParameter = new LoadContentEventArgs
                     {
                         Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                        TargetFunktion = Gem2GoFunktion.ZenbedorScanReview,
+                        TargetFunktion = Gem2GoFunktion.reviewObjektDetailView,
                         SourceItemData = (itemBase)data.actionData
                     };
                 }
@@ -80,7 +80,7 @@ namespace Gem2Go.views
                     tgr.CommandParameter = new LoadContentEventArgs
                     {
                         Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                        TargetFunktion = Gem2GoFunktion.SchnitzeljagdProfile,
+                        TargetFunktion = Gem2GoFunktion.schnitzeljagdlogin,
                         SourceItemData = (itemBase)data.actionData
 
                     };
@@ -100,7 +100,7 @@ namespace Gem2Go.views
                     tgr.CommandParameter = new LoadContentEventArgs
                     {
                         Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                        TargetFunktion = Gem2GoFunktion.SchnitzeljagdViewer,
+                        TargetFunktion = Gem2GoFunktion.quiz,
                         SourceItemData = (itemBase)data.actionData
                     };
                 }
@@ -109,7 +109,7 @@ namespace Gem2Go.views
                     tgr.CommandParameter = new LoadContentEventArgs
                     {
                         Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                        TargetFunktion = Gem2GoFunktion.schnitzeljagdranking,
+                        TargetFunktion = Gem2GoFunktion.snRankingList,
                         SourceItemData = (itemBase)data.actionData
                     };
                 }

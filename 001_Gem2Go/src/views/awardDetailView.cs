@@ -57,7 +57,7 @@ namespace Gem2Go.views
         {
             if (e is TappedEventArgs)
             {
-                OnSwitchContent(sender, new LoadContentEventArgs() { Target = LoadContentEventArgs.SwitchTarget.GenericView, TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.frmSchnitzelJagdAwardItem, KachelPosition = _loaderData.KachelPosition, SourceItemData = ((awardItem)((TappedEventArgs)e).Parameter) });
+                OnSwitchContent(sender, new LoadContentEventArgs() { Target = LoadContentEventArgs.SwitchTarget.GenericView, TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.awardDetail, KachelPosition = _loaderData.KachelPosition, SourceItemData = ((awardItem)((TappedEventArgs)e).Parameter) });
             }
         }
         public override bool OnBackButtonPressed()

@@ -139,7 +139,7 @@ namespace Gem2Go.views
                      ClickInfo = pi.text,
                      ClickActionData = new LoadContentEventArgs()
                      {
-                         TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.poiinfo,
+                         TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.poiDetail,
                          SourceItemData = pi,
                          Target = LoadContentEventArgs.SwitchTarget.GenericView
                      }
@@ -163,14 +163,14 @@ namespace Gem2Go.views
                 LoadContentEventArgs switchItem = new LoadContentEventArgs()
                 {
                     Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                    TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.poiinfo,
+                    TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.poiDetail,
                     SourceItemData = itemData
                 };
-                // Points cross-referenced as "GELBESEITE" open with the gelbeseiten function
-                // instead of poiinfo. All other fields of the request stay the same.
+                // Points cross-referenced as "GELBESEITE" open with the gelbeseiteDetail function
+                // instead of poiDetail. All other fields of the request stay the same.
                 if (itemData.querverweisobjekttyp == "GELBESEITE")
                 {
-                    switchItem.TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiten;
+                    switchItem.TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteDetail;
                 }
                 OnSwitchContent(sender, switchItem);
 
@@ -499,9 +499,9 @@ namespace Gem2Go.views
                         List<menuItem> sqlKachelList = SqlDatabase.gemeindeKachelGetList(connection.Gnr);
                         if (sqlKachelList != null)
                         {
-                            if (sqlKachelList.Any(a => a.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.sjsStart))
+                            if (sqlKachelList.Any(a => a.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.schnitzeljagd))
                             {
-                                sqlMenuItem = sqlKachelList.FirstOrDefault(f => f.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.sjsStart);
+                                sqlMenuItem = sqlKachelList.FirstOrDefault(f => f.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.schnitzeljagd);
                             }
                         }
                     }
@@ -950,11 +950,11 @@ namespace Gem2Go.views
                     overlayPopUp.IsVisible = false;
                     if (alertItem.isQuiz)
                     {
-                        OnSwitchContent(s, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.GenericView, TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.schnitzelQuiz, SourceItemData = alertItem });
+                        OnSwitchContent(s, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.GenericView, TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.quiz, SourceItemData = alertItem });
                     }
                     else
                     {
-                        OnSwitchContent(s, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.GenericView, TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.sjsStart, SourceItemData = sqlMenuItem });
+                        OnSwitchContent(s, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.GenericView, TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.schnitzeljagd, SourceItemData = sqlMenuItem });
                     }
                 };
                 awardMoreText.GestureRecognizers.Add(awardMoreTextClick);

@@ -70,12 +70,12 @@ namespace Gem2Go.views
         #region Overrides
         protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction()
         {
-            // Taps in a POI_LIST open the category and taps anywhere else open the point's
+            // Taps in a poilist open the category and taps anywhere else open the point's
             // details. After the single-category shortcut in loadListData, Funktion is
-            // POI_KATEGORIE, so taps go straight to details.
-            return _loaderData.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.POI_LIST 
-                ? Gem2GoHttpConnection.Gem2GoFunktion.POI_KATEGORIE
-                : Gem2GoHttpConnection.Gem2GoFunktion.POI_DETAILS;
+            // poikatlist, so taps go straight to details.
+            return _loaderData.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.poilist 
+                ? Gem2GoHttpConnection.Gem2GoFunktion.poikatlist
+                : Gem2GoHttpConnection.Gem2GoFunktion.poiDetail;
         }
 
         protected override bool ListHasSubtitle()
@@ -391,10 +391,10 @@ namespace Gem2Go.views
                 // unchanged.
                 if (poilist != null)
                 {
-                    // Shortcut: when a POI_KATEGORIE request returns a single category that has
+                    // Shortcut: when a poikatlist request returns a single category that has
                     // points, the category level is skipped.
                     if (poilist.Count == 1 && poilist[0].pois != null && poilist[0].pois.Any()
-                        && data.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.POI_KATEGORIE)
+                        && data.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.poikatlist)
                     {
                         //Direkt bis zu den POIs der einzigen Kategorie
                         jsonPoiKatListItem jsonPoiKat = poilist.FirstOrDefault();
@@ -405,7 +405,7 @@ namespace Gem2Go.views
                         tmpPoiKat.loadFromJson(connection.Gnr, true, jsonPoiKat);
                         // The list caption takes the category's title.
                         data.Capiton = tmpPoiKat.Title;
-                        data.Funktion = Gem2GoHttpConnection.Gem2GoFunktion.POI_KATEGORIE;
+                        data.Funktion = Gem2GoHttpConnection.Gem2GoFunktion.poikatlist;
                         data.ListItems = tmpPoiKat.pois;
                         loadListData(connection, data);
                     }
@@ -737,7 +737,7 @@ namespace Gem2Go.views
                             ClickInfo = item.text,
                             ClickActionData = new LoadContentEventArgs
                             {
-                                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.POI_DETAILS,
+                                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.poiDetail,
                                 SourceItemData = item,
                                 Target = LoadContentEventArgs.SwitchTarget.GenericView
                             }
@@ -775,7 +775,7 @@ namespace Gem2Go.views
                                 ClickInfo = item.text,
                                 ClickActionData = new LoadContentEventArgs
                                 {
-                                    TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.POI_DETAILS,
+                                    TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.poiDetail,
                                     SourceItemData = item,
                                     Target = LoadContentEventArgs.SwitchTarget.GenericView
                                 }

@@ -178,7 +178,7 @@ namespace Gem2Go.views
                                    new LoadContentEventArgs()
                                    {
                                        Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                                       TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.RESULTITEMS,
+                                       TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.poiDetail,
                                        SenderOnr = startParam.SenderOnr,
                                        Schnitzeljagd = true,
                                        SourceItemData = new poiItem() { onr = startParam.RedirectOnr.ToString(), onrgnr = startParam.onrgnr }

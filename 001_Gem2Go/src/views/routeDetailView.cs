@@ -126,7 +126,7 @@ namespace Gem2Go.views
                         ClickInfo = poiData.text,
                         ClickActionData = new LoadContentEventArgs()
                         {
-                            TargetFunktion = zentero.data.Gem2GoHttpConnection.Gem2GoFunktion.ShowPoiDetails,
+                            TargetFunktion = zentero.data.Gem2GoHttpConnection.Gem2GoFunktion.poiDetail,
                             SourceItemData = poiData,
                             Target = LoadContentEventArgs.SwitchTarget.GenericView
                         }
@@ -650,7 +650,7 @@ namespace Gem2Go.views
                         lvPois.ItemTapped += delegate (object sender, ItemTappedEventArgs e)
                         {
                             // Opens the POI detail for the tapped entry.
-                            DoSwitchContent(sender, e, Gem2GoHttpConnection.Gem2GoFunktion.ShowPoiDetails);
+                            DoSwitchContent(sender, e, Gem2GoHttpConnection.Gem2GoFunktion.poiDetail);
                             ((ListView)sender).SelectedItem = null; // so einfach ist der Schutz gegen den doppelten Eintrag in der Uebergabe der Historie
                         };
                         // The row height comes from the list item layout height, matching the row

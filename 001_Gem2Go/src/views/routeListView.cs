@@ -64,18 +64,18 @@ namespace Gem2Go.views
 
         /// <summary>
         /// Chooses what a tap loads from the loader state. Route details are loaded only when the
-        /// function is not LoadRoutenKatList and ListItems is set; every other case loads a route
+        /// function is not routesKatList and ListItems is set; every other case loads a route
         /// list. loadListData sets data.ListItems to null before it fills categories, so when that
-        /// object is the loader data, a category tap gives LoadRoutenList. After a single category
-        /// has been unfolded, ListItems holds its routes, so a tap gives LoadRoutenDetail.
+        /// object is the loader data, a category tap gives routeslist. After a single category
+        /// has been unfolded, ListItems holds its routes, so a tap gives routesDetail.
         /// </summary>
         protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction()
         {
-            if (_loaderData.Funktion != Gem2GoHttpConnection.Gem2GoFunktion.LoadRoutenKatList && _loaderData.ListItems != null)
+            if (_loaderData.Funktion != Gem2GoHttpConnection.Gem2GoFunktion.routesKatList && _loaderData.ListItems != null)
             {
-                return Gem2GoHttpConnection.Gem2GoFunktion.LoadRoutenDetail;
+                return Gem2GoHttpConnection.Gem2GoFunktion.routesDetail;
             }
-            return Gem2GoHttpConnection.Gem2GoFunktion.LoadRoutenList;
+            return Gem2GoHttpConnection.Gem2GoFunktion.routeslist;
         }
 
         /// <summary>
@@ -115,7 +115,7 @@ namespace Gem2Go.views
                     PinIcon = route.MapIcon,
                     PinIconDesc = route.MapIconDesc,
                     ClickInfo = route.Title,
-                    ClickActionData = new LoadContentEventArgs() { TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.LoadRoutenDetail, SourceItemData = route, Target = LoadContentEventArgs.SwitchTarget.GenericView }
+                    ClickActionData = new LoadContentEventArgs() { TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.routesDetail, SourceItemData = route, Target = LoadContentEventArgs.SwitchTarget.GenericView }
             });
             }
             return data;
@@ -304,17 +304,17 @@ namespace Gem2Go.views
                 data.ListItems = null;
                 if (routelist != null)
                 {
-                    // A single category that has routes, requested as LoadRoutenList, skips the
+                    // A single category that has routes, requested as routeslist, skips the
                     // category level. Its title, color and routes are written into data and this
                     // method runs again. That second run takes the route branch when kat.routes is
                     // a List<routesListListItem>.
-                    if (routelist.Count == 1 && routelist[0].routes!=null && routelist[0].routes.Any() && data.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.LoadRoutenList)
+                    if (routelist.Count == 1 && routelist[0].routes!=null && routelist[0].routes.Any() && data.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.routeslist)
                     {
                         var katroute = routelist.FirstOrDefault();
                         routesKatListItem kat = new routesKatListItem();
                         kat.loadFromJson(connection.Gnr, true, katroute);
                         data.Capiton = kat.Title;
-                        data.Funktion = Gem2GoHttpConnection.Gem2GoFunktion.LoadRoutenList;
+                        data.Funktion = Gem2GoHttpConnection.Gem2GoFunktion.routeslist;
                         data.ListItems = kat.routes;
                         data.RoutesColor = kat.Farbe;
                         loadListData(connection, data);

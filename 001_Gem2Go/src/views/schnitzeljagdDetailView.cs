@@ -103,7 +103,7 @@ namespace Gem2Go.views
                             ClickInfo = np.text,
                             ClickActionData = new LoadContentEventArgs
                             {
-                                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.poiAnzeigen,
+                                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.poiDetail,
                                 SourceItemData = np,
                                 Target = LoadContentEventArgs.SwitchTarget.GenericView
                             }
@@ -480,7 +480,7 @@ namespace Gem2Go.views
                         var lvPois = new TorreviaListView();
                         lvPois.ItemTapped += ((sender, e) =>
                         {
-                            DoSwitchContent(sender, e, Gem2GoHttpConnection.Gem2GoFunktion.poiAnzeigen);
+                            DoSwitchContent(sender, e, Gem2GoHttpConnection.Gem2GoFunktion.poiDetail);
                             lvPois.SelectedItem = null;
                         });
                         lvPois.RowHeight = (int)LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem);
@@ -528,7 +528,7 @@ namespace Gem2Go.views
                                         OnSwitchContent(this, new LoadContentEventArgs
                                         {
                                             Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                                            TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.Bestenliste,
+                                            TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.snRankingList,
                                             SourceItemData = this.itemData
                                         });
                                     });

@@ -54,7 +54,7 @@ namespace Gem2Go.views
         /// </summary>
         protected override Gem2GoFunktion ItemTappedFunction()
         {
-            return Gem2GoFunktion.gemSnAsTxt;
+            return Gem2GoFunktion.schnitzeljagdDetail;
         }
 
         /// <summary>
@@ -211,7 +211,7 @@ namespace Gem2Go.views
                         new LoadContentEventArgs
                         {
                             Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                            TargetFunktion = Gem2GoFunktion.gemHomeAsTxt,
+                            TargetFunktion = Gem2GoFunktion.Text,
                             SourceItemData = new textItem
                             {
                                 Text = sjlist.First().helptext

@@ -159,7 +159,7 @@ namespace Gem2Go.views
                             (LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem) *
                              veranstaltungen.Count) + (10 * LayoutSettings.reduzeFaktor);
                         vList.ItemTapped +=
-                            (s, e) => DoSwitchContent(s, e, Gem2GoHttpConnection.Gem2GoFunktion.NewsVeranstaltung);
+                            (s, e) => DoSwitchContent(s, e, Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungDetail);
                         vList.RowHeight =
                             (int) LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem);
 

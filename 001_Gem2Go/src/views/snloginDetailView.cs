@@ -119,7 +119,7 @@ namespace Gem2Go.views
                             OnSwitchContent(sender, new LoadContentEventArgs()
                             {
                                 Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.Start,
+                                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.schnitzeljagdDetail,
                                 SourceItemData = data.SourceItem
                             });
                         }
@@ -155,7 +155,7 @@ namespace Gem2Go.views
                     OnSwitchContent(sender, new LoadContentEventArgs()
                     {
                         Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                        TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.Start,
+                        TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.schnitzeljagdDetail,
                         SourceItemData = data.SourceItem
                     });
                 };

@@ -84,7 +84,7 @@ namespace Gem2Go.views
 		protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction()
 		{
 			// Maps the sublist function this view was loaded with to the list function used for
-			// tapped items. Any other function falls back to ContentRoutes.
+			// tapped items. Any other function falls back to routesDetail.
 			if (_loaderData.Funktion == Gem2GoHttpConnection.Gem2GoFunktion.ContentRoutesPoiSubList) {
 				return Gem2GoHttpConnection.Gem2GoFunktion.ListThemenPoiUndTouren;
 			} 
@@ -97,7 +97,7 @@ namespace Gem2Go.views
 				return Gem2GoHttpConnection.Gem2GoFunktion.ListThemenTouren;
 			} 
 			
-			return Gem2GoHttpConnection.Gem2GoFunktion.ContentRoutes;
+			return Gem2GoHttpConnection.Gem2GoFunktion.routesDetail;
 		}
 
 		/// <summary>
@@ -118,15 +118,15 @@ namespace Gem2Go.views
 					var args = new LoadContentEventArgs
 					{
 						Target = LoadContentEventArgs.SwitchTarget.GenericView,
-						TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.ContentPoi,
+						TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.poiDetail,
 						SourceItemData = itemData
 					};
 					
-					// POIs whose cross-reference type is "GELBESEITE" open as a Page instead of a
+					// POIs whose cross-reference type is "GELBESEITE" open as a business page instead of a
 					// POI detail view; the map pin click data follows the same rule.
 					if (itemData.querverweisobjekttyp == "GELBESEITE")
 					{
-						args.TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.Page;
+						args.TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteDetail;
 					}
 
 					OnSwitchContent(sender, args);
@@ -137,7 +137,7 @@ namespace Gem2Go.views
 					LoadContentEventArgs args = new LoadContentEventArgs
 					{
 						Target = LoadContentEventArgs.SwitchTarget.GenericView, 
-						TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.ContentRoutes, 
+						TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.routesDetail, 
 						SourceItemData = itemData
 					};
 					OnSwitchContent(sender, args);
@@ -201,7 +201,7 @@ namespace Gem2Go.views
 						ClickInfo = route.Title,
 						ClickActionData = new LoadContentEventArgs
 						{
-							TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.ContentRoutes,
+							TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.routesDetail,
 							SourceItemData = route,
 							Target = LoadContentEventArgs.SwitchTarget.GenericView
 						}
@@ -225,7 +225,7 @@ namespace Gem2Go.views
 						ClickInfo = poi.text,
 						ClickActionData = new LoadContentEventArgs
 						{
-							TargetFunktion = poi.querverweisobjekttyp == "GELBESEITE" ? Gem2GoHttpConnection.Gem2GoFunktion.Page : Gem2GoHttpConnection.Gem2GoFunktion.ContentPoi,
+							TargetFunktion = poi.querverweisobjekttyp == "GELBESEITE" ? Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteDetail : Gem2GoHttpConnection.Gem2GoFunktion.poiDetail,
 							SourceItemData = poi,
 							Target = LoadContentEventArgs.SwitchTarget.GenericView
 						}

@@ -1494,6 +1494,12 @@ namespace Gem2Go.views
                             case Gem2GoHttpConnection.Gem2GoFunktion.themenwelten4:
                             case Gem2GoHttpConnection.Gem2GoFunktion.themenwelten5:
                             case Gem2GoHttpConnection.Gem2GoFunktion.themenwelten6:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.ContentRoutesPoiSubList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.ContentPoiSubList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.ContentRoutesSubList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.ListThemenPoiUndTouren:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.ListThemenPoi:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.ListThemenTouren:
                                 masterListView = new themaListView();
                                 break;
 

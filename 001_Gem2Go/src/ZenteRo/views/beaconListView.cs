@@ -53,11 +53,11 @@ namespace Gem2Go.views
         }
 
         /// <summary>
-        /// Returns the GetBeacon function for the base class to use when an item is tapped.
+        /// Returns the Inbox function for the base class to use when an item is tapped.
         /// </summary>
         protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction()
         {
-            return Gem2GoHttpConnection.Gem2GoFunktion.GetBeacon;
+            return Gem2GoHttpConnection.Gem2GoFunktion.Inbox;
         }
 
         /// <summary>
