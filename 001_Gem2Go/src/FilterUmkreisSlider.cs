@@ -10,13 +10,27 @@ namespace Gem2Go
 
     /// <summary>
     /// The radius filter of lists: a slider from 1 to 100 (km around the own position; 100, the
-    /// start value, counts as no filter). SelectionChanged reports the chosen radius once the
-    /// thumb is let go, or at once when the value is set from code.
+    /// start value, counts as no filter). SelectionChanged reports the start radius to a new handler,
+    /// then the chosen radius once the thumb is let go, or at once when the value is set from code.
     /// </summary>
     public class FilterUmkreisSlider : ContentView
     {
         public delegate void SelectionChangedEventHandler(object sender, TorreviaDragThumbEventArgs e);
-        public event SelectionChangedEventHandler SelectionChanged;
+        private SelectionChangedEventHandler selectionChanged;
+
+        /// <summary>
+        /// The lists leave their first fill to the filters' events: a handler attached here gets
+        /// the start radius once, after the block that attached it.
+        /// </summary>
+        public event SelectionChangedEventHandler SelectionChanged
+        {
+            add
+            {
+                selectionChanged += value;
+                Device.BeginInvokeOnMainThread(() => value(this, new TorreviaDragThumbEventArgs { Value = (int)Value }));
+            }
+            remove { selectionChanged -= value; }
+        }
 
         private readonly Slider slider;
         private readonly TextLabel lblValue;
@@ -81,7 +95,7 @@ namespace Gem2Go
 
         private void OnSelectionChanged()
         {
-            SelectionChanged?.Invoke(this, new TorreviaDragThumbEventArgs { Value = (int)Value });
+            selectionChanged?.Invoke(this, new TorreviaDragThumbEventArgs { Value = (int)Value });
         }
     }
 }

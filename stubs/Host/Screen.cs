@@ -161,7 +161,8 @@ namespace Gem2Go.Host
 				: place.Value.IntersectsWith (display) && !(place.Value.Right <= 0 || place.Value.Bottom <= 0);
 		}
 
-		// a view lying under an opaque view drawn after it (a later child of a layout it is in) is not seen
+		// a view lying under an opaque view drawn after it (a later child of a layout it is in) is not seen;
+		// one moved off the display covers nothing
 		static bool Covered (VisualElement view)
 		{
 			Rectangle? place = Place (view);
@@ -173,7 +174,7 @@ namespace Gem2Go.Host
 					continue;
 				var siblings = ((IElementController) parent).LogicalChildren;
 				for (int i = siblings.IndexOf (child) + 1; i > 0 && i < siblings.Count; i++) {
-					if (!(siblings [i] is VisualElement above) || !above.IsVisible || above.Opacity < 1 || !Opaque (above))
+					if (!(siblings [i] is VisualElement above) || !above.IsVisible || above.Opacity < 1 || !Opaque (above) || !OnScreen (above))
 						continue;
 					Rectangle? over = Place (above);
 					if (over != null && over.Value.Contains (place.Value))

@@ -583,19 +583,20 @@ namespace Gem2Go.Server
                     {
                         var ratings = Table("bewertungen");
                         var old = Find("bewertungen", "onr", Set(p["id"]));
+                        // the app reads a positive status as the rating's onr (done), anything else as refused
                         if (p.Bool("del"))
                         {
                             if (old == null)
                             {
-                                return Status(1);
+                                return Status(-1);
                             }
                             ratings.Remove(old);
-                            return Status(0);
+                            return Status(int.Parse(old["onr"].ToString()));
                         }
                         int stars = p.Int("rating");
                         if (stars < 1 || stars > 5)
                         {
-                            return Status(1);
+                            return Status(-1);
                         }
                         var r = old ?? new JsonObject { ["onr"] = NextOnr().ToString(), ["onrgnr"] = p["onrgnr"], ["objOnr"] = p.Int("objOnr"), ["objekttyp"] = cmd == "setpoireview" ? "poi" : "route" };
                         r["rating"] = stars;
@@ -607,7 +608,7 @@ namespace Gem2Go.Server
                         {
                             ratings.Add(r);
                         }
-                        return Status(0);
+                        return Status(int.Parse(r["onr"].ToString()));
                     }
                 case "setvaanmeldungverein":
                     {
