@@ -154,7 +154,7 @@ namespace Gem2Go.views
 
                 if (currentLayout.Content != null)
                 {
-                    if (App.ApplicationRunAs == App.AppRunAs.RalsaZa && App.KioskGnr == 0 && IsBottomSheetWorldAvailable && tapImageType == IconImage.TapImageType.Icon)
+                    if (App.ApplicationRunAs == App.AppRunAs.Gem2Go && App.KioskGnr == 0 && IsBottomSheetWorldAvailable && tapImageType == IconImage.TapImageType.Icon)
                     {
                         isStarButtonActive = true;
                         showAuthStatus = true;
@@ -375,7 +375,7 @@ namespace Gem2Go.views
                             }
                             else
                             {
-                                if (App.ApplicationRunAs == App.AppRunAs.RalsaZa && (App.KioskGnr == 0 || App.KioskGnr == 3070)) // show bottom sheet world if available
+                                if (App.ApplicationRunAs == App.AppRunAs.Gem2Go && (App.KioskGnr == 0 || App.KioskGnr == 3070)) // show bottom sheet world if available
                                 {
                                     if (IsBottomSheetWorldAvailable)
                                     {
