@@ -1252,6 +1252,10 @@ namespace Gem2Go.views
                                 masterListView = new gelbeseiteListView();
                                 break;
 
+                            case Gem2GoHttpConnection.Gem2GoFunktion.HOT_GelbeSeite:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.HOT_Branchen:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.HOT_Vereine:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gelbeseite:
                             case Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteDetail:
                                 masterDetailView = new gelbeseiteDetailView();
                                 // Vorhergehenden Stack Eintrag löschen, wenn Pushläuft (Notification)
@@ -1300,6 +1304,7 @@ namespace Gem2Go.views
                                 masterListView = new gemeindebetriebListView();
                                 break;
 
+                            case Gem2GoHttpConnection.Gem2GoFunktion.HOT_Gemeindebetriebe:
                             case Gem2GoHttpConnection.Gem2GoFunktion.amtDetail:
                                 masterDetailView = new gemeindebetriebDetailView();
                                 break;
@@ -1507,6 +1512,7 @@ namespace Gem2Go.views
                                 masterListView = new immobilienListView();
                                 break;
 
+                            case Gem2GoHttpConnection.Gem2GoFunktion.GetImmobilieDetailList:
                             case Gem2GoHttpConnection.Gem2GoFunktion.immobilienDetail:
                                 masterDetailView = new immobilienDetailView();
                                 break;
@@ -1515,6 +1521,7 @@ namespace Gem2Go.views
                                 masterListView = new jobsListView();
                                 break;
 
+                            case Gem2GoHttpConnection.Gem2GoFunktion.getJobs:
                             case Gem2GoHttpConnection.Gem2GoFunktion.jobsDetail:
                                 masterDetailView = new jobsDetailView();
                                 break;
@@ -1523,6 +1530,7 @@ namespace Gem2Go.views
                                 masterListView = new jobProfilListView();
                                 break;
 
+                            case Gem2GoHttpConnection.Gem2GoFunktion.getJobprofile:
                             case Gem2GoHttpConnection.Gem2GoFunktion.jobProfilDetail:
                                 masterDetailView = new jobProfilDetailView();
                                 break;
@@ -1595,6 +1603,7 @@ namespace Gem2Go.views
                                 masterListView = new fundamtListView(busyIndicator);
                                 break;
 
+                            case Gem2GoHttpConnection.Gem2GoFunktion.getFoundbyuserdetail:
                             case Gem2GoHttpConnection.Gem2GoFunktion.fundamtDetail:
                                 masterDetailView = new fundamtDetailView(null);
                                 break;
@@ -1719,6 +1728,7 @@ namespace Gem2Go.views
                                 masterListView = new inseratListView();
                                 break;
 
+                            case Gem2GoHttpConnection.Gem2GoFunktion.inserat:
                             case Gem2GoHttpConnection.Gem2GoFunktion.inseratDetail:
                                 masterDetailView = new inseratDetailView();
                                 break;
@@ -1774,6 +1784,7 @@ namespace Gem2Go.views
                                 masterListView = new bonusweltUnternehmenListView();
                                 break;
 
+                            case Gem2GoHttpConnection.Gem2GoFunktion.HOT_Bonus:
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltUnternehmenDetail:
                                 masterDetailView = new bonusweltUnternehmenDetailView();
                                 break;
