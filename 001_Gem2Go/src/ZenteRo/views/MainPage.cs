@@ -215,6 +215,8 @@ namespace Gem2Go.views
                     }
                     else if (lcd.SourceItemData is veranstaltungItem && ((veranstaltungItem)lcd.SourceItemData).Redirect && !string.IsNullOrEmpty(((veranstaltungItem)lcd.SourceItemData).AdrLink))
                         ale = new MasterDetailView.ActionLoadEventArgs { TypeOfAction = MasterDetailView.ActionType.Web, ActionValue = ((veranstaltungItem)lcd.SourceItemData).AdrLink };
+                    else if (lcd.SourceItemData is zeitungItem && !string.IsNullOrEmpty(((zeitungItem)lcd.SourceItemData).Datei))
+                        ale = new MasterDetailView.ActionLoadEventArgs { TypeOfAction = MasterDetailView.ActionType.File, ActionValue = new MasterDetailView.FileData { FileUrl = ((zeitungItem)lcd.SourceItemData).Datei, FileSize = ((zeitungItem)lcd.SourceItemData).DateiSize, FileBez = ((zeitungItem)lcd.SourceItemData).DateiBez, FileExtension = ((zeitungItem)lcd.SourceItemData).DateiExtension, Item = lcd.SourceItemData } };
                     else if (lcd.SourceItemData is highlightItem && !string.IsNullOrEmpty(((highlightItem)lcd.SourceItemData).ExternalLink))
                     {
                         if (((highlightItem)lcd.SourceItemData).ExternalLink.Contains("campaigns-one.example/kampagne/") || ((highlightItem)lcd.SourceItemData).ExternalLink.Contains("campaigns-two.example/kampagne/"))
@@ -1152,6 +1154,8 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.news:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.newsDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.newsview:
                             case Gem2GoHttpConnection.Gem2GoFunktion.gesundheitsamtNewsDetail:
                                 masterDetailView = new newsDetailView();
                                 break;
@@ -1183,6 +1187,8 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungseinzeln:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.loadVeranstaltung:
                             case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungRssDetail:
                                 masterDetailView = new veranstaltungDetailView(busyIndicator);
                                 break;
@@ -1192,6 +1198,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.fotogalerieDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.fotogalerie_links_detail_2019:
                                 masterDetailView = new fotogalerieDetailView();
                                 break;
 
@@ -1379,6 +1386,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.archivDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.GM2GO_ARCHIV_DETAIL:
                                 masterDetailView = new archivDetailView();
                                 break;
 
@@ -1392,6 +1400,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.sitzungsprotokollDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.SITZUNGSPROTOKOLL_DETAIL:
                                 masterDetailView = new sitzungsprotokollDetailView();
                                 break;
 
@@ -1429,10 +1438,12 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.amtstafelDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bekanntmachungenContent:
                                 masterDetailView = new amtstafelDetailView(false);
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.amtstafelSolnorenList:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.amtstafelSolnorenListItem:
                                 masterListView = new amtstafelSolnorenListView(lcd != null && lcd.SourceItemData != null && !(lcd.SourceItemData is AmtstafelSolnorenListItem), lcd.TypeIds);
                                 break;
 
@@ -1581,6 +1592,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.genehmigungsverfahrenDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.verodrnungListDetail:
                                 masterDetailView = new verordnungDetailView();
                                 break;
 
@@ -1596,6 +1608,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.billboardDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion._121_show_beschluss:
                                 masterDetailView = new beschluesseSolnorenDetailView();
                                 break;
 
@@ -1614,6 +1627,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.videoDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.videoListDetail:
                                 masterDetailView = new videoDetailView();
                                 break;
 
@@ -1622,10 +1636,12 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.wahlDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.showwahl:
                                 masterDetailView = new wahlDetailView();
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.wahlsprengelDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.Wahlen:
                                 masterDetailView = new sprengelDetailView();
                                 break;
 
@@ -1648,6 +1664,8 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.generischView:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.htmlLinkDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.htmlLink:
                                 masterDetailView = new htmlDetailView();
                                 break;
 
@@ -1686,6 +1704,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.gemeindeAusschreibungDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.GM2GO_AUSSCHREIBUNG_DETAIL:
                                 masterDetailView = new ausschreibungDetailView();
                                 break;
 
