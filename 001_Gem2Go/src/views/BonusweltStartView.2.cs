@@ -184,6 +184,7 @@ namespace Gem2Go.views
 
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        this.carouselTop.ItemsSource = this.highlightItemsTop;
                     });
                 }
             });

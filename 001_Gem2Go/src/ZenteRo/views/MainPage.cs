@@ -1649,6 +1649,8 @@ namespace Gem2Go.views
                             case Gem2GoHttpConnection.Gem2GoFunktion.loginCredentials:
                             case Gem2GoHttpConnection.Gem2GoFunktion.loginCredentialsDirect:
                             case Gem2GoHttpConnection.Gem2GoFunktion.registrationPromotor:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gemeindekarteLogin:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusCarousel:
                                 var findVc = viewContainers.Where(vc => vc.Content is loginDetailView).FirstOrDefault();
                                 if (findVc != null)
                                     removeViewContainer(findVc);
@@ -1791,6 +1793,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltCouponView:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltcouponlist:
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonuswelt:
                                 masterListView = new bonusweltCouponListView();
                                 break;
@@ -1836,6 +1839,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.qrScanBonus:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.BonuswareScanCode:
                             case Gem2GoHttpConnection.Gem2GoFunktion.directItemInt:
                                 if (App.CheckPermission(new App.AppPermission[] { App.AppPermission.Camera }, true, (_result) =>
                                 {
@@ -1885,6 +1889,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltWelcome:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.ppBonusKachel:
                                 Device.BeginInvokeOnMainThread(() =>
                                 {
                                     LoadBonuswelt();
