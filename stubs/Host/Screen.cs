@@ -527,11 +527,19 @@ namespace Gem2Go.Host
 				?? nodes.LastOrDefault (n => n.Names.Any (s => s.Contains (wanted, StringComparison.OrdinalIgnoreCase)));
 		}
 
+		// an element with the text that takes no touch (a page title) leaves it to the next one with the text
 		public bool Tap (string text)
 		{
-			Node node = Find (text, n => true);
-			if (node == null)
-				return false;
+			string wanted = Clean (text);
+			var nodes = Read ().ToList ();
+			nodes.Reverse ();
+			return nodes.Where (n => n.Names.Any (s => string.Equals (s, wanted, StringComparison.OrdinalIgnoreCase)))
+				.Concat (nodes.Where (n => n.Names.Any (s => s.Contains (wanted, StringComparison.OrdinalIgnoreCase))))
+				.Any (Tap);
+		}
+
+		bool Tap (Node node)
+		{
 			if (node.Element is ToolbarItem item) {
 				((IMenuItemController) item).Activate ();
 				return true;

@@ -25,6 +25,10 @@ namespace Gem2Go.views
 
         #region password change controls
 
+        // the user name and password the change section edits (the login form has its own)
+        TorreviaMaterialTextField entryNewUserName;
+        TorreviaMaterialTextField entryNewPasswort;
+        TorreviaMaterialTextField entryNewPasswortBestaetigen;
         Grid gUserData;
         StackLayout slChangeUserDataContent;
         Grid gridHeader;
@@ -71,9 +75,9 @@ namespace Gem2Go.views
                         Device.BeginInvokeOnMainThread(() =>
                         {
                             // remove red warning on all input fields
-                            entryUserName.SetInputBackgroundColor(nameof(ThemeColor.ColorBackgroundOdd), null);
-                            entryPasswort.SetInputBackgroundColor(nameof(ThemeColor.ColorBackgroundOdd), null);
-                            entryPasswortBestaetigen.SetInputBackgroundColor(nameof(ThemeColor.ColorBackgroundOdd), null);
+                            entryNewUserName.SetInputBackgroundColor(nameof(ThemeColor.ColorBackgroundOdd), null);
+                            entryNewPasswort.SetInputBackgroundColor(nameof(ThemeColor.ColorBackgroundOdd), null);
+                            entryNewPasswortBestaetigen.SetInputBackgroundColor(nameof(ThemeColor.ColorBackgroundOdd), null);
 
                             if (user != null)
                             {
@@ -100,7 +104,7 @@ namespace Gem2Go.views
 
                                 AutomationProperties.SetName(gridHeader, $"{lblHeader.Text} {string.Format(AppResourceTexts.lblClickToClose, lblHeader.Text)}");
 
-                                entryUserName.Text = user.UserName;
+                                entryNewUserName.Text = user.UserName;
 
                                 slChangeUserDataContent.IsVisible = true;
                             }
@@ -131,22 +135,22 @@ namespace Gem2Go.views
 
             bool error = false;
 
-            error |= entryUserName.isInputInvalid("\\w+", out string validationText);
-            error |= entryPasswort.isInputInvalid("\\w+", out string message);
-            error |= entryPasswortBestaetigen.isInputInvalid("\\w+", out string messageConfirm);
+            error |= entryNewUserName.isInputInvalid("\\w+", out string validationText);
+            error |= entryNewPasswort.isInputInvalid("\\w+", out string message);
+            error |= entryNewPasswortBestaetigen.isInputInvalid("\\w+", out string messageConfirm);
 
             if (!error && (message == null || message.Length < 4))
             {
-                entryPasswort.SetInputBackgroundColor(nameof(ThemeColor.ColorRed), "White");
-                entryPasswortBestaetigen.SetInputBackgroundColor(nameof(ThemeColor.ColorRed), "White");
+                entryNewPasswort.SetInputBackgroundColor(nameof(ThemeColor.ColorRed), "White");
+                entryNewPasswortBestaetigen.SetInputBackgroundColor(nameof(ThemeColor.ColorRed), "White");
                 ShowMessageInfoSheet(AppResourceTexts.frmPasswordToShort, true, LoadBottomInfoSheetEventArgs.Status.Red);
 
                 error = true;
             }
             if (!error && (message == null || message != messageConfirm))
             {
-                entryPasswort.SetInputBackgroundColor(nameof(ThemeColor.ColorRed), "White");
-                entryPasswortBestaetigen.SetInputBackgroundColor(nameof(ThemeColor.ColorRed), "White");
+                entryNewPasswort.SetInputBackgroundColor(nameof(ThemeColor.ColorRed), "White");
+                entryNewPasswortBestaetigen.SetInputBackgroundColor(nameof(ThemeColor.ColorRed), "White");
                 ShowMessageInfoSheet(AppResourceTexts.frmPasswordDifferent, true, LoadBottomInfoSheetEventArgs.Status.Red);
                 error = true;
             }
@@ -167,10 +171,10 @@ namespace Gem2Go.views
                 bool isUserNameChanged = false;
 
                 if (userForUpdate != null)
-                    isUserNameChanged = (entryUserName.Text ?? "").Trim() != userForUpdate.UserName;
+                    isUserNameChanged = (entryNewUserName.Text ?? "").Trim() != userForUpdate.UserName;
 
-                var response = await httpConnection.updateUserPwd((entryUserName.Text ?? "").Trim(),
-                                                                  (entryPasswort.Text ?? "").Trim(),
+                var response = await httpConnection.updateUserPwd((entryNewUserName.Text ?? "").Trim(),
+                                                                  (entryNewPasswort.Text ?? "").Trim(),
                                                                   isUserNameChanged);
 
                 if (response == null)
@@ -188,8 +192,8 @@ namespace Gem2Go.views
                 else if (response[0].status == -2)
                 {
                     busyLoader.setLoading(false);
-                    entryPasswort.Text = "";
-                    entryPasswortBestaetigen.Text = "";
+                    entryNewPasswort.Text = "";
+                    entryNewPasswortBestaetigen.Text = "";
 
                     ShowMessageInfoSheet(AppResourceTexts.lblPasswordChangeSuccessWithHint, true, LoadBottomInfoSheetEventArgs.Status.Green);
                     return;
@@ -213,8 +217,8 @@ namespace Gem2Go.views
 
                     if (rememberDataCheckbox?.IsSwitchOn == itemBase.SwitchStatus.On)
                     {
-                        await SecureStorage.SetAsync($"Gem2GoUsername{httpConnection.Gnr}", entryUserName.Text.Trim());
-                        await SecureStorage.SetAsync($"Gem2GoPWD{httpConnection.Gnr}", entryPasswort.Text.Trim());
+                        await SecureStorage.SetAsync($"Gem2GoUsername{httpConnection.Gnr}", entryNewUserName.Text.Trim());
+                        await SecureStorage.SetAsync($"Gem2GoPWD{httpConnection.Gnr}", entryNewPasswort.Text.Trim());
                     }
                     else
                     {
@@ -227,16 +231,16 @@ namespace Gem2Go.views
                 if (userForUpdate != null)
                 {
                     userForUpdate.SessionId = response[0].response;  // set new sesionID after password update!
-                    userForUpdate.UserName = (entryUserName.Text ?? "").Trim(); // update username
+                    userForUpdate.UserName = (entryNewUserName.Text ?? "").Trim(); // update username
                     if (lblLoggedInUser != null)
-                        lblLoggedInUser.Text = AppResourceTexts.frmLoggedIn + " " + (entryUserName.Text ?? "").Trim();
+                        lblLoggedInUser.Text = AppResourceTexts.frmLoggedIn + " " + (entryNewUserName.Text ?? "").Trim();
                     userForUpdate.LastLoggedIn = DateTime.Now;
                     SqlDatabase.userLoginAdd(userForUpdate);
 
                     httpConnection.SessionId = userForUpdate.SessionId;
 
-                    entryPasswort.Text = "";
-                    entryPasswortBestaetigen.Text = "";
+                    entryNewPasswort.Text = "";
+                    entryNewPasswortBestaetigen.Text = "";
                 }
 
                 busyLoader.setLoading(false);
@@ -276,34 +280,34 @@ namespace Gem2Go.views
 
 
 
-            this.entryUserName = new TorreviaMaterialTextField()
+            this.entryNewUserName = new TorreviaMaterialTextField()
             {
                 Placeholder = AppResourceTexts.frmUserName,
             };
 
-            this.entryPasswort = new TorreviaMaterialTextField()
+            this.entryNewPasswort = new TorreviaMaterialTextField()
             {
                 Placeholder = AppResourceTexts.frmPassword,
                 InputType = MaterialTextFieldInputType.Password,
             };
 
-            this.entryPasswortBestaetigen = new TorreviaMaterialTextField()
+            this.entryNewPasswortBestaetigen = new TorreviaMaterialTextField()
             {
                 Placeholder = AppResourceTexts.btnConfirmPassword,
                 InputType = MaterialTextFieldInputType.Password,
             };
 
 
-            var usernametab = this.entryUserName.GetFormInput();
+            var usernametab = this.entryNewUserName.GetFormInput();
             gUserData.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
             gUserData.Children.Add(usernametab, 0, 0);
 
-            var passwordtab = this.entryPasswort.GetFormInput();
+            var passwordtab = this.entryNewPasswort.GetFormInput();
 
             gUserData.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
             gUserData.Children.Add(passwordtab, 0, 1);
 
-            var passwordcheck = this.entryPasswortBestaetigen.GetFormInput();
+            var passwordcheck = this.entryNewPasswortBestaetigen.GetFormInput();
 
 
             gUserData.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });

@@ -274,7 +274,7 @@ public partial class loginDetailView : MasterDetailView, IGemeindeStartView
         gPwdForgottenUser.Children.Add(slContr, 0, gPwdForgottenUser.RowDefinitions.Count - 1);
         Grid.SetColumnSpan(slContr, 2);
 
-        var lblControlNumber2 = LayoutSettings.getLayoutLabel(LabelLayout.LabelFormInputLabel);
+        lblControlNumber2 = LayoutSettings.getLayoutLabel(LabelLayout.LabelFormInputLabel);
         lblControlNumber2.CustomFont = TextLabel.FontStyle.OpenSansBold;
         lblControlNumber2.Text = new Random().Next(10000, 99999).ToString() ?? "";
         gPwdForgottenUser.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
@@ -303,8 +303,8 @@ public partial class loginDetailView : MasterDetailView, IGemeindeStartView
         {
             {
                 disableForm();
-                var drv = new loginDetailViewHandler(true);
-                drv.registerUser(true);
+                await BtnSubmitCmd(btnAbsenden, EventArgs.Empty);
+                btnAbsenden.IsEnabled = true;
 
 
             }
@@ -369,7 +369,7 @@ public partial class loginDetailView : MasterDetailView, IGemeindeStartView
         swJoinBonusProgram.HorizontalOptions = LayoutOptions.StartAndExpand;
         gridBonusProgram.Children.Add(swJoinBonusProgram, 0, 0);
 
-        var wvrJoinBonusProgram= new WebViewRender() {AllowLinkKlick = true};
+        wvrJoinBonusProgram= new WebViewRender() {AllowLinkKlick = true};
         wvrJoinBonusProgram.SetBinding(BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(nameof(ThemeColor.ColorBackgroundEven)));
 
         wvrJoinBonusProgram.OnNavigateTo +=  OnStaticWebsitesClicked ;
@@ -413,23 +413,7 @@ public partial class loginDetailView : MasterDetailView, IGemeindeStartView
                     return;
                 }
 
-                rememberUserData = (rememberDataCheckbox.IsSwitchOn == SwitchStatus.SWITCH_ON);
-                SaveSecureLoginData();
-
-                var userLogin = new UserLogin();
-
-                userLogin.UserName = entryUserName.Text;
-                userLogin.Password = entryPasswort.Text;
-                userLogin.PasswordConfirm = entryPasswortBestaetigen.Text;
-                userLogin.PasswordForgotten = false;
-                userLogin.Session = Tools.GM_Session_Id;
-
-                userLogin.APIVersion = GM_ApiManifest.API_STATUS_JCB;
-                
-                userLogin.SID = Settings.SelectedGemeinde;
-                SetLoginData(userLogin, true);
-                userLogin.UserDataValidated = true;
-                await SendLoginData(userLogin);
+                await JoinBonusProgram();
 
 
 
@@ -462,36 +446,19 @@ public partial class loginDetailView : MasterDetailView, IGemeindeStartView
             if (btn.IsEnabled == false)
                 return;
 
-            if (btnBlockedBonus !=null &&  btnBlockedBonus.IsEnabled == false)
-            {
-                await OnBonusButtonClicked(null, null);
-                return;
-            }
             btn.IsEnabled = false;
             btnNewUser.IsEnabled = false;
             btn.Text = AppResourceTexts.lblBitteWarten;
 
 
             rememberUserData = (rememberDataCheckbox.IsSwitchOn == SwitchStatus.SWITCH_ON);
-            SaveSecureLoginData();
-
-            var userLogin = new UserLogin();
 
             if (!string.IsNullOrEmpty(entryUserName.Text))
             {
-                userLogin.UserName = entryUserName.Text.Trim();
                 entryUserName.Text = entryUserName.Text.Trim();
             }
 
-            userLogin.Password = entryPasswort.Text;
-            userLogin.PasswordConfirm = entryPasswortBestaetigen.Text;
-            userLogin.PasswordForgotten = false;
-
-
-            SetLoginData(userLogin);
-            userLogin.Session = Tools.GM_Session_Id;
-
-            await SendLoginData(userLogin);
+            OnbtnClicked(btn, EventArgs.Empty);
 
         };
 

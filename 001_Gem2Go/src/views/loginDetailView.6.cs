@@ -175,6 +175,7 @@ namespace Gem2Go.views
             {
                 btn.IsEnabled       = true;
                 btnNewUser.IsEnabled = true;
+                btn.Text            = AppResourceTexts.frmLogin;
             }
         }
 

@@ -14,7 +14,7 @@ namespace Gem2Go.views
 {
     public partial class loginDetailView : MasterDetailView, IGemeindeStartView
     {
-        private async void BtnSubmitCmd(object s, EventArgs e)
+        private async Task BtnSubmitCmd(object s, EventArgs e)
         {
             var content = "";
             var isInputInvalid = false;

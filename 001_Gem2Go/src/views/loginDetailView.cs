@@ -9,6 +9,8 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
+using zentero.data.sql;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using zentero.data;
@@ -110,6 +112,22 @@ namespace Gem2Go.views
         /// </summary>
         private Gem2GoHttpConnection.Gem2GoFunktion redirectfunkion;
         WebViewRender wvrLogin;
+        TextLabel lblControlNumber2;
+        WebViewRender wvrJoinBonusProgram;
+        List<ListBoxHelper.ListBoxEntry> comboEntryList;
+
+        /// <summary>
+        /// Read by loadDetailData before the form is built: the server's login text, the bonus
+        /// world's terms and the login stored for this municipality.
+        /// </summary>
+        List<jsonTextListItem> loginText;
+        List<jsonTextListItem> teilnahmebedinungtext;
+        zentero.data.sql.userLoging user;
+
+        /// <summary>
+        /// The view whose form the login handlers work on.
+        /// </summary>
+        loginDetailView enh => this;
 
         #endregion fields
 
@@ -190,20 +208,23 @@ namespace Gem2Go.views
         protected override void loadDetailData(Gem2GoHttpConnection connection, MasterDetailView.DetailLoadingData data)
         {
             httpConnection = connection;
+            user = SqlDatabase.userLoginGet(httpConnection.Gnr);
+            rememberUserData = SqlDatabase.getSetting(httpConnection.Gnr, zentero.data.sql.userSetting.SettingType.RememberUserData, false);
+            // the form is built first; the texts go into it when they come
+            Device.BeginInvokeOnMainThread(loadElements);
 
-            List<jsonTextListItem> loginText = null;
+
+            loginText = null;
             // The login text is fetched only outside the bonus world; otherwise it stays null and
             // the callback skips the web view.
             if(!Tools.IsBonusWorld)
                 loginText = httpConnection.getDataList<jsonTextListItem>("logintext").Result;
-            List<jsonTextListItem> teilnahmebedinungtext = null;
+            teilnahmebedinungtext = null;
             // The terms are fetched only in the bonus world and only when the user status is not
             // Status3WochenNichtTeilnehmend; otherwise the list stays null and nothing is added to
             // slBonusPromotion.
             if (Tools.IsBonusWorld && httpConnection.BonusweltUserStatus != Gem2GoHttpConnection.eBonusweltUserStatus.Status3WochenNichtTeilnehmend)
                 teilnahmebedinungtext = connection.getDataList<jsonTextListItem>("getBonusWeltTeilnahmebedingungText").Result;
-            zentero.data.sql.userLoging user = SqlDatabase.userLoginGet(httpConnection.Gnr);
-            rememberUserData = SqlDatabase.getSetting(httpConnection.Gnr, zentero.data.sql.userSetting.SettingType.RememberUserData, false);
             // All control changes are made here, so the page is updated on the UI thread only
             // after every blocking read has finished.
             Device.BeginInvokeOnMainThread(() =>
@@ -288,6 +309,108 @@ namespace Gem2Go.views
             
 
             
+        }
+
+        /// <summary>
+        /// Switches between the login form and one of its sub-forms (registration, password
+        /// forgotten): while the send buttons are hidden, the flags name the parts that show
+        /// (contact data, control number, password confirmation, send buttons, remember switch;
+        /// the password is hidden when the form does not ask for it); otherwise the login form
+        /// comes back.
+        /// </summary>
+        void ToggleVisibility(bool newUser, bool pwdForgotten, bool pwdConfirm, bool submit, bool rememberData = false, bool hidePassword = false)
+        {
+            bool open = !gridBtnSubmit.IsVisible;
+            setIsVisible(gNewUser, open && newUser);
+            setIsVisible(gPwdForgottenUser, open && pwdForgotten);
+            setIsVisible(framePasswortBestaetigen, open && pwdConfirm);
+            setIsVisible(gridBtnSubmit, open && submit);
+            setIsVisible(gridRememberData, !open || rememberData);
+            setIsVisible(framePasswort, !open || !hidePassword);
+            setIsVisible(btnGrid, !open);
+            setIsVisible(slPwdForgotton, !open);
+        }
+
+        /// <summary>
+        /// Keeps the form from being sent twice while it is on its way.
+        /// </summary>
+        void disableForm()
+        {
+            btnAbsenden.IsEnabled = false;
+        }
+
+        /// <summary>
+        /// A link in the terms opens in the browser.
+        /// </summary>
+        bool OnStaticWebsitesClicked(object sender, Uri url)
+        {
+            if (url == null || !url.IsAbsoluteUri || url.ToString().StartsWith("about:blank"))
+                return false;
+            OnSwitchContent(this, new ActionLoadEventArgs() { TypeOfAction = ActionType.Web, ActionValue = url.OriginalString });
+            return true;
+        }
+
+        async Task ShowLoadingIndicator(bool show, int delay, string text = null)
+        {
+            if (delay > 0)
+                await Task.Delay(delay);
+            busyLoader.setLoading(show, text);
+        }
+
+        /// <summary>
+        /// Shows the messages of a refused input in one red sheet.
+        /// </summary>
+        Task handleError(List<string> errors, int status, string title)
+        {
+            ShowMessageInfoSheet(string.Join("\r\n\r\n", errors), true, LoadBottomInfoSheetEventArgs.Status.Red);
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Asks whether to log out (the sheet's yes logs out and opens the municipality again);
+        /// the button is ready again meanwhile.
+        /// </summary>
+        async Task logoutUser()
+        {
+            OnSwitchContent(this, GetLogoutBottomInfoSheet());
+            await ShowLoadingIndicator(false, 0);
+            btnLogout.Text = AppResourceTexts.frmLogout;
+            btnLogout.IsEnabled = true;
+        }
+
+        /// <summary>
+        /// Asks whether to leave the bonus programme, as logoutUser does for the login.
+        /// </summary>
+        async Task LogoutBonusWorld()
+        {
+            OnSwitchContent(this, GetCancelBonusWeltBottomInfoSheet());
+            await ShowLoadingIndicator(false, 0);
+            btnCancelBonusWorld.Text = AppResourceTexts.lblBonusVerlassen;
+            btnCancelBonusWorld.IsEnabled = true;
+        }
+
+        /// <summary>
+        /// The logged-in user joins the bonus programme under its terms; the municipality opens
+        /// again with the new status.
+        /// </summary>
+        async Task JoinBonusProgram()
+        {
+            await ShowLoadingIndicator(true, 0, AppResourceTexts.lblBonusJetztMitmachen);
+            int iRet = await httpConnection.setJoinBonusProgram(teilnahmebedinungtext != null && teilnahmebedinungtext.Count == 1 ? teilnahmebedinungtext[0].onrAsInt : 0, userAgent);
+            if (iRet < 0)
+            {
+                await ShowLoadingIndicator(false, 0);
+                ShowMessageInfoSheet(AppResourceTexts.dlgErrCouldNotLoadData, true, LoadBottomInfoSheetEventArgs.Status.Red);
+                return;
+            }
+            userLoging login = SqlDatabase.userLoginGet(httpConnection.Gnr);
+            if (login != null)
+            {
+                login.BonusStatusTypId = iRet;
+                SqlDatabase.userLoginAdd(login);
+            }
+            httpConnection.BonusStatusTypId = iRet;
+            OnGemeindeSwitch(httpConnection.Gnr, FavoritenView.GemeindeSwitchMode.ReloadGemeinde, false, null);
         }
 
         /// <summary>
@@ -442,7 +565,7 @@ namespace Gem2Go.views
             comboAnredeEntryList.Add(new ListBoxHelper.ListBoxEntry() { Text = AppResourceTexts.frmAnredeOrg, Value = 526 });
             comboAnredeEntryList.Add(new ListBoxHelper.ListBoxEntry() { Text = AppResourceTexts.frmAnredeFirma, Value = 527 });
 
-            comboAnredeChange.ComboBoxSource = comboAnredeEntryList;
+            comboAnredeChange.ComboBoxSource = comboEntryList = comboAnredeEntryList;
             comboAnredeChange.comboBox.ShowBorder = false;
             comboAnredeChange.SelectedIndex = 0;
 
