@@ -544,6 +544,11 @@ namespace Gem2Go.Host
 				((IMenuItemController) item).Activate ();
 				return true;
 			}
+			// a library's text field (a layout holding its entry) takes the focus as a whole
+			if (node.Kind == "field" && node.Element is Layout field) {
+				field.Focus ();
+				return true;
+			}
 			for (Element e = node.Element; e != null && !(e is Page); e = e.Parent) {
 				if (e is VisualElement v && !v.IsEnabled)
 					return true;

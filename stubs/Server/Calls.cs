@@ -333,6 +333,10 @@ namespace Gem2Go.Server
             return o;
         }
 
+        /// <summary>Whether the asking device has voted in the televoting.</summary>
+        static bool Voted(JsonObject televoting, Params p) =>
+            televoting["_voted"] is JsonArray devices && devices.Any(d => Same((string)d, p["deviceId"]));
+
         JsonObject Find(string table, string field, string value) =>
             Table(table).OfType<JsonObject>().FirstOrDefault(r => Same(r[field]?.ToString(), value));
 
@@ -728,28 +732,37 @@ namespace Gem2Go.Server
                     }
                 case "settelevotingaccess-json":
                     {
+                        // 0: may vote, -1: not entitled (unknown vote or wrong security code), -2: this device has voted
                         var v = Find("televotings", "onr", detail);
-                        return Status(v != null && Same((string)v["_code"], p["sicherheitscode"]) ? 0 : 1);
+                        if (v == null || !Same((string)v["_code"], p["sicherheitscode"]))
+                        {
+                            return Status(-1);
+                        }
+                        return Status(Voted(v, p) ? -2 : 0);
                     }
                 case "settelevoting":
                 case "settelevoting-json":
                     {
+                        // values: the onrs of the chosen answers; none only asks for the result
                         var v = Find("televotings", "onr", detail);
-                        if (v == null || ((bool?)v["abgelaufen"] ?? false) || !((bool?)v["canvote"] ?? true))
+                        if (v == null || ((bool?)v["abgelaufen"] ?? false) || !((bool?)v["canvote"] ?? true) || (v["_code"] != null && !Same((string)v["_code"], p["sicherheitscode"])))
                         {
-                            return Status(1);
+                            return Status(-1);
                         }
-                        if (v["_code"] != null && !Same((string)v["_code"], p["sicherheitscode"]))
+                        var chosen = (p["values"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries);
+                        if (chosen.Length == 0)
                         {
-                            return Status(2);
+                            return Status(0);
                         }
-                        var werte = v["werte"].AsArray();
-                        var given = (p["values"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(x => int.TryParse(x, out int n) ? n : 0).ToList();
-                        for (int i = 0; i < werte.Count && i < given.Count; i++)
+                        if (Voted(v, p))
                         {
-                            werte[i]["anzahl"] = (int)werte[i]["anzahl"] + given[i];
+                            return Status(-2);
                         }
-                        v["canvote"] = false;
+                        foreach (var wert in v["werte"].AsArray().OfType<JsonObject>().Where(w => chosen.Any(c => Same(w["onr"]?.ToString(), c))))
+                        {
+                            wert["anzahl"] = (int)wert["anzahl"] + 1;
+                        }
+                        (v["_voted"] ??= new JsonArray()).AsArray().Add(p["deviceId"]);
                         return Status(0);
                     }
                 case "notavailable":

@@ -23,7 +23,7 @@ namespace Gem2Go.views
 
         protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction()
         {
-            return Gem2GoHttpConnection.Gem2GoFunktion.televotingDetail;
+            return Gem2GoHttpConnection.Gem2GoFunktion.televoting;
         }
 
         protected override void loadListData(Gem2GoHttpConnection connection, ListLoadingData data)

@@ -33,7 +33,7 @@ namespace Syncfusion.XForms.ComboBox
         public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(SfComboBox), null, BindingMode.TwoWay, propertyChanged: (b, o, n) => ((SfComboBox)b).OnSelectedItemChanged());
         public static readonly BindableProperty SelectedIndexProperty = BindableProperty.Create(nameof(SelectedIndex), typeof(int), typeof(SfComboBox), -1, BindingMode.TwoWay, propertyChanged: (b, o, n) => ((SfComboBox)b).OnSelectedIndexChanged());
         public static readonly BindableProperty MultiSelectModeProperty = BindableProperty.Create(nameof(MultiSelectMode), typeof(MultiSelectMode), typeof(SfComboBox), MultiSelectMode.None, propertyChanged: (b, o, n) => ((SfComboBox)b).Refresh());
-        public static readonly BindableProperty IsDropDownOpenProperty = BindableProperty.Create(nameof(IsDropDownOpen), typeof(bool), typeof(SfComboBox), false, BindingMode.TwoWay, propertyChanged: (b, o, n) => ((SfComboBox)b).Refresh());
+        public static readonly BindableProperty IsDropDownOpenProperty = BindableProperty.Create(nameof(IsDropDownOpen), typeof(bool), typeof(SfComboBox), false, BindingMode.TwoWay, propertyChanged: (b, o, n) => ((SfComboBox)b).OnDataSourceChanged());
         public static readonly BindableProperty WatermarkProperty = BindableProperty.Create(nameof(Watermark), typeof(string), typeof(SfComboBox), string.Empty, propertyChanged: (b, o, n) => ((SfComboBox)b).Refresh());
         public static readonly BindableProperty ShowBorderProperty = BindableProperty.Create(nameof(ShowBorder), typeof(bool), typeof(SfComboBox), true);
         public static readonly BindableProperty BorderColorProperty = BindableProperty.Create(nameof(BorderColor), typeof(Color), typeof(SfComboBox), Color.Default);
@@ -81,6 +81,7 @@ namespace Syncfusion.XForms.ComboBox
             return property?.GetValue(item)?.ToString() ?? item.ToString();
         }
 
+        // the items are read again when the list opens: a source list changed in place shows its new items
         void OnDataSourceChanged()
         {
             items = DataSource?.Cast<object>().ToList() ?? new List<object>();

@@ -1463,6 +1463,7 @@ namespace Gem2Go.views
                                 masterListView = new televotingListView();
                                 break;
 
+                            case Gem2GoHttpConnection.Gem2GoFunktion.televoting:
                             case Gem2GoHttpConnection.Gem2GoFunktion.televotingDetail:
                                 masterDetailView = new televotingDetailView(busyIndicator);
                                 break;
