@@ -732,11 +732,12 @@ namespace Gem2Go.Host
 					continue;
 				Type type = Registrar.Registered.GetHandlerType (element.GetType ());
 				if (type == null || !typeof (IVisualElementRenderer).IsAssignableFrom (type))
-					continue;
+					type = typeof (Platform.DefaultRenderer);
 				try {
 					var renderer = (IVisualElementRenderer) Activator.CreateInstance (type, activity);
 					renderer.SetElement (element);
 					renderers.Add ((element, renderer));
+					Platform.SetRenderer (element, renderer);
 				} catch (Exception e) {
 					while (e is TargetInvocationException && e.InnerException != null)
 						e = e.InnerException;
@@ -747,6 +748,7 @@ namespace Gem2Go.Host
 				renderers.Remove (gone);
 				tried.Remove (gone.Element);
 				try {
+					Platform.SetRenderer (gone.Element, null);
 					((IDisposable) gone.Renderer).Dispose ();
 				} catch (Exception) {
 				}

@@ -133,6 +133,21 @@ namespace Xamarin.Forms.Platform.Android
 		}
 	}
 
+	// the platform notes on each element the renderer it made for it and clears the note when it lets it go
+	public static class Platform
+	{
+		public static readonly BindableProperty RendererProperty = BindableProperty.CreateAttached ("Renderer", typeof (IVisualElementRenderer), typeof (Platform), null);
+
+		public static IVisualElementRenderer GetRenderer (VisualElement element) => (IVisualElementRenderer) element.GetValue (RendererProperty);
+		public static void SetRenderer (VisualElement element, IVisualElementRenderer renderer) => element.SetValue (RendererProperty, renderer);
+
+		// what an element without a registered renderer gets
+		public class DefaultRenderer : VisualElementRenderer<VisualElement>
+		{
+			public DefaultRenderer (Context context) : base (context) { }
+		}
+	}
+
 	public class ViewRenderer : ViewRenderer<View, AView>
 	{
 		public ViewRenderer (Context context) : base (context) { }
