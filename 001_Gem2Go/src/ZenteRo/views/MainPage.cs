@@ -993,7 +993,7 @@ namespace Gem2Go.views
                         if (Tools.IsGemeindekarteWorld)
                         {
                             // GMKarte: Bei fehlender Session zum Login umleiten
-                            if (lcd.TargetFunktion.ToString().Contains("gemeindekarte") && string.IsNullOrEmpty(instanceHttpConnection.SessionId))
+                            if (lcd.TargetFunktion.ToString().Contains("gemeindekarte") && lcd.TargetFunktion != Gem2GoHttpConnection.Gem2GoFunktion.gemeindekarteLogin && string.IsNullOrEmpty(instanceHttpConnection.SessionId))
                             {
                                 MainPage_SwitchContent(null, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.GenericView, SourceItemData = new menuItem(), TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.gemeindekarteLogin });
                                 return;
@@ -1649,6 +1649,7 @@ namespace Gem2Go.views
                             case Gem2GoHttpConnection.Gem2GoFunktion.loginCredentials2FA:
                             case Gem2GoHttpConnection.Gem2GoFunktion.loginCredentials:
                             case Gem2GoHttpConnection.Gem2GoFunktion.loginCredentialsDirect:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gemeindekarteLogin:
                             case Gem2GoHttpConnection.Gem2GoFunktion.registrationPromotor:
                             case Gem2GoHttpConnection.Gem2GoFunktion.gemeindekarteLogin:
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonusCarousel:
