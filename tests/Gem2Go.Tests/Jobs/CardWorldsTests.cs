@@ -1,0 +1,31 @@
+using System.Linq;
+using Gem2Go.Tests.Start;
+using Xunit;
+
+namespace Gem2Go.Tests.Jobs
+{
+    /// <summary>The card worlds of Musterdorf (leisure card, citizen card, GemCard, P-Card), mobile payment and e-delivery, run from the program's start.</summary>
+    public class CardWorldsTests
+    {
+        // the intro closed, the location question declined, Musterdorf chosen and opened, its push question declined
+        static readonly string[] ToMusterdorf = { "tap sprscloseintro", "tap btnCancel", "tap gemeindeHinzufuegen", "type gemeindeSuche Muster", "tap Musterdorf", "tap Musterdorf", "wait 1500", "tap lblNein" };
+
+        static AppRun Run(params string[] commands) => AppRun.Run(ToMusterdorf.Concat(commands).ToArray());
+
+        static string Received(AppRun run) => string.Join("\n", run.Received);
+
+        [Fact]
+        public void LeisureCardLogsInByNfcAndSearchesTheBookings()
+        {
+            var run = Run("tap sprshowmenu", "tap Freizeitkarte", "wait 2500", "answer Allow", "nfc 4711", "wait 1000",
+                "tap Registrieren", "screen", "tap btnOk", "type Kundennummer 1234", "tap Registrieren", "wait 1000",
+                "tap Buchungen", "type Buchungsnummer TX-1002", "tap Suchen", "screen");
+
+            Assert.Contains("BITTE GEBEN SIE EINE GÜLTIGE KUNDENNUMMER EIN!", run.Output);
+            Assert.Contains("talberex auth ", Received(run));
+            Assert.Contains("talberex transactions ", Received(run));
+            Assert.Contains("Sauna 3 Stunden", run.LastScreen);
+            Assert.DoesNotContain("TX-1001", run.LastScreen);
+        }
+    }
+}
