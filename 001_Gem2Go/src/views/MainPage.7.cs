@@ -210,13 +210,14 @@ namespace Gem2Go.views
 
         /// <summary>
         /// Puts the start screen on the stack (a new one, on a cleared stack, when rebuild is set,
-        /// when there is none or when it belongs to another world), parks the favourites and loads
+        /// when there is none, when it belongs to another world or when its screen left the stack),
+        /// parks the favourites and loads
         /// the start screen with the instance data. The "discover" part is shown on the first visit
         /// of a municipality.
         /// </summary>
         private void showGemeindeStart(bool rebuild)
         {
-            if (rebuild || gsv == null || gsv.GetType() != createGemeindeStartViewType())
+            if (rebuild || gsv == null || gsv.GetType() != createGemeindeStartViewType() || !viewContainers.Any(w => w.Content == gsv))
             {
                 if (gsv != null)
                 {
