@@ -200,6 +200,12 @@ namespace Android.Content
 		readonly Dictionary<string, List<Dictionary<string, object>>> tables = new Dictionary<string, List<Dictionary<string, object>>> ();
 		long nextId = 1;
 
+		// the phone's own calendar, visible, where saved events go
+		ContentResolver ()
+		{
+			tables ["content://com.android.calendar/calendars"] = new List<Dictionary<string, object>> { new Dictionary<string, object> { ["_id"] = nextId++, ["calendar_displayName"] = "Phone", ["visible"] = 1 } };
+		}
+
 		static string Table (Android.Net.Uri uri)
 		{
 			var s = uri.ToString ();

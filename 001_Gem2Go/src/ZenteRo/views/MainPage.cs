@@ -1066,6 +1066,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungDetailEvents:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.Calendar:
                                 masterDetailView = new veranstaltungDetailEventsView(busyIndicator);
                                 break;
 
