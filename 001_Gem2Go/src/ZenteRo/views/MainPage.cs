@@ -1650,7 +1650,6 @@ namespace Gem2Go.views
                             case Gem2GoHttpConnection.Gem2GoFunktion.loginCredentials2FA:
                             case Gem2GoHttpConnection.Gem2GoFunktion.loginCredentials:
                             case Gem2GoHttpConnection.Gem2GoFunktion.loginCredentialsDirect:
-                            case Gem2GoHttpConnection.Gem2GoFunktion.gemeindekarteLogin:
                             case Gem2GoHttpConnection.Gem2GoFunktion.registrationPromotor:
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonusCarousel:
                                 var findVc = viewContainers.Where(vc => vc.Content is loginDetailView).FirstOrDefault();
