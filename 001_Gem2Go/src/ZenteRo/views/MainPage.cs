@@ -1651,6 +1651,7 @@ namespace Gem2Go.views
                             case Gem2GoHttpConnection.Gem2GoFunktion.loginCredentials:
                             case Gem2GoHttpConnection.Gem2GoFunktion.loginCredentialsDirect:
                             case Gem2GoHttpConnection.Gem2GoFunktion.registrationPromotor:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gemeindekarteLogin:
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonusCarousel:
                                 var findVc = viewContainers.Where(vc => vc.Content is loginDetailView).FirstOrDefault();
                                 if (findVc != null)
