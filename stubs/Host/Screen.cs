@@ -535,7 +535,26 @@ namespace Gem2Go.Host
 			nodes.Reverse ();
 			return nodes.Where (n => n.Names.Any (s => string.Equals (s, wanted, StringComparison.OrdinalIgnoreCase)))
 				.Concat (nodes.Where (n => n.Names.Any (s => s.Contains (wanted, StringComparison.OrdinalIgnoreCase))))
-				.Any (Tap);
+				.Any (Tap) || Link (text);
+		}
+
+		// a link touched in the shown web view: the app's web view checks it as its Android renderer
+		// does, a plain one raises Navigating and goes there unless that cancels
+		bool Link (string url)
+		{
+			var web = Read ().Select (n => n.Element).OfType<WebView> ().LastOrDefault ();
+			if (web == null || !Uri.TryCreate (url, UriKind.Absolute, out Uri to))
+				return false;
+			var check = web.GetType ().GetMethod ("CheckNavigation", new [] { typeof (Uri) });
+			if (check != null) {
+				check.Invoke (web, new object [] { to });
+				return true;
+			}
+			var args = new WebNavigatingEventArgs (WebNavigationEvent.NewPage, web.Source, url);
+			((IWebViewController) web).SendNavigating (args);
+			if (!args.Cancel)
+				web.Source = url;
+			return true;
 		}
 
 		bool Tap (Node node)

@@ -16,6 +16,15 @@ namespace Gem2Go.Tests.Jobs
 
         static AppRun Run(params string[] commands) => AppRun.Run(ToMusterdorf.Concat(commands).ToArray());
 
+        // each screen command printed the text given for it, in order
+        static void AssertScreens(AppRun run, params string[] texts)
+        {
+            var screens = run.Output.Split("== ").Skip(1).ToArray();
+            Assert.Equal(texts.Length, screens.Length);
+            for (int i = 0; i < texts.Length; i++)
+                Assert.Contains(texts[i], screens[i]);
+        }
+
         [Fact]
         public void LoginRefusesAWrongPasswordThenLogsInAndShowsTheAccount()
         {
@@ -30,12 +39,30 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void FaqListsTheTownsQuestions()
+        public void HelpPagesShowFaqAnswerPrivacyPerTownCreditsAndAccessibility()
         {
-            var run = Run("tap sprshowmenu", "tap Häufige Fragen", "screen");
+            var run = Run("tap sprshowmenu", "tap Häufige Fragen", "tap Wann wird der Biomüll abgeholt?", "screen",
+                "tap sprshowmenu", "tap Datenschutz", "screen", "tap Musterdorf am See", "screen",
+                "tap sprshowmenu", "tap Bildnachweis", "screen",
+                "tap sprshowmenu", "tap Barrierefreiheit", "screen");
 
-            Assert.Contains("Wann wird der Biomüll abgeholt?", run.LastScreen);
-            Assert.Contains(run.Received, r => r.Contains("faqlist"));
+            AssertScreens(run, "Jeden zweiten Dienstag", "- Musterdorf am See", "Hauptplatz 1, 5300 Musterdorf", "© Foto Huber",
+                "Die App ist weitgehend barrierefrei");
+        }
+
+        [Fact]
+        public void WebTextPdfAndFilePagesOpen()
+        {
+            var run = Run("tap sprshowmenu", "tap Bürgerservice online", "tap https://www.musterdorf.example/formulare", "screen",
+                "tap sprshowmenu", "tap Winterdienst", "screen",
+                "tap sprshowmenu", "tap Über Musterdorf", "tap Geschichte von Musterdorf", "screen",
+                "tap sprshowmenu", "tap Downloads", "tap Ortsplan", "screen",
+                "tap sprshowmenu", "tap Links", "tap Tourismusverband", "screen");
+
+            // the same-host link stays in the app, the link of the list goes to the browser
+            AssertScreens(run, "(web https://www.musterdorf.example/formulare)", "Der Winterdienst räumt Hauptstraßen",
+                "Erstmals 1122 urkundlich erwähnt", "2 pages", "dat=https://www.musterdorf-tourismus.example");
+            Assert.DoesNotContain("intent:", run.Output.Split("== ")[1]);
         }
     }
 }

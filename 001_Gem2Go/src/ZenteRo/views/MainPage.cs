@@ -904,7 +904,7 @@ namespace Gem2Go.views
                         nextViewContainer = getGenericInnerContentPage("Gemeinden verwalten", AppResourceTexts.lblGmdVerwalten, favView, false);
                     }
 
-                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.BarriereFreiheitsDokument)
+                    else if (lcd.Target == LoadContentEventArgs.SwitchTarget.BarriereFreiheitsDokument || lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.barrierefreiheit)
                     {
                         keepMenuOnStack = true;
 
@@ -1058,10 +1058,12 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.faqDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.faq_get:
                                 masterDetailView = new faqDetailView();
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.Text:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.datenschutz_get:
                                 masterDetailView = new textDetailView();
                                 break;
 
@@ -1167,6 +1169,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.zusatzseiteDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.zusatzseite:
                             case Gem2GoHttpConnection.Gem2GoFunktion.zusatzseiteWbDetail:
                                 if (lcd.TargetFunktion == Gem2GoHttpConnection.Gem2GoFunktion.zusatzseiteWbDetail)
                                     lcd.TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.zusatzseiteDetail;
@@ -1579,6 +1582,9 @@ namespace Gem2Go.views
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.pdfViewerDetailUrl:
                             case Gem2GoHttpConnection.Gem2GoFunktion.pdfViewerDetailData:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.getPdfData:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.getPdfFileKioskModeData:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.home58_get:
                                 masterDetailView = new PdfDetailView(busyIndicator);
                                 break;
 
@@ -1670,6 +1676,7 @@ namespace Gem2Go.views
                             case Gem2GoHttpConnection.Gem2GoFunktion.generischView:
                             case Gem2GoHttpConnection.Gem2GoFunktion.htmlLinkDetail:
                             case Gem2GoHttpConnection.Gem2GoFunktion.htmlLink:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.A_HTMLView:
                                 masterDetailView = new htmlDetailView();
                                 break;
 
