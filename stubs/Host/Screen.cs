@@ -392,6 +392,13 @@ namespace Gem2Go.Host
 				if (busy.IsRunning)
 					Add (nodes, element, "busy", "", row);
 				return true;
+			case Xamarin.Forms.Maps.Map map:
+				// the map: its type, the place it shows, its pins (a tap on one touches it) and the lines drawn
+				var lines = (map as MapViewRender)?.routesData?.Where (r => r.Count > 0).ToList ();
+				Add (nodes, element, "label", "(map " + map.MapType + (map.VisibleRegion == null ? "" : " at " + map.VisibleRegion.Center) + (lines == null || lines.Count == 0 ? "" : ", route of " + lines.Sum (r => r.Count) + " points") + ")", row);
+				foreach (Xamarin.Forms.Maps.Pin pin in map.Pins.ToList ())
+					Add (nodes, pin, "pin", pin.Label, row);
+				return true;
 			}
 			// a text field of a library (a layout holding its own entry): shown and typed into as one field
 			if (!element.GetType ().Namespace.StartsWith ("Xamarin.Forms", StringComparison.Ordinal)
@@ -499,6 +506,7 @@ namespace Gem2Go.Host
 					"web" => "(web " + node.Text + ")",
 					"switch" => "(" + node.Text + ")",
 					"busy" => "(busy)",
+					"pin" => "(pin " + node.Text + ")",
 					_ => node.Text
 				};
 				if (node.Row != current)
@@ -566,6 +574,10 @@ namespace Gem2Go.Host
 			// a library's text field (a layout holding its entry) takes the focus as a whole
 			if (node.Kind == "field" && node.Element is Layout field) {
 				field.Focus ();
+				return true;
+			}
+			if (node.Element is Xamarin.Forms.Maps.Pin pin) {
+				(pin.Parent as MapViewRender)?.SendPinClicked (pin);
 				return true;
 			}
 			for (Element e = node.Element; e != null && !(e is Page); e = e.Parent) {

@@ -232,6 +232,11 @@ namespace Gem2Go.views
 
                 gsv = createGemeindeStartView();
                 gsv.MenuItemClicked += menuClicked;
+                if (gsv is GemeindeStartView)
+                {
+                    // the start page's area search opens the map search around the municipality
+                    ((GemeindeStartView)gsv).AreaItemClicked += (s, e) => MainPage_SwitchContent(s, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.MapView, TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.geofence });
+                }
                 addViewContainer(new MainPageViewContainer()
                 {
                     Content = (View)gsv,

@@ -14,6 +14,7 @@ namespace Android.OS
 		[ThreadStatic] static Looper current;
 		readonly List<(long due, long seq, Action action)> queue = new List<(long, long, Action)> ();
 		readonly AutoResetEvent wake = new AutoResetEvent (false);
+		readonly HashSet<Action> ticks = new HashSet<Action> ();
 		long seq;
 		bool quit;
 
@@ -62,12 +63,22 @@ namespace Android.OS
 			wake.Set ();
 		}
 
+		// the next tick of a timer that keeps repeating: it runs as any post, but RunPending does not
+		// count it as work (what the tick starts does count), so a ticking timer leaves the device quiet
+		public void PostTick (Action action, long delayMillis)
+		{
+			lock (queue)
+				ticks.Add (action);
+			Post (action, delayMillis);
+		}
+
 		// runs every action that is due now; answers how many ran
 		public int RunPending ()
 		{
 			int ran = 0;
 			while (true) {
 				Action next = null;
+				bool tick = false;
 				lock (queue) {
 					int best = -1;
 					for (int i = 0; i < queue.Count; i++)
@@ -76,12 +87,14 @@ namespace Android.OS
 					if (best >= 0) {
 						next = queue [best].action;
 						queue.RemoveAt (best);
+						tick = ticks.Remove (next);
 					}
 				}
 				if (next == null)
 					return ran;
 				next ();
-				ran++;
+				if (!tick)
+					ran++;
 			}
 		}
 

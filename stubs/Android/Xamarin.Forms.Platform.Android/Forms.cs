@@ -97,7 +97,7 @@ namespace Xamarin.Forms.Platform.Android
 
 		public void StartTimer (TimeSpan interval, Func<bool> callback)
 		{
-			void tick () { if (callback ()) Main.PostDelayed (tick, (long) interval.TotalMilliseconds); }
+			void tick () { if (callback ()) Looper.MainLooper.PostTick (tick, (long) interval.TotalMilliseconds); }
 			Main.PostDelayed (tick, (long) interval.TotalMilliseconds);
 		}
 

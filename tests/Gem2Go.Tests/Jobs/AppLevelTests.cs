@@ -1,0 +1,60 @@
+using System.Linq;
+using Gem2Go.Tests.Start;
+using Xunit;
+
+namespace Gem2Go.Tests.Jobs
+{
+    /// <summary>
+    /// App-level jobs from the program's start on the device stand-in: full-text search, map, push
+    /// inbox, push subscriptions, settings.
+    /// </summary>
+    public class AppLevelTests
+    {
+        // the intro closed, the location question declined, Musterdorf chosen and opened, its push question declined
+        static readonly string[] ToMusterdorf =
+        {
+            "tap sprscloseintro", "tap btnCancel", "tap gemeindeHinzufuegen", "type gemeindeSuche Muster",
+            "tap Musterdorf am See", "tap Musterdorf am See", "wait 500", "tap lblNein"
+        };
+
+        static AppRun RunFromMusterdorf(params string[] commands) => AppRun.Run(ToMusterdorf.Concat(commands).ToArray());
+
+        static string Between(string output, string from, string to)
+        {
+            int start = output.IndexOf(from, System.StringComparison.Ordinal);
+            int end = output.IndexOf(to, start + from.Length, System.StringComparison.Ordinal);
+            return output.Substring(start, (end < 0 ? output.Length : end) - start);
+        }
+
+        [Fact]
+        public void SearchListsHitsOfSeveralTilesAndOpensOne()
+        {
+            var run = RunFromMusterdorf("tap sprshowmenu", "tap Suche", "type searchInList Se", "wait 1200", "screen",
+                "type searchInList See", "wait 1200", "screen", "tap Burgruine Seeck", "screen");
+
+            // two characters: no request, no hits
+            Assert.DoesNotContain(run.Received, r => r.StartsWith("get suche ") && r.Contains("search=Se&"));
+            Assert.Contains(run.Received, r => r.StartsWith("get suche ") && r.Contains("search=See&"));
+            string hits = Between(run.Output, "<searchInList> See", "== ");
+            Assert.Contains("Seefest mit Blasmusik | Veranstaltungen", hits);
+            Assert.Contains("Frühjahrsputz am Seeufer | Aktuelles", hits);
+            Assert.Contains("Burgruine Seeck | Sehenswürdigkeiten", hits);
+            Assert.Contains("Ruine aus dem 13. Jahrhundert", run.LastScreen);
+        }
+
+        [Fact]
+        public void AreaSearchMapShowsPinsOpensOneAndChangesType()
+        {
+            var run = RunFromMusterdorf("gps 47.812 13.058", "tap lblUmkreissuche", "tap btnOk", "answer Allow",
+                "tap lblMyPosition", "wait 5500", "tap sprclosewindow", "tap sprshowmaptypes", "tap sprmapsatellit", "screen",
+                "tap Pfarrkirche St. Veit", "screen");
+
+            Assert.Contains(run.Received, r => r.StartsWith("get suchekarte "));
+            string map = Between(run.Output, "(map Satellite", "== ");
+            Assert.Contains("(pin Pfarrkirche St. Veit)", map);
+            Assert.Contains("(pin Strandbad Musterdorf)", map);
+            Assert.Contains("(pin lblMyPosition)", map);
+            Assert.Contains("Spätgotische Kirche", run.LastScreen);
+        }
+    }
+}
