@@ -1,7 +1,7 @@
 /*
  * Fetches the department list from the server for the tile named in the loading data. Each JSON
  * entry becomes an abteilungItem that is appended to Items on the main thread. Tapping an entry
- * requests the appAbteilungDetail function.
+ * requests the ABTEILUNGDETAIL function.
  */
 using zentero.data;
 using zentero.data.json;
@@ -16,7 +16,7 @@ namespace Gem2Go.views
 
         public abteilungListView() : base(true) { }
 
-        protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction() { return Gem2GoHttpConnection.Gem2GoFunktion.appAbteilungDetail; }
+        protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction() { return Gem2GoHttpConnection.Gem2GoFunktion.ABTEILUNGDETAIL; }
 
         protected override void loadListData(Gem2GoHttpConnection connection, ListLoadingData data)
         {

@@ -15,7 +15,7 @@ namespace Gem2Go.views
 
         public amtlicherTerminListView() : base(true, true) { }
 
-        protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction() { return Gem2GoHttpConnection.Gem2GoFunktion.appAmtlicherTerminDetail; }
+        protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction() { return Gem2GoHttpConnection.Gem2GoFunktion.amtlicherTerminDetail; }
 
         protected override void loadListData(Gem2GoHttpConnection connection, ListLoadingData data)
         {

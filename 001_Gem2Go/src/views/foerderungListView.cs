@@ -19,7 +19,7 @@ namespace Gem2Go.views
 
 		protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction()
 		{
-			return Gem2GoHttpConnection.Gem2GoFunktion.R_HTML_FOERDERUNGDETAIL;
+			return Gem2GoHttpConnection.Gem2GoFunktion.foerderdateienDetail;
 		}
 
 		protected override bool ListHasSubtitle()

@@ -2,7 +2,7 @@
  * Shows the fee entries of one tile as a list and decides where a tap leads. loadListData fetches
  * all entries for the tile's GUID, turns each record into a gebuehrItem and adds it to Items on
  * the main thread. DoSwitchContent sends a normal entry to the fee detail. An entry flagged
- * nurzustaendigkeit with a positive zustaendigkeitOnr goes to lei_detail instead, after that
+ * nurzustaendigkeit with a positive zustaendigkeitOnr goes to kontaktDetail instead, after that
  * number has been written into the item's onr.
  */
 using zentero.data;
@@ -25,7 +25,7 @@ namespace Gem2Go.views
 
         protected override zentero.data.Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction()
         {
-            return zentero.data.Gem2GoHttpConnection.Gem2GoFunktion.geb_detail;
+            return zentero.data.Gem2GoHttpConnection.Gem2GoFunktion.gebuehrenDetail;
         }
 
         /// <summary>
@@ -38,10 +38,10 @@ namespace Gem2Go.views
             if (((ItemTappedEventArgs)e).Item is gebuehrItem)
             {
                 // Example: with nurzustaendigkeit set and zustaendigkeitOnr 42, onr becomes "42"
-                // and lei_detail opens; with zustaendigkeitOnr 0, the fee detail opens instead.
+                // and kontaktDetail opens; with zustaendigkeitOnr 0, the fee detail opens instead.
                 if (((gebuehrItem)((ItemTappedEventArgs)e).Item).nurzustaendigkeit && ((gebuehrItem)((ItemTappedEventArgs)e).Item).zustaendigkeitOnr > 0)
                 {
-                    fkt = zentero.data.Gem2GoHttpConnection.Gem2GoFunktion.lei_detail;
+                    fkt = zentero.data.Gem2GoHttpConnection.Gem2GoFunktion.kontaktDetail;
 
                     gebuehrItem tmpItem = ((gebuehrItem)((ItemTappedEventArgs)e).Item);
                     // The change is made on the tapped list item itself, so its onr stays replaced
@@ -58,7 +58,7 @@ namespace Gem2Go.views
                 }
                 else
                 {
-                    fkt = zentero.data.Gem2GoHttpConnection.Gem2GoFunktion.geb_detail;
+                    fkt = zentero.data.Gem2GoHttpConnection.Gem2GoFunktion.gebuehrenDetail;
                     OnSwitchContent(sender, new LoadContentEventArgs()
                     {
                         Target = LoadContentEventArgs.SwitchTarget.GenericView,

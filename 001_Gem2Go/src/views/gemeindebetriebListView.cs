@@ -32,7 +32,7 @@ namespace Gem2Go.views
 
         protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction()
         {
-            return Gem2GoHttpConnection.Gem2GoFunktion.ortListe;
+            return Gem2GoHttpConnection.Gem2GoFunktion.amtDetail;
         }
 
         protected override void loadListData(Gem2GoHttpConnection connection, ListLoadingData data)
@@ -160,7 +160,7 @@ namespace Gem2Go.views
                         ClickInfo = g.Text,
                         ClickActionData = new LoadContentEventArgs()
                         {
-                            TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.ortListe,
+                            TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.amtDetail,
                             SourceItemData = g,
                             Target = LoadContentEventArgs.SwitchTarget.GenericView
                         }

@@ -52,7 +52,7 @@ namespace Gem2Go.views
         /// </summary>
         protected override Gem2GoFunktion ItemTappedFunction()
         {
-            return Gem2GoFunktion.GetGem2GoGlossarDetail;
+            return Gem2GoFunktion.glossarDetail;
         }
 
         public override bool OnBackButtonPressed()

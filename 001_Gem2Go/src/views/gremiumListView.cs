@@ -28,7 +28,7 @@ namespace Gem2Go.views
         #region Methode
         protected override Gem2GoFunktion ItemTappedFunction()
         {
-            return Gem2GoFunktion.GetGremiumDetail;
+            return Gem2GoFunktion.ausschusslisteDetail;
         }
 
         protected override void loadListData(Gem2GoHttpConnection connection, ListLoadingData data)

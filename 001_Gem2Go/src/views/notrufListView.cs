@@ -18,7 +18,7 @@ namespace Gem2Go.views
 
         protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction()
         {
-            return Gem2GoHttpConnection.Gem2GoFunktion.notrufDetail;
+            return Gem2GoHttpConnection.Gem2GoFunktion.notrufnummernDetail;
         }
         protected override void loadListData(Gem2GoHttpConnection connection, ListLoadingData data)
         {

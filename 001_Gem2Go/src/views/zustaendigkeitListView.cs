@@ -21,7 +21,7 @@ namespace Gem2Go.views
         /// <summary>
         /// nach MasterListView im tap-Event
         /// </summary>
-        protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction() { return Gem2GoHttpConnection.Gem2GoFunktion.getzustaendigkeitDetails; }
+        protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction() { return Gem2GoHttpConnection.Gem2GoFunktion.kontaktDetail; }
 
         /// <summary>
         /// Waits synchronously for the list. A null result adds nothing, and entries are added in

@@ -1324,6 +1324,10 @@ namespace Gem2Go.views
                                 masterListView = new fuehrungspersonListView();
                                 break;
 
+                            case Gem2GoHttpConnection.Gem2GoFunktion.FuehrungspersonDetail:
+                                masterDetailView = new fuehrungspersonDetailView();
+                                break;
+
                             case Gem2GoHttpConnection.Gem2GoFunktion.amtlicherterminlist:
                                 masterListView = new amtlicherTerminListView();
                                 break;
@@ -1556,6 +1560,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.lebenslagePageDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.LebenslagenDetailList:
                             case Gem2GoHttpConnection.Gem2GoFunktion.terminvereinbarungList:
                                 masterDetailView = new lebenslageDetailView();
                                 break;
