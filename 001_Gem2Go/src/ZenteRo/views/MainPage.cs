@@ -1606,6 +1606,7 @@ namespace Gem2Go.views
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.genehmigungsverfahrenDetail:
                             case Gem2GoHttpConnection.Gem2GoFunktion.verodrnungListDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.VERORDNUNGDETAIL:
                                 masterDetailView = new verordnungDetailView();
                                 break;
 
