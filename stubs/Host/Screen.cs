@@ -362,6 +362,8 @@ namespace Gem2Go.Host
 				return true;
 			case InputView input:
 				string placeholder = (input as Entry)?.Placeholder ?? (input as Editor)?.Placeholder;
+				if (string.IsNullOrEmpty (placeholder) && input.Parent is Layout<View> form && form.Children.IndexOf (input) > 0)
+					placeholder = (form.Children [form.Children.IndexOf (input) - 1] as Label)?.Text;
 				Add (nodes, element, "field", "<" + placeholder + "> " + TextOf (input), row, placeholder);
 				return true;
 			case Picker picker:

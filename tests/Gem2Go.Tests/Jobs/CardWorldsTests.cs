@@ -27,5 +27,19 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("Sauna 3 Stunden", run.LastScreen);
             Assert.DoesNotContain("TX-1001", run.LastScreen);
         }
+
+        [Fact]
+        public void PCardDriverStartsARideThatIsKeptAndCancelsIt()
+        {
+            var run = Run("tap sprshowmenu", "tap P-Card", "wait 2000", "type frmUserName lisa", "type frmPassword lisa1234", "tap frmLogin", "wait 1500",
+                "tap lblTransStart", "screen", "tap btnOk", "tap Fahrt nach Zeit", "tap lblTransStart", "wait 500",
+                "back", "tap sprshowmenu", "tap P-Card", "wait 1500", "screen", "tap lblTransCancel", "wait 500");
+
+            Assert.Contains("ERRSELECTKATEGORIE", run.Output);
+            Assert.Contains("set setstarttransaktion ", Received(run));
+            Assert.Contains("lblStartzeit", run.LastScreen);
+            Assert.Contains("Fahrt nach Zeit", run.LastScreen);
+            Assert.Matches("set setstoptransaktion .*stopped=True", Received(run));
+        }
     }
 }
