@@ -365,14 +365,23 @@ namespace Gem2Go.Server
             {
                 case "registeruser-json":
                     {
-                        if (string.IsNullOrWhiteSpace(p["username"]) || string.IsNullOrWhiteSpace(p["password"]) || Find("benutzer", "login", p["username"]) != null)
+                        // the app reads -1 as a user name in use, -2 as an e-mail address in use, -3 as another refusal
+                        if (Find("benutzer", "login", p["username"]) != null)
                         {
-                            return Status(1);
+                            return Status(-1);
+                        }
+                        if (!string.IsNullOrWhiteSpace(p["email"]) && Find("benutzer", "email", p["email"]) != null)
+                        {
+                            return Status(-2);
+                        }
+                        if (string.IsNullOrWhiteSpace(p["username"]) || string.IsNullOrWhiteSpace(p["password"]))
+                        {
+                            return Status(-3);
                         }
                         var u = Rec(new JsonObject { ["onr"] = NextOnr(), ["login"] = p["username"], ["pwd"] = p["password"], ["punkte"] = 0, ["bonusStatusTypId"] = 0 }, p,
                             "email", "anrede", "vtitel", "vname", "nname", "htitel", "plz", "ort", "strasse", "hnr", "tel", "mobil", "fax", "web");
                         Table("benutzer").Add(u);
-                        return Status(0);
+                        return Status(0, "Vielen Dank für Ihre Registrierung, " + p["username"] + ". Sie können sich jetzt anmelden.");
                     }
                 case "updateuser-json":
                     if (user == null)
@@ -382,18 +391,29 @@ namespace Gem2Go.Server
                     Rec(user, p, "anrede", "vtitel", "vname", "nname", "htitel", "plz", "ort", "strasse", "hnr", "tel", "mobil", "fax", "web");
                     return Status(0);
                 case "updateuserpwd-json":
-                    if (user == null || string.IsNullOrWhiteSpace(p["password"]))
                     {
-                        return Status(1);
+                        // -1: the new user name is another user's, -3: refused; else the session starts anew
+                        if (user == null || string.IsNullOrWhiteSpace(p["password"]))
+                        {
+                            return Status(-3);
+                        }
+                        if (p.Bool("changelogin") && Find("benutzer", "login", p["username"]) is JsonObject other && other != user)
+                        {
+                            return Status(-1);
+                        }
+                        user["pwd"] = p["password"];
+                        if (p.Bool("changelogin") && !string.IsNullOrWhiteSpace(p["username"]))
+                        {
+                            user["login"] = p["username"];
+                        }
+                        sessions.Remove(p["sessionid"]);
+                        string sid = Guid.NewGuid().ToString("N");
+                        sessions[sid] = (int)user["onr"];
+                        return Status(0, sid);
                     }
-                    user["pwd"] = p["password"];
-                    if (p.Bool("changelogin") && !string.IsNullOrWhiteSpace(p["username"]))
-                    {
-                        user["login"] = p["username"];
-                    }
-                    return Status(0);
                 case "userpwdforgotten-json":
-                    return Status(Find("benutzer", "login", p["username"]) != null || Find("benutzer", "email", p["username"]) != null ? 0 : 1);
+                    return Find("benutzer", "login", p["username"]) != null || Find("benutzer", "email", p["username"]) != null
+                        ? Status(0, "Sie erhalten eine E-Mail, mit der Sie ein neues Passwort setzen.") : Status(1);
                 case "registerhpc-json":
                     if (string.IsNullOrWhiteSpace(p["email"]))
                     {

@@ -211,7 +211,7 @@ namespace Gem2Go.views
             user = SqlDatabase.userLoginGet(httpConnection.Gnr);
             rememberUserData = SqlDatabase.getSetting(httpConnection.Gnr, zentero.data.sql.userSetting.SettingType.RememberUserData, false);
             // the form is built first; the texts go into it when they come
-            Device.BeginInvokeOnMainThread(loadElements);
+            Device.InvokeOnMainThreadAsync(loadElements).Wait();
 
 
             loginText = null;

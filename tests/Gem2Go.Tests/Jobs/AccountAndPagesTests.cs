@@ -26,16 +26,30 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void LoginRefusesAWrongPasswordThenLogsInAndShowsTheAccount()
+        public void LoginRefusesAWrongPasswordThenLogsInChangesThePasswordAndLogsOut()
         {
             var run = Run("tap sprshowmenu", "tap Anmelden", "type frmUserName demo", "type frmPassword falsch", "tap frmLogin", "screen",
-                "type frmPassword demo1234", "tap frmLogin", "wait 3000", "tap sprshowmenu", "tap Anmelden", "screen");
+                "type frmPassword demo1234", "tap frmLogin", "wait 3000", "tap sprshowmenu", "tap Anmelden", "screen",
+                "tap lblChangePassword", "type frmPassword neu5678", "type btnConfirmPassword neu5678", "tap lblSpeichern", "wait 3000",
+                "tap sprshowmenu", "tap Anmelden", "tap frmLogout", "tap lblJa", "wait 2000", "screen");
 
-            string wrong = run.Output.Substring(0, run.Output.LastIndexOf("== ", System.StringComparison.Ordinal));
-            Assert.Contains("FRMLOGGEDINERROR", wrong);
-            Assert.Equal(2, run.Received.Count(r => r.StartsWith("set login")));
-            Assert.Contains("frmLoggedIn demo", run.LastScreen);
-            Assert.Contains("frmLogout", run.LastScreen);
+            AssertScreens(run, "FRMLOGGEDINERROR", "frmLoggedIn demo", "LBLLOGOUTCONFIRM");
+            Assert.Equal(2, run.Received.Count(r => r.StartsWith("set login ")));
+            Assert.Contains(run.Received, r => r.StartsWith("set updateuserpwd-json") && r.Contains("password=neu5678"));
+            Assert.Contains(run.Received, r => r.StartsWith("set logout"));
+        }
+
+        [Fact]
+        public void RegistrationChecksTheContactDataAndPasswordForgottenTheControlNumber()
+        {
+            var run = Run("tap sprshowmenu", "tap Anmelden", "tap lblNewUser", "type frmUserName neu", "type frmPassword neu12345",
+                "type btnConfirmPassword neu12345", "tap frmSend", "screen",
+                "type frmEMail neu@example.org", "type frmVorname Nina", "type frmNachname Neu", "tap frmSend", "wait 3000",
+                "tap sprshowmenu", "tap Anmelden", "tap lblPwdForgotten", "type frmUserName demo", "type lblKontrollnummer 1", "tap frmSend", "screen");
+
+            AssertScreens(run, "FRMERROREMAIL FRMEMAIL FRMERRORREQUIREDFIELD FRMVORNAME", "FRMCONTROLNUMBERWRONG");
+            Assert.Contains(run.Received, r => r.StartsWith("set registeruser-json") && r.Contains("username=neu&") && r.Contains("vname=Nina"));
+            Assert.DoesNotContain(run.Received, r => r.StartsWith("set userpwdforgotten-json"));
         }
 
         [Fact]
