@@ -1814,6 +1814,9 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltCouponDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusCoupon:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.BonusCouponDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltPraemienDetail:
                                 masterDetailView = new bonusweltCouponDetailView(busyIndicator, Gem2GoHttpConnection.UserAgent);
                                 break;
 
@@ -1833,6 +1836,7 @@ namespace Gem2Go.views
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltStempelpassPrintView:
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltStempelpassDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltStempelpassItem:
                                 masterDetailView = new bonusweltStempelpassDetailView(busyIndicator, Gem2GoHttpConnection.UserAgent);
                                 break;
 
@@ -1846,6 +1850,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltGewinnspielDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.BonusGewinnspielDetail:
                                 masterDetailView = new bonusweltGewinnspielDetailView(busyIndicator, Gem2GoHttpConnection.UserAgent);
                                 break;
 
