@@ -290,6 +290,11 @@ namespace Gem2Go.Server
             }
             recs = recs.Where(r => r["_user"] == null || (int)r["_user"] == user).ToList();
             var result = recs.ToList();
+            if (around && detail == null && !string.IsNullOrWhiteSpace(search))
+            {
+                // a search within a record's lists (streets of the street list): its lists cut down to the hits
+                result = result.Select(r => Around(r, d => Matches(d, search)) ?? r).ToList();
+            }
             if (detail != null && by == null)
             {
                 var top = result.Where(r => Same(r["onr"]?.ToString(), detail)).ToList();
@@ -307,14 +312,17 @@ namespace Gem2Go.Server
         }
 
         /// <summary>The record with its lists cut down to the entries that hold the record of that onr; null if none does.</summary>
-        static JsonObject Around(JsonObject r, string onr)
+        static JsonObject Around(JsonObject r, string onr) => Around(r, d => Descendants(d).Any(x => Same(x["onr"]?.ToString(), onr)));
+
+        /// <summary>The record with its lists cut down to the entries that hold one that fits; null if none does.</summary>
+        static JsonObject Around(JsonObject r, Func<JsonObject, bool> holds)
         {
             bool found = false;
             foreach (var kv in r.ToList())
             {
-                if (kv.Value is JsonArray a && a.OfType<JsonObject>().Any(d => Descendants(d).Any(x => Same(x["onr"]?.ToString(), onr))))
+                if (kv.Value is JsonArray a && a.OfType<JsonObject>().Any(holds))
                 {
-                    r[kv.Key] = new JsonArray(a.OfType<JsonObject>().Where(d => Descendants(d).Any(x => Same(x["onr"]?.ToString(), onr))).Select(d => d.DeepClone()).ToArray());
+                    r[kv.Key] = new JsonArray(a.OfType<JsonObject>().Where(holds).Select(d => d.DeepClone()).ToArray());
                     found = true;
                 }
             }

@@ -56,5 +56,41 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("(pin lblMyPosition)", map);
             Assert.Contains("Spätgotische Kirche", run.LastScreen);
         }
+
+        [Fact]
+        public void InboxListsMessagesOpensOneAndDeletesOne()
+        {
+            var run = RunFromMusterdorf("tap sprshownachrichtencenter", "screen", "tap Neue App-Version", "tap sprrempve", "screen",
+                "tap Seefest: Programm online", "screen");
+
+            string inbox = Between(run.Output, "== ", "\n== ");
+            Assert.Contains("Wasserabschaltung Seestraße", inbox);
+            Assert.Contains("(1 lblungelesen)", inbox);
+            Assert.Contains(run.Received, r => r.StartsWith("set setpushgelesen ") && r.Contains("6f1c2b7e-3a55-4c1e-9d0a-2c9f3e1b8a03"));
+            Assert.Contains(run.Received, r => r.StartsWith("set setpushgeloescht ") && r.Contains("6f1c2b7e-3a55-4c1e-9d0a-2c9f3e1b8a01"));
+            string after = Between(run.Output, "(icon spropensettings)\n== ", "\n== ");
+            Assert.DoesNotContain("Wasserabschaltung", after);
+            Assert.DoesNotContain("lblungelesen", after);
+            // a message of a tile opens that tile's list
+            Assert.Contains("Flohmarkt am Kirchplatz", run.LastScreen);
+        }
+
+        [Fact]
+        public void PushSubscriptionsToggleTopicsChooseStreetAndSendTestPush()
+        {
+            var run = RunFromMusterdorf("tap sprshownachrichtencenter", "tap lblPushVerwalten", "tap nachrichtendienstInteressen",
+                "tap sprpush Straßensperren spraktivieren", "tap lblPushTesten", "screen", "answer btnOk", "tap btnOk",
+                "tap lblPushStrasseHeader", "tap lblStrasseWaehlen", "type searchInList Bahn", "screen", "tap Bahnhofstraße", "tap 2", "tap 8", "screen");
+
+            Assert.Contains("(icon sprpush Straßensperren sprdeaktivieren)", run.Output);
+            Assert.Contains("DLGPUSHTESTSUCCESS", run.Output);
+            Assert.Contains(run.Received, r => r.StartsWith("set testpush "));
+            string streets = Between(run.Output, "<searchInList> Bahn", "== ");
+            Assert.Contains("Bahnhofstraße (Zone 2)", streets);
+            Assert.DoesNotContain("Seestraße", streets);
+            Assert.Contains("Bahnhofstraße (Zone 2)\n[8]", run.LastScreen);
+            // the street's topics are registered with the chosen house number
+            Assert.Contains(run.Received, r => r.StartsWith("set registertag ") && r.Contains("7522"));
+        }
     }
 }
