@@ -239,7 +239,8 @@ namespace Gem2Go.Host
 					break;
 				}
 			case "scan":
-				if (!screen.Scan (rest))
+				// a code's line breaks are written \n on the command line
+				if (!screen.Scan (rest.Replace ("\\n", "\n")))
 					output.AppendLine ("? no camera is scanning");
 				break;
 			case "nfc":

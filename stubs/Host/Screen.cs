@@ -687,8 +687,18 @@ namespace Gem2Go.Host
 
 		// a swipe over the shown page: the views that take swipes in that direction get it, else a
 		// carousel moves on (left: the next item, right: the previous one)
-		public bool Swipe (string direction)
+		public bool Swipe (string what)
 		{
+			// "swipe TEXT left": the list row that shows TEXT is dragged aside
+			int space = what.LastIndexOf (' ');
+			if (space > 0 && Enum.TryParse (what.Substring (space + 1), true, out SwipeDirection rowWay)) {
+				Node node = Find (what.Substring (0, space), n => true);
+				for (Element e = node?.Element; e != null && !(e is Page); e = e.Parent)
+					if (e.Parent?.Parent?.Parent is Syncfusion.ListView.XForms.SfListView list)
+						return list.SwipeRow (e.BindingContext, (rowWay == SwipeDirection.Left ? -1 : 1) * list.Width);
+				return false;
+			}
+			string direction = what;
 			if (!Enum.TryParse (direction, true, out SwipeDirection wanted))
 				return false;
 			var nodes = new List<Element> ();

@@ -483,6 +483,7 @@ namespace Gem2Go.views
                         favoritenLayout = new FavoritenView(busyIndicator, FavoritenView.FavoriteViewMode.ViewFavoriten);
                         favoritenLayout.OnGemeindeSwitch += MainPage_OnGemeindeSwitch;
                         favoritenLayout.SetBarButtons += SetBarButtons;
+                        favoritenLayout.OnFavoritesListChanged += favoritenLayout.ReloadFavorites;
                         favoritenLayout.ContentLoaded += (sender, e) =>
                         {
                             // The favourites report the municipality to prepare; a single one is

@@ -229,6 +229,10 @@ namespace Android.Content
 				long id = nextId++;
 				var row = new Dictionary<string, object> (values.values) { ["_id"] = id };
 				rows.Add (row);
+				// what an app stores on the device (a contact, a calendar entry) shows in the device's own app
+				string text = string.Join (", ", values.values.Values.OfType<string> ().Where (v => v.Length > 0));
+				if (text.Length > 0)
+					Android.Host.Phone.Show ("stored", table + ": " + text);
 				return Android.Net.Uri.Parse (table + "/" + id);
 			}
 		}

@@ -17,7 +17,7 @@ namespace Android.Host
 		// everything shown to the user, in order: ("toast", text), ("dialog", title), ("notification", text), ("intent", intent) …
 		public static readonly List<(string Kind, string Text)> Shown = new List<(string, string)> ();
 		public static event Action<string, string> OnShown;
-		static void Show (string kind, string text)
+		internal static void Show (string kind, string text)
 		{
 			lock (Shown)
 				Shown.Add ((kind, text));

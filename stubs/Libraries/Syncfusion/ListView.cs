@@ -1,4 +1,4 @@
-// Stands in for Syncfusion SfListView (Syncfusion.ListView.XForms): rows made from ItemTemplate for each item of ItemsSource; tapping a row selects it.
+// Stands in for Syncfusion SfListView (Syncfusion.ListView.XForms): rows made from ItemTemplate for each item of ItemsSource; tapping a row selects it; a row can be swiped aside.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -56,15 +56,14 @@ namespace Syncfusion.ListView.XForms
 
         /// <summary>Raised when a tap selects a row.</summary>
         public event EventHandler<ItemSelectionChangedEventArgs> SelectionChanged;
-        // Rows are not swiped on this device; the swipe events are never raised.
-#pragma warning disable CS0067
         public event EventHandler<SwipeStartedEventArgs> SwipeStarted;
         public event EventHandler<SwipingEventArgs> Swiping;
         public event EventHandler<SwipeEndedEventArgs> SwipeEnded;
-#pragma warning restore CS0067
 
         readonly StackLayout rows = new StackLayout { Spacing = 0 };
         readonly ScrollView scroller;
+        // the view the swiped row shows beside it (RightSwipeTemplate) until the swipe is reset
+        SwipeView swiped;
 
         public SfListView()
         {
@@ -120,9 +119,24 @@ namespace Syncfusion.ListView.XForms
         /// <summary>Builds the rows again, so they show the items' current values.</summary>
         public void RefreshListViewItem(int startIndex, int endIndex, bool reloadData) => BuildRows();
 
-        public void ResetSwipe() { }
+        public void ResetSwipe() => swiped = null;
 
-        public VisualContainer GetVisualContainer() => new VisualContainer(rows.Children.ToList());
+        /// <summary>A finger drags the row of the item by offset (negative: to the left) and lets go; false when the list takes no swipes.</summary>
+        public bool SwipeRow(object item, double offset)
+        {
+            if (!AllowSwiping)
+                return false;
+            var start = new SwipeStartedEventArgs { ItemData = item };
+            SwipeStarted?.Invoke(this, start);
+            if (start.Cancel)
+                return true;
+            swiped = new SwipeView { Content = RightSwipeTemplate?.CreateContent() as View };
+            Swiping?.Invoke(this, new SwipingEventArgs { ItemData = item, SwipeOffSet = offset });
+            SwipeEnded?.Invoke(this, new SwipeEndedEventArgs { ItemData = item });
+            return true;
+        }
+
+        public VisualContainer GetVisualContainer() => new VisualContainer((swiped != null ? new View[] { swiped } : new View[0]).Concat(rows.Children).ToList());
     }
 }
 
