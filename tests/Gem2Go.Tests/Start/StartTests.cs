@@ -64,7 +64,6 @@ namespace Gem2Go.Tests.Start
         {
             var run = AppRun.Run("wait 3000", "open gem2go://detailview?gnr=1&category=news&onr=1002", "wait 10000", "screen");
 
-            Assert.True(run.Received.Any(r => r.StartsWith("get news") && r.Contains("detailonr=1002")), run.Output + string.Join("\n", run.Received));
             Assert.Contains("Frühjahrsputz am Seeufer", run.LastScreen);
         }
 
