@@ -175,6 +175,7 @@ namespace Gem2Go
             {
                 valid = valid.Take(1).ToList();
             }
+            bool changed = !valid.SequenceEqual(selectedIndices);
             selectedIndices = valid;
             updating = true;
             try
@@ -185,7 +186,10 @@ namespace Gem2Go
             {
                 updating = false;
             }
-            OnSelectionChange(this, null);
+            if (changed)
+            {
+                OnSelectionChange(this, null);
+            }
         }
 
         private void ShowSelection(List<int> indices)

@@ -1153,6 +1153,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.newsFromGs_News:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.GelbeSeiteNews:
                                 masterListView = new newsFromGsListView();
                                 break;
 
@@ -1187,6 +1188,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungFromGs_VA:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.GelbeSeiteEvents:
                                 masterListView = new veranstaltungFromGsListView();
                                 break;
 
