@@ -1,0 +1,89 @@
+using System.Linq;
+using Gem2Go.Tests.Start;
+using Xunit;
+
+namespace Gem2Go.Tests.Jobs
+{
+    /// <summary>The bonus world of Musterdorf (start, businesses, coupons, stamp passes, prize draws, wallet, receipt scan), run from the program's start.</summary>
+    public class BonusWorldTests
+    {
+        // the intro closed, the location question declined, Musterdorf chosen and opened, its push question declined,
+        // the bonus world entered from the worlds sheet of the bar's icon
+        static readonly string[] ToBonusWorld = { "tap sprscloseintro", "tap btnCancel", "tap gemeindeHinzufuegen", "type gemeindeSuche Muster",
+            "tap Musterdorf am See", "tap Musterdorf am See", "wait 2000", "tap lblNein", "tap sprNavigationsLeisteOpen", "tap lblBottomSheetMenuBonuswelt", "wait 1000" };
+
+        // the bonus intro closed, logged in from the status bar as the sample bonus user
+        static readonly string[] LoggedIn = { "tap sprclosewindow", "tap lblBonusHierAnmelden", "wait 500", "type frmUserName demo", "type frmPassword demo1234", "tap frmLogin", "wait 3000" };
+
+        static AppRun Run(params string[] commands) => AppRun.Run(ToBonusWorld.Concat(commands).ToArray());
+
+        static AppRun RunLoggedIn(params string[] commands) => Run(LoggedIn.Concat(commands).ToArray());
+
+        static string Received(AppRun run) => string.Join("\n", run.Received);
+
+        [Fact]
+        public void BonusWorldLeadsToTheLoginAndShowsThePointsOfTheLoggedInUser()
+        {
+            var run = Run("screen", "tap sprclosewindow", "screen", "tap lblBonusHierAnmelden", "wait 500", "screen",
+                "type frmUserName demo", "type frmPassword demo1234", "tap frmLogin", "wait 3000", "screen");
+
+            Assert.Contains("sprclosewindow", run.Output);
+            Assert.Contains("Neue Öffnungszeiten im Bürgerservice", run.Output);
+            Assert.Contains("LBLBONUSAKTUELLEPRAEMIEN", run.Output);
+            Assert.Contains("lblRegisterBonuswelt", run.Output);
+            Assert.Contains("Gewinne ein Wellness-Wochenende", run.LastScreen);
+            Assert.Contains("Stempelpässe", run.LastScreen);
+            Assert.Contains("120 lblBonusCoinsGesammelt", run.LastScreen);
+            Assert.Contains("get bonusweltuserpunkte", Received(run));
+        }
+
+        [Fact]
+        public void BusinessesListWithoutTheRefusedLocationAndOpenTheirDetail()
+        {
+            var run = Run("tap sprclosewindow", "tap Betriebe", "wait 500", "answer Deny", "screen", "tap Bäckerei Sonnseite", "wait 500", "screen");
+
+            Assert.Contains("Tischlerei Holzner", run.Output);
+            Assert.Contains("Marktplatz 3", run.LastScreen);
+            Assert.Contains("Saisonstart", run.LastScreen);
+        }
+
+        [Fact]
+        public void CouponsListAndTheCouponDetailOffersItsRedemption()
+        {
+            var run = RunLoggedIn("tap Gutscheine", "wait 500", "answer Deny", "screen", "tap Gratis Kaffee", "wait 500", "screen");
+
+            Assert.Contains("10 % auf das Mittagsmenü", run.Output);
+            Assert.Contains("lblBonusPunkte: 20", run.LastScreen);
+            Assert.Contains("lblBonusCouponEinloesen", run.LastScreen);
+            Assert.Matches("get bonusCoupon .*detailonr=8801", Received(run));
+        }
+
+        [Fact]
+        public void PrizeDrawsListAndTheDrawDetailShowsTheCollectedTickets()
+        {
+            var run = RunLoggedIn("tap Gewinnspiele", "wait 500", "screen", "tap Jahreskarte", "wait 500", "screen");
+
+            Assert.Contains("Gewinne ein Wellness-Wochenende", run.Output);
+            Assert.Contains("lblBonusGewinnspielLoseSammeln: 1", run.LastScreen);
+            Assert.Contains("lblBonusGewinnspielSammelnBeenden", run.LastScreen);
+        }
+
+        [Fact]
+        public void WalletShowsTheUsersReceipts()
+        {
+            var run = RunLoggedIn("tap Meine Punkte", "wait 500", "screen");
+
+            Assert.Contains("Beleg Bäckerei Sonnseite", run.LastScreen);
+            Assert.Contains("lblBonusDetailCoupons", run.LastScreen);
+        }
+
+        [Fact]
+        public void StampPassesList()
+        {
+            var run = RunLoggedIn("tap Stempelpässe", "wait 500", "screen");
+
+            Assert.Contains("Mittagstisch-Pass", run.LastScreen);
+            Assert.Contains("Brotpass", run.LastScreen);
+        }
+    }
+}
