@@ -60,6 +60,18 @@ namespace Gem2Go.Host
 				Directory.CreateDirectory (Environment.GetFolderPath (folder, Environment.SpecialFolderOption.DoNotVerify));
 		}
 
+		// a kiosk terminal: ANDROID_KIOSK_GNR names the municipality it is set up for, kept in the
+		// setting MainActivity reads at its start and as the town whose kiosk configuration it plays
+		static void ProvisionKiosk ()
+		{
+			if (!int.TryParse (Environment.GetEnvironmentVariable ("ANDROID_KIOSK_GNR"), out int gnr))
+				return;
+			string db = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.MyDocuments), "sqlite.db");
+			zentero.data.SqlDatabase.openDatabase (db, !File.Exists (db));
+			zentero.data.SqlDatabase.setSetting (0, zentero.data.sql.userSetting.SettingType.ANDROID_KIOSK_GNR, gnr);
+			zentero.data.SqlDatabase.setSetting (0, zentero.data.sql.userSetting.SettingType.KioskDetailOnr, gnr);
+		}
+
 		// counts the HTTP requests in flight, so that a command waits for the answers it caused
 		static void WatchRequests ()
 		{
@@ -103,6 +115,7 @@ namespace Gem2Go.Host
 			try {
 				Looper.PrepareMainLooper ();
 				Layouts.Load (typeof (Gem2Go.Droid.Resource));
+				ProvisionKiosk ();
 				activity = Phone.Launch<Gem2Go.Droid.MainActivity> (intent);
 				Animations.Install ();
 				if (Environment.GetEnvironmentVariable ("H8DEBUG") != null) zentero.data.Logger.Log = m => Console.Error.WriteLine ("log: " + m);

@@ -544,12 +544,13 @@ namespace Gem2Go.Server
                         return Status(0);
                     }
                 case "sendlink-json":
+                    // answers how many mails went out: one to a valid address, none otherwise
                     if (string.IsNullOrWhiteSpace(p["email"]) || !p["email"].Contains('@'))
                     {
-                        return Status(1);
+                        return Status(0);
                     }
                     Table("links").Add(Rec(new JsonObject { ["datum"] = Now(), ["gnr"] = gnr }, p, "link", "email"));
-                    return Status(0);
+                    return Status(1);
                 case "setfav":
                     {
                         var favs = Table("objektfavoriten");

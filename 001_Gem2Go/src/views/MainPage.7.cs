@@ -359,6 +359,11 @@ namespace Gem2Go.views
         private void _kioskView_OnKioskClicked(object sender, EventArgs e)
         {
             closeFullscreenView(sender as View);
+            // a tapped playlist entry leads on to the tile its timeline names
+            var item = (e as kioskView.KioskLoadEventArgs)?.ActionValue as zentero.data.sql.kioskItem;
+            var tile = item == null ? null : instanceMenuItems?.FirstOrDefault(a => a.KachelId == item.ExitScreensaverKachelId);
+            if (tile != null)
+                menuClicked(this, new Gem2Go.Contracts.Models.MenuItemClickedEventArgs() { MenuGroupReihung = -1, MenuGuid = tile.KachelGid });
         }
 
         /// <summary>

@@ -230,7 +230,6 @@ namespace Gem2Go.views
                         else
                         {
                             var ffImage = new CachedImageFF(false, false, null, null) { Aspect = Aspect.AspectFit };
-                            var pZoom = new PinchToZoomContainer(ffImage, false);
                             ffImage.WidthRequest = al.Width > 0 ? al.Width : LayoutSettings.appContainerWidthCurrent / (LayoutSettings.isKioskLandscape ? 2 : 1);
                             ffImage.HeightRequest = al.Height > 0 ? al.Height : LayoutSettings.appContainerHeightCurrent;
                             if (itemToShow.Foto != null)
@@ -241,6 +240,8 @@ namespace Gem2Go.views
                             {
                                 ffImage.AltText = itemToShow.AltBez;
                             }
+                            // the container takes the image's size and address when it is made
+                            var pZoom = new PinchToZoomContainer(ffImage, false);
                             line.curView = pZoom;
                         }
                         AbsoluteLayout.SetLayoutBounds(line.curView, new Rectangle(0, 0, 1, 1));

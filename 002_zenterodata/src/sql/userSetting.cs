@@ -108,7 +108,7 @@ namespace zentero.data.sql
             LastUpdateCheck = 91,
             // settings the app's screens and the Android head keep beside the ones above
             ACCEPT_DBINFO = 92,
-            ANDROID_KIOSK_GNR = 93,
+            ANDROID_KIOSK_GNR = KioskGnr, // the kiosk municipality as the Android head reads it
             AddGmdGnr = 94,
             AgeRestrict = 95,
             AgeRestrictTyp = 96,

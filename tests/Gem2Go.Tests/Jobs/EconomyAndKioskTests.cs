@@ -111,3 +111,38 @@ namespace Gem2Go.Tests.Jobs
         }
     }
 }
+
+namespace Gem2Go.Tests.Jobs
+{
+    /// <summary>The kiosk terminal (J63): the device set up for Bergheim as MainActivity reads it.</summary>
+    // the kiosk setting is written through the data layer's store, kept in statics
+    [Collection("data layer statics")]
+    public class KioskTests
+    {
+        [Fact]
+        public void KioskOffersLinksPlaysItsPlaylistAndLeadsToTheTile()
+        {
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "gem2go-test-" + System.Guid.NewGuid().ToString("N"));
+            string db = System.IO.Path.Combine(dir, "Documents", "sqlite.db");
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(db));
+            zentero.data.SqlDatabase.openDatabase(db, true);
+            zentero.data.SqlDatabase.setSetting(0, zentero.data.sql.userSetting.SettingType.ANDROID_KIOSK_GNR, 2);
+            zentero.data.SqlDatabase.setSetting(0, zentero.data.sql.userSetting.SettingType.KioskDetailOnr, 2);
+
+            var run = AppRun.Run(dir, "screen", "tap sprshowmenu", "tap Stadtinfo", "tap bergheim/", "screen",
+                "type name@mail.example anna", "tap frmSend", "type name@mail.example anna@example.org", "tap frmSend", "screen",
+                "wait 23000", "screen", "tap Nachmittag", "screen");
+
+            string start = run.Output.Substring(0, run.Output.IndexOf("lblUmkreissuche"));
+            Assert.True(start.IndexOf("Amtstafel") < start.IndexOf("Aktuelles"), start);
+            Assert.Contains("lblOpenKisokLinkIntro", run.Output);
+            var sent = run.Received.Where(r => r.StartsWith("set sendlink-json ")).ToList();
+            Assert.Single(sent);
+            Assert.Contains("email=anna@example.org", sent[0]);
+            Assert.Contains("LBLKIOSKLINKEMAILSENT", run.Output);
+            Assert.Contains("get kiosk ", string.Join("\n", run.Received));
+            Assert.Contains("Powered by UBIMET GmbH", run.Output);
+            Assert.Contains("Sanierung der Hauptstraße", run.LastScreen);
+        }
+    }
+}

@@ -1433,6 +1433,7 @@ namespace Gem2Go.views
                                 masterDetailView = new kalenderDetailView();
                                 break;
 
+                            case Gem2GoHttpConnection.Gem2GoFunktion.GetAmtstafelInhalt:
                             case Gem2GoHttpConnection.Gem2GoFunktion.amtstafellist:
                             case Gem2GoHttpConnection.Gem2GoFunktion.amtstafelSubList:
                                 int menuImageType = 0;
