@@ -48,6 +48,8 @@ namespace Gem2Go.Tests.Start
             Assert.Contains("4°C / 14°C", run.LastScreen);
             Assert.Contains("Seefest mit Blasmusik", run.LastScreen);
             Assert.Contains("Veranstaltungen", run.LastScreen);
+            // the registered renderers attach to what is shown and the app fails nowhere
+            Assert.DoesNotContain("\n! ", "\n" + run.Output);
         }
 
         [Fact]
