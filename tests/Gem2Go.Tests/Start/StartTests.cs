@@ -12,7 +12,7 @@ namespace Gem2Go.Tests.Start
         // the intro closed and the location question declined, the user adds a municipality
         static readonly string[] ToList = { "tap sprscloseintro", "tap btnCancel", "tap gemeindeHinzufuegen" };
         // Musterdorf chosen and opened, its push question declined
-        static readonly string[] ToStartPage = ToList.Concat(new[] { "tap Musterdorf am See", "tap Musterdorf am See", "tap lblNein" }).ToArray();
+        static readonly string[] ToStartPage = ToList.Concat(new[] { "tap Musterdorf am See", "wait 1000", "tap Musterdorf am See", "wait 2000", "tap lblNein" }).ToArray();
         const string VCard = @"BEGIN:VCARD\nVERSION:3.0\nN:Berger;Anna;;;\nFN:Anna Berger\nTEL;TYPE=CELL:+43 1 234\nEND:VCARD";
 
         static AppRun Run(string[] start, params string[] then) => AppRun.Run(start.Concat(then).ToArray());
