@@ -1,0 +1,172 @@
+using System.Linq;
+using Gem2Go.Tests.Start;
+using Xunit;
+
+namespace Gem2Go.Tests.Jobs
+{
+    /// <summary>News and documents (J15–J24) from the program's start: lists, entries, their files and actions.</summary>
+    public class NewsAndDocumentsTests
+    {
+        // the intro closed, the location question declined, Musterdorf added and opened, its push question declined
+        static readonly string[] ToMusterdorf =
+        {
+            "tap sprscloseintro", "tap btnCancel", "tap gemeindeHinzufuegen", "type gemeindeSuche Muster",
+            "tap Musterdorf am See", "tap Musterdorf am See", "wait 1500", "tap lblNein"
+        };
+
+        static AppRun Run(params string[] commands) => AppRun.Run(ToMusterdorf.Concat(commands).ToArray());
+
+        // a tile of the menu, then the given commands
+        static AppRun FromMenu(string tile, params string[] commands) => Run(new[] { "tap sprshowmenu", "tap " + tile }.Concat(commands).ToArray());
+
+        static string Sent(AppRun run, string cmd) => string.Join("\n", run.Received.Where(r => r.StartsWith("get " + cmd + " ") || r.StartsWith("set " + cmd + " ")));
+
+        [Fact]
+        public void NewsArticleShowsPictureAndTextSharesAndOffersItsFile()
+        {
+            var run = Run("tap Aktuelles", "tap Frühjahrsputz am Seeufer", "tap lblTeilen", "tap dlgTitleDownload", "screen");
+
+            Assert.Contains("detailonr=1002", Sent(run, "newsDetail"));
+            Assert.Contains("fileid=12", run.LastScreen);
+            Assert.Contains("Treffpunkt ist um 9 Uhr beim Strandbad.", run.LastScreen);
+            Assert.Contains("android.intent.action.SEND typ=text/plain android.intent.extra.TEXT=Frühjahrsputz am Seeufer", run.LastScreen);
+            Assert.Contains("DLGDOWNLOADOPEN \"PLAN FRÜHJAHRSPUTZ\" 12 KB", run.LastScreen);
+        }
+
+        [Fact]
+        public void ClubNewsListShowsTheChosenInterestsNewsAndOpensOne()
+        {
+            var run = FromMenu("Betriebe und Vereine", "answer Deny", "tap Musikverein Musterdorf", "tap lblNein", "tap lblMehr", "screen",
+                "tap lblFilter", "tap lblInteresse", "tap Musikverein Musterdorf", "tap lblAnwenden", "tap Frühjahrskonzert des Musikvereins", "screen");
+
+            // nothing chosen yet: the list waits for an interest
+            Assert.DoesNotContain("Frühjahrskonzert", run.Output.Split("== ")[1]);
+            Assert.Contains("detailonr=4002", Sent(run, "GelbeSeiteNews"));
+            Assert.Contains("Frühjahrskonzert des Musikvereins.", run.LastScreen);
+        }
+
+        [Fact]
+        public void EventDatesGoIntoThePhonesCalendarAndGetAReminder()
+        {
+            var run = Run("tap Veranstaltungen", "answer Deny", "tap Seefest mit Blasmusik", "tap actionCalender", "tap sprpush",
+                "tap sprsavetermin", "answer Allow", "tap sprsavetermin", "tap btnOk", "answer Allow", "tap sprsavetermin", "tap btnOk", "screen");
+
+            Assert.Contains("lblReminder: lblPushDateOneDay", run.LastScreen);
+            Assert.Contains("toast: statusEventSaveOk", run.LastScreen);
+        }
+
+        [Fact]
+        public void EventContactIsCalledAndMailed()
+        {
+            var run = Run("tap Veranstaltungen", "answer Deny", "tap Seefest mit Blasmusik", "tap Contactblock", "tap actionTelefon",
+                "tap Contactblock", "tap txtEmailSenden", "screen");
+
+            Assert.Contains("act=android.intent.action.DIAL dat=tel:+436601234567", run.Output);
+            Assert.Contains("act=android.intent.action.SENDTO dat=mailto:eva.huber@musterdorf.example", run.LastScreen);
+        }
+
+        [Fact]
+        public void EventFilterWithoutMatchesSaysSo()
+        {
+            var run = Run("tap Veranstaltungen", "answer Deny", "tap lblFilter", "tap lbl2Tage", "tap lblAnwenden", "screen");
+
+            Assert.Contains("lblNoEntries", run.LastScreen);
+            Assert.DoesNotContain("Seefest mit Blasmusik", run.LastScreen);
+        }
+
+        [Fact]
+        public void GalleryPhotoGoesFullScreenToTheNextWithItsCredits()
+        {
+            var run = Run("tap Fotogalerien", "tap Seefest 2024", "tap fileid=310", "tap lblWeiter", "screen");
+
+            Assert.Contains("fileid=311", run.LastScreen);
+            Assert.Contains("Seefest 2024 – Bild 2", run.LastScreen);
+            Assert.Contains("© Foto Huber", run.LastScreen);
+            Assert.Contains("get fotoinfo ", string.Join("\n", run.Received));
+        }
+
+        [Fact]
+        public void NewspaperOpensItsPdfAndPressReleaseOpens()
+        {
+            var run = FromMenu("Gemeindezeitung", "tap Gemeindezeitung Frühling", "tap btnOeffnen", "screen",
+                "back", "tap sprshowmenu", "tap Presse", "tap Gemeinde erhält Umweltpreis", "screen");
+
+            Assert.Contains("act=android.intent.action.VIEW dat=http://127.0.0.1", run.Output);
+            Assert.Contains("/files/dokument.pdf", run.Output);
+            Assert.Contains("Musterdorf wurde für sein Radwegenetz ausgezeichnet.", run.LastScreen);
+        }
+
+        [Fact]
+        public void NoticeBoardFiltersByCategoryAndBuildingOfficeDocumentOpens()
+        {
+            var run = FromMenu("Amtstafel", "tap lblFilter", "tap lblAlle", "tap Gemeinderat", "tap lblAnwenden", "screen",
+                "back", "tap sprshowmenu", "tap Amtstafel Bauamt", "tap Bauamt", "tap Bebauungsplan Seewiese", "screen");
+
+            var board = run.Output.Split("== ")[1];
+            Assert.Contains("Einladung zur Gemeinderatssitzung", board);
+            Assert.DoesNotContain("Kundmachung Flächenwidmungsplan", board);
+            Assert.Contains("lblKommision\nBauamt", run.LastScreen);
+            Assert.Contains("dlgTitleDownload", run.LastScreen);
+        }
+
+        [Fact]
+        public void ResolutionOpensWithItsCommittee()
+        {
+            var run = FromMenu("Beschlüsse", "tap Beschluss Radweg", "screen");
+
+            Assert.Contains("get billboardList ", string.Join("\n", run.Received));
+            Assert.Contains("lblKommision\nGemeinderat", run.LastScreen);
+        }
+
+        [Fact]
+        public void MinutesAndArchiveOfferTheirFiles()
+        {
+            var run = FromMenu("Sitzungsprotokolle", "tap Protokoll Gemeinderat März", "tap dlgTitleDownload", "screen",
+                "tap btnNo", "back", "back", "tap sprshowmenu", "tap Archiv", "tap Chronik 1950–2000", "tap dlgTitleDownload", "screen");
+
+            Assert.Contains("DLGDOWNLOADOPEN \"PROTOKOLL MÄRZ\"", run.Output);
+            Assert.Contains("Die Ortschronik als Download.", run.LastScreen);
+            Assert.Contains("DLGDOWNLOADOPEN \"CHRONIK\"", run.LastScreen);
+        }
+
+        [Fact]
+        public void RegulationsFilterByCategoryAndOfferTheFile()
+        {
+            var run = FromMenu("Verordnungen", "tap lblFilter", "tap lblAlle", "tap Friedhof", "tap lblAnwenden", "screen",
+                "tap Friedhofsordnung", "tap dlgTitleDownload", "screen");
+
+            Assert.DoesNotContain("Hundehaltungsverordnung", run.Output.Split("== ")[1]);
+            Assert.Contains("DLGDOWNLOADOPEN \"FRIEDHOFSORDNUNG\"", run.LastScreen);
+        }
+
+        [Fact]
+        public void ElectionShowsTurnoutPartiesAndADistrict()
+        {
+            var run = FromMenu("Wahlen", "tap Gemeinderatswahl", "screen", "tap Sprengel 1", "screen");
+
+            var result = run.Output.Split("== ")[1];
+            Assert.Contains("1830 (79,565%)", result);
+            Assert.Contains("812 (45,10%)", result);
+            Assert.Contains("detailonr=4111", Sent(run, "Wahlen"));
+            Assert.Contains("950 (79,167%)", run.LastScreen);
+        }
+
+        [Fact]
+        public void VideoOpens()
+        {
+            var run = FromMenu("Videos", "tap Musterdorf von oben", "screen");
+
+            Assert.Contains("Ein Flug über den See.", run.LastScreen);
+        }
+
+        [Fact]
+        public void TenderShowsItsFormsAndOpensOne()
+        {
+            var run = FromMenu("Ausschreibungen", "tap Stellenausschreibung Bauhof", "tap Bauansuchen", "screen");
+
+            Assert.Contains("Wir suchen eine Mitarbeiterin / einen Mitarbeiter für den Bauhof.", run.LastScreen);
+            Assert.Contains("- Bauansuchen | Bauen", run.LastScreen);
+            Assert.Contains("act=android.intent.action.VIEW", run.LastScreen);
+        }
+    }
+}
