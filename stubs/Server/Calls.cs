@@ -713,6 +713,10 @@ namespace Gem2Go.Server
                         s["tags"] = device["tags"].DeepClone();
                         return s;
                     }
+                case "unsubscribewarningnotification":
+                    // the device gets no more warning notifications of the municipality
+                    Push(p)["warningsoff"] = gnr;
+                    return Status(0);
                 case "testpush":
                     {
                         var device = Push(p);
