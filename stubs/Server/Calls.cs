@@ -832,7 +832,7 @@ namespace Gem2Go.Server
             }
             user["punkte"] = ((decimal?)user["punkte"] ?? 0) + punkte;
             Wallet(user, "belege", bez, punkte);
-            var s = Status(0);
+            var s = Status(0, punkte + " Punkte gutgeschrieben.");
             s["bonusStatusTypId"] = user["bonusStatusTypId"]?.DeepClone() ?? 0;
             return s;
         }

@@ -69,6 +69,20 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
+        public void ScannedReceiptAndPromotionCodesEarnPointsAndOtherTextIsShown()
+        {
+            var run = RunLoggedIn("tap lblBonusScanCode", "wait 500", "answer Allow", "wait 500",
+                "scan _R1-AT1_KASSE-01_4711_2026-12-17T10:15:00_12,50_0,00_0,00_0,00_0,00_U2FsdGVk_5A3B9C_c2lnMQ==_c2lnMg==", "wait 1500", "screen",
+                "scan gem2go://detailview?category=PromotionCardDetail&gnr=1&bonusqrpromotionid=7", "wait 1500", "screen", "scan Hallo Welt", "wait 1000", "screen");
+
+            Assert.Contains("LBLBONUSCODESCANSUCCESS 5 PUNKTE GUTGESCHRIEBEN.", run.Output);
+            Assert.Contains("set sendrechnung-json ", Received(run));
+            Assert.Contains("set setbonusqr ", Received(run));
+            Assert.Contains("Hallo Welt", run.LastScreen);
+            Assert.Contains("135 lblBonusCoinsGesammelt", run.LastScreen);
+        }
+
+        [Fact]
         public void WalletShowsTheUsersReceipts()
         {
             var run = RunLoggedIn("tap Meine Punkte", "wait 500", "screen");
