@@ -17,15 +17,18 @@ namespace Gem2Go.Tests.Jobs
         static string Sent(AppRun run, string cmd) => run.Received.FirstOrDefault(r => r.StartsWith("get " + cmd + " ") || r.StartsWith("set " + cmd + " ")) ?? "";
 
         [Fact]
-        public void ClubOpensWithItsNewsEventsAndFollowQuestion()
+        public void ClubOpensWithItsNewsAndEventsAndIsFollowed()
         {
-            var run = InMusterdorf("tap Betriebe und Vereine", "answer Deny", "screen", "tap Musikverein Musterdorf", "screen");
+            var run = InMusterdorf("tap Betriebe und Vereine", "answer Deny", "screen", "tap Musikverein Musterdorf", "screen", "tap lblJa", "screen");
 
             Assert.Contains("Tischlerei Holzner | Handwerk", run.Output);
             Assert.Contains("detailonr=4002", Sent(run, "HOT_Branchen"));
-            Assert.Contains("Musikverein sucht Nachwuchs", run.LastScreen);
-            Assert.Contains("Seefest mit Blasmusik", run.LastScreen);
-            Assert.Contains("DLGHINWEISVEREINPUSH MUSIKVEREIN MUSTERDORF", run.LastScreen);
+            Assert.Contains("Musikverein sucht Nachwuchs", run.Output);
+            Assert.Contains("Seefest mit Blasmusik", run.Output);
+            Assert.Contains("DLGHINWEISVEREINPUSH MUSIKVEREIN MUSTERDORF", run.Output);
+            // following the club opens the push management with the club's interests
+            Assert.Contains("LBLVEREINEPUSHHEADER", run.LastScreen);
+            Assert.Contains("lblZumVerein", run.LastScreen);
         }
 
         [Fact]

@@ -1086,6 +1086,11 @@ namespace Gem2Go.views
                                 Tools.piwikTracker.trackAction("v1?view=textSearch", AppResourceTexts.lblSuche, null);
                                 break;
 
+                            case Gem2GoHttpConnection.Gem2GoFunktion.DOPushUserSettings:
+                                // a club's follow question opens the whole push management, clubs included
+                                lcd.TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.push_Verwaltung;
+                                goto case Gem2GoHttpConnection.Gem2GoFunktion.push_Verwaltung;
+
                             case Gem2GoHttpConnection.Gem2GoFunktion.pushStrassenList:
                             case Gem2GoHttpConnection.Gem2GoFunktion.pushGemeindeList:
                             case Gem2GoHttpConnection.Gem2GoFunktion.pushLebenslageList:
