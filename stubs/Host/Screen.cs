@@ -540,6 +540,17 @@ namespace Gem2Go.Host
 		// an element with the text that takes no touch (a page title) leaves it to the next one with the text
 		public bool Tap (string text)
 		{
+			// "TEXT #N": the N-th shown element with the text, counted from the top of the screen
+			var nth = System.Text.RegularExpressions.Regex.Match (text, @"^(.*\S)\s+#(\d+)$");
+			if (nth.Success) {
+				string name = Clean (nth.Groups [1].Value);
+				var shown = Read ().ToList ();
+				var same = shown.Where (n => n.Names.Any (s => string.Equals (s, name, StringComparison.OrdinalIgnoreCase))).ToList ();
+				if (same.Count == 0)
+					same = shown.Where (n => n.Names.Any (s => s.Contains (name, StringComparison.OrdinalIgnoreCase))).ToList ();
+				int index = int.Parse (nth.Groups [2].Value) - 1;
+				return index >= 0 && index < same.Count && Tap (same [index]);
+			}
 			string wanted = Clean (text);
 			var nodes = Read ().ToList ();
 			nodes.Reverse ();

@@ -78,5 +78,30 @@ namespace Gem2Go.Tests.Jobs
                 "Erstmals 1122 urkundlich erwähnt", "2 pages", "dat=https://www.musterdorf-tourismus.example");
             Assert.DoesNotContain("intent:", run.Output.Split("== ")[1]);
         }
+
+        [Fact]
+        public void OfflineDownloadLetsAListOpenWithoutTheServer()
+        {
+            var download = Run("tap sprshowmenu", "tap Offline", "tap lblDownloadStart", "wait 8000", "screen", "tap spraktivieren #1");
+            // the next start on the same device: offline mode is on, the list comes from the download
+            var run = AppRun.Run(download.DeviceDir, "tap Musterdorf am See", "tap lblNein", "tap sprshowmenu", "tap Betriebe und Vereine", "screen");
+
+            Assert.Contains(download.Received, r => r.StartsWith("get gelbeseitelist"));
+            // the download ran to its end: the panel tells when it last finished
+            Assert.Contains("lblLast:", download.LastScreen);
+            Assert.Contains("- Bäckerei Sonnseite", run.LastScreen);
+            Assert.Empty(run.Received);
+        }
+
+        [Fact]
+        public void LanguageScreenOffersNoOtherLanguageInThisVariant()
+        {
+            var run = Run("tap sprshowmenu", "tap Sprache", "screen");
+
+            // only the South Tyrol and tourism variants list languages; this app's texts are German only
+            Assert.Contains("lblSprachenVerw", run.LastScreen);
+            Assert.DoesNotContain("Italiano", run.LastScreen);
+            Assert.DoesNotContain("English", run.LastScreen);
+        }
     }
 }
