@@ -65,11 +65,11 @@ namespace Gem2Go.views
             busyLoader = biv;
         }
 
-        protected override async void loadDetailData(Gem2GoHttpConnection connection, DetailLoadingData data)
+        protected override void loadDetailData(Gem2GoHttpConnection connection, DetailLoadingData data)
         {
             httpConnection = connection;
 
-            var hpcForm = await connection.getDataList<jsonHpcRegister>("hpcform");
+            var hpcForm = connection.getDataList<jsonHpcRegister>("hpcform").Result;
 
             if (hpcForm != null && hpcForm.Count == 1)
             {
