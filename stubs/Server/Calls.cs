@@ -996,7 +996,7 @@ namespace Gem2Go.Server
                             ["name"] = (string)right?["name"] ?? "Zutritt " + p["relayid"],
                             ["activity_result"] = right != null ? "success" : "denied",
                             ["activity_result_desc"] = right != null ? "Tür geöffnet" : "Keine Berechtigung",
-                            ["time"] = Now()
+                            ["time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
                         });
                         return new JsonObject { ["message"] = right != null ? "ok" : "forbidden", ["data"] = citizen, ["statusCode"] = right != null ? "200" : "403" };
                     }

@@ -41,5 +41,20 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("Fahrt nach Zeit", run.LastScreen);
             Assert.Matches("set setstoptransaktion .*stopped=True", Received(run));
         }
+
+        [Fact]
+        public void CitizenCardActivatedByNfcOpensADoorAndListsItsHistory()
+        {
+            var run = Run("tap sprshowmenu", "tap Gemeindekarte", "wait 2500", "tap Scannen", "nfc https://karte.example/nfc/1001/verify?c=C1001", "wait 2500",
+                "tap Verlauf", "wait 1000", "type frmUserName demo", "type frmPassword demo1234", "tap frmLogin", "wait 1500",
+                "tap Öffnen", "nfc https://karte.example/relay?d=R9", "screen", "tap Öffnen", "nfc https://karte.example/relay?d=R1",
+                "tap Verlauf", "wait 1000", "screen", "back", "tap Profil", "wait 1000", "tap frmLogout", "tap lblJa", "wait 1000");
+
+            Assert.Contains("gemeindekarte activate-citizen ", Received(run));
+            Assert.Contains("IHR BENUTZER HAT KEIN RECHT!", run.Output);
+            Assert.Contains("- Recyclinghof | Tür geöffnet", run.LastScreen);
+            Assert.Contains("Keine Berechtigung", run.LastScreen);
+            Assert.Matches("set setuserloggedinforgemeindekarte .*gemeindekartelogout=True", Received(run));
+        }
     }
 }
