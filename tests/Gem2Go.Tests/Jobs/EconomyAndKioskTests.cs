@@ -34,9 +34,12 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void JobAndApprenticeshipOpenTheirDetails()
         {
-            var run = InMusterdorf("tap Jobs", "tap Bäcker/in (Vollzeit)", "screen", "back", "back", "tap sprshowmenu", "tap Lehrberufe", "tap Lehre Tischler/in", "screen");
+            var run = InMusterdorf("tap Jobs", "tap Bäcker/in (Vollzeit)", "screen", "back", "back", "tap sprshowmenu", "tap Lehrberufe",
+                "tap lblFilter", "tap lblAlle", "tap Tischlerei Holzner", "tap lblAnwenden", "screen", "tap Lehre Tischler/in", "screen");
 
             Assert.Contains("Frühschicht, gutes Betriebsklima.", run.Output);
+            // the company filter leaves the apprenticeships of that company
+            Assert.DoesNotContain("- Lehre Bäcker/in", run.Output);
             Assert.Contains("detailonr=8202", Sent(run, "getJobprofile"));
             Assert.Contains("Tischlerei Holzner", run.LastScreen);
         }
@@ -44,7 +47,9 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void RealEstateOpensWithAddressAndRent()
         {
-            var run = InMusterdorf("tap Immobilien", "tap Sonnige 3-Zimmer-Wohnung", "screen");
+            var run = InMusterdorf("tap Immobilien", "tap lblFilter", "tap Miete", "tap Kauf", "tap lblAnwenden", "screen", "tap lblFilter", "tap Kauf", "tap Miete", "tap lblAnwenden", "tap Sonnige 3-Zimmer-Wohnung", "screen");
+
+            Assert.Contains("- Baugrund am Ortsrand", run.Output);
 
             Assert.Contains("Seestraße 12 5300 Musterdorf", run.LastScreen);
             Assert.Contains("890€", run.LastScreen);
