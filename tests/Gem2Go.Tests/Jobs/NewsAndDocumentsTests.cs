@@ -24,8 +24,10 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void NewsArticleShowsPictureAndTextSharesAndOffersItsFile()
         {
-            var run = Run("tap Aktuelles", "tap Frühjahrsputz am Seeufer", "tap lblTeilen", "tap dlgTitleDownload", "screen");
+            var run = Run("tap Aktuelles", "tap Strandbad: Saisonkarten online", "tap Frühjahrsputz am Seeufer", "tap lblTeilen", "tap dlgTitleDownload", "screen");
 
+            // a news item that is only a link opens the browser
+            Assert.Contains("act=android.intent.action.VIEW dat=https://www.musterdorf.example/strandbad/saisonkarten", run.LastScreen);
             Assert.Contains("detailonr=1002", Sent(run, "newsDetail"));
             Assert.Contains("fileid=12", run.LastScreen);
             Assert.Contains("Treffpunkt ist um 9 Uhr beim Strandbad.", run.LastScreen);
@@ -56,13 +58,14 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void EventContactIsCalledAndMailed()
+        public void EventContactIsCalledAndMailedAndARegistrationOpens()
         {
             var run = Run("tap Veranstaltungen", "answer Deny", "tap Seefest mit Blasmusik", "tap Contactblock", "tap actionTelefon",
-                "tap Contactblock", "tap txtEmailSenden", "screen");
+                "tap Contactblock", "tap txtEmailSenden", "screen", "back", "back", "tap Vortrag: Energie sparen im Haushalt", "tap lblAnmelden", "screen");
 
             Assert.Contains("act=android.intent.action.DIAL dat=tel:+436601234567", run.Output);
-            Assert.Contains("act=android.intent.action.SENDTO dat=mailto:eva.huber@musterdorf.example", run.LastScreen);
+            Assert.Contains("act=android.intent.action.SENDTO dat=mailto:eva.huber@musterdorf.example", run.Output);
+            Assert.Contains("act=android.intent.action.VIEW dat=https://www.musterdorf.example/anmeldung/energievortrag", run.LastScreen);
         }
 
         [Fact]
