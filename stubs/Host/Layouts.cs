@@ -52,6 +52,13 @@ namespace Gem2Go.Host
 			if (!name.Contains ('.'))
 				return typeof (View).Assembly.GetType ("Android.Widget." + name) ?? typeof (View).Assembly.GetType ("Android.Views." + name) ?? typeof (Android.Widget.FrameLayout);
 			string java = name.Replace ('.', '/');
+			// the libraries the app references count too, also those not loaded yet
+			foreach (AssemblyName reference in AppDomain.CurrentDomain.GetAssemblies ().SelectMany (a => a.GetReferencedAssemblies ()).ToList ()) {
+				try {
+					Assembly.Load (reference);
+				} catch (Exception) {
+				}
+			}
 			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies ()) {
 				Type[] types;
 				try {

@@ -56,5 +56,17 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("Keine Berechtigung", run.LastScreen);
             Assert.Matches("set setuserloggedinforgemeindekarte .*gemeindekartelogout=True", Received(run));
         }
+
+        [Fact]
+        public void EDeliveryFormOpensWithItsConsentsAndNamesAnEmptyRequiredField()
+        {
+            var run = Run("tap sprshowmenu", "tap E-Zustellung", "wait 1500", "type frmVorname Max", "tap frmSend", "screen");
+
+            Assert.Contains("get hpcform ", Received(run));
+            Assert.Contains("Ich stimme der elektronischen Zustellung zu.", run.LastScreen);
+            Assert.Contains("FRMERRORREQUIREDFIELD", run.LastScreen);
+            Assert.DoesNotContain("DLGERRCOULDNOTLOADDATA", run.Output);
+            Assert.DoesNotContain("registerhpc-json", Received(run));
+        }
     }
 }
