@@ -479,7 +479,7 @@ namespace Gem2Go.views
                                 isSettingsAktiv = false;
                             }
                         }
-                        else if (settingLayout.ParkPosition == MainPageViewContainer.ViewParking.Right)
+                        else if (settingLayout.ParkPosition == MainPageViewContainer.ViewParking.Right && viewContainers.Contains(settingLayout))
                         {
                             MainPageViewContainer vcPrev = viewContainers.Count >= 2 ? viewContainers[viewContainers.Count - 2] : null;
                             if (vcPrev != null)

@@ -295,13 +295,13 @@ namespace Gem2Go.views
         /// <summary>
         /// Brings a container the dispatcher opened into view, the reverse of the back button: a
         /// page goes into the inner layout, which slides in; a page of its own slides in itself
-        /// (a loading page follows once it has loaded); the panel it covers is parked left. Menu
-        /// and settings move by themselves.
+        /// (a loading page follows once it has loaded); the panel it covers (the settings panel
+        /// too, which slides in over the page) is parked left. The menu moves by itself.
         /// </summary>
         private void showViewContainer(MainPageViewContainer next)
         {
             int idx = viewContainers.IndexOf(next);
-            if (idx < 0 || next.ContentType == MainPageViewContainer.ViewContentType.Menu || next.ContentType == MainPageViewContainer.ViewContentType.Settings)
+            if (idx < 0 || next.ContentType == MainPageViewContainer.ViewContentType.Menu)
             {
                 return;
             }
@@ -320,7 +320,7 @@ namespace Gem2Go.views
 
             MainPageViewContainer prev = idx > 0 ? viewContainers[idx - 1] : null;
             if (prev != null && prev.ContentType != MainPageViewContainer.ViewContentType.Content && prev.ContentType != MainPageViewContainer.ViewContentType.Menu
-                && prev.ContentType != MainPageViewContainer.ViewContentType.Settings && prev.ParkPosition == MainPageViewContainer.ViewParking.Visible)
+                && prev.ParkPosition == MainPageViewContainer.ViewParking.Visible)
             {
                 prev.viewMove(MainPageViewContainer.ViewParking.Left);
             }
@@ -446,6 +446,8 @@ namespace Gem2Go.views
         private void _appsettings_Refresh(object sender, EventArgs e)
         {
             updateSettingsPage(App.KioskGnr > 0);
+            // the settings page is built again in the new font size; the wait the app settings showed ends
+            busyIndicator.setLoading(false);
         }
 
         /// <summary>

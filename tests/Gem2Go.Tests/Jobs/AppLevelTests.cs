@@ -6,7 +6,7 @@ namespace Gem2Go.Tests.Jobs
 {
     /// <summary>
     /// App-level jobs from the program's start on the device stand-in: full-text search, map, push
-    /// inbox, push subscriptions, settings.
+    /// inbox, push subscriptions, settings and app settings.
     /// </summary>
     public class AppLevelTests
     {
@@ -91,6 +91,26 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("Bahnhofstraße (Zone 2)\n[8]", run.LastScreen);
             // the street's topics are registered with the chosen house number
             Assert.Contains(run.Received, r => r.StartsWith("set registertag ") && r.Contains("7522"));
+        }
+
+        [Fact]
+        public void SettingsOpenTheirEntriesAndKeepFontSizeAndTheme()
+        {
+            var run = RunFromMusterdorf("tap spropensettings", "screen", "tap lblAbout", "screen", "back",
+                "tap lblAppEinstellung", "tap lblDesignModeAutomatic", "tap lblDesignModeDunkel", "back", "screen",
+                "tap lblAppEinstellung", "tap lblFontNormal", "tap lblFontBig", "screen", "back", "screen");
+
+            string settings = Between(run.Output, "== ", "\n== ");
+            Assert.Contains("- lblAppEinstellung", settings);
+            Assert.Contains("- lblAbout", settings);
+            Assert.Contains("(web txtImpressum)", Between(run.Output, "lblImprint", "== "));
+            // back from an entry comes back to the settings; a new font size builds the settings
+            // page again and leaves its wait; the choices stay
+            Assert.Contains("- lblQrScanner", Between(run.Output, "lblImprint", "lblFontSize"));
+            string appSettings = Between(run.Output, "[lblFontBig]", "== ");
+            Assert.Contains("[lblDesignModeDunkel]", appSettings);
+            Assert.DoesNotContain("(busy)", run.Output);
+            Assert.Contains("lblUmkreissuche", run.LastScreen);
         }
     }
 }
