@@ -671,6 +671,8 @@ namespace Gem2Go.views
                         TargetFunktion = param.Funktion,
                         TargetFunktionGid = param.FunktionGid,
                         SourceItemData = param,
+                        Schnitzeljagd = param.Schnitzeljagd,
+                        SenderOnr = param.SenderOnr,
                         Parameters = new Dictionary<string, dynamic>
                         {
                             { "onr", param.Onr.ToString() },
