@@ -1734,7 +1734,13 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.quiz:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.schnitzeljagd_standpunkte_details:
                                 masterDetailView = new quizDetailView();
+                                // a hunt station hands on its quiz as the start parameter the quiz reads
+                                if (lcd.SourceItemData is schnitzeljagdUserPunkteItem station)
+                                {
+                                    lcd.SourceItemData = new App.AppStartParameter { Gnr = station.Gnr, Onr = station.quizOnr, OnrGnr = station.Gnr, onr = station.quizOnr.ToString(), onrgnr = station.Gnr.ToString(), RedirectOnr = station.poiOnr, SenderOnr = station.onrAsInt, Schnitzeljagd = true, Funktion = lcd.TargetFunktion };
+                                }
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.schnitzeljagdlogin:
