@@ -30,7 +30,7 @@ namespace Gem2Go
             Content = lblIcon;
 
             AutomationProperties.SetIsInAccessibleTree(this, true);
-            CircleSize = LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.HotButton);
+            CircleSize = LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ActionRow);
         }
 
         public string FAText

@@ -335,7 +335,8 @@ namespace Gem2Go
                 case LayoutWidth.BotTopButtonContainer: width = 56; break;
                 case LayoutWidth.ContentSpacingLeft: width = 15; break;
                 case LayoutWidth.ContentSpacingRight: width = 15; break;
-                case LayoutWidth.HotButton: width = 50; break;
+                // the hot button's place in its layout, as a proportion (near the right edge)
+                case LayoutWidth.HotButton: return 0.95;
                 case LayoutWidth.ListIcon: width = 30; break;
                 case LayoutWidth.ListImage: width = 60; break;
                 case LayoutWidth.ListImagePlaceholder: width = 60; break;
@@ -365,7 +366,8 @@ namespace Gem2Go
                 case LayoutHeight.DetailHeader: height = 60; break;
                 case LayoutHeight.DetailSpacingBot: height = 10; break;
                 case LayoutHeight.DetailSpacingTop: height = 10; break;
-                case LayoutHeight.HotButton: height = 50; break;
+                // the hot button's place in its layout, as a proportion (near the bottom edge)
+                case LayoutHeight.HotButton: return 0.95;
                 case LayoutHeight.ListImage: height = 60; break;
                 case LayoutHeight.ListItem: height = 70; break;
                 case LayoutHeight.ListSpacingTop: height = 10; break;
@@ -673,7 +675,7 @@ namespace Gem2Go
             Button button = new Button
             {
                 FontSize = fontSize(16),
-                HeightRequest = getLayoutHeight(LayoutHeight.HotButton),
+                HeightRequest = getLayoutHeight(LayoutHeight.ActionRow),
                 CornerRadius = (int)(5 * reduzeFaktor),
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };

@@ -93,5 +93,48 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("- Heimatmuseum", run.LastScreen);
             Assert.DoesNotContain("lblFilter", run.LastScreen);
         }
+
+        [Fact]
+        public void HuntStationReachedByGpsAwardsItsPointsAndItsQuizIsAnswered()
+        {
+            var run = Run("tap Schnitzeljagd", "tap Schatzsuche am See", "tap lblProfil", "type Nickname Seeadler", "type Email kein-mail",
+                "tap frmLogin", "screen", "type Email adler@example.org", "tap frmLogin", "tap lblSnStart", "screen", "answer Allow", "back",
+                "tap lblSnStart", "gps 47.82450 13.07500", "wait 6000", "tap lblSnPush", "wait 3000", "screen",
+                "tap sprclosewindow", "tap lblZumQuiz", "tap lblWeiter", "screen", "tap btnOk", "tap sprpush", "tap lblWeiter", "screen");
+
+            // a malformed e-mail keeps the login form
+            Assert.Contains("<max@mustermann.at> kein-mail", run.Output);
+            var award = run.Received.Single(r => r.Contains("schnitzeljagdgeraete"));
+            Assert.Contains("detailonr=7001", award);
+            Assert.Contains("nickname=Seeadler", award);
+            Assert.Contains("lblGratulation", run.Output);
+            Assert.Contains("10 lblPunkte", run.Output);
+            Assert.Contains("Wie viele Stufen hat der Turm?", run.Output);
+            // no answer chosen is a wrong answer; the right one leads back to the station
+            Assert.Contains("LBLQUIZERROR", run.Output);
+            Assert.Contains("Aussichtsturm Seeblick", run.LastScreen);
+        }
+
+        [Fact]
+        public void RankingListsTheFindersAndABeaconInReachIsReported()
+        {
+            var run = Run("tap Rangliste", "screen", "back", "tap sprshowmenu", "tap Stationen", "tap lblSnStart", "screen", "answer Allow",
+                "tap lblSnStart", "screen", "answer Allow", "tap lblSnStop", "tap lblSnStart", "beacon a1b2c3d4e5f6 -60", "wait 6000", "screen");
+
+            Assert.Contains("- 1 | Seefuchs | 2 Stationen", run.Output);
+            Assert.Contains("get snRankingList", Received(run));
+            Assert.Contains(run.Received, r => r.Contains("setbeacondiscovered") && r.Contains("instanceid=a1b2c3d4e5f6"));
+        }
+
+        [Fact]
+        public void MapsAugmentedRealityButtonAsksForCameraAndOpensTheView()
+        {
+            var run = Run("tap Ausflugsziele", "tap Kultur", "tap sprshowmap", "tap sprclosewindow", "screen", "tap sprshowwikitude", "screen",
+                "answer Allow", "screen");
+
+            Assert.Contains("(icon sprshowwikitude)", run.Output);
+            Assert.Contains("Permission CAMERA", run.Output);
+            Assert.DoesNotContain("sprshowwikitude", run.LastScreen);
+        }
     }
 }
