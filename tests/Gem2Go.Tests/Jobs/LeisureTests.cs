@@ -18,6 +18,12 @@ namespace Gem2Go.Tests.Jobs
 
         static string Received(AppRun run) => string.Join("\n", run.Received);
 
+        static void Shows(string screen, params string[] texts)
+        {
+            foreach (string text in texts)
+                Assert.Contains(text, screen);
+        }
+
         [Fact]
         public void PointsOfInterestListedAroundThePositionWithDetailAndContact()
         {
@@ -27,11 +33,9 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("get poikatlist", Received(run));
             Assert.Contains("- Baden", run.Output);
             // the location allowed, the category's points are listed with the radius filter
-            Assert.Contains("- Heimatmuseum", run.Output);
-            Assert.Contains("lblFilter", run.Output);
+            Shows(run.Output, "- Heimatmuseum", "lblFilter");
             Assert.Contains("detailonr=7004", Received(run));
-            Assert.Contains("Sa–So 10–17 Uhr", run.LastScreen);
-            Assert.Contains("tel:+4362121234", run.LastScreen);
+            Shows(run.LastScreen, "Sa–So 10–17 Uhr", "tel:+4362121234");
         }
 
         [Fact]
@@ -42,8 +46,7 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("- Gipfeltour Hochkogel", run.Output);
             Assert.Contains("6,4 km", run.LastScreen);
             Assert.DoesNotContain("kmkm", run.LastScreen);
-            Assert.Contains("3 points, 812 – 1020", run.LastScreen);
-            Assert.Contains("Aussichtsturm Seeblick", run.LastScreen);
+            Shows(run.LastScreen, "3 points, 812 – 1020", "Aussichtsturm Seeblick");
         }
 
         [Fact]
@@ -56,8 +59,7 @@ namespace Gem2Go.Tests.Jobs
             Assert.Equal(2, sets.Count);
             Assert.Contains("rating=4", sets[0]);
             Assert.Contains("del=True", sets[1]);
-            Assert.Contains("FRMSUBMITBEWERTENCONFIRMED", run.Output);
-            Assert.Contains("Sehr interessant", run.Output);
+            Shows(run.Output, "FRMSUBMITBEWERTENCONFIRMED", "Sehr interessant");
             Assert.Contains("FRMDELETEBEWERTENCONFIRMED", run.LastScreen);
             Assert.DoesNotContain("Sehr interessant", run.LastScreen);
         }
@@ -68,9 +70,7 @@ namespace Gem2Go.Tests.Jobs
             var run = Run("tap Sehenswürdigkeiten", "screen", "tap Pfarrkirche St. Veit", "screen");
 
             Assert.Contains("- Burgruine Seeck", run.Output);
-            Assert.Contains("täglich 8–19 Uhr", run.LastScreen);
-            Assert.Contains("Tag der offenen Tür", run.LastScreen);
-            Assert.Contains("Flohmarkt am Kirchplatz", run.LastScreen);
+            Shows(run.LastScreen, "täglich 8–19 Uhr", "Tag der offenen Tür", "Flohmarkt am Kirchplatz");
         }
 
         [Fact]
@@ -79,8 +79,7 @@ namespace Gem2Go.Tests.Jobs
             var run = Run("tap Themenwelten", "screen", "tap Wasser erleben", "screen");
 
             Assert.Contains("- Geschichte entdecken", run.Output);
-            Assert.Contains("- Seerundweg", run.LastScreen);
-            Assert.Contains("- Kneippanlage am Bach", run.LastScreen);
+            Shows(run.LastScreen, "- Seerundweg", "- Kneippanlage am Bach");
             Assert.DoesNotContain("Heimatmuseum", run.LastScreen);
             Assert.DoesNotContain("Gipfeltour", run.LastScreen);
         }
@@ -97,9 +96,9 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void HuntStationReachedByGpsAwardsItsPointsAndItsQuizIsAnswered()
         {
-            var run = Run("tap Schnitzeljagd", "tap Schatzsuche am See", "tap lblProfil", "type Nickname Seeadler", "type Email kein-mail",
-                "tap frmLogin", "screen", "type Email adler@example.org", "tap frmLogin", "tap lblSnStart", "screen", "answer Allow", "back",
-                "tap lblSnStart", "gps 47.82450 13.07500", "wait 6000", "tap lblSnPush", "wait 3000", "screen",
+            var run = Run("tap Schnitzeljagd", "tap Schatzsuche am See", "tap lblProfil", "type Nickname Seeadler", "type max@mustermann.at kein-mail",
+                "tap frmLogin", "screen", "type max@mustermann.at adler@example.org", "tap frmLogin", "tap lblSnStart", "screen", "answer Allow", "back",
+                "gps 47.82450 13.07500", "tap lblSnStart", "wait 4000", "tap lblSnPush", "wait 4000", "screen",
                 "tap sprclosewindow", "tap lblZumQuiz", "tap lblWeiter", "screen", "tap btnOk", "tap sprpush", "tap lblWeiter", "screen");
 
             // a malformed e-mail keeps the login form
@@ -107,9 +106,7 @@ namespace Gem2Go.Tests.Jobs
             var award = run.Received.Single(r => r.Contains("schnitzeljagdgeraete"));
             Assert.Contains("detailonr=7001", award);
             Assert.Contains("nickname=Seeadler", award);
-            Assert.Contains("lblGratulation", run.Output);
-            Assert.Contains("10 lblPunkte", run.Output);
-            Assert.Contains("Wie viele Stufen hat der Turm?", run.Output);
+            Shows(run.Output, "lblGratulation", "10 lblPunkte", "Wie viele Stufen hat der Turm?");
             // no answer chosen is a wrong answer; the right one leads back to the station
             Assert.Contains("LBLQUIZERROR", run.Output);
             Assert.Contains("Aussichtsturm Seeblick", run.LastScreen);
@@ -132,8 +129,7 @@ namespace Gem2Go.Tests.Jobs
             var run = Run("tap Ausflugsziele", "tap Kultur", "tap sprshowmap", "tap sprclosewindow", "screen", "tap sprshowwikitude", "screen",
                 "answer Allow", "screen");
 
-            Assert.Contains("(icon sprshowwikitude)", run.Output);
-            Assert.Contains("Permission CAMERA", run.Output);
+            Shows(run.Output, "(icon sprshowwikitude)", "Permission CAMERA");
             Assert.DoesNotContain("sprshowwikitude", run.LastScreen);
         }
     }
