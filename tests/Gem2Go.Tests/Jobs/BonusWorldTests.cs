@@ -28,8 +28,9 @@ namespace Gem2Go.Tests.Jobs
                 "type frmUserName demo", "type frmPassword demo1234", "tap frmLogin", "wait 3000", "screen");
 
             Assert.Contains("sprclosewindow", run.Output);
-            Assert.Contains("Neue Öffnungszeiten im Bürgerservice", run.Output);
-            Assert.Contains("LBLBONUSAKTUELLEPRAEMIEN", run.Output);
+            // the top slider's news row, then the current rewards
+            Assert.Matches(@"- \(image [^\n]*\| [^\n]+\nLBLBONUSAKTUELLEPRAEMIEN", run.Output);
+            Assert.Matches("get news .*isslideshow=true", Received(run));
             Assert.Contains("lblRegisterBonuswelt", run.Output);
             Assert.Contains("Gewinne ein Wellness-Wochenende", run.LastScreen);
             Assert.Contains("Stempelpässe", run.LastScreen);
@@ -48,24 +49,27 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void CouponsListAndTheCouponDetailOffersItsRedemption()
+        public void CouponIsRedeemedOnlyAfterTheConfirmation()
         {
-            var run = RunLoggedIn("tap Gutscheine", "wait 500", "answer Deny", "screen", "tap Gratis Kaffee", "wait 500", "screen");
+            var run = RunLoggedIn("tap Gutscheine", "wait 500", "answer Deny", "screen", "tap Gratis Kaffee", "wait 800",
+                "tap lblBonusCouponEinloesen", "tap lblNein", "tap lblBonusCouponEinloesen", "tap lblJa", "wait 1000", "screen");
 
             Assert.Contains("10 % auf das Mittagsmenü", run.Output);
             Assert.Contains("lblBonusPunkte: 20", run.LastScreen);
-            Assert.Contains("lblBonusCouponEinloesen", run.LastScreen);
-            Assert.Matches("get bonusCoupon .*detailonr=8801", Received(run));
+            Assert.Contains("LBLBONUSCOUPONGUELTIGFUER", run.LastScreen);
+            Assert.Single(run.Received, r => r.StartsWith("set sendcoupon-json ") && r.Contains("detailonr=8801"));
         }
 
         [Fact]
-        public void PrizeDrawsListAndTheDrawDetailShowsTheCollectedTickets()
+        public void PrizeDrawIsLeftAndAnotherOffersTakingPart()
         {
-            var run = RunLoggedIn("tap Gewinnspiele", "wait 500", "screen", "tap Jahreskarte", "wait 500", "screen");
+            var run = RunLoggedIn("tap Gewinnspiele", "wait 500", "tap Jahreskarte", "wait 500", "screen", "tap lblBonusGewinnspielSammelnBeenden", "tap lblJa", "wait 1000", "screen",
+                "tap sprshowstartseite", "wait 500", "tap Gewinnspiele", "wait 500", "tap Gewinne ein Wellness-Wochenende", "wait 800", "screen");
 
-            Assert.Contains("Gewinne ein Wellness-Wochenende", run.Output);
-            Assert.Contains("lblBonusGewinnspielLoseSammeln: 1", run.LastScreen);
-            Assert.Contains("lblBonusGewinnspielSammelnBeenden", run.LastScreen);
+            Assert.Contains("lblBonusGewinnspielLoseSammeln: 1", run.Output);
+            Assert.Contains("LBLBONUSGEWINNSPIELABGEMELDET", run.Output);
+            Assert.Matches("set setbonusgewinnspielanmeldung .*detailonr=8952.*abmelden=True", Received(run));
+            Assert.Contains("lblBonusGewinnspielJetztTeilnehmen", run.LastScreen);
         }
 
         [Fact]
@@ -83,19 +87,12 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void WalletShowsTheUsersReceipts()
+        public void WalletShowsTheUsersReceiptsAndStampPassesList()
         {
-            var run = RunLoggedIn("tap Meine Punkte", "wait 500", "screen");
+            var run = RunLoggedIn("tap Meine Punkte", "wait 500", "screen", "tap sprshowstartseite", "wait 500", "tap Stempelpässe", "wait 500", "screen");
 
-            Assert.Contains("Beleg Bäckerei Sonnseite", run.LastScreen);
-            Assert.Contains("lblBonusDetailCoupons", run.LastScreen);
-        }
-
-        [Fact]
-        public void StampPassesList()
-        {
-            var run = RunLoggedIn("tap Stempelpässe", "wait 500", "screen");
-
+            Assert.Contains("Beleg Bäckerei Sonnseite", run.Output);
+            Assert.Contains("lblBonusDetailCoupons", run.Output);
             Assert.Contains("Mittagstisch-Pass", run.LastScreen);
             Assert.Contains("Brotpass", run.LastScreen);
         }
