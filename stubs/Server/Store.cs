@@ -74,7 +74,7 @@ namespace Gem2Go.Server
         static readonly HashSet<string> NoFilter = new(StringComparer.OrdinalIgnoreCase)
         {
             "version", "device", "sprachid", "sessionid", "gnr", "hubid", "playeronr", "cmd", "detailonr", "onrgnr",
-            "position", "ts", "search", "world", "kachelids", "lastmodified", "isslideshow", "lk", "chkversion",
+            "position", "ts", "search", "world", "kachelids", "lastmodified", "isslideshow", "chkversion",
             "appName", "platformid", "deviceRegId", "showproduktandtags", "tokenchanged", "fotourl", "blnr"
         };
 
@@ -254,7 +254,7 @@ namespace Gem2Go.Server
             string[] parts = rule.Split(':');
             string by = parts.Length > 1 ? parts[1] : null;
             string[] tk = parts[0].Split('#');
-            string detail = Set(p["detailonr"]);
+            string detail = ignore.Contains("detailonr") ? null : Set(p["detailonr"]);
             int user = SessionUser(p);
             IEnumerable<JsonObject> recs;
             lock (gate)
