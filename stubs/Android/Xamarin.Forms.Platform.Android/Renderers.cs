@@ -145,6 +145,30 @@ namespace Xamarin.Forms.Platform.Android
 		public class DefaultRenderer : VisualElementRenderer<VisualElement>
 		{
 			public DefaultRenderer (Context context) : base (context) { }
+
+			// a scroll view goes at once where the app asks it to and tells it the scroll is done
+			protected override void OnElementChanged (ElementChangedEventArgs<VisualElement> e)
+			{
+				if (e.OldElement is ScrollView old)
+					old.ScrollToRequested -= ScrollTo;
+				if (e.NewElement is ScrollView scroll)
+					scroll.ScrollToRequested += ScrollTo;
+			}
+
+			static void ScrollTo (object sender, ScrollToRequestedEventArgs e)
+			{
+				var scroll = (IScrollViewController) sender;
+				Point to = e.Mode == ScrollToMode.Element ? scroll.GetScrollPositionForElement ((VisualElement) e.Element, e.Position) : new Point (e.ScrollX, e.ScrollY);
+				scroll.SetScrolledPosition (Math.Max (0, to.X), Math.Max (0, to.Y));
+				scroll.SendScrollFinished ();
+			}
+
+			protected override void Dispose (bool disposing)
+			{
+				if (disposing && Element is ScrollView scroll)
+					scroll.ScrollToRequested -= ScrollTo;
+				base.Dispose (disposing);
+			}
 		}
 	}
 

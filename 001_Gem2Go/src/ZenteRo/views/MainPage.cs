@@ -1135,6 +1135,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.anfrageMain:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.AnfrageGet:
                                 masterListView = new anfrageListView();
                                 break;
 
