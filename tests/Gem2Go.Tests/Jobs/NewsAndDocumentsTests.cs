@@ -69,10 +69,12 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void EventFilterWithoutMatchesSaysSo()
+        public void EventFilterOffersTheDistanceOnceLocatedAndWithoutMatchesSaysSo()
         {
-            var run = Run("tap Veranstaltungen", "answer Deny", "tap lblFilter", "tap lbl2Tage", "tap lblAnwenden", "screen");
+            var run = Run("gps 47.8095 13.055", "tap Veranstaltungen", "answer Allow", "back", "tap Veranstaltungen", "tap lblFilter", "screen",
+                "tap lbl2Tage", "tap lblAnwenden", "screen");
 
+            Assert.Contains("lblUmkreissuche\n100", run.Output.Split("== ")[1]);
             Assert.Contains("lblNoEntries", run.LastScreen);
             Assert.DoesNotContain("Seefest mit Blasmusik", run.LastScreen);
         }
