@@ -162,29 +162,28 @@ namespace Gem2Go.views
 
                 bool isFavorit = SqlDatabase.favoritObjektGet(data.DetailOnr.ToString(), data.DetailOnrGnr.ToString(), connection.Gnr) != null;
 
+                // The business is read (and fetched when the device lacks it) on this loader
+                // thread; waiting for the request on the main thread would block it.
+                string gsOnr = ((jsonGelbeSeiteListItem)(bonusStempelpass.gslist.FirstOrDefault())).onr;
+                string gsOnrGnr = ((jsonGelbeSeiteListItem)(bonusStempelpass.gslist.FirstOrDefault())).onrgnr;
+                gsItemData = SqlDatabase.gelbeseiteGet(gsOnr, gsOnrGnr, connection.Gnr);
+                if (gsItemData == null || gsItemData.Onr == 0)
+                {
+                    List<KeyValuePair<string, string>> keyValue = new List<KeyValuePair<string, string>>()
+                    {new KeyValuePair<string, string>("detailonr", gsOnr ),
+                    new KeyValuePair<string, string>("onrgnr", gsOnrGnr),
+                    new KeyValuePair<string, string>("lockonr", gsOnr ),
+                    new KeyValuePair<string, string>("lockonrgnr", gsOnrGnr)};
+                    jsonGelbeSeiteListItem jsonGsItem = connection.getData<jsonGelbeSeiteListItem>(Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteDetail.ToString(), keyValue.ToArray()).Result;
+
+                    SqlDatabase.gelbeseiteWrite(connection.Gnr, jsonGsItem.getSqlItem());
+                    this.gsItemData = SqlDatabase.gelbeseiteGet(gsOnr, gsOnrGnr, connection.Gnr);
+                }
+
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     SetPageTitle(bonusStempelpass.GelbeseiteName.ToUpper());
-                    string firstItemOnr = ((jsonGelbeSeiteListItem)(bonusStempelpass.gslist.FirstOrDefault())).onr;
-                    string firstItemOnrGnr = ((jsonGelbeSeiteListItem)(bonusStempelpass.gslist.FirstOrDefault())).onrgnr;
-                    gsItemData = SqlDatabase.gelbeseiteGet(firstItemOnr, firstItemOnrGnr, connection.Gnr);
-                    if (gsItemData != null && gsItemData.Onr != 0)
-                    {
-                        createLayout(data.DetailOnr, data.DetailOnrGnr, isFavorit, bonusStempelpass);
-                    }
-                    else
-                    {
-                        List<KeyValuePair<string, string>> keyValue = new List<KeyValuePair<string, string>>()
-                    {new KeyValuePair<string, string>("detailonr", firstItemOnr ),
-                    new KeyValuePair<string, string>("onrgnr", firstItemOnrGnr),
-                    new KeyValuePair<string, string>("lockonr", firstItemOnr ),
-                    new KeyValuePair<string, string>("lockonrgnr", firstItemOnrGnr)};
-                        jsonGelbeSeiteListItem jsonGsItem = connection.getData<jsonGelbeSeiteListItem>(Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteDetail.ToString(), keyValue.ToArray()).Result;
-
-                        SqlDatabase.gelbeseiteWrite(connection.Gnr, jsonGsItem.getSqlItem());
-                        this.gsItemData = SqlDatabase.gelbeseiteGet(firstItemOnr, firstItemOnrGnr, connection.Gnr);
-                        createLayout(data.DetailOnr, data.DetailOnrGnr, isFavorit, bonusStempelpass);
-                    }
+                    createLayout(data.DetailOnr, data.DetailOnrGnr, isFavorit, bonusStempelpass);
                 });
             }
         }
