@@ -17,8 +17,8 @@ namespace Gem2Go.Host
 	public sealed class Device : IDisposable
 	{
 		// a command is done when nothing has run, no request has been open and no pool work has been
-		// queued for this long; a command that keeps the device busy longer ends after MaxBusy
-		static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds (750);
+		// queued for this long (GEM2GO_QUIET_MS, else 750 ms); a command that keeps the device busy longer ends after MaxBusy
+		static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds (int.TryParse (Environment.GetEnvironmentVariable ("GEM2GO_QUIET_MS"), out int quiet) ? quiet : 750);
 		static readonly TimeSpan MaxBusy = TimeSpan.FromSeconds (20);
 
 		readonly BlockingCollection<(string Line, ManualResetEventSlim Done, StringBuilder Output)> commands = new BlockingCollection<(string, ManualResetEventSlim, StringBuilder)> ();
