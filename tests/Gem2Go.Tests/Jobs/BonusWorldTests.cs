@@ -87,14 +87,24 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void WalletShowsTheUsersReceiptsAndStampPassesList()
+        public void WalletShowsTheUsersReceipts()
         {
-            var run = RunLoggedIn("tap Meine Punkte", "wait 500", "screen", "tap sprshowstartseite", "wait 500", "tap Stempelpässe", "wait 500", "screen");
+            var run = RunLoggedIn("tap Meine Punkte", "wait 500", "screen");
 
-            Assert.Contains("Beleg Bäckerei Sonnseite", run.Output);
-            Assert.Contains("lblBonusDetailCoupons", run.Output);
-            Assert.Contains("Mittagstisch-Pass", run.LastScreen);
-            Assert.Contains("Brotpass", run.LastScreen);
+            Assert.Contains("Beleg Bäckerei Sonnseite", run.LastScreen);
+            Assert.Contains("lblBonusDetailCoupons", run.LastScreen);
+        }
+
+        [Fact]
+        public void StampIsCollectedByScanningTheBusinesssCode()
+        {
+            var run = RunLoggedIn("tap Stempelpässe", "wait 500", "screen", "tap Brotpass", "wait 800", "tap lblBonusStempelpassSammeln", "wait 500",
+                "answer Allow", "wait 300", "scan https://bonus.example/bonuswelt/stempelpass/qr/8901", "wait 1500", "screen");
+
+            Assert.Contains("Mittagstisch-Pass", run.Output);
+            Assert.Contains("Bäckerei Sonnseite", run.LastScreen);
+            Assert.Contains("LBLBONUSSTEMPELCOLLECTED", run.LastScreen);
+            Assert.Matches("set sendcollectstempelpass-json .*detailonr=8901", Received(run));
         }
     }
 }
