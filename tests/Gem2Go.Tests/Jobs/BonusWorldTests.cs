@@ -106,5 +106,15 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("LBLBONUSSTEMPELCOLLECTED", run.LastScreen);
             Assert.Matches("set sendcollectstempelpass-json .*detailonr=8901", Received(run));
         }
+
+        [Fact]
+        public void FullStampPassIsRedeemed()
+        {
+            var run = RunLoggedIn("tap Stempelpässe", "wait 500", "tap Mittagstisch-Pass", "wait 800", "tap lblBonusStempelpassEinloesen", "wait 1000", "screen");
+
+            Assert.Contains("LBLBONUSSTEMPELEINGELOEST 5", run.LastScreen);
+            Assert.Contains("lblBonusCouponGueltigFuer", run.LastScreen);
+            Assert.Matches("set sendcashstempelpass-json .*detailonr=8902", Received(run));
+        }
     }
 }
