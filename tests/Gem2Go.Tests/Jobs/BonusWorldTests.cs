@@ -25,7 +25,7 @@ namespace Gem2Go.Tests.Jobs
         public void BonusWorldLeadsToTheLoginAndShowsThePointsOfTheLoggedInUser()
         {
             var run = Run("screen", "tap sprclosewindow", "screen", "tap lblBonusHierAnmelden", "wait 500", "screen",
-                "type frmUserName demo", "type frmPassword demo1234", "tap frmLogin", "wait 3000", "screen");
+                "type frmUserName demo", "type frmPassword demo1234", "tap frmLogin", "wait 3000", "wait 1500", "screen");
 
             Assert.Contains("sprclosewindow", run.Output);
             // the top slider's news row, then the current rewards
