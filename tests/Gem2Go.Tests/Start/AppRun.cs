@@ -41,6 +41,8 @@ namespace Gem2Go.Tests.Start
             };
             start.Environment["GEM2GO_SERVER"] = url;
             start.Environment["GEM2GO_DEVICE_DIR"] = run.DeviceDir;
+            // several programs run side by side here: the device waits longer before it takes a command as done
+            start.Environment["GEM2GO_QUIET_MS"] = "1500";
             using var host = Process.Start(start);
             var error = host.StandardError.ReadToEndAsync();
             foreach (string command in commands.Append("quit"))

@@ -1,0 +1,150 @@
+using System.Linq;
+using Gem2Go.Tests.Start;
+using Xunit;
+
+namespace Gem2Go.Tests.Jobs
+{
+    /// <summary>Town hall and services (departments, offices, responsibilities, officials, dates, fees and forms, procedures, glossary, town info, citizen requests, waste calendar, emergency services), run from the program's start.</summary>
+    public class TownHallTests
+    {
+        // the intro closed, the location question declined, Musterdorf added and opened, its push question (which comes a moment later) declined, the menu open
+        static readonly string[] ToMusterdorfMenu =
+        {
+            "tap sprscloseintro", "tap btnCancel", "tap gemeindeHinzufuegen", "type gemeindeSuche Muster",
+            "tap Musterdorf am See", "tap Musterdorf am See", "wait 2000", "tap lblNein", "tap sprshowmenu"
+        };
+
+        static AppRun Run(params string[] commands) => AppRun.Run(ToMusterdorfMenu.Concat(commands).ToArray());
+
+        // each screen command printed the texts given for it
+        static void AssertScreens(AppRun run, params string[][] texts)
+        {
+            var screens = run.Output.Split("== ").Skip(1).ToArray();
+            Assert.Equal(texts.Length, screens.Length);
+            for (int i = 0; i < texts.Length; i++)
+                foreach (string text in texts[i])
+                    Assert.Contains(text, screens[i]);
+        }
+
+        [Fact]
+        public void DepartmentShowsItsPersonsFormsResponsibilitiesRegulationsAndFeesAndCalls()
+        {
+            var run = Run("tap Abteilungen", "screen", "tap Bauamt", "tap +43 6212 1234-30", "screen");
+
+            AssertScreens(run, new[] { "Bürgerservice und Meldeamt", "Bauamt" },
+                new[] { "Peter Winkler", "Bauansuchen | Bauen", "Bauansuchen einreichen", "Friedhofsordnung", "Kanalbenützungsgebühr", "dat=tel:+436212123430" });
+            Assert.Contains(run.Received, r => r.StartsWith("get ABTEILUNGDETAIL ") && r.Contains("detailonr=5102"));
+        }
+
+        [Fact]
+        public void FacilityShowsItsFormsByCategory()
+        {
+            var run = Run("tap Einrichtungen", "answer Deny", "screen", "tap Bauhof Musterdorf", "screen");
+
+            AssertScreens(run, new[] { "Bauhof Musterdorf", "Strandbad Musterdorf" }, new[] { "Industriestraße 5", "Meldewesen", "Meldezettel" });
+            Assert.Contains(run.Received, r => r.StartsWith("get GetFormView ") && r.Contains("detailonr=5501"));
+        }
+
+        [Fact]
+        public void ResponsibilityShowsItsStaffAndForms()
+        {
+            var run = Run("tap Zuständigkeiten", "tap Hauptwohnsitz anmelden", "screen");
+
+            AssertScreens(run, new[] { "Lichtbildausweis", "Maria Eder", "Meldewesen", "Meldezettel" });
+        }
+
+        [Fact]
+        public void OfficialAndCommitteeWithItsMembersOpen()
+        {
+            var run = Run("tap Gemeindeführung", "tap Bürgermeisterin", "screen", "back", "tap sprshowmenu", "tap Gremien", "tap Gemeinderat", "screen");
+
+            AssertScreens(run, new[] { "Anna Huber", "Bürgermeisterin" }, new[] { "19 Mitgliedern", "Mitglieder", "Ersatzmitglieder", "Josef Maier" });
+            Assert.Contains(run.Received, r => r.StartsWith("get FuehrungspersonDetail ") && r.Contains("detailonr=5001"));
+        }
+
+        [Fact]
+        public void OfficialDateIsSavedInTheCalendarOnceAllowed()
+        {
+            var run = Run("tap Amtliche Termine", "tap Gemeinderatssitzung", "screen", "tap actionCalender", "tap lblPushVerwalten",
+                "tap sprsavetermin", "answer Allow", "tap sprsavetermin", "tap btnOk", "answer Allow", "tap sprsavetermin", "tap btnOk", "screen");
+
+            AssertScreens(run, new[] { "Gemeinderatssitzung", "Öffentliche Sitzung" }, new[] { "toast: statusEventSaveOk" });
+        }
+
+        [Fact]
+        public void FormWithALinkOpensItAndGrantListsItsForms()
+        {
+            var run = Run("tap Formulare", "tap Antrag Heizkostenzuschuss online", "screen", "back", "tap sprshowmenu", "tap Förderungen", "tap Förderung Photovoltaik", "screen");
+
+            AssertScreens(run, new[] { "Meldezettel | Meldewesen", "dat=https://www.musterdorf.example/formulare/heizkosten" },
+                new[] { "100 Euro pro kWp", "Peter Winkler", "Bauansuchen" });
+        }
+
+        [Fact]
+        public void ProceduresFilterByCategoryAndALifeSituationLinksItsPage()
+        {
+            var run = Run("tap Amtswege", "tap lblFilter", "tap lblAlle", "tap Verkehr", "tap lblAnwenden", "screen",
+                "back", "tap sprshowmenu", "tap Lebenslagen", "tap Geburt", "tap https://www.musterdorf.example/buergerservice#category=lebenslage&lk=umzug", "screen");
+
+            AssertScreens(run, new[] { "Parkkarte für Anrainer" }, new[] { "Hund anmelden" });
+            Assert.DoesNotContain("Reisepass", run.Output.Split("== ")[1]);
+            Assert.Contains(run.Received, r => r.StartsWith("get LebenslagenDetailList ") && r.Contains("lk=umzug"));
+        }
+
+        [Fact]
+        public void GlossaryFiltersBySourceAndOpensAnEntry()
+        {
+            var run = Run("tap Glossar", "tap lblFilter", "tap lblAlle", "tap Land", "tap lblAnwenden", "screen", "tap Meldezettel", "screen");
+
+            AssertScreens(run, new[] { "Meldezettel | Land" }, new[] { "An- und Abmeldung" });
+            Assert.DoesNotContain("Flächenwidmungsplan", run.Output.Split("== ")[1]);
+        }
+
+        [Fact]
+        public void TownInfoCallsAndWeatherShowsItsForecast()
+        {
+            var run = Run("tap Gemeindeinfo", "tap Contactblock", "tap actionTelefon", "screen", "back", "tap sprshowmenu", "tap Wetter", "screen");
+
+            AssertScreens(run, new[] { "Hauptplatz 1", "(pin Marktgemeinde Musterdorf am See)", "dat=tel:+4362121234" }, new[] { "lblWetter", "14°" });
+        }
+
+        [Fact]
+        public void CitizenRequestWithPhotoAndPositionIsSentAndEarlierRequestsWithAnswersList()
+        {
+            string photo = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "townhall-photo.png");
+            System.IO.File.WriteAllBytes(photo, System.Convert.FromBase64String(
+                "iVBORw0KGgoAAAANSUhEUgAAAAgAAAAICAIAAABLbSncAAAAEklEQVR4nGP438CAFWEXHbQSAKmzX8FBxi1QAAAAAElFTkSuQmCC"));
+            var run = Run("tap Bürgermeldung", "type frmName* Max Muster", "type frmEMail* max@example.org", "type frmBetreff* Laterne",
+                "tap lblKeineAuswahl", "tap Straßenbeleuchtung", "type lblPlaceholderAnfrageText Die Laterne ist dunkel.",
+                "tap btnCamera", "answer Allow", "tap btnCamera", "photo " + photo, "tap btnGetPosition", "answer Allow", "gps 47.81 13.06", "tap btnGetPosition",
+                "tap frmSend", "screen", "tap lblNein", "tap Straßenlaterne defekt", "screen");
+
+            AssertScreens(run, new[] { "DLGSUCANFRAGESENTGETPUSH" }, new[] { "Die Laterne vor Seestraße 4", "Die Lampe wurde getauscht." });
+            string sent = run.Received.Single(r => r.StartsWith("set anfrage-json "));
+            Assert.Contains("betreff=Laterne", sent);
+            Assert.Contains("filename0=", sent);
+            Assert.Contains("lat=47.81", sent);
+        }
+
+        [Fact]
+        public void WasteCollectionTypesAndEmergencyServicesList()
+        {
+            var run = Run("tap Abfuhrtermine", "screen", "back", "tap sprshowmenu", "tap Notdienste", "tap Apotheke zum See", "screen");
+
+            AssertScreens(run, new[] { "Restmüll", "Biomüll", "Altpapier" }, new[] { "Apotheke zum See |" });
+        }
+
+        // the code's own answers to a user's mistakes: a request with empty required fields, a refused contacts permission
+        [Fact]
+        public void EmptyRequestIsRefusedAndARefusedPermissionSavesNoContact()
+        {
+            var run = Run("tap Bürgermeldung", "type frmName* Max Muster", "tap frmSend", "screen",
+                "back", "tap sprshowmenu", "tap Abteilungen", "tap Bauamt", "tap Contactblock", "tap actionSaveContact", "answer Deny", "tap actionSaveContact", "screen");
+
+            AssertScreens(run, new[] { "FRMERROREMAIL FRMEMAIL*", "FRMERRORREQUIREDFIELD FRMBETREFF*" }, new[] { "actionSaveContact" });
+            Assert.DoesNotContain("FRMERRORREQUIREDFIELD FRMNAME*", run.Output.Split("== ")[1]);
+            Assert.DoesNotContain(run.Received, r => r.StartsWith("set anfrage-json"));
+            Assert.DoesNotContain("statusContactSaveOk", run.Output);
+        }
+    }
+}
