@@ -639,8 +639,8 @@ namespace zentero.data
             itemValues.Add(new JsonKeyValuePair("adresse", absenderAdresse));
             itemValues.Add(new JsonKeyValuePair("anfrage", textAnfrage));
             itemValues.Add(new JsonKeyValuePair("betreff", textBetreff));
-            itemValues.Add(new JsonKeyValuePair("lat", latitude.ToString()));
-            itemValues.Add(new JsonKeyValuePair("lng", longitude.ToString()));
+            itemValues.Add(new JsonKeyValuePair("lat", latitude.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+            itemValues.Add(new JsonKeyValuePair("lng", longitude.ToString(System.Globalization.CultureInfo.InvariantCulture)));
             itemValues.Add(new JsonKeyValuePair("appName", PkgAppName));
             if (anfrageOnr > 0)
             {
