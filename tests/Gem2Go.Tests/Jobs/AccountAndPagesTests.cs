@@ -7,14 +7,7 @@ namespace Gem2Go.Tests.Jobs
     /// <summary>Language, account, offline mode, intro/help/legal pages and web/text/PDF/file pages, run from the program's start.</summary>
     public class AccountAndPagesTests
     {
-        // the intro closed, the location question declined, Musterdorf added and opened, its push question (which comes a moment later) declined
-        static readonly string[] ToMusterdorf =
-        {
-            "tap sprscloseintro", "tap btnCancel", "tap gemeindeHinzufuegen", "type gemeindeSuche Muster",
-            "tap Musterdorf am See", "tap Musterdorf am See", "wait 2000", "tap lblNein"
-        };
-
-        static AppRun Run(params string[] commands) => AppRun.Run(ToMusterdorf.Concat(commands).ToArray());
+        static AppRun Run(params string[] commands) => AppRun.InMusterdorf(commands);
 
         // each screen command printed the text given for it, in order
         static void AssertScreens(AppRun run, params string[] texts)

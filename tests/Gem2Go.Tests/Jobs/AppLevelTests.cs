@@ -10,14 +10,7 @@ namespace Gem2Go.Tests.Jobs
     /// </summary>
     public class AppLevelTests
     {
-        // the intro closed, the location question declined, Musterdorf chosen and opened, its push question (asked once the start has loaded) declined
-        static readonly string[] ToMusterdorf =
-        {
-            "tap sprscloseintro", "tap btnCancel", "tap gemeindeHinzufuegen", "type gemeindeSuche Muster",
-            "tap Musterdorf am See", "tap Musterdorf am See", "wait 1500", "tap lblNein"
-        };
-
-        static AppRun RunFromMusterdorf(params string[] commands) => AppRun.Run(ToMusterdorf.Concat(commands).ToArray());
+        static AppRun RunFromMusterdorf(params string[] commands) => AppRun.InMusterdorf(commands);
 
         static string Between(string output, string from, string to)
         {

@@ -7,15 +7,13 @@ namespace Gem2Go.Tests.Jobs
     /// <summary>The bonus world of Musterdorf (start, businesses, coupons, stamp passes, prize draws, wallet, receipt scan), run from the program's start.</summary>
     public class BonusWorldTests
     {
-        // the intro closed, the location question declined, Musterdorf chosen and opened, its push question declined,
-        // the bonus world entered from the worlds sheet of the bar's icon
-        static readonly string[] ToBonusWorld = { "tap sprscloseintro", "tap btnCancel", "tap gemeindeHinzufuegen", "type gemeindeSuche Muster",
-            "tap Musterdorf am See", "tap Musterdorf am See", "wait 2000", "tap lblNein", "tap sprNavigationsLeisteOpen", "tap lblBottomSheetMenuBonuswelt", "wait 1000" };
+        // on Musterdorf's start page, the bonus world entered from the worlds sheet of the bar's icon
+        static readonly string[] ToBonusWorld = { "tap sprNavigationsLeisteOpen", "tap lblBottomSheetMenuBonuswelt", "wait 1000" };
 
         // the bonus intro closed, logged in from the status bar as the sample bonus user
         static readonly string[] LoggedIn = { "tap sprclosewindow", "tap lblBonusHierAnmelden", "wait 500", "type frmUserName demo", "type frmPassword demo1234", "tap frmLogin", "wait 3000" };
 
-        static AppRun Run(params string[] commands) => AppRun.Run(ToBonusWorld.Concat(commands).ToArray());
+        static AppRun Run(params string[] commands) => AppRun.InMusterdorf(ToBonusWorld.Concat(commands).ToArray());
 
         static AppRun RunLoggedIn(params string[] commands) => Run(LoggedIn.Concat(commands).ToArray());
 

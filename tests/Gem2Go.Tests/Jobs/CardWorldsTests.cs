@@ -7,10 +7,7 @@ namespace Gem2Go.Tests.Jobs
     /// <summary>The card worlds of Musterdorf (leisure card, citizen card, GemCard, P-Card), mobile payment and e-delivery, run from the program's start.</summary>
     public class CardWorldsTests
     {
-        // the intro closed, the location question declined, Musterdorf chosen and opened, its push question declined
-        static readonly string[] ToMusterdorf = { "tap sprscloseintro", "tap btnCancel", "tap gemeindeHinzufuegen", "type gemeindeSuche Muster", "tap Musterdorf", "tap Musterdorf", "wait 1500", "tap lblNein" };
-
-        static AppRun Run(params string[] commands) => AppRun.Run(ToMusterdorf.Concat(commands).ToArray());
+        static AppRun Run(params string[] commands) => AppRun.InMusterdorf(commands);
 
         static string Received(AppRun run) => string.Join("\n", run.Received);
 

@@ -9,10 +9,8 @@ namespace Gem2Go.Tests.Jobs
     /// <summary>Local economy, participation and kiosk jobs (J44–J49, J63) from the program's start.</summary>
     public class EconomyAndKioskTests
     {
-        // the intro closed, the location question declined, Musterdorf added and opened, its push question declined, the menu open
-        static readonly string[] ToMenu = { "tap sprscloseintro", "tap btnCancel", "tap gemeindeHinzufuegen", "type gemeindeSuche Muster", "tap Musterdorf am See", "tap Musterdorf am See", "wait 1500", "tap lblNein", "tap sprshowmenu" };
-
-        static AppRun InMusterdorf(params string[] commands) => AppRun.Run(ToMenu.Concat(commands).ToArray());
+        // on Musterdorf's start page, the menu open
+        static AppRun InMusterdorf(params string[] commands) => AppRun.InMusterdorf(new[] { "tap sprshowmenu" }.Concat(commands).ToArray());
 
         static string Sent(AppRun run, string cmd) => run.Received.FirstOrDefault(r => r.StartsWith("get " + cmd + " ") || r.StartsWith("set " + cmd + " ")) ?? "";
 

@@ -7,14 +7,8 @@ namespace Gem2Go.Tests.Jobs
     /// <summary>Leisure and tourism (J37–J43) from the program's start: Musterdorf's menu, group "Freizeit".</summary>
     public class LeisureTests
     {
-        // intro closed, location question declined, Musterdorf added and opened, the menu shown
-        static readonly string[] ToMenu =
-        {
-            "tap sprscloseintro", "tap btnCancel", "tap gemeindeHinzufuegen", "type gemeindeSuche Muster",
-            "tap Musterdorf am See", "tap Musterdorf am See", "wait 1000", "tap sprshowmenu"
-        };
-
-        static AppRun Run(params string[] commands) => AppRun.Run(ToMenu.Concat(commands).ToArray());
+        // on Musterdorf's start page, the menu shown
+        static AppRun Run(params string[] commands) => AppRun.InMusterdorf(new[] { "tap sprshowmenu" }.Concat(commands).ToArray());
 
         static string Received(AppRun run) => string.Join("\n", run.Received);
 

@@ -7,14 +7,7 @@ namespace Gem2Go.Tests.Jobs
     /// <summary>News and documents (J15–J24) from the program's start: lists, entries, their files and actions.</summary>
     public class NewsAndDocumentsTests
     {
-        // the intro closed, the location question declined, Musterdorf added and opened, its push question declined
-        static readonly string[] ToMusterdorf =
-        {
-            "tap sprscloseintro", "tap btnCancel", "tap gemeindeHinzufuegen", "type gemeindeSuche Muster",
-            "tap Musterdorf am See", "tap Musterdorf am See", "wait 1500", "tap lblNein"
-        };
-
-        static AppRun Run(params string[] commands) => AppRun.Run(ToMusterdorf.Concat(commands).ToArray());
+        static AppRun Run(params string[] commands) => AppRun.InMusterdorf(commands);
 
         // a tile of the menu, then the given commands
         static AppRun FromMenu(string tile, params string[] commands) => Run(new[] { "tap sprshowmenu", "tap " + tile }.Concat(commands).ToArray());

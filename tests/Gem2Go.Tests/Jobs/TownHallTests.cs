@@ -7,14 +7,8 @@ namespace Gem2Go.Tests.Jobs
     /// <summary>Town hall and services (departments, offices, responsibilities, officials, dates, fees and forms, procedures, glossary, town info, citizen requests, waste calendar, emergency services), run from the program's start.</summary>
     public class TownHallTests
     {
-        // the intro closed, the location question declined, Musterdorf added and opened, its push question (which comes a moment later) declined, the menu open
-        static readonly string[] ToMusterdorfMenu =
-        {
-            "tap sprscloseintro", "tap btnCancel", "tap gemeindeHinzufuegen", "type gemeindeSuche Muster",
-            "tap Musterdorf am See", "tap Musterdorf am See", "wait 2000", "tap lblNein", "tap sprshowmenu"
-        };
-
-        static AppRun Run(params string[] commands) => AppRun.Run(ToMusterdorfMenu.Concat(commands).ToArray());
+        // on Musterdorf's start page, the menu open
+        static AppRun Run(params string[] commands) => AppRun.InMusterdorf(new[] { "tap sprshowmenu" }.Concat(commands).ToArray());
 
         // each screen command printed the texts given for it
         static void AssertScreens(AppRun run, params string[][] texts)

@@ -24,7 +24,20 @@ namespace Gem2Go.Tests.Start
         /// <summary>The device's folder (settings, database, cache); hand it to the next run to go on with the same device.</summary>
         public string DeviceDir { get; private set; }
 
+        /// <summary>
+        /// From the start to Musterdorf's start page: the intro closed, the location question declined,
+        /// Musterdorf added and opened, its push question (which comes a moment later) declined.
+        /// </summary>
+        public static readonly string[] ToMusterdorf =
+        {
+            "tap sprscloseintro", "tap btnCancel", "tap gemeindeHinzufuegen", "type gemeindeSuche Muster",
+            "tap Musterdorf am See", "tap Musterdorf am See", "wait 2000", "tap lblNein"
+        };
+
         public static AppRun Run(params string[] commands) => Run(null, commands);
+
+        /// <summary>Runs the commands on Musterdorf's start page (<see cref="ToMusterdorf"/>).</summary>
+        public static AppRun InMusterdorf(params string[] commands) => Run(ToMusterdorf.Concat(commands).ToArray());
 
         public static AppRun Run(string deviceDir, params string[] commands)
         {
