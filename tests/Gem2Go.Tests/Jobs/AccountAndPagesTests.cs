@@ -18,16 +18,17 @@ namespace Gem2Go.Tests.Jobs
                 Assert.Contains(texts[i], screens[i]);
         }
 
+        // a user of its own: the password it changes is not the one other tests log in with
         [Fact]
         public void LoginRefusesAWrongPasswordThenLogsInChangesThePasswordAndLogsOut()
         {
-            var run = Run("tap sprshowmenu", "tap Anmelden", "type frmUserName demo", "type frmPassword falsch", "tap frmLogin", "screen",
-                "type frmPassword demo1234", "tap frmLogin", "wait 3000", "tap sprshowmenu", "tap Anmelden", "screen",
+            var run = Run("tap sprshowmenu", "tap Anmelden", "type frmUserName anna", "type frmPassword falsch", "tap frmLogin", "screen",
+                "type frmPassword anna1234", "tap frmLogin", "wait 3000", "tap sprshowmenu", "tap Anmelden", "screen",
                 "tap lblChangePassword", "type frmPassword neu5678", "type btnConfirmPassword neu5678", "tap lblSpeichern", "wait 3000",
-                "tap sprshowmenu", "tap Anmelden", "tap frmLogout", "tap lblJa", "wait 2000", "screen");
+                "tap sprshowmenu", "tap Anmelden", "tap frmLogout", "tap lblJa", "screen");
 
-            AssertScreens(run, "FRMLOGGEDINERROR", "frmLoggedIn demo", "LBLLOGOUTCONFIRM");
-            Assert.Equal(2, run.Received.Count(r => r.StartsWith("set login ")));
+            AssertScreens(run, "FRMLOGGEDINERROR", "frmLoggedIn anna", "LBLLOGOUTCONFIRM");
+            Assert.Equal(2, run.Received.Count(r => r.StartsWith("set login ") && r.Contains("username=anna&")));
             Assert.Contains(run.Received, r => r.StartsWith("set updateuserpwd-json") && r.Contains("password=neu5678"));
             Assert.Contains(run.Received, r => r.StartsWith("set logout"));
         }
@@ -76,14 +77,13 @@ namespace Gem2Go.Tests.Jobs
         public void OfflineDownloadLetsAListOpenWithoutTheServer()
         {
             var download = Run("tap sprshowmenu", "tap Offline", "tap lblDownloadStart", "wait 8000", "screen", "tap spraktivieren #1");
-            // the next start on the same device: offline mode is on, the list comes from the download
-            var run = AppRun.Run(download.DeviceDir, "tap Musterdorf am See", "tap lblNein", "tap sprshowmenu", "tap Betriebe und Vereine", "screen");
+            // the next start on the same device, with the server out of reach: offline mode is on, the list comes from the download
+            var run = AppRun.RunWithoutServer(download.DeviceDir, "tap Musterdorf am See", "tap lblNein", "tap sprshowmenu", "tap Betriebe und Vereine", "screen");
 
             Assert.Contains(download.Received, r => r.StartsWith("get gelbeseitelist"));
             // the download ran to its end: the panel tells when it last finished
             Assert.Contains("lblLast:", download.LastScreen);
             Assert.Contains("- Bäckerei Sonnseite", run.LastScreen);
-            Assert.Empty(run.Received);
         }
 
         [Fact]

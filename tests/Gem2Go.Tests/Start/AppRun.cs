@@ -39,9 +39,21 @@ namespace Gem2Go.Tests.Start
         /// <summary>Runs the commands on Musterdorf's start page (<see cref="ToMusterdorf"/>).</summary>
         public static AppRun InMusterdorf(params string[] commands) => Run(ToMusterdorf.Concat(commands).ToArray());
 
-        public static AppRun Run(string deviceDir, params string[] commands)
+        public static AppRun Run(string deviceDir, params string[] commands) => Run(deviceDir, Server(), commands);
+
+        /// <summary>Runs the program with no server to reach (nothing listens at the address it is given).</summary>
+        public static AppRun RunWithoutServer(string deviceDir, params string[] commands)
         {
-            string url = Server();
+            var port = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            port.Start();
+            string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)port.LocalEndpoint).Port + "/";
+            port.Stop();
+            return Run(deviceDir, url, commands);
+        }
+
+        static AppRun Run(string deviceDir, string url, string[] commands)
+        {
+            Server();
             int before;
             lock (store.Received)
                 before = store.Received.Count;
