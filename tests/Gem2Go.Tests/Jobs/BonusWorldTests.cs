@@ -97,7 +97,9 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void StampIsCollectedByScanningTheBusinesssCode()
         {
-            var run = RunLoggedIn("tap Stempelpässe", "wait 500", "screen", "tap Brotpass", "wait 800", "tap lblBonusStempelpassSammeln", "wait 500",
+            var run = RunLoggedIn("tap Stempelpässe", "wait 500", "screen", "tap Brotpass", "wait 1500",
+                // the pass's map asks twice for the position before the camera is asked for
+                "answer Allow", "answer Allow", "tap lblBonusStempelpassSammeln", "wait 500",
                 "answer Allow", "wait 300", "scan https://bonus.example/bonuswelt/stempelpass/qr/8901", "wait 1500", "screen");
 
             Assert.Contains("Mittagstisch-Pass", run.Output);
