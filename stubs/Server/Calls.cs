@@ -130,6 +130,16 @@ namespace Gem2Go.Server
                         var mine = Interessen(p.Int("useronr", SessionUser(p)));
                         return new JsonArray(Table("interessen").Concat(Table("vereinsinteressen")).OfType<JsonObject>().Where(i => mine.Contains((string)i["onr"])).Select(Expand).ToArray());
                     }
+                case "interessenlistbenutzer":
+                    {
+                        // a club's interests, those the user has marked
+                        var mine = Interessen(SessionUser(p));
+                        return new JsonArray(Query(getCmds[cmd], p).OfType<JsonObject>().Select(r => { var c = (JsonObject)r.DeepClone(); c["hasInteresse"] = mine.Contains((string)c["onr"]); return (JsonNode)c; }).ToArray());
+                    }
+                case "fuehrungspersonlist":
+                case "fuehrunglist":
+                    // the municipality's officials; a committee's members (records of a member type) are asked for by the committee
+                    return new JsonArray(Query(getCmds[cmd], p).OfType<JsonObject>().Where(r => Set(r["typ"]?.ToString()) == null).Select(r => r.DeepClone()).ToArray());
                 case "fotoinfo":
                     {
                         var all = Table("fotoinfo").OfType<JsonObject>().ToList();
@@ -645,12 +655,15 @@ namespace Gem2Go.Server
                         a["vaonr"] = p["vaonr"];
                         a["statusTypId"] = p.Int("statustypid");
                         a["anmerkung"] = p["anmerkung"];
-                        a["datum"] = p["datum"] ?? Now();
+                        // the app sends the event's date as dd.MM.yyyy HH:mm:ss and reads it back as a date
+                        a["datum"] = DateTime.TryParseExact(p["datum"], "dd.MM.yyyy HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out var termin) ? termin.ToString("yyyy-MM-ddTHH:mm:ss") : Now();
                         a["benutzerOnr"] = (int?)user?["onr"] ?? 0;
                         a["vorname"] = (string)user?["vname"];
                         a["nachname"] = (string)user?["nname"];
+                        a["abbreviation"] = string.Concat(new[] { (string)user?["vname"], (string)user?["nname"] }.Where(n => !string.IsNullOrEmpty(n)).Select(n => n[0]));
                         a["isUser"] = user != null;
-                        return Status(0);
+                        // the app keeps the registration's onr from the status, to change the registration later
+                        return Status(int.Parse(a["onr"].ToString()));
                     }
                 case "setkioskplayer":
                     {

@@ -524,6 +524,9 @@ namespace Gem2Go.views {
             agreeIcon.Text = FontAwesome.FACheckCircle;
             maybeIcon.Text = FontAwesome.FAQuestionCircle;
             disagreeIcon.Text = FontAwesome.FAMinusCircle;
+            AutomationProperties.SetName(agreeIcon, AppResourceTexts.textVMVotingAgree);
+            AutomationProperties.SetName(maybeIcon, AppResourceTexts.textVMVotingMaybe);
+            AutomationProperties.SetName(disagreeIcon, AppResourceTexts.textVMVotingDisagree);
             agreeIcon.SetBinding(Label.TextColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>("White"));
             maybeIcon.SetBinding(Label.TextColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>("White"));
             disagreeIcon.SetBinding(Label.TextColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>("White"));

@@ -1202,6 +1202,7 @@ namespace Gem2Go.views
                             case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungseinzeln:
                             case Gem2GoHttpConnection.Gem2GoFunktion.loadVeranstaltung:
                             case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungRssDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.DoShowVeranstaltungsDetail:
                                 masterDetailView = new veranstaltungDetailView(busyIndicator);
                                 break;
 
@@ -1276,6 +1277,7 @@ namespace Gem2Go.views
                             case Gem2GoHttpConnection.Gem2GoFunktion.HOT_Vereine:
                             case Gem2GoHttpConnection.Gem2GoFunktion.gelbeseite:
                             case Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.OpenInteresse:
                                 masterDetailView = new gelbeseiteDetailView();
                                 // Vorhergehenden Stack Eintrag löschen, wenn Pushläuft (Notification)
                                 if (viewContainers != null && viewContainers.Any() && (viewContainers.LastOrDefault().Content != null) && viewContainers.LastOrDefault().Content.GetType() == typeof(pushListView))
@@ -1429,6 +1431,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.gemAbfallkalender:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.kalenderAdresse:
                                 masterListView = new kalenderListView(busyIndicator);
                                 busyShown = true;
                                 logParam.Add("gemeinde", Tools.instanceConfig.MobileName);
