@@ -62,6 +62,24 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
+        public void ClubMemberRegistersForTheClubsEvent()
+        {
+            var run = Run("tap sprshowmenu", "tap Anmelden", "type frmUserName demo", "type frmPassword demo1234", "tap frmLogin", "wait 3000",
+                "tap sprshowmenu", "tap Betriebe und Vereine", "answer Deny", "tap Musikverein Musterdorf", "tap lblNein", "tap Musikverein Musterdorf #2", "screen",
+                "tap Flohmarkt am Kirchplatz", "tap textVMVotingAgree", "type textVMAnmerkungHeader Wir bringen Kuchen", "tap lblBonusActionSheetBestaetigen", "screen");
+
+            // the member's interest opens the club's page for its members with their events
+            Assert.Contains("lblMitglieder: 38", run.Output.Split("== ")[1]);
+            Assert.DoesNotContain("Seefest mit Blasmusik", run.Output.Split("== ")[1]);
+            Assert.Contains("TEXTVMVOTINGSUCCESS", run.LastScreen);
+            Assert.Contains("textVMZusagen 1", run.LastScreen);
+            string sent = Sent(run, "setvaanmeldungverein");
+            Assert.Contains("vaonr=2003", sent);
+            Assert.Contains("statustypid=6400", sent);
+            Assert.Contains("Kuchen", sent);
+        }
+
+        [Fact]
         public void EventFilterOffersTheDistanceOnceLocatedAndWithoutMatchesSaysSo()
         {
             var run = Run("gps 47.8095 13.055", "tap Veranstaltungen", "answer Allow", "back", "tap Veranstaltungen", "tap lblFilter", "screen",

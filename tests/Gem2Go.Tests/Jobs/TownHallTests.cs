@@ -50,9 +50,12 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void OfficialAndCommitteeWithItsMembersOpen()
         {
-            var run = Run("tap Gemeindeführung", "tap Bürgermeisterin", "screen", "back", "tap sprshowmenu", "tap Gremien", "tap Gemeinderat", "screen");
+            var run = Run("tap Gemeindeführung", "screen", "tap Bürgermeisterin", "screen", "back", "tap sprshowmenu", "tap Gremien", "tap Gemeinderat", "screen");
 
-            AssertScreens(run, new[] { "Anna Huber", "Bürgermeisterin" }, new[] { "19 Mitgliedern", "Mitglieder", "Ersatzmitglieder", "Josef Maier" });
+            AssertScreens(run, new[] { "- Anna Huber | Bürgermeisterin", "- Josef Maier | Vizebürgermeister" }, new[] { "Anna Huber", "Bürgermeisterin" },
+                new[] { "19 Mitgliedern", "Mitglieder", "Ersatzmitglieder", "Josef Maier" });
+            // a committee's members are no officials of their own
+            Assert.DoesNotContain("| Mitglieder", run.Output.Split("== ")[1]);
             Assert.Contains(run.Received, r => r.StartsWith("get FuehrungspersonDetail ") && r.Contains("detailonr=5001"));
         }
 
@@ -121,11 +124,29 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void WasteCollectionTypesAndEmergencyServicesList()
+        public void WasteCollectionTypesAndEmergencyServicesAndNumbersList()
         {
-            var run = Run("tap Abfuhrtermine", "screen", "back", "tap sprshowmenu", "tap Notdienste", "tap Apotheke zum See", "screen");
+            var run = Run("tap Abfuhrtermine", "screen", "back", "tap sprshowmenu", "tap Notdienste", "tap Apotheke zum See", "screen",
+                "back", "tap sprshowmenu", "tap Notrufnummern", "screen", "tap Feuerwehr", "tap Contactblock", "tap actionTelefon", "screen");
 
-            AssertScreens(run, new[] { "Restmüll", "Biomüll", "Altpapier" }, new[] { "Apotheke zum See |" });
+            AssertScreens(run, new[] { "Restmüll", "Biomüll", "Altpapier" }, new[] { "Apotheke zum See |" },
+                new[] { "- Euro-Notruf", "- Feuerwehr", "- Rettung" }, new[] { "Bei Brand und technischen Notfällen.", "act=android.intent.action.DIAL dat=tel:122" });
+        }
+
+        [Fact]
+        public void WasteCalendarByAddressListsTheHouseNumbersCollectionsWithRemindersAndAMonthView()
+        {
+            string day = System.DateTime.Today.AddDays(4).Day.ToString();
+            var run = Run("tap Abfuhr nach Adresse", "tap lblAnwenden", "tap lblJa", "tap sprpush #2", "screen", "tap Biomüll", "tap " + day, "screen",
+                "back", "tap lblPushVerwalten", "tap Seestraße (Zone 1)", "tap Bahnhofstraße (Zone 2)", "tap lblAnwenden", "screen");
+
+            // Seestraße 1 has residual waste, bio waste and paper collected; a reminder is switched on for the first entry
+            AssertScreens(run, new[] { "- (icon sprpush sprdeaktivieren) | Restmüll", "| Biomüll", "| Altpapier" },
+                new[] { "lblTerminserie", "- Biomüll | 06:00 - 18:00" }, new[] { "| Gelber Sack", "| Restmüll" });
+            Assert.DoesNotContain("Gelber Sack", run.Output.Split("== ")[1]);
+            Assert.DoesNotContain("Biomüll", run.LastScreen);
+            Assert.Contains(run.Received, r => r.StartsWith("get kalenderAdresseGet ") && r.Contains("typeids=101,102,104"));
+            Assert.Contains(run.Received, r => r.StartsWith("get kalenderAdresseGet ") && r.Contains("typeids=101,103,104"));
         }
 
         // the code's own answers to a user's mistakes: a request with empty required fields, a refused contacts permission
