@@ -87,6 +87,19 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
+        public void LoggedInUserInterestsAreReadAndAChosenInterestIsSent()
+        {
+            var run = RunFromMusterdorf("tap sprshowmenu", "tap Anmelden", "type frmUserName demo", "type frmPassword demo1234", "tap frmLogin",
+                "wait 3000", "tap sprshownachrichtencenter", "tap lblPushVerwalten", "tap nachrichtendienstInteressen",
+                "tap sprpush Veranstaltungen spraktivieren", "wait 1000", "screen");
+
+            // with a session the page takes the user's interests from the server and sends each choice
+            Assert.Contains(run.Received, r => r.StartsWith("get userinteressen "));
+            Assert.Contains(run.Received, r => r.StartsWith("set setinteresse ") && r.Contains("enabled=True"));
+            Assert.Contains("(icon sprpush Veranstaltungen sprdeaktivieren)", run.LastScreen);
+        }
+
+        [Fact]
         public void SettingsOpenTheirEntriesAndKeepFontSizeAndTheme()
         {
             var run = RunFromMusterdorf("tap spropensettings", "screen", "tap lblAbout", "screen", "back",
