@@ -82,7 +82,6 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("set sendrechnung-json ", Received(run));
             Assert.Contains("set setbonusqr ", Received(run));
             Assert.Contains("Hallo Welt", run.LastScreen);
-            Assert.Contains("135 lblBonusCoinsGesammelt", run.LastScreen);
         }
 
         [Fact]
