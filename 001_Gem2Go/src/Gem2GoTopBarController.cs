@@ -42,6 +42,12 @@ namespace Gem2Go
         private IconImage imgUserSetting;
         private CachedImageFF imgLogo;
         /// <summary>
+        /// The search button the title stands for: a tap on the title is reported with it while the
+        /// shown screen offers a search.
+        /// </summary>
+        private IconImage imgSearch;
+        private bool isSearchOffered;
+        /// <summary>
         /// Set only by the constructor and read only when the kiosk logo's accessibility text is
         /// chosen.
         /// </summary>
@@ -203,6 +209,18 @@ namespace Gem2Go
             // middle whatever the sides hold.
             AbsoluteLayout.SetLayoutBounds(HeaderTitle, new Rectangle(.5, .5, -1, -1));
             AbsoluteLayout.SetLayoutFlags(HeaderTitle, AbsoluteLayoutFlags.PositionProportional);
+
+            // The title is the bar's search button: a tap on it asks for the shown screen's search.
+            imgSearch = new IconImage(string.Empty, LayoutSettings.IconTextLabelLayout.IconTextLabelFontAwesomeRegularLoginIcon, IconImage.TapImageType.SearchButton);
+            var searchTap = new TapGestureRecognizer();
+            searchTap.Tapped += (s, e) =>
+            {
+                if (isSearchOffered)
+                {
+                    OnTapBarClicked(imgSearch, e);
+                }
+            };
+            HeaderTitle.GestureRecognizers.Add(searchTap);
 
             alTopBar.Children.Add(alBack);
             alTopBar.Children.Add(HeaderTitle);
@@ -464,8 +482,9 @@ namespace Gem2Go
         /// isFavoritenViewAktiv together with searchInaktiv decides whether the logo is
         /// highlighted.
         /// </summary>
-        public void SetBarButtons(bool isLoggedIn, bool isLoginAktiv, bool isFavoritenViewAktiv, bool searchInaktiv)
+        public void SetBarButtons(bool isLoggedIn, bool isLoginAktiv, bool isFavoritenViewAktiv, bool searchInaktiv, bool isSearchOffered = false)
         {
+            this.isSearchOffered = isSearchOffered;
             var bonusWorldFarbe = Tools.GetBonusWorldButtonColor();
 
             // Theme colour key for an inactive login icon; Shell uses ColorAction instead.

@@ -252,7 +252,7 @@ namespace Gem2Go.views
             if (TopBarController != null)
             {
                 if (TopBarController is Gem2GoTopBarController)
-                    ((Gem2GoTopBarController)TopBarController).SetBarButtons(this.instanceHttpConnection != null && !string.IsNullOrEmpty(this.instanceHttpConnection.SessionId), isWorldButton, isStarButtonActive, showAuthStatus);
+                    ((Gem2GoTopBarController)TopBarController).SetBarButtons(this.instanceHttpConnection != null && !string.IsNullOrEmpty(this.instanceHttpConnection.SessionId), isWorldButton, isStarButtonActive, showAuthStatus, (e.barButtons & BarButtons.ButtonSearch) == BarButtons.ButtonSearch);
                 if (!string.IsNullOrEmpty(strHeaderTitle))
                     TopBarController.UpdateHeader(strHeaderTitle);
             }

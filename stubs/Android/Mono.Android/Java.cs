@@ -25,9 +25,9 @@ namespace Java.Lang
 
 		protected void SetHandle (IntPtr value, JniHandleOwnership transfer) { handle = value; }
 
-		// Only a managed object can stand behind a handle here, and there are no handles: a null handle gives null.
-		public static T GetObject<T> (IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => null;
-		public static T GetObject<T> (IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => null;
+		// A handle stands for an object the Java side handed out (Android.Runtime.JavaSide); a null handle gives null.
+		public static T GetObject<T> (IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => JavaSide.Peer (handle, typeof (T)) as T;
+		public static T GetObject<T> (IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => JavaSide.Peer (handle, typeof (T)) as T;
 
 		public void Dispose () { Dispose (true); GC.SuppressFinalize (this); }
 		protected virtual void Dispose (bool disposing) { }

@@ -1,4 +1,4 @@
-// Stands in for Mono.Android's Android.Runtime and Java.Interop layer: no Java here, every JNI call answers a null handle or a default.
+// Stands in for Mono.Android's Android.Runtime and Java.Interop layer: no Java here; a library's static factory hands out a plain object, every other JNI call answers a null handle or a default.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -58,9 +58,11 @@ namespace Java.Interop
 		public long InvokeNonvirtualInt64Method (string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
 	}
 
+	// a static method answering an object (a library's factory: get, init, newInstance …) hands out a new
+	// object of the library's Java side, whose own calls answer defaults
 	public unsafe class JniStaticMethods
 	{
-		public JniObjectReference InvokeObjectMethod (string encodedMember, JniArgumentValue* parameters) => default;
+		public JniObjectReference InvokeObjectMethod (string encodedMember, JniArgumentValue* parameters) => new JniObjectReference (Android.Runtime.JavaSide.NewObject ());
 		public void InvokeVoidMethod (string encodedMember, JniArgumentValue* parameters) { }
 	}
 
@@ -183,7 +185,7 @@ namespace Android.Runtime
 		public static IntPtr NewGlobalRef (IntPtr jobject) => jobject;
 		public static IntPtr GetObjectClass (IntPtr jobject) => IntPtr.Zero;
 		public static IntPtr GetMethodID (IntPtr kls, string name, string signature) => IntPtr.Zero;
-		public static bool IsInstanceOf (IntPtr obj, IntPtr clazz) => false;
+		public static bool IsInstanceOf (IntPtr obj, IntPtr clazz) => obj != IntPtr.Zero;
 		public static string GetClassNameFromInstance (IntPtr jobject) => null;
 		public static void CallVoidMethod (IntPtr jobject, IntPtr jmethod) { }
 		public static void CallVoidMethod (IntPtr jobject, IntPtr jmethod, JValue* parms) { }
@@ -202,6 +204,33 @@ namespace Android.Runtime
 		public static void CopyArray<T> (T[] src, IntPtr dest) { }
 		public static void CopyArray (IntPtr src, Array dest) { }
 		public static void CopyArray (Array source, IntPtr dest) { }
+	}
+
+	// the objects the Java side handed out, by handle, with the managed peer made for each (for an interface,
+	// the binding's invoker), as Mono.Android keeps them
+	public static class JavaSide
+	{
+		static long last;
+		static readonly Dictionary<IntPtr, object> peers = new Dictionary<IntPtr, object> ();
+
+		internal static IntPtr NewObject () => new IntPtr (System.Threading.Interlocked.Increment (ref last));
+
+		public static object Peer (IntPtr handle, Type type)
+		{
+			if (handle == IntPtr.Zero)
+				return null;
+			lock (peers) {
+				if (peers.TryGetValue (handle, out object peer) && type.IsInstanceOfType (peer))
+					return peer;
+				Type made = type.IsInterface ? type.Assembly.GetType (type.FullName + "Invoker") : type;
+				var ctor = made?.GetConstructor (System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new [] { typeof (IntPtr), typeof (JniHandleOwnership) }, null);
+				if (ctor == null || made.IsAbstract)
+					return null;
+				peer = ctor.Invoke (new object [] { handle, JniHandleOwnership.DoNotTransfer });
+				peers [handle] = peer;
+				return peer;
+			}
+		}
 	}
 
 	public class JavaList : List<object>
