@@ -118,7 +118,8 @@ namespace Gem2Go.Host
 			return changed;
 		}
 
-		static bool Shown (Element element) => !(element is VisualElement v) || (v.IsVisible && v.Opacity > 0 && OnScreen (v) && !Covered (v));
+		// a focused date picker shows as its open date dialog, also when the picker itself is hidden
+		static bool Shown (Element element) => !(element is VisualElement v) || (v.IsVisible && v.Opacity > 0 && OnScreen (v) && !Covered (v)) || (element is DatePicker d && d.IsFocused);
 
 		// where a view is on the display, from its place in its parents (moved views included); none
 		// before it has been laid out
@@ -662,6 +663,9 @@ namespace Gem2Go.Host
 					&& !DateTime.TryParse (text, CultureInfo.InvariantCulture, DateTimeStyles.None, out day))
 					return false;
 				date.Date = day;
+				// the date is taken: its dialog closes
+				if (date.IsFocused)
+					date.Unfocus ();
 				return true;
 			case EntryCell cell:
 				cell.Text = text;

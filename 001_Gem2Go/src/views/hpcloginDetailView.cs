@@ -348,7 +348,7 @@ namespace Gem2Go.views
 
                     gNewUser.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
                     gNewUser.Children.Add(lblControlNumber, 0, gNewUser.RowDefinitions.Count - 1);
-                    Grid.SetColumnSpan(gNewUser, 2);
+                    Grid.SetColumnSpan(lblControlNumber, 2);
 
 
                     entryControl = new TorreviaMaterialTextField()

@@ -33,10 +33,25 @@ namespace Xamarin.Forms.Platform.Android
 		static void Enable (Element element)
 		{
 			if (element is VisualElement v)
-				v.IsPlatformEnabled = true;
+				Enable (v);
 			foreach (var d in element.Descendants ())
 				if (d is VisualElement dv)
-					dv.IsPlatformEnabled = true;
+					Enable (dv);
+		}
+
+		static void Enable (VisualElement view)
+		{
+			if (!view.IsPlatformEnabled && view is DatePicker date)
+				date.FocusChangeRequested += OpenDateDialog;
+			view.IsPlatformEnabled = true;
+		}
+
+		// a date picker asked for the focus opens its date dialog (shown or not, as the platform's
+		// renderer does); it stays focused while the dialog is open
+		static void OpenDateDialog (object sender, VisualElement.FocusRequestArgs e)
+		{
+			((IElementController) sender).SetValueFromRenderer (VisualElement.IsFocusedPropertyKey, e.Focus);
+			e.Result = true;
 		}
 
 		public void SetStatusBarColor (AColor color) => Window.SetStatusBarColor (color);

@@ -40,14 +40,20 @@ namespace Gem2Go.Tests.Jobs
         {
             var run = RunFromMusterdorf("gps 47.812 13.058", "tap lblUmkreissuche", "tap btnOk", "answer Allow",
                 "tap lblMyPosition", "wait 5500", "tap sprclosewindow", "tap sprshowmaptypes", "tap sprmapsatellit", "screen",
-                "tap Pfarrkirche St. Veit", "screen");
+                "tap Pfarrkirche St. Veit", "screen", "back", "tap lblKarte", "screen",
+                "tap Apotheken-Notdienst Suchfilter", "wait 3000", "tap lblZurueckZurKarte", "wait 1500", "screen");
 
             Assert.Contains(run.Received, r => r.StartsWith("get suchekarte "));
             string map = Between(run.Output, "(map Satellite", "== ");
             Assert.Contains("(pin Pfarrkirche St. Veit)", map);
             Assert.Contains("(pin Strandbad Musterdorf)", map);
             Assert.Contains("(pin lblMyPosition)", map);
-            Assert.Contains("Spätgotische Kirche", run.LastScreen);
+            Assert.Contains("Spätgotische Kirche", Between(run.Output, "(map Satellite", "(icon Apotheken-Notdienst Suchfilter"));
+            // the title is the map's search button: its layer filter shows only the chosen layer's pins
+            Assert.Contains("(icon lblAlleAuswaehlen Suchfilter spraktivieren)", run.Output);
+            Assert.Contains(run.Received, r => r.StartsWith("get suchekarte ") && r.Contains("kachelids=159"));
+            Assert.Contains("(pin Apotheke zum See)", run.LastScreen);
+            Assert.DoesNotContain("(pin Pfarrkirche St. Veit)", run.LastScreen);
         }
 
         [Fact]

@@ -57,13 +57,33 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void EDeliveryFormOpensWithItsConsentsAndNamesAnEmptyRequiredField()
         {
-            var run = Run("tap sprshowmenu", "tap E-Zustellung", "wait 1500", "type frmVorname Max", "tap frmSend", "screen");
+            var run = Run("tap sprshowmenu", "tap E-Zustellung", "wait 1500", "type frmVorname Max", "tap frmSend", "screen",
+                "type frmNachname Muster", "tap lblGeburtsdatum", "screen", "type date 1980-05-01", "type lblKundennummer K-4711",
+                "type frmEMail max@example.at", "type frmPlz 5300", "type frmOrt Musterdorf", "type frmStrasse Seestraße", "type frmHnr 4",
+                "tap spraktivieren #1", "tap spraktivieren #1", "type lblKontrollnummer 1", "tap frmSend", "screen");
 
             Assert.Contains("get hpcform ", Received(run));
-            Assert.Contains("Ich stimme der elektronischen Zustellung zu.", run.LastScreen);
-            Assert.Contains("FRMERRORREQUIREDFIELD", run.LastScreen);
+            string first = run.Output.Substring(0, run.Output.IndexOf("<frmNachname>", run.Output.IndexOf("FRMERRORREQUIREDFIELD")));
+            Assert.Contains("Ich stimme der elektronischen Zustellung zu.", first);
+            Assert.Contains("FRMERRORREQUIREDFIELD", first);
             Assert.DoesNotContain("DLGERRCOULDNOTLOADDATA", run.Output);
+            // the birth date field opens the date dialog, whose date fills it
+            Assert.Contains("<date> ", run.Output);
+            Assert.Contains("<lblGeburtsdatum> 01.05.1980", run.LastScreen);
+            // a control number other than the one shown is refused
+            Assert.Contains("FRMCONTROLNUMBERWRONG", run.LastScreen.ToUpperInvariant());
             Assert.DoesNotContain("registerhpc-json", Received(run));
+        }
+
+        [Fact]
+        public void MobilePaymentIntroLeadsToThePinScreenOfTheNewPaymentApp()
+        {
+            var run = Run("tap sprNavigationsLeisteOpen", "tap MOBILES BEZAHLEN", "wait 1000", "screen", "tap Jetzt einrichten", "wait 1000", "screen");
+
+            Assert.Contains("(image Teltevia_Intro_1.svg) | Mit GEM2GO und Teltevia", run.Output);
+            Assert.Contains("lblTeltevia", run.LastScreen);
+            Assert.DoesNotContain("Jetzt einrichten", run.LastScreen);
+            Assert.DoesNotContain("Exception", run.Output);
         }
     }
 }
