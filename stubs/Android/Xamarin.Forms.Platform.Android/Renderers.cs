@@ -33,13 +33,13 @@ namespace Xamarin.Forms.Platform.Android
 		static void Enable (Element element)
 		{
 			if (element is VisualElement v)
-				Enable (v);
+				Join (v);
 			foreach (var d in element.Descendants ())
 				if (d is VisualElement dv)
-					Enable (dv);
+					Join (dv);
 		}
 
-		static void Enable (VisualElement view)
+		static void Join (VisualElement view)
 		{
 			if (!view.IsPlatformEnabled && view is DatePicker date)
 				date.FocusChangeRequested += OpenDateDialog;
