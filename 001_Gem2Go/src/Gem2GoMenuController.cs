@@ -1,17 +1,19 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Gem2Go.Contracts.Models;
 using Gem2Go.Contracts.Views;
 using Gem2Go.views;
 using zentero.data;
+using zentero.data.sql;
 using Xamarin.Forms;
 
 namespace Gem2Go
 {
     /// <summary>
     /// The side menu of the main page: a head with the start page and login buttons (reported
-    /// through TapBarClicked like the bars' buttons) and a close button, below it the current
-    /// municipality's tiles in their groups (menuGroupView), read from the local store. A tapped
+    /// through TapBarClicked like the bars' buttons) and a close button, below it the tiles of the
+    /// world shown (the municipality's or a world's) in their groups (menuGroupView). A tapped
     /// tile is reported through MenuItemClicked, with its function, and closes the menu.
     /// </summary>
     public class Gem2GoMenuController : IMenuController
@@ -26,6 +28,16 @@ namespace Gem2Go
         public event INavBarController.TabBarDelegate TapBarClicked;
         public event EventHandler<MenuItemClickedEventArgs> MenuItemClicked;
         public event EventHandler CloseMenu;
+
+        // the groups and tiles of the world shown, as the main page chose them for the municipality
+        private readonly Func<List<menuGroup>> menuGroups;
+        private readonly Func<List<menuItem>> menuItems;
+
+        public Gem2GoMenuController(Func<List<menuGroup>> menuGroups, Func<List<menuItem>> menuItems)
+        {
+            this.menuGroups = menuGroups;
+            this.menuItems = menuItems;
+        }
 
         public View GetView()
         {
@@ -102,10 +114,10 @@ namespace Gem2Go
                 return;
             }
 
-            var items = SqlDatabase.gemeindeKachelGetList(config.Gnr)
+            var items = (menuItems() ?? new List<menuItem>())
                                    .Where(w => w.KachelFunktion != Gem2GoHttpConnection.Gem2GoFunktion.undefined)
                                    .ToList();
-            foreach (var group in SqlDatabase.gemeindeKachelGruppeGetList(config.Gnr).Where(w => w.Reihung != 0).OrderBy(o => o.Reihung))
+            foreach (var group in (menuGroups() ?? new List<menuGroup>()).Where(w => w.Reihung != 0).OrderBy(o => o.Reihung))
             {
                 var groupItems = items.Where(w => w.GruppeReihung == group.Reihung).OrderBy(o => o.Position).ToList();
                 if (!groupItems.Any())

@@ -148,6 +148,18 @@ namespace Gem2Go.Server
                     case "wallet":
                         var u = User(p);
                         return u == null ? new JsonArray() : new JsonArray(new JsonObject { ["onr"] = u["onr"].ToString(), ["walletbeleg"] = Expand(u["belege"] ?? new JsonArray()), ["walletCoupon"] = Expand(u["gutscheine"] ?? new JsonArray()) });
+                    case "beleg":
+                        {
+                            // the user's receipt picked by detailonr, its text telling the points it brought
+                            var b = (User(p)?["belege"] as JsonArray ?? new JsonArray()).OfType<JsonObject>().FirstOrDefault(r => Same((string)r["onr"], p["detailonr"]));
+                            if (b == null)
+                            {
+                                return new JsonArray();
+                            }
+                            var c = (JsonObject)Expand(b);
+                            c["text"] ??= c["punkte"] + " Punkte gutgeschrieben.";
+                            return new JsonArray(c);
+                        }
                 }
                 return Query(rule, p);
             }

@@ -312,7 +312,7 @@ namespace Gem2Go.views
             // The menu, top bar and bottom bar controllers all raise into TapEvent_Tapped and
             // MainPage_SwitchContent, so a tap or content switch is handled the same way whichever
             // bar it came from.
-            MenuController = new Gem2GoMenuController();
+            MenuController = new Gem2GoMenuController(() => instanceMenuGroups, () => instanceMenuItems);
             MenuController.TapBarClicked += TapEvent_Tapped;
             MenuController.SwitchContent += MainPage_SwitchContent;
             MenuController.MenuItemClicked += menuClicked;

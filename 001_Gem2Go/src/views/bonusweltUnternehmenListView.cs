@@ -82,7 +82,7 @@ namespace Gem2Go.views
         }
 
         protected override bool ListHasSubtitle() { return false; }
-        protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction() { return Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteDetail; }
+        protected override Gem2GoHttpConnection.Gem2GoFunktion ItemTappedFunction() { return Gem2GoHttpConnection.Gem2GoFunktion.bonusweltUnternehmenDetail; }
 
         public override bool OnBackButtonPressed()
         {
@@ -94,7 +94,7 @@ namespace Gem2Go.views
             Gem2GoHttpConnection.Gem2GoFunktion fkt = ItemTappedFunction();
             if (e is ItemTappedEventArgs iargs && iargs.Item is gelbeseiteItem sni)
             {
-                fkt = Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteDetail;
+                fkt = Gem2GoHttpConnection.Gem2GoFunktion.bonusweltUnternehmenDetail;
             }
             // Only tap events navigate. The tapped item is cast to itemBase, so Items must hold
             // itemBase objects, and the tile id from _loaderData is passed on with it.
@@ -394,7 +394,7 @@ namespace Gem2Go.views
                         ,
                         ClickActionData = new LoadContentEventArgs
                         {
-                            TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteDetail
+                            TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.bonusweltUnternehmenDetail
                             ,
                             SourceItemData = cel
                             ,

@@ -226,6 +226,8 @@ namespace Gem2Go.views
                     bool requireConfirmationUiItem = ((itemData.schnitzeljagdtyp == 6991) || (itemData.schnitzeljagdtyp == 6992) || (itemData.schnitzeljagdtyp == 6993));
                     bool everyoneDone = true;
 
+                    // a reload (the restart) lists the stations anew
+                    nextPois.Clear();
                     if (itemData.pois != null && itemData.pois.Count > 0)
                     {
                         // The user's local score records, read with the same stored credentials as

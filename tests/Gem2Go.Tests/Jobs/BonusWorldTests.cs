@@ -37,13 +37,23 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void BusinessesListWithoutTheRefusedLocationAndOpenTheirDetail()
+        public void MenuHoldsTheBonusWorldsTiles()
         {
-            var run = Run("tap sprclosewindow", "tap Betriebe", "wait 500", "answer Deny", "screen", "tap Bäckerei Sonnseite", "wait 500", "screen");
+            var run = Run("tap sprclosewindow", "tap sprshowmenu", "screen");
+
+            Assert.Contains("So geht’s", run.LastScreen);
+            Assert.DoesNotContain("Veranstaltungen", run.LastScreen);
+        }
+
+        [Fact]
+        public void BusinessesListWithoutTheRefusedLocationAndTheirDetailMakesThemFavourites()
+        {
+            var run = RunLoggedIn("tap Betriebe", "wait 500", "answer Deny", "screen", "tap Gasthof zur Post", "wait 800", "screen", "tap spraddfavorit", "screen");
 
             Assert.Contains("Tischlerei Holzner", run.Output);
-            Assert.Contains("Marktplatz 3", run.LastScreen);
-            Assert.Contains("Saisonstart", run.LastScreen);
+            Assert.Contains("Marktplatz 4", run.LastScreen);
+            Assert.Contains("LBLBONUSFAVORITCOUPONUNTERNEHMEN GASTHOF ZUR POST", run.LastScreen);
+            Assert.Matches("set setbonusfavorit .*detailonr=4003.*geloescht=False", Received(run));
         }
 
         [Fact]
@@ -87,10 +97,13 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void WalletShowsTheUsersReceipts()
         {
-            var run = RunLoggedIn("tap Meine Punkte", "wait 500", "screen");
+            var run = RunLoggedIn("tap Meine Punkte", "wait 500", "screen", "tap Beleg Bäckerei Sonnseite", "wait 800", "screen",
+                "tap lblBonusCoinsGesammelt", "wait 1500", "screen");
 
-            Assert.Contains("Beleg Bäckerei Sonnseite", run.LastScreen);
-            Assert.Contains("lblBonusDetailCoupons", run.LastScreen);
+            Assert.Contains("lblBonusDetailCoupons", run.Output);
+            // the receipt opens with the points it brought; the points in the status bar lead back to the bonus start
+            Assert.Contains("(web 8 Punkte gutgeschrieben.)", run.Output);
+            Assert.Contains("Stempelpässe", run.LastScreen);
         }
 
         [Fact]

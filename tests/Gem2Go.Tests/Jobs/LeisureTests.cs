@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Gem2Go.Tests.Start;
 using Xunit;
 
@@ -107,14 +108,32 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
+        public void FinishedHuntRestartsWithItsFirstStationListedOnce()
+        {
+            var run = Run("tap Schnitzeljagd", "tap Schatzsuche am See", "tap lblProfil", "type Nickname Seeotter", "type max@mustermann.at otter@example.org",
+                "tap frmLogin", "tap lblSnStart", "answer Allow", "back", "gps 47.82450 13.07500", "tap lblSnStart", "wait 4000", "tap lblSnPush", "wait 4000",
+                "tap sprclosewindow", "tap lblZumQuiz", "tap sprpush", "tap lblWeiter", "gps 47.82750 13.07900", "wait 4000", "tap lblSnPush", "wait 4000",
+                "tap sprclosewindow", "tap sprshowmenu", "tap Schnitzeljagd", "tap Schatzsuche am See", "screen", "tap lblneustarten", "tap lblJa #3", "wait 2000", "screen");
+
+            Assert.Contains("Kneippanlage am Bach | lblPunkte: 10/10", run.Output);
+            Assert.Contains(run.Received, r => r.Contains("resetschnitzeljagd") && r.Contains("detailonr=7603"));
+            Assert.Single(Regex.Matches(run.LastScreen, "Aussichtsturm Seeblick \\|"));
+            Assert.DoesNotContain("Kneippanlage am Bach", run.LastScreen);
+        }
+
+        [Fact]
         public void RankingListsTheFindersAndABeaconInReachIsReported()
         {
             var run = Run("tap Rangliste", "screen", "back", "tap sprshowmenu", "tap Stationen", "tap lblSnStart", "screen", "answer Allow",
-                "tap lblSnStart", "screen", "answer Allow", "tap lblSnStop", "tap lblSnStart", "beacon a1b2c3d4e5f6 -60", "wait 6000", "screen");
+                "tap lblSnStart", "screen", "answer Allow", "tap lblSnStop", "tap lblSnStart", "beacon a1b2c3d4e5f6 -60", "wait 6000", "screen",
+                "tap Station Aussichtsturm", "wait 1500", "screen");
 
             Assert.Contains("- 1 | Seefuchs | 2 Stationen", run.Output);
             Assert.Contains("get snRankingList", Received(run));
             Assert.Contains(run.Received, r => r.Contains("setbeacondiscovered") && r.Contains("instanceid=a1b2c3d4e5f6"));
+            // the found beacon is listed and opens its message
+            Assert.Contains("- Station Aussichtsturm", run.Output);
+            Assert.Contains("(web https://www.musterdorf-tourismus.example/aussichtsturm)", run.LastScreen);
         }
 
         [Fact]

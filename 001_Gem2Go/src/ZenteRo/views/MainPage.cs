@@ -1696,6 +1696,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.Inbox:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.beacon:
                                 masterDetailView = new beaconDetailView();
 
                                 if (App.BeaconView != null && App.BeaconView.Items != null)
@@ -1870,6 +1871,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltInfoDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.BonusBelegDetail:
                                 masterDetailView = new bonusweltInfoDetailView();
                                 break;
 
@@ -1924,6 +1926,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltWelcome:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusWelcomeH:
                             case Gem2GoHttpConnection.Gem2GoFunktion.ppBonusKachel:
                                 Device.BeginInvokeOnMainThread(() =>
                                 {

@@ -13,6 +13,7 @@ using zentero.data.sql;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
@@ -61,10 +62,11 @@ namespace Gem2Go.views
         }
 
         /// <summary>
-        /// Empty override, so the switch-content event does nothing on this screen.
+        /// A tapped beacon opens its message (ItemTappedFunction).
         /// </summary>
         protected override void DoSwitchContent(object sender, EventArgs e)
         {
+            base.DoSwitchContent(sender, e);
         }
 
         
@@ -481,6 +483,15 @@ namespace Gem2Go.views
         public async Task SetBeaconFoundAsync(string instanceId, float Voltage, bool gesehen)
         {
             await connection.setBeaconDiscovered(instanceId, Voltage, gesehen);
+            // the found beacon of this tile is listed
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                beaconItem found = BeaconItems.FirstOrDefault(b => string.Equals(b.InstanceId, instanceId, StringComparison.OrdinalIgnoreCase));
+                if (found != null && !Items.Contains(found))
+                {
+                    Items.Add(found);
+                }
+            });
         }
     }
 }
