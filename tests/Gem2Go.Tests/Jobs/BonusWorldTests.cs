@@ -32,7 +32,8 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("lblRegisterBonuswelt", run.Output);
             Assert.Contains("Gewinne ein Wellness-Wochenende", run.LastScreen);
             Assert.Contains("Stempelpässe", run.LastScreen);
-            Assert.Contains("120 lblBonusCoinsGesammelt", run.LastScreen);
+            // the user's points (the other tests of the class change them on the shared server)
+            Assert.Matches(@"\n\d+ lblBonusCoinsGesammelt", run.LastScreen);
             Assert.Contains("get bonusweltuserpunkte", Received(run));
         }
 
