@@ -46,7 +46,7 @@ namespace Gem2Go
         /// shown screen offers a search.
         /// </summary>
         private IconImage imgSearch;
-        private bool isSearchOffered;
+        private TapGestureRecognizer searchTap;
         /// <summary>
         /// Set only by the constructor and read only when the kiosk logo's accessibility text is
         /// chosen.
@@ -210,17 +210,10 @@ namespace Gem2Go
             AbsoluteLayout.SetLayoutBounds(HeaderTitle, new Rectangle(.5, .5, -1, -1));
             AbsoluteLayout.SetLayoutFlags(HeaderTitle, AbsoluteLayoutFlags.PositionProportional);
 
-            // The title is the bar's search button: a tap on it asks for the shown screen's search.
+            // The title is the bar's search button while the shown screen offers a search (SetBarButtons).
             imgSearch = new IconImage(string.Empty, LayoutSettings.IconTextLabelLayout.IconTextLabelFontAwesomeRegularLoginIcon, IconImage.TapImageType.SearchButton);
-            var searchTap = new TapGestureRecognizer();
-            searchTap.Tapped += (s, e) =>
-            {
-                if (isSearchOffered)
-                {
-                    OnTapBarClicked(imgSearch, e);
-                }
-            };
-            HeaderTitle.GestureRecognizers.Add(searchTap);
+            searchTap = new TapGestureRecognizer();
+            searchTap.Tapped += (s, e) => OnTapBarClicked(imgSearch, e);
 
             alTopBar.Children.Add(alBack);
             alTopBar.Children.Add(HeaderTitle);
@@ -484,7 +477,11 @@ namespace Gem2Go
         /// </summary>
         public void SetBarButtons(bool isLoggedIn, bool isLoginAktiv, bool isFavoritenViewAktiv, bool searchInaktiv, bool isSearchOffered = false)
         {
-            this.isSearchOffered = isSearchOffered;
+            HeaderTitle.GestureRecognizers.Remove(searchTap);
+            if (isSearchOffered)
+            {
+                HeaderTitle.GestureRecognizers.Add(searchTap);
+            }
             var bonusWorldFarbe = Tools.GetBonusWorldButtonColor();
 
             // Theme colour key for an inactive login icon; Shell uses ColorAction instead.

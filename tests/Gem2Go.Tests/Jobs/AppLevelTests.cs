@@ -96,7 +96,7 @@ namespace Gem2Go.Tests.Jobs
         public void LoggedInUserInterestsAreReadAndAChosenInterestIsSent()
         {
             var run = RunFromMusterdorf("tap sprshowmenu", "tap Anmelden", "type frmUserName demo", "type frmPassword demo1234", "tap frmLogin",
-                "wait 3000", "tap sprshownachrichtencenter", "tap lblPushVerwalten", "tap nachrichtendienstInteressen",
+                "wait 3000", "tap sprshownachrichtencenter", "wait 1000", "tap lblPushVerwalten", "wait 1000", "tap nachrichtendienstInteressen", "wait 1000",
                 "tap sprpush Veranstaltungen spraktivieren", "wait 1000", "screen");
 
             // with a session the page takes the user's interests from the server and sends each choice
