@@ -315,7 +315,13 @@ namespace Gem2Go.views
             }
             else if (!(next.Content is ViewContainer))
             {
-                next.viewMove(MainPageViewContainer.ViewParking.Visible);
+                Task<bool> moved = next.viewMove(MainPageViewContainer.ViewParking.Visible);
+                // the settings panel has slid in over the page: that page hides and the bar takes taps again
+                if (next == settingLayout && idx > 0)
+                {
+                    MainPageViewContainer covered = viewContainers[idx - 1];
+                    moved.ContinueWith(t => gemeindekarteTask_Completed(covered, t));
+                }
             }
 
             MainPageViewContainer prev = idx > 0 ? viewContainers[idx - 1] : null;

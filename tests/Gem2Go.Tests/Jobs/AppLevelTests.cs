@@ -110,7 +110,7 @@ namespace Gem2Go.Tests.Jobs
         {
             var run = RunFromMusterdorf("tap spropensettings", "screen", "tap lblAbout", "screen", "back",
                 "tap lblAppEinstellung", "tap lblDesignModeAutomatic", "tap lblDesignModeDunkel", "back", "screen",
-                "tap lblAppEinstellung", "tap lblFontNormal", "tap lblFontBig", "screen", "back", "screen");
+                "tap lblAppEinstellung", "tap lblFontNormal", "tap lblFontBig", "screen", "back", "screen", "tap spropensettings", "screen");
 
             string settings = Between(run.Output, "== ", "\n== ");
             Assert.Contains("- lblAppEinstellung", settings);
@@ -122,7 +122,9 @@ namespace Gem2Go.Tests.Jobs
             string appSettings = Between(run.Output, "[lblFontBig]", "== ");
             Assert.Contains("[lblDesignModeDunkel]", appSettings);
             Assert.DoesNotContain("(busy)", run.Output);
-            Assert.Contains("lblUmkreissuche", run.LastScreen);
+            Assert.Contains("lblUmkreissuche", run.Output.Split("== ")[5]);
+            // the settings button opens the settings page again, built anew with the town's entries
+            Assert.Contains("- lblBildnachweis", run.LastScreen);
         }
     }
 }
