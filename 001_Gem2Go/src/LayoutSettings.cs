@@ -759,6 +759,9 @@ namespace Gem2Go
                     body.Children.Add(createContent());
                 }
                 body.IsVisible = !body.IsVisible;
+                // the content shows and hides with its section (its caller builds it hidden)
+                body.Children[0].TranslationX = 0;
+                body.Children[0].IsVisible = body.IsVisible;
                 expander.Text = body.IsVisible ? FontAwesome.FAChevronUp : FontAwesome.FAChevronDown;
             };
             grid.GestureRecognizers.Add(tap);
