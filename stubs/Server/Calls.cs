@@ -316,7 +316,7 @@ namespace Gem2Go.Server
                 ["onr"] = u["onr"].ToString(),
                 ["Error"] = error,
                 ["Text"] = new JsonObject { ["ReferralProgramIntro"] = "Laden Sie Freunde ein: Für jede Anmeldung mit Ihrem Code erhalten Sie 50 Punkte." },
-                ["UserReferralData"] = new JsonObject { ["ReferralCode"] = (string)u["promotionid"], ["ReferralCodeIsEditable"] = true },
+                ["UserReferralData"] = new JsonObject { ["ReferralCode"] = (string)u["promotionid"], ["ReferralCodeIsEditable"] = (bool?)u["referralcodeeditable"] ?? false },
                 ["ReferralList"] = new JsonArray(Table("benutzer").OfType<JsonObject>().Where(b => Same((string)b["geworbenvon"], (string)u["onr"].ToString()))
                     .Select(b => (JsonNode)new JsonObject { ["ReferralCode"] = (string)b["login"], ["ReferralCodeIsEditable"] = false }).ToArray())
             });

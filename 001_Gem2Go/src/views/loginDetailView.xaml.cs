@@ -286,6 +286,9 @@ namespace Gem2Go.views
                     {
                         if (jsonBonusReferral != null)
                         {
+                            // the sections the closing hides show again
+                            setIsVisible(gMyReferalCodeMain, true);
+                            setIsVisible(gReferral, true);
                             lblReferralIntro.Text = jsonBonusReferral.Text.ReferralProgramIntro;
                             lblYourCode.Text = jsonBonusReferral.UserReferralData.ReferralCode;
                             qrCode.BarcodeValue = 

@@ -46,6 +46,21 @@ namespace Gem2Go.Tests.Jobs
             Assert.DoesNotContain(run.Received, r => r.StartsWith("set userpwdforgotten-json"));
         }
 
+        // in the bonus world a user outside the programme joins (not without consent), is shown the referral code with its QR and leaves again
+        [Fact]
+        public void BonusProgrammeIsJoinedShowsTheReferralCodeAndIsLeft()
+        {
+            var run = Run("tap sprNavigationsLeisteOpen", "tap lblBottomSheetMenuBonuswelt", "wait 1000", "tap sprclosewindow", "tap lblBonusHierAnmelden", "wait 500",
+                "type frmUserName lisa", "type frmPassword lisa1234", "tap frmLogin", "wait 3000", "tap lblBonusHierMitmachen", "wait 1500",
+                "tap lblBonusJetztMitmachen", "screen", "tap lblBonusZustimmungTeilnahme", "tap lblBonusJetztMitmachen", "wait 3000",
+                "tap sprshowmenu", "tap Anmelden", "wait 1000", "tap lblBonusFreundeWerben", "wait 3000", "screen", "tap lblBonusVerlassen", "tap lblJa", "wait 3000", "screen");
+
+            AssertScreens(run, "MSGERRBONUSZUSTIMMUNG", "LISA7\n(icon lblBonusCopy)", "lblBonusHierMitmachen");
+            Assert.Contains("lblBonusEinladungsLinkQrCode\n(image (stream))", run.Output);
+            Assert.Contains(run.Received, r => r.StartsWith("set joinbonusprogram") && r.Contains("abmelden=False"));
+            Assert.Contains(run.Received, r => r.StartsWith("set joinbonusprogram") && r.Contains("abmelden=True"));
+        }
+
         [Fact]
         public void HelpPagesShowFaqAnswerPrivacyPerTownCreditsAndAccessibility()
         {
