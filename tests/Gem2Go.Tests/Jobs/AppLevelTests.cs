@@ -110,7 +110,7 @@ namespace Gem2Go.Tests.Jobs
         {
             var run = RunFromMusterdorf("tap spropensettings", "screen", "tap lblAbout", "screen", "back",
                 "tap lblAppEinstellung", "tap lblDesignModeAutomatic", "tap lblDesignModeDunkel", "back", "screen",
-                "tap lblAppEinstellung", "tap lblFontNormal", "tap lblFontBig", "screen", "back", "screen", "tap spropensettings", "screen");
+                "tap lblAppEinstellung", "tap lblFontNormal", "tap lblFontBig", "screen", "back", "screen", "tap spropensettings", "tap lblBewerten", "screen");
 
             string settings = Between(run.Output, "== ", "\n== ");
             Assert.Contains("- lblAppEinstellung", settings);
@@ -125,6 +125,8 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("lblUmkreissuche", run.Output.Split("== ")[5]);
             // the settings button opens the settings page again, built anew with the town's entries
             Assert.Contains("- lblBildnachweis", run.LastScreen);
+            // the rating entry leads to the app's page in the store
+            Assert.Contains("dat=market://details?id=", run.LastScreen);
         }
     }
 }
