@@ -51,13 +51,32 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void EventContactIsCalledAndMailedAndARegistrationOpens()
+        public void EventWithSeveralDatesShowsThemInItsCalendarAndGetsAReminderForOneDate()
+        {
+            string first = System.DateTime.Today.AddDays(7).ToString("dd.MM.yyyy");
+            var run = Run("tap Veranstaltungen", "answer Deny", "tap Vortrag: Energie sparen im Haushalt", "tap actionTermine",
+                "tap " + System.DateTime.Today.AddDays(7).Day, "tap sprpush spraktivierenlblFuer #2", "screen");
+
+            Assert.Contains("lblTerminserie", run.LastScreen);
+            // the reminder is set for the chosen date only, not for the series
+            Assert.Contains("lblReminder: lblPushDateOneDay", run.LastScreen);
+            Assert.Matches("sprdeaktivierenlblFuer \\w+ " + first + " 19:30 - 21:00\\)", run.LastScreen);
+            Assert.Contains("(icon sprpush spraktivierenlblFuer lbl", run.LastScreen);
+        }
+
+        [Fact]
+        public void EventContactIsCalledMailedAndSavedTheEventSharedAndARegistrationOpens()
         {
             var run = Run("tap Veranstaltungen", "answer Deny", "tap Seefest mit Blasmusik", "tap Contactblock", "tap actionTelefon",
-                "tap Contactblock", "tap txtEmailSenden", "screen", "back", "back", "tap Vortrag: Energie sparen im Haushalt", "tap lblAnmelden", "screen");
+                "tap Contactblock", "tap txtEmailSenden", "tap Contactblock", "tap actionSaveContact", "answer Allow",
+                "tap Contactblock", "tap actionSaveContact", "tap lblJa", "tap lblTeilen", "screen",
+                "back", "tap Vortrag: Energie sparen im Haushalt", "tap lblAnmelden", "screen");
 
             Assert.Contains("act=android.intent.action.DIAL dat=tel:+436601234567", run.Output);
             Assert.Contains("act=android.intent.action.SENDTO dat=mailto:eva.huber@musterdorf.example", run.Output);
+            Assert.Contains("stored: content://com.android.contacts/data: vnd.android.cursor.item/name, Huber, Eva", run.Output);
+            Assert.Contains("vnd.android.cursor.item/phone_v2, +43 660 1234567", run.Output);
+            Assert.Contains("android.intent.extra.TEXT=Seefest mit Blasmusik\nhttps://www.musterdorf.example/app/veranstaltungseinzeln/2001/1/0", run.Output);
             Assert.Contains("act=android.intent.action.VIEW dat=https://www.musterdorf.example/anmeldung/energievortrag", run.LastScreen);
         }
 
@@ -93,8 +112,11 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void GalleryPhotoGoesFullScreenToTheNextWithItsCredits()
         {
-            var run = Run("tap Fotogalerien", "tap Seefest 2024", "tap fileid=310", "tap lblWeiter", "screen");
+            var run = Run("tap Fotogalerien", "tap Seefest 2024", "tap fileid=310", "tap lblWeiter", "tap lblWeiter", "screen", "tap lblZurueck", "screen");
 
+            // the last photo offers no next one
+            Assert.Contains("fileid=312", run.Output.Split("== ")[1]);
+            Assert.DoesNotContain("lblWeiter", run.Output.Split("== ")[1]);
             Assert.Contains("fileid=311", run.LastScreen);
             Assert.Contains("Seefest 2024 – Bild 2", run.LastScreen);
             Assert.Contains("© Foto Huber", run.LastScreen);
@@ -105,10 +127,11 @@ namespace Gem2Go.Tests.Jobs
         public void NewspaperOpensItsPdfAndPressReleaseOpens()
         {
             var run = FromMenu("Gemeindezeitung", "tap Gemeindezeitung Frühling", "tap btnOeffnen", "screen",
-                "back", "tap sprshowmenu", "tap Presse", "tap Gemeinde erhält Umweltpreis", "screen");
+                "back", "tap sprshowmenu", "tap Presse", "screen", "tap Gemeinde erhält Umweltpreis", "screen");
 
             Assert.Contains("act=android.intent.action.VIEW dat=http://127.0.0.1", run.Output);
             Assert.Contains("/files/dokument.pdf", run.Output);
+            Assert.Contains("- Neuer Kindergarten eröffnet", run.Output.Split("== ")[2]);
             Assert.Contains("Musterdorf wurde für sein Radwegenetz ausgezeichnet.", run.LastScreen);
         }
 
@@ -116,22 +139,35 @@ namespace Gem2Go.Tests.Jobs
         public void NoticeBoardFiltersByCategoryAndBuildingOfficeDocumentOpens()
         {
             var run = FromMenu("Amtstafel", "tap lblFilter", "tap lblAlle", "tap Gemeinderat", "tap lblAnwenden", "screen",
-                "back", "tap sprshowmenu", "tap Amtstafel Bauamt", "tap Bauamt", "tap Bebauungsplan Seewiese", "screen");
+                "back", "tap sprshowmenu", "tap Amtstafel Bauamt", "tap Bauamt", "tap Bebauungsplan Seewiese", "tap Plan", "screen");
 
             var board = run.Output.Split("== ")[1];
             Assert.Contains("Einladung zur Gemeinderatssitzung", board);
             Assert.DoesNotContain("Kundmachung Flächenwidmungsplan", board);
             Assert.Contains("lblKommision\nBauamt", run.LastScreen);
-            Assert.Contains("dlgTitleDownload", run.LastScreen);
+            Assert.Contains("lblAnlagen\nPlan", run.LastScreen);
+            Assert.Contains("DLGDOWNLOAD \"DOKUMENT.PDF\"", run.LastScreen);
         }
 
         [Fact]
-        public void ResolutionOpensWithItsCommittee()
+        public void ResolutionsFilterByTypeAndYearAndOneOpensWithItsCommitteeAndAttachment()
         {
-            var run = FromMenu("Beschlüsse", "tap Beschluss Radweg", "screen");
+            string year = System.DateTime.Today.Year.ToString(), lastYear = (System.DateTime.Today.Year - 1).ToString();
+            var run = FromMenu("Beschlüsse", "screen", "tap lblFilter", "tap Top 25", "tap Bauausschuss", "tap lblAnwenden", "screen",
+                "tap lblFilter", "tap " + year, "tap " + lastYear, "tap lblAnwenden", "screen",
+                "tap lblFilter", "tap Bauausschuss", "tap Alle", "tap lblAnwenden", "tap Beschluss Budget", "tap Plan", "screen");
 
             Assert.Contains("get billboardList ", string.Join("\n", run.Received));
+            // this year's resolutions at first, then the type's, then none of that type last year
+            var screens = run.Output.Split("== ");
+            Assert.Contains("- Beschluss Radweg", screens[1]);
+            Assert.DoesNotContain("Beschluss Budget", screens[1]);
+            Assert.Contains("- Beschluss Gehsteig Seestraße", screens[2]);
+            Assert.DoesNotContain("Beschluss Radweg", screens[2]);
+            Assert.Contains("lblNoEntries", screens[3]);
             Assert.Contains("lblKommision\nGemeinderat", run.LastScreen);
+            Assert.Contains("lblAnlagen\nPlan", run.LastScreen);
+            Assert.Contains("DLGDOWNLOAD \"DOKUMENT.PDF\"", run.LastScreen);
         }
 
         [Fact]
@@ -178,10 +214,13 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void TenderShowsItsFormsAndOpensOne()
         {
-            var run = FromMenu("Ausschreibungen", "tap Stellenausschreibung Bauhof", "tap Bauansuchen", "screen");
+            var run = FromMenu("Ausschreibungen", "tap Stellenausschreibung Bauhof", "tap dlgTitleDownload", "screen", "tap btnOeffnen", "tap Bauansuchen", "screen");
 
             Assert.Contains("Wir suchen eine Mitarbeiterin / einen Mitarbeiter für den Bauhof.", run.LastScreen);
             Assert.Contains("- Bauansuchen | Bauen", run.LastScreen);
+            Assert.Contains("DLGDOWNLOADOPEN \"AUSSCHREIBUNG BAUHOF\" 12 KB", run.Output);
+            Assert.Contains("act=android.intent.action.VIEW dat=http://127.0.0.1", run.Output);
+            Assert.Contains("/files/dokument.pdf", run.Output);
             Assert.Contains("act=android.intent.action.VIEW", run.LastScreen);
         }
     }
