@@ -140,6 +140,18 @@ namespace Gem2Go.Server
                 case "fuehrunglist":
                     // the municipality's officials; a committee's members (records of a member type) are asked for by the committee
                     return new JsonArray(Query(getCmds[cmd], p).OfType<JsonObject>().Where(r => Set(r["typ"]?.ToString()) == null).Select(r => r.DeepClone()).ToArray());
+                case "newslist" when ((bool?)Gemeinde(gnr)?["konfig"]?["isShell"] == true):
+                    {
+                        // a region's news are those of its municipalities
+                        var members = ((string)Gemeinde(gnr)["nachbarn"]).Split(',');
+                        return new JsonArray(members.SelectMany(m =>
+                        {
+                            var q = new Params();
+                            q.AddRange(p.Where(kv => !string.Equals(kv.Key, "onrgnr", StringComparison.OrdinalIgnoreCase) && !string.Equals(kv.Key, "gnr", StringComparison.OrdinalIgnoreCase)));
+                            q.Add(new KeyValuePair<string, string>("onrgnr", m.Trim()));
+                            return Query(getCmds[cmd], q).Select(r => r.DeepClone());
+                        }).ToArray());
+                    }
                 case "fotoinfo":
                     {
                         var all = Table("fotoinfo").OfType<JsonObject>().ToList();

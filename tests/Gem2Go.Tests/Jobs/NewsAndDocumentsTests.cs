@@ -29,6 +29,22 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
+        public void RegionsNewsFilterByMunicipality()
+        {
+            var run = AppRun.Run(new[] { "tap sprscloseintro", "tap btnCancel", "tap gemeindeHinzufuegen", "type gemeindeSuche Seen", "tap Region Seenland",
+                "tap Region Seenland", "wait 2000", "tap lblNein", "tap Aktuelles", "screen",
+                "tap lblFilter", "tap lblKeineAuswahl", "tap Bergheim im Tal", "tap lblAnwenden", "screen" });
+
+            // the region's news of all its municipalities, each with its municipality
+            var all = run.Output.Split("== ")[1];
+            Assert.Contains("Frühjahrsputz am Seeufer | lblNewsPublished", all);
+            Assert.Contains("| Musterdorf am See", all);
+            Assert.Contains("| Bergheim im Tal", all);
+            Assert.Contains("- Sanierung der Hauptstraße | lblNewsPublished", run.LastScreen);
+            Assert.DoesNotContain("Musterdorf am See", run.LastScreen);
+        }
+
+        [Fact]
         public void ClubNewsListShowsTheChosenInterestsNewsAndOpensOne()
         {
             var run = FromMenu("Betriebe und Vereine", "answer Deny", "tap Musikverein Musterdorf", "tap lblNein", "tap lblMehr", "screen",
