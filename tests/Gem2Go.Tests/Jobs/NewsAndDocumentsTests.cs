@@ -143,12 +143,18 @@ namespace Gem2Go.Tests.Jobs
         public void NewspaperOpensItsPdfAndPressReleaseOpens()
         {
             var run = FromMenu("Gemeindezeitung", "tap Gemeindezeitung Frühling", "tap btnOeffnen", "screen",
-                "back", "tap sprshowmenu", "tap Presse", "screen", "tap Gemeinde erhält Umweltpreis", "screen");
+                "back", "tap sprshowmenu", "tap Presse", "screen", "tap Gemeinde erhält Umweltpreis", "screen",
+                "back", "tap Neuer Kindergarten eröffnet", "screen");
 
             Assert.Contains("act=android.intent.action.VIEW dat=http://127.0.0.1", run.Output);
             Assert.Contains("/files/dokument.pdf", run.Output);
             Assert.Contains("- Neuer Kindergarten eröffnet", run.Output.Split("== ")[2]);
-            Assert.Contains("Musterdorf wurde für sein Radwegenetz ausgezeichnet.", run.LastScreen);
+            var release = run.Output.Split("== ")[3];
+            Assert.Contains("Musterdorf wurde für sein Radwegenetz ausgezeichnet.", release);
+            Assert.Contains("dlgTitleDownload", release);
+            // a release without a file offers none
+            Assert.Contains("Neuer Kindergarten eröffnet", run.LastScreen);
+            Assert.DoesNotContain("dlgTitleDownload", run.LastScreen);
         }
 
         [Fact]
