@@ -376,6 +376,9 @@ namespace Gem2Go.Host
 			case TimePicker time:
 				Add (nodes, element, "field", "<time> " + time.Time, row);
 				return true;
+			case Slider slider:
+				Add (nodes, element, "field", "<" + AutomationProperties.GetName (slider) + "> " + slider.Value, row);
+				return true;
 			case Switch toggle:
 				Add (nodes, element, "switch", toggle.IsToggled ? "on" : "off", row);
 				return true;
@@ -594,6 +597,11 @@ namespace Gem2Go.Host
 				(pin.Parent as MapViewRender)?.SendPinClicked (pin);
 				return true;
 			}
+			// a touch on the map itself, at the place it shows
+			if (node.Element is MapViewRender map) {
+				map.SendMapClicked (map.VisibleRegion?.Center ?? new Xamarin.Forms.Maps.Position ());
+				return true;
+			}
 			for (Element e = node.Element; e != null && !(e is Page); e = e.Parent) {
 				if (e is VisualElement v && !v.IsEnabled)
 					return true;
@@ -657,6 +665,14 @@ namespace Gem2Go.Host
 				if (index < 0)
 					return false;
 				picker.SelectedIndex = index;
+				return true;
+			case Slider slider:
+				// the thumb dragged to the value
+				if (!double.TryParse (text, NumberStyles.Float, CultureInfo.InvariantCulture, out double to))
+					return false;
+				((ISliderController) slider).SendDragStarted ();
+				slider.Value = to;
+				((ISliderController) slider).SendDragCompleted ();
 				return true;
 			case DatePicker date:
 				if (!DateTime.TryParse (text, CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime day)

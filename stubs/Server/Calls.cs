@@ -140,6 +140,13 @@ namespace Gem2Go.Server
                 case "fuehrunglist":
                     // the municipality's officials; a committee's members (records of a member type) are asked for by the committee
                     return new JsonArray(Query(getCmds[cmd], p).OfType<JsonObject>().Where(r => Set(r["typ"]?.ToString()) == null).Select(r => r.DeepClone()).ToArray());
+                case "notdienstlist":
+                case "notdienstDetail":
+                    {
+                        // the services, each opening the list of its type (typ): that type's duties, which open their detail
+                        var services = Query(getCmds[cmd], p).OfType<JsonObject>().Where(r => Set(p["typ"]) == null || Same(r["typid"]?.ToString(), p["typ"]));
+                        return new JsonArray(services.Select(r => { var c = (JsonObject)r.DeepClone(); if (Set(p["typ"]) != null) c.Remove("typid"); return (JsonNode)c; }).ToArray());
+                    }
                 case "fotoinfo":
                     {
                         var all = Table("fotoinfo").OfType<JsonObject>().ToList();

@@ -1064,6 +1064,7 @@ namespace Gem2Go.views
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.Text:
                             case Gem2GoHttpConnection.Gem2GoFunktion.datenschutz_get:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.DatenschutzlistGetSb:
                                 masterDetailView = new textDetailView();
                                 break;
 
@@ -1720,6 +1721,10 @@ namespace Gem2Go.views
                             case Gem2GoHttpConnection.Gem2GoFunktion.amtswegeMain:
                                 masterListView = new amtswegeListView();
                                 break;
+
+                            case Gem2GoHttpConnection.Gem2GoFunktion.binfo_amtswege:
+                                onLinkTap(lcd);
+                                return;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.amtswegeRssFeed:
                                 new Task(() =>
