@@ -23,10 +23,13 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void DepartmentShowsItsPersonsFormsResponsibilitiesRegulationsAndFeesAndCalls()
         {
-            var run = Run("tap Abteilungen", "screen", "tap Bauamt", "tap +43 6212 1234-30", "screen");
+            var run = Run("tap Abteilungen", "screen", "tap Bauamt", "tap +43 6212 1234-30", "screen", "tap Contactblock", "tap txtEmailSenden",
+                "tap Contactblock", "tap actionSaveContact", "answer Allow", "tap actionSaveContact", "tap lblJa", "screen", "tap (map", "screen");
 
             AssertScreens(run, new[] { "Bürgerservice und Meldeamt", "Bauamt" },
-                new[] { "Peter Winkler", "Bauansuchen | Bauen", "Bauansuchen einreichen", "Friedhofsordnung", "Kanalbenützungsgebühr", "dat=tel:+436212123430" });
+                new[] { "Peter Winkler", "Bauansuchen | Bauen", "Bauansuchen einreichen", "Friedhofsordnung", "Kanalbenützungsgebühr", "dat=tel:+436212123430" },
+                new[] { "dat=mailto:bauamt@musterdorf.example", "stored: content://com.android.contacts/data: vnd.android.cursor.item/name, Bauamt", "toast: statusContactSaveOk" },
+                new[] { "lblKarte", "(pin Bauamt)" });
             Assert.Contains(run.Received, r => r.StartsWith("get ABTEILUNGDETAIL ") && r.Contains("detailonr=5102"));
         }
 
@@ -42,18 +45,21 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void ResponsibilityShowsItsStaffAndForms()
         {
-            var run = Run("tap Zuständigkeiten", "tap Hauptwohnsitz anmelden", "screen");
+            var run = Run("tap Zuständigkeiten", "tap Hauptwohnsitz anmelden", "tap Meldezettel", "screen");
 
-            AssertScreens(run, new[] { "Lichtbildausweis", "Maria Eder", "Meldewesen", "Meldezettel" });
+            // a form's file opens in the device's viewer
+            AssertScreens(run, new[] { "Lichtbildausweis", "Maria Eder", "Meldewesen", "Meldezettel", "act=android.intent.action.VIEW dat=http://127.0.0.1:", "/files/dokument.pdf" });
         }
 
         [Fact]
         public void OfficialAndCommitteeWithItsMembersOpen()
         {
-            var run = Run("tap Gemeindeführung", "screen", "tap Bürgermeisterin", "screen", "back", "tap sprshowmenu", "tap Gremien", "tap Gemeinderat", "screen");
+            var run = Run("tap Gemeindeführung", "screen", "tap Bürgermeisterin", "screen", "back", "tap sprshowmenu", "tap Gremien", "tap Gemeinderat", "screen",
+                "tap sprshowmenu", "tap Mitarbeiter", "screen", "tap Maria Eder", "tap Contactblock", "tap actionTelefon", "tap txtEmailSenden", "screen");
 
             AssertScreens(run, new[] { "- Anna Huber | Bürgermeisterin", "- Josef Maier | Vizebürgermeister" }, new[] { "Anna Huber", "Bürgermeisterin" },
-                new[] { "19 Mitgliedern", "Mitglieder", "Ersatzmitglieder", "Josef Maier" });
+                new[] { "19 Mitgliedern", "Mitglieder", "Ersatzmitglieder", "Josef Maier" }, new[] { "- Maria Eder | Bürgerservice", "- Franz Lechner | Gemeinderat" },
+                new[] { "lblRaum", "Zimmer 5", "dat=tel:+436212123440", "dat=mailto:buergerservice@musterdorf.example" });
             // a committee's members are no officials of their own
             Assert.DoesNotContain("| Mitglieder", run.Output.Split("== ")[1]);
             Assert.Contains(run.Received, r => r.StartsWith("get FuehrungspersonDetail ") && r.Contains("detailonr=5001"));
@@ -62,28 +68,32 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void OfficialDateIsSavedInTheCalendarOnceAllowed()
         {
-            var run = Run("tap Amtliche Termine", "tap Gemeinderatssitzung", "screen", "tap actionCalender", "tap lblPushVerwalten",
+            var run = Run("tap Sprechzeiten", "screen", "back", "tap sprshowmenu", "tap Amtliche Termine", "tap Gemeinderatssitzung", "screen", "tap actionCalender", "tap lblPushVerwalten",
                 "tap sprsavetermin", "answer Allow", "tap sprsavetermin", "tap btnOk", "answer Allow", "tap sprsavetermin", "tap btnOk", "screen");
 
-            AssertScreens(run, new[] { "Gemeinderatssitzung", "Öffentliche Sitzung" }, new[] { "toast: statusEventSaveOk" });
+            AssertScreens(run, new[] { "Parteienverkehr", "Mo–Fr 8–12 Uhr", "Bürgermeisterin Anna Huber", "Di 17–19 Uhr" }, new[] { "Gemeinderatssitzung", "Öffentliche Sitzung" },
+                new[] { "stored: content://com.android.calendar/events: Gemeinderatssitzung", "toast: statusEventSaveOk" });
         }
 
         [Fact]
         public void FormWithALinkOpensItAndGrantListsItsForms()
         {
-            var run = Run("tap Formulare", "tap Antrag Heizkostenzuschuss online", "screen", "back", "tap sprshowmenu", "tap Förderungen", "tap Förderung Photovoltaik", "screen");
+            var run = Run("tap Gebühren", "tap Kanalbenützungsgebühr", "screen", "back", "tap sprshowmenu", "tap Formulare", "tap Antrag Heizkostenzuschuss online", "screen",
+                "tap lblFilter", "tap lblAlle", "tap Bauen", "tap lblAnwenden", "screen", "back", "tap sprshowmenu", "tap Förderungen", "tap Förderung Photovoltaik", "screen");
 
-            AssertScreens(run, new[] { "Meldezettel | Meldewesen", "dat=https://www.musterdorf.example/formulare/heizkosten" },
-                new[] { "100 Euro pro kWp", "Peter Winkler", "Bauansuchen" });
+            AssertScreens(run, new[] { "2,95 €", "Pro Kubikmeter", "Peter Winkler" }, new[] { "Meldezettel | Meldewesen", "dat=https://www.musterdorf.example/formulare/heizkosten" },
+                new[] { "- Bauansuchen | Bauen" }, new[] { "100 Euro pro kWp", "Peter Winkler", "Bauansuchen" });
+            Assert.DoesNotContain("Meldezettel", run.Output.Split("== ")[3]);
         }
 
         [Fact]
         public void ProceduresFilterByCategoryAndALifeSituationLinksItsPage()
         {
-            var run = Run("tap Amtswege", "tap lblFilter", "tap lblAlle", "tap Verkehr", "tap lblAnwenden", "screen",
-                "back", "tap sprshowmenu", "tap Lebenslagen", "tap Geburt", "tap https://www.musterdorf.example/buergerservice#category=lebenslage&lk=umzug", "screen");
+            var run = Run("tap Amtswege", "tap lblFilter", "tap lblAlle", "tap Verkehr", "tap lblAnwenden", "screen", "tap Parkkarte für Anrainer", "tap Copyright", "screen",
+                "back", "back", "tap sprshowmenu", "tap Lebenslagen", "tap Geburt", "tap https://www.musterdorf.example/buergerservice#category=lebenslage&lk=umzug", "screen");
 
-            AssertScreens(run, new[] { "Parkkarte für Anrainer" }, new[] { "Hund anmelden" });
+            // a procedure opens its link; the provider is named
+            AssertScreens(run, new[] { "Parkkarte für Anrainer" }, new[] { "dat=https://www.amtswege.example/parkkarte", "lblServiceVon" }, new[] { "Hund anmelden" });
             Assert.DoesNotContain("Reisepass", run.Output.Split("== ")[1]);
             Assert.Contains(run.Received, r => r.StartsWith("get LebenslagenDetailList ") && r.Contains("lk=umzug"));
         }
@@ -100,9 +110,11 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void TownInfoCallsAndWeatherShowsItsForecast()
         {
-            var run = Run("tap Gemeindeinfo", "tap Contactblock", "tap actionTelefon", "screen", "back", "tap sprshowmenu", "tap Wetter", "screen");
+            var run = Run("tap Gemeindeinfo", "tap Contactblock", "tap actionTelefon", "screen", "tap (map", "screen", "back", "back", "tap sprshowmenu", "tap Wetter", "screen");
 
-            AssertScreens(run, new[] { "Hauptplatz 1", "(pin Marktgemeinde Musterdorf am See)", "dat=tel:+4362121234" }, new[] { "lblWetter", "14°" });
+            AssertScreens(run, new[] { "Hauptplatz 1", "(pin Marktgemeinde Musterdorf am See)", "dat=tel:+4362121234" },
+                new[] { "lblKarte", "(pin Marktgemeinde Musterdorf am See)" }, new[] { "lblWetter", "14°" });
+            Assert.Contains(run.Received, r => r.StartsWith("get wetterWarnungDetail "));
         }
 
         [Fact]
@@ -127,10 +139,14 @@ namespace Gem2Go.Tests.Jobs
         public void WasteCollectionTypesAndEmergencyServicesAndNumbersList()
         {
             var run = Run("tap Abfuhrtermine", "screen", "back", "tap sprshowmenu", "tap Notdienste", "tap Apotheke zum See", "screen",
+                "tap 08:00 - 08:00", "tap Contactblock", "tap actionTelefon", "screen",
                 "back", "tap sprshowmenu", "tap Notrufnummern", "screen", "tap Feuerwehr", "tap Contactblock", "tap actionTelefon", "screen");
 
+            // a service lists its duties, a duty opens its detail
             AssertScreens(run, new[] { "Restmüll", "Biomüll", "Altpapier" }, new[] { "Apotheke zum See |" },
+                new[] { "lblNotdienstZeiten", "Mag. Klara Seebacher", "(pin Apotheke zum See)", "dat=tel:+4362122222" },
                 new[] { "- Euro-Notruf", "- Feuerwehr", "- Rettung" }, new[] { "Bei Brand und technischen Notfällen.", "act=android.intent.action.DIAL dat=tel:122" });
+            Assert.DoesNotContain("Ärztenotdienst", run.Output.Split("== ")[2]);
         }
 
         [Fact]
@@ -147,6 +163,45 @@ namespace Gem2Go.Tests.Jobs
             Assert.DoesNotContain("Biomüll", run.LastScreen);
             Assert.Contains(run.Received, r => r.StartsWith("get kalenderAdresseGet ") && r.Contains("typeids=101,102,104"));
             Assert.Contains(run.Received, r => r.StartsWith("get kalenderAdresseGet ") && r.Contains("typeids=101,103,104"));
+        }
+
+        [Fact]
+        public void FacilitiesFilterByDistanceFromTheOwnPositionAndShowOnTheMap()
+        {
+            // the position is allowed on the first visit; the list offers the radius from the next one on
+            var run = Run("gps 47.81 13.06", "tap Einrichtungen", "answer Allow", "back", "tap sprshowmenu", "tap Einrichtungen",
+                "tap lblFilter", "type lblUmkreissuche 1", "tap lblAnwenden", "screen", "tap sprshowmap", "screen",
+                "tap lblShowList", "tap Strandbad Musterdorf", "tap Contactblock", "tap txtEmailSenden", "screen");
+
+            AssertScreens(run, new[] { "- Strandbad Musterdorf" }, new[] { "(pin Strandbad Musterdorf)" }, new[] { "Seestraße 1", "dat=mailto:strandbad@musterdorf.example" });
+            Assert.DoesNotContain("Bauhof", run.Output.Split("== ")[1]);
+            Assert.DoesNotContain("Bauhof", run.Output.Split("== ")[2]);
+        }
+
+        [Fact]
+        public void CitizenRequestTakesItsPositionFromTheMapAndLinksThePrivacyNoteAndAMissingServiceIsAskedFor()
+        {
+            var run = Run("tap Bürgermeldung", "tap zentero://datenschutzlist", "screen", "back",
+                "type frmName* Max Muster", "type frmEMail* max@example.org", "type frmBetreff* Bank", "type lblPlaceholderAnfrageText Die Bank ist kaputt.",
+                "tap (map", "screen", "tap frmSend", "tap lblNein", "tap sprshowmenu", "tap Parkplatz-Info", "screen", "tap btnYes", "screen");
+
+            AssertScreens(run, new[] { "Für den Inhalt verantwortlich" }, new[] { "(pin lblMarker)" }, new[] { "lblNotAvailableTextHdr", "btnYes" }, new[] { "DLGSUCNOTAVAILABLE" });
+            string sent = run.Received.Single(r => r.StartsWith("set anfrage-json "));
+            Assert.Contains("lat=47.8095", sent);
+            Assert.Contains(run.Received, r => r.StartsWith("set notavailable "));
+        }
+
+        [Fact]
+        public void WasteReminderOfOneTypeIsSentForTheChosenTimeAndACollectionIsSavedInTheCalendar()
+        {
+            var run = Run("tap Abfuhr nach Adresse", "tap sprclicktoopen", "tap lblPushDateTwoDay", "tap 07", "tap 30", "tap OK", "screen",
+                "tap lblAnwenden", "tap lblJa", "tap sprpush #4", "tap Biomüll", "tap sprsavetermin", "answer Allow", "tap sprsavetermin", "tap btnOk",
+                "answer Allow", "tap sprsavetermin", "tap btnOk", "screen");
+
+            AssertScreens(run, new[] { "lblPushDateTwoDay lblUm 07:30lblClock" }, new[] { "stored: content://com.android.calendar/events: Biomüll", "toast: statusEventsSaveOk 2" });
+            // two days ahead at 07:30, kept as a time after 1 January 2000
+            long at = (long)new System.DateTime(2000, 1, 1, 7, 30, 0, System.DateTimeKind.Local).AddDays(-2).ToUniversalTime().Subtract(new System.DateTime(1970, 1, 1)).TotalMilliseconds;
+            Assert.Contains(run.Received, r => r.StartsWith("set registertag ") && r.Contains("onr=7403") && r.Contains("pushdate=" + at));
         }
 
         // the code's own answers to a user's mistakes: a request with empty required fields, a refused contacts permission
