@@ -376,6 +376,9 @@ namespace Gem2Go.Host
 			case TimePicker time:
 				Add (nodes, element, "field", "<time> " + time.Time, row);
 				return true;
+			case Slider slider:
+				Add (nodes, element, "field", "<" + AutomationProperties.GetName (slider) + "> " + slider.Value, row, AutomationProperties.GetName (slider));
+				return true;
 			case Switch toggle:
 				Add (nodes, element, "switch", toggle.IsToggled ? "on" : "off", row);
 				return true;
@@ -666,6 +669,11 @@ namespace Gem2Go.Host
 				// the date is taken: its dialog closes
 				if (date.IsFocused)
 					date.Unfocus ();
+				return true;
+			case Slider slider:
+				if (!double.TryParse (text, NumberStyles.Float, CultureInfo.InvariantCulture, out double value))
+					return false;
+				slider.Value = value;
 				return true;
 			case EntryCell cell:
 				cell.Text = text;

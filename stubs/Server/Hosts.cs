@@ -88,6 +88,7 @@ namespace Gem2Go.Server
             if (path.StartsWith("/files/", StringComparison.OrdinalIgnoreCase))
             {
                 string file = Path.Combine(store.DataDir, "files", Path.GetFileName(path));
+                store.Log("file " + Path.GetFileName(path), p);
                 if (!File.Exists(file))
                 {
                     return null;

@@ -23,52 +23,125 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("detailonr=4002", Sent(run, "HOT_Branchen"));
             Assert.Contains("Musikverein sucht Nachwuchs", run.Output);
             Assert.Contains("Seefest mit Blasmusik", run.Output);
+            Assert.Contains("lblKalenderTermine", run.Output);
+            Assert.Contains("- Tag der offenen Tür | ", run.Output);
             Assert.Contains("DLGHINWEISVEREINPUSH MUSIKVEREIN MUSTERDORF", run.Output);
             // following the club opens the push management with the club's interests
             Assert.Contains("LBLVEREINEPUSHHEADER", run.LastScreen);
             Assert.Contains("lblZumVerein", run.LastScreen);
         }
 
+        static string[] Screens(AppRun run) => run.Output.Split("== ").Skip(1).ToArray();
+
+        [Fact]
+        public void BusinessesShowTheirDistanceAndNarrowByRadiusAndBranch()
+        {
+            // the list reads the position when it loads: the permission given, the list is opened again
+            var run = InMusterdorf("gps 47.8180 13.0660", "tap Betriebe und Vereine", "answer Allow", "wait 1500", "back",
+                "tap sprshowmenu", "tap Betriebe und Vereine", "wait 1500", "screen",
+                "tap lblFilter", "type lblUmkreissuche 1", "tap lblAnwenden", "screen",
+                "tap lblFilter", "tap lblKeineAuswahl", "tap Kultur", "tap lblAnwenden", "screen");
+
+            var screens = Screens(run);
+            Assert.Contains("Tischlerei Holzner | Handwerk | lblDistance", screens[0]);
+            Assert.Contains("~2,3km", screens[0]);
+            // 1 km around the position leaves the three businesses at the market place
+            Assert.Contains("Gasthof zur Post | Gastronomie | lblDistance", screens[1]);
+            Assert.DoesNotContain("Tischlerei Holzner", screens[1]);
+            // the branch filter keeps the radius
+            Assert.Contains("- Musikverein Musterdorf | Kultur", screens[2]);
+            Assert.DoesNotContain("Bäckerei Sonnseite", screens[2]);
+        }
+
+        [Fact]
+        public void BranchListOpensABusinessToCallShareAndRate()
+        {
+            var run = InMusterdorf("tap Branchen", "screen", "tap Gasthof zur Post", "tap +43 6212 5004", "tap lblTeilen", "screen",
+                "back", "back", "tap sprshowmenu", "tap Themenwelten", "tap Genuss am See", "tap Gasthof zur Post", "tap lblBewerten", "tap ☆4",
+                "type \"\" Gute Küche", "tap frmSend", "tap lblJa", "screen");
+
+            var screens = Screens(run);
+            Assert.Contains("- Tischlerei Holzner", screens[0]);
+            Assert.Contains("intent: Intent { act=android.intent.action.DIAL dat=tel:+4362125004 }", screens[1]);
+            Assert.Contains("android.intent.extra.TEXT=Gasthof zur Post", screens[1]);
+            Assert.Contains("/4003/1/0", screens[1]);
+            // a point of interest that stands for the business opens the business page with its rating
+            Assert.Contains("detailonr=4003", Sent(run, "gelbeseiteDetail"));
+            var review = Sent(run, "setpoireview");
+            Assert.Contains("rating=4", review);
+            Assert.Contains("Gute Küche", review);
+        }
+
         [Fact]
         public void JobAndApprenticeshipOpenTheirDetails()
         {
             var run = InMusterdorf("tap Jobs", "tap Bäcker/in (Vollzeit)", "screen", "back", "back", "tap sprshowmenu", "tap Lehrberufe",
-                "tap lblFilter", "tap lblAlle", "tap Tischlerei Holzner", "tap lblAnwenden", "screen", "tap Lehre Tischler/in", "screen");
+                "tap lblFilter", "tap lblAlle", "tap Tischlerei Holzner", "tap lblAnwenden", "screen", "tap Lehre Tischler/in", "tap actionWeb", "screen",
+                "back", "tap lblFilter", "tap lblAlle #1", "tap Lebensmittel", "tap lblAnwenden", "screen");
 
-            Assert.Contains("Frühschicht, gutes Betriebsklima.", run.Output);
+            var screens = Screens(run);
+            Assert.Contains("Frühschicht, gutes Betriebsklima.", screens[0]);
             // the company filter leaves the apprenticeships of that company
-            Assert.DoesNotContain("- Lehre Bäcker/in", run.Output);
+            Assert.Contains("- Lehre Tischler/in", screens[1]);
+            Assert.DoesNotContain("- Lehre Bäcker/in", screens[1]);
             Assert.Contains("detailonr=8202", Sent(run, "getJobprofile"));
-            Assert.Contains("Tischlerei Holzner", run.LastScreen);
+            Assert.Contains("Tischlerei Holzner", screens[2]);
+            Assert.Contains("intent: Intent { act=android.intent.action.VIEW dat=https://www.lehre.example/tischler }", screens[2]);
+            // the field filter keeps the company filter: no apprenticeship of the carpenter in food
+            Assert.DoesNotContain("- Lehre", screens[3]);
         }
 
         [Fact]
         public void RealEstateOpensWithAddressAndRent()
         {
-            var run = InMusterdorf("tap Immobilien", "tap lblFilter", "tap Miete", "tap Kauf", "tap lblAnwenden", "screen", "tap lblFilter", "tap Kauf", "tap Miete", "tap lblAnwenden", "tap Sonnige 3-Zimmer-Wohnung", "screen");
+            var run = InMusterdorf("tap Immobilien", "tap lblFilter", "tap Miete", "tap Kauf", "tap lblAnwenden", "screen", "tap lblFilter", "tap Kauf", "tap Miete",
+                "tap lblAlle", "tap Grundstück", "tap lblAnwenden", "screen", "tap lblFilter", "tap Grundstück", "tap Wohnung", "tap lblAnwenden", "tap sprshowmap", "screen",
+                "tap lblShowList", "tap Sonnige 3-Zimmer-Wohnung", "tap lblTeilen", "screen");
 
-            Assert.Contains("- Baugrund am Ortsrand", run.Output);
+            var screens = Screens(run);
+            Assert.Contains("- Baugrund am Ortsrand", screens[0]);
+            // for rent, of the type plot: nothing
+            Assert.DoesNotContain("- Sonnige 3-Zimmer-Wohnung", screens[1]);
+            Assert.DoesNotContain("- Baugrund am Ortsrand", screens[1]);
+            Assert.Contains("(pin Sonnige 3-Zimmer-Wohnung)", screens[2]);
+            Assert.DoesNotContain("(pin Baugrund am Ortsrand)", screens[2]);
 
             Assert.Contains("Seestraße 12 5300 Musterdorf", run.LastScreen);
             Assert.Contains("890€", run.LastScreen);
+            Assert.Contains("https://www.musterdorf.example/app/GetImmobilieDetailList/8311/1/0", run.LastScreen);
         }
 
         [Fact]
         public void ClassifiedAdOpensWithContact()
         {
-            var run = InMusterdorf("tap Kleinanzeigen", "tap Kinderfahrrad 20 Zoll", "screen");
+            var run = InMusterdorf("tap Kleinanzeigen", "tap Kinderfahrrad 20 Zoll", "tap berger@example.org", "screen", "back",
+                "tap lblFilter", "tap lblAlle #2", "tap Suche", "tap lblAnwenden", "back", "tap sprshowmenu", "tap Kleinanzeigen", "screen",
+                "tap Suche Garage im Zentrum", "tap dlgTitleDownload", "tap lblJa", "wait 1500", "screen");
 
+            var screens = Screens(run);
             Assert.Contains("get inserat ", string.Join("\n", run.Received));
-            Assert.Contains("berger@example.org", run.LastScreen);
+            Assert.Contains("berger@example.org", screens[0]);
+            Assert.Contains("intent: Intent { act=android.intent.action.SENDTO dat=mailto:berger@example.org }", screens[0]);
+            // the section chosen is kept: the list opened again shows the wanted ads only
+            Assert.Contains("- Suche Garage im Zentrum", screens[1]);
+            Assert.DoesNotContain("Kinderfahrrad", screens[1]);
+            Assert.Contains("MGSBDOWNLOADGEWAEHLT", run.LastScreen);
+            Assert.Contains("file dokument.pdf ", string.Join("\n", run.Received));
         }
 
         [Fact]
         public void LostAndFoundListsTheFirstCategoryAndOpensAnItem()
         {
-            var run = InMusterdorf("tap Fundamt", "screen", "tap Schlüsselbund mit rotem Anhänger", "screen");
+            var run = InMusterdorf("tap Fundamt", "screen", "tap Schlüsselbund mit rotem Anhänger", "screen", "back",
+                "tap lblFilter", "tap Schlüssel und Taschen", "tap Wertsachen", "tap lblAnwenden", "screen", "tap Braune Geldbörse", "tap +43 6212 1234-40", "tap fundamt@musterdorf.example", "screen");
 
-            Assert.DoesNotContain("Braune Geldbörse", run.Output);
-            Assert.Contains("fundamt@musterdorf.example", run.LastScreen);
+            var screens = Screens(run);
+            Assert.DoesNotContain("Braune Geldbörse", screens[0]);
+            Assert.Contains("fundamt@musterdorf.example", screens[1]);
+            Assert.Contains("- Braune Geldbörse | Geldbörsen", screens[2]);
+            Assert.DoesNotContain("Schlüsselbund", screens[2]);
+            Assert.Contains("intent: Intent { act=android.intent.action.DIAL dat=tel:+436212123440 }", run.LastScreen);
+            Assert.Contains("intent: Intent { act=android.intent.action.SENDTO dat=mailto:fundamt@musterdorf.example }", run.LastScreen);
         }
 
         [Fact]
@@ -79,6 +152,8 @@ namespace Gem2Go.Tests.Jobs
                 "tap frmChoosePlz", "tap 5300", "tap frmChooseOrt", "tap Musterdorf", "tap lblGeburtsdatum", "type 2008 1.2.1980", "tap OK",
                 "type frmSecurityCode 1234", "tap frmSend", "screen", "tap btnOk", "type frmSecurityCode 4711", "tap frmSend", "tap Ja", "tap lblTvVote", "screen");
 
+            // a vote for the town's citizens is not shared
+            Assert.DoesNotContain("lblTeilen", run.Output.Substring(0, run.Output.IndexOf("FRMERRORREQUIREDFIELD")));
             Assert.Contains("FRMERRORREQUIREDFIELD FRMVORNAME", run.Output);
             Assert.Contains("FRMNOTALLOWEDTOVOTE", run.Output);
             var access = run.Received.Where(r => r.StartsWith("set settelevotingaccess-json ")).ToList();
@@ -86,6 +161,18 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("gebdatum=01.02.1980", access[1]);
             Assert.Contains("values=8621", Sent(run, "settelevoting-json"));
             Assert.Contains("Ihre Stimme wurde gezählt.", run.LastScreen);
+        }
+
+        [Fact]
+        public void OpenVoteIsSharedAndShowsItsResultAfterTheVote()
+        {
+            var run = InMusterdorf("tap Abstimmungen", "screen", "tap Name für den neuen Spielplatz", "tap lblTeilen", "screen", "tap Zwergenland", "tap lblTvVote", "screen");
+
+            Assert.Contains("- Bürgerbefragung Radweg", run.Output);
+            Assert.Contains("https://www.musterdorf.example/app/televoting/8601/1/0", run.Output);
+            Assert.Contains("values=8612", Sent(run, "settelevoting-json"));
+            Assert.Contains("Danke für Ihre Stimme!", run.LastScreen);
+            Assert.Contains("lblTvErgebnis", run.LastScreen);
         }
 
         static Params Vote(string onr, string values, string device, string code = null)
