@@ -403,6 +403,15 @@ namespace Gem2Go.Host
 					Add (nodes, pin, "pin", pin.Label, row);
 				return true;
 			}
+			// the augmented-reality view its renderer made: the world loaded, the points handed to it and the position it was given
+			if (element is VisualElement visual && Platform.GetRenderer (visual)?.View is Android.Views.ViewGroup native
+				&& Enumerable.Range (0, native.ChildCount).Select (native.GetChildAt).OfType<Com.Wikitude.Architect.ArchitectView> ().FirstOrDefault () is var ar && ar != null) {
+				var points = ar.Scripts.Select (js => Regex.Match (js, @"^assignPins\((.*)\);$", RegexOptions.Singleline)).Where (m => m.Success)
+					.SelectMany (m => m.Groups [1].Value.Length == 0 ? Enumerable.Empty<string> () : Regex.Matches (m.Groups [1].Value, "\"PinTitle\": \"([^\"]*)\"").Select (t => t.Groups [1].Value)).ToList ();
+				Add (nodes, element, "label", "(ar " + ar.World + ", " + points.Count + " points" + (points.Count == 0 ? "" : ": " + string.Join (", ", points))
+					+ (ar.Location == null ? "" : ", at " + ar.Location [0].ToString (CultureInfo.InvariantCulture) + ", " + ar.Location [1].ToString (CultureInfo.InvariantCulture)) + ")", row);
+				return true;
+			}
 			// a text field of a library (a layout holding its own entry): shown and typed into as one field
 			if (!element.GetType ().Namespace.StartsWith ("Xamarin.Forms", StringComparison.Ordinal)
 				&& element.GetType ().GetProperty ("Placeholder")?.PropertyType == typeof (string)

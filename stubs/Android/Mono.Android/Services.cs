@@ -281,21 +281,25 @@ namespace Com.Wikitude.Architect
 		public int CameraPosition { get; set; }
 	}
 
-	// no augmented-reality engine here: the view supports no feature, and its licence key is checked by nothing that runs
+	// no augmented-reality engine here: the view renders nothing; it offers the geo feature and keeps what the app hands it
+	// (the world loaded, the scripts called, the position set) for the device to show
 	public class ArchitectView : Android.Views.ViewGroup
 	{
 		readonly List<IArchitectJavaScriptInterfaceListener> listeners = new List<IArchitectJavaScriptInterfaceListener> ();
 		public ArchitectView (Context context) : base (context) { }
-		public static int GetSupportedFeaturesForDevice (Context context) => 0;
-		public void OnCreate (ArchitectStartupConfiguration config) => throw new Java.Lang.IllegalStateException ("no augmented reality engine on this device");
+		public static int GetSupportedFeaturesForDevice (Context context) => 1;
+		public string World { get; private set; }
+		public List<string> Scripts { get; } = new List<string> ();
+		public double[] Location { get; private set; }
+		public void OnCreate (ArchitectStartupConfiguration config) { }
 		public void OnPostCreate () { }
 		public void OnResume () { }
 		public void OnPause () { }
 		public void OnDestroy () { }
-		public void Load (string arExperience) { }
-		public void CallJavascript (string js) { }
-		public void SetLocation (double lat, double lon, double alt, float accuracy) { }
-		public void SetLocation (double lat, double lon, float accuracy) { }
+		public void Load (string arExperience) => World = arExperience;
+		public void CallJavascript (string js) => Scripts.Add (js);
+		public void SetLocation (double lat, double lon, double alt, float accuracy) => Location = new[] { lat, lon };
+		public void SetLocation (double lat, double lon, float accuracy) => Location = new[] { lat, lon };
 		public void AddArchitectJavaScriptInterfaceListener (IArchitectJavaScriptInterfaceListener listener) => listeners.Add (listener);
 		public void RemoveArchitectJavaScriptInterfaceListener (IArchitectJavaScriptInterfaceListener listener) => listeners.Remove (listener);
 	}

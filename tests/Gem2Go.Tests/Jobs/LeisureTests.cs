@@ -137,13 +137,14 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void MapsAugmentedRealityButtonAsksForCameraAndOpensTheView()
+        public void MapsAugmentedRealityButtonHandsThePointsAndThePositionToTheArView()
         {
-            var run = Run("tap Ausflugsziele", "tap Kultur", "tap sprshowmap", "tap sprclosewindow", "screen", "tap sprshowwikitude", "screen",
+            var run = Run("tap Ausflugsziele", "answer Allow", "gps 47.82 13.07", "tap sprshowmap", "tap sprclosewindow", "screen", "tap sprshowwikitude", "screen",
                 "answer Allow", "screen");
 
-            Shows(run.Output, "(icon sprshowwikitude)", "Permission CAMERA");
-            Assert.DoesNotContain("sprshowwikitude", run.LastScreen);
+            // the categories' map shows the points of each category
+            Shows(run.Output, "(pin Kneippanlage am Bach)", "(pin Heimatmuseum)", "(icon sprshowwikitude)", "Permission CAMERA");
+            Assert.Contains("(ar wikitude/index.html, 4 points: Aussichtsturm Seeblick, Kneippanlage am Bach, Strandbad Musterdorf, Heimatmuseum, at 47.82, 13.07)", run.LastScreen);
         }
     }
 }
