@@ -36,12 +36,15 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void RouteDetailShowsFactsElevationChartAndItsPoints()
         {
-            var run = Run("tap Wanderwege", "tap Wandern", "screen", "tap Seerundweg", "screen");
+            var run = Run("tap Wanderwege", "tap Wandern", "screen", "tap Seerundweg", "answer Allow", "gps 47.8125 13.059", "back",
+                "tap Seerundweg", "tap lblTeilen", "screen");
 
             Assert.Contains("- Gipfeltour Hochkogel", run.Output);
             Assert.Contains("6,4 km", run.LastScreen);
             Assert.DoesNotContain("kmkm", run.LastScreen);
-            Shows(run.LastScreen, "3 points, 812 – 1020", "Aussichtsturm Seeblick");
+            // the route line on the map, the elevation chart, its points with their distance from the position, and the link shared
+            Shows(run.LastScreen, "route of 3 points)", "3 points, 812 – 1020", "Aussichtsturm Seeblick", "~1,8km", "android.intent.action.SEND",
+                "/app/routesDetail/7601/1/0");
         }
 
         [Fact]
@@ -60,23 +63,40 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
+        public void RouteRatingIsWrittenAndShown()
+        {
+            var run = Run("tap Wanderwege", "tap Wandern", "tap Seerundweg", "tap lblBewerten", "tap ☆5", "type \"\" Schöner Weg", "tap frmSend",
+                "tap lblJa", "screen");
+
+            Assert.Contains(run.Received, r => r.Contains("setroutereview") && r.Contains("rating=5"));
+            Shows(run.LastScreen, "FRMSUBMITBEWERTENCONFIRMED", "Schöner Weg", "Schöner, leichter Weg.");
+        }
+
+        [Fact]
         public void SightShowsItsCalendarDatesAndEvents()
         {
-            var run = Run("tap Sehenswürdigkeiten", "screen", "tap Pfarrkirche St. Veit", "screen");
+            var run = Run("tap Sehenswürdigkeiten", "screen", "tap Pfarrkirche St. Veit", "tap Contactblock", "tap actionTelefon", "screen");
 
             Assert.Contains("- Burgruine Seeck", run.Output);
-            Shows(run.LastScreen, "täglich 8–19 Uhr", "Tag der offenen Tür", "Flohmarkt am Kirchplatz");
+            Shows(run.LastScreen, "täglich 8–19 Uhr", "Tag der offenen Tür", "Flohmarkt am Kirchplatz", "(pin Pfarrkirche St. Veit)", "tel:+4362124444");
         }
 
         [Fact]
         public void ThemeListsItsOwnPointsAndRoutes()
         {
-            var run = Run("tap Themenwelten", "screen", "tap Wasser erleben", "screen");
+            var run = Run("tap Themenwelten", "screen", "tap Wasser erleben", "screen", "tap lblFilter", "tap lblAlle", "tap lblRoute", "tap lblAnwenden",
+                "screen", "tap sprshowmap", "tap sprclosewindow", "screen");
+            var screens = run.Output.Split("== ");
 
             Assert.Contains("- Geschichte entdecken", run.Output);
-            Shows(run.LastScreen, "- Seerundweg", "- Kneippanlage am Bach");
-            Assert.DoesNotContain("Heimatmuseum", run.LastScreen);
-            Assert.DoesNotContain("Gipfeltour", run.LastScreen);
+            Shows(screens[^3], "- Seerundweg", "- Kneippanlage am Bach");
+            Assert.DoesNotContain("Heimatmuseum", screens[^3]);
+            Assert.DoesNotContain("Gipfeltour", screens[^3]);
+            // filtered to its routes, the list and the map keep the route alone
+            Assert.Contains("- Seerundweg", screens[^2]);
+            Assert.DoesNotContain("Kneippanlage", screens[^2]);
+            Assert.Contains("(pin Seerundweg)", run.LastScreen);
+            Assert.DoesNotContain("(pin Kneippanlage am Bach)", run.LastScreen);
         }
 
         [Fact]
