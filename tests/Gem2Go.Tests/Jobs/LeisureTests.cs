@@ -34,6 +34,17 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
+        public void PointsFilteredByTopicBesideTheRadius()
+        {
+            var run = Run("tap Ausflugsziele", "answer Allow", "gps 47.82 13.07", "tap Ausflugsziele #1", "tap lblFilter", "screen", "tap lblAlle", "tap Wasser",
+                "tap lblAnwenden", "screen");
+
+            Shows(run.Output, "lblThema", "lblUmkreissuche");
+            Assert.Contains("- Kneippanlage am Bach", run.LastScreen);
+            Assert.DoesNotContain("Aussichtsturm Seeblick", run.LastScreen);
+        }
+
+        [Fact]
         public void RouteDetailShowsFactsElevationChartAndItsPoints()
         {
             var run = Run("tap Wanderwege", "tap Wandern", "screen", "tap Seerundweg", "answer Allow", "gps 47.8125 13.059", "back",
