@@ -371,8 +371,8 @@ namespace Gem2Go
 
         /// <summary>
         /// Runs the scavenger hunt of the municipality (onr: only that hunt, int.MinValue: all):
-        /// watches the position and, when the user comes within a station's distance, sends a
-        /// notification that opens the station; stations scored meanwhile update the subscribed list.
+        /// watches the position and the beacons in reach and, when the user comes within a station's
+        /// distance or its beacon's, sends a notification that opens the station; stations scored meanwhile update the subscribed list.
         /// </summary>
         public static void StartSchnitzelJagdTask(int gnr, int onr)
         {
@@ -383,6 +383,7 @@ namespace Gem2Go
             ctsSchnitzelJagd = new CancellationTokenSource();
             CancellationToken token = ctsSchnitzelJagd.Token;
             AddGpsListener?.Invoke();
+            AddBeaconListener?.Invoke();
 
             taskSchnitzelJagd = Task.Run(async () =>
             {
@@ -410,15 +411,21 @@ namespace Gem2Go
                         scored = scoredNow;
 
                         GpsLocation location = GetGpsLocation?.Invoke(true) ?? GetGpsLocation?.Invoke(false);
+                        Dictionary<string, Beacon> beacons = GetBeacons?.Invoke();
                         if (location != null)
                         {
                             SqlDatabase.setSetting(0, userSetting.SettingType.LastLatitude, location.lat.ToString(CultureInfo.InvariantCulture));
                             SqlDatabase.setSetting(0, userSetting.SettingType.LastLongitude, location.lng.ToString(CultureInfo.InvariantCulture));
-
+                        }
+                        if (location != null || beacons?.Count > 0)
+                        {
+                            // a station is reached within its distance of the position, or when its beacon is in reach within the beacon's distance
                             foreach (schnitzeljagdUserPunkteItem station in stations.Where(s => !s.sent && !notified.Contains(s.poiOnr)))
                             {
-                                double meters = gpsTools.Distance2Postition(location.lat, location.lng, station.Latitude, station.Longitude) * 1000;
-                                if (meters <= station.maxDistance)
+                                bool byGps = location != null && gpsTools.Distance2Postition(location.lat, location.lng, station.Latitude, station.Longitude) * 1000 <= station.maxDistance;
+                                bool byBeacon = !string.IsNullOrEmpty(station.instanceId) && beacons != null
+                                    && beacons.Values.Any(b => string.Equals(b.Id, station.instanceId, StringComparison.OrdinalIgnoreCase) && b.Distance <= station.beaconDistance);
+                                if (byGps || byBeacon)
                                 {
                                     notified.Add(station.poiOnr);
                                     SendLocalNotificaton?.Invoke(AppResourceTexts.lblSnPush,
@@ -451,6 +458,9 @@ namespace Gem2Go
             ctsSchnitzelJagd = null;
             taskSchnitzelJagd = null;
             RemoveGpsListener?.Invoke();
+            // the beacon list's scanner goes on
+            if (taskBeaconScanner == null)
+                RemoveBeaconListener?.Invoke();
         }
         #endregion
 

@@ -139,6 +139,19 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
+        public void HuntStationReachedByItsBeaconAwardsItsPoints()
+        {
+            var run = Run("tap Schnitzeljagd", "tap Schatzsuche am See", "tap lblProfil", "type Nickname Seehund", "type max@mustermann.at hund@example.org",
+                "tap frmLogin", "tap lblSnStart", "answer Allow", "back", "tap lblSnStart", "answer Allow", "back", "tap lblSnStart",
+                "beacon a1b2c3d4e5f6 -60", "wait 6000", "tap lblSnPush", "wait 4000", "screen");
+
+            // no position given: the station's beacon in reach awards it
+            Assert.Contains(run.Received, r => r.Contains("schnitzeljagdgeraete") && r.Contains("nickname=Seehund") && r.Contains("detailonr=7001"));
+            Assert.Contains(run.Received, r => r.Contains("setbeacondiscovered") && r.Contains("instanceid=a1b2c3d4e5f6") && r.Contains("gesehen=True"));
+            Shows(run.LastScreen, "lblGratulation", "10 lblPunkte");
+        }
+
+        [Fact]
         public void FinishedHuntRestartsWithItsFirstStationListedOnce()
         {
             var run = Run("tap Schnitzeljagd", "tap Schatzsuche am See", "tap lblProfil", "type Nickname Seeotter", "type max@mustermann.at otter@example.org",
