@@ -34,14 +34,18 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void PointsFilteredByTopicBesideTheRadius()
+        public void PointsFilteredByTopicAndMunicipalityBesideTheRadius()
         {
             var run = Run("tap Ausflugsziele", "answer Allow", "gps 47.82 13.07", "tap Ausflugsziele #1", "tap lblFilter", "screen", "tap lblAlle", "tap Wasser",
-                "tap lblAnwenden", "screen");
+                "tap lblAnwenden", "screen", "back", "tap Baden", "tap lblFilter", "tap lblKeineAuswahl", "tap Bergheim im Tal", "tap lblAnwenden", "screen");
+            var screens = run.Output.Split("== ");
 
-            Shows(run.Output, "lblThema", "lblUmkreissuche");
-            Assert.Contains("- Kneippanlage am Bach", run.LastScreen);
-            Assert.DoesNotContain("Aussichtsturm Seeblick", run.LastScreen);
+            Shows(screens[^3], "lblThema", "lblUmkreissuche");
+            Assert.Contains("- Kneippanlage am Bach", screens[^2]);
+            Assert.DoesNotContain("Aussichtsturm Seeblick", screens[^2]);
+            // the points of two municipalities: the chosen one's are listed
+            Assert.Contains("- Freibad Bergheim | Bergheim im Tal", run.LastScreen);
+            Assert.DoesNotContain("Strandbad Musterdorf", run.LastScreen);
         }
 
         [Fact]
@@ -188,7 +192,7 @@ namespace Gem2Go.Tests.Jobs
 
             // the categories' map shows the points of each category
             Shows(run.Output, "(pin Kneippanlage am Bach)", "(pin Heimatmuseum)", "(icon sprshowwikitude)", "Permission CAMERA");
-            Assert.Contains("(ar wikitude/index.html, 4 points: Aussichtsturm Seeblick, Kneippanlage am Bach, Strandbad Musterdorf, Heimatmuseum, at 47.82, 13.07)", run.LastScreen);
+            Assert.Contains("(ar wikitude/index.html, 5 points: Aussichtsturm Seeblick, Kneippanlage am Bach, Strandbad Musterdorf, Freibad Bergheim, Heimatmuseum, at 47.82, 13.07)", run.LastScreen);
         }
     }
 }
