@@ -63,6 +63,15 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
+        public void RoutesFilteredByTopic()
+        {
+            var run = Run("tap Wanderwege", "tap Wandern", "tap lblFilter", "tap lblAlle", "tap Gipfel", "tap lblAnwenden", "screen");
+
+            Assert.Contains("- Gipfeltour Hochkogel", run.LastScreen);
+            Assert.DoesNotContain("Seerundweg", run.LastScreen);
+        }
+
+        [Fact]
         public void RatingIsWrittenShownAndDeleted()
         {
             var run = Run("tap Ausflugsziele", "tap Kultur", "tap Heimatmuseum", "tap lblBewerten", "tap ☆4",
