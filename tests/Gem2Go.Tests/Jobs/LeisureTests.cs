@@ -34,14 +34,41 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
+        public void PointsFilteredByTopicAndMunicipalityBesideTheRadius()
+        {
+            var run = Run("tap Ausflugsziele", "answer Allow", "gps 47.82 13.07", "tap Ausflugsziele #1", "tap lblFilter", "screen", "tap lblAlle", "tap Wasser",
+                "tap lblAnwenden", "screen", "back", "tap Baden", "tap lblFilter", "tap lblKeineAuswahl", "tap Bergheim im Tal", "tap lblAnwenden", "screen");
+            var screens = run.Output.Split("== ");
+
+            Shows(screens[^3], "lblThema", "lblUmkreissuche");
+            Assert.Contains("- Kneippanlage am Bach", screens[^2]);
+            Assert.DoesNotContain("Aussichtsturm Seeblick", screens[^2]);
+            // the points of two municipalities: the chosen one's are listed
+            Assert.Contains("- Freibad Bergheim | Bergheim im Tal", run.LastScreen);
+            Assert.DoesNotContain("Strandbad Musterdorf", run.LastScreen);
+        }
+
+        [Fact]
         public void RouteDetailShowsFactsElevationChartAndItsPoints()
         {
-            var run = Run("tap Wanderwege", "tap Wandern", "screen", "tap Seerundweg", "screen");
+            var run = Run("tap Wanderwege", "tap Wandern", "screen", "tap Seerundweg", "answer Allow", "gps 47.8125 13.059", "back",
+                "tap Seerundweg", "tap lblTeilen", "screen");
 
             Assert.Contains("- Gipfeltour Hochkogel", run.Output);
             Assert.Contains("6,4 km", run.LastScreen);
             Assert.DoesNotContain("kmkm", run.LastScreen);
-            Shows(run.LastScreen, "3 points, 812 – 1020", "Aussichtsturm Seeblick");
+            // the route line on the map, the elevation chart, its points with their distance from the position, and the link shared
+            Shows(run.LastScreen, "route of 3 points)", "3 points, 812 – 1020", "Aussichtsturm Seeblick", "~1,8km", "android.intent.action.SEND",
+                "/app/routesDetail/7601/1/0");
+        }
+
+        [Fact]
+        public void RoutesFilteredByTopic()
+        {
+            var run = Run("tap Wanderwege", "tap Wandern", "tap lblFilter", "tap lblAlle", "tap Gipfel", "tap lblAnwenden", "screen");
+
+            Assert.Contains("- Gipfeltour Hochkogel", run.LastScreen);
+            Assert.DoesNotContain("Seerundweg", run.LastScreen);
         }
 
         [Fact]
@@ -60,23 +87,40 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
+        public void RouteRatingIsWrittenAndShown()
+        {
+            var run = Run("tap Wanderwege", "tap Wandern", "tap Seerundweg", "tap lblBewerten", "tap ☆5", "type \"\" Schöner Weg", "tap frmSend",
+                "tap lblJa", "screen");
+
+            Assert.Contains(run.Received, r => r.Contains("setroutereview") && r.Contains("rating=5"));
+            Shows(run.LastScreen, "FRMSUBMITBEWERTENCONFIRMED", "Schöner Weg", "Schöner, leichter Weg.");
+        }
+
+        [Fact]
         public void SightShowsItsCalendarDatesAndEvents()
         {
-            var run = Run("tap Sehenswürdigkeiten", "screen", "tap Pfarrkirche St. Veit", "screen");
+            var run = Run("tap Sehenswürdigkeiten", "screen", "tap Pfarrkirche St. Veit", "tap Contactblock", "tap actionTelefon", "screen");
 
             Assert.Contains("- Burgruine Seeck", run.Output);
-            Shows(run.LastScreen, "täglich 8–19 Uhr", "Tag der offenen Tür", "Flohmarkt am Kirchplatz");
+            Shows(run.LastScreen, "täglich 8–19 Uhr", "Tag der offenen Tür", "Flohmarkt am Kirchplatz", "(pin Pfarrkirche St. Veit)", "tel:+4362124444");
         }
 
         [Fact]
         public void ThemeListsItsOwnPointsAndRoutes()
         {
-            var run = Run("tap Themenwelten", "screen", "tap Wasser erleben", "screen");
+            var run = Run("tap Themenwelten", "screen", "tap Wasser erleben", "screen", "tap lblFilter", "tap lblAlle", "tap lblRoute", "tap lblAnwenden",
+                "screen", "tap sprshowmap", "tap sprclosewindow", "screen");
+            var screens = run.Output.Split("== ");
 
             Assert.Contains("- Geschichte entdecken", run.Output);
-            Shows(run.LastScreen, "- Seerundweg", "- Kneippanlage am Bach");
-            Assert.DoesNotContain("Heimatmuseum", run.LastScreen);
-            Assert.DoesNotContain("Gipfeltour", run.LastScreen);
+            Shows(screens[^3], "- Seerundweg", "- Kneippanlage am Bach");
+            Assert.DoesNotContain("Heimatmuseum", screens[^3]);
+            Assert.DoesNotContain("Gipfeltour", screens[^3]);
+            // filtered to its routes, the list and the map keep the route alone
+            Assert.Contains("- Seerundweg", screens[^2]);
+            Assert.DoesNotContain("Kneippanlage", screens[^2]);
+            Assert.Contains("(pin Seerundweg)", run.LastScreen);
+            Assert.DoesNotContain("(pin Kneippanlage am Bach)", run.LastScreen);
         }
 
         [Fact]
@@ -105,6 +149,19 @@ namespace Gem2Go.Tests.Jobs
             // no answer chosen is a wrong answer; the right one leads back to the station
             Assert.Contains("LBLQUIZERROR", run.Output);
             Assert.Contains("Aussichtsturm Seeblick", run.LastScreen);
+        }
+
+        [Fact]
+        public void HuntStationReachedByItsBeaconAwardsItsPoints()
+        {
+            var run = Run("tap Schnitzeljagd", "tap Schatzsuche am See", "tap lblProfil", "type Nickname Seehund", "type max@mustermann.at hund@example.org",
+                "tap frmLogin", "tap lblSnStart", "answer Allow", "back", "tap lblSnStart", "answer Allow", "back", "tap lblSnStart",
+                "beacon a1b2c3d4e5f6 -60", "wait 6000", "tap lblSnPush", "wait 4000", "screen");
+
+            // no position given: the station's beacon in reach awards it
+            Assert.Contains(run.Received, r => r.Contains("schnitzeljagdgeraete") && r.Contains("nickname=Seehund") && r.Contains("detailonr=7001"));
+            Assert.Contains(run.Received, r => r.Contains("setbeacondiscovered") && r.Contains("instanceid=a1b2c3d4e5f6") && r.Contains("gesehen=True"));
+            Shows(run.LastScreen, "lblGratulation", "10 lblPunkte");
         }
 
         [Fact]
@@ -137,13 +194,14 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void MapsAugmentedRealityButtonAsksForCameraAndOpensTheView()
+        public void MapsAugmentedRealityButtonHandsThePointsAndThePositionToTheArView()
         {
-            var run = Run("tap Ausflugsziele", "tap Kultur", "tap sprshowmap", "tap sprclosewindow", "screen", "tap sprshowwikitude", "screen",
+            var run = Run("tap Ausflugsziele", "answer Allow", "gps 47.82 13.07", "tap sprshowmap", "tap sprclosewindow", "screen", "tap sprshowwikitude", "screen",
                 "answer Allow", "screen");
 
-            Shows(run.Output, "(icon sprshowwikitude)", "Permission CAMERA");
-            Assert.DoesNotContain("sprshowwikitude", run.LastScreen);
+            // the categories' map shows the points of each category
+            Shows(run.Output, "(pin Kneippanlage am Bach)", "(pin Heimatmuseum)", "(icon sprshowwikitude)", "Permission CAMERA");
+            Assert.Contains("(ar wikitude/index.html, 5 points: Aussichtsturm Seeblick, Kneippanlage am Bach, Strandbad Musterdorf, Freibad Bergheim, Heimatmuseum, at 47.82, 13.07)", run.LastScreen);
         }
     }
 }
