@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Gem2Go.Tests.Start;
 using Xunit;
 
@@ -55,12 +56,15 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void EDeliveryFormOpensWithItsConsentsAndNamesAnEmptyRequiredField()
+        public void EDeliveryFormNamesAnEmptyFieldAWrongNumberAndAMissingConsentAndIsSent()
         {
-            var run = Run("tap sprshowmenu", "tap E-Zustellung", "wait 1500", "type frmVorname Max", "tap frmSend", "screen",
+            var run = AppRun.InMusterdorf(new[] { "tap sprshowmenu", "tap E-Zustellung", "wait 1500", "type frmVorname Max", "tap frmSend", "screen",
                 "type frmNachname Muster", "tap lblGeburtsdatum", "screen", "type date 1980-05-01", "type lblKundennummer K-4711",
                 "type frmEMail max@example.at", "type frmPlz 5300", "type frmOrt Musterdorf", "type frmStrasse Seestraße", "type frmHnr 4",
-                "tap spraktivieren #1", "tap spraktivieren #1", "type lblKontrollnummer 1", "tap frmSend", "screen");
+                "tap spraktivieren #1", "tap spraktivieren #1", "type lblKontrollnummer 1", "tap frmSend", "screen", "tap sprdeaktivieren #2" },
+                // the control number shown is read off and typed back: sent only once the second consent is given too
+                shown => new[] { "type lblKontrollnummer " + Regex.Match(shown, @"frmControlNumberInput\n(\d+)").Groups[1].Value, "tap frmSend", "wait 1000", "screen",
+                    "tap spraktivieren #1", "tap frmSend", "wait 1500", "screen" });
 
             Assert.Contains("get hpcform ", Received(run));
             string first = run.Output.Substring(0, run.Output.IndexOf("<frmNachname>", run.Output.IndexOf("FRMERRORREQUIREDFIELD")));
@@ -69,10 +73,16 @@ namespace Gem2Go.Tests.Jobs
             Assert.DoesNotContain("DLGERRCOULDNOTLOADDATA", run.Output);
             // the birth date field opens the date dialog, whose date fills it
             Assert.Contains("<date> ", run.Output);
-            Assert.Contains("<lblGeburtsdatum> 01.05.1980", run.LastScreen);
+            Assert.Contains("<lblGeburtsdatum> 01.05.1980", run.Output);
             // a control number other than the one shown is refused
-            Assert.Contains("FRMCONTROLNUMBERWRONG", run.LastScreen.ToUpperInvariant());
-            Assert.DoesNotContain("registerhpc-json", Received(run));
+            Assert.Contains("FRMCONTROLNUMBERWRONG", run.Output.ToUpperInvariant());
+            // the right number without the second consent sends nothing; with it the form is sent and emptied
+            string missing = run.Output.Split("== ")[^2];
+            Assert.Contains("Angaben.</p> spraktivieren)", missing);
+            Assert.DoesNotContain("DLGTITELHINWEIS", missing);
+            Assert.Single(run.Received, r => r.StartsWith("set registerhpc-json ") && r.Contains("email=max@example.at"));
+            Assert.Contains("DLGTITELHINWEIS", run.LastScreen);
+            Assert.Contains("<frmVorname>\n", run.LastScreen);
         }
 
         [Fact]

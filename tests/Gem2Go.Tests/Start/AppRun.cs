@@ -39,6 +39,9 @@ namespace Gem2Go.Tests.Start
         /// <summary>Runs the commands on Musterdorf's start page (<see cref="ToMusterdorf"/>).</summary>
         public static AppRun InMusterdorf(params string[] commands) => Run(ToMusterdorf.Concat(commands).ToArray());
 
+        /// <summary>Runs the commands on Musterdorf's start page, then a <c>screen</c>, and then the commands <paramref name="then"/> makes of what that screen showed (a number the user reads off and types back).</summary>
+        public static AppRun InMusterdorf(string[] commands, Func<string, string[]> then) => Run(null, Server(), ToMusterdorf.Concat(commands).ToArray(), then);
+
         public static AppRun Run(string deviceDir, params string[] commands) => Run(deviceDir, Server(), commands);
 
         /// <summary>Runs the program with no server to reach (nothing listens at the address it is given).</summary>
@@ -51,7 +54,7 @@ namespace Gem2Go.Tests.Start
             return Run(deviceDir, url, commands);
         }
 
-        static AppRun Run(string deviceDir, string url, string[] commands)
+        static AppRun Run(string deviceDir, string url, string[] commands, Func<string, string[]> then = null)
         {
             Server();
             int before;
@@ -70,10 +73,22 @@ namespace Gem2Go.Tests.Start
             start.Environment["GEM2GO_QUIET_MS"] = "1500";
             using var host = Process.Start(start);
             var error = host.StandardError.ReadToEndAsync();
+            string shown = "";
+            if (then != null)
+            {
+                // the device answers an unknown command with a line of its own: it marks where the screen's output ends
+                foreach (string command in commands.Append("screen").Append("end-of-screen"))
+                    host.StandardInput.WriteLine(command);
+                host.StandardInput.Flush();
+                string line;
+                while ((line = host.StandardOutput.ReadLine()) != null && !line.Contains("end-of-screen"))
+                    shown += line + "\n";
+                commands = then(shown.Substring(Math.Max(0, shown.LastIndexOf("== ", StringComparison.Ordinal))));
+            }
             foreach (string command in commands.Append("quit"))
                 host.StandardInput.WriteLine(command);
             host.StandardInput.Close();
-            run.Output = host.StandardOutput.ReadToEnd() + error.Result;
+            run.Output = shown + host.StandardOutput.ReadToEnd() + error.Result;
             host.WaitForExit();
             lock (store.Received)
                 run.Received = store.Received.Skip(before).ToList();
