@@ -60,10 +60,16 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void CouponIsRedeemedOnlyAfterTheConfirmation()
         {
-            var run = RunLoggedIn("tap Gutscheine", "wait 500", "answer Deny", "screen", "tap Gratis Kaffee", "wait 800",
+            var run = RunLoggedIn("tap Prämien", "wait 800", "answer Deny", "screen", "tap sprshowstartseite", "wait 500",
+                "tap Gutscheine", "wait 500", "answer Deny", "screen", "tap Gratis Kaffee", "wait 800",
                 "tap lblBonusCouponEinloesen", "tap lblNein", "tap lblBonusCouponEinloesen", "tap lblJa", "wait 1000", "screen");
 
-            Assert.Contains("10 % auf das Mittagsmenü", run.Output);
+            // the rewards list holds coupons, stamp passes and prize draws; the coupons list only the coupons with their points
+            string rewards = run.Output.Split("== ")[1], coupons = run.Output.Split("== ")[2];
+            Assert.Contains("- Brotpass | Bäckerei Sonnseite", rewards);
+            Assert.Contains("- Gewinne ein Wellness-Wochenende", rewards);
+            Assert.Contains("- 50 | (icon lblPunkte) | 10 % auf das Mittagsmenü | Gasthof zur Post", coupons);
+            Assert.DoesNotContain("Brotpass", coupons);
             Assert.Contains("lblBonusPunkte: 20", run.LastScreen);
             Assert.Contains("LBLBONUSCOUPONGUELTIGFUER", run.LastScreen);
             Assert.Single(run.Received, r => r.StartsWith("set sendcoupon-json ") && r.Contains("detailonr=8801"));
@@ -73,12 +79,16 @@ namespace Gem2Go.Tests.Jobs
         public void PrizeDrawIsLeftAndAnotherOffersTakingPart()
         {
             var run = RunLoggedIn("tap Gewinnspiele", "wait 500", "tap Jahreskarte", "wait 500", "screen", "tap lblBonusGewinnspielSammelnBeenden", "tap lblJa", "wait 1000", "screen",
-                "tap sprshowstartseite", "wait 500", "tap Gewinnspiele", "wait 500", "tap Gewinne ein Wellness-Wochenende", "wait 800", "screen");
+                "tap sprshowstartseite", "wait 500", "tap Gewinnspiele", "wait 500", "tap Gewinne ein Wellness-Wochenende", "wait 800", "screen",
+                "tap lblBonusGewinnspielJetztTeilnehmen", "wait 1000", "screen");
 
             Assert.Contains("lblBonusGewinnspielLoseSammeln: 1", run.Output);
             Assert.Contains("LBLBONUSGEWINNSPIELABGEMELDET", run.Output);
             Assert.Matches("set setbonusgewinnspielanmeldung .*detailonr=8952.*abmelden=True", Received(run));
-            Assert.Contains("lblBonusGewinnspielJetztTeilnehmen", run.LastScreen);
+            Assert.Contains("lblBonusGewinnspielJetztTeilnehmen", run.Output.Split("== ")[3]);
+            // taking part is sent and confirmed
+            Assert.Matches("set setbonusgewinnspielanmeldung .*detailonr=8951.*abmelden=False", Received(run));
+            Assert.Contains("LBLBONUSGEWINNSPIELANGEMELDET", run.LastScreen);
         }
 
         [Fact]

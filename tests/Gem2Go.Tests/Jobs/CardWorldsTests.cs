@@ -27,17 +27,60 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
+        public void LeisureCardLoggedInByScanShowsTheRotatingCardFindsBookingsAndProductsAndLogsOut()
+        {
+            string until = System.DateTime.Today.AddDays(-3).ToString("yyyy-MM-dd");
+            // the login page's and the dashboard's loops keep the device busy: each command there runs its longest (20 s), so no waits are needed and the card's countdown (25 s) ends meanwhile
+            var run = Run("tap sprshowmenu", "tap Freizeitkarte", "answer Allow", "tap QR Code scannen", "scan 4711",
+                "type Kundennummer 1234", "tap Registrieren", "screen",
+                "tap Buchungen", "type date " + until, "tap Suchen", "screen", "back",
+                "tap Tarife", "type Produktsuche Sauna\\n", "screen", "back",
+                "tap Profil", "screen", "tap frmLogout", "tap lblJa", "screen");
+
+            // the dashboard with the card and the capacities, both asked of the access API
+            Assert.Contains("Tagnummer:", run.Output.Split("== ")[1]);
+            Assert.Contains("Recyclinghof Auslastung Area", run.Output.Split("== ")[1]);
+            Assert.Contains("talberex card", Received(run));
+            Assert.Contains("talberex capacity", Received(run));
+            // the bookings up to three days ago, the products found by name, the profile
+            Assert.Matches("talberex transactions .*until=" + until, Received(run));
+            string bookings = run.Output.Split("== ")[2];
+            Assert.Contains("TX-1002", bookings);
+            Assert.DoesNotContain("TX-1001", bookings);
+            string products = run.Output.Split("== ")[3];
+            Assert.Contains("Sauna 3 Stunden", products);
+            Assert.DoesNotContain("Eislaufen Kind", products);
+            Assert.Contains("lblBonusGueltigBis", run.Output.Split("== ")[4]);
+            Assert.Matches("set setuserloggedinfortalberex .*talberexlogout=True", Received(run));
+            Assert.Contains("[QR Code scannen]", run.LastScreen);
+        }
+
+        [Fact]
         public void PCardDriverStartsARideThatIsKeptAndCancelsIt()
         {
             var run = Run("tap sprshowmenu", "tap P-Card", "wait 2000", "type frmUserName lisa", "type frmPassword lisa1234", "tap frmLogin", "wait 1500",
                 "tap lblTransStart", "screen", "tap btnOk", "tap Fahrt nach Zeit", "tap lblTransStart", "wait 500",
-                "back", "tap sprshowmenu", "tap P-Card", "wait 1500", "screen", "tap lblTransCancel", "wait 500");
+                "back", "tap sprshowmenu", "tap P-Card", "wait 1500", "screen", "tap lblTransCancel", "wait 500",
+                "tap Fahrt nach Zeit", "tap lblTransStart", "wait 500", "tap lblTransStop", "wait 1000", "screen");
 
             Assert.Contains("ERRSELECTKATEGORIE", run.Output);
             Assert.Contains("set setstarttransaktion ", Received(run));
-            Assert.Contains("lblStartzeit", run.LastScreen);
-            Assert.Contains("Fahrt nach Zeit", run.LastScreen);
+            string kept = run.Output.Split("== ")[2];
+            Assert.Contains("lblStartzeit", kept);
+            Assert.Contains("Fahrt nach Zeit", kept);
+            // cancelled, then the next ride stopped: the driver may choose a category again
             Assert.Matches("set setstoptransaktion .*stopped=True", Received(run));
+            Assert.Matches("set setstoptransaktion .*stopped=False", Received(run));
+            Assert.Contains("[lblTransStart]", run.LastScreen);
+        }
+
+        [Fact]
+        public void PCardShowsTheCustomersCode()
+        {
+            var run = Run("tap sprshowmenu", "tap P-Card", "wait 2000", "type frmUserName demo", "type frmPassword demo1234", "tap frmLogin", "wait 1500", "screen");
+
+            Assert.Matches(@"Max Muster\n.*\nlblGebJahr: 1980\n\(image \(stream\)\)", run.LastScreen);
+            Assert.DoesNotContain("lblTransStart", run.LastScreen);
         }
 
         [Fact]
@@ -46,12 +89,19 @@ namespace Gem2Go.Tests.Jobs
             var run = Run("tap sprshowmenu", "tap Gemeindekarte", "wait 2500", "tap Scannen", "nfc https://karte.example/nfc/1001/verify?c=C1001", "wait 2500",
                 "tap Verlauf", "wait 1000", "type frmUserName demo", "type frmPassword demo1234", "tap frmLogin", "wait 1500",
                 "tap Öffnen", "nfc https://karte.example/relay?d=R9", "screen", "tap Öffnen", "nfc https://karte.example/relay?d=R1",
-                "tap Verlauf", "wait 1000", "screen", "back", "tap Profil", "wait 1000", "tap frmLogout", "tap lblJa", "wait 1000");
+                "tap Verlauf", "wait 1000", "screen", "back", "tap Berechtigungen", "wait 1000", "screen", "back",
+                "tap sprshowmenu", "tap Verlauf löschen", "tap lblJa", "wait 1500", "tap Verlauf", "wait 1000", "screen", "back",
+                "tap Profil", "wait 1000", "tap frmLogout", "tap lblJa", "wait 1000");
 
             Assert.Contains("gemeindekarte activate-citizen ", Received(run));
             Assert.Contains("IHR BENUTZER HAT KEIN RECHT!", run.Output);
-            Assert.Contains("- Recyclinghof | Tür geöffnet", run.LastScreen);
-            Assert.Contains("Keine Berechtigung", run.LastScreen);
+            string[] screens = run.Output.Split("== ");
+            Assert.Contains("- Recyclinghof | Tür geöffnet", screens[2]);
+            Assert.Contains("Keine Berechtigung", screens[2]);
+            Assert.Contains("- Turnsaal | Zutritt für Vereinsmitglieder", screens[3]);
+            // the history deleted on the server is empty when shown again
+            Assert.Contains("set gemeindekartedeletehistory ", Received(run));
+            Assert.DoesNotContain("Tür geöffnet", screens[4]);
             Assert.Matches("set setuserloggedinforgemeindekarte .*gemeindekartelogout=True", Received(run));
         }
 
