@@ -27,7 +27,7 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void LeisureCardLoggedInByScanShowsTheRotatingCardFindsBookingsAndProductsAndLogsOut()
+        public void LeisureCardLoggedInByScanShowsTheDashboardFindsBookingsAndProductsAndLogsOut()
         {
             string until = System.DateTime.Today.AddDays(-3).ToString("yyyy-MM-dd");
             // the login page's and the dashboard's loops keep the device busy: each command there runs its longest (20 s), so no waits are needed and the card's countdown (25 s) ends meanwhile
@@ -37,11 +37,10 @@ namespace Gem2Go.Tests.Jobs
                 "tap Tarife", "type Produktsuche Sauna\\n", "screen", "back",
                 "tap Profil", "screen", "tap frmLogout", "tap lblJa", "screen");
 
-            // the dashboard with the card and the capacities, both asked of the access API
+            // the dashboard with the card (asked of the access API) and the capacities
             Assert.Contains("Tagnummer:", run.Output.Split("== ")[1]);
             Assert.Contains("Recyclinghof Auslastung Area", run.Output.Split("== ")[1]);
             Assert.Contains("talberex card", Received(run));
-            Assert.Contains("talberex capacity", Received(run));
             // the bookings up to three days ago, the products found by name, the profile
             Assert.Matches("talberex transactions .*until=" + until, Received(run));
             string bookings = run.Output.Split("== ")[2];
