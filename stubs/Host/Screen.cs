@@ -389,6 +389,10 @@ namespace Gem2Go.Host
 				if (image.Source != null)
 					Add (nodes, element, "image", Source (image.Source), row);
 				return true;
+			case MediaElement media:
+				if (media.Source != null)
+					Add (nodes, element, "video", media.Source + " " + media.CurrentState, row);
+				return true;
 			case WebView web:
 				// the app's web views may hold their page as html of their own
 				string html = web.Source == null ? element.GetType ().GetProperty ("HtmlBodyContent")?.GetValue (element) as string : null;
@@ -519,6 +523,7 @@ namespace Gem2Go.Host
 					"image" => "(image " + node.Text + ")",
 					"icon" => "(icon " + node.Text + ")",
 					"web" => "(web " + node.Text + ")",
+					"video" => "(video " + node.Text + ")",
 					"switch" => "(" + node.Text + ")",
 					"busy" => "(busy)",
 					"pin" => "(pin " + node.Text + ")",

@@ -224,7 +224,8 @@ namespace Gem2Go.Tests.Jobs
 
             var run = AppRun.Run(dir, "screen", "tap sprshowmenu", "tap Stadtinfo", "tap bergheim/", "screen",
                 "type name@mail.example anna", "tap frmSend", "type name@mail.example anna@example.org", "tap frmSend", "screen",
-                "wait 23000", "screen", "tap Nachmittag", "screen");
+                "wait 23000", "screen", "tap Nachmittag", "screen", "wait 45000", "screen", "wait 5000", "screen", "wait 5000", "screen", "wait 5000", "screen",
+                "wait 5000", "screen", "wait 5000", "screen", "wait 5000", "screen", "wait 5000", "screen", "wait 5000", "screen");
 
             string start = run.Output.Substring(0, run.Output.IndexOf("lblUmkreissuche"));
             Assert.True(start.IndexOf("Amtstafel") < start.IndexOf("Aktuelles"), start);
@@ -235,7 +236,9 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("LBLKIOSKLINKEMAILSENT", run.Output);
             Assert.Contains("get kiosk ", string.Join("\n", run.Received));
             Assert.Contains("Powered by UBIMET GmbH", run.Output);
-            Assert.Contains("Sanierung der Hauptstraße", run.LastScreen);
+            Assert.Contains("Sanierung der Hauptstraße", run.Output.Split("== ")[5]);
+            // idle again: the playlist's video line plays the town's video
+            Assert.Matches(@"\(video http://127\.0\.0\.1:\d+/files/video\.mp4 Playing\)", run.Output.Substring(run.Output.IndexOf("Sanierung der Hauptstraße")));
         }
     }
 }
