@@ -86,9 +86,9 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void PrizeDrawIsLeftAndAnotherOffersTakingPart()
         {
-            var run = RunLoggedIn("tap Gewinnspiele", "wait 500", "tap Jahreskarte", "wait 500", "screen", "tap lblBonusGewinnspielSammelnBeenden", "tap lblJa", "wait 1000", "screen",
+            var run = RunLoggedIn("tap Gewinnspiele", "wait 500", "tap Jahreskarte", "wait 500", "screen", "tap lblBonusGewinnspielSammelnBeenden", "tap lblJa", "screen",
                 "tap sprshowstartseite", "wait 500", "tap Gewinnspiele", "wait 500", "tap Gewinne ein Wellness-Wochenende", "wait 800", "screen",
-                "tap lblBonusGewinnspielJetztTeilnehmen", "wait 1000", "screen");
+                "tap lblBonusGewinnspielJetztTeilnehmen", "screen");
 
             Assert.Contains("lblBonusGewinnspielLoseSammeln: 1", run.Output);
             Assert.Contains("LBLBONUSGEWINNSPIELABGEMELDET", run.Output);
