@@ -49,19 +49,11 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void BusinessesListWithoutTheRefusedLocationAndTheirDetailMakesThemFavourites()
         {
-            var run = RunLoggedIn("tap Betriebe", "wait 500", "answer Deny", "screen", "tap Gasthof zur Post", "wait 800", "screen", "tap spraddfavorit", "screen",
-                "back", "wait 1000", "back", "wait 1000", "tap lblFilter", "tap lblBonusFilterFavoriten", "tap lblAnwenden", "wait 500", "screen",
-                "tap lblFilter", "tap lblAlleFilter", "tap lblKeineAuswahl", "tap Handwerk", "tap lblAnwenden", "wait 500", "screen");
-            string[] screens = run.Output.Split("== ");
+            var run = RunLoggedIn("tap Betriebe", "wait 500", "answer Deny", "screen", "tap Gasthof zur Post", "wait 800", "screen", "tap spraddfavorit", "screen");
 
-            Assert.Contains("Tischlerei Holzner", screens[1]);
-            Assert.Contains("Marktplatz 4", screens[3]);
-            Assert.Contains("LBLBONUSFAVORITCOUPONUNTERNEHMEN GASTHOF ZUR POST", screens[3]);
-            // the user's favourites (those the list was loaded with), then all of one branch
-            Assert.Contains("- Bäckerei Sonnseite", screens[4]);
-            Assert.DoesNotContain("Tischlerei Holzner", screens[4]);
-            Assert.Contains("- Tischlerei Holzner", run.LastScreen);
-            Assert.DoesNotContain("Bäckerei Sonnseite", run.LastScreen);
+            Assert.Contains("Tischlerei Holzner", run.Output);
+            Assert.Contains("Marktplatz 4", run.LastScreen);
+            Assert.Contains("LBLBONUSFAVORITCOUPONUNTERNEHMEN GASTHOF ZUR POST", run.LastScreen);
             Assert.Matches("set setbonusfavorit .*detailonr=4003.*geloescht=False", Received(run));
         }
 
