@@ -156,8 +156,9 @@ namespace Gem2Go.Server
                 case "notdienstDetail":
                     {
                         // the services, each opening the list of its type (typ): that type's duties, which open their detail
-                        var services = Query(getCmds[cmd], p).OfType<JsonObject>().Where(r => Set(p["typ"]) == null || Same(r["typid"]?.ToString(), p["typ"]));
-                        return new JsonArray(services.Select(r => { var c = (JsonObject)r.DeepClone(); if (Set(p["typ"]) != null) c.Remove("typid"); return (JsonNode)c; }).ToArray());
+                        string typ = Set(p["typ"]);
+                        var services = Query(getCmds[cmd], p).OfType<JsonObject>().Where(r => typ == null || Same(r["typid"]?.ToString(), typ));
+                        return new JsonArray(services.Select(r => { var c = (JsonObject)r.DeepClone(); if (typ != null) c.Remove("typid"); return (JsonNode)c; }).ToArray());
                     }
                 case "fotoinfo":
                     {
