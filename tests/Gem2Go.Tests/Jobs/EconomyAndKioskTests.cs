@@ -12,7 +12,7 @@ namespace Gem2Go.Tests.Jobs
         // on Musterdorf's start page, the menu open
         static AppRun InMusterdorf(params string[] commands) => AppRun.InMusterdorf(new[] { "tap sprshowmenu" }.Concat(commands).ToArray());
 
-        static string Sent(AppRun run, string cmd) => run.Received.FirstOrDefault(r => r.StartsWith("get " + cmd + " ") || r.StartsWith("set " + cmd + " ")) ?? "";
+        static string Sent(AppRun run, string cmd) => string.Join("\n", run.Received.Where(r => r.StartsWith("get " + cmd + " ") || r.StartsWith("set " + cmd + " ")));
 
         [Fact]
         public void ClubOpensWithItsNewsAndEventsAndIsFollowed()
