@@ -438,16 +438,19 @@ namespace Gem2Go.views
         /// <summary>
         /// Returns true when sending must be blocked, which is the opposite of "valid". Every
         /// failing field adds its message followed by a blank line, so one alert lists all
-        /// problems. E-mail, first name and last name are always checked. Phone and web are checked
-        /// only when filled in.
+        /// problems. First name and last name are always checked, e-mail whenever the form has one.
+        /// Phone and web are checked only when filled in. Without entries given, the registration
+        /// form's are checked.
         /// </summary>
-        bool CheckKontaktFields(out string errorText)
+        bool CheckKontaktFields(out string errorText) => CheckKontaktFields(out errorText, entryEMail, entryVName, entryNName, entryMobil, entryWeb);
+
+        bool CheckKontaktFields(out string errorText, TorreviaMaterialTextField entryEMail, TorreviaMaterialTextField entryVName, TorreviaMaterialTextField entryNName, TorreviaMaterialTextField entryMobil, TorreviaMaterialTextField entryWeb)
         {
             bool absendeSperre = false;
             errorText = "";
 
             string errorEMail;
-            if (entryEMail.isInputInvalid(ContactData.emailValidationRegex, out errorEMail))
+            if (entryEMail != null && entryEMail.isInputInvalid(ContactData.emailValidationRegex, out errorEMail))
             {
                 errorText += String.Format(AppResourceTexts.frmErrorEmail, entryEMail.Placeholder) + "\r\n\r\n";
                 absendeSperre = true;
@@ -642,7 +645,7 @@ namespace Gem2Go.views
                 if (!(await Gem2GoHttpConnection.CheckInteretConnection())) return;
 
 
-                bool absendeSperre = CheckKontaktFields(out string errorText);
+                bool absendeSperre = CheckKontaktFields(out string errorText, null, entryVName, entryNName, entryMobil, entryWeb);
                 if (absendeSperre)
                 {
                     string errorTitle = AppResourceTexts.msgErrorPlausi;

@@ -20,14 +20,17 @@ namespace Gem2Go.Tests.Jobs
 
         // a user of its own: the password it changes is not the one other tests log in with
         [Fact]
-        public void LoginRefusesAWrongPasswordThenLogsInChangesThePasswordAndLogsOut()
+        public void LoginRefusesAWrongPasswordThenLogsInChangesThePasswordAndContactDataAndLogsOut()
         {
             var run = Run("tap sprshowmenu", "tap Anmelden", "type frmUserName anna", "type frmPassword falsch", "tap frmLogin", "screen",
                 "type frmPassword anna1234", "tap frmLogin", "wait 3000", "tap sprshowmenu", "tap Anmelden", "screen",
                 "tap lblChangePassword", "type frmPassword neu5678", "type btnConfirmPassword neu5678", "tap lblSpeichern", "wait 3000",
-                "tap sprshowmenu", "tap Anmelden", "tap frmLogout", "tap lblJa", "screen");
+                "tap sprshowmenu", "tap Anmelden", "tap lblBenutzerdatenAendern", "type frmVorname Anna", "type frmNachname Berger",
+                "type frmMobil +43 664 1234567", "tap lblSpeichern", "wait 2000", "screen", "answer msgcOk",
+                "tap frmLogout", "tap lblJa", "screen");
 
-            AssertScreens(run, "FRMLOGGEDINERROR", "frmLoggedIn anna", "LBLLOGOUTCONFIRM");
+            AssertScreens(run, "FRMLOGGEDINERROR", "frmLoggedIn anna", "dialog: ok lblUserDatenSaved Anna Berger", "LBLLOGOUTCONFIRM");
+            Assert.Contains(run.Received, r => r.StartsWith("set updateuser-json") && r.Contains("vname=Anna&nname=Berger") && r.Contains("mobil=+43 664"));
             Assert.Equal(2, run.Received.Count(r => r.StartsWith("set login ") && r.Contains("username=anna&")));
             Assert.Contains(run.Received, r => r.StartsWith("set updateuserpwd-json") && r.Contains("password=neu5678"));
             Assert.Contains(run.Received, r => r.StartsWith("set logout"));
