@@ -54,6 +54,16 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("[QR Code scannen]", run.LastScreen);
         }
 
+        // the transactions list of the first commit loads nothing: the world and its tile are what runs
+        [Fact]
+        public void GemCardTileOpensItsWorldWithTheTransactionsTile()
+        {
+            var run = Run("tap sprshowmenu", "tap GemCard", "wait 2000", "screen");
+
+            Assert.Contains("Umsätze", run.LastScreen);
+            Assert.Contains("lblGemCard", run.LastScreen);
+        }
+
         [Fact]
         public void PCardDriverStartsARideThatIsKeptAndCancelsIt()
         {
