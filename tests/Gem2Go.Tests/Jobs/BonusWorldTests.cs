@@ -57,6 +57,20 @@ namespace Gem2Go.Tests.Jobs
             Assert.Matches("set setbonusfavorit .*detailonr=4003.*geloescht=False", Received(run));
         }
 
+        // the user's favourites (those the list was loaded with), then all of one branch
+        [Fact]
+        public void BusinessesListFiltersByFavouritesAndByBranch()
+        {
+            var run = RunLoggedIn("tap Betriebe", "wait 500", "answer Deny", "tap lblFilter", "tap lblBonusFilterFavoriten", "tap lblAnwenden", "wait 500", "screen",
+                "tap lblFilter", "tap lblAlleFilter", "tap lblKeineAuswahl", "tap Handwerk", "tap lblAnwenden", "wait 500", "screen");
+            string[] screens = run.Output.Split("== ");
+
+            Assert.Contains("- Bäckerei Sonnseite", screens[1]);
+            Assert.DoesNotContain("Tischlerei Holzner", screens[1]);
+            Assert.Contains("- Tischlerei Holzner", run.LastScreen);
+            Assert.DoesNotContain("Bäckerei Sonnseite", run.LastScreen);
+        }
+
         [Fact]
         public void CouponIsRedeemedOnlyAfterTheConfirmation()
         {
