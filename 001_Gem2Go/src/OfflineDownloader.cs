@@ -579,10 +579,10 @@ namespace Gem2Go
                         , 16));
                 }
 
-                // Total number of steps for progress. For example, 20 tiles, 3 map items, 2 lists
-                // and 5 icons give 30. Every division below follows a pop, so a total of 0 is
-                // never divided by.
-                _downloads = _pointsMapOffline.Count + stackMaps.Count + stackLists.Count + stackMapIcons.Count;
+                // Total number of steps for progress; a list counts five, as its branch below
+                // advances by five. For example, 20 tiles, 3 map items, 2 lists and 5 icons give
+                // 38. Every division below follows a pop, so a total of 0 is never divided by.
+                _downloads = _pointsMapOffline.Count + stackMaps.Count + stackLists.Count * 5 + stackMapIcons.Count;
 
                 bool blnNotified = false;
 

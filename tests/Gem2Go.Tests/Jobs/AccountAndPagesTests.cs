@@ -99,7 +99,8 @@ namespace Gem2Go.Tests.Jobs
             var run = AppRun.RunWithoutServer(download.DeviceDir, "tap Musterdorf am See", "tap lblNein", "tap sprshowmenu", "tap Betriebe und Vereine", "screen");
 
             Assert.Contains(download.Received, r => r.StartsWith("get gelbeseitelist"));
-            // the download ran to its end: the panel tells when it last finished
+            // the download ran to its end: its note says so, and the panel tells when it last finished
+            Assert.Contains("LBLDOWNLOADFINISHED", download.LastScreen);
             Assert.Contains("lblLast:", download.LastScreen);
             Assert.Contains("- Bäckerei Sonnseite", run.LastScreen);
         }
