@@ -57,6 +57,14 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
+        public void PushMessageListOpenedByLinkOpensAMessage()
+        {
+            var run = RunFromMusterdorf("open gem2go://listview?gnr=1&category=notificationlist", "wait 3000", "tap Seefest", "wait 2000", "screen");
+
+            Assert.Contains("(web Das Programm für das Seefest ist jetzt online.)", run.LastScreen);
+        }
+
+        [Fact]
         public void InboxListsMessagesOpensOneAndDeletesOne()
         {
             var run = RunFromMusterdorf("tap sprshownachrichtencenter", "screen", "tap Neue App-Version", "tap sprrempve", "screen",
