@@ -206,6 +206,7 @@ namespace zentero.data.json
 					case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltfaqlist:
 						return Gem2GoHttpConnection.Gem2GoFunktion.bonusweltfaqlist;
 					case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltcouponlist:
+					case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltcoupons:
 					case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltcoupon:
 						return Gem2GoHttpConnection.Gem2GoFunktion.bonusweltcoupon;
 					case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltstempelpasslist:

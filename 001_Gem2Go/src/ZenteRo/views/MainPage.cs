@@ -1838,6 +1838,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltCouponDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltcoupon:
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonusCoupon:
                             case Gem2GoHttpConnection.Gem2GoFunktion.BonusCouponDetail:
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltPraemienDetail:
@@ -1860,6 +1861,7 @@ namespace Gem2Go.views
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltStempelpassPrintView:
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltStempelpassDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltstempelpass:
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltStempelpassItem:
                                 masterDetailView = new bonusweltStempelpassDetailView(busyIndicator, Gem2GoHttpConnection.UserAgent);
                                 break;
@@ -1874,6 +1876,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltGewinnspielDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.bonusweltgewinnspiel:
                             case Gem2GoHttpConnection.Gem2GoFunktion.BonusGewinnspielDetail:
                                 masterDetailView = new bonusweltGewinnspielDetailView(busyIndicator, Gem2GoHttpConnection.UserAgent);
                                 break;
