@@ -127,7 +127,6 @@ namespace Gem2Go.views
                             bonusStempelpass.Distance = string.Format(AppResourceTexts.lblDistance + " ~{0:F1}km", mindist);
                         }
                     }
-                    bonusStempelpass.Distance=String.Format(AppResourceTexts.lblDistance + " ~{0:F1}km", 1); 
                     if (firstItemBezeichng == null)
                     {
                         bonusStempelpass.GelbeseiteName = bonusStempelpass.gslist.FirstOrDefault().bez;
