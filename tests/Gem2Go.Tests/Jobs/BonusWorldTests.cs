@@ -131,6 +131,14 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
+        public void RewardCardOfTheStartPageOpensItsPrizeDraw()
+        {
+            var run = RunLoggedIn("tap Gewinne ein Wellness-Wochenende", "wait 1500", "screen");
+
+            Assert.Contains("lblBonusGewinnspielJetztTeilnehmen", run.LastScreen);
+        }
+
+        [Fact]
         public void StampIsCollectedByScanningTheBusinesssCode()
         {
             var run = RunLoggedIn("tap Stempelpässe", "wait 500", "screen", "tap Brotpass", "wait 1500",
@@ -147,9 +155,11 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void FullStampPassIsRedeemed()
         {
-            var run = RunLoggedIn("tap Stempelpässe", "wait 500", "tap Mittagstisch-Pass", "wait 800", "tap lblBonusStempelpassEinloesen", "wait 1000", "screen");
+            var run = RunLoggedIn("gps 47.80 13.04", "tap Stempelpässe", "wait 500", "answer Allow", "tap Mittagstisch-Pass", "wait 800", "tap lblBonusStempelpassEinloesen", "wait 1000", "screen");
 
             Assert.Contains("LBLBONUSSTEMPELEINGELOEST 5", run.LastScreen);
+            // the business where it is redeemed, at its distance from the user
+            Assert.Contains("GASTHOF ZUR POST\nlblDistance 3,3", run.LastScreen);
             Assert.Contains("lblBonusCouponGueltigFuer", run.LastScreen);
             Assert.Matches("set sendcashstempelpass-json .*detailonr=8902", Received(run));
         }
