@@ -13,7 +13,7 @@ namespace Gem2Go.views {
 
 		#region actionbar
 
-		private string _pageTitle = "";
+		private string _pageTitle = null;
 		private string _trackingTitle = "";
 		public string additionalTitle = "";
 		List<ActionBarItem> contactActionItemsData = new List<ActionBarItem>();

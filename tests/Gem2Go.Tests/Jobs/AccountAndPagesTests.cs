@@ -74,6 +74,8 @@ namespace Gem2Go.Tests.Jobs
 
             AssertScreens(run, "Jeden zweiten Dienstag", "- Musterdorf am See", "Hauptplatz 1, 5300 Musterdorf", "© Foto Huber",
                 "Die App ist weitgehend barrierefrei");
+            // the statement has its own title, not the one of the page before
+            Assert.Contains("lblBarrierefreiheitserklärung", run.LastScreen);
         }
 
         [Fact]
