@@ -395,7 +395,6 @@ namespace Gem2Go.views
                 swEnableTestUrl.OnSwitchStatusChanged += (s, e) =>
                 {
                     SqlDatabase.setSetting(0, userSetting.SettingType.UseTestserverUrl, e.NewState);
-                    HttpRequest.EnableCaching = e.NewState;
                     swEnableTestUrl.ForceLayout();
                 };
 

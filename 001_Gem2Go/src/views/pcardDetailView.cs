@@ -1133,7 +1133,7 @@ namespace Gem2Go.views
             // afterwards. Example: a ride started 5 minutes 7 seconds ago reads 05:07.
             TimeSpan duration = DateTime.Now - transaction.TransaktionstartedLocalDate;
 
-            lblDauerVal.Text = duration.Minutes.ToString("00")+":"+ duration.Seconds.ToString("00");
+            lblDauerVal.Text = ((int)duration.TotalMinutes).ToString("00")+":"+ duration.Seconds.ToString("00");
             lblDauerVal.VerticalOptions = LayoutOptions.Center;
 
 
