@@ -57,6 +57,14 @@ namespace Gem2Go.Tests.Jobs
             Assert.Matches("set setbonusfavorit .*detailonr=4003.*geloescht=False", Received(run));
         }
 
+        [Fact]
+        public void BusinessDetailShowsItsCouponWhichOpens()
+        {
+            var run = RunLoggedIn("tap Betriebe", "wait 500", "answer Deny", "tap Bäckerei Sonnseite", "wait 800", "tap Gratis Kaffee zum Frühstück", "wait 1500", "screen");
+
+            Assert.Contains("(web Ein Kaffee gratis zu jedem Frühstück.)", run.LastScreen);
+        }
+
         // the user's favourites (those the list was loaded with), then all of one branch
         [Fact]
         public void BusinessesListFiltersByFavouritesAndByBranch()
@@ -135,7 +143,7 @@ namespace Gem2Go.Tests.Jobs
         {
             var run = RunLoggedIn("tap Gewinne ein Wellness-Wochenende", "wait 1500", "screen");
 
-            Assert.Contains("lblBonusGewinnspielJetztTeilnehmen", run.LastScreen);
+            Assert.Contains("(web Unter allen Teilnehmenden wird ein Wochenende verlost.)", run.LastScreen);
         }
 
         [Fact]
