@@ -98,13 +98,14 @@ namespace Gem2Go.Tests.Jobs
         {
             var download = Run("tap sprshowmenu", "tap Offline", "tap lblDownloadStart", "wait 8000", "screen", "tap spraktivieren #1");
             // the next start on the same device, with the server out of reach: offline mode is on, the list comes from the download
-            var run = AppRun.RunWithoutServer(download.DeviceDir, "tap Musterdorf am See", "tap lblNein", "tap sprshowmenu", "tap Betriebe und Vereine", "screen");
+            var run = AppRun.RunWithoutServer(download.DeviceDir, "tap Musterdorf am See", "tap lblNein", "tap sprshowmenu", "tap Betriebe und Vereine", "screen",
+                "tap sprshowmenu", "tap Aktuelles", "screen");
 
             Assert.Contains(download.Received, r => r.StartsWith("get gelbeseitelist"));
-            // the download ran to its end: its note says so, and the panel tells when it last finished
-            Assert.Contains("LBLDOWNLOADFINISHED", download.LastScreen);
+            // the download ran to its end: the panel tells when it last finished, and the lists it fetches last open too
             Assert.Contains("lblLast:", download.LastScreen);
-            Assert.Contains("- Bäckerei Sonnseite", run.LastScreen);
+            Assert.Contains("- Bäckerei Sonnseite", run.Output);
+            Assert.Contains("- Frühjahrsputz am Seeufer", run.LastScreen);
         }
 
         [Fact]
