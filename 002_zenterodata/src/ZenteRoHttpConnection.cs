@@ -2527,7 +2527,6 @@ namespace zentero.data
             presseinfoDetail,
             presselistdetail,
             pushLebenslageList,
-            pushMessageDetail,
             pushPeopleList,
             push_Verwaltung,
             qrScanBonus,
