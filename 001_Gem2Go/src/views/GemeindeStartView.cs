@@ -786,7 +786,7 @@ namespace Gem2Go.views
 
                             weatherGestureRecognizer.Tapped += (s, e) =>
                             {
-                                OnSwitchContent(s, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.GenericView, TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.wetter });
+                                OnSwitchContent(s, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.GenericView, TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.wetterWarnungDetail });
                             };
                             slInfoData.GestureRecognizers.Add(weatherGestureRecognizer);
                             slInfoData.IsVisible = true;

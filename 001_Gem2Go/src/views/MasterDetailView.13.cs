@@ -176,7 +176,7 @@ namespace Gem2Go.views
             OnSwitchContent(this, new LoadContentEventArgs
             {
                 Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.QRCodeScan,
+                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.qrScanBonus,
                 SourceItemData = new menuItem()
             });
         }
@@ -343,7 +343,7 @@ namespace Gem2Go.views
             OnSwitchContent(sender, new LoadContentEventArgs
             {
                 Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.info,
+                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.Text,
                 KachelPosition = _loaderData.KachelPosition,
                 SourceItemData = new textItem
                 {
@@ -400,7 +400,7 @@ namespace Gem2Go.views
             OnSwitchContent(sender, new LoadContentEventArgs
             {
                 Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.bwInfo,
+                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.bonusweltInfoDetail,
                 KachelPosition = _loaderData.KachelPosition,
                 SourceItemData = new faqItem
                 {

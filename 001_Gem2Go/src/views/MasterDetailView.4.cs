@@ -44,7 +44,7 @@ namespace Gem2Go.views
                     tgr.CommandParameter = new LoadContentEventArgs
                     {
                         Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                        TargetFunktion = Gem2GoFunktion.OrganisationDetail,
+                        TargetFunktion = Gem2GoFunktion.gelbeseiteDetail,
                         SourceItemData = (itemBase)data.actionData
                     };
                 }
@@ -53,7 +53,7 @@ namespace Gem2Go.views
                     tgr.CommandParameter = new LoadContentEventArgs
                     {
                         Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                        TargetFunktion = Gem2GoFunktion.AboEdit,
+                        TargetFunktion = Gem2GoFunktion.DOPushUserSettings,
                         SourceItemData = (itemBase)data.actionData
                     };
                 }
@@ -62,7 +62,7 @@ namespace Gem2Go.views
                     tgr.CommandParameter = new LoadContentEventArgs
                     {
                         Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                        TargetFunktion = Gem2GoFunktion.ZenbedorDetailerGutschein,
+                        TargetFunktion = Gem2GoFunktion.bonusweltUnternehmenDetail,
                         SourceItemData = (itemBase)data.actionData
                     };
                 }

@@ -505,7 +505,7 @@ namespace Gem2Go.views
 					OnSwitchContent(sender, new LoadContentEventArgs
 					{
 						Target = LoadContentEventArgs.SwitchTarget.GenericView,
-						TargetFunktion = Gem2GoFunktion.info,
+						TargetFunktion = Gem2GoFunktion.Text,
 						KachelPosition = _loaderData.KachelPosition,
 						SourceItemData = new zentero.data.sql.textItem
 						{
@@ -578,7 +578,7 @@ namespace Gem2Go.views
 					OnSwitchContent(this, new LoadContentEventArgs
 					{
 						Target = LoadContentEventArgs.SwitchTarget.GenericView,
-						TargetFunktion = Gem2GoFunktion.QRCodeScan,
+						TargetFunktion = Gem2GoFunktion.qrScanBonus,
 						SourceItemData = new zentero.data.sql.menuItem()
 					});
 				};
@@ -616,7 +616,7 @@ namespace Gem2Go.views
 					OnSwitchContent(sender, new LoadContentEventArgs
 					{
 						Target = LoadContentEventArgs.SwitchTarget.GenericView,
-						TargetFunktion = Gem2GoFunktion.bwInfo,
+						TargetFunktion = Gem2GoFunktion.bonusweltInfoDetail,
 						KachelPosition = _loaderData.KachelPosition,
 						SourceItemData = new zentero.data.sql.faqItem
 						{
@@ -676,7 +676,7 @@ namespace Gem2Go.views
 				tgr.CommandParameter = new LoadContentEventArgs
 				{
 					Target = LoadContentEventArgs.SwitchTarget.GenericView,
-					TargetFunktion = Gem2GoFunktion.NotificationSettings,
+					TargetFunktion = Gem2GoFunktion.DOPushUserSettings,
 					SourceItemData = (zentero.data.sql.itemBase)data.actionData
 				};
 				// The cast of actionData to itemBase runs when the slot is built, not on tap, so a

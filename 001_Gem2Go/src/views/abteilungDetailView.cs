@@ -282,7 +282,7 @@ namespace Gem2Go.views
                         OnSwitchContent(sender, new LoadContentEventArgs()
                         {
                             Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                            TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.ABTEILUNGDETAIL,
+                            TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.kontaktDetail,
                             SourceItemData = (itemBase)e.Item
                         });
                         lvZustaendigkeit.SelectedItem = null;
@@ -349,7 +349,7 @@ namespace Gem2Go.views
                             OnSwitchContent(sender, new LoadContentEventArgs()
                             {
                                 Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.ABTEILUNGDETAIL,
+                                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.kontaktDetail,
                                 SourceItemData = item
                             });
                         }

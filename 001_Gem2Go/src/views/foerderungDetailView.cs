@@ -114,7 +114,7 @@ namespace Gem2Go.views
 						lv.CanScroll = false;
 						lv.ItemTapped += (object sender, ItemTappedEventArgs e) =>
 						{
-							DoSwitchContent(sender, e, Gem2GoHttpConnection.Gem2GoFunktion.R_HTML_PERSON);
+							DoSwitchContent(sender, e, Gem2GoHttpConnection.Gem2GoFunktion.personDetail);
 							// Clearing the selection lets the same row be tapped again.
 							lv.SelectedItem = null;
 						};

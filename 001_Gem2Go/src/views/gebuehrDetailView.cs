@@ -222,7 +222,7 @@ namespace Gem2Go.views
 
                             lvPersons.ItemTapped += (object sender, ItemTappedEventArgs e) =>
                             {
-                                DoSwitchContent(sender, e, zentero.data.Gem2GoHttpConnection.Gem2GoFunktion.per_detail);
+                                DoSwitchContent(sender, e, zentero.data.Gem2GoHttpConnection.Gem2GoFunktion.personDetail);
                                 // Resets the selection after each tap, so no row stays selected.
                                 lvPersons.SelectedItem = null;
                             };

@@ -144,7 +144,7 @@ namespace Gem2Go.views
                         lvTermine.ItemTemplate = templateSelector;
                         lvTermine.ItemsSource = new ObservableCollection<itemBase>(sqlKalenderList);
                         lvTermine.HeightRequest = (10 * LayoutSettings.reduzeFaktor) + (LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem) * sqlKalenderList.Count);
-                        lvTermine.ItemTapped += (s, e) => { DoSwitchContent(s, e, Gem2GoHttpConnection.Gem2GoFunktion.DoShowGelbeseiteDetail); };
+                        lvTermine.ItemTapped += (s, e) => { DoSwitchContent(s, e, Gem2GoHttpConnection.Gem2GoFunktion.kalenderDetail); };
                         lvTermine.RowHeight = (int)LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem);
 
                         lvTermine.SetBinding(VisualElement.BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(sqlKalenderList.Count % 2 == 0 ? "ColorBackgroundOdd" : "ColorBackgroundEven"));

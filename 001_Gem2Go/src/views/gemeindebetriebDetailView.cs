@@ -243,7 +243,7 @@ namespace Gem2Go.views
                         lvPersons.ItemsSource = new ObservableCollection<itemBase>(f);
                         lvPersons.ItemTapped += (object sender, ItemTappedEventArgs e) =>
                         {
-                            DoSwitchContent(sender, e, Gem2GoFunktion.GetPerson3View);
+                            DoSwitchContent(sender, e, Gem2GoFunktion.personDetail);
                             lvPersons.SelectedItem = null;
                         };
                         lvPersons.RowHeight = (int)LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem);
@@ -275,7 +275,7 @@ namespace Gem2Go.views
                         lvZustaendigkeiten.ItemsSource = new ObservableCollection<itemBase>(itemData.Zustaendigkeiten);
                         lvZustaendigkeiten.ItemTapped += (object sender, ItemTappedEventArgs e) =>
                         {
-                            DoSwitchContent(sender, e, Gem2GoFunktion.GetZusAngebView);
+                            DoSwitchContent(sender, e, Gem2GoFunktion.kontaktDetail);
                             lvZustaendigkeiten.SelectedItem = null;
                         };
                         lvZustaendigkeiten.RowHeight = (int)LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem);

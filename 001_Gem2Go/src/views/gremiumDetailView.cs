@@ -253,10 +253,10 @@ namespace Gem2Go.views
                 
                 var lvPersons = new TorreviaListView(false);
                 lvPersons.CanScroll = false;
-                // Taps open the GetSportDetail function for the tapped person. The selection is
+                // Taps open the personDetail function for the tapped person. The selection is
                 // then cleared so the row does not stay highlighted.
                 lvPersons.ItemTapped += (sender, e) => {
-                    DoSwitchContent(sender, e, Gem2GoFunktion.GetSportDetail);
+                    DoSwitchContent(sender, e, Gem2GoFunktion.personDetail);
                     lvPersons.SelectedItem = null;
                 };
 

@@ -307,7 +307,7 @@ namespace Gem2Go.views
                 // row can be tapped again.
                 lvZustaendigkeit.ItemTapped += (sender, e) =>
                 {
-                    DoSwitchContent(sender, e, Gem2GoHttpConnection.Gem2GoFunktion.firstlevel_zustaendigkeit);
+                    DoSwitchContent(sender, e, Gem2GoHttpConnection.Gem2GoFunktion.kontaktDetail);
                     lvZustaendigkeit.SelectedItem = null;
                 };
 

@@ -177,7 +177,7 @@ namespace Gem2Go.views
                             // SelectedItem afterwards lets the same person be tapped again.
                             lvPersons.ItemTapped += (object sender, ItemTappedEventArgs e) =>
                             {
-                                DoSwitchContent(sender, e, Gem2GoHttpConnection.Gem2GoFunktion.showPersonDetail);
+                                DoSwitchContent(sender, e, Gem2GoHttpConnection.Gem2GoFunktion.personDetail);
                                 lvPersons.SelectedItem = null;
                             };
                             lvPersons.RowHeight = (int)LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem);

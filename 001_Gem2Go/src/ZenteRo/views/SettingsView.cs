@@ -135,7 +135,7 @@ namespace Gem2Go.views
 					ea = new LoadContentEventArgs
 					{
 						Target = LoadContentEventArgs.SwitchTarget.GenericView,
-						TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.BILDNACHWEIS,
+						TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.bildnachweislist,
 						SourceItemData = new menuItem
 						{
 							KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.BILDNACHWEIS,

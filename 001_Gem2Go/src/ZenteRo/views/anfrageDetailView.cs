@@ -265,7 +265,7 @@ namespace Gem2Go.views
                                                 anfrage = itemData,
                                                 antwortOnr = answer.onrAsInt
                                             },
-                                            TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.AnfrageSetSb,
+                                            TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.anfrageDetail,
                                             Target = LoadContentEventArgs.SwitchTarget.GenericView
                                         });
                                     };
