@@ -163,7 +163,7 @@ namespace Gem2Go.Server
                 case "fotoinfo":
                     {
                         var all = Table("fotoinfo").OfType<JsonObject>().ToList();
-                        var hit = all.Where(f => f["fotourl"] != null && (p["fotourl"] ?? "").Contains((string)f["fotourl"])).ToList();
+                        var hit = all.Where(f => f["fotourl"] != null && ((p["fotourl"] ?? "") + "&").Contains((string)f["fotourl"] + "&")).ToList();
                         return new JsonArray((hit.Any() ? hit : all.Where(f => f["fotourl"] == null)).Select(Expand).ToArray());
                     }
             }
