@@ -118,7 +118,8 @@ namespace Gem2Go.Tests.Jobs
         {
             var run = RunFromMusterdorf("tap spropensettings", "screen", "tap lblAbout", "screen", "back",
                 "tap lblAppEinstellung", "tap lblDesignModeAutomatic", "tap lblDesignModeDunkel", "back", "screen",
-                "tap lblAppEinstellung", "tap lblFontNormal", "tap lblFontBig", "screen", "back", "screen", "tap spropensettings", "tap lblBewerten", "screen");
+                "tap lblAppEinstellung", "tap lblFontNormal", "tap lblFontBig", "screen", "back", "screen", "tap spropensettings", "tap lblBewerten", "screen",
+                "tap lblBildnachweis", "screen");
 
             string settings = Between(run.Output, "== ", "\n== ");
             Assert.Contains("- lblAppEinstellung", settings);
@@ -132,9 +133,12 @@ namespace Gem2Go.Tests.Jobs
             Assert.DoesNotContain("(busy)", run.Output);
             Assert.Contains("lblUmkreissuche", run.Output.Split("== ")[5]);
             // the settings button opens the settings page again, built anew with the town's entries
-            Assert.Contains("- lblBildnachweis", run.LastScreen);
+            string rated = run.Output.Split("== ")[^2];
+            Assert.Contains("- lblBildnachweis", rated);
             // the rating entry leads to the app's page in the store
-            Assert.Contains("dat=market://details?id=", run.LastScreen);
+            Assert.Contains("dat=market://details?id=", rated);
+            // the image credits entry lists the credits
+            Assert.Contains("- © Foto Huber | Foto Huber", run.LastScreen);
         }
     }
 }

@@ -102,7 +102,7 @@ namespace Gem2Go.Tests.Jobs
         {
             var run = RunLoggedIn("tap Gewinnspiele", "wait 500", "tap Jahreskarte", "wait 500", "screen", "tap lblBonusGewinnspielSammelnBeenden", "tap lblJa", "screen",
                 "tap sprshowstartseite", "wait 500", "tap Gewinnspiele", "wait 500", "tap Gewinne ein Wellness-Wochenende", "wait 800", "screen",
-                "tap lblBonusGewinnspielJetztTeilnehmen", "screen");
+                "tap lblBonusGewinnspielJetztTeilnehmen", "screen", "tap lblWeitereInformationen", "wait 800", "screen");
 
             Assert.Contains("lblBonusGewinnspielLoseSammeln: 1", run.Output);
             Assert.Contains("LBLBONUSGEWINNSPIELABGEMELDET", run.Output);
@@ -110,7 +110,9 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("lblBonusGewinnspielJetztTeilnehmen", run.Output.Split("== ")[3]);
             // taking part is sent and confirmed
             Assert.Matches("set setbonusgewinnspielanmeldung .*detailonr=8951.*abmelden=False", Received(run));
-            Assert.Contains("LBLBONUSGEWINNSPIELANGEMELDET", run.LastScreen);
+            Assert.Contains("LBLBONUSGEWINNSPIELANGEMELDET", run.Output.Split("== ")[4]);
+            // the draw's information page
+            Assert.Contains("So funktionieren Gewinnspiele", run.LastScreen);
         }
 
         [Fact]

@@ -56,7 +56,7 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void BranchListOpensABusinessToCallShareAndRate()
         {
-            var run = InMusterdorf("tap Branchen", "screen", "tap Gasthof zur Post", "tap +43 6212 5004", "tap lblTeilen", "screen",
+            var run = InMusterdorf("tap Branchen", "screen", "tap Bäckerei Sonnseite", "tap Saisonstart", "back", "back", "tap Gasthof zur Post", "tap +43 6212 5004", "tap lblTeilen", "screen",
                 "back", "back", "tap sprshowmenu", "tap Themenwelten", "tap Genuss am See", "tap Gasthof zur Post", "tap lblBewerten", "tap ☆4",
                 "type \"\" Gute Küche", "tap frmSend", "tap lblJa", "screen");
 
@@ -67,6 +67,8 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("/4003/1/0", screens[1]);
             // a point of interest that stands for the business opens the business page with its rating
             Assert.Contains("detailonr=4003", Sent(run, "gelbeseiteDetail"));
+            // a business's calendar entry opens
+            Assert.Contains("detailonr=7452", Sent(run, "kalenderDetail"));
             var review = Sent(run, "setpoireview");
             Assert.Contains("rating=4", review);
             Assert.Contains("Gute Küche", review);
@@ -76,7 +78,7 @@ namespace Gem2Go.Tests.Jobs
         public void JobAndApprenticeshipOpenTheirDetails()
         {
             var run = InMusterdorf("tap Jobs", "tap Bäcker/in (Vollzeit)", "screen", "back", "back", "tap sprshowmenu", "tap Lehrberufe",
-                "tap lblFilter", "tap lblAlle", "tap Tischlerei Holzner", "tap lblAnwenden", "screen", "tap Lehre Tischler/in", "tap actionWeb", "screen",
+                "tap lblFilter", "tap lblAlle", "tap Tischlerei Holzner", "tap lblAnwenden", "screen", "tap Lehre Tischler/in", "tap actionWeb", "screen", "tap lblFirma", "back",
                 "back", "tap lblFilter", "tap lblAlle #1", "tap Lebensmittel", "tap lblAnwenden", "screen");
 
             var screens = Screens(run);
@@ -87,6 +89,8 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("detailonr=8202", Sent(run, "getJobprofile"));
             Assert.Contains("Tischlerei Holzner", screens[2]);
             Assert.Contains("intent: Intent { act=android.intent.action.VIEW dat=https://www.lehre.example/tischler }", screens[2]);
+            // the apprenticeship's company opens
+            Assert.Contains("detailonr=4004", Sent(run, "gelbeseiteDetail"));
             // the field filter keeps the company filter: no apprenticeship of the carpenter in food
             Assert.DoesNotContain("- Lehre", screens[3]);
         }

@@ -160,12 +160,14 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void NoticeBoardFiltersByCategoryAndBuildingOfficeDocumentOpens()
         {
-            var run = FromMenu("Amtstafel", "tap lblFilter", "tap lblAlle", "tap Gemeinderat", "tap lblAnwenden", "screen",
+            var run = FromMenu("Amtstafel", "tap lblFilter", "tap lblAlle", "tap Gemeinderat", "tap lblAnwenden", "screen", "tap lblWeitereInformationen", "screen", "back",
                 "back", "tap sprshowmenu", "tap Amtstafel Bauamt", "tap Bauamt", "tap Bebauungsplan Seewiese", "tap Plan", "screen");
 
             var board = run.Output.Split("== ")[1];
             Assert.Contains("Einladung zur Gemeinderatssitzung", board);
             Assert.DoesNotContain("Kundmachung Flächenwidmungsplan", board);
+            // the more-information button shows the notice's text
+            Assert.Contains("(web Auflage zur Einsicht)", run.Output.Split("== ")[2]);
             Assert.Contains("lblKommision\nBauamt", run.LastScreen);
             Assert.Contains("lblAnlagen\nPlan", run.LastScreen);
             Assert.Contains("DLGDOWNLOAD \"DOKUMENT.PDF\"", run.LastScreen);

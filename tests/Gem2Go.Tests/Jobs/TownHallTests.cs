@@ -24,13 +24,14 @@ namespace Gem2Go.Tests.Jobs
         public void DepartmentShowsItsPersonsFormsResponsibilitiesRegulationsAndFeesAndCalls()
         {
             var run = Run("tap Abteilungen", "screen", "tap Bauamt", "tap +43 6212 1234-30", "screen", "tap Contactblock", "tap txtEmailSenden",
-                "tap Contactblock", "tap actionSaveContact", "answer Allow", "tap actionSaveContact", "tap lblJa", "screen", "tap (map", "screen");
+                "tap Contactblock", "tap actionSaveContact", "answer Allow", "tap actionSaveContact", "tap lblJa", "screen", "tap (map", "screen", "back", "tap Bauansuchen einreichen");
 
             AssertScreens(run, new[] { "Bürgerservice und Meldeamt", "Bauamt" },
                 new[] { "Peter Winkler", "Bauansuchen | Bauen", "Bauansuchen einreichen", "Friedhofsordnung", "Kanalbenützungsgebühr", "dat=tel:+436212123430" },
                 new[] { "dat=mailto:bauamt@musterdorf.example", "stored: content://com.android.contacts/data: vnd.android.cursor.item/name, Bauamt", "toast: statusContactSaveOk" },
                 new[] { "lblKarte", "(pin Bauamt)" });
             Assert.Contains(run.Received, r => r.StartsWith("get ABTEILUNGDETAIL ") && r.Contains("detailonr=5102"));
+            Assert.Contains(run.Received, r => r.StartsWith("get kontaktDetail ") && r.Contains("detailonr=5302"));
         }
 
         [Fact]
@@ -45,24 +46,26 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void ResponsibilityShowsItsStaffAndForms()
         {
-            var run = Run("tap Zuständigkeiten", "tap Hauptwohnsitz anmelden", "tap Meldezettel", "screen");
+            var run = Run("tap Zuständigkeiten", "tap Hauptwohnsitz anmelden", "tap Meldezettel", "screen", "tap Maria Eder");
 
             // a form's file opens in the device's viewer
             AssertScreens(run, new[] { "Lichtbildausweis", "Maria Eder", "Meldewesen", "Meldezettel", "act=android.intent.action.VIEW dat=http://127.0.0.1:", "/files/dokument.pdf" });
+            Assert.Contains(run.Received, r => r.StartsWith("get personDetail ") && r.Contains("detailonr=5005"));
         }
 
         [Fact]
         public void OfficialAndCommitteeWithItsMembersOpen()
         {
-            var run = Run("tap Gemeindeführung", "screen", "tap Bürgermeisterin", "screen", "back", "tap sprshowmenu", "tap Gremien", "tap Gemeinderat", "screen",
+            var run = Run("tap Gemeindeführung", "screen", "tap Bürgermeisterin", "screen", "back", "tap sprshowmenu", "tap Gremien", "tap Gemeinderat", "screen", "tap Franz Lechner",
                 "tap sprshowmenu", "tap Mitarbeiter", "screen", "tap Maria Eder", "tap Contactblock", "tap actionTelefon", "tap txtEmailSenden", "screen");
 
             AssertScreens(run, new[] { "- Anna Huber | Bürgermeisterin", "- Josef Maier | Vizebürgermeister" }, new[] { "Anna Huber", "Bürgermeisterin" },
-                new[] { "19 Mitgliedern", "Mitglieder", "Ersatzmitglieder", "Josef Maier" }, new[] { "- Maria Eder | Bürgerservice", "- Franz Lechner | Gemeinderat" },
+                new[] { "19 Mitgliedern", "Mitglieder", "Franz Lechner", "Ersatzmitglieder", "Josef Maier" }, new[] { "- Maria Eder | Bürgerservice", "- Franz Lechner | Gemeinderat" },
                 new[] { "lblRaum", "Zimmer 5", "dat=tel:+436212123440", "dat=mailto:buergerservice@musterdorf.example" });
             // a committee's members are no officials of their own
             Assert.DoesNotContain("| Mitglieder", run.Output.Split("== ")[1]);
             Assert.Contains(run.Received, r => r.StartsWith("get FuehrungspersonDetail ") && r.Contains("detailonr=5001"));
+            Assert.Contains(run.Received, r => r.StartsWith("get personDetail ") && r.Contains("detailonr=5006"));
         }
 
         [Fact]
@@ -110,11 +113,13 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void TownInfoCallsAndWeatherShowsItsForecast()
         {
-            var run = Run("tap Gemeindeinfo", "tap Contactblock", "tap actionTelefon", "screen", "tap (map", "screen", "back", "back", "tap sprshowmenu", "tap Wetter", "screen");
+            var run = Run("tap Gemeindeinfo", "tap Contactblock", "tap actionTelefon", "screen", "tap (map", "screen", "back", "back", "tap sprshowmenu", "tap Wetter", "screen", "tap sprshowstartseite", "tap 4°C / 14°C", "screen");
 
             AssertScreens(run, new[] { "Hauptplatz 1", "(pin Marktgemeinde Musterdorf am See)", "dat=tel:+4362121234" },
-                new[] { "lblKarte", "(pin Marktgemeinde Musterdorf am See)" }, new[] { "lblWetter", "14°" });
+                new[] { "lblKarte", "(pin Marktgemeinde Musterdorf am See)" }, new[] { "lblWetter", "14°" }, new[] { "lblWetter", "Nachmittag" });
             Assert.Contains(run.Received, r => r.StartsWith("get wetterWarnungDetail "));
+            // the start page's weather opens the forecast too
+            Assert.DoesNotContain("DAS IST LOS", run.LastScreen);
         }
 
         [Fact]
@@ -126,9 +131,9 @@ namespace Gem2Go.Tests.Jobs
             var run = Run("tap Bürgermeldung", "type frmName* Max Muster", "type frmEMail* max@example.org", "type frmBetreff* Laterne",
                 "tap lblKeineAuswahl", "tap Straßenbeleuchtung", "type lblPlaceholderAnfrageText Die Laterne ist dunkel.",
                 "tap btnCamera", "answer Allow", "tap btnCamera", "photo " + photo, "tap btnGetPosition", "answer Allow", "gps 47.81 13.06", "tap btnGetPosition",
-                "tap frmSend", "screen", "tap lblNein", "tap Straßenlaterne defekt", "screen");
+                "tap frmSend", "screen", "tap lblNein", "tap Straßenlaterne defekt", "screen", "tap btnAntworten", "screen");
 
-            AssertScreens(run, new[] { "DLGSUCANFRAGESENTGETPUSH" }, new[] { "Die Laterne vor Seestraße 4", "Die Lampe wurde getauscht." });
+            AssertScreens(run, new[] { "DLGSUCANFRAGESENTGETPUSH" }, new[] { "Die Laterne vor Seestraße 4", "Die Lampe wurde getauscht." }, new[] { "<frmBetreff*> AW: Straßenlaterne defekt" });
             string sent = run.Received.Single(r => r.StartsWith("set anfrage-json "));
             Assert.Contains("betreff=Laterne", sent);
             Assert.Contains("filename0=", sent);
