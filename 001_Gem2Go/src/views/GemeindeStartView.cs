@@ -1308,7 +1308,7 @@ namespace Gem2Go.views
                             TapGestureRecognizer tap = new TapGestureRecognizer();
                             tap.Tapped += (s, e) =>
                             {
-                                OnSwitchContent(this, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.GenericView, TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.url, SourceItemData = new zentero.data.sql.htmlLinkItem() { Url = "https://portal.example" } });
+                                OnSwitchContent(this, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.GenericView, TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.htmlLinkDetail, SourceItemData = new zentero.data.sql.htmlLinkItem() { Url = "https://portal.example" } });
                             };
 
                             slAbout.GestureRecognizers.Add(tap);

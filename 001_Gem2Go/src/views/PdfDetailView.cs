@@ -86,7 +86,7 @@ namespace Gem2Go.views
                     detailPageLcde = new LoadContentEventArgs
                     {
                         Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                        TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.amtstafel_details,
+                        TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.amtstafelDetail,
                         SourceItemData = data.SenderItem
                     };
                 }
@@ -143,13 +143,13 @@ namespace Gem2Go.views
                                 return false;
 
                             // A link on the same host as the document stays inside the app through
-                            // html_routing and is not opened in the web view.
+                            // htmlLinkDetail and is not opened in the web view.
                             if(u.Host == new Uri(itemData.datei).Host)
                             {
                                 OnSwitchContent(this, new LoadContentEventArgs
                                 {
                                     Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                                    TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.html_routing,
+                                    TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.htmlLinkDetail,
                                     SourceItemData = new htmlLinkItem { Url = u.OriginalString }
                                 });
                                 return true;

@@ -372,7 +372,7 @@ namespace Gem2Go.views
 
                             VAListView.ItemsSource = new System.Collections.ObjectModel.ObservableCollection<itemBase>(VeranstaltungList);
                             VAListView.HeightRequest = (10 * LayoutSettings.reduzeFaktor) + (LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem) * VeranstaltungList.Count);
-                            VAListView.ItemTapped += (s, e) => { DoSwitchContent(s, e, Gem2GoHttpConnection.Gem2GoFunktion.bonusweltVA); };
+                            VAListView.ItemTapped += (s, e) => { DoSwitchContent(s, e, Gem2GoHttpConnection.Gem2GoFunktion.DoShowVeranstaltungsDetail); };
                             VAListView.RowHeight = (int)LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem);
                             VAListView.SetBinding(BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(VeranstaltungList.Count % 2 == 0 ? nameof(ThemeColor.Instance.ColorBackgroundOdd) : nameof(ThemeColor.Instance.ColorBackgroundEven)));
 

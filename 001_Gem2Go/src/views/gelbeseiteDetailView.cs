@@ -1171,7 +1171,7 @@ namespace Gem2Go.views
                             this.OnSwitchContent(this, new LoadContentEventArgs()
                             {
                                 SourceItemData = new htmlLinkItem() { Url = url },
-                                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.OpenUrl,
+                                TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.htmlLinkDetail,
                                 Target = LoadContentEventArgs.SwitchTarget.GenericView,
                             });
                             return true;

@@ -399,7 +399,7 @@ namespace Gem2Go.views
                                     OnSwitchContent(this, new LoadContentEventArgs()
                                     {
                                         SourceItemData = new htmlLinkItem() { Url = url },
-                                        TargetFunktion = Gem2GoFunktion.GetLinkView,
+                                        TargetFunktion = Gem2GoFunktion.htmlLinkDetail,
                                         Target = LoadContentEventArgs.SwitchTarget.GenericView
                                     });
                                     return true;

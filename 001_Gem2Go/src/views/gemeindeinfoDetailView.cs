@@ -187,7 +187,7 @@ namespace Gem2Go.views
                                         {
                                             Url = _navigateToURL
                                         },
-                                        TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.htmlLinkInternView,
+                                        TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.htmlLinkDetail,
                                         Target = LoadContentEventArgs.SwitchTarget.GenericView
                                     });
                                     return true;

@@ -122,7 +122,7 @@ namespace Gem2Go.views
                                 var url = u.ToString();
                                 if(url.StartsWith("http"))
                                 {
-                                    OnSwitchContent(this, new LoadContentEventArgs() { SourceItemData = new htmlLinkItem() { Url = url }, TargetFunktion =Gem2GoHttpConnection.Gem2GoFunktion.url, Target = LoadContentEventArgs.SwitchTarget.GenericView });
+                                    OnSwitchContent(this, new LoadContentEventArgs() { SourceItemData = new htmlLinkItem() { Url = url }, TargetFunktion =Gem2GoHttpConnection.Gem2GoFunktion.htmlLinkDetail, Target = LoadContentEventArgs.SwitchTarget.GenericView });
                                     return true;
                                 }
                                 else

@@ -666,7 +666,7 @@ namespace Gem2Go.views
                                     // returns true unless it is "about:blank".
                                     if (url.StartsWith("http") && url.Contains("wegfinder"))
                                     {
-                                        OnSwitchContent(this, new LoadContentEventArgs { SourceItemData = new htmlLinkItem { Url = url }, TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.web, Target = LoadContentEventArgs.SwitchTarget.GenericView });
+                                        OnSwitchContent(this, new LoadContentEventArgs { SourceItemData = new htmlLinkItem { Url = url }, TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.htmlLinkDetail, Target = LoadContentEventArgs.SwitchTarget.GenericView });
                                         return true;
                                     }
                                     return url != "about:blank";

@@ -1044,7 +1044,7 @@ namespace Gem2Go.views
                                 couponButton.VerticalOptions = LayoutOptions.Center;
                                 couponButton.Clicked += (s, e) =>
                                 {
-                                    this.OnSwitchContent(this, new LoadContentEventArgs() { Target = LoadContentEventArgs.SwitchTarget.GenericView, TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.bwUnternehmen, SourceItemData = coupon });
+                                    this.OnSwitchContent(this, new LoadContentEventArgs() { Target = LoadContentEventArgs.SwitchTarget.GenericView, TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.bonusweltUnternehmenDetail, SourceItemData = coupon });
                                 };
                                 gridBonusPushItems.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
                                 gridBonusPushItems.Children.Add(couponButton, 0, gridBonusPushItems.RowDefinitions.Count - 1);

@@ -593,7 +593,7 @@ namespace Gem2Go.views
                                     OnSwitchContent(this, new LoadContentEventArgs
                                     {
                                         SourceItemData = new htmlLinkItem { Url = uriString },
-                                        TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.WebSite,
+                                        TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.htmlLinkDetail,
                                         Target = LoadContentEventArgs.SwitchTarget.GenericView
                                     });
                                     return true;

@@ -1161,6 +1161,7 @@ namespace Gem2Go.views
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.newsFromGs_News:
                             case Gem2GoHttpConnection.Gem2GoFunktion.GelbeSeiteNews:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gelbeseite_news_list:
                                 masterListView = new newsFromGsListView();
                                 break;
 
@@ -1196,6 +1197,7 @@ namespace Gem2Go.views
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungFromGs_VA:
                             case Gem2GoHttpConnection.Gem2GoFunktion.GelbeSeiteEvents:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gelbeseite_veranstaltung_list:
                                 masterListView = new veranstaltungFromGsListView();
                                 break;
 
