@@ -282,6 +282,7 @@ namespace Gem2Go.views
                     Device.BeginInvokeOnMainThread(() =>
                     {
                         amtstafelItem tempAmtstafel = new amtstafelItem();
+                        tempAmtstafel.SubTitleFormat = AppResourceTexts.lblAmtstafelAushangVom;
                         tempAmtstafel.loadFromJson(connection.Gnr, false, amtstafellist[0]);
 
                         if (App.KioskGnr <= 0 && !String.IsNullOrEmpty(tempAmtstafel.Datei))

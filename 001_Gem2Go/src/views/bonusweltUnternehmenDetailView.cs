@@ -159,7 +159,7 @@ namespace Gem2Go.views
                             n.isrss = 0; 
                             n.objektlink = s.objektlink; 
                             n.objekttyp = s.objekttyp; 
-                            n.KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.bonusweltPassstempel; 
+                            n.KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.bonusweltstempelpasslist; 
                             return n; 
                         }).
                         Where(w => w.datum != DateTime.MinValue && (!string.IsNullOrEmpty(w.foto) || !string.IsNullOrEmpty(w.icon))));

@@ -384,7 +384,7 @@ public partial class loginDetailView : MasterDetailView, IGemeindeStartView
 
             }
         }
-        slJoinBonusProgram.PropertyChanged += ToggleJoinBonusProgramLabel;
+        slJoinBonusProgram.PropertyChanged += SlJoinBonusProgramOnPropertyChanged;
 
 
 

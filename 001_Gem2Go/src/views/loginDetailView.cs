@@ -210,8 +210,6 @@ namespace Gem2Go.views
             httpConnection = connection;
             user = SqlDatabase.userLoginGet(httpConnection.Gnr);
             rememberUserData = SqlDatabase.getSetting(httpConnection.Gnr, zentero.data.sql.userSetting.SettingType.RememberUserData, false);
-            // the form is built first; the texts go into it when they come
-            Device.InvokeOnMainThreadAsync(loadElements).Wait();
 
 
             loginText = null;
@@ -225,6 +223,8 @@ namespace Gem2Go.views
             // slBonusPromotion.
             if (Tools.IsBonusWorld && httpConnection.BonusweltUserStatus != Gem2GoHttpConnection.eBonusweltUserStatus.Status3WochenNichtTeilnehmend)
                 teilnahmebedinungtext = connection.getDataList<jsonTextListItem>("getBonusWeltTeilnahmebedingungText").Result;
+            // the form is built once the texts are read (its join section shows the terms); they go into it below
+            Device.InvokeOnMainThreadAsync(loadElements).Wait();
             // All control changes are made here, so the page is updated on the UI thread only
             // after every blocking read has finished.
             Device.BeginInvokeOnMainThread(() =>

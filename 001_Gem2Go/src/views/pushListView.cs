@@ -731,10 +731,10 @@ namespace Gem2Go.views
                             // HnrBezeichnung and is stored.
                             comboHnrFilter.SelectionChanged += (s, e) =>
                             {
+                                if (comboHnrFilter.SelectedIndex < 0)
+                                    return;
                                 if (!first)
                                 {
-                                    if (comboHnrFilter.SelectedIndex < 0)
-                                        return;
                                     deleteAllStreetPushTags(s, e);
                                     updateStrassenNr(s, e);
                                 }
