@@ -912,7 +912,7 @@ namespace Gem2Go.Server
             {
                 int fileId = NextOnr();
                 Table("anfragefotos").Add(new JsonObject { ["fileid"] = fileId, ["name"] = p["filename" + i], ["foto"] = p["foto" + i] });
-                dateien.Add(new JsonObject { ["onr"] = fileId.ToString(), ["bez"] = p["filename" + i], ["datei"] = "{server}/getimage.ashx?fileid=" + fileId, ["fileextenstion"] = "jpg" });
+                dateien.Add(new JsonObject { ["onr"] = fileId.ToString(), ["dateibez"] = p["filename" + i], ["datei"] = "{server}/getimage.ashx?fileid=" + fileId, ["fileextenstion"] = "jpg" });
             }
             var earlier = Find("anfragen", "onr", Set(p["anfrageOnr"]));
             if (earlier != null)
