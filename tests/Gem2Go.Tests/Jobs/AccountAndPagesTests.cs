@@ -59,6 +59,8 @@ namespace Gem2Go.Tests.Jobs
                 "tap sprshowmenu", "tap Anmelden", "wait 1000", "tap lblBonusFreundeWerben", "wait 3000", "screen", "tap lblBonusVerlassen", "tap lblJa", "wait 3000", "screen");
 
             AssertScreens(run, "MSGERRBONUSZUSTIMMUNG", "LISA7\n(icon lblBonusCopy)", "lblBonusHierMitmachen");
+            // the terms stand beside the consent switch
+            Assert.Contains("(web Teilnahmebedingungen der Bonuswelt", run.Output.Split("== ")[1]);
             Assert.Contains("lblBonusEinladungsLinkQrCode\n(image (stream))", run.Output);
             Assert.Contains(run.Received, r => r.StartsWith("set joinbonusprogram") && r.Contains("abmelden=False"));
             Assert.Contains(run.Received, r => r.StartsWith("set joinbonusprogram") && r.Contains("abmelden=True"));

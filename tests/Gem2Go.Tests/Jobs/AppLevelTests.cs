@@ -23,7 +23,8 @@ namespace Gem2Go.Tests.Jobs
         public void SearchListsHitsOfSeveralTilesAndOpensOne()
         {
             var run = RunFromMusterdorf("tap sprshowmenu", "tap Suche", "type searchInList Se", "wait 1200", "screen",
-                "type searchInList See", "wait 1200", "screen", "tap Burgruine Seeck", "screen");
+                "type searchInList See", "wait 1200", "screen", "tap Burgruine Seeck", "screen",
+                "back", "type searchInList Kundmachung", "wait 1200", "tap Kundmachung Flächenwidmungsplan", "screen");
 
             // two characters: no request, no hits
             Assert.DoesNotContain(run.Received, r => r.StartsWith("get suche ") && r.Contains("search=Se&"));
@@ -32,7 +33,9 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("Seefest mit Blasmusik | Veranstaltungen", hits);
             Assert.Contains("Frühjahrsputz am Seeufer | Aktuelles", hits);
             Assert.Contains("Burgruine Seeck | Sehenswürdigkeiten", hits);
-            Assert.Contains("Ruine aus dem 13. Jahrhundert", run.LastScreen);
+            Assert.Contains("Ruine aus dem 13. Jahrhundert", run.Output.Split("== ")[3]);
+            // a notice opens with its posting period
+            Assert.Contains("blockHdrAushaengezeitraum\nlblAmtstafelAushangVom", run.LastScreen);
         }
 
         [Fact]
@@ -87,7 +90,8 @@ namespace Gem2Go.Tests.Jobs
         {
             var run = RunFromMusterdorf("tap sprshownachrichtencenter", "tap lblPushVerwalten", "tap nachrichtendienstInteressen",
                 "tap sprpush Straßensperren spraktivieren", "tap lblPushTesten", "screen", "answer btnOk", "tap btnOk",
-                "tap lblPushStrasseHeader", "tap lblStrasseWaehlen", "type searchInList Bahn", "screen", "tap Bahnhofstraße", "tap 2", "tap 8", "screen");
+                "tap lblPushStrasseHeader", "tap lblStrasseWaehlen", "type searchInList Bahn", "screen", "tap Bahnhofstraße", "tap 2", "tap 8",
+                "tap sprshowmenu", "tap Straßen-Push", "tap lblPushStrasseHeader", "screen");
 
             Assert.Contains("(icon sprpush Straßensperren sprdeaktivieren)", run.Output);
             Assert.Contains("DLGPUSHTESTSUCCESS", run.Output);
@@ -95,6 +99,7 @@ namespace Gem2Go.Tests.Jobs
             string streets = Between(run.Output, "<searchInList> Bahn", "== ");
             Assert.Contains("Bahnhofstraße (Zone 2)", streets);
             Assert.DoesNotContain("Seestraße", streets);
+            // the chosen street and house number come back when the page opens again
             Assert.Contains("Bahnhofstraße (Zone 2)\n[8]", run.LastScreen);
             // the street's topics are registered with the chosen house number
             Assert.Contains(run.Received, r => r.StartsWith("set registertag ") && r.Contains("7522"));

@@ -60,9 +60,13 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void BusinessDetailShowsItsCouponWhichOpens()
         {
-            var run = RunLoggedIn("tap Betriebe", "wait 500", "answer Deny", "tap Bäckerei Sonnseite", "wait 800", "tap Gratis Kaffee zum Frühstück", "wait 1500", "screen");
+            var run = RunLoggedIn("tap Betriebe", "wait 500", "answer Deny", "tap Bäckerei Sonnseite", "wait 800", "tap Gratis Kaffee zum Frühstück", "wait 1500", "screen",
+                "back", "swipe left", "tap Brotpass", "wait 1500", "screen");
 
-            Assert.Contains("(web Ein Kaffee gratis zu jedem Frühstück.)", run.LastScreen);
+            Assert.Contains("(web Ein Kaffee gratis zu jedem Frühstück.)", run.Output);
+            // its stamp pass opens from the same carousel
+            Assert.Contains("lblBonusGueltigBis", run.LastScreen);
+            Assert.Contains("(web Jedes 10. Brot gratis.)", run.LastScreen);
         }
 
         // the user's favourites (those the list was loaded with), then all of one branch

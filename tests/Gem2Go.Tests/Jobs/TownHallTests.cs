@@ -143,15 +143,17 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void WasteCollectionTypesAndEmergencyServicesAndNumbersList()
         {
-            var run = Run("tap Abfuhrtermine", "screen", "back", "tap sprshowmenu", "tap Notdienste", "tap Apotheke zum See", "screen",
+            var run = Run("tap Abfuhrtermine", "screen", "tap Biomüll", "screen", "back", "back", "tap sprshowmenu", "tap Notdienste", "tap Apotheke zum See", "screen",
                 "tap 08:00 - 08:00", "tap Contactblock", "tap actionTelefon", "screen",
                 "back", "tap sprshowmenu", "tap Notrufnummern", "screen", "tap Feuerwehr", "tap Contactblock", "tap actionTelefon", "screen");
 
             // a service lists its duties, a duty opens its detail
-            AssertScreens(run, new[] { "Restmüll", "Biomüll", "Altpapier" }, new[] { "Apotheke zum See |" },
+            // a type lists its own collections
+            AssertScreens(run, new[] { "Restmüll", "Biomüll", "Altpapier" }, new[] { "Biomüll | 06:00" }, new[] { "Apotheke zum See |" },
                 new[] { "lblNotdienstZeiten", "Mag. Klara Seebacher", "(pin Apotheke zum See)", "dat=tel:+4362122222" },
                 new[] { "- Euro-Notruf", "- Feuerwehr", "- Rettung" }, new[] { "Bei Brand und technischen Notfällen.", "act=android.intent.action.DIAL dat=tel:122" });
-            Assert.DoesNotContain("Ärztenotdienst", run.Output.Split("== ")[2]);
+            Assert.DoesNotContain("Restmüll", run.Output.Split("== ")[2]);
+            Assert.DoesNotContain("Ärztenotdienst", run.Output.Split("== ")[3]);
         }
 
         [Fact]
