@@ -147,8 +147,7 @@ namespace Gem2Go.Tests.Jobs
                 "tap 08:00 - 08:00", "tap Contactblock", "tap actionTelefon", "screen",
                 "back", "tap sprshowmenu", "tap Notrufnummern", "screen", "tap Feuerwehr", "tap Contactblock", "tap actionTelefon", "screen");
 
-            // a service lists its duties, a duty opens its detail
-            // a type lists its own collections
+            // a waste type lists its own collections; a service lists its duties, a duty opens its detail
             AssertScreens(run, new[] { "Restmüll", "Biomüll", "Altpapier" }, new[] { "Biomüll | 06:00" }, new[] { "Apotheke zum See |" },
                 new[] { "lblNotdienstZeiten", "Mag. Klara Seebacher", "(pin Apotheke zum See)", "dat=tel:+4362122222" },
                 new[] { "- Euro-Notruf", "- Feuerwehr", "- Rettung" }, new[] { "Bei Brand und technischen Notfällen.", "act=android.intent.action.DIAL dat=tel:122" });
