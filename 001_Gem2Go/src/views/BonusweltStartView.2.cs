@@ -92,7 +92,7 @@ namespace Gem2Go.views
                             isrss = s.isrss,
                             objektlink = s.objektlink,
                             objekttyp = s.objekttyp,
-                            KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.news,
+                            KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.newslist,
                             isFavorit = favObj != null && favObj.Any(f => f.onrAsInt == s.gsonr && f.onrGnrAsInt == s.onrGnrAsInt)
                         }).Where(w => (w.datum != System.DateTime.MinValue) && (!string.IsNullOrEmpty(w.foto) || !string.IsNullOrEmpty(w.icon)))
                         .OrderByDescending(o => o.isFavorit).ThenByDescending(o => o.datum).Take(10));
@@ -114,7 +114,7 @@ namespace Gem2Go.views
                             isrss = s.isrss,
                             objektlink = s.objektlink,
                             objekttyp = s.objekttyp,
-                            KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.news
+                            KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.newslist
                         }).Where(w => (w.datum != System.DateTime.MinValue) && (!string.IsNullOrEmpty(w.foto) || !string.IsNullOrEmpty(w.icon)))
                         .OrderByDescending(o => o.datum).Take(10));
                     }

@@ -133,8 +133,8 @@ namespace Gem2Go.views
                         cont = new ContactData()
                         {
                             Nachname = !String.IsNullOrEmpty(data.Nachname) ? data.Nachname : (!String.IsNullOrEmpty(data.Bezeichnung) ? data.Bezeichnung : (!String.IsNullOrEmpty(_trackingTitle) ? _trackingTitle : null)),
-                            Mobile = data.Telefon1,
-                            Telefon1 = data.Telefon2,
+                            Telefon1 = data.Telefon1,
+                            Mobile = data.Telefon2,
                             Strasse = data.Strasse,
                             Hausnummer = data.Hausnummer,
                             Plz = data.Plz,

@@ -213,18 +213,18 @@ namespace Gem2Go.views
 
 
             loginText = null;
-            // The login text is fetched only outside the bonus world; otherwise it stays null and
-            // the callback skips the web view.
-            if(!Tools.IsBonusWorld)
-                loginText = httpConnection.getDataList<jsonTextListItem>("logintext").Result;
             teilnahmebedinungtext = null;
             // The terms are fetched only in the bonus world and only when the user status is not
             // Status3WochenNichtTeilnehmend; otherwise the list stays null and nothing is added to
             // slBonusPromotion.
             if (Tools.IsBonusWorld && httpConnection.BonusweltUserStatus != Gem2GoHttpConnection.eBonusweltUserStatus.Status3WochenNichtTeilnehmend)
                 teilnahmebedinungtext = connection.getDataList<jsonTextListItem>("getBonusWeltTeilnahmebedingungText").Result;
-            // the form is built once the texts are read (its join section shows the terms); they go into it below
+            // the form is built once the terms are read (its join section shows them); the login text goes into it below
             Device.InvokeOnMainThreadAsync(loadElements).Wait();
+            // The login text is fetched only outside the bonus world; otherwise it stays null and
+            // the callback skips the web view.
+            if(!Tools.IsBonusWorld)
+                loginText = httpConnection.getDataList<jsonTextListItem>("logintext").Result;
             // All control changes are made here, so the page is updated on the UI thread only
             // after every blocking read has finished.
             Device.BeginInvokeOnMainThread(() =>

@@ -1167,6 +1167,8 @@ namespace Gem2Go.views
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.news:
                             case Gem2GoHttpConnection.Gem2GoFunktion.newsDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.getHighLightItem:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.gelbeseite_news_detail_data:
                             case Gem2GoHttpConnection.Gem2GoFunktion.newsview:
                             case Gem2GoHttpConnection.Gem2GoFunktion.gesundheitsamtNewsDetail:
                                 masterDetailView = new newsDetailView();
