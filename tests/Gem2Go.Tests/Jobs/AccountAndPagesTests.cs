@@ -29,6 +29,8 @@ namespace Gem2Go.Tests.Jobs
                 "type frmMobil +43 664 1234567", "tap lblSpeichern", "wait 2000", "screen", "answer msgcOk",
                 "tap frmLogout", "tap lblJa", "screen");
 
+            // the server's login text stands once beside the registration link
+            Assert.Contains("(web lblRegister Melden Sie sich an, um Bonuspunkte zu sammeln und Anfragen zu verfolgen.)", run.Output);
             AssertScreens(run, "FRMLOGGEDINERROR", "frmLoggedIn anna", "dialog: ok lblUserDatenSaved Anna Berger", "LBLLOGOUTCONFIRM");
             Assert.Contains(run.Received, r => r.StartsWith("set updateuser-json") && r.Contains("vname=Anna&nname=Berger") && r.Contains("mobil=+43 664"));
             Assert.Equal(2, run.Received.Count(r => r.StartsWith("set login ") && r.Contains("username=anna&")));

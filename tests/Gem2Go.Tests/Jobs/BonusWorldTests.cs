@@ -58,15 +58,20 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void BusinessDetailShowsItsCouponWhichOpens()
+        public void BusinessDetailOpensItsCouponStampPassNewsAndPushSettings()
         {
             var run = RunLoggedIn("tap Betriebe", "wait 500", "answer Deny", "tap Bäckerei Sonnseite", "wait 800", "tap Gratis Kaffee zum Frühstück", "wait 1500", "screen",
-                "back", "swipe left", "tap Brotpass", "wait 1500", "screen");
+                "back", "swipe left", "tap Brotpass", "wait 1500", "screen", "back", "tap Aktionswoche", "wait 1500", "screen",
+                "back", "tap nachrichtendienstBenachrichtigungen", "screen");
 
             Assert.Contains("(web Ein Kaffee gratis zu jedem Frühstück.)", run.Output);
             // its stamp pass opens from the same carousel
-            Assert.Contains("lblBonusGueltigBis", run.LastScreen);
-            Assert.Contains("(web Jedes 10. Brot gratis.)", run.LastScreen);
+            Assert.Contains("lblBonusGueltigBis", run.Output);
+            Assert.Contains("(web Jedes 10. Brot gratis.)", run.Output);
+            Assert.Contains("(web Diese Woche gibt es doppelte Punkte auf Vollkornbrot.)", run.Output);
+            // the pushes of the bonus businesses, with a way back to the business
+            Assert.Contains("LBLBONUSWELTPUSHHEADER", run.LastScreen);
+            Assert.Contains("[lblPushZumUnternehmen]", run.LastScreen);
         }
 
         // the user's favourites (those the list was loaded with), then all of one branch
@@ -145,11 +150,12 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void RewardCardOfTheStartPageOpensItsPrizeDraw()
+        public void RewardCardAndSliderNewsOfTheStartPageOpenTheirPrizeDrawAndArticle()
         {
-            var run = RunLoggedIn("tap Gewinne ein Wellness-Wochenende", "wait 1500", "screen");
+            var run = RunLoggedIn("tap Gewinne ein Wellness-Wochenende", "wait 1500", "screen", "back", "tap Neue Öffnungszeiten im Bürgerservice", "wait 1500", "screen");
 
-            Assert.Contains("(web Unter allen Teilnehmenden wird ein Wochenende verlost.)", run.LastScreen);
+            Assert.Contains("(web Unter allen Teilnehmenden wird ein Wochenende verlost.)", run.Output);
+            Assert.Contains("(web Ab Montag ist das Bürgerservice zusätzlich am Donnerstag von 16 bis 19 Uhr für Sie da.)", run.LastScreen);
         }
 
         [Fact]

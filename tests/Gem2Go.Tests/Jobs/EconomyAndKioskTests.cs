@@ -17,7 +17,8 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void ClubOpensWithItsNewsAndEventsAndIsFollowed()
         {
-            var run = InMusterdorf("tap Betriebe und Vereine", "answer Deny", "screen", "tap Musikverein Musterdorf", "screen", "tap lblJa", "screen");
+            var run = InMusterdorf("tap Betriebe und Vereine", "answer Deny", "screen", "tap Musikverein Musterdorf", "screen", "tap lblJa", "screen",
+                "back", "tap Musikverein sucht Nachwuchs", "wait 1000", "screen");
 
             Assert.Contains("Tischlerei Holzner | Handwerk", run.Output);
             Assert.Contains("detailonr=4002", Sent(run, "HOT_Branchen"));
@@ -27,8 +28,10 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("- Tag der offenen Tür | ", run.Output);
             Assert.Contains("DLGHINWEISVEREINPUSH MUSIKVEREIN MUSTERDORF", run.Output);
             // following the club opens the push management with the club's interests
-            Assert.Contains("LBLVEREINEPUSHHEADER", run.LastScreen);
-            Assert.Contains("lblZumVerein", run.LastScreen);
+            Assert.Contains("LBLVEREINEPUSHHEADER", run.Output);
+            Assert.Contains("lblZumVerein", run.Output);
+            // the club's highlighted news opens
+            Assert.Contains("(web Der Musikverein lädt alle Interessierten zur Schnupperprobe ein.)", run.LastScreen);
         }
 
         static string[] Screens(AppRun run) => run.Output.Split("== ").Skip(1).ToArray();

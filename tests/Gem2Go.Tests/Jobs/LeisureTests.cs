@@ -30,7 +30,7 @@ namespace Gem2Go.Tests.Jobs
             // the location allowed, the category's points are listed with the radius filter
             Shows(run.Output, "- Heimatmuseum", "lblFilter");
             Assert.Contains("detailonr=7004", Received(run));
-            Shows(run.LastScreen, "Sa–So 10–17 Uhr", "tel:+4362121234");
+            Shows(run.LastScreen, "\nÖffnungszeiten\n", "Sa–So 10–17 Uhr", "tel:+4362121234");
         }
 
         [Fact]

@@ -113,10 +113,11 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void TownInfoCallsAndWeatherShowsItsForecast()
         {
-            var run = Run("tap Gemeindeinfo", "tap Contactblock", "tap actionTelefon", "screen", "tap (map", "screen", "back", "back", "tap sprshowmenu", "tap Wetter", "screen", "tap sprshowstartseite", "tap 4°C / 14°C", "screen");
+            var run = Run("tap Gemeindeinfo", "tap Contactblock", "tap actionTelefon", "screen",
+                "tap Hauptplatz 1", "answer Allow", "tap Hauptplatz 1", "tap lblJa", "tap (map", "screen", "back", "back", "tap sprshowmenu", "tap Wetter", "screen", "tap sprshowstartseite", "tap 4°C / 14°C", "screen");
 
             AssertScreens(run, new[] { "Hauptplatz 1", "(pin Marktgemeinde Musterdorf am See)", "dat=tel:+4362121234" },
-                new[] { "lblKarte", "(pin Marktgemeinde Musterdorf am See)" }, new[] { "lblWetter", "14°" }, new[] { "lblWetter", "Nachmittag" });
+                new[] { "lblKarte", "(pin Marktgemeinde Musterdorf am See)", "phone_v2, +43 6212 1234, Telefon" }, new[] { "lblWetter", "14°" }, new[] { "lblWetter", "Nachmittag" });
             Assert.Contains(run.Received, r => r.StartsWith("get wetterWarnungDetail "));
             // the start page's weather opens the forecast too
             Assert.DoesNotContain("DAS IST LOS", run.LastScreen);
