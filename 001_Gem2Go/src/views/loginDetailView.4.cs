@@ -376,14 +376,6 @@ public partial class loginDetailView : MasterDetailView, IGemeindeStartView
         wvrJoinBonusProgram.HorizontalOptions = LayoutOptions.FillAndExpand;
         wvrJoinBonusProgram.VerticalOptions = LayoutOptions.FillAndExpand;
 
-        void ToggleJoinBonusProgramLabel(object sender, System.ComponentModel.PropertyChangedEventArgs e)
-        {
-
-            if (sender is StackLayout sl && sl.IsVisible)
-            {
-
-            }
-        }
         slJoinBonusProgram.PropertyChanged += SlJoinBonusProgramOnPropertyChanged;
 
 
