@@ -64,11 +64,12 @@ namespace Gem2Go.Tests.Jobs
                 "back", "swipe left", "tap Brotpass", "wait 1500", "screen", "back", "tap Aktionswoche", "wait 1500", "screen",
                 "back", "tap nachrichtendienstBenachrichtigungen", "screen");
 
-            Assert.Contains("(web Ein Kaffee gratis zu jedem Frühstück.)", run.Output);
+            string[] screens = run.Output.Split("== ");
+            Assert.Contains("(web Ein Kaffee gratis zu jedem Frühstück.)", screens[1]);
             // its stamp pass opens from the same carousel
-            Assert.Contains("lblBonusGueltigBis", run.Output);
-            Assert.Contains("(web Jedes 10. Brot gratis.)", run.Output);
-            Assert.Contains("(web Diese Woche gibt es doppelte Punkte auf Vollkornbrot.)", run.Output);
+            Assert.Contains("lblBonusGueltigBis", screens[2]);
+            Assert.Contains("(web Jedes 10. Brot gratis.)", screens[2]);
+            Assert.Contains("(web Diese Woche gibt es doppelte Punkte auf Vollkornbrot.)", screens[3]);
             // the pushes of the bonus businesses, with a way back to the business
             Assert.Contains("LBLBONUSWELTPUSHHEADER", run.LastScreen);
             Assert.Contains("[lblPushZumUnternehmen]", run.LastScreen);
@@ -154,7 +155,7 @@ namespace Gem2Go.Tests.Jobs
         {
             var run = RunLoggedIn("tap Gewinne ein Wellness-Wochenende", "wait 1500", "screen", "back", "tap Neue Öffnungszeiten im Bürgerservice", "wait 1500", "screen");
 
-            Assert.Contains("(web Unter allen Teilnehmenden wird ein Wochenende verlost.)", run.Output);
+            Assert.Contains("(web Unter allen Teilnehmenden wird ein Wochenende verlost.)", run.Output.Split("== ")[1]);
             Assert.Contains("(web Ab Montag ist das Bürgerservice zusätzlich am Donnerstag von 16 bis 19 Uhr für Sie da.)", run.LastScreen);
         }
 

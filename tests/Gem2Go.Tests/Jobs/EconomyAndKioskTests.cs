@@ -28,8 +28,8 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("- Tag der offenen Tür | ", run.Output);
             Assert.Contains("DLGHINWEISVEREINPUSH MUSIKVEREIN MUSTERDORF", run.Output);
             // following the club opens the push management with the club's interests
-            Assert.Contains("LBLVEREINEPUSHHEADER", run.Output);
-            Assert.Contains("lblZumVerein", run.Output);
+            Assert.Contains("LBLVEREINEPUSHHEADER", Screens(run)[2]);
+            Assert.Contains("lblZumVerein", Screens(run)[2]);
             // the club's highlighted news opens
             Assert.Contains("(web Der Musikverein lädt alle Interessierten zur Schnupperprobe ein.)", run.LastScreen);
         }
