@@ -663,23 +663,7 @@ namespace Gem2Go.views
                 param.onr = param.Onr.ToString();
                 param.onrgnr = param.OnrGnr.ToString();
 
-                MainPage_OnGemeindeSwitch(param.Gnr, FavoritenView.GemeindeSwitchMode.LoadGemeindeNoForeground, () =>
-                {
-                    MainPage_SwitchContent(this, new LoadContentEventArgs()
-                    {
-                        Target = LoadContentEventArgs.SwitchTarget.GenericView,
-                        TargetFunktion = param.Funktion,
-                        TargetFunktionGid = param.FunktionGid,
-                        SourceItemData = param,
-                        Schnitzeljagd = param.Schnitzeljagd,
-                        SenderOnr = param.SenderOnr,
-                        Parameters = new Dictionary<string, dynamic>
-                        {
-                            { "onr", param.Onr.ToString() },
-                            { "onrgnr", param.OnrGnr.ToString() },
-                        }
-                    });
-                }, param);
+                MainPage_OnGemeindeSwitch(param.Gnr, FavoritenView.GemeindeSwitchMode.LoadGemeindeNoForeground, () => SwitchToStartParameter(param), param);
             }
         }
 

@@ -161,6 +161,11 @@ namespace Gem2Go.views
                             App.SetScreenOrientation(Tools.AllowLandscape);
                             busyIndicator.setLoading(false);
                             afterPrepareOnUiThread?.Invoke();
+                            // a link to another municipality or world opens its content once that is loaded
+                            if (Params != null && Params.Funktion != Gem2GoHttpConnection.Gem2GoFunktion.undefined && mode != FavoritenView.GemeindeSwitchMode.LoadGemeindeNoForeground)
+                            {
+                                SwitchToStartParameter(Params);
+                            }
                         }
                         catch (Exception ex)
                         {

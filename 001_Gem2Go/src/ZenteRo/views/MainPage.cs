@@ -1103,6 +1103,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.nachrichtencenterDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.nachrichtenzentrale:
                             case Gem2GoHttpConnection.Gem2GoFunktion.getNotification:
                             case Gem2GoHttpConnection.Gem2GoFunktion.getNotificationList:
                             case Gem2GoHttpConnection.Gem2GoFunktion.calpendePushState:
