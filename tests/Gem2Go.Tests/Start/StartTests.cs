@@ -70,6 +70,26 @@ namespace Gem2Go.Tests.Start
         }
 
         [Fact]
+        public void ADeepLinkCarriesTheLifeSituationItOpens()
+        {
+            var run = AppRun.Run("wait 3000", "open gem2go://detailview?gnr=1&category=lebenslagePageDetail&lk=umzug", "wait 10000", "screen");
+
+            Assert.Contains(run.Received, r => r.StartsWith("get LebenslagenDetailList") && r.Contains("lk=umzug"));
+            Assert.Contains("Anmelden, Müllgefäße bestellen, Hund anmelden.", run.LastScreen);
+        }
+
+        [Fact]
+        public void TheSettingsQrScannerFollowsACodeToAnotherMunicipality()
+        {
+            var run = Run(ToStartPage, "tap spropensettings", "tap lblQrScanner", "answer Allow", "wait 500",
+                "scan gem2go://detailview?gnr=2&category=news&onr=1011", "wait 8000", "screen");
+
+            Assert.DoesNotContain("\n! ", "\n" + run.Output);
+            Assert.Contains("Sanierung der Hauptstraße", run.LastScreen);
+            Assert.Contains("Stadtgemeinde Bergheim im Tal", run.LastScreen);
+        }
+
+        [Fact]
         public void TheQrScannerAsksForTheCameraAndFollowsCodes()
         {
             var run = Run(ToStartPage, "tap sprshowmenu", "tap QR-Scanner", "screen", "answer Allow",
@@ -98,6 +118,15 @@ namespace Gem2Go.Tests.Start
                 "screen", "tap Wasserabschaltung", "wait 6000", "screen");
 
             Assert.Contains("notification: appTitle: Wasserabschaltung Seestraße", run.Output);
+            Assert.Contains(run.Received, r => r.StartsWith("get nachrichtenzentrale"));
+            Assert.Contains("lblPushVerwalten", run.LastScreen);
+        }
+
+        [Fact]
+        public void APushOfSeveralMessagesOpensTheInbox()
+        {
+            var run = Run(ToStartPage, "push Zwei Nachrichten gem2go://home?gnr=1&onrs=1001,1002&startType=Push", "tap Zwei", "wait 6000", "screen");
+
             Assert.Contains(run.Received, r => r.StartsWith("get nachrichtenzentrale"));
             Assert.Contains("lblPushVerwalten", run.LastScreen);
         }
