@@ -189,9 +189,13 @@ namespace zentero.data.json
 				{
 					case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltunglist:
 					case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltunglistfromkat:
+					case Gem2GoHttpConnection.Gem2GoFunktion.calendarlistdetail:
+					case Gem2GoHttpConnection.Gem2GoFunktion.calendarlistdetaildocument:
 						return Gem2GoHttpConnection.Gem2GoFunktion.veranstaltung;
 					case Gem2GoHttpConnection.Gem2GoFunktion.newslist:
 					case Gem2GoHttpConnection.Gem2GoFunktion.newslistfromkat:
+					case Gem2GoHttpConnection.Gem2GoFunktion.newslistdetail:
+					case Gem2GoHttpConnection.Gem2GoFunktion.newslistdetaildocument:
 						return Gem2GoHttpConnection.Gem2GoFunktion.news;
 					case Gem2GoHttpConnection.Gem2GoFunktion.newslistgelbeseiteforbonusslider:
 						return Gem2GoHttpConnection.Gem2GoFunktion.bonusweltnews;

@@ -120,7 +120,7 @@ namespace zentero.data.sql
             ClientSessionId = 102,
             DOWNLOAD_MAP_DATA_TICKS = 103,
             DisableTeltevia = 104,
-            Dynamic_TEXT_MULTIPLICATOR = 105,
+            Dynamic_TEXT_MULTIPLICATOR = FontSizeFaktor,
             GemeindeDirekt = 106,
             GemeindeName = 107,
             Gnr = 108,

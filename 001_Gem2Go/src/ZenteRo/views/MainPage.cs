@@ -1205,6 +1205,7 @@ namespace Gem2Go.views
                                 break;
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungDetail:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltung:
                             case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungseinzeln:
                             case Gem2GoHttpConnection.Gem2GoFunktion.loadVeranstaltung:
                             case Gem2GoHttpConnection.Gem2GoFunktion.veranstaltungRssDetail:

@@ -72,7 +72,7 @@ namespace Gem2Go.views
 					{
 						Target = Tools.IsBonusWorld ? LoadContentEventArgs.SwitchTarget.GenericView : LoadContentEventArgs.SwitchTarget.QrScanner,
 						SourceItemData = new menuItem(),
-						TargetFunktion = Tools.IsBonusWorld ? Gem2GoHttpConnection.Gem2GoFunktion.BONUS_QRCODE_EINSCANNEN : Gem2GoHttpConnection.Gem2GoFunktion.qrScannerframework
+						TargetFunktion = Tools.IsBonusWorld ? Gem2GoHttpConnection.Gem2GoFunktion.qrScanBonus : Gem2GoHttpConnection.Gem2GoFunktion.qrScannerframework
 					}
 				});
 
