@@ -38,6 +38,16 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
+        public void SettingsQrScannerOfTheBonusWorldOpensTheReceiptScanner()
+        {
+            // the settings page is built again for the bonus world once the font size changes
+            var run = Run("tap sprclosewindow", "tap spropensettings", "tap lblAppEinstellung", "tap lblFontNormal", "tap lblFontBig",
+                "tap spropensettings", "tap lblQrScanner", "answer Allow", "wait 1000", "screen");
+
+            Assert.Contains("EFSTA#", run.LastScreen);
+        }
+
+        [Fact]
         public void MenuHoldsTheBonusWorldsTiles()
         {
             var run = Run("tap sprclosewindow", "tap sprshowmenu", "screen");
@@ -70,8 +80,8 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("lblBonusGueltigBis", screens[2]);
             Assert.Contains("(web Jedes 10. Brot gratis.)", screens[2]);
             Assert.Contains("(web Diese Woche gibt es doppelte Punkte auf Vollkornbrot.)", screens[3]);
-            // the pushes of the bonus businesses, with a way back to the business
-            Assert.Contains("LBLBONUSWELTPUSHHEADER", run.LastScreen);
+            // the pushes of the bonus businesses under each business's name, with a way back to the business
+            Assert.Contains("LBLBONUSWELTPUSHHEADER\nBäckerei Sonnseite\nlblPushCoupons", run.LastScreen);
             Assert.Contains("[lblPushZumUnternehmen]", run.LastScreen);
         }
 

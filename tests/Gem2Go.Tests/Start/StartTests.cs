@@ -53,6 +53,15 @@ namespace Gem2Go.Tests.Start
         }
 
         [Fact]
+        public void AnEventOfTheStartPagesSliderOpens()
+        {
+            var run = Run(ToStartPage, "tap Seefest mit Blasmusik", "wait 1500", "screen");
+
+            Assert.Contains(run.Received, r => r.StartsWith("get veranstaltung ") && r.Contains("detailonr=2001"));
+            Assert.Contains("(web Das traditionelle Seefest mit Blasmusik, Grillstation und Feuerwerk.)", run.LastScreen);
+        }
+
+        [Fact]
         public void AMenuEntryOpensItsScreen()
         {
             var run = Run(ToStartPage, "tap sprshowmenu", "tap Fotogalerien", "screen");
