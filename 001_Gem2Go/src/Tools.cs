@@ -460,12 +460,12 @@ namespace Gem2Go
                 // Fix for Quiz-Start - onr is the scanned QR-Code (0) -> senderOnr is the last Std-Point (where Quiz should start_
                 if (b_schnitzeljagd && senderonr <= 0 && App.nextPoi > 0)
                 {
-                    // The quiz list is built with the last stored longitude and latitude. The
-                    // adjustment below applies only when the URL's onr equals App.nextPoi and that
-                    // point has an active, unsent, unsolved quiz.
+                    // The quiz list is the hunt player's (nickname and e-mail). The adjustment
+                    // below applies only when the URL's onr equals App.nextPoi and that point has
+                    // an active, unsent, unsolved quiz.
                     var spList = SqlDatabase.SchnitzelJagdList(gnr,
-                        SqlDatabase.getSetting<string>(0, zentero.data.sql.userSetting.SettingType.LastLongitude, ""),
-                        SqlDatabase.getSetting<string>(0, zentero.data.sql.userSetting.SettingType.LastLatitude, "")
+                        SqlDatabase.getSetting<string>(0, zentero.data.sql.userSetting.SettingType.SNUser, ""),
+                        SqlDatabase.getSetting<string>(0, zentero.data.sql.userSetting.SettingType.SNEmail, "")
                         );
                     if (App.nextPoi == onr
                         && spList != null 
