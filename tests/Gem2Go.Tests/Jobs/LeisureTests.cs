@@ -152,6 +152,17 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
+        public void LinkToTheNextHuntStationOpensItsQuizOnceThePositionIsKnown()
+        {
+            var run = Run("tap Schnitzeljagd", "tap lblSnStart", "answer Allow", "tap lblSnStart", "answer Allow", "gps 47.82450 13.07500", "wait 7000",
+                "tap btnOk", "tap lblSnPush", "wait 10000", "tap sprclosewindow",
+                "open gem2go://detailview?gnr=1&onr=7003&category=poiDetail&schnitzeljagd=true", "wait 10000", "screen");
+
+            Assert.Contains(run.Received, r => r.StartsWith("get schnitzeljagd_standpunkte_details") && r.Contains("detailonr=7804"));
+            Assert.Contains("Quiz Kneippanlage", run.LastScreen);
+        }
+
+        [Fact]
         public void HuntStationReachedByItsBeaconAwardsItsPoints()
         {
             var run = Run("tap Schnitzeljagd", "tap Schatzsuche am See", "tap lblProfil", "type Nickname Seehund", "type max@mustermann.at hund@example.org",
