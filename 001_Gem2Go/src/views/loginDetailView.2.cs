@@ -25,10 +25,11 @@ namespace Gem2Go.views
 
         #region password change controls
 
-        // the user name and password the change section edits (the login form has its own)
+        // the user name, password and remember switch the change section edits (the login form has its own)
         TorreviaMaterialTextField entryNewUserName;
         TorreviaMaterialTextField entryNewPasswort;
         TorreviaMaterialTextField entryNewPasswortBestaetigen;
+        PushSwitch rememberNewDataCheckbox;
         Grid gUserData;
         StackLayout slChangeUserDataContent;
         Grid gridHeader;
@@ -213,9 +214,9 @@ namespace Gem2Go.views
 
                 try
                 {
-                    SqlDatabase.setSetting(httpConnection.Gnr, userSetting.SettingType.RememberUserData, rememberDataCheckbox?.IsSwitchOn == itemBase.SwitchStatus.On);
+                    SqlDatabase.setSetting(httpConnection.Gnr, userSetting.SettingType.RememberUserData, rememberNewDataCheckbox?.IsSwitchOn == itemBase.SwitchStatus.On);
 
-                    if (rememberDataCheckbox?.IsSwitchOn == itemBase.SwitchStatus.On)
+                    if (rememberNewDataCheckbox?.IsSwitchOn == itemBase.SwitchStatus.On)
                     {
                         await SecureStorage.SetAsync($"Gem2GoUsername{httpConnection.Gnr}", entryNewUserName.Text.Trim());
                         await SecureStorage.SetAsync($"Gem2GoPWD{httpConnection.Gnr}", entryNewPasswort.Text.Trim());
@@ -326,7 +327,7 @@ namespace Gem2Go.views
 
             #region RememberCheckbox
 
-            this.rememberDataCheckbox = new PushSwitch(AppResourceTexts.frmSaveLoginData, null, false)
+            this.rememberNewDataCheckbox = new PushSwitch(AppResourceTexts.frmSaveLoginData, null, false)
             {
                 IsSwitchOn = this.rememberUserData ? SwitchStatus.On : SwitchStatus.Off,
                 VerticalOptions = LayoutOptions.CenterAndExpand,
@@ -340,7 +341,7 @@ namespace Gem2Go.views
             lbl_savedata.HorizontalTextAlignment = TextAlignment.Start;
             lbl_savedata.VerticalTextAlignment = TextAlignment.Center;
 
-            slSave.Children.Add(this.rememberDataCheckbox, 0, 0);
+            slSave.Children.Add(this.rememberNewDataCheckbox, 0, 0);
             slSave.Children.Add(lbl_savedata, 1, 0);
 
             #endregion RememberCheckbox
