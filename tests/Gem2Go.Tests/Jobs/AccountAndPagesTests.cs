@@ -23,15 +23,16 @@ namespace Gem2Go.Tests.Jobs
         public void LoginRefusesAWrongPasswordThenLogsInChangesThePasswordAndContactDataAndLogsOut()
         {
             var run = Run("tap sprshowmenu", "tap Anmelden", "type frmUserName anna", "type frmPassword falsch", "tap frmLogin", "screen",
-                "type frmPassword anna1234", "tap frmLogin", "wait 3000", "tap sprshowmenu", "tap Anmelden", "screen",
+                "type frmPassword anna1234", "tap frmSaveLoginData", "tap frmLogin", "wait 3000", "tap sprshowmenu", "tap Anmelden", "screen",
                 "tap lblChangePassword", "type frmPassword neu5678", "type btnConfirmPassword neu5678", "tap lblSpeichern", "wait 3000",
                 "tap sprshowmenu", "tap Anmelden", "tap lblBenutzerdatenAendern", "type frmVorname Anna", "type frmNachname Berger",
                 "type frmMobil +43 664 1234567", "tap lblSpeichern", "wait 2000", "screen", "answer msgcOk",
-                "tap frmLogout", "tap lblJa", "screen");
+                "tap frmLogout", "tap lblJa", "screen", "tap sprshowmenu", "tap Anmelden", "screen");
 
             // the server's login text stands once beside the registration link
             Assert.Contains("(web lblRegister Melden Sie sich an, um Bonuspunkte zu sammeln und Anfragen zu verfolgen.)", run.Output);
-            AssertScreens(run, "FRMLOGGEDINERROR", "frmLoggedIn anna", "dialog: ok lblUserDatenSaved Anna Berger", "LBLLOGOUTCONFIRM");
+            // asked to save the login data, the form holds the changed password after the logout
+            AssertScreens(run, "FRMLOGGEDINERROR", "frmLoggedIn anna", "dialog: ok lblUserDatenSaved Anna Berger", "LBLLOGOUTCONFIRM", "<frmPassword> neu5678");
             Assert.Contains(run.Received, r => r.StartsWith("set updateuser-json") && r.Contains("vname=Anna&nname=Berger") && r.Contains("mobil=+43 664"));
             Assert.Equal(2, run.Received.Count(r => r.StartsWith("set login ") && r.Contains("username=anna&")));
             Assert.Contains(run.Received, r => r.StartsWith("set updateuserpwd-json") && r.Contains("password=neu5678"));

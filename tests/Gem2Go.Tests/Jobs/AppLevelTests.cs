@@ -103,6 +103,10 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("Bahnhofstraße (Zone 2)\n[8]", run.LastScreen);
             // the street's topics are registered with the chosen house number
             Assert.Contains(run.Received, r => r.StartsWith("set registertag ") && r.Contains("7522"));
+            // the first registration tells the server of the device's new push token, the later ones don't
+            var registrations = run.Received.Where(r => r.StartsWith("set registertag ")).ToList();
+            Assert.Contains("tokenchanged=True", registrations[0]);
+            Assert.Contains("tokenchanged=False", registrations[^1]);
         }
 
         [Fact]

@@ -133,12 +133,13 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void HuntStationReachedByGpsAwardsItsPointsAndItsQuizIsAnswered()
+        public void HuntStationReachedByGpsAwardsItsPointsAndItsQuizIsAnsweredAndTheAwardsCountThem()
         {
             var run = Run("tap Schnitzeljagd", "tap Schatzsuche am See", "tap lblProfil", "type Nickname Seeadler", "type max@mustermann.at kein-mail",
                 "tap frmLogin", "screen", "type max@mustermann.at adler@example.org", "tap frmLogin", "tap lblSnStart", "screen", "answer Allow", "back",
                 "gps 47.82450 13.07500", "tap lblSnStart", "wait 4000", "tap lblSnPush", "wait 4000", "screen",
-                "tap sprclosewindow", "tap lblZumQuiz", "tap lblWeiter", "screen", "tap btnOk", "tap sprpush", "tap lblWeiter", "screen");
+                "tap sprclosewindow", "tap lblZumQuiz", "tap lblWeiter", "screen", "tap btnOk", "tap sprpush", "tap lblWeiter", "screen",
+                "tap sprshowmenu", "tap Auszeichnungen", "screen");
 
             // a malformed e-mail keeps the login form
             Assert.Contains("<max@mustermann.at> kein-mail", run.Output);
@@ -148,7 +149,9 @@ namespace Gem2Go.Tests.Jobs
             Shows(run.Output, "lblGratulation", "10 lblPunkte", "Wie viele Stufen hat der Turm?");
             // no answer chosen is a wrong answer; the right one leads back to the station
             Assert.Contains("LBLQUIZERROR", run.Output);
-            Assert.Contains("Aussichtsturm Seeblick", run.LastScreen);
+            Assert.Contains("Aussichtsturm Seeblick", run.Output.Split("== ")[^2]);
+            // the awards count the points of the player logged in to the hunt
+            Shows(run.LastScreen, "lblPunkteGesammelt", "10 lblPunkte");
         }
 
         [Fact]
