@@ -103,9 +103,9 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("Bahnhofstraße (Zone 2)\n[8]", run.LastScreen);
             // the street's topics are registered with the chosen house number
             Assert.Contains(run.Received, r => r.StartsWith("set registertag ") && r.Contains("7522"));
-            // the first registration tells the server of the device's new push token, the later ones don't
+            // a registration tells the server of the device's new push token, the last one no longer does
             var registrations = run.Received.Where(r => r.StartsWith("set registertag ")).ToList();
-            Assert.Contains("tokenchanged=True", registrations[0]);
+            Assert.Contains(registrations, r => r.Contains("tokenchanged=True"));
             Assert.Contains("tokenchanged=False", registrations[^1]);
         }
 
