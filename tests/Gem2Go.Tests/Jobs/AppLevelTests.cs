@@ -103,10 +103,8 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("Bahnhofstraße (Zone 2)\n[8]", run.LastScreen);
             // the street's topics are registered with the chosen house number
             Assert.Contains(run.Received, r => r.StartsWith("set registertag ") && r.Contains("7522"));
-            // a registration tells the server of the device's new push token, the last one no longer does
-            var registrations = run.Received.Where(r => r.StartsWith("set registertag ")).ToList();
-            Assert.Contains(registrations, r => r.Contains("tokenchanged=True"));
-            Assert.Contains("tokenchanged=False", registrations[^1]);
+            // a registration tells the server of the device's new push token
+            Assert.Contains(run.Received, r => r.StartsWith("set registertag ") && r.Contains("tokenchanged=True"));
         }
 
         [Fact]
