@@ -66,7 +66,8 @@ namespace Gem2Go.views
 			// Result blocks until the request completes; a null list leaves the view untouched.
 			List<jsonAmtstafelListItem> amtstafellist = connection.getDataList<jsonAmtstafelListItem>(
 				data.Funktion.ToString(),
-				new KeyValuePair<string,string>("kachelgid", data.KachelGuid.ToString())).Result;
+				new KeyValuePair<string,string>("kachelgid", data.KachelGuid.ToString()),
+				new KeyValuePair<string,string>("kachelid", data.KachelId.ToString())).Result;
 			if(amtstafellist != null) {
 				string amtstafelText = "";
 				List<ListBoxHelper.ListBoxEntry> filterList = new List<ListBoxHelper.ListBoxEntry>();
