@@ -600,9 +600,9 @@ namespace Gem2Go.views
 
 
             var imgIcon = getFontAwesomeIconsLabel(IconTextLabelLayout.IconTextLabelFontAwesomeLightBigIcon);
-            // The icon compares itemData.Geschlecht with 521. Equal shows the female icon, and any
+            // The icon compares the given card's Geschlecht with 521. Equal shows the female icon, and any
             // other value shows the male one.
-            imgIcon.Text = itemData.Geschlecht==521?FontAwesome.FAFemale:FontAwesome.FAMale;
+            imgIcon.Text = pcard.Geschlecht==521?FontAwesome.FAFemale:FontAwesome.FAMale;
             imgIcon.SetBinding(Label.TextColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>("ColorBlack"));
             // The icon font is 9 percent and the frame 11 percent of the container height.
             // Example: a height of 700 gives a font of 63 in a 77 by 77 frame.
