@@ -78,9 +78,9 @@ namespace zentero.data.sql
             Inaktiv = 1,
             Disabled = 2,
             // the names the screens and switches use for the same states
-            On = Aktiv, on = Aktiv, ON = Aktiv, SWITCH_ON = Aktiv, Checked = Aktiv, Set = Aktiv, TRUE = Aktiv, Enabled = Aktiv, AllOn = Aktiv,
-            Off = Inaktiv, off = Inaktiv, OFF = Inaktiv, SWITCH_OFF = Inaktiv, NotChecked = Inaktiv, Unchecked = Inaktiv, NotSet = Inaktiv, FALSE = Inaktiv, SwitchedOff = Inaktiv,
-            ReadOnly = Disabled, disabled = Disabled
+            On = Aktiv, on = Aktiv, ON = Aktiv, SWITCH_ON = Aktiv, Checked = Aktiv, Set = Aktiv, TRUE = Aktiv, Enabled = Aktiv,
+            Off = Inaktiv, off = Inaktiv, OFF = Inaktiv, SWITCH_OFF = Inaktiv, NotChecked = Inaktiv, Unchecked = Inaktiv, NotSet = Inaktiv, FALSE = Inaktiv,
+            ReadOnly = Disabled, disabled = Disabled, AllOn = Disabled, SwitchedOff = Disabled
         }
 
         protected abstract string getTitle();

@@ -160,16 +160,17 @@ namespace Gem2Go.Tests.Jobs
         public void WasteCalendarByAddressListsTheHouseNumbersCollectionsWithRemindersAndAMonthView()
         {
             string day = System.DateTime.Today.AddDays(4).Day.ToString();
-            var run = Run("tap Abfuhr nach Adresse", "tap lblAnwenden", "tap lblJa", "tap sprpush #2", "screen", "tap Biomüll", "tap " + day, "screen",
+            var run = Run("tap Abfuhr nach Adresse", "tap lblAnwenden", "tap lblJa", "tap sprpush #2", "screen", "tap Biomüll", "tap sprpush", "tap " + day, "screen",
                 "back", "tap lblPushVerwalten", "tap Seestraße (Zone 1)", "tap Bahnhofstraße (Zone 2)", "tap lblAnwenden", "screen");
 
-            // Seestraße 1 has residual waste, bio waste and paper collected; a reminder is switched on for the first entry
+            // Seestraße 1 has residual waste, bio waste and paper collected; a reminder is switched on for the first entry, and in its detail for bio waste
             AssertScreens(run, new[] { "- (icon sprpush sprdeaktivieren) | Restmüll", "| Biomüll", "| Altpapier" },
                 new[] { "lblTerminserie", "- Biomüll | 06:00 - 18:00" }, new[] { "| Gelber Sack", "| Restmüll" });
             Assert.DoesNotContain("Gelber Sack", run.Output.Split("== ")[1]);
             Assert.DoesNotContain("Biomüll", run.LastScreen);
             Assert.Contains(run.Received, r => r.StartsWith("get kalenderAdresseGet ") && r.Contains("typeids=101,102,104"));
             Assert.Contains(run.Received, r => r.StartsWith("get kalenderAdresseGet ") && r.Contains("typeids=101,103,104"));
+            Assert.Contains(run.Received, r => r.StartsWith("set registertag ") && r.Contains("onr=7403"));
         }
 
         [Fact]
