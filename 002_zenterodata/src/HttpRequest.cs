@@ -183,6 +183,8 @@ namespace zentero.data
                         !queryParams.Any(a => a.Value == "authentification") &&
                         !queryParams.Any(a => a.Value == "newpushes") &&
                         !queryParams.Any(a => a.Value == "newpushesinfo") &&
+                        !queryParams.Any(a => a.Value == "nachrichtenzentrale") &&
+                        !queryParams.Any(a => a.Value == "nachrichtenzentrale_info") &&
                         !queryParams.Any(a => a.Key == "lastmodified") &&
                         !queryParams.Any(a => a.Value == "pcard") &&
                         !queryParams.Any(a => a.Value == "televoting") &&

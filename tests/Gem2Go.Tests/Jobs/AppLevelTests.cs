@@ -71,7 +71,7 @@ namespace Gem2Go.Tests.Jobs
         public void InboxListsMessagesOpensOneAndDeletesOne()
         {
             var run = RunFromMusterdorf("tap sprshownachrichtencenter", "screen", "tap Neue App-Version", "tap sprrempve", "screen",
-                "tap Seefest: Programm online", "screen");
+                "tap sprshowstartseite", "tap sprshownachrichtencenter", "screen", "tap Seefest: Programm online", "screen");
 
             string inbox = Between(run.Output, "== ", "\n== ");
             Assert.Contains("Wasserabschaltung Seestraße", inbox);
@@ -81,6 +81,10 @@ namespace Gem2Go.Tests.Jobs
             string after = Between(run.Output, "(icon spropensettings)\n== ", "\n== ");
             Assert.DoesNotContain("Wasserabschaltung", after);
             Assert.DoesNotContain("lblungelesen", after);
+            // opened again, the inbox is asked for anew and the deleted message stays away
+            string again = run.Output.Split("== ")[3];
+            Assert.Contains("Seefest: Programm online", again);
+            Assert.DoesNotContain("Wasserabschaltung", again);
             // a message of a tile opens that tile's list
             Assert.Contains("Flohmarkt am Kirchplatz", run.LastScreen);
         }
