@@ -116,7 +116,7 @@ namespace zentero.data.sql
             Appdevice_id_changed = RefreshToken,
             BosVersion = 99,
             BusinessRangeGemeinde = 100,
-            CALENDAR_ID = 101,
+            CALENDAR_ID = lastUsedCalender,
             ClientSessionId = 102,
             DOWNLOAD_MAP_DATA_TICKS = 103,
             DisableTeltevia = 104,

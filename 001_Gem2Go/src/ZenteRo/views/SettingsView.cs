@@ -87,7 +87,7 @@ namespace Gem2Go.views
 						{
 							Target = LoadContentEventArgs.SwitchTarget.GenericView,
 							SourceItemData = new menuItem(),
-							TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.BONUS_CAMERA_EINSCANNEN
+							TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.directItemInt
 						}
 					});
 				}
