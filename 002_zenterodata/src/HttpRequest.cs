@@ -193,6 +193,7 @@ namespace zentero.data
                         !queryParams.Any(a => a.Value == "bonusweltstempelpass") &&
                         !queryParams.Any(a => a.Value == "bonusweltgewinnspiel") &&
                         !queryParams.Any(a => a.Value == "bonusweltguthaben") &&
+                        !queryParams.Any(a => a.Value == "bonusweltGuthabenView") &&
                         !queryParams.Any(a => a.Value == "getbenutzer") &&
                         !queryParams.Any(a => a.Value == "veranstaltunganmeldung"))
                     {

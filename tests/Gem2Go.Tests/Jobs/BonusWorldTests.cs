@@ -152,12 +152,17 @@ namespace Gem2Go.Tests.Jobs
         public void WalletShowsTheUsersReceipts()
         {
             var run = RunLoggedIn("tap Meine Punkte", "wait 500", "screen", "tap Beleg Bäckerei Sonnseite", "wait 800", "screen",
-                "tap lblBonusCoinsGesammelt", "wait 1500", "screen");
+                "tap lblBonusCoinsGesammelt", "wait 1500", "screen", "tap lblBonusScanCode", "wait 500", "answer Allow", "wait 500",
+                "scan _R1-AT1_KASSE-01_4711_2026-12-17T10:15:00_12,50_0,00_0,00_0,00_0,00_U2FsdGVk_5A3B9C_c2lnMQ==_c2lnMg==", "wait 1500",
+                "tap lblBonusCoinsGesammelt", "wait 1500", "tap Meine Punkte", "wait 800", "screen");
 
             Assert.Contains("lblBonusDetailCoupons", run.Output);
             // the receipt opens with the points it brought; the points in the status bar lead back to the bonus start
             Assert.Contains("(web 8 Punkte gutgeschrieben.)", run.Output);
-            Assert.Contains("Stempelpässe", run.LastScreen);
+            Assert.Contains("Stempelpässe", run.Output.Split("== ")[3]);
+            // opened again after a receipt is scanned, the wallet is asked for anew and lists one receipt more
+            int Receipts(string screen) => screen.Split("lblBonusWalletCoinsGesammelt").Length;
+            Assert.True(Receipts(run.LastScreen) > Receipts(run.Output.Split("== ")[1]));
         }
 
         [Fact]
