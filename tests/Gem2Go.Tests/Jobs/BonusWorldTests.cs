@@ -13,6 +13,9 @@ namespace Gem2Go.Tests.Jobs
         // the bonus intro closed, logged in from the status bar as the sample bonus user
         static readonly string[] LoggedIn = { "tap sprclosewindow", "tap lblBonusHierAnmelden", "wait 500", "type frmUserName demo", "type frmPassword demo1234", "tap frmLogin", "wait 3000" };
 
+        // a cash register receipt's QR code, as the receipt scanner reads it
+        const string ScanReceipt = "scan _R1-AT1_KASSE-01_4711_2026-12-17T10:15:00_12,50_0,00_0,00_0,00_0,00_U2FsdGVk_5A3B9C_c2lnMQ==_c2lnMg==";
+
         static AppRun Run(params string[] commands) => AppRun.InMusterdorf(ToBonusWorld.Concat(commands).ToArray());
 
         static AppRun RunLoggedIn(params string[] commands) => Run(LoggedIn.Concat(commands).ToArray());
@@ -139,7 +142,7 @@ namespace Gem2Go.Tests.Jobs
         public void ScannedReceiptAndPromotionCodesEarnPointsAndOtherTextIsShown()
         {
             var run = RunLoggedIn("tap lblBonusScanCode", "wait 500", "answer Allow", "wait 500",
-                "scan _R1-AT1_KASSE-01_4711_2026-12-17T10:15:00_12,50_0,00_0,00_0,00_0,00_U2FsdGVk_5A3B9C_c2lnMQ==_c2lnMg==", "wait 1500", "screen",
+                ScanReceipt, "wait 1500", "screen",
                 "scan gem2go://detailview?category=PromotionCardDetail&gnr=1&bonusqrpromotionid=7", "wait 1500", "screen", "scan Hallo Welt", "wait 1000", "screen");
 
             Assert.Contains("LBLBONUSCODESCANSUCCESS 5 PUNKTE GUTGESCHRIEBEN.", run.Output);
@@ -153,7 +156,7 @@ namespace Gem2Go.Tests.Jobs
         {
             var run = RunLoggedIn("tap Meine Punkte", "wait 500", "screen", "tap Beleg Bäckerei Sonnseite", "wait 800", "screen",
                 "tap lblBonusCoinsGesammelt", "wait 1500", "screen", "tap lblBonusScanCode", "wait 500", "answer Allow", "wait 500",
-                "scan _R1-AT1_KASSE-01_4711_2026-12-17T10:15:00_12,50_0,00_0,00_0,00_0,00_U2FsdGVk_5A3B9C_c2lnMQ==_c2lnMg==", "wait 1500",
+                ScanReceipt, "wait 1500",
                 "tap lblBonusCoinsGesammelt", "wait 1500", "tap Meine Punkte", "wait 800", "screen");
 
             Assert.Contains("lblBonusDetailCoupons", run.Output);
