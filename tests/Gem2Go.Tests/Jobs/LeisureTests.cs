@@ -77,7 +77,8 @@ namespace Gem2Go.Tests.Jobs
             var run = Run("tap Ausflugsziele", "tap Kultur", "tap Heimatmuseum", "tap lblBewerten", "tap ☆4",
                 "type \"\" Sehr interessant", "tap frmSend", "tap lblJa", "screen", "tap btnOk", "tap sprcleartextfield", "tap lblJa", "screen");
 
-            var sets = run.Received.Where(r => r.Contains("setpoireview")).ToList();
+            // the museum's own reviews: other tests rate other places on the same server meanwhile
+            var sets = run.Received.Where(r => r.Contains("setpoireview") && r.Contains("objOnr=7004")).ToList();
             Assert.Equal(2, sets.Count);
             Assert.Contains("rating=4", sets[0]);
             Assert.Contains("del=True", sets[1]);
