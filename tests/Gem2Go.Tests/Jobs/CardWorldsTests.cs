@@ -70,7 +70,8 @@ namespace Gem2Go.Tests.Jobs
             var run = Run("tap sprshowmenu", "tap P-Card", "wait 2000", "type frmUserName lisa", "type frmPassword lisa1234", "tap frmLogin", "wait 1500",
                 "tap lblTransStart", "screen", "tap btnOk", "tap Fahrt nach Zeit", "tap lblTransStart", "wait 500",
                 "back", "tap sprshowmenu", "tap P-Card", "wait 1500", "screen", "tap lblTransCancel", "wait 500",
-                "tap Fahrt nach Zeit", "tap lblTransStart", "wait 500", "tap lblTransStop", "wait 1000", "screen");
+                "tap Fahrt nach Zeit", "tap lblTransStart", "wait 500", "tap lblTransStop", "wait 1000", "screen",
+                "tap spropensettings", "tap lblQrScanner", "answer Allow", "wait 1000", "scan gem2go://detailview?category=pcard&gnr=1&onr=9101", "wait 2000");
 
             Assert.Contains("ERRSELECTKATEGORIE", run.Output);
             Assert.Contains("set setstarttransaktion ", Received(run));
@@ -81,6 +82,8 @@ namespace Gem2Go.Tests.Jobs
             Assert.Matches("set setstoptransaktion .*stopped=True", Received(run));
             Assert.Matches("set setstoptransaktion .*stopped=False", Received(run));
             Assert.Contains("[lblTransStart]", run.LastScreen);
+            // a customer's code scanned by the driver opens the P-Card for that customer
+            Assert.Matches("get pcard .*fahrgastOnr=9101", Received(run));
         }
 
         [Fact]

@@ -1767,6 +1767,7 @@ namespace Gem2Go.views
                                 masterListView = new snRankingListView();
                                 break;
 
+                            case Gem2GoHttpConnection.Gem2GoFunktion.pcard:
                             case Gem2GoHttpConnection.Gem2GoFunktion.pcardMain:
                                 bool showNavbar = false;
                                 if (viewContainers.Last().Content is pcardDetailView)
