@@ -191,7 +191,9 @@ namespace zentero.data
                         !queryParams.Any(a => a.Value == "bonusweltuserpunkte") &&
                         !queryParams.Any(a => a.Value == "bonusweltcoupon") &&
                         !queryParams.Any(a => a.Value == "bonusweltstempelpass") &&
+                        !queryParams.Any(a => a.Value == "bonusweltStempelpassDetail") &&
                         !queryParams.Any(a => a.Value == "bonusweltgewinnspiel") &&
+                        !queryParams.Any(a => a.Value == "BonusGewinnspielDetail") &&
                         !queryParams.Any(a => a.Value == "bonusweltguthaben") &&
                         !queryParams.Any(a => a.Value == "bonusweltGuthabenView") &&
                         !queryParams.Any(a => a.Value == "getbenutzer") &&

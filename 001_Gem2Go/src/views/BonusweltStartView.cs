@@ -160,7 +160,7 @@ namespace Gem2Go.views
                 slTop.Children.Clear();
                 slTop = null;
             }
-            lblTitle = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelHighlightHeaderTitle);
+            this.lblTitle = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelHighlightHeaderTitle);
 
             double maxWidth = LayoutSettings.appContainerWidthCurrentWithFaktor;
             innerHeight = (Device.RuntimePlatform == Device.Android ? LayoutSettings.appContainerHeightCurrentWithFaktor : LayoutSettings.appContainerHeight) - LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.TopBottomBarByOrientation) * 3 - (showSlider ? 3 * RowSpacing : 2 * RowSpacing);
@@ -174,7 +174,7 @@ namespace Gem2Go.views
                 innerHeight -= LayoutSettings.reduzeFaktor * Tools.safeArea.Bottom;
             }
             int newHeight = (int)(innerHeight * ((this.gmdConfig.HasApp && showSlider) ? 0.36 : 0.66));
-            newHeight = (int)(newHeight + lblTitle.CustomFontSize + RowSpacing);
+            newHeight = (int)(newHeight + this.lblTitle.CustomFontSize + RowSpacing);
 
             alStartImage = new Grid
             {
@@ -193,7 +193,7 @@ namespace Gem2Go.views
             if (gmdConfig.HasApp && showSlider)
             {
                 int newHeight2 = (int)(innerHeight * 0.36);
-                newHeight2 = (int)(newHeight2 + lblTitle.CustomFontSize);
+                newHeight2 = (int)(newHeight2 + this.lblTitle.CustomFontSize);
                 alStartImage.RowDefinitions.Add(new RowDefinition { Height = new GridLength(newHeight2) });
             }
             else
@@ -231,7 +231,7 @@ namespace Gem2Go.views
                     };
 
 
-            lblTitle = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelHighlightHeaderTitle);
+            TextLabel lblTitle = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelHighlightHeaderTitle);
 
             lblTitle.LineBreakMode = LineBreakMode.TailTruncation;
             lblTitle.VerticalTextAlignment = TextAlignment.Center;

@@ -29,8 +29,8 @@ namespace Gem2Go.Tests.Jobs
                 "type frmUserName demo", "type frmPassword demo1234", "tap frmLogin", "wait 3000", "wait 1500", "screen");
 
             Assert.Contains("sprclosewindow", run.Output);
-            // the top slider's news row, then the current rewards
-            Assert.Matches(@"- \(image [^\n]*\| [^\n]+\nLBLBONUSAKTUELLEPRAEMIEN", run.Output);
+            // the top slider's heading and news row, then the current rewards
+            Assert.Matches(@"LBLHIGHLIGHTHEADER\n- \(image [^\n]*\| [^\n]+\nLBLBONUSAKTUELLEPRAEMIEN", run.Output);
             Assert.Matches("get news .*isslideshow=true", Received(run));
             Assert.Contains("lblRegisterBonuswelt", run.Output);
             Assert.Contains("Gewinne ein Wellness-Wochenende", run.LastScreen);
@@ -124,16 +124,18 @@ namespace Gem2Go.Tests.Jobs
         public void PrizeDrawIsLeftAndAnotherOffersTakingPart()
         {
             var run = RunLoggedIn("tap Gewinnspiele", "wait 500", "tap Jahreskarte", "wait 500", "screen", "tap lblBonusGewinnspielSammelnBeenden", "tap lblJa", "screen",
-                "tap sprshowstartseite", "wait 500", "tap Gewinnspiele", "wait 500", "tap Gewinne ein Wellness-Wochenende", "wait 800", "screen",
+                "back", "back", "wait 500", "tap Jahreskarte", "wait 800", "screen", "tap sprshowstartseite", "wait 500", "tap Gewinnspiele", "wait 500", "tap Gewinne ein Wellness-Wochenende", "wait 800", "screen",
                 "tap lblBonusGewinnspielJetztTeilnehmen", "screen", "tap lblWeitereInformationen", "wait 800", "screen");
 
             Assert.Contains("lblBonusGewinnspielLoseSammeln: 1", run.Output);
             Assert.Contains("LBLBONUSGEWINNSPIELABGEMELDET", run.Output);
             Assert.Matches("set setbonusgewinnspielanmeldung .*detailonr=8952.*abmelden=True", Received(run));
+            // opened again, the draw left is asked for anew and offers taking part, as does the other
             Assert.Contains("lblBonusGewinnspielJetztTeilnehmen", run.Output.Split("== ")[3]);
+            Assert.Contains("lblBonusGewinnspielJetztTeilnehmen", run.Output.Split("== ")[4]);
             // taking part is sent and confirmed
             Assert.Matches("set setbonusgewinnspielanmeldung .*detailonr=8951.*abmelden=False", Received(run));
-            Assert.Contains("LBLBONUSGEWINNSPIELANGEMELDET", run.Output.Split("== ")[4]);
+            Assert.Contains("LBLBONUSGEWINNSPIELANGEMELDET", run.Output.Split("== ")[5]);
             // the draw's information page
             Assert.Contains("So funktionieren Gewinnspiele", run.LastScreen);
         }
