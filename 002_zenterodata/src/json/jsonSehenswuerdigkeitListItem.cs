@@ -813,12 +813,12 @@ namespace zentero.data.json
 		{
 			get
 			{
-				return _konplz;
+				return _konplz1;
 			}
 
 			set
 			{
-				this.SetProperty(ref _konplz, value);
+				this.SetProperty(ref _konplz1, value);
 			}
 		}
 
@@ -843,12 +843,12 @@ namespace zentero.data.json
 		{
 			get
 			{
-				return _konstrasse;
+				return _konstrasse1;
 			}
 
 			set
 			{
-				this.SetProperty(ref _konstrasse, value);
+				this.SetProperty(ref _konstrasse1, value);
 			}
 		}
 
@@ -858,12 +858,12 @@ namespace zentero.data.json
 		{
 			get
 			{
-				return _konhnr;
+				return _konhnr1;
 			}
 
 			set
 			{
-				this.SetProperty(ref _konhnr, value);
+				this.SetProperty(ref _konhnr1, value);
 			}
 		}
 

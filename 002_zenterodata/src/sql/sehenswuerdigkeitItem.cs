@@ -245,7 +245,7 @@ namespace zentero.data.sql
                 this.KonNachname1 = js.konnachname1;
                 this.KonName1 = js.konname1;
                 this.KonAdress1 = js.konadress1;
-                this.KonStrasse1 = js.konstrasse;
+                this.KonStrasse1 = js.konstrasse1;
                 this.KonHNr1 = js.konhnr1;
                 this.KonPlz1 = js.konplz1;
                 this.KonOrt1 = js.konort1;

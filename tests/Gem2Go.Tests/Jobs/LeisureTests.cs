@@ -104,6 +104,8 @@ namespace Gem2Go.Tests.Jobs
 
             Assert.Contains("- Burgruine Seeck", run.Output);
             Shows(run.LastScreen, "täglich 8–19 Uhr", "Tag der offenen Tür", "Flohmarkt am Kirchplatz", "(pin Pfarrkirche St. Veit)", "tel:+4362124444");
+            // the contact's address and the contact person's own address
+            Shows(run.LastScreen, "Kirchplatz 3", "Lindenweg 12");
         }
 
         [Fact]
@@ -152,7 +154,7 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("LBLQUIZERROR", run.Output);
             Assert.Contains("Aussichtsturm Seeblick", run.Output.Split("== ")[^2]);
             // the awards count the points of the player logged in to the hunt
-            Shows(run.LastScreen, "lblPunkteGesammelt", "10 lblPunkte");
+            Shows(run.LastScreen, "Seeforscher", "lblPunkteGesammelt", "10 lblPunkte");
         }
 
         [Fact]
