@@ -230,6 +230,7 @@ namespace Gem2Go.views
                             var ili = new zentero.data.sql.fundamtItem();
                             ili.loadFromJson(connection.Gnr, true, entry);
                             ili.loadTypen(fundamt[0]);
+                            ili.Meldungstext = fundamt[0].meldungstext;
                             fundamtList.Add(ili);
 
                             int vorgaengerId = (int)comboFundamtTyp.SelectedItem.Value;

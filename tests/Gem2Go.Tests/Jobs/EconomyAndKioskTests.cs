@@ -140,7 +140,7 @@ namespace Gem2Go.Tests.Jobs
         public void LostAndFoundListsTheFirstCategoryAndOpensAnItem()
         {
             var run = InMusterdorf("tap Fundamt", "screen", "tap Schlüsselbund mit rotem Anhänger", "screen", "back",
-                "tap lblFilter", "tap Schlüssel und Taschen", "tap Wertsachen", "tap lblAnwenden", "screen", "tap Braune Geldbörse", "tap +43 6212 1234-40", "tap fundamt@musterdorf.example", "screen");
+                "tap lblFilter", "tap Gemeinde", "tap Bezirk", "tap Schlüssel und Taschen", "tap Wertsachen", "tap lblAnwenden", "screen", "tap Braune Geldbörse", "tap +43 6212 1234-40", "tap fundamt@musterdorf.example", "screen");
 
             var screens = Screens(run);
             Assert.DoesNotContain("Braune Geldbörse", screens[0]);
@@ -149,6 +149,8 @@ namespace Gem2Go.Tests.Jobs
             Assert.DoesNotContain("Schlüsselbund", screens[2]);
             Assert.Contains("intent: Intent { act=android.intent.action.DIAL dat=tel:+436212123440 }", run.LastScreen);
             Assert.Contains("intent: Intent { act=android.intent.action.SENDTO dat=mailto:fundamt@musterdorf.example }", run.LastScreen);
+            // the office's note stays on an item listed after the radius changed
+            Assert.Contains("Verloren? Melden Sie sich beim Fundamt.", run.LastScreen);
         }
 
         [Fact]
