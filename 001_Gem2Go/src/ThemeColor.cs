@@ -21,8 +21,8 @@ namespace Gem2Go
             Device = 0,
             Light = 1,
             Dark = 2,
-            Day = 3,
-            Night = 4
+            Day = Light,
+            Night = Dark
         }
 
         public static readonly ThemeColor Instance = new ThemeColor();
