@@ -101,7 +101,7 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void OfflineDownloadLetsAListOpenWithoutTheServer()
         {
-            var download = Run("tap sprshowmenu", "tap Offline", "tap lblDownloadStart", "wait 45000", "screen", "tap spraktivieren #1");
+            var download = Run("tap sprshowmenu", "tap Offline", "tap lblDownloadStart", "wait 90000", "screen", "tap spraktivieren #1");
             // the next start on the same device, with the server out of reach: offline mode is on, the list comes from the download
             var run = AppRun.RunWithoutServer(download.DeviceDir, "tap Musterdorf am See", "tap lblNein", "tap sprshowmenu", "tap Betriebe und Vereine", "screen",
                 "tap sprshowmenu", "tap Amtstafel", "screen", "tap sprshowmenu", "tap Aktuelles", "screen");

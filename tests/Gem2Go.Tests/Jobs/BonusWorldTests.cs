@@ -124,7 +124,8 @@ namespace Gem2Go.Tests.Jobs
         public void PrizeDrawIsLeftAndAnotherOffersTakingPart()
         {
             var run = RunLoggedIn("tap Gewinnspiele", "wait 500", "tap Jahreskarte", "wait 500", "screen", "tap lblBonusGewinnspielSammelnBeenden", "tap lblJa", "screen",
-                "back", "back", "wait 500", "tap Jahreskarte", "wait 800", "screen", "tap sprshowstartseite", "wait 500", "tap Gewinnspiele", "wait 500", "tap Gewinne ein Wellness-Wochenende", "wait 800", "screen",
+                "tap sprshowstartseite", "wait 500", "tap Gewinnspiele", "wait 500", "tap Jahreskarte", "wait 800", "screen",
+                "tap sprshowstartseite", "wait 500", "tap Gewinnspiele", "wait 500", "tap Gewinne ein Wellness-Wochenende", "wait 800", "screen",
                 "tap lblBonusGewinnspielJetztTeilnehmen", "screen", "tap lblWeitereInformationen", "wait 800", "screen");
 
             Assert.Contains("lblBonusGewinnspielLoseSammeln: 1", run.Output);
