@@ -78,7 +78,7 @@ namespace Gem2Go
 
         private bool IsDark
         {
-            get { return eThemeMode == ThemeMode.Dark || eThemeMode == ThemeMode.Night; }
+            get { return eThemeMode == ThemeMode.Dark; }
         }
 
         private Color Get([CallerMemberName] string name = null)
