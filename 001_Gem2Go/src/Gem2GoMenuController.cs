@@ -14,7 +14,8 @@ namespace Gem2Go
     /// The side menu of the main page: a head with the start page and login buttons (reported
     /// through TapBarClicked like the bars' buttons) and a close button, below it the tiles of the
     /// world shown (the municipality's or a world's) in their groups (menuGroupView). A tapped
-    /// tile is reported through MenuItemClicked, with its function, and closes the menu.
+    /// tile is reported through MenuItemClicked, with its function; a tapped tile or head button
+    /// closes the menu.
     /// </summary>
     public class Gem2GoMenuController : IMenuController
     {
@@ -90,7 +91,7 @@ namespace Gem2Go
                 AltText = altText
             };
             var tap = new TapGestureRecognizer();
-            tap.Tapped += (s, e) => OnTapBarClicked(img, e);
+            tap.Tapped += (s, e) => { OnTapBarClicked(img, e); OnCloseMenu(); };
             img.GestureRecognizers.Add(tap);
             slHead.Children.Add(img);
             return img;

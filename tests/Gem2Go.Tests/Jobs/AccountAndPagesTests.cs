@@ -42,7 +42,8 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void RegistrationChecksTheContactDataAndPasswordForgottenTheControlNumber()
         {
-            var run = Run("tap sprshowmenu", "tap Anmelden", "tap lblNewUser", "type frmUserName neu", "type frmPassword neu12345",
+            // the first time through the person icon in the menu's head
+            var run = Run("tap sprshowmenu", "tap frmLogin", "tap lblNewUser", "type frmUserName neu", "type frmPassword neu12345",
                 "type btnConfirmPassword neu12345", "tap frmSend", "screen",
                 "type frmEMail neu@example.org", "type frmVorname Nina", "type frmNachname Neu", "tap frmSend", "wait 3000",
                 "tap sprshowmenu", "tap Anmelden", "tap lblPwdForgotten", "type frmUserName demo", "type lblKontrollnummer 1", "tap frmSend", "screen");

@@ -1680,6 +1680,7 @@ namespace Gem2Go.views
 
                             case Gem2GoHttpConnection.Gem2GoFunktion.loginCredentials2FA:
                             case Gem2GoHttpConnection.Gem2GoFunktion.loginCredentials:
+                            case Gem2GoHttpConnection.Gem2GoFunktion.getLoginData:
                             case Gem2GoHttpConnection.Gem2GoFunktion.loginCredentialsDirect:
                             case Gem2GoHttpConnection.Gem2GoFunktion.registrationPromotor:
                             case Gem2GoHttpConnection.Gem2GoFunktion.gemeindekarteLogin:
