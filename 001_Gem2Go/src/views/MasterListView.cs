@@ -51,7 +51,7 @@ namespace Gem2Go.views
         Grid gHeader;
 
         protected AbsoluteLayout headerTitleSearch;
-        protected bool ShowEmptyLabel;
+        protected bool ShowEmptyLabel = true;
 
         #endregion
 
