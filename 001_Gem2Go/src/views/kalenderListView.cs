@@ -639,7 +639,7 @@ namespace Gem2Go.views
               try
               {
                 var selectedStrasseOnr = (int)comboBoxStrassen.SelectedItem.Value;
-                var lastUsedStrasseOnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.MuellkalenderStrasse);
+                var lastUsedStrasseOnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.MuellkalenderStrasse, -1);
                 SqlDatabase.setSetting<int>(connection.Gnr, userSetting.SettingType.MuellkalenderStrasse, selectedStrasseOnr);
                 var hnrs = new List<jsonMuellkalenderStrassenHnr>();
                 // The index is reset to -1 before the source changes; the house-number handler
@@ -657,7 +657,7 @@ namespace Gem2Go.views
                 // picking street 15 falls back to that street's first house number.
                 if (selectedStrasseOnr == lastUsedStrasseOnr)
                 {
-                  lastUsedHnrOnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.MuellkalenderHnr);
+                  lastUsedHnrOnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.MuellkalenderHnr, -1);
                   // A negative HnrId falls back to the HnrOnr of the stored push address; if that
                   // does not parse, the value stays negative.
                   if (lastUsedHnrOnr < 0)
@@ -702,7 +702,7 @@ namespace Gem2Go.views
             {
               // A negative StreetId falls back to the stored push address, matched by its string
               // onr; its int id is then written back so the setting matches directly next time.
-              var lastUsedStrasseOnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.MuellkalenderStrasse);
+              var lastUsedStrasseOnr = SqlDatabase.getSetting<int>(connection.Gnr, userSetting.SettingType.MuellkalenderStrasse, -1);
               if (lastUsedStrasseOnr < 0)
               {
                 var savedItem = SqlDatabase.gemeindeStrassenItemGet(connection.Gnr);

@@ -174,6 +174,17 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
+        public void WasteCalendarByAddressStartsAtTheAddressChosenForStreetPush()
+        {
+            var run = Run("tap Straßen-Push", "tap lblPushStrasseHeader", "tap lblStrasseWaehlen", "type searchInList Bahn", "tap Bahnhofstraße", "tap 2", "tap 8",
+                "tap sprshowmenu", "tap Abfuhr nach Adresse", "screen");
+
+            // Bahnhofstraße 8's collections, with its yellow bag, load at once; the list's first address, Seestraße 1, has none
+            Assert.Contains("| Gelber Sack", run.LastScreen);
+            Assert.DoesNotContain("lblAnwenden", run.LastScreen);
+        }
+
+        [Fact]
         public void FacilitiesFilterByDistanceFromTheOwnPositionAndShowOnTheMap()
         {
             // the position is allowed on the first visit; the list offers the radius from the next one on
