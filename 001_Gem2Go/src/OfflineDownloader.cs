@@ -702,7 +702,7 @@ namespace Gem2Go
                 w.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.typgelbeseiteinfolist ||
                 w.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.poikatlist ||
                 w.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.poilist ||
-                w.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.routekatlist ||
+                w.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.routesKatList ||
                 w.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.routeslist ||
                 w.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.adressemerkenlist ||
                 w.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.thematischelistKat ||
@@ -855,7 +855,7 @@ namespace Gem2Go
 
             if (menuItem.DetailOnr > 0)
             {
-                // Detail requests get special handling for gemeindeberatung, routeDetail and
+                // Detail requests get special handling for gemeindeberatung, routesDetail and
                 // zeitung, the last only when connection.PlayerOnr is above 0. Every other kind
                 // fetches a jsonDataList detail.
                 if (menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.gemeindeberatung)
@@ -924,7 +924,7 @@ namespace Gem2Go
                         }
                     }
                 }
-                else if (menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.routeDetail)
+                else if (menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.routesDetail)
                 {
                     List<KeyValuePair<string, string>> kvpParamsTourDetail = new List<KeyValuePair<string, string>>();
                     kvpParamsTourDetail.Add(new KeyValuePair<string, string>("detailonr", menuItem.DetailOnr.ToString()));
@@ -1134,7 +1134,7 @@ namespace Gem2Go
                     menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.adreslist ||
                     menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.poikatlist ||
                     menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.poilist ||
-                    menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.routekatlist ||
+                    menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.routesKatList ||
                     menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.routeslist ||
                     menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.adressemerkenlist ||
                     menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.thematischelistKat ||
@@ -1196,7 +1196,7 @@ namespace Gem2Go
                 else if (menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.personlistfromkat ||
                     menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.poikatlist ||
                     menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.poilist ||
-                    menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.routekatlist ||
+                    menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.routesKatList ||
                     menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.routeslist ||
                     menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.thematischelistKat ||
                     menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.thematischelistPoiKat ||
@@ -1224,7 +1224,7 @@ namespace Gem2Go
                 // comes from katid (0 when unparsable), and Position and KachelId are carried
                 // over.
                 if (menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.poikatlist ||
-                    menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.routekatlist)
+                    menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.routesKatList)
                 {
                     List<zentero.data.json.jsonPoiKatListItem> katItems = connection.getDataList<zentero.data.json.jsonPoiKatListItem>(menuItem.KachelFunktion.ToString(), kvpParamsGeneralList.ToArray()).Result;
 
@@ -1234,7 +1234,7 @@ namespace Gem2Go
 
                         zentero.data.sql.menuItem _mi = new zentero.data.sql.menuItem();
 
-                        if (menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.routekatlist)
+                        if (menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.routesKatList)
                             _mi.KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.routeslist;
                         else
                             _mi.KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.poilist;
@@ -1269,7 +1269,7 @@ namespace Gem2Go
                         else if (menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.thematischelistRoutesKat)
                             _mi.KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.thematischelistRoutes;
                         else
-                            _mi.KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.routeDetail;
+                            _mi.KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.routesDetail;
 
                         int katId = 0;
                         int.TryParse(item.katid, out katId);
@@ -1344,7 +1344,7 @@ namespace Gem2Go
 
                         if (routes != null && routes.Any())
                         {
-                            // Every route is followed as a routeDetail, which then walks that
+                            // Every route is followed as a routesDetail, which then walks that
                             // route's POIs.
                             foreach (var route in routes)
                             {
@@ -1352,7 +1352,7 @@ namespace Gem2Go
                                 LoadImage(route.mapicon, true);
 
                                 zentero.data.sql.menuItem _mi = new zentero.data.sql.menuItem();
-                                _mi.KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.routeDetail;
+                                _mi.KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.routesDetail;
                                 _mi.DetailOnr = route.onrAsInt;
                                 _mi.onr = route.onrAsInt.ToString();
                                 _mi.onrgnr = route.onrGnrAsInt.ToString();
@@ -1404,7 +1404,7 @@ namespace Gem2Go
                 else if (menuItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.routeslist)
                 {
                     // Route lists return categories with nested routes, and each route leads to a
-                    // routeDetail request.
+                    // routesDetail request.
                     List<zentero.data.json.jsonRoutesKatListItem> routesKatItems = connection.getDataList<zentero.data.json.jsonRoutesKatListItem>(menuItem.KachelFunktion.ToString(), kvpParamsGeneralList.ToArray()).Result;
 
                     foreach (var item in routesKatItems)
@@ -1419,7 +1419,7 @@ namespace Gem2Go
                                 LoadImage(route.mapicon, true);
 
                                 zentero.data.sql.menuItem _mi = new zentero.data.sql.menuItem();
-                                _mi.KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.routeDetail;
+                                _mi.KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.routesDetail;
                                 _mi.DetailOnr = route.onrAsInt;
                                 _mi.onr = route.onrAsInt.ToString();
                                 _mi.onrgnr = route.onrGnrAsInt.ToString();

@@ -105,13 +105,14 @@ namespace Gem2Go.Tests.Jobs
             var download = Run("tap sprshowmenu", "tap Offline", "tap lblDownloadStart", "wait 90000", "screen", "tap spraktivieren #1");
             // the next start on the same device, with the server out of reach: offline mode is on, the list comes from the download
             var run = AppRun.RunWithoutServer(download.DeviceDir, "tap Musterdorf am See", "tap lblNein", "tap sprshowmenu", "tap Betriebe und Vereine", "screen",
-                "tap sprshowmenu", "tap Amtstafel", "screen", "tap sprshowmenu", "tap Aktuelles", "screen");
+                "tap sprshowmenu", "tap Amtstafel", "screen", "tap sprshowmenu", "tap Wanderwege", "tap Wandern", "tap Seerundweg", "screen", "tap sprshowmenu", "tap Aktuelles", "screen");
 
             Assert.Contains(download.Received, r => r.StartsWith("get gelbeseitelist"));
             // the download ran to its end: the panel tells when it last finished, and the lists it fetches last open too
             Assert.Contains("lblLast:", download.LastScreen);
             Assert.Contains("- Bäckerei Sonnseite", run.Output);
             Assert.Contains("- Kundmachung Flächenwidmungsplan", run.Output);
+            Assert.Contains("Parkplatz Strandbad", run.Output);
             Assert.Contains("- Frühjahrsputz am Seeufer", run.LastScreen);
         }
 
