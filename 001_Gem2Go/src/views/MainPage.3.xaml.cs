@@ -156,6 +156,7 @@ namespace Gem2Go.views
                                 {
                                     StartKioskGuard();
                                 }
+                                updateSettingsPage(App.KioskGnr > 0);
                             }
 
                             App.SetScreenOrientation(Tools.AllowLandscape);

@@ -135,6 +135,7 @@ namespace Gem2Go.Tests.Jobs
             string settings = Between(run.Output, "== ", "\n== ");
             Assert.Contains("- lblAppEinstellung", settings);
             Assert.Contains("- lblAbout", settings);
+            Assert.Contains("- lblDatenschutz", settings);
             Assert.Contains("(web txtImpressum)", Between(run.Output, "lblImprint", "== "));
             // back from an entry comes back to the settings; a new font size builds the settings
             // page again and leaves its wait; the choices stay

@@ -43,9 +43,7 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void SettingsQrScannerOfTheBonusWorldOpensTheReceiptScanner()
         {
-            // the settings page is built again for the bonus world once the font size changes
-            var run = Run("tap sprclosewindow", "tap spropensettings", "tap lblAppEinstellung", "tap lblFontNormal", "tap lblFontBig",
-                "tap spropensettings", "tap lblQrScanner", "answer Allow", "wait 1000", "screen");
+            var run = Run("tap sprclosewindow", "tap spropensettings", "tap lblQrScanner", "answer Allow", "wait 1000", "screen");
 
             Assert.Contains("EFSTA#", run.LastScreen);
         }
