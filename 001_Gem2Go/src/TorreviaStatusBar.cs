@@ -210,7 +210,7 @@ namespace Gem2Go
                                 // The stamp-pass function shows the stamp-pass wording and any
                                 // other function shows the coupon wording. The trailing space
                                 // separates it from the time.
-                                statusBarContent.Text = (bonusTicketItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.bonusStempelKarteNr ? AppResourceTexts.lblBonusStempelpassGueltigFuer : AppResourceTexts.lblBonusCouponGueltigFuer) + " ";
+                                statusBarContent.Text = (bonusTicketItem.KachelFunktion == Gem2GoHttpConnection.Gem2GoFunktion.BonuswelPasstStempelEingeloest ? AppResourceTexts.lblBonusStempelpassGueltigFuer : AppResourceTexts.lblBonusCouponGueltigFuer) + " ";
                                 statusBarContent.SetBinding(Label.TextColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>("White"));
                                 statusBarContent.Margin = new Thickness(10, 0,0,0);
                                 statusBarContent.HorizontalOptions = LayoutOptions.CenterAndExpand;

@@ -200,7 +200,7 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("LBLBONUSSTEMPELEINGELOEST 5", run.LastScreen);
             // the business where it is redeemed, at its distance from the user
             Assert.Contains("GASTHOF ZUR POST\nlblDistance ~3,3km", run.LastScreen);
-            Assert.Contains("lblBonusCouponGueltigFuer", run.LastScreen);
+            Assert.Contains("lblBonusStempelpassGueltigFuer", run.LastScreen);
             Assert.Matches("set sendcashstempelpass-json .*detailonr=8902", Received(run));
         }
     }
