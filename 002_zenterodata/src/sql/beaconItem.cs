@@ -23,7 +23,7 @@ namespace zentero.data.sql
             string str = this.buildObjektlinkUrl(this.ObjektLink, this.Objekttyp);
             if (string.IsNullOrEmpty(str))
             {
-                str = !string.IsNullOrEmpty(this.ExternalLink) ? ("detailview?category=beacon&instanceid=" + this.InstanceId + "&onr=" + this.onr + "&gnr=" + this.Gnr.ToString()) : ("detailview?instanceid=" + this.InstanceId + "&menukachelid=" + this.KachelId.ToString() + "&onr=" + this.onr + "&gnr=" + this.Gnr.ToString());
+                str = !string.IsNullOrEmpty(this.ExternalLink) ? ("detailview?category=beacon&instanceid=" + this.InstanceId + "&onr=" + this.onr + "&gnr=" + this.Gnr.ToString()) : ("detailview?category=beacon&instanceid=" + this.InstanceId + "&menukachelid=" + this.KachelId.ToString() + "&onr=" + this.onr + "&gnr=" + this.Gnr.ToString());
             }
             else
             {

@@ -200,14 +200,17 @@ namespace Gem2Go.Tests.Jobs
         {
             var run = Run("tap Rangliste", "screen", "back", "tap sprshowmenu", "tap Stationen", "tap lblSnStart", "screen", "answer Allow",
                 "tap lblSnStart", "screen", "answer Allow", "tap lblSnStop", "tap lblSnStart", "beacon a1b2c3d4e5f6 -60", "wait 6000", "screen",
-                "tap Station Aussichtsturm", "wait 1500", "screen");
+                "tap Station Aussichtsturm", "wait 1500", "screen", "back", "beacon b2c3d4e5f6a1 -60", "wait 6000", "tap Station Kneippanlage", "wait 1500", "screen");
 
             Assert.Contains("- 1 | Seefuchs | 2 Stationen", run.Output);
             Assert.Contains("get snRankingList", Received(run));
             Assert.Contains(run.Received, r => r.Contains("setbeacondiscovered") && r.Contains("instanceid=a1b2c3d4e5f6"));
             // the found beacon is listed and opens its message
             Assert.Contains("- Station Aussichtsturm", run.Output);
-            Assert.Contains("(web https://www.musterdorf-tourismus.example/aussichtsturm)", run.LastScreen);
+            Assert.Contains("(web https://www.musterdorf-tourismus.example/aussichtsturm)", run.Output.Split("== ")[^2]);
+            // one with no link of its own opens its page too
+            Assert.Contains("Station Kneippanlage", run.LastScreen);
+            Assert.Contains(run.Received, r => r.StartsWith("get beacon ") && r.Contains("instanceid=b2c3d4e5f6a1"));
         }
 
         [Fact]
