@@ -4,8 +4,8 @@ namespace Gem2Go
 {
     /// <summary>
     /// The page-wide busy overlay: while loading it covers the content with a dimmed layer, a
-    /// spinning indicator and a waiting text, and takes the taps; setIntro shows it opaque with
-    /// the app's title while the app starts.
+    /// spinning indicator and a waiting text, and takes the taps; setIntro gives it the opaque start look
+    /// with the app's title.
     /// </summary>
     public class busyIndicatorView : ContentView
     {
@@ -65,11 +65,17 @@ namespace Gem2Go
         }
 
         /// <summary>
-        /// The start state: opaque, with the app's title, until the first setLoading(false).
+        /// The start look: opaque, with the app's title. It neither shows nor hides the overlay,
+        /// since it is also called just after setLoading(false).
         /// </summary>
         public void setIntro()
         {
-            setLoading(true, AppResourceTexts.appTitle, true);
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                customText = AppResourceTexts.appTitle;
+                UpdateTextLabel();
+                bgLayer.Opacity = 1;
+            });
         }
 
         /// <summary>

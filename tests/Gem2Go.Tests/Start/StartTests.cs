@@ -88,6 +88,15 @@ namespace Gem2Go.Tests.Start
         }
 
         [Fact]
+        public void ALinkToAMunicipalityThatDoesNotExistLeavesTheOpenOneUsable()
+        {
+            var run = Run(ToStartPage, "open gem2go://home?gnr=99", "wait 7000", "screen");
+
+            Assert.DoesNotContain("(busy)", run.LastScreen);
+            Assert.Contains("Marktgemeinde Musterdorf am See", run.LastScreen);
+        }
+
+        [Fact]
         public void TheSettingsQrScannerFollowsACodeToAnotherMunicipality()
         {
             var run = Run(ToStartPage, "tap spropensettings", "tap lblQrScanner", "answer Allow", "wait 500",
