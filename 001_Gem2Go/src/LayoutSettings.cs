@@ -491,7 +491,8 @@ namespace Gem2Go
                 case LabelLayout.LabelActionInfoSheetMeldungRegular: return new LabelSpec { Size = 15, Color = white };
                 case LabelLayout.LabelActionInfoSheetMeldungSmall: return new LabelSpec { Size = 12, Color = white };
                 case LabelLayout.LabelFilterActionLarger: return new LabelSpec { Size = 16, Color = action };
-                case LabelLayout.LabelBonusScannerSwitch: return new LabelSpec { Size = 15, Color = bonus };
+                // a scanner tab starts unselected: the scanner marks the one it shows in BonusweltColor
+                case LabelLayout.LabelBonusScannerSwitch: return new LabelSpec { Size = 15, Color = nameof(ThemeColor.ColorNavBarInaktiv) };
                 // glyphs
                 case LabelLayout.IconActionBarMark: return new LabelSpec { Size = 18, Font = TextLabel.FontStyle.FontAwesomeRegular, Color = arrow };
                 case LabelLayout.ArrowLabel: return new LabelSpec { Size = 18, Font = TextLabel.FontStyle.FontAwesomeLight, Color = arrow, Text = FontAwesome.FAAngleRight };

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Gem2Go.Tests.Start;
 using Xunit;
 
@@ -43,9 +44,12 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void SettingsQrScannerOfTheBonusWorldOpensTheReceiptScanner()
         {
-            var run = Run("tap sprclosewindow", "tap spropensettings", "tap lblQrScanner", "answer Allow", "wait 1000", "screen");
+            var run = Run("tap sprclosewindow", "tap spropensettings", "tap lblQrScanner", "answer Allow", "wait 1000", "screen",
+                "tap EFSTA#", "wait 500", "scan 4711", "tap QR-Code", "wait 500", "scan 4711");
 
             Assert.Contains("EFSTA#", run.LastScreen);
+            // the receipt number tab lets the QR camera go, and the QR tab takes it back
+            Assert.Single(Regex.Matches(run.Output, "no camera is scanning"));
         }
 
         [Fact]
