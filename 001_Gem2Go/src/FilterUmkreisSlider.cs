@@ -10,7 +10,8 @@ namespace Gem2Go
 
     /// <summary>
     /// The radius filter of lists: a slider from 1 to 100 (km around the own position; 100, the
-    /// start value, counts as no filter). SelectionChanged reports the start radius to a new handler,
+    /// start value, counts as no filter and is reported as -1, the lists' "no radius").
+    /// SelectionChanged reports the start radius to a new handler,
     /// then the chosen radius once the thumb is let go, or at once when the value is set from code.
     /// </summary>
     public class FilterUmkreisSlider : ContentView
@@ -27,7 +28,7 @@ namespace Gem2Go
             add
             {
                 selectionChanged += value;
-                Device.BeginInvokeOnMainThread(() => value(this, new TorreviaDragThumbEventArgs { Value = (int)Value }));
+                Device.BeginInvokeOnMainThread(() => value(this, new TorreviaDragThumbEventArgs { Value = Radius }));
             }
             remove { selectionChanged -= value; }
         }
@@ -93,9 +94,11 @@ namespace Gem2Go
             set => slider.Value = value;
         }
 
+        private int Radius => Value < 100 ? (int)Value : -1;
+
         private void OnSelectionChanged()
         {
-            selectionChanged?.Invoke(this, new TorreviaDragThumbEventArgs { Value = (int)Value });
+            selectionChanged?.Invoke(this, new TorreviaDragThumbEventArgs { Value = Radius });
         }
     }
 }

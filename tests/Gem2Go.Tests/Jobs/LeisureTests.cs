@@ -34,6 +34,14 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
+        public void PointsStayListedFarFromTownWhileTheRadiusIsOff()
+        {
+            var run = Run("tap Ausflugsziele", "answer Allow", "gps 48.208 16.372", "tap Kultur", "screen");
+
+            Shows(run.LastScreen, "- Heimatmuseum", "lblFilter");
+        }
+
+        [Fact]
         public void PointsFilteredByTopicAndMunicipalityBesideTheRadius()
         {
             var run = Run("tap Ausflugsziele", "answer Allow", "gps 47.82 13.07", "tap Ausflugsziele #1", "tap lblFilter", "screen", "tap lblAlle", "tap Wasser",
