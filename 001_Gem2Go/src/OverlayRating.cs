@@ -8,8 +8,8 @@ namespace Gem2Go
 {
     /// <summary>
     /// The overlay that asks the user to rate the app: rate now (opens the store and asks no
-    /// more), later (asks again in a week) or never. Every choice, the close icon and a tap on
-    /// the backdrop raise CloseOverlay; removing the overlay is left to the subscriber.
+    /// more), later (asks again in a week) or never; the close icon and a tap on the backdrop ask
+    /// again the next day. Each raises CloseOverlay; removing the overlay is left to the subscriber.
     /// </summary>
     public class OverlayRating : AbsoluteLayout
     {
@@ -22,7 +22,13 @@ namespace Gem2Go
             AbsoluteLayout.SetLayoutFlags(this, AbsoluteLayoutFlags.All);
 
             var closeTapGesture = new TapGestureRecognizer();
-            closeTapGesture.Tapped += (s, e) => OnCloseOverlay();
+            // closed without a choice, it asks again the next day, as when closed with the back key
+            closeTapGesture.Tapped += (s, e) =>
+            {
+                App.LogEvent("rateApp", new Dictionary<string, string> { { "closeDialog", "1" } });
+                SqlDatabase.setSetting<DateTime>(0, userSetting.SettingType.RatingNextRemindDate, DateTime.Now.AddDays(1));
+                OnCloseOverlay();
+            };
 
             var alBg = new AbsoluteLayout { BackgroundColor = Color.Black, Opacity = 0.5 };
             AbsoluteLayout.SetLayoutBounds(alBg, new Rectangle(0, 0, 1, 1));

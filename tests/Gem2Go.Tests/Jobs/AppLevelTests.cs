@@ -125,6 +125,19 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
+        public void TheRatingRequestClosedWithoutAChoiceAsksAgainTheNextDay()
+        {
+            var run = RunFromMusterdorf();
+            for (int launch = 0; launch < 3; launch++)
+                AppRun.Run(run.DeviceDir, "wait 500");
+            run = AppRun.Run(run.DeviceDir, "tap sprshowmenu", "tap Fotogalerien", "back", "tap sprshowmenu", "tap Fotogalerien", "back", "screen",
+                "tap sprclosewindow", "tap sprshowmenu", "tap Fotogalerien", "back", "screen");
+
+            Assert.Contains("[lblRatingLater]", run.Output.Split("== ")[^2]);
+            Assert.DoesNotContain("lblRatingHeader", run.LastScreen);
+        }
+
+        [Fact]
         public void SettingsOpenTheirEntriesAndKeepFontSizeAndTheme()
         {
             var run = RunFromMusterdorf("tap spropensettings", "screen", "tap lblAbout", "screen", "back",
