@@ -335,11 +335,11 @@ namespace Gem2Go.views
         }
 
         /// <summary>
-        /// Opens the info text the action carries in a generic text page.
+        /// Opens the info text the action carries (the action bar hands on the text itself) in a
+        /// generic text page.
         /// </summary>
         private void gotoInfo(object sender, EventArgs e)
         {
-            ActionLoadEventArgs ale = TappedParameter(e) as ActionLoadEventArgs;
             OnSwitchContent(sender, new LoadContentEventArgs
             {
                 Target = LoadContentEventArgs.SwitchTarget.GenericView,
@@ -347,7 +347,7 @@ namespace Gem2Go.views
                 KachelPosition = _loaderData.KachelPosition,
                 SourceItemData = new textItem
                 {
-                    Text = ale != null ? ale.ActionValue as string : null
+                    Text = TappedParameter(e) as string
                 }
             });
         }
