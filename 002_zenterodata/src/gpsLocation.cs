@@ -41,10 +41,13 @@ namespace zentero.data
         const double EarthRadiusKm = 6371.0;
 
         /// <summary>
-        /// Great-circle distance between two points in kilometres.
+        /// Great-circle distance between two points in kilometres; double.MaxValue when a point has
+        /// no coordinates (NaN), which the callers skip.
         /// </summary>
         public static double Distance2Postition(double lat1, double lng1, double lat2, double lng2)
         {
+            if (double.IsNaN(lat1) || double.IsNaN(lng1) || double.IsNaN(lat2) || double.IsNaN(lng2))
+                return double.MaxValue;
             double dLat = ToRad(lat2 - lat1);
             double dLng = ToRad(lng2 - lng1);
             double a = Math.Sin(dLat / 2) * Math.Sin(dLat / 2) +
