@@ -665,7 +665,7 @@ namespace Gem2Go.Server
                         {
                             return Status(-1);
                         }
-                        var r = old ?? new JsonObject { ["onr"] = NextOnr().ToString(), ["onrgnr"] = p["onrgnr"], ["objOnr"] = p.Int("objOnr"), ["objekttyp"] = cmd == "setpoireview" ? "poi" : "route" };
+                        var r = old ?? new JsonObject { ["onr"] = NextOnr().ToString(), ["onrgnr"] = p["onrgnr"], ["objOnr"] = p.Int("objOnr"), ["objekttyp"] = cmd == "setpoireview" ? "poi" : "route", ["gesperrt"] = true, ["locked"] = true };
                         r["rating"] = stars;
                         r["ratingText"] = p["ratingText"];
                         r["answerUser"] = p["userInfo"];
@@ -747,8 +747,11 @@ namespace Gem2Go.Server
                         return Status(0);
                     }
                 case "setfavoritencount":
-                    Push(p)["favoriten"] = p.Int("favoritenanzahl", p.Int("anzahl"));
-                    return Status(0, (string)Push(p)["pgid"]);
+                    {
+                        var device = Push(p);
+                        device["favoriten"] = p.Int("favoritenanzahl", p.Int("anzahl"));
+                        return Status(0, (string)device["pgid"]);
+                    }
                 case "registertag":
                     {
                         var device = Push(p);
@@ -918,12 +921,13 @@ namespace Gem2Go.Server
             if (earlier != null)
             {
                 (earlier["antworten"] ??= new JsonArray()).AsArray().Add(new JsonObject { ["onr"] = NextOnr().ToString(), ["bez"] = p["betreff"], ["text"] = p["anfrage"], ["datum"] = Now() });
-                return Status(0);
+                return Status(int.Parse(earlier["onr"].ToString()));
             }
             var typ = Find("anfragetypen", "onr", Set(p["typoonr"]));
+            int onr = NextOnr();
             Table("anfragen").Add(Rec(new JsonObject
             {
-                ["onr"] = NextOnr().ToString(),
+                ["onr"] = onr.ToString(),
                 ["onrgnr"] = gnr.ToString(),
                 ["bez"] = p["betreff"],
                 ["text"] = p["anfrage"],
@@ -933,7 +937,8 @@ namespace Gem2Go.Server
                 ["antworten"] = new JsonArray(),
                 ["dateien"] = dateien
             }, p, "deviceId", "absender", "email", "tel", "adresse", "lat", "lng"));
-            return Status(0);
+            // the app keeps the status as the request's onr, for the push about its answers
+            return Status(onr);
         }
 
         #endregion

@@ -83,7 +83,8 @@ namespace Gem2Go.Tests.Jobs
         public void RatingIsWrittenShownAndDeleted()
         {
             var run = Run("tap Ausflugsziele", "tap Kultur", "tap Heimatmuseum", "tap lblBewerten", "tap ☆4",
-                "type \"\" Sehr interessant", "tap frmSend", "tap lblJa", "screen", "tap btnOk", "tap sprcleartextfield", "tap lblJa", "screen");
+                "type \"\" Sehr interessant", "tap frmSend", "tap lblJa", "screen", "tap btnOk", "back", "tap lblBewerten", "screen",
+                "tap sprcleartextfield", "tap lblJa", "screen");
 
             // the museum's own reviews: other tests rate other places on the same server meanwhile
             var sets = run.Received.Where(r => r.Contains("setpoireview") && r.Contains("objOnr=7004")).ToList();
@@ -93,6 +94,9 @@ namespace Gem2Go.Tests.Jobs
             Shows(run.Output, "FRMSUBMITBEWERTENCONFIRMED", "Sehr interessant");
             Assert.Contains("FRMDELETEBEWERTENCONFIRMED", run.LastScreen);
             Assert.DoesNotContain("Sehr interessant", run.LastScreen);
+            // opened again, the page offers no second rating until this one is deleted
+            Assert.DoesNotContain("[frmSend]", run.Output.Split("== ")[2]);
+            Assert.Contains("[frmSend]", run.LastScreen);
         }
 
         [Fact]
