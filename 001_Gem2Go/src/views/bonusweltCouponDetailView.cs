@@ -108,12 +108,12 @@ namespace Gem2Go.views
 
         /// <summary>
         /// Adds the third-level bar that redeems the coupon. It reacts only when a user is signed
-        /// in, the coupon is still valid and the user has enough points; otherwise it names the
-        /// reason.
+        /// in, the coupon is still valid and not redeemed as often as a user may, and the user has
+        /// enough points; otherwise it names the reason.
         /// </summary>
         private void AddEinloesenBar(Gem2GoHttpConnection connection)
         {
-            if (connection.UserOnr <= 0 || !isBonusGueltig(itemData.GueltigAb, itemData.GueltigBis))
+            if (connection.UserOnr <= 0 || !isBonusGueltig(itemData.GueltigAb, itemData.GueltigBis) || itemData.AnzahlEingeloest >= itemData.AnzahlProBenutzer)
             {
                 addBonusThirdLevelBar(AppResourceTexts.lblBonusNichtEinloesbar, null);
             }

@@ -109,7 +109,8 @@ namespace Gem2Go.Tests.Jobs
         {
             var run = RunLoggedIn("tap Prämien", "wait 800", "answer Deny", "screen", "tap sprshowstartseite", "wait 500",
                 "tap Gutscheine", "wait 500", "answer Deny", "screen", "tap Gratis Kaffee", "wait 800",
-                "tap lblBonusCouponEinloesen", "tap lblNein", "tap lblBonusCouponEinloesen", "tap lblJa", "wait 1000", "screen");
+                "tap lblBonusCouponEinloesen", "tap lblNein", "tap lblBonusCouponEinloesen", "tap lblJa", "wait 1000", "screen",
+                "back", "tap 10 % auf das Mittagsmenü", "wait 800", "screen");
 
             // the rewards list holds coupons, stamp passes and prize draws; the coupons list only the coupons with their points
             string rewards = run.Output.Split("== ")[1], coupons = run.Output.Split("== ")[2];
@@ -117,9 +118,11 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("- Gewinne ein Wellness-Wochenende", rewards);
             Assert.Contains("- 50 | (icon lblPunkte) | 10 % auf das Mittagsmenü | Gasthof zur Post", coupons);
             Assert.DoesNotContain("Brotpass", coupons);
-            Assert.Contains("lblBonusPunkte: 20", run.LastScreen);
-            Assert.Contains("LBLBONUSCOUPONGUELTIGFUER", run.LastScreen);
+            Assert.Contains("lblBonusPunkte: 20", run.Output.Split("== ")[3]);
+            Assert.Contains("LBLBONUSCOUPONGUELTIGFUER", run.Output.Split("== ")[3]);
             Assert.Single(run.Received, r => r.StartsWith("set sendcoupon-json ") && r.Contains("detailonr=8801"));
+            // a coupon redeemed as often as a user may can't be redeemed again
+            Assert.Contains("lblBonusNichtEinloesbar", run.LastScreen);
         }
 
         [Fact]
