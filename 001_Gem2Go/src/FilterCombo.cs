@@ -30,7 +30,6 @@ namespace Gem2Go
         public bool HasHelp { get; }
         public bool IsMultiselect { get; }
 
-        private readonly bool suppress0entries;
         private List<ListBoxEntry> comboBoxSource = new List<ListBoxEntry>();
         private List<int> selectedIndices = new List<int>();
         private bool updating;
@@ -40,7 +39,6 @@ namespace Gem2Go
         {
             HasHelp = hasHelp;
             IsMultiselect = isMultiselect;
-            this.suppress0entries = suppress0entries;
 
             if (lbl == null)
             {
@@ -118,8 +116,7 @@ namespace Gem2Go
         }
 
         /// <summary>
-        /// The int values of the selected entries (entries of value 0 left out when the combo
-        /// suppresses them), or null when nothing is selected.
+        /// The int values of the selected entries, or null when nothing is selected.
         /// </summary>
         public List<int> SelectedItems
         {
@@ -128,7 +125,6 @@ namespace Gem2Go
                 var values = selectedIndices.Where(i => i >= 0 && i < comboBoxSource.Count)
                                             .Select(i => comboBoxSource[i].Value)
                                             .Select(v => v is int iv ? iv : int.TryParse(v?.ToString(), out var pv) ? pv : 0)
-                                            .Where(v => !suppress0entries || v != 0)
                                             .ToList();
                 return values.Any() ? values : null;
             }
