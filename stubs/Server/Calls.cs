@@ -687,8 +687,8 @@ namespace Gem2Go.Server
                         a["vaonr"] = p["vaonr"];
                         a["statusTypId"] = p.Int("statustypid");
                         a["anmerkung"] = p["anmerkung"];
-                        // the app sends the event's date as dd.MM.yyyy HH:mm:ss and reads it back as a date
-                        a["datum"] = DateTime.TryParseExact(p["datum"], "dd.MM.yyyy HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out var termin) ? termin.ToString("yyyy-MM-ddTHH:mm:ss") : Now();
+                        // the app sends the event's date as dd.MM.yyyy HH:mm:ss in its local time and compares it in UTC when reading it back
+                        a["datum"] = DateTime.TryParseExact(p["datum"], "dd.MM.yyyy HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out var termin) ? termin.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss") : Now();
                         a["benutzerOnr"] = (int?)user?["onr"] ?? 0;
                         a["vorname"] = (string)user?["vname"];
                         a["nachname"] = (string)user?["nname"];
