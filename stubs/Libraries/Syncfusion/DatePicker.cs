@@ -66,6 +66,9 @@ namespace Syncfusion.XForms.Pickers
                 Content = null;
                 return;
             }
+            // the dialog opens over the page, also where the picker itself was hidden or moved away
+            IsVisible = true;
+            TranslationX = 0;
             var dialog = new StackLayout { Spacing = 0 };
             if (ShowHeader)
                 dialog.Children.Add(new Label { Text = HeaderText, TextColor = (Color)GetValue(HeaderTextColorProperty), BackgroundColor = (Color)GetValue(HeaderBackgroundColorProperty) });

@@ -116,13 +116,18 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void EventFilterOffersTheDistanceOnceLocatedAndWithoutMatchesSaysSo()
+        public void EventFilterOffersTheDistanceOnceLocatedSaysWhenNothingMatchesAndListsFromAChosenDate()
         {
+            string from = System.DateTime.Today.AddDays(5).ToString("d.M.yyyy");
             var run = Run("gps 47.8095 13.055", "tap Veranstaltungen", "answer Allow", "back", "tap Veranstaltungen", "tap lblFilter", "screen",
-                "tap lbl2Tage", "tap lblAnwenden", "screen");
+                "tap lbl2Tage", "tap lblAnwenden", "screen",
+                "tap lblFilter", "tap lblAb lblDatum", "type lblDatumWaehlen " + from, "tap OK", "tap lblAnwenden", "screen");
 
             Assert.Contains("lblUmkreissuche\n100", run.Output.Split("== ")[1]);
-            Assert.Contains("lblNoEntries", run.LastScreen);
+            Assert.Contains("lblNoEntries", run.Output.Split("== ")[2]);
+            Assert.DoesNotContain("Seefest mit Blasmusik", run.Output.Split("== ")[2]);
+            // from a date chosen in the date dialog: the events from then on, not the one before it
+            Assert.Contains("Flohmarkt am Kirchplatz", run.LastScreen);
             Assert.DoesNotContain("Seefest mit Blasmusik", run.LastScreen);
         }
 
