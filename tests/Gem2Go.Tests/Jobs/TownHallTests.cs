@@ -213,7 +213,8 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void WasteReminderOfOneTypeIsSentForTheChosenTimeAndACollectionIsSavedInTheCalendar()
         {
-            var run = Run("tap Abfuhr nach Adresse", "tap sprclicktoopen", "tap lblPushDateTwoDay", "tap 07", "tap 30", "tap OK", "screen",
+            // the time picker closed with the back key opens again
+            var run = Run("tap Abfuhr nach Adresse", "tap sprclicktoopen", "back", "tap sprclicktoopen", "tap lblPushDateTwoDay", "tap 07", "tap 30", "tap OK", "screen",
                 "tap lblAnwenden", "tap lblJa", "tap sprpush #4", "tap Biomüll", "tap sprsavetermin", "answer Allow", "tap sprsavetermin", "tap btnOk",
                 "answer Allow", "tap sprsavetermin", "tap btnOk", "screen");
 
