@@ -11,7 +11,8 @@ namespace Gem2Go
     /// as sender and its ClickActionData as arguments), the lines of routesData and, where the
     /// user may place one (UseMapMarker), the marker of markerData. Street, satellite or the
     /// municipality's base map (ShowBaseMap, where HasBaseMap); zoom up to MaxZoomLevel.
-    /// OnMapReady is raised once the map is shown, MapClick on a tap on the map; the platform's
+    /// OnMapReady is raised once the map is shown, MapClick on a tap on the map (on a static map
+    /// also on a tap on a pin); the platform's
     /// map reports taps through SendPinClicked and SendMapClicked.
     /// </summary>
     public class MapViewRender : Map
@@ -109,7 +110,11 @@ namespace Gem2Go
 
         public void SendPinClicked(Pin pin)
         {
-            if (pinsData.TryGetValue(pin, out var item))
+            if (ShowAsStaticMap)
+            {
+                MapClick?.Invoke(this, EventArgs.Empty);
+            }
+            else if (pinsData.TryGetValue(pin, out var item))
             {
                 PinClick?.Invoke(item, item.ClickActionData ?? EventArgs.Empty);
             }

@@ -23,8 +23,9 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void DepartmentShowsItsPersonsFormsResponsibilitiesRegulationsAndFeesAndCalls()
         {
+            // the small map's pin (the third "Bauamt" on the page) opens the full map
             var run = Run("tap Abteilungen", "screen", "tap Bauamt", "tap +43 6212 1234-30", "screen", "tap Contactblock", "tap txtEmailSenden",
-                "tap Contactblock", "tap actionSaveContact", "answer Allow", "tap actionSaveContact", "tap lblJa", "screen", "tap (map", "screen", "back", "tap Bauansuchen einreichen");
+                "tap Contactblock", "tap actionSaveContact", "answer Allow", "tap actionSaveContact", "tap lblJa", "screen", "tap Bauamt #3", "screen", "back", "tap Bauansuchen einreichen");
 
             AssertScreens(run, new[] { "Bürgerservice und Meldeamt", "Bauamt" },
                 new[] { "Peter Winkler", "Bauansuchen | Bauen", "Bauansuchen einreichen", "Friedhofsordnung", "Kanalbenützungsgebühr", "dat=tel:+436212123430" },
