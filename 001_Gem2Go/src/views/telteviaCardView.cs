@@ -40,5 +40,13 @@ namespace Gem2Go.views
 
 			OnContentLoaded(new ContentLoadedEventArgs { loadSuccess = true, connection = connection });
 		}
+
+		/// <summary>
+		/// A back press goes first to the card screen, which answers whether it used it.
+		/// </summary>
+		public override bool OnBackButtonPressed()
+		{
+			return (cardView != null && cardView.SendBackButton()) || base.OnBackButtonPressed();
+		}
 	}
 }
