@@ -411,10 +411,8 @@ namespace Gem2Go.Host
 				return true;
 			}
 			// the augmented-reality view its renderer made: the world loaded, the points handed to it and the position it was given
-			if (element is VisualElement visual && Platform.GetRenderer (visual)?.View is Android.Views.ViewGroup native
-				&& Enumerable.Range (0, native.ChildCount).Select (native.GetChildAt).OfType<Com.Wikitude.Architect.ArchitectView> ().FirstOrDefault () is var ar && ar != null) {
-				var points = ar.Scripts.Select (js => Regex.Match (js, @"^assignPins\((.*)\);$", RegexOptions.Singleline)).Where (m => m.Success)
-					.SelectMany (m => m.Groups [1].Value.Length == 0 ? Enumerable.Empty<string> () : Regex.Matches (m.Groups [1].Value, "\"PinTitle\": \"([^\"]*)\"").Select (t => t.Groups [1].Value)).ToList ();
+			if (Ar (element) is var ar && ar != null) {
+				var points = Points (ar);
 				Add (nodes, element, "label", "(ar " + ar.World + ", " + points.Count + " points" + (points.Count == 0 ? "" : ": " + string.Join (", ", points))
 					+ (ar.Location == null ? "" : ", at " + ar.Location [0].ToString (CultureInfo.InvariantCulture) + ", " + ar.Location [1].ToString (CultureInfo.InvariantCulture)) + ")", row);
 				return true;
@@ -572,9 +570,28 @@ namespace Gem2Go.Host
 			string wanted = Clean (text);
 			var nodes = Read ().ToList ();
 			nodes.Reverse ();
-			return nodes.Where (n => n.Names.Any (s => string.Equals (s, wanted, StringComparison.OrdinalIgnoreCase)))
-				.Concat (nodes.Where (n => n.Names.Any (s => s.Contains (wanted, StringComparison.OrdinalIgnoreCase))))
-				.Any (Tap) || Link (text);
+			return nodes.Where (n => n.Names.Any (s => string.Equals (s, wanted, StringComparison.OrdinalIgnoreCase))).Any (Tap) || Marker (wanted)
+				|| nodes.Where (n => n.Names.Any (s => s.Contains (wanted, StringComparison.OrdinalIgnoreCase))).Any (Tap) || Link (text);
+		}
+
+		// the augmented-reality view a renderer made for the element, and the points handed to it, in order
+		static Com.Wikitude.Architect.ArchitectView Ar (Element element) => element is VisualElement visual && Platform.GetRenderer (visual)?.View is Android.Views.ViewGroup native
+			? Enumerable.Range (0, native.ChildCount).Select (native.GetChildAt).OfType<Com.Wikitude.Architect.ArchitectView> ().FirstOrDefault () : null;
+
+		static List<string> Points (Com.Wikitude.Architect.ArchitectView ar) => ar.Scripts.Select (js => Regex.Match (js, @"^assignPins\((.*)\);$", RegexOptions.Singleline)).Where (m => m.Success)
+			.SelectMany (m => m.Groups [1].Value.Length == 0 ? Enumerable.Empty<string> () : Regex.Matches (m.Groups [1].Value, "\"PinTitle\": \"([^\"]*)\"").Select (t => t.Groups [1].Value)).ToList ();
+
+		// a point of the shown augmented-reality view touched: its marker is selected
+		bool Marker (string text)
+		{
+			foreach (var ar in Read ().Select (n => Ar (n.Element)).Where (v => v != null)) {
+				int index = Points (ar).FindIndex (p => string.Equals (Clean (p), text, StringComparison.OrdinalIgnoreCase));
+				if (index >= 0) {
+					ar.SelectMarker (index);
+					return true;
+				}
+			}
+			return false;
 		}
 
 		// a link touched in the shown web view: the app's web view checks it as its Android renderer

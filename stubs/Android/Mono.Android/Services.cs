@@ -302,5 +302,11 @@ namespace Com.Wikitude.Architect
 		public void SetLocation (double lat, double lon, float accuracy) => Location = new[] { lat, lon };
 		public void AddArchitectJavaScriptInterfaceListener (IArchitectJavaScriptInterfaceListener listener) => listeners.Add (listener);
 		public void RemoveArchitectJavaScriptInterfaceListener (IArchitectJavaScriptInterfaceListener listener) => listeners.Remove (listener);
+		// the device's touch on the index-th marker of the world: its script reports it to the listeners
+		public void SelectMarker (int index)
+		{
+			foreach (var listener in listeners.ToArray ())
+				listener.OnJSONObjectReceived (new Org.Json.JSONObject ("{\"name\":\"markerselected\",\"id\":\"" + index + "\"}"));
+		}
 	}
 }

@@ -226,14 +226,15 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void MapsAugmentedRealityButtonHandsThePointsAndThePositionToTheArView()
+        public void MapsAugmentedRealityButtonHandsThePointsAndThePositionToTheArViewWhoseMarkerOpensItsPoint()
         {
             var run = Run("tap Ausflugsziele", "answer Allow", "gps 47.82 13.07", "tap sprshowmap", "tap sprclosewindow", "screen", "tap sprshowwikitude", "screen",
-                "answer Allow", "screen");
+                "answer Allow", "screen", "tap Heimatmuseum", "wait 1500", "screen");
 
             // the categories' map shows the points of each category
             Shows(run.Output, "(pin Kneippanlage am Bach)", "(pin Heimatmuseum)", "(icon sprshowwikitude)", "Permission CAMERA");
-            Assert.Contains("(ar wikitude/index.html, 5 points: Aussichtsturm Seeblick, Kneippanlage am Bach, Strandbad Musterdorf, Freibad Bergheim, Heimatmuseum, at 47.82, 13.07)", run.LastScreen);
+            Assert.Contains("(ar wikitude/index.html, 5 points: Aussichtsturm Seeblick, Kneippanlage am Bach, Strandbad Musterdorf, Freibad Bergheim, Heimatmuseum, at 47.82, 13.07)", run.Output.Split("== ")[3]);
+            Shows(run.LastScreen, "Sa–So 10–17 Uhr", "(pin Heimatmuseum)");
         }
     }
 }
