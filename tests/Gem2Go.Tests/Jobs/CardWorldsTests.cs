@@ -98,7 +98,7 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void CitizenCardActivatedByNfcOpensADoorAndListsItsHistory()
         {
-            var run = Run("tap sprshowmenu", "tap Gemeindekarte", "wait 2500", "tap Scannen", "nfc https://karte.example/nfc/1001/verify?c=C1001", "wait 2500",
+            var run = Run("tap sprshowmenu", "tap Gemeindekarte", "wait 2500", "tap Scannen", "nfc https://karte.example/nfc/1001/verify?c=C1001", "wait 2500", "screen",
                 "tap Verlauf", "wait 1000", "type frmUserName demo", "type frmPassword demo1234", "tap frmLogin", "wait 1500",
                 "tap Öffnen", "nfc https://karte.example/relay?d=R9", "screen", "tap Öffnen", "nfc https://karte.example/relay?d=R1",
                 "tap Verlauf", "wait 1000", "screen", "back", "tap Berechtigungen", "wait 1000", "screen", "back",
@@ -108,12 +108,14 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("gemeindekarte activate-citizen ", Received(run));
             Assert.Contains("IHR BENUTZER HAT KEIN RECHT!", run.Output);
             string[] screens = run.Output.Split("== ");
-            Assert.Contains("- Recyclinghof | Tür geöffnet", screens[2]);
-            Assert.Contains("Keine Berechtigung", screens[2]);
-            Assert.Contains("- Turnsaal | Zutritt für Vereinsmitglieder", screens[3]);
+            // the card: its picture with the holder's name and the card number on it
+            Assert.Contains("fileid=330)\nMax\nMuster\n04.05.1980\n1001-2002-3003", screens[1]);
+            Assert.Contains("- Recyclinghof | Tür geöffnet", screens[3]);
+            Assert.Contains("Keine Berechtigung", screens[3]);
+            Assert.Contains("- Turnsaal | Zutritt für Vereinsmitglieder", screens[4]);
             // the history deleted on the server is empty when shown again
             Assert.Contains("set gemeindekartedeletehistory ", Received(run));
-            Assert.DoesNotContain("Tür geöffnet", screens[4]);
+            Assert.DoesNotContain("Tür geöffnet", screens[5]);
             Assert.Matches("set setuserloggedinforgemeindekarte .*gemeindekartelogout=True", Received(run));
         }
 
