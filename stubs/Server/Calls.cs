@@ -1014,7 +1014,7 @@ namespace Gem2Go.Server
                     {
                         DateTime from = DateTime.TryParse(p["from"], CultureInfo.InvariantCulture, DateTimeStyles.None, out var f) ? f : DateTime.MinValue;
                         DateTime until = DateTime.TryParse(p["until"], CultureInfo.InvariantCulture, DateTimeStyles.None, out var u) ? u.AddDays(1) : DateTime.MaxValue;
-                        var list = Table("talberex_buchungen").OfType<JsonObject>().Select(b => (JsonObject)Expand(b))
+                        var list = Table("talberex_buchungen").OfType<JsonObject>().Select(b => (JsonObject)Expand(b)).Where(b => Same((string)b["card_number"], card))
                             .Where(b => DateTime.Parse((string)b["date_time"], CultureInfo.InvariantCulture) is var t && t >= from && t < until)
                             .Where(b => string.IsNullOrWhiteSpace(search) || Matches(b, search)).ToList();
                         return (new JsonObject { ["code"] = 200, ["data"] = new JsonObject { ["transactions"] = new JsonArray(list.ToArray()), ["page"] = 1, ["page_count"] = 1 } }, 200);
