@@ -601,6 +601,10 @@ namespace Gem2Go.Host
 			var web = Read ().Select (n => n.Element).OfType<WebView> ().LastOrDefault ();
 			if (web == null || !Uri.TryCreate (url, UriKind.Absolute, out Uri to))
 				return false;
+			// a page of the app's own html can only be left by a link it holds
+			string html = web.Source == null ? web.GetType ().GetProperty ("HtmlBodyContent")?.GetValue (web) as string : (web.Source as HtmlWebViewSource)?.Html;
+			if (html != null && !System.Net.WebUtility.HtmlDecode (html).Contains (url))
+				return false;
 			var check = web.GetType ().GetMethod ("CheckNavigation", new [] { typeof (Uri) });
 			if (check != null) {
 				check.Invoke (web, new object [] { to });
