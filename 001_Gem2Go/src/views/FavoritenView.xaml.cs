@@ -293,7 +293,7 @@ namespace Gem2Go.views
                 EnableDisableAccessibility(false);
                 if (slSearchView.IsVisible)
                 {
-                    // gpsAllowed holds the name of the button clicked in the location dialog.
+                    // UseGPSGemeindesuche holds the name of the button clicked in the location dialog.
                     // None, the default when nothing is stored, means the user has not been asked
                     // yet.
                     var mbb = (MessageBoxButtons)Enum.Parse(typeof(MessageBoxButtons), SqlDatabase.getSetting<string>(0, userSetting.SettingType.UseGPSGemeindesuche, MessageBoxButtons.None.ToString()));

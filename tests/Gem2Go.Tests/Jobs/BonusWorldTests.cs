@@ -155,7 +155,7 @@ namespace Gem2Go.Tests.Jobs
 
             Assert.Contains("LBLBONUSCODESCANSUCCESS 5 PUNKTE GUTGESCHRIEBEN.", run.Output);
             Assert.Contains("set sendrechnung-json ", Received(run));
-            Assert.Contains("set setbonusqr ", Received(run));
+            Assert.Contains(run.Received, r => r.StartsWith("set setbonusqr ") && r.Contains("qrcodeonr=7"));
             Assert.Contains("Hallo Welt", run.LastScreen);
         }
 

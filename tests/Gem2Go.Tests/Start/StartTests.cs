@@ -67,6 +67,7 @@ namespace Gem2Go.Tests.Start
             var run = Run(ToStartPage, "tap sprshowmenu", "tap Fotogalerien", "screen");
 
             Assert.Contains(run.Received, r => r.StartsWith("get fotogalerielist"));
+            Assert.Contains("Seefest 2024", run.LastScreen);
             Assert.DoesNotContain("Gemeindezeitung", run.LastScreen);
         }
 
