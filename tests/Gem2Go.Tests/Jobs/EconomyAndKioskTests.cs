@@ -123,7 +123,7 @@ namespace Gem2Go.Tests.Jobs
         {
             var run = InMusterdorf("tap Kleinanzeigen", "tap Kinderfahrrad 20 Zoll", "tap berger@example.org", "screen", "back",
                 "tap lblFilter", "tap lblAlle #2", "tap Suche", "tap lblAnwenden", "back", "tap sprshowmenu", "tap Kleinanzeigen", "screen",
-                "tap Suche Garage im Zentrum", "tap dlgTitleDownload", "tap lblJa", "wait 1500", "screen");
+                "tap Suche Garage im Zentrum", "tap dlgTitleDownload", "tap btnDownload", "tap lblJa", "wait 1500", "screen");
 
             var screens = Screens(run);
             Assert.Contains("get inserat ", string.Join("\n", run.Received));
