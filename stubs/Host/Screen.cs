@@ -394,8 +394,7 @@ namespace Gem2Go.Host
 					Add (nodes, element, "video", media.Source + " " + media.CurrentState, row);
 				return true;
 			case WebView web:
-				// the app's web views may hold their page as html of their own
-				string html = web.Source == null ? element.GetType ().GetProperty ("HtmlBodyContent")?.GetValue (element) as string : null;
+				string html = Html (web);
 				Add (nodes, element, "web", WebText (html != null ? new HtmlWebViewSource { Html = html } : web.Source), row);
 				return true;
 			case ActivityIndicator busy:
@@ -471,6 +470,9 @@ namespace Gem2Go.Host
 				return Source (inner);
 			return "(" + source.GetType ().Name + ")";
 		}
+
+		// the html of a page the app made itself: the app's web views may hold it as html of their own; null for a page loaded from a URL
+		static string Html (WebView web) => web.Source == null ? web.GetType ().GetProperty ("HtmlBodyContent")?.GetValue (web) as string : (web.Source as HtmlWebViewSource)?.Html;
 
 		static string WebText (WebViewSource source)
 		{
@@ -570,7 +572,7 @@ namespace Gem2Go.Host
 			string wanted = Clean (text);
 			var nodes = Read ().ToList ();
 			nodes.Reverse ();
-			return nodes.Where (n => n.Names.Any (s => string.Equals (s, wanted, StringComparison.OrdinalIgnoreCase))).Any (Tap) || Marker (wanted)
+			return nodes.Where (n => n.Names.Any (s => string.Equals (s, wanted, StringComparison.OrdinalIgnoreCase))).Any (Tap) || Marker (nodes, wanted)
 				|| nodes.Where (n => n.Names.Any (s => s.Contains (wanted, StringComparison.OrdinalIgnoreCase))).Any (Tap) || Link (text);
 		}
 
@@ -582,9 +584,9 @@ namespace Gem2Go.Host
 			.SelectMany (m => m.Groups [1].Value.Length == 0 ? Enumerable.Empty<string> () : Regex.Matches (m.Groups [1].Value, "\"PinTitle\": \"([^\"]*)\"").Select (t => t.Groups [1].Value)).ToList ();
 
 		// a point of the shown augmented-reality view touched: its marker is selected
-		bool Marker (string text)
+		static bool Marker (List<Node> nodes, string text)
 		{
-			foreach (var ar in Read ().Select (n => Ar (n.Element)).Where (v => v != null)) {
+			foreach (var ar in nodes.Select (n => Ar (n.Element)).Where (v => v != null)) {
 				int index = Points (ar).FindIndex (p => string.Equals (Clean (p), text, StringComparison.OrdinalIgnoreCase));
 				if (index >= 0) {
 					ar.SelectMarker (index);
@@ -602,7 +604,7 @@ namespace Gem2Go.Host
 			if (web == null || !Uri.TryCreate (url, UriKind.Absolute, out Uri to))
 				return false;
 			// a page of the app's own html can only be left by a link it holds
-			string html = web.Source == null ? web.GetType ().GetProperty ("HtmlBodyContent")?.GetValue (web) as string : (web.Source as HtmlWebViewSource)?.Html;
+			string html = Html (web);
 			if (html != null && !System.Net.WebUtility.HtmlDecode (html).Contains (url))
 				return false;
 			var check = web.GetType ().GetMethod ("CheckNavigation", new [] { typeof (Uri) });
