@@ -40,6 +40,16 @@ namespace Gem2Go.Tests.Start
         }
 
         [Fact]
+        public void WithTheLocationAllowedTheNearestMunicipalityIsAdded()
+        {
+            var first = AppRun.Run(new[] { "gps 47.812 13.058", "tap sprscloseintro", "tap btnOk", "answer Allow", "wait 1000" });
+            // the nearest municipality is stored as a favourite; the next start opens it
+            var run = AppRun.Run(first.DeviceDir, "screen");
+
+            Assert.Contains("Marktgemeinde Musterdorf am See", run.LastScreen);
+        }
+
+        [Fact]
         public void ChoosingAMunicipalityShowsItsStartPage()
         {
             var run = Run(ToStartPage, "screen");
