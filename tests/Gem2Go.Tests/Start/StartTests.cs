@@ -84,7 +84,7 @@ namespace Gem2Go.Tests.Start
         [Fact]
         public void ADeepLinkOpensItsContent()
         {
-            var run = AppRun.Run("wait 3000", "open gem2go://detailview?gnr=1&category=news&onr=1002", "wait 10000", "screen");
+            var run = AppRun.Run(new[] { "wait 3000", "open gem2go://detailview?gnr=1&category=news&onr=1002", "wait 10000", "screen" });
 
             Assert.Contains("Frühjahrsputz am Seeufer", run.LastScreen);
         }
@@ -92,7 +92,7 @@ namespace Gem2Go.Tests.Start
         [Fact]
         public void ADeepLinkCarriesTheLifeSituationItOpens()
         {
-            var run = AppRun.Run("wait 3000", "open gem2go://detailview?gnr=1&category=lebenslagePageDetail&lk=umzug", "wait 10000", "screen");
+            var run = AppRun.Run(new[] { "wait 3000", "open gem2go://detailview?gnr=1&category=lebenslagePageDetail&lk=umzug", "wait 10000", "screen" });
 
             Assert.Contains(run.Received, r => r.StartsWith("get LebenslagenDetailList") && r.Contains("lk=umzug"));
             Assert.Contains("Anmelden, Müllgefäße bestellen, Hund anmelden.", run.LastScreen);
