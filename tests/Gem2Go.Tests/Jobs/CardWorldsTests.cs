@@ -54,14 +54,18 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("[QR Code scannen]", run.LastScreen);
         }
 
-        // the transactions list of the first commit loads nothing: the world and its tile are what runs
         [Fact]
         public void GemCardTileOpensItsWorldWithTheTransactionsTile()
         {
-            var run = Run("tap sprshowmenu", "tap GemCard", "wait 2000", "screen");
+            var run = Run("tap sprshowmenu", "tap GemCard", "wait 2000", "screen", "tap Umsätze", "wait 1500", "screen");
 
-            Assert.Contains("Umsätze", run.LastScreen);
-            Assert.Contains("lblGemCard", run.LastScreen);
+            string world = run.Output.Split("== ")[1];
+            Assert.Contains("Umsätze", world);
+            Assert.Contains("lblGemCard", world);
+            // the transactions the server holds
+            Assert.Contains("get gemcardtransactionen ", Received(run));
+            Assert.Contains("- Einkauf Bäckerei Sonnseite | 12", run.LastScreen);
+            Assert.Contains("- Eintritt Strandbad | 4", run.LastScreen);
         }
 
         [Fact]
