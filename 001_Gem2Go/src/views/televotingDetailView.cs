@@ -547,6 +547,7 @@ public class televotingDetailView : MasterDetailView
                                         }
                                         else if (votingResult[0].status == -2) // Bereits Voting erfolgt
                                         {
+                                            votingStatus = votingResult[0].status;
                                             _loaderData.PageReload = true;
                                             LoadDetailData(connection, _loaderData, false);
                                         }

@@ -175,13 +175,17 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void OpenVoteIsSharedAndShowsItsResultAfterTheVote()
         {
-            var run = InMusterdorf("tap Abstimmungen", "screen", "tap Name für den neuen Spielplatz", "tap lblTeilen", "screen", "tap Zwergenland", "tap lblTvVote", "screen");
+            var run = InMusterdorf("tap Abstimmungen", "screen", "tap Name für den neuen Spielplatz", "tap lblTeilen", "screen", "tap Zwergenland", "tap lblTvVote", "screen",
+                "back", "tap Name für den neuen Spielplatz", "tap Zwergenland", "tap lblTvVote", "screen");
 
             Assert.Contains("- Bürgerbefragung Radweg", run.Output);
             Assert.Contains("https://www.musterdorf.example/app/televoting/8601/1/0", run.Output);
             Assert.Contains("values=8612", Sent(run, "settelevoting-json"));
-            Assert.Contains("Danke für Ihre Stimme!", run.LastScreen);
-            Assert.Contains("lblTvErgebnis", run.LastScreen);
+            string voted = run.Output.Split("== ")[3];
+            Assert.Contains("Danke für Ihre Stimme!", voted);
+            Assert.Contains("lblTvErgebnis", voted);
+            // voting again from this device: the vote was already cast
+            Assert.Contains("Sie haben bereits abgestimmt.", run.LastScreen);
         }
 
         static Params Vote(string onr, string values, string device, string code = null)
