@@ -160,6 +160,9 @@ namespace Gem2Go.Server
                         var services = Query(getCmds[cmd], p).OfType<JsonObject>().Where(r => typ == null || Same(r["typid"]?.ToString(), typ));
                         return new JsonArray(services.Select(r => { var c = (JsonObject)r.DeepClone(); if (typ != null) c.Remove("typid"); return (JsonNode)c; }).ToArray());
                     }
+                case "gelbeseiteinfolist":
+                    // the entries of the type asked for (typ: the typid of a club's entry)
+                    return new JsonArray(Query(getCmds[cmd], p).OfType<JsonObject>().Where(r => Set(p["typ"]) == null || Same(r["typid"]?.ToString(), p["typ"])).Select(r => r.DeepClone()).ToArray());
                 case "fotoinfo":
                     {
                         var all = Table("fotoinfo").OfType<JsonObject>().ToList();

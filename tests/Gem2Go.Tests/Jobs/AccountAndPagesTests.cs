@@ -108,6 +108,8 @@ namespace Gem2Go.Tests.Jobs
                 "tap sprshowmenu", "tap Amtstafel", "screen", "tap sprshowmenu", "tap Wanderwege", "tap Wandern", "tap Seerundweg", "screen", "tap sprshowmenu", "tap Aktuelles", "screen");
 
             Assert.Contains(download.Received, r => r.StartsWith("get gelbeseitelist"));
+            // the club's info list is asked for once; the download's later visits take it from its cache
+            Assert.Single(download.Received, r => r.StartsWith("get gelbeseiteinfolist"));
             // the download ran to its end: the panel tells when it last finished, and the lists it fetches last open too
             Assert.Contains("lblLast:", download.LastScreen);
             Assert.Contains("- Bäckerei Sonnseite", run.Output);
