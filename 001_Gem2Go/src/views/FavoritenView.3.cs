@@ -477,6 +477,7 @@ namespace Gem2Go.views
                                         // The favourite is built from a fresh database read of the
                                         // town and added on the main thread through gemeindeData.
                                         gemeindeData.AddHomeFavorite(Tools.GetFavoriteFromGemeindeItem(SqlDatabase.gemeindeGet().Where(w => w.Gnr == userHomeGmd.Gnr).FirstOrDefault(), new DateTime(2000, 1, 1)));
+                                        ReloadFavorites();
                                     });
                                 }
                             }

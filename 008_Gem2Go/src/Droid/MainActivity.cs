@@ -1043,12 +1043,14 @@ namespace Gem2Go.Droid
             App.AddBeaconListener = () =>
             {
                 bool hasPermission=false;
+                // once allowed, the scanner starts for the beacon list or hunt that still asks for it
+                App.PermissionCheckCallback startWhenAllowed = (granted) => { if (granted && (App.taskBeaconScanner != null || App.taskSchnitzelJagd != null)) App.AddBeaconListener(); };
                 if ((int)Build.VERSION.SdkInt >= 31) {
-                    hasPermission = CheckPermission(new App.AppPermission[] { App.AppPermission.Location, App.AppPermission.BluetoothScan ,App.AppPermission.BluetoothConnect});
+                    hasPermission = CheckPermission(new App.AppPermission[] { App.AppPermission.Location, App.AppPermission.BluetoothScan ,App.AppPermission.BluetoothConnect}, true, startWhenAllowed);
                 }
                 else
                 {
-                    hasPermission = CheckPermission(new App.AppPermission[] { App.AppPermission.Location });
+                    hasPermission = CheckPermission(new App.AppPermission[] { App.AppPermission.Location }, true, startWhenAllowed);
                 }
                 if ((beaconScanner==null ||!beaconScanner.isRunning) && hasPermission)
                 {

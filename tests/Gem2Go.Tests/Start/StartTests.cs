@@ -42,10 +42,11 @@ namespace Gem2Go.Tests.Start
         [Fact]
         public void WithTheLocationAllowedTheNearestMunicipalityIsAdded()
         {
-            var first = AppRun.Run(new[] { "gps 47.812 13.058", "tap sprscloseintro", "tap btnOk", "answer Allow", "wait 1000" });
-            // the nearest municipality is stored as a favourite; the next start opens it
+            var first = AppRun.Run(new[] { "gps 47.812 13.058", "tap sprscloseintro", "tap btnOk", "answer Allow", "wait 1000", "screen" });
+            // the nearest municipality is listed as a favourite at once, above the add row; the next start opens it
             var run = AppRun.Run(first.DeviceDir, "screen");
 
+            Assert.Contains("| Musterdorf am See\n- gemeindeHinzufuegen", first.LastScreen);
             Assert.Contains("Marktgemeinde Musterdorf am See", run.LastScreen);
         }
 
