@@ -211,13 +211,13 @@ namespace Gem2Go.Tests.Jobs
         public void RankingListsTheFindersAndABeaconInReachIsReported()
         {
             var run = Run("tap Rangliste", "screen", "back", "tap sprshowmenu", "tap Stationen", "tap lblSnStart", "screen", "answer Allow",
-                "tap lblSnStart", "screen", "answer Allow", "tap lblSnStop", "tap lblSnStart", "beacon a1b2c3d4e5f6 -60", "wait 6000", "screen",
+                "tap lblSnStart", "screen", "answer Allow", "beacon a1b2c3d4e5f6 -60", "wait 6000", "screen",
                 "tap Station Aussichtsturm", "wait 1500", "screen", "back", "beacon b2c3d4e5f6a1 -60", "wait 6000", "tap Station Kneippanlage", "wait 1500", "screen");
 
             Assert.Contains("- 1 | Seefuchs | 2 Stationen", run.Output);
             Assert.Contains("get snRankingList", Received(run));
             Assert.Contains(run.Received, r => r.Contains("setbeacondiscovered") && r.Contains("instanceid=a1b2c3d4e5f6"));
-            // the found beacon is listed and opens its message
+            // once Bluetooth is allowed, the found beacon is listed and opens its message
             Assert.Contains("- Station Aussichtsturm", run.Output);
             Assert.Contains("(web https://www.musterdorf-tourismus.example/aussichtsturm)", run.Output.Split("== ")[^2]);
             // one with no link of its own opens its page too
