@@ -471,14 +471,15 @@ namespace Gem2Go.views
                             App.CloseKeyboard();
 
                         // If a fotoView or kioskView is on top of rootGrid and idleTimeout is 0,
-                        // the screensaver is showing, and a tap ends it. The tap clears the views
-                        // and reloads KioskGnr without the welcome screen. After that it opens the
-                        // tile whose KachelId equals kiosk.exitScreensaverKachelId, if such a tile
-                        // exists.
+                        // the screensaver is showing, and a tap ends it. The tap removes that view,
+                        // clears the views and reloads KioskGnr without the welcome screen. After that
+                        // it opens the tile whose KachelId equals kiosk.exitScreensaverKachelId, if
+                        // such a tile exists.
                         if (rootGrid.Children.Last() is fotoView || rootGrid.Children.Last() is kioskView)
                         {
                             if(Tools.idleTimeout == 0)
                             {
+                                closeFullscreenView(rootGrid.Children.Last());
                                 cleanViewContainer();
                                 MainPage_OnGemeindeSwitch(KioskGnr, FavoritenView.GemeindeSwitchMode.LoadGemeindeWithoutWelcome, () =>
                                 {

@@ -238,7 +238,8 @@ namespace Gem2Go.Tests.Jobs
             var run = AppRun.Run(dir, "screen", "tap sprshowmenu", "tap Stadtinfo", "tap bergheim/", "screen",
                 "type name@mail.example anna", "tap frmSend", "type name@mail.example anna@example.org", "tap frmSend", "screen",
                 "wait 23000", "screen", "tap Nachmittag", "screen", "wait 45000", "screen", "wait 5000", "screen", "wait 5000", "screen", "wait 5000", "screen",
-                "wait 5000", "screen", "wait 5000", "screen", "wait 5000", "screen", "wait 5000", "screen", "wait 5000", "screen");
+                "wait 5000", "screen", "wait 5000", "screen", "wait 5000", "screen", "wait 5000", "screen", "wait 5000", "screen",
+                "tap fileid=131", "screen");
 
             string start = run.Output.Substring(0, run.Output.IndexOf("lblUmkreissuche"));
             Assert.True(start.IndexOf("Amtstafel") < start.IndexOf("Aktuelles"), start);
@@ -252,6 +253,8 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("Sanierung der Hauptstraße", run.Output.Split("== ")[5]);
             // idle again: the playlist's video line plays the town's video
             Assert.Matches(@"\(video http://127\.0\.0\.1:\d+/files/video\.mp4 Playing\)", run.Output.Substring(run.Output.IndexOf("Sanierung der Hauptstraße")));
+            // a tap on the screensaver's background leaves it for the exit tile
+            Assert.Contains("Sanierung der Hauptstraße | lblNewsPublished", run.LastScreen);
         }
     }
 }
