@@ -128,6 +128,7 @@ namespace Gem2Go.Tests.Start
 
             Assert.Contains("dialog: Permission CAMERA", run.Output);
             Assert.Contains("intent: Intent { act=android.intent.action.VIEW dat=https://www.example.org/abfall }", run.Output);
+            Assert.DoesNotContain("(busy)", run.Output.Split("== ")[2]);
             Assert.Contains("Neue Öffnungszeiten im Bürgerservice", run.LastScreen);
         }
 

@@ -948,6 +948,7 @@ namespace Gem2Go.views
                             busyIndicator.setLoading(true);
                             busyShown = true;
                             qrScanView qrScanView = new qrScanView();
+                            qrScanView.OnQrKodeScanned += new qrScanView.QrScanned(qrScanView_OnQrKodeScanned);
                             nextViewContainer = getGenericInnerContentPage("QR Scanner", AppResourceTexts.lblQrScanner, qrScanView, false);
                         }
                         else return;
