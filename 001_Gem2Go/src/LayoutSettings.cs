@@ -723,9 +723,10 @@ namespace Gem2Go
 
         /// <summary>
         /// A section with a header (icon, text and an expander arrow) whose content, built by
-        /// createContent, shows and hides when the header is tapped.
+        /// createContent, shows and hides when the header is tapped; given tapped, the tap runs it
+        /// instead, and it opens and closes the section itself.
         /// </summary>
-        public static View GetExpandableContainer(Func<View> createContent, out StackLayout content, out Grid gridHeader, out Label lblHeader, out Label imgFont, out Label imgFontExpander, out TorreviaPancake frame, string headerText, bool expanded, string faIcon)
+        public static View GetExpandableContainer(Func<View> createContent, out StackLayout content, out Grid gridHeader, out Label lblHeader, out Label imgFont, out Label imgFontExpander, out TorreviaPancake frame, string headerText, bool expanded, string faIcon, EventHandler tapped = null)
         {
             TextLabel header = getLayoutLabel(LabelLayout.LabelDetailHeaderBlock, headerText);
             header.VerticalTextAlignment = TextAlignment.Center;
@@ -759,6 +760,7 @@ namespace Gem2Go
                 {
                     body.Children.Add(createContent());
                 }
+                if (tapped != null) { tapped(sender, e); return; }
                 body.IsVisible = !body.IsVisible;
                 // the content shows and hides with its section (its caller builds it hidden)
                 body.Children[0].TranslationX = 0;
@@ -770,6 +772,7 @@ namespace Gem2Go
             TorreviaPancake pancake = new TorreviaPancake
             {
                 CornerRadius = 5 * reduzeFaktor,
+                Border = new TorreviaBorder(),
                 Content = new StackLayout { Spacing = 0, Children = { grid, body } }
             };
             pancake.SetBinding(VisualElement.BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(nameof(ThemeColor.ColorBackgroundEven)));

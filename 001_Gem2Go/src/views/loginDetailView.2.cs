@@ -430,7 +430,10 @@ namespace Gem2Go.views
 
             TapGestureRecognizer tabHeaderSchuelerListe = new TapGestureRecognizer();
 
-            tabHeaderSchuelerListe.Tapped += hl_Tapped;
+            // hl_Tapped works on the expander fields; the contact data section points them at its own
+            // controls when it opens, so this header points them back first
+            var ownExpander = (gUserData, slChangeUserDataContent, gridHeader, lblHeader, imgFont, imgFontExpander, frameExpander);
+            tabHeaderSchuelerListe.Tapped += (s, e) => { (gUserData, slChangeUserDataContent, gridHeader, lblHeader, imgFont, imgFontExpander, frameExpander) = ownExpander; hl_Tapped(s, e); };
             slChangeUserDataContent.Children.Add(gUserData);
 
             gridHeader.GestureRecognizers.Add(tabHeaderSchuelerListe);

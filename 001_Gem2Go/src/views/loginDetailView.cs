@@ -673,6 +673,8 @@ namespace Gem2Go.views
                     // The busy overlay covers the page while the save is running.
                     busyLoader.setLoading(true);
                     zentero.data.json.jsonKontaktdaten kk = await httpConnection.saveKontaktAsync(anrede, email, vtitel: entryVTitel.Text, vname: vorname, ntitel: entryHTitel.Text, name: nachname, str: strasse, hnr: hnr, plz: plz, ort: ort, telefon: entryMobil.Text, www: wwwLink, user:userName, pwd: pwd);
+                    // the section loads the user's data anew when it opens again
+                    benutzerDaten = null;
                     busyLoader.setLoading(false);
                     // The confirmation uses the first and last name returned by the server in kk,
                     // not the values that were typed in.
@@ -699,14 +701,24 @@ namespace Gem2Go.views
 
             // Passes the grid to GetExpandableContainer through a factory, with the header text
             // and user icon, and then adds 8 units of padding around the expandable section.
+            EventHandler openUserData = null;
             StackLayout container1 = new StackLayout
             {
                 Children =
                 {
 
-                    LayoutSettings.GetExpandableContainer(() => { return gUserData; }, out StackLayout slChangeUserDataContent, out Grid gridHeader, out Label lblHeader, out Label imgFont, out Label imgFontExpander, out TorreviaPancake frameExpander, AppResourceTexts.lblBenutzerdatenAendern, false,FontAwesome.FAUser)
+                    LayoutSettings.GetExpandableContainer(() => { return gUserData; }, out StackLayout slChangeUserDataContent, out Grid gridHeader, out Label lblHeader, out Label imgFont, out Label imgFontExpander, out TorreviaPancake frameExpander, AppResourceTexts.lblBenutzerdatenAendern, false,FontAwesome.FAUser, (s, e) => openUserData(s, e))
                 },
                 Padding = 8
+            };
+            // The header opens and closes the section through enhClickViewChangeUserDataOnTapped,
+            // which fills the user's data into the fields of these names: they are pointed at this
+            // section's controls first (the password section points the expander ones at its own).
+            openUserData = (s, e) =>
+            {
+                (this.gUserData, this.slChangeUserDataContent, this.gridHeader, this.lblHeader, this.imgFont, this.imgFontExpander, this.frameExpander) = (gUserData, slChangeUserDataContent, gridHeader, (TextLabel)lblHeader, (FontAwesomeIconTextLabel)imgFont, (FontAwesomeIconTextLabel)imgFontExpander, frameExpander);
+                (this.entryVTitel, this.entryVName, this.entryNName, this.entryHTitel, this.entryPlz, this.entryOrt, this.entryStrasse, this.entryHnr, this.entryMobil, this.entryWeb) = (entryVTitel, entryVName, entryNName, entryHTitel, entryPlz, entryOrt, entryStrasse, entryHnr, entryMobil, entryWeb);
+                enhClickViewChangeUserDataOnTapped(s, e);
             };
 
             setIsVisible(container, false);

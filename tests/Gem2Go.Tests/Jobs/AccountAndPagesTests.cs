@@ -27,13 +27,16 @@ namespace Gem2Go.Tests.Jobs
                 "tap lblChangePassword", "type frmPassword neu5678", "type btnConfirmPassword neu5678", "tap lblSpeichern", "wait 3000",
                 "tap sprshowmenu", "tap Anmelden", "tap lblBenutzerdatenAendern", "type frmVorname Anna", "type frmNachname Berger",
                 "type frmMobil +43 664 1234567", "tap lblSpeichern", "wait 2000", "screen", "answer msgcOk",
-                "tap frmLogout", "tap lblJa", "screen", "tap sprshowmenu", "tap Anmelden", "screen");
+                "tap lblBenutzerdatenAendern", "tap lblBenutzerdatenAendern", "screen", "tap frmLogout", "tap lblJa", "screen", "tap sprshowmenu", "tap Anmelden", "screen");
 
             // the server's login text stands once beside the registration link
             Assert.Contains("(web lblRegister Melden Sie sich an, um Bonuspunkte zu sammeln und Anfragen zu verfolgen.)", run.Output);
             // asked to save the login data, the form holds the changed password after the logout
-            AssertScreens(run, "FRMLOGGEDINERROR", "frmLoggedIn anna", "dialog: ok lblUserDatenSaved Anna Berger", "LBLLOGOUTCONFIRM", "<frmPassword> neu5678");
-            Assert.Contains(run.Received, r => r.StartsWith("set updateuser-json") && r.Contains("vname=Anna&nname=Berger") && r.Contains("mobil=+43 664"));
+            // the contact data open with the user's own (anna's place was not typed) and open again with the saved ones
+            AssertScreens(run, "FRMLOGGEDINERROR", "frmLoggedIn anna", "dialog: ok lblUserDatenSaved Anna Berger",
+                "<frmOrt> Musterdorf\n<frmStrasse>\n<frmHnr>\n<frmMobil> +43 664 1234567", "LBLLOGOUTCONFIRM", "<frmPassword> neu5678");
+            Assert.Contains(run.Received, r => r.StartsWith("set updateuser-json") && r.Contains("vname=Anna&nname=Berger") && r.Contains("mobil=+43 664")
+                && r.Contains("plz=5300&ort=Musterdorf"));
             Assert.Equal(2, run.Received.Count(r => r.StartsWith("set login ") && r.Contains("username=anna&")));
             Assert.Contains(run.Received, r => r.StartsWith("set updateuserpwd-json") && r.Contains("password=neu5678"));
             Assert.Contains(run.Received, r => r.StartsWith("set logout"));
