@@ -479,7 +479,7 @@ namespace Gem2Go.Server
                         s["onr"] = u["onr"].ToString();
                         s["onrgnr"] = gnr.ToString();
                         s["bonusStatusTypId"] = u["bonusStatusTypId"]?.DeepClone() ?? 0;
-                        s["isValidToEditBonussystem"] = (int?)u["bonusStatusTypId"] >= 3900;
+                        s["isValidToEditBonussystem"] = (int?)u["bonusStatusTypId"] is 3900 or 3902;
                         s["interessen"] = new JsonArray(Table("interessen").OfType<JsonObject>().Where(i => Interessen((int)u["onr"]).Contains((string)i["onr"])).Select(Expand).ToArray());
                         return s;
                     }
@@ -490,13 +490,17 @@ namespace Gem2Go.Server
                     }
                     return Status(0);
                 case "joinbonusprogram":
-                    if (user == null)
                     {
-                        return Status(1);
+                        if (user == null)
+                        {
+                            return Status(-1);
+                        }
+                        // the app takes the status as the user's new bonus status: a member (3900) on joining, a non-member (3901) on leaving
+                        int status = p.Bool("abmelden") ? 3901 : 3900;
+                        user["bonusStatusTypId"] = status;
+                        user["agbid"] = p["agbid"];
+                        return Status(status);
                     }
-                    user["bonusStatusTypId"] = p.Bool("abmelden") ? 0 : 3900;
-                    user["agbid"] = p["agbid"];
-                    return Status(0);
                 case "setbonuspromotion":
                     {
                         var werber = Find("benutzer", "promotionid", p["promotionId"]);
