@@ -194,7 +194,7 @@ namespace Gem2Go.Server
                             return new JsonArray(c);
                         }
                 }
-                return Query(rule, p);
+                return Mine(TableOf(rule), Query(rule, p), User(p));
             }
             Console.WriteLine("unknown cmd " + cmd);
             return new JsonArray();
@@ -228,7 +228,7 @@ namespace Gem2Go.Server
                 {
                     continue;
                 }
-                string table = rule.Split('!')[0].Split(':')[0].TrimEnd('^');
+                string table = TableOf(rule);
                 var q = new Params
                 {
                     new("gnr", gnr.ToString()),
@@ -344,6 +344,42 @@ namespace Gem2Go.Server
                     .Select(b => (JsonNode)new JsonObject { ["ReferralCode"] = (string)b["login"], ["ReferralCodeIsEditable"] = false }).ToArray())
             });
         }
+
+        /// <summary>The table a cmd rule reads ("table#key" of "table#key:field^!param").</summary>
+        static string TableOf(string rule) => rule.Split('!')[0].Split(':')[0].TrimEnd('^');
+
+        /// <summary>
+        /// Stamp passes, coupons and prize draws as the asking user has them: the stamps collected
+        /// on a pass (and whether it is full), how often a coupon was redeemed, whether the user takes
+        /// part in a draw and with how many tickets. The user keeps them under _stempel, _eingeloest
+        /// and _lose, by the record's onr.
+        /// </summary>
+        static JsonArray Mine(string table, JsonArray recs, JsonObject user)
+        {
+            foreach (var r in recs.OfType<JsonObject>())
+            {
+                string onr = (string)r["onr"];
+                switch (table)
+                {
+                    case "bonusstempelpass":
+                        int have = (int?)user?["_stempel"]?[onr] ?? 0;
+                        r["anzahlgesammelt"] = have;
+                        r["canBenutzerCashStempelpass"] = have >= ((int?)r["anzahlstempel"] ?? 10);
+                        break;
+                    case "bonuscoupons":
+                        r["anzahleingeloest"] = (int?)user?["_eingeloest"]?[onr] ?? 0;
+                        break;
+                    case "bonusgewinnspiele":
+                        r["angemeldet"] = user?["_lose"]?[onr] != null;
+                        r["anzahllosegesammelt"] = (int?)user?["_lose"]?[onr] ?? 0;
+                        break;
+                }
+            }
+            return recs;
+        }
+
+        /// <summary>The user's counts of one kind (_stempel, _eingeloest, _lose), by the record's onr.</summary>
+        static JsonObject Counts(JsonObject user, string kind) => (user[kind] ??= new JsonObject()).AsObject();
 
         List<string> Interessen(int user)
         {
@@ -528,20 +564,18 @@ namespace Gem2Go.Server
                         {
                             return Status(1);
                         }
-                        int have = Math.Min(((int?)pass["anzahlgesammelt"] ?? 0) + 1, (int?)pass["anzahlstempel"] ?? 10);
-                        pass["anzahlgesammelt"] = have;
-                        pass["canBenutzerCashStempelpass"] = have >= ((int?)pass["anzahlstempel"] ?? 10);
+                        var stamps = Counts(user, "_stempel");
+                        stamps[(string)pass["onr"]] = Math.Min(((int?)stamps[(string)pass["onr"]] ?? 0) + 1, (int?)pass["anzahlstempel"] ?? 10);
                         return Status(0);
                     }
                 case "sendcashstempelpass-json":
                     {
                         var pass = Find("bonusstempelpass", "onr", detail);
-                        if (user == null || pass == null || !((bool?)pass["canBenutzerCashStempelpass"] ?? false))
+                        if (user == null || pass == null || ((int?)user["_stempel"]?[(string)pass["onr"]] ?? 0) < ((int?)pass["anzahlstempel"] ?? 10))
                         {
                             return Status(1);
                         }
-                        pass["anzahlgesammelt"] = 0;
-                        pass["canBenutzerCashStempelpass"] = false;
+                        Counts(user, "_stempel").Remove((string)pass["onr"]);
                         Wallet(user, "gutscheine", (string)pass["bez"], 0);
                         return Status(0);
                     }
@@ -558,7 +592,8 @@ namespace Gem2Go.Server
                             return Status(2);
                         }
                         user["punkte"] = have - cost;
-                        coupon["anzahleingeloest"] = ((int?)coupon["anzahleingeloest"] ?? 0) + 1;
+                        var redeemed = Counts(user, "_eingeloest");
+                        redeemed[(string)coupon["onr"]] = ((int?)redeemed[(string)coupon["onr"]] ?? 0) + 1;
                         Wallet(user, "gutscheine", (string)coupon["bez"], cost);
                         return Status(0);
                     }
@@ -587,9 +622,16 @@ namespace Gem2Go.Server
                         {
                             return Status(1);
                         }
-                        bool join = !p.Bool("abmelden");
-                        draw["angemeldet"] = join;
-                        draw["anzahllosegesammelt"] = join ? Math.Max(1, (int?)draw["anzahllosegesammelt"] ?? 0) : 0;
+                        var tickets = Counts(user, "_lose");
+                        string onr = (string)draw["onr"];
+                        if (p.Bool("abmelden"))
+                        {
+                            tickets.Remove(onr);
+                        }
+                        else
+                        {
+                            tickets[onr] = Math.Max(1, (int?)tickets[onr] ?? 0);
+                        }
                         return Status(0);
                     }
                 case "sendlink-json":
