@@ -140,6 +140,10 @@ namespace Gem2Go.Server
                 case "fuehrunglist":
                     // the municipality's officials; a committee's members (records of a member type) are asked for by the committee
                     return new JsonArray(Query(getCmds[cmd], p).OfType<JsonObject>().Where(r => Set(r["typ"]?.ToString()) == null).Select(r => r.DeepClone()).ToArray());
+                case "bonusweltUnternehmenView":
+                case "bonusweltunternehmenlist":
+                    // the bonus world's businesses: those taking part in the bonus programme
+                    return new JsonArray(Query(getCmds[cmd], p).Where(r => (bool?)r["isbonus"] == true).Select(r => r.DeepClone()).ToArray());
                 case "newslist" when ((bool?)Gemeinde(gnr)?["konfig"]?["isShell"] == true):
                     {
                         // a region's news are those of its municipalities

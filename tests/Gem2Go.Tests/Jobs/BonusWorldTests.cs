@@ -70,6 +70,8 @@ namespace Gem2Go.Tests.Jobs
             var run = RunLoggedIn("tap Betriebe", "wait 500", "answer Deny", "screen", "tap Gasthof zur Post", "wait 800", "screen", "tap spraddfavorit", "screen");
 
             Assert.Contains("Tischlerei Holzner", run.Output);
+            // a club outside the bonus programme is not one of its businesses
+            Assert.DoesNotContain("Musikverein", run.Output.Split("== ")[1]);
             Assert.Contains("Marktplatz 4", run.LastScreen);
             Assert.Contains("LBLBONUSFAVORITCOUPONUNTERNEHMEN GASTHOF ZUR POST", run.LastScreen);
             Assert.Matches("set setbonusfavorit .*detailonr=4003.*geloescht=False", Received(run));
