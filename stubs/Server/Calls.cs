@@ -178,6 +178,27 @@ namespace Gem2Go.Server
             {
                 switch (rule)
                 {
+                    case "pcard":
+                        {
+                            // the user's card; the passenger is the customer whose card the driver scanned (fahrgastOnr)
+                            var customer = (JsonObject)Expand(Find("pcard", "onr", Set(p["fahrgastOnr"])));
+                            var passengers = new JsonArray();
+                            if (customer != null)
+                            {
+                                var passenger = new JsonObject { ["bez"] = customer["vorname"] + " " + customer["nachname"] };
+                                foreach (var field in new[] { "onr", "vorname", "nachname", "geschlecht", "geburtsdatum", "ablaufdatum", "abgelaufen" })
+                                {
+                                    passenger[field] = customer[field]?.DeepClone();
+                                }
+                                passengers.Add(passenger);
+                            }
+                            var cards = Query(rule, p);
+                            foreach (var card in cards.OfType<JsonObject>())
+                            {
+                                card["fahrgast"] = passengers.DeepClone();
+                            }
+                            return cards;
+                        }
                     case "snranking":
                         return Ranking(p);
                     case "referral":

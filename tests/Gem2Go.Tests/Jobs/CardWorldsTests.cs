@@ -12,6 +12,9 @@ namespace Gem2Go.Tests.Jobs
 
         static string Received(AppRun run) => string.Join("\n", run.Received);
 
+        // the code of the customer Max Muster's P-Card, as the driver scans it before each ride
+        const string ScanCustomer = "scan gem2go://detailview?category=pcard&gnr=1&onr=9101";
+
         [Fact]
         public void LeisureCardLogsInByNfcAndSearchesTheBookings()
         {
@@ -72,22 +75,24 @@ namespace Gem2Go.Tests.Jobs
         public void PCardDriverStartsARideThatIsKeptAndCancelsIt()
         {
             var run = Run("tap sprshowmenu", "tap P-Card", "wait 2000", "type frmUserName lisa", "type frmPassword lisa1234", "tap frmLogin", "wait 1500",
+                "tap spropensettings", "tap lblQrScanner", "answer Allow", "wait 1000", ScanCustomer, "wait 2000",
                 "tap lblTransStart", "screen", "tap btnOk", "tap Fahrt nach Zeit", "tap lblTransStart", "wait 500",
                 "back", "tap sprshowmenu", "tap P-Card", "wait 1500", "screen", "tap lblTransCancel", "wait 500",
-                "tap Fahrt nach Zeit", "tap lblTransStart", "wait 500", "tap lblTransStop", "wait 1000", "screen",
-                "tap spropensettings", "tap lblQrScanner", "answer Allow", "wait 1000", "scan gem2go://detailview?category=pcard&gnr=1&onr=9101", "wait 2000");
+                "tap spropensettings", "tap lblQrScanner", "wait 1000", ScanCustomer, "wait 2000",
+                "tap Fahrt nach Zeit", "tap lblTransStart", "wait 500", "tap lblTransStop", "wait 1000", "screen");
 
             Assert.Contains("ERRSELECTKATEGORIE", run.Output);
-            Assert.Contains("set setstarttransaktion ", Received(run));
+            // a customer's code scanned by the driver opens the P-Card with that customer as passenger, and the ride is booked for that customer
+            Assert.Matches("get pcard .*fahrgastOnr=9101", Received(run));
+            Assert.Contains("lblBenutzer\nMax Muster", run.Output.Split("== ")[1]);
+            Assert.Matches("set setstarttransaktion .*fahrgastonr=9101", Received(run));
             string kept = run.Output.Split("== ")[2];
             Assert.Contains("lblStartzeit", kept);
             Assert.Contains("Fahrt nach Zeit", kept);
-            // cancelled, then the next ride stopped: the driver may choose a category again
+            // cancelled, then the next ride stopped: the driver scans the next customer's code
             Assert.Matches("set setstoptransaktion .*stopped=True", Received(run));
             Assert.Matches("set setstoptransaktion .*stopped=False", Received(run));
-            Assert.Contains("[lblTransStart]", run.LastScreen);
-            // a customer's code scanned by the driver opens the P-Card for that customer
-            Assert.Matches("get pcard .*fahrgastOnr=9101", Received(run));
+            Assert.Contains("lblScanQrCode", run.LastScreen);
         }
 
         [Fact]
