@@ -575,7 +575,11 @@ namespace Gem2Go.Server
                         return Status(0);
                     }
                 case "setbonusqr":
-                    return Points(user, 10, "QR-Aktion " + p["qrcodeonr"]);
+                    {
+                        // the scanned promotion's points; the app shows the response, in red where success is false
+                        var promotion = Find("bonusaktionen", "onr", p["qrcodeonr"]);
+                        return promotion == null ? Status(1, "Dieser Code gehört zu keiner Aktion.") : Points(user, (decimal)promotion["punkte"], (string)promotion["bez"]);
+                    }
                 case "sendrechnung-json":
                     if (string.IsNullOrWhiteSpace(p["signature"]))
                     {
