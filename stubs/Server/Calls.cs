@@ -521,12 +521,13 @@ namespace Gem2Go.Server
                     return Find("benutzer", "login", p["username"]) != null || Find("benutzer", "email", p["username"]) != null
                         ? Status(0, "Sie erhalten eine E-Mail, mit der Sie ein neues Passwort setzen.") : Status(1);
                 case "registerhpc-json":
+                    // the app shows the response: under an error title for a negative status, else as the confirmation
                     if (string.IsNullOrWhiteSpace(p["email"]))
                     {
-                        return Status(1);
+                        return Status(-1, "Bitte geben Sie Ihre E-Mail-Adresse an.");
                     }
                     Table("hpcanmeldungen").Add(Rec(new JsonObject { ["onr"] = NextOnr(), ["datum"] = Now() }, p, "email", "vname", "nname", "plz", "ort", "strasse", "hnr", "tel", "kundennummer", "gebdatum"));
-                    return Status(0);
+                    return Status(0, "Vielen Dank, " + p["vname"] + " " + p["nname"] + ". Ihre Anmeldung zur elektronischen Zustellung ist eingegangen; die Bestätigung geht an " + p["email"] + ".");
                 case "login":
                     {
                         var u = Table("benutzer").OfType<JsonObject>().FirstOrDefault(b => Same((string)b["login"], p["username"]) && (string)b["pwd"] == p["pwd"]);

@@ -155,6 +155,8 @@ namespace Gem2Go.Tests.Jobs
             Assert.DoesNotContain("DLGTITELHINWEIS", missing);
             Assert.Single(run.Received, r => r.StartsWith("set registerhpc-json ") && r.Contains("email=max@example.at"));
             Assert.Contains("DLGTITELHINWEIS", run.LastScreen);
+            // the confirmation tells the registration was received
+            Assert.Contains("VIELEN DANK, MAX MUSTER. IHRE ANMELDUNG ZUR ELEKTRONISCHEN ZUSTELLUNG IST EINGEGANGEN", run.LastScreen);
             Assert.Contains("<frmVorname>\n", run.LastScreen);
         }
 
