@@ -319,10 +319,11 @@ namespace Gem2Go.Server
             }
         }
 
-        /// <summary>Scavenger-hunt ranking: players by stations found, the asking player marked.</summary>
+        /// <summary>Scavenger-hunt ranking of the hunt whose stations the app names (pois; none: all hunts): players by stations found, the asking player marked.</summary>
         JsonArray Ranking(Params p)
         {
-            var found = Table("snfunde").OfType<JsonObject>().ToList();
+            var stations = Uri.UnescapeDataString(p["pois"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+            var found = Table("snfunde").OfType<JsonObject>().Where(f => stations.Length == 0 || stations.Contains((string)f["poionr"])).ToList();
             var players = found.GroupBy(f => ((string)f["nickname"], (string)f["email"]))
                 .Select(g => (g.Key.Item1, g.Key.Item2, count: g.Count(), last: g.Max(f => (string)f["datum"])))
                 .OrderByDescending(x => x.count).ThenBy(x => x.last).ToList();
@@ -804,8 +805,10 @@ namespace Gem2Go.Server
                     return Status(0);
                 case "resetschnitzeljagd":
                     {
+                        // the player's finds at the stations of the hunt (detailonr)
+                        var stations = Values(Expand(Find("routen", "onr", detail)), "pois.onr").ToList();
                         var found = Table("snfunde");
-                        foreach (var f in found.OfType<JsonObject>().Where(f => Same((string)f["email"], p["email"]) && Same((string)f["nickname"], p["nickname"])).ToList())
+                        foreach (var f in found.OfType<JsonObject>().Where(f => stations.Contains((string)f["poionr"]) && Same((string)f["email"], p["email"]) && Same((string)f["nickname"], p["nickname"])).ToList())
                         {
                             found.Remove(f);
                         }
