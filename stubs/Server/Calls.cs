@@ -145,17 +145,8 @@ namespace Gem2Go.Server
                     // the bonus world's businesses: those taking part in the bonus programme
                     return new JsonArray(Query(getCmds[cmd], p).Where(r => (bool?)r["isbonus"] == true).Select(r => r.DeepClone()).ToArray());
                 case "newslist" when ((bool?)Gemeinde(gnr)?["konfig"]?["isShell"] == true):
-                    {
-                        // a region's news are those of its municipalities
-                        var members = ((string)Gemeinde(gnr)["nachbarn"]).Split(',');
-                        return new JsonArray(members.SelectMany(m =>
-                        {
-                            var q = new Params();
-                            q.AddRange(p.Where(kv => !string.Equals(kv.Key, "onrgnr", StringComparison.OrdinalIgnoreCase) && !string.Equals(kv.Key, "gnr", StringComparison.OrdinalIgnoreCase)));
-                            q.Add(new KeyValuePair<string, string>("onrgnr", m.Trim()));
-                            return Query(getCmds[cmd], q).Select(r => r.DeepClone());
-                        }).ToArray());
-                    }
+                    // a region's news are those of its municipalities
+                    return new JsonArray(((string)Gemeinde(gnr)["nachbarn"]).Split(',').SelectMany(m => Query(getCmds[cmd], InTown(p, m))).Select(r => r.DeepClone()).ToArray());
                 case "notdienstlist":
                 case "notdienstDetail":
                     {
@@ -198,6 +189,19 @@ namespace Gem2Go.Server
                                 card["fahrgast"] = passengers.DeepClone();
                             }
                             return cards;
+                        }
+                    case "fundamt^" when p.Int("typ") == 4082:
+                        {
+                            // the district's scope (typ 4082; 4081 the municipality's own): the office's record with the found items of every municipality of the district
+                            var district = Table("gemeinden").OfType<JsonObject>().Select(g => ((string)g["nachbarn"] ?? "").Split(',').Select(n => n.Trim()).ToList())
+                                .Where(members => members.Contains(gnr.ToString())).SelectMany(members => members).Append(gnr.ToString()).Distinct();
+                            var found = new JsonArray(district.SelectMany(g => Query(rule, InTown(p, g))).SelectMany(o => o["fundamt"]?.AsArray() ?? new JsonArray()).Select(i => i.DeepClone()).ToArray());
+                            var offices = Query(rule, p);
+                            foreach (var office in offices.OfType<JsonObject>())
+                            {
+                                office["fundamt"] = found.DeepClone();
+                            }
+                            return offices;
                         }
                     case "snranking":
                         return Ranking(p);
@@ -369,6 +373,15 @@ namespace Gem2Go.Server
                 ["ReferralList"] = new JsonArray(Table("benutzer").OfType<JsonObject>().Where(b => Same((string)b["geworbenvon"], (string)u["onr"].ToString()))
                     .Select(b => (JsonNode)new JsonObject { ["ReferralCode"] = (string)b["login"], ["ReferralCodeIsEditable"] = false }).ToArray())
             });
+        }
+
+        /// <summary>The request's parameters, asked of another municipality.</summary>
+        static Params InTown(Params p, string gnr)
+        {
+            var q = new Params();
+            q.AddRange(p.Where(kv => !string.Equals(kv.Key, "onrgnr", StringComparison.OrdinalIgnoreCase) && !string.Equals(kv.Key, "gnr", StringComparison.OrdinalIgnoreCase)));
+            q.Add(new KeyValuePair<string, string>("onrgnr", gnr.Trim()));
+            return q;
         }
 
         /// <summary>The table a cmd rule reads ("table#key" of "table#key:field^!param").</summary>

@@ -144,6 +144,9 @@ namespace Gem2Go.Tests.Jobs
 
             var screens = Screens(run);
             Assert.DoesNotContain("Braune Geldbörse", screens[0]);
+            // the municipality's own items, then those of its district (Bergheim's too)
+            Assert.DoesNotContain("Autoschlüssel", screens[0]);
+            Assert.Contains("- Schwarze Geldbörse | Geldbörsen", screens[2]);
             Assert.Contains("fundamt@musterdorf.example", screens[1]);
             Assert.Contains("- Braune Geldbörse | Geldbörsen", screens[2]);
             Assert.DoesNotContain("Schlüsselbund", screens[2]);
