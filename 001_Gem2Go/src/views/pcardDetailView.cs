@@ -903,8 +903,9 @@ namespace Gem2Go.views
 
         public void StartQRScanner()
         {
-            // An empty menuItem is passed as the source data for the scanner target.
-            OnSwitchContent(this, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.QrScanner, SourceItemData = new menuItem() });
+            // An empty menuItem is passed as the source data for the scanner target; with the scanner's
+            // function, as the menu opens it, the scanner is built once the camera is allowed.
+            OnSwitchContent(this, new LoadContentEventArgs { Target = LoadContentEventArgs.SwitchTarget.QrScanner, TargetFunktion = Gem2GoHttpConnection.Gem2GoFunktion.qrScannerframework, SourceItemData = new menuItem() });
         }
 
         public void RedirectToLogin()

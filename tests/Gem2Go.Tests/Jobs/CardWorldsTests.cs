@@ -75,7 +75,7 @@ namespace Gem2Go.Tests.Jobs
         public void PCardDriverStartsARideThatIsKeptAndCancelsIt()
         {
             var run = Run("tap sprshowmenu", "tap P-Card", "wait 2000", "type frmUserName lisa", "type frmPassword lisa1234", "tap frmLogin", "wait 1500",
-                "tap spropensettings", "tap lblQrScanner", "answer Allow", "wait 1000", ScanCustomer, "wait 2000",
+                "tap lblScanQrCode", "answer Allow", "wait 1000", ScanCustomer, "wait 2000",
                 "tap lblTransStart", "screen", "tap btnOk", "tap Fahrt nach Zeit", "tap lblTransStart", "wait 500",
                 "back", "tap sprshowmenu", "tap P-Card", "wait 1500", "screen", "tap lblTransCancel", "wait 500",
                 "tap spropensettings", "tap lblQrScanner", "wait 1000", ScanCustomer, "wait 2000",
