@@ -390,8 +390,9 @@ namespace Gem2Go.views
         }
 
         /// <summary>
-        /// The logged-in user joins the bonus programme under its terms; the municipality opens
-        /// again with the new status.
+        /// The logged-in user joins the bonus programme under its terms; waiting promotion codes are
+        /// redeemed and the municipality opens again at its start page with the new status and the
+        /// success message.
         /// </summary>
         async Task JoinBonusProgram()
         {
@@ -410,7 +411,14 @@ namespace Gem2Go.views
                 SqlDatabase.userLoginAdd(login);
             }
             httpConnection.BonusStatusTypId = iRet;
-            OnGemeindeSwitch(httpConnection.Gnr, FavoritenView.GemeindeSwitchMode.ReloadGemeinde, false, null);
+            await this.TryRedeemPromotionIds(false);
+            OnGemeindeSwitch(httpConnection.Gnr, FavoritenView.GemeindeSwitchMode.ReloadGemeinde, true, new LoadBottomInfoSheetEventArgs()
+            {
+                Meldung = AppResourceTexts.lblBonusMitmachenSuccess.ToUpper(),
+                FAMeldungIcon = FontAwesome.FACheckCircle,
+                AutoHide = true,
+                EStatus = LoadBottomInfoSheetEventArgs.Status.Green
+            });
         }
 
         /// <summary>

@@ -62,12 +62,13 @@ namespace Gem2Go.Tests.Jobs
         {
             var run = Run("tap sprNavigationsLeisteOpen", "tap lblBottomSheetMenuBonuswelt", "wait 1000", "tap sprclosewindow", "tap lblBonusHierAnmelden", "wait 500",
                 "type frmUserName lisa", "type frmPassword lisa1234", "tap frmLogin", "wait 3000", "tap lblBonusHierMitmachen", "wait 1500",
-                "tap lblBonusJetztMitmachen", "screen", "tap lblBonusZustimmungTeilnahme", "tap lblBonusJetztMitmachen", "wait 3000",
+                "tap lblBonusJetztMitmachen", "screen", "tap lblBonusZustimmungTeilnahme", "tap lblBonusJetztMitmachen", "screen", "wait 3000",
                 "tap sprshowmenu", "tap Anmelden", "wait 1000", "screen", "tap lblBonusFreundeWerben", "wait 3000", "screen", "tap lblBonusVerlassen", "tap lblJa", "wait 3000", "screen");
 
-            AssertScreens(run, "MSGERRBONUSZUSTIMMUNG", "lblBonusVerlassen", "LISA7\n(icon lblBonusCopy)", "lblBonusHierMitmachen");
+            // joined, the start page shows the success message (it hides itself after a few seconds)
+            AssertScreens(run, "MSGERRBONUSZUSTIMMUNG", "LBLBONUSMITMACHENSUCCESS", "lblBonusVerlassen", "LISA7\n(icon lblBonusCopy)", "lblBonusHierMitmachen");
             // joined, the login page offers leaving instead of the join form
-            Assert.DoesNotContain("LBLBONUSZUSTIMMUNGBONUSPROGRAMHEADER", run.Output.Split("== ")[2]);
+            Assert.DoesNotContain("LBLBONUSZUSTIMMUNGBONUSPROGRAMHEADER", run.Output.Split("== ")[3]);
             // the terms stand beside the consent switch
             Assert.Contains("(web Teilnahmebedingungen der Bonuswelt", run.Output.Split("== ")[1]);
             Assert.Contains("lblBonusEinladungsLinkQrCode\n(image (stream))", run.Output);
