@@ -216,7 +216,8 @@ namespace Gem2Go.Host
 					foreach (Cell cell in section)
 						WalkCell (cell, new Row { Select = () => cellTapped.Invoke (cell, null) }, nodes);
 				return;
-			case IndicatorView _:
+			case IndicatorView dots:
+				Add (nodes, dots, "label", "(dots " + (dots.Position + 1) + " of " + dots.Count + ")", row);
 				return;
 			case Syncfusion.ListView.XForms.SfListView rowList:
 				// the library's list: each of its row views is a row (a tap on it selects it)
@@ -754,7 +755,7 @@ namespace Gem2Go.Host
 		}
 
 		// a swipe over the shown page: the views that take swipes in that direction get it, else a
-		// carousel moves on (left: the next item, right: the previous one)
+		// carousel moves on (left: the next item, right: the previous one) and raises its Scrolled with that item centred
 		public bool Swipe (string what)
 		{
 			// "swipe TEXT left": the list row that shows TEXT is dragged aside
@@ -787,6 +788,7 @@ namespace Gem2Go.Host
 			if (position < 0 || position >= count)
 				return true;
 			carousel.Position = position;
+			carousel.SendScrolled (new ItemsViewScrolledEventArgs { FirstVisibleItemIndex = position, CenterItemIndex = position, LastVisibleItemIndex = position });
 			return true;
 		}
 

@@ -77,15 +77,18 @@ namespace Gem2Go.Tests.Jobs
         }
 
         [Fact]
-        public void HelpPagesShowFaqAnswerPrivacyPerTownCreditsAndAccessibility()
+        public void IntroAndHelpPagesShowFaqAnswerPrivacyPerTownCreditsAndAccessibility()
         {
-            var run = Run("tap sprshowmenu", "tap Häufige Fragen", "tap Wann wird der Biomüll abgeholt?", "screen",
+            // the intro swiped through to its last page (the sixth), which closes it as its close button does
+            var run = AppRun.Run(new[] { "swipe left", "swipe left", "swipe left", "swipe left", "swipe left", "screen" }.Concat(AppRun.ToMusterdorf.Skip(1)).Concat(new[] {
+                "tap sprshowmenu", "tap Häufige Fragen", "tap Wann wird der Biomüll abgeholt?", "screen",
                 "tap sprshowmenu", "tap Datenschutz", "screen", "tap Musterdorf am See", "screen",
                 "tap sprshowmenu", "tap Bildnachweis", "screen",
-                "tap sprshowmenu", "tap Barrierefreiheit", "screen");
+                "tap sprshowmenu", "tap Barrierefreiheit", "screen" }).ToArray());
 
-            AssertScreens(run, "Jeden zweiten Dienstag", "- Musterdorf am See", "Hauptplatz 1, 5300 Musterdorf", "© Foto Huber",
+            AssertScreens(run, "DLGTITLEGPS", "Jeden zweiten Dienstag", "- Musterdorf am See", "Hauptplatz 1, 5300 Musterdorf", "© Foto Huber",
                 "Die App ist weitgehend barrierefrei");
+            Assert.DoesNotContain("sprscloseintro", run.Output.Split("== ")[1]);
             // the statement has its own title, not the one of the page before
             Assert.Contains("lblBarrierefreiheitserklärung", run.LastScreen);
         }

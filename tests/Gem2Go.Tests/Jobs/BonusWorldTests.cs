@@ -26,13 +26,14 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void BonusWorldLeadsToTheLoginAndShowsThePointsOfTheLoggedInUser()
         {
-            var run = Run("screen", "swipe left", "swipe left", "swipe left", "swipe left", "swipe left", "swipe left", "swipe left", "screen", "tap sprclosewindow", "screen", "tap lblBonusHierAnmelden", "wait 500", "screen",
+            var run = Run("screen", "swipe left", "swipe left", "screen", "swipe left", "swipe left", "swipe left", "swipe left", "swipe left", "screen", "tap lblBonusHierAnmelden", "wait 500", "screen",
                 "type frmUserName demo", "type frmPassword demo1234", "tap frmLogin", "wait 3000", "wait 1500", "screen");
 
             Assert.Contains("sprclosewindow", run.Output);
-            // the intro's eight pages, swiped through
-            Assert.Contains("(image intro_bonuswelt_1.png)", run.Output.Split("== ")[1]);
-            Assert.Contains("(image intro_bonuswelt_8.png)", run.Output.Split("== ")[2]);
+            // the intro's eight pages swiped through: its dots follow the page, and the last page closes it
+            Assert.Contains("(image intro_bonuswelt_1.png)\n(dots 1 of 7)", run.Output.Split("== ")[1]);
+            Assert.Contains("(image intro_bonuswelt_3.png)\n(dots 3 of 7)", run.Output.Split("== ")[2]);
+            Assert.DoesNotContain("sprclosewindow", run.Output.Split("== ")[3]);
             // the top slider's heading and news row, then the current rewards
             Assert.Matches(@"LBLHIGHLIGHTHEADER\n- \(image [^\n]*\| [^\n]+\nLBLBONUSAKTUELLEPRAEMIEN", run.Output);
             Assert.Matches("get news .*isslideshow=true", Received(run));
