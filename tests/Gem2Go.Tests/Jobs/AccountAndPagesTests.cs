@@ -114,7 +114,8 @@ namespace Gem2Go.Tests.Jobs
             var download = Run("tap sprshowmenu", "tap Offline", "tap lblDownloadStart", "wait 90000", "screen", "tap spraktivieren #1");
             // the next start on the same device, with the server out of reach: offline mode is on, the list comes from the download
             var run = AppRun.RunWithoutServer(download.DeviceDir, "tap Musterdorf am See", "tap lblNein", "tap sprshowmenu", "tap Betriebe und Vereine", "screen",
-                "tap sprshowmenu", "tap Amtstafel", "screen", "tap sprshowmenu", "tap Wanderwege", "tap Wandern", "tap Seerundweg", "screen", "tap sprshowmenu", "tap Aktuelles", "screen");
+                "tap sprshowmenu", "tap Amtstafel", "screen", "tap sprshowmenu", "tap Wanderwege", "tap Wandern", "tap Seerundweg", "screen", "tap sprshowmenu", "tap Aktuelles", "screen",
+                "tap Frühjahrsputz am Seeufer", "screen");
 
             Assert.Contains(download.Received, r => r.StartsWith("get gelbeseitelist"));
             // the club's info list is asked for once; the download's later visits take it from its cache
@@ -124,7 +125,9 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("- Bäckerei Sonnseite", run.Output);
             Assert.Contains("- Kundmachung Flächenwidmungsplan", run.Output);
             Assert.Contains("Parkplatz Strandbad", run.Output);
-            Assert.Contains("- Frühjahrsputz am Seeufer", run.LastScreen);
+            Assert.Contains("- Frühjahrsputz am Seeufer", run.Output);
+            // a news item of the list opens with its text, as online
+            Assert.Contains("(web Treffpunkt ist um 9 Uhr beim Strandbad.", run.LastScreen);
         }
 
         [Fact]
