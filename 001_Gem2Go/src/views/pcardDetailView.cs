@@ -62,7 +62,8 @@ namespace Gem2Go.views
         /// </summary>
         private transaktionen transaction;
         /// <summary>
-        /// When true, a successful stop or cancel navigates back instead of rebuilding this view.
+        /// When true, a successful stop opens the scanner for the next customer, and a successful
+        /// cancel raises GoBack instead of rebuilding this view.
         /// </summary>
         private bool hasScanView;
         /// <summary>
@@ -335,11 +336,12 @@ namespace Gem2Go.views
                                             // starts with no open ride.
                                             SqlDatabase.transaktionDel(transaction.Gnr, transaction.UserOnr);
 
+                                            // Opened from a scan, the scanner opens for the next
+                                            // customer; this view is rebuilt without the ride.
                                             if(hasScanView)
                                             {
-                                                OnGoBack(new EventArgs());
+                                                StartQRScanner();
                                             }
-                                            else
                                             {
                                                 // The rebuild reuses the stored loader data with
                                                 // SourceItem cleared. No passenger onr is sent, and

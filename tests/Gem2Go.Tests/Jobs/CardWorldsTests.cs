@@ -79,7 +79,9 @@ namespace Gem2Go.Tests.Jobs
                 "tap lblTransStart", "screen", "tap btnOk", "tap Fahrt nach Zeit", "tap lblTransStart", "wait 500",
                 "back", "tap sprshowmenu", "tap P-Card", "wait 1500", "screen", "tap lblTransCancel", "wait 500",
                 "tap spropensettings", "tap lblQrScanner", "wait 1000", ScanCustomer, "wait 2000",
-                "tap Fahrt nach Zeit", "tap lblTransStart", "wait 500", "tap lblTransStop", "wait 1000", "screen");
+                "tap Fahrt nach Zeit", "tap lblTransStart", "wait 500", "tap lblTransStop", "wait 1000", "screen",
+                "tap lblScanQrCode", "wait 1000", ScanCustomer, "wait 2000", "tap Fahrt nach Zeit", "tap lblTransStart", "wait 500", "tap lblTransStop", "wait 1000", "screen",
+                ScanCustomer, "wait 2000", "back", "screen");
 
             Assert.Contains("ERRSELECTKATEGORIE", run.Output);
             // a customer's code scanned by the driver opens the P-Card with that customer as passenger, and the ride is booked for that customer
@@ -92,7 +94,13 @@ namespace Gem2Go.Tests.Jobs
             // cancelled, then the next ride stopped: the driver scans the next customer's code
             Assert.Matches("set setstoptransaktion .*stopped=True", Received(run));
             Assert.Matches("set setstoptransaktion .*stopped=False", Received(run));
+            Assert.Contains("lblScanQrCode", run.Output.Split("== ")[3]);
+            // stopped on the customer's page that the P-Card's own scanner opened: the scanner is shown for the next customer, and no page shows the ride as running
+            string stopped = run.Output.Split("== ")[4];
+            Assert.Contains("lblQrScanner", stopped);
+            Assert.DoesNotContain("lblBenutzer", stopped);
             Assert.Contains("lblScanQrCode", run.LastScreen);
+            Assert.DoesNotContain("lblTransStop", run.LastScreen);
         }
 
         [Fact]
