@@ -62,8 +62,8 @@ namespace Gem2Go.views
         /// </summary>
         private transaktionen transaction;
         /// <summary>
-        /// When true, a successful stop opens the scanner for the next customer, and a successful
-        /// cancel raises GoBack instead of rebuilding this view.
+        /// When true, a successful stop or cancel opens the scanner for the next customer; this
+        /// view is rebuilt without the ride as well.
         /// </summary>
         private bool hasScanView;
         /// <summary>
@@ -404,9 +404,8 @@ namespace Gem2Go.views
 
                                             if (hasScanView)
                                             {
-                                                OnGoBack(new EventArgs());
+                                                StartQRScanner();
                                             }
-                                            else
                                             {
                                                 _loaderData.PageReload = true;
                                                 _loaderData.SourceItem = null;

@@ -81,6 +81,7 @@ namespace Gem2Go.Tests.Jobs
                 "tap spropensettings", "tap lblQrScanner", "wait 1000", ScanCustomer, "wait 2000",
                 "tap Fahrt nach Zeit", "tap lblTransStart", "wait 500", "tap lblTransStop", "wait 1000", "screen",
                 "tap lblScanQrCode", "wait 1000", ScanCustomer, "wait 2000", "tap Fahrt nach Zeit", "tap lblTransStart", "wait 500", "tap lblTransStop", "wait 1000", "screen",
+                ScanCustomer, "wait 2000", "tap Fahrt nach Zeit", "tap lblTransStart", "wait 500", "tap lblTransCancel", "wait 1000", "screen",
                 ScanCustomer, "wait 2000", "back", "screen");
 
             Assert.Contains("ERRSELECTKATEGORIE", run.Output);
@@ -95,10 +96,12 @@ namespace Gem2Go.Tests.Jobs
             Assert.Matches("set setstoptransaktion .*stopped=True", Received(run));
             Assert.Matches("set setstoptransaktion .*stopped=False", Received(run));
             Assert.Contains("lblScanQrCode", run.Output.Split("== ")[3]);
-            // stopped on the customer's page that the P-Card's own scanner opened: the scanner is shown for the next customer, and no page shows the ride as running
-            string stopped = run.Output.Split("== ")[4];
-            Assert.Contains("lblQrScanner", stopped);
-            Assert.DoesNotContain("lblBenutzer", stopped);
+            // stopped or cancelled on the customer's page that the P-Card's own scanner opened: the scanner is shown for the next customer, and no page shows the ride as running
+            foreach (string ended in new[] { run.Output.Split("== ")[4], run.Output.Split("== ")[5] })
+            {
+                Assert.Contains("lblQrScanner", ended);
+                Assert.DoesNotContain("lblBenutzer", ended);
+            }
             Assert.Contains("lblScanQrCode", run.LastScreen);
             Assert.DoesNotContain("lblTransStop", run.LastScreen);
         }
