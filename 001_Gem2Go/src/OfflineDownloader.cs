@@ -1464,9 +1464,10 @@ namespace Gem2Go
                         }
                         else
                         {
-                            // Without a link, isrss 1 selects the rss detail and any other value
-                            // selects newsDetail, the kind a tapped row of the news list asks for.
-                            _mi.KachelFunktion = item.isrss == 1 ? Gem2GoHttpConnection.Gem2GoFunktion.rss : Gem2GoHttpConnection.Gem2GoFunktion.newsDetail;
+                            // Without a link, isrss 1 selects GloableCachedIndexNewsRssDetail and
+                            // any other value newsDetail, the kinds a tapped row of the news list
+                            // asks for.
+                            _mi.KachelFunktion = item.isrss == 1 ? Gem2GoHttpConnection.Gem2GoFunktion.GloableCachedIndexNewsRssDetail : Gem2GoHttpConnection.Gem2GoFunktion.newsDetail;
                             _mi.DetailOnr = item.onrAsInt;
                             _mi.onr = item.onrAsInt.ToString();
                             _mi.onrgnr = item.onrGnrAsInt.ToString();

@@ -115,7 +115,8 @@ namespace Gem2Go.Tests.Jobs
             // the next start on the same device, with the server out of reach: offline mode is on, the list comes from the download
             var run = AppRun.RunWithoutServer(download.DeviceDir, "tap Musterdorf am See", "tap lblNein", "tap sprshowmenu", "tap Betriebe und Vereine", "screen",
                 "tap sprshowmenu", "tap Amtstafel", "screen", "tap sprshowmenu", "tap Wanderwege", "tap Wandern", "tap Seerundweg", "screen", "tap sprshowmenu", "tap Aktuelles", "screen",
-                "tap Frühjahrsputz am Seeufer", "screen");
+                "tap Frühjahrsputz am Seeufer", "screen", "back", "tap Landesnachrichten: Förderung für Photovoltaik",
+                "tap https://www.land.example/aktuelles/photovoltaik-foerderung", "screen");
 
             Assert.Contains(download.Received, r => r.StartsWith("get gelbeseitelist"));
             // the club's info list is asked for once; the download's later visits take it from its cache
@@ -126,8 +127,10 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("- Kundmachung Flächenwidmungsplan", run.Output);
             Assert.Contains("Parkplatz Strandbad", run.Output);
             Assert.Contains("- Frühjahrsputz am Seeufer", run.Output);
-            // a news item of the list opens with its text, as online
-            Assert.Contains("(web Treffpunkt ist um 9 Uhr beim Strandbad.", run.LastScreen);
+            // a news item of the list opens with its text, as online, and so does an RSS item, with the link to its full article
+            Assert.Contains("(web Treffpunkt ist um 9 Uhr beim Strandbad.", run.Output);
+            Assert.Contains("(web Anträge können ab sofort beim Land gestellt werden. lblfullarticle)", run.LastScreen);
+            Assert.Contains("act=android.intent.action.VIEW dat=https://www.land.example/aktuelles/photovoltaik-foerderung", run.LastScreen);
         }
 
         [Fact]
