@@ -366,11 +366,11 @@ namespace Gem2Go
                     }
 
                     // Runs only when the image's parent is an AbsoluteLayout whose first child is
-                    // a CircledImage; that child is then resized to half the bar height, shrunk by
+                    // a TorreviaPancake; that child is then resized to half the bar height, shrunk by
                     // 1.5 in kiosk landscape.
-                    if (imgWappen.Parent != null && imgWappen.Parent.GetType() == typeof(AbsoluteLayout) && ((AbsoluteLayout)imgWappen.Parent).Children.First().GetType() == typeof(CircledImage))
+                    if (imgWappen.Parent != null && imgWappen.Parent.GetType() == typeof(AbsoluteLayout) && ((AbsoluteLayout)imgWappen.Parent).Children.First().GetType() == typeof(TorreviaPancake))
                     {
-                        CircledImage circledImage = (CircledImage)((AbsoluteLayout)imgWappen.Parent).Children.First();
+                        TorreviaPancake circledImage = (TorreviaPancake)((AbsoluteLayout)imgWappen.Parent).Children.First();
 
                         if (circledImage != null)
                         {
