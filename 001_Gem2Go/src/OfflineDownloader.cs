@@ -94,6 +94,9 @@ namespace Gem2Go
 
             // Stop runs while connection still holds the old value, so it restores offline mode
             // and clears ForceCaching on the previous connection before the new one is taken.
+            if (ctsMapDownload != null)
+                ctsMapDownload.Cancel();
+
             Stop();
 
             connection = mainConnection;
@@ -916,7 +919,7 @@ namespace Gem2Go
 
                             zentero.data.sql.menuItem _mi = new zentero.data.sql.menuItem();
                             _mi.KachelFunktion = Gem2GoHttpConnection.Gem2GoFunktion.person;
-                            _mi.DetailOnr = item.onrGnrAsInt;
+                            _mi.DetailOnr = item.onrAsInt;
                             _mi.onr = item.onrAsInt.ToString();
                             _mi.onrgnr = item.onrGnrAsInt.ToString();
 
@@ -982,6 +985,7 @@ namespace Gem2Go
                     List<zentero.data.json.jsonZeitungListItem> zeitungDetailitems = connection.getDataList<zentero.data.json.jsonZeitungListItem>(menuItem.KachelFunktion.ToString(), kvpParamsZeitenDetail.ToArray()).Result;
 
                     // Each item's photo and document are loaded; no recursion follows from here.
+                    if (zeitungDetailitems != null)
                     foreach (var itemz in zeitungDetailitems)
                     {
                         LoadImage(itemz.foto);
@@ -1023,7 +1027,7 @@ namespace Gem2Go
                 // The type ids come from the first street entry's first hnrs entry and are joined
                 // into a comma list for muellitems. For example, [3, 7] becomes "3,7", and null
                 // becomes an empty string.
-                List<int> _tmp = connection.getDataList<zentero.data.json.jsonMuellkalenderStrassen>(menuItem.KachelFunktion.ToString(), null).Result.FirstOrDefault().hnrs.FirstOrDefault().muellkalendertypoonrs;
+                List<int> _tmp = connection.getDataList<zentero.data.json.jsonMuellkalenderStrassen>(menuItem.KachelFunktion.ToString(), null).Result?.FirstOrDefault()?.hnrs?.FirstOrDefault()?.muellkalendertypoonrs;
 
                 _listItems = connection.getDataList<zentero.data.json.jsonDataList>(Gem2GoHttpConnection.Gem2GoFunktion.muellitems.ToString()
                     , new KeyValuePair<string, string>("kachelgid", menuItem.KachelGid.ToString())
