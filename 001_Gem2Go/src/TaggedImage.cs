@@ -36,6 +36,7 @@ namespace Gem2Go
                     AutomationProperties.SetIsInAccessibleTree(this, true);
                 }
                 AutomationProperties.SetName(this, value);
+                SetValue(AltTextProperty, value);
 
             }
         }
