@@ -88,6 +88,7 @@ namespace Gem2Go
         /// and returns false; with force it first waits up to 5 s.
         /// </summary>
         public static bool nachrichtenDienstLoading = false;
+        private static readonly object nachrichtenDienstLock = new object();
         public static Thickness safeArea = new Thickness(0, 0, 0, 0);
 
         /// <summary>
@@ -564,6 +565,7 @@ namespace Gem2Go
                 return false;
             }
 
+            bool acquired = false;
             try
             {
                 // With force, the method waits up to 10 × 500 ms = 5 s for a running load to end.
@@ -578,10 +580,17 @@ namespace Gem2Go
                 }
 
                 // Only one load fills the collection at a time. The finally block clears the flag
-                // on every exit path, including exceptions.
-                if (Tools.nachrichtenDienstLoading == false)
+                // on every exit path of the call that set it, including exceptions.
+                lock (nachrichtenDienstLock)
                 {
-                    Tools.nachrichtenDienstLoading = true;
+                    if (Tools.nachrichtenDienstLoading == false)
+                    {
+                        Tools.nachrichtenDienstLoading = true;
+                        acquired = true;
+                    }
+                }
+                if (acquired)
+                {
 
                     // The clear is posted before any of the adds below, so the fresh result
                     // replaces the old list instead of being appended to it.
@@ -773,7 +782,8 @@ namespace Gem2Go
             }
             finally
             {
-                Tools.nachrichtenDienstLoading = false;
+                if (acquired)
+                    Tools.nachrichtenDienstLoading = false;
             }
             return false;
         }
