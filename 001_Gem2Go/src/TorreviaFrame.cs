@@ -17,7 +17,7 @@ namespace Gem2Go
         }
 
         //CornerRadius
-        public static readonly BindableProperty CornerRadiusProperty = BindableProperty.Create(propertyName: nameof(TorreviaFrame),
+        public static readonly BindableProperty CornerRadiusProperty = BindableProperty.Create(propertyName: nameof(CornerRadius),
                                             returnType: typeof(CornerRadius),
                                             declaringType: typeof(TorreviaFrame),
                                             defaultValue: null,
