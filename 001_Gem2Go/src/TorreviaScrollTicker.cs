@@ -21,6 +21,8 @@ namespace Gem2Go
 
         public bool scrollTaskRunning = false;
 
+        private volatile bool animationActive = false;
+
         /// <summary>
         /// An x below width moves forward by 0.5. An x above width with AllowRight set moves
         /// backward, so a backward pass starts as (totalWidth, 0). A width of 200 takes 400 forward
@@ -84,10 +86,14 @@ namespace Gem2Go
                         MenuAnimation(0, totalWidth, totalWidth);
                     }
                 }
+                else
+                {
+                    animationActive = false;
+                }
             }
             catch (Exception)
             {
-
+                animationActive = false;
             }
         }
 
@@ -97,16 +103,21 @@ namespace Gem2Go
             {
 
 
+                while (animationActive)
+                {
+                    await Task.Delay(10);
+                }
                 scrollTaskRunning = true;
-                // Waits up to ten times 500 ms while both widths are still negative, that is, not
+                // Waits up to ten times 500 ms while either width is still negative, that is, not
                 // yet measured.
-                for (int Retry = 10; Retry > 0 && lblScroll.Width < 0d && this.Width < 0d; Retry--)
+                for (int Retry = 10; Retry > 0 && (lblScroll.Width < 0d || this.Width < 0d); Retry--)
                 {
                     await Task.Delay(500);
                 }
                 await Task.Delay(500);
                 if (lblScroll.Width > this.Width)
                 {
+                    animationActive = true;
                     if (!AllowRight)
                     {
                         // Widens the label by the view's width so the text can move fully out of
