@@ -32,6 +32,8 @@ namespace Gem2Go
         /// stop at its next tick.
         /// </summary>
         static bool TimerRunning = false;
+        static int timerGeneration = 0;
+        static readonly object timerLock = new object();
 
         StackLayout slStatusBar;
         /// <summary>
@@ -345,11 +347,16 @@ namespace Gem2Go
         /// </summary>
         public void StartTimer()
         {
+            lock (timerLock)
+            {
             if (!TimerRunning)
             {
                 TimerRunning = true;
+                int gen = ++timerGeneration;
                 Device.StartTimer(new TimeSpan(0, 0, 0, 1, 0), () =>
                 {
+                    if (gen != timerGeneration)
+                        return false;
                     // TimeLeft drops before the flag is checked, so even the tick that ends a
                     // stopped timer lowers it by one.
                     bonusTicketItem.TimeLeft--;
@@ -377,6 +384,7 @@ namespace Gem2Go
                     }
                     return true;
                 });
+            }
             }
         }
     }
