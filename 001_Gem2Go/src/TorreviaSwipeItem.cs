@@ -11,13 +11,18 @@ namespace Gem2Go
 
         #region fields
 
-        public static readonly BindableProperty CommandParameterProperty;
+        public static readonly BindableProperty CommandParameterProperty =
+            BindableProperty.Create(nameof(CommandParameter), typeof(object), typeof(TorreviaSwipeItem), null);
 
         #endregion fields
 
         #region properties
 
-        public object CommandParameter { get; set; }
+        public object CommandParameter
+        {
+            get { return GetValue(CommandParameterProperty); }
+            set { SetValue(CommandParameterProperty, value); }
+        }
 
         #endregion properties
     }
