@@ -161,7 +161,7 @@ namespace Gem2Go
         public static string rocket => char.ConvertFromUtf32(0x1F680);
         public static string watch => char.ConvertFromUtf32(0x231A);
         public static string sun => char.ConvertFromUtf32(0x2600);
-        public static string star => char.ConvertFromUtf32(0x2600);
+        public static string star => char.ConvertFromUtf32(0x2B50);
         public static string cloud => char.ConvertFromUtf32(0x2601);
         public static string highVoltage => char.ConvertFromUtf32(0x26A1);
         public static string snowman => char.ConvertFromUtf32(0x2603);
