@@ -69,7 +69,7 @@ namespace Gem2Go.ViewModels.Base
         protected virtual void OnSwitchGemeinde(int gnr, GemeindeSwitchMode switchMode, Action afterPrepare = null,
             App.AppStartParameter appStartParameter = null, bool reload = false, bool isRedirect = false)
         {
-            GemeindeSwitch?.Invoke(gnr, switchMode, afterPrepare, appStartParameter, reload, false);
+            GemeindeSwitch?.Invoke(gnr, switchMode, afterPrepare, appStartParameter, reload, isRedirect);
         }
 
         protected void ShowMainPageBusyIndicator(bool busy)
