@@ -35,7 +35,7 @@ namespace Gem2Go.ViewModels
 	public sealed class DashboardViewModel : ViewModelBase, IDashboardViewModel, IContentViewModel
 	{
 		private readonly ITalberexStartViewModel _talberexStartViewModel;
-		private readonly CancellationTokenSource _cts;
+		private CancellationTokenSource _cts;
 
 		private int _refreshCountDown;
 		private int _shortcutSize;
@@ -102,13 +102,13 @@ namespace Gem2Go.ViewModels
 			}
 
 			var sb = new StringBuilder();
-			times.Sonntag.ForEach(item => sb.AppendLine($"Sonntag: {item}"));
-			times.Montag.ForEach(item => sb.AppendLine($"Montag: {item}"));
-			times.Dienstag.ForEach(item => sb.AppendLine($"Dienstag: {item}"));
-			times.Mittwoch.ForEach(item => sb.AppendLine($"Mittwoch: {item}"));
-			times.Donnerstag.ForEach(item => sb.AppendLine($"Donnerstag: {item}"));
-			times.Freitag.ForEach(item => sb.AppendLine($"Freitag: {item}"));
-			times.Samstag.ForEach(item => sb.AppendLine($"Samstag: {item}"));
+			times.Sonntag?.ForEach(item => sb.AppendLine($"Sonntag: {item}"));
+			times.Montag?.ForEach(item => sb.AppendLine($"Montag: {item}"));
+			times.Dienstag?.ForEach(item => sb.AppendLine($"Dienstag: {item}"));
+			times.Mittwoch?.ForEach(item => sb.AppendLine($"Mittwoch: {item}"));
+			times.Donnerstag?.ForEach(item => sb.AppendLine($"Donnerstag: {item}"));
+			times.Freitag?.ForEach(item => sb.AppendLine($"Freitag: {item}"));
+			times.Samstag?.ForEach(item => sb.AppendLine($"Samstag: {item}"));
 			return sb.ToString();
 		}
 
@@ -130,6 +130,11 @@ namespace Gem2Go.ViewModels
 			try
 			{
 				await base.OnViewAppeared();
+
+				if (_cts.IsCancellationRequested)
+				{
+					_cts = new CancellationTokenSource();
+				}
 
 				var cancellationToken = _cts.Token;
 				// The loop runs off the UI thread so its one-second delays never block the view.
@@ -180,6 +185,8 @@ namespace Gem2Go.ViewModels
 						if (talberexApiErrorResponseCardData != null)
 						{
 							Logger.Log($"Talberex Api - GetCardData Error - Code: {talberexApiErrorResponseCardData.Code}, Message: {talberexApiErrorResponseCardData.Message}");
+							countDown--;
+							await Task.Delay(1000, cancellationToken);
 							continue;
 						}
 
