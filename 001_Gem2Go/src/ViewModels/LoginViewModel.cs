@@ -28,6 +28,7 @@ namespace Gem2Go.ViewModels
         private readonly Contracts.Api.AccessControl.ITalberexRestApiClient _talberexApi;
         #region Variables
         private bool isNfcListening = false;
+        private readonly object _nfcLock = new object();
         private bool _isClientIdVisible;
 
         private bool _isPCardVisible;
@@ -84,9 +85,13 @@ namespace Gem2Go.ViewModels
                                                     continue;
                                                 }
 
-                                                CrossNFC.Current.OnMessageReceived += Current_OnMessageReceived;
-                                                CrossNFC.Current.StartListening();
-                                                isNfcListening = true;
+                                                lock (_nfcLock)
+                                                {
+                                                    if (!IsNfcScanning) break;
+                                                    CrossNFC.Current.OnMessageReceived += Current_OnMessageReceived;
+                                                    CrossNFC.Current.StartListening();
+                                                    isNfcListening = true;
+                                                }
                                                 Logger.Log("[NFC] - Start Listening");
                                             }
                                             else if (isNfcListening)
@@ -243,12 +248,15 @@ namespace Gem2Go.ViewModels
             set
             {
                 SetProperty(ref _isNfcScanning, value);
-                if (!value && isNfcListening)
+                lock (_nfcLock)
                 {
-                    CrossNFC.Current.OnMessageReceived -= Current_OnMessageReceived;
-                    CrossNFC.Current.StopListening();
-                    isNfcListening = false;
-                    Logger.Log("[NFC] - Stopped Listening");
+                    if (!value && isNfcListening)
+                    {
+                        CrossNFC.Current.OnMessageReceived -= Current_OnMessageReceived;
+                        CrossNFC.Current.StopListening();
+                        isNfcListening = false;
+                        Logger.Log("[NFC] - Stopped Listening");
+                    }
                 }
             }
         }
@@ -357,7 +365,7 @@ namespace Gem2Go.ViewModels
                     _isMobile = parsedText.EndsWith(Api.TalberexMobileApi.TalberexAccessApi.MobileQrCode);
                     parsedText = parsedText.Replace(Api.TalberexMobileApi.TalberexAccessApi.MobileQrCode, "");
                 }
-                RfIdCardId = parsedText;
+                RfIdCardId = _isMobile ? scanResult.Text : parsedText;
                 _isMobile = false;
             }
             catch (Exception ex)
@@ -479,9 +487,13 @@ namespace Gem2Go.ViewModels
 
                     if (InstanceHttpConnection != null && !string.IsNullOrEmpty(InstanceHttpConnection.SessionId))
                     {
-                        Task.Factory.StartNew(async () =>
+                        Utils.SafeFireAndForget(Task.Run(async () =>
                         {
                             await InstanceHttpConnection.setUserLoggedInForTalberex(rfId, isclientIdNumeric ? clientIdInt.ToString() : null);
+                        }),
+                        ex =>
+                        {
+                            Logger.Log(ex.Message);
                         });
                     }
 
@@ -509,6 +521,10 @@ namespace Gem2Go.ViewModels
             catch (Exception ex)
             {
                 Logger.Log(ex.Message);
+                await MainThread.InvokeOnMainThreadAsync(() =>
+                {
+                    App.GetMessageBoxDialog(AppResourceTexts.dlgTitleError, AppResourceTexts.dlgErrCouldNotLoadData);
+                });
             }
             finally
             {
