@@ -160,8 +160,8 @@ namespace Gem2Go.ViewModels
                         // MissingInput "rfid" give "Invalid. missing input: rfid"; with no missing
                         // input a null Message becomes an empty string.
                         var message = !string.IsNullOrWhiteSpace(badResponse2.MissingInput) ? badResponse2.Message + ". missing input: " + badResponse2.MissingInput : badResponse2.Message ?? "";
-                        // Marshalled to the main thread because a reload runs this method on a
-                        // background task; after the dialog the current ContentView is left
+                        // Marshalled to the main thread so the dialog is always shown on the UI
+                        // thread; after the dialog the current ContentView is left
                         // unchanged.
                         await Xamarin.Essentials.MainThread.InvokeOnMainThreadAsync(() =>
                         {
@@ -240,18 +240,14 @@ namespace Gem2Go.ViewModels
                     LoginViewModel.InstanceHttpConnection = oldHttpConnection;
                 }
 
-                // Stops NFC first, then reruns the full flow on a background task without awaiting
-                // it; OnViewAppeared catches its own exceptions.
+                // Stops NFC first, then reruns and awaits the full flow on the main thread;
+                // OnViewAppeared catches its own exceptions.
                 view.ReloadPage += delegate
                 {
-                    Device.BeginInvokeOnMainThread(new Action(() =>
+                    Device.BeginInvokeOnMainThread(new Action(async () =>
                     {
                         StopNfcScanning();
-                        System.Threading.Tasks.Task.Factory.StartNew(() =>
-                        {
-                            OnViewAppeared();
-                            return;
-                        });
+                        await OnViewAppeared();
                     }
                     ));
                 };
