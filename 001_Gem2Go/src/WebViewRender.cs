@@ -47,7 +47,7 @@ namespace Gem2Go
         public static readonly BindableProperty CookiesProperty = BindableProperty.Create(
                                             "Cookies",
                             typeof(CookieContainer),
-                            typeof(CookieWebView));
+                            typeof(WebViewRender));
 
         public CookieContainer Cookies
         {
