@@ -45,6 +45,7 @@ namespace Gem2Go
         public bool isKeyboardOpen = false;
 
         bool autoCloseKeyboardInKiosk = true;
+        bool timerRunning = false;
 
         public EntryRender()
         {
@@ -92,6 +93,9 @@ namespace Gem2Go
         /// </summary>
         void StartTimer()
         {
+            if (timerRunning)
+                return;
+            timerRunning = true;
             Device.StartTimer(new TimeSpan(0, 0, 1), () =>
             {
                 zentero.data.Logger.Log($"KeyboardTimeout: {timeout}");
@@ -111,6 +115,7 @@ namespace Gem2Go
                     }
                 }
 
+                timerRunning = isKeyboardOpen;
                 return isKeyboardOpen;
             });
         }
