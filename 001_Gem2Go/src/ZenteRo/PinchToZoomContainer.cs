@@ -29,7 +29,7 @@ namespace Gem2Go
         /// _startScale is the content scale when a gesture begins; _currentScale holds the running
         /// result, clamped to MinScale..MaxScale.
         /// </summary>
-        private double _startScale, _currentScale;
+        private double _startScale, _currentScale = 1;
         private double _startX, _startY;
         /// <summary>
         /// Translation left by the last finished gesture; the next pan or pinch starts from it.
@@ -49,8 +49,7 @@ namespace Gem2Go
         public PanGestureRecognizer pan;
         public bool isSlideShow = false;
         /// <summary>
-        /// Width stored by OnSizeAllocated when no reset happens; a later, different width triggers
-        /// a reset.
+        /// Width stored by OnSizeAllocated; a later, different width triggers a reset.
         /// </summary>
         public double curWidth;
 
@@ -62,6 +61,7 @@ namespace Gem2Go
         {
             editor = new SfImageEditor();
             this.img = img;
+            this.isSlideShow = isSlideShow;
 
             WidthRequest = editor.WidthRequest = img.WidthRequest;
             HeightRequest = editor.HeightRequest = img.HeightRequest;
@@ -191,6 +191,7 @@ namespace Gem2Go
                         editor.Source = img.UrlSource;
                     }
                 }
+                curWidth = width;
             }
             else
             {
