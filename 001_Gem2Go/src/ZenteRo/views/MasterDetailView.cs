@@ -308,8 +308,8 @@ namespace Gem2Go.views
                 imgStart_under.LoadingPlaceholder = "";
                 imgStart_under.Transformations = new List<ITransformation>() { new BlurredTransformation(20), new ColorSpaceTransformation(new float[][] { new float[] { 1, 0, 0, 0, 0 }, new float[] { 0, 1, 0, 0, 0 }, new float[] { 0, 0, 1, 0, 0 }, new float[] { 0, 0, 0, 1, 0 }, new float[] { 0, 0.8f, 0, 0, 0 } }) };
 
-                content.Children.Add(imgStart);
                 content.Children.Add(imgStart_under);
+                content.Children.Add(imgStart);
 
                 TextLabel lblPlazierung = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.HeaderImageListPlazierung);
                 lblPlazierung.WidthRequest = isvc.PreferedWidth / 10;
@@ -342,7 +342,7 @@ namespace Gem2Go.views
                 lblTitel.SetBinding(Label.TextProperty, new Binding
                 {
                     Path = "Plazierung",
-                    StringFormat = "Platz {0}",
+                    StringFormat = "{0}",
                     Converter = new ValueConverter<int, string>()
                     {
                         Convert = (c) => 
