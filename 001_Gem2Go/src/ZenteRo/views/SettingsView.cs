@@ -267,6 +267,7 @@ namespace Gem2Go.views
 				}
 			}
 			
+			_settingsItems = settingsItems;
 			ItemsSource = settingsItems;
 			SelectionMode = SelectionMode.Single;
 			var selector = new AlternateColorDataTemplateSelector
