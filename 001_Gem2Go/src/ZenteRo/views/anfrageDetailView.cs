@@ -1169,6 +1169,7 @@ namespace Gem2Go.views
             {
                 slFiles.Children.Clear();
                 slFiles.IsVisible = false;
+                fotoFiles?.Clear();
             }
 
             if (map != null && map.markerData != null)
