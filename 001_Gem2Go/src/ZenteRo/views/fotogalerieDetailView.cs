@@ -164,9 +164,9 @@ namespace Gem2Go.views
                                 // A text of exactly 100 characters also counts as shortened. The
                                 // cut goes back to just after the last space, "!", ".", "?" or
                                 // "-": a last space at index 94 keeps 95 characters plus "...". If
-                                // none of these characters occurs in the first 100, only "..."
-                                // remains.
-                                if ((shortened = (bez.Length == 100))) bez = bez.Substring(0, bez.LastIndexOfAny(new char[] { ' ', '!', '.', '?', '-' }) + 1) + "...";
+                                // none of these characters occurs in the first 100, all 100 stay.
+                                int cutIndex = bez.LastIndexOfAny(new char[] { ' ', '!', '.', '?', '-' }) + 1;
+                                if ((shortened = (bez.Length == 100))) bez = bez.Substring(0, (cutIndex > 0) ? cutIndex : bez.Length) + "...";
                                 lblDescription.Text = bez;
                                 if (shortened)
                                 {
@@ -296,6 +296,7 @@ namespace Gem2Go.views
         {
             // Bottom edge of the viewport in content coordinates, counted with the grid's top
             // offset; for example, ScrollY 300, grid top 200 and height 800 give 1300.
+            if (fotoContainer == null) return;
             int visibleHeight = (int)(e.ScrollY + fotoContainer.Bounds.Top + LayoutSettings.appContainerHeight);
             var fotoSize = (int)((LayoutSettings.appContainerWidth / 2.0 - 2.0) * LayoutSettings.appDisplayDensity);
 
