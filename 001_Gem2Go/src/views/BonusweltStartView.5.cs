@@ -142,7 +142,9 @@ namespace Gem2Go.views {
 							lastUsedPageStack.Children.Add(lastUsedEntryStack);
 						}
 
-						slMainLastUsed.Children.Add(svAll);
+						if(!slMainLastUsed.Children.Contains(svAll)) {
+							slMainLastUsed.Children.Add(svAll);
+						}
 						slMainLastUsed.VerticalOptions = LayoutOptions.CenterAndExpand;
 						slTop.Children.Add(slMainLastUsed);
 
