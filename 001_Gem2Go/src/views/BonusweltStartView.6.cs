@@ -144,6 +144,7 @@ namespace Gem2Go.views
                 AutomationProperties.SetIsInAccessibleTree(img, false);
 
                 gc.Children.Add(lblText);
+                sl.Children.Add(gc);
 
                 return sl;
             });

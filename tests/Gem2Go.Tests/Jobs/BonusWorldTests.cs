@@ -30,9 +30,9 @@ namespace Gem2Go.Tests.Jobs
                 "type frmUserName demo", "type frmPassword demo1234", "tap frmLogin", "wait 3000", "wait 1500", "screen");
 
             Assert.Contains("sprclosewindow", run.Output);
-            // the intro's eight pages swiped through: its dots follow the page, and the last page closes it
-            Assert.Contains("(image intro_bonuswelt_1.png)\n(dots 1 of 7)", run.Output.Split("== ")[1]);
-            Assert.Contains("(image intro_bonuswelt_3.png)\n(dots 3 of 7)", run.Output.Split("== ")[2]);
+            // the intro's eight pages swiped through: each shows its text, its dots follow the page, and the last page closes it
+            Assert.Contains("(image intro_bonuswelt_1.png) | Willkommen in der GEM2GO Bonuswelt. Hier kannst du Hero Coins sammeln und diese Coupons eintauschen.\n(dots 1 of 7)", run.Output.Split("== ")[1]);
+            Assert.Contains("(image intro_bonuswelt_3.png) | Coupons aussuchen. Tausche gesammelte Hero Coins gegen coole Prämien deines Lieblingsgeschäfts ein.\n(dots 3 of 7)", run.Output.Split("== ")[2]);
             Assert.DoesNotContain("sprclosewindow", run.Output.Split("== ")[3]);
             // the top slider's heading and news row, then the current rewards
             Assert.Matches(@"LBLHIGHLIGHTHEADER\n- \(image [^\n]*\| [^\n]+\nLBLBONUSAKTUELLEPRAEMIEN", run.Output);
