@@ -390,7 +390,7 @@ namespace Gem2Go.views
                         {
                             innerHeight -= LayoutSettings.reduzeFaktor * Tools.safeArea.Bottom;
                         }
-                        int newHeight = (int)(innerHeight * (showSlider ? 0.36 : 0.66));
+                        int newHeight = (int)(innerHeight * ((this.gmdConfig.HasApp && showSlider) ? 0.36 : 0.66));
                         newHeight = (int)(newHeight + lblTitle.CustomFontSize + RowSpacing);
 
                         alStartImage.RowSpacing = RowSpacing;
@@ -398,7 +398,7 @@ namespace Gem2Go.views
                         alStartImage.ColumnDefinitions[0].Width = newWidth * 0.5;
                         alStartImage.ColumnDefinitions[1].Width = newWidth * 0.5;
 
-                        if (showSlider)
+                        if (gmdConfig.HasApp && showSlider)
                         {
                             int newHeight2 = (int)(innerHeight * 0.36);
                             newHeight2 = (int)(newHeight2 + lblTitle.CustomFontSize);
