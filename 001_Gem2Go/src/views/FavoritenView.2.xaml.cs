@@ -253,6 +253,7 @@ namespace Gem2Go.views
                            itemRow.RowDefinitions = new RowDefinitionCollection { new RowDefinition { Height = (GridLength)LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.ListItem) } };
 
                            itemRow.SetBinding(BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(even ? nameof(ThemeColor.Instance.ColorBackgroundEven) : nameof(ThemeColor.Instance.ColorBackgroundOdd)));
+                           even = !even;
 
                            itemRow.Padding = new Thickness(LayoutSettings.getLayoutWidth(LayoutSettings.LayoutWidth.ContentSpacingLeft),
                                                 top: 0,
@@ -451,7 +452,10 @@ namespace Gem2Go.views
                         busyLoader.setLoading(true);
                         var gfi = ((gemeindeFavorite)e.SelectedItem);
                         if (App.SPECIALBUILD && gfi.Gnr == 11000000)
+                        {
+                            busyLoader.setLoading(false);
                             return;
+                        }
                         cacgemeinde = new APIGemeinde() { GNr = gfi.Gnr, Name = gfi.Name, HasApp = gfi.HasApp, HasMapfinder = gfi.HasMapfinder, HasAmtswege = gfi.HasAmtswege ,Bl_Nr = gfi.Blnr,Bl_Text=gfi.Bltext};
                         FoundItem = new gemeindeListItem(gfi);
                         PicDataFindi = new picdata(FoundItem);
