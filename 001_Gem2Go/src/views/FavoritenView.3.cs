@@ -168,11 +168,12 @@ namespace Gem2Go.views
                             {
                                 // After a 250 ms pause the removal runs on a thread-pool
                                 // continuation. RemoveFavorite moves its dialog onto the main
-                                // thread itself. The lambda reads the selectedItem field at the
-                                // moment it runs.
+                                // thread itself. The lambda uses the item captured when the
+                                // swipe ended.
+                                var itemToRemove = selectedItem;
                                 Task.Delay(250).ContinueWith(t =>
                                 {
-                                    RemoveFavorite(selectedItem);
+                                    RemoveFavorite(itemToRemove);
                                 });
                             }
                         }
@@ -450,15 +451,16 @@ namespace Gem2Go.views
                 {
                     if (CheckPermission(new AppPermission[] { AppPermission.Location }, true, InsertHomeFav))
                     {
-                        gpsLocation = GetGpsLocation(false);
+                        var location = GetGpsLocation(false);
+                        Device.BeginInvokeOnMainThread(() => gpsLocation = location);
 
-                        if (gpsLocation != null)
+                        if (location != null)
                         {
                             // Picks the town nearest to the GPS position, skipping towns with Blnr
                             // 11 and towns that have entries in `nachbarn`. Only its Gnr is kept.
                             var userHomeGmd = gemeinden.Where(w => w.Blnr != 11)
                                 .Where(lst => !lst.nachbarn.Any())
-                                .OrderBy(lst => gpsTools.Distance2Postition(gpsLocation.lat, gpsLocation.lng, lst.Latitude, lst.Longitude))
+                                .OrderBy(lst => gpsTools.Distance2Postition(location.lat, location.lng, lst.Latitude, lst.Longitude))
                                 .Select(lst => new SearchListItem { Gnr = lst.Gnr })
                                 .Take(1)
                                 .FirstOrDefault();
@@ -469,7 +471,7 @@ namespace Gem2Go.views
                                 // the same place, so having any of them as a favourite blocks the
                                 // insert. The SOLNOREN modes compare only the nearest town's Gnr.
                                 var shells = App.ApplicationRunAs == App.AppRunAs.Shell ? gemeinden.Where(w => IndependentGnr != 0 && w.Depend == IndependentGnr) : null;
-                                var existingItem = favoriteList.Where(x => x.HasGnr).Where(x => App.ApplicationRunAs == App.AppRunAs.Gem2GoSOLNOREN || App.ApplicationRunAs == App.AppRunAs.Gem2GoSOLNORENShell ? (x.Gnr == userHomeGmd.Gnr) : (x.Gnr == userHomeGmd.Gnr || shells.Any(s => s.Gnr == x.Gnr))).FirstOrDefault();
+                                var existingItem = favoriteList.Where(x => x.HasGnr).Where(x => App.ApplicationRunAs == App.AppRunAs.Gem2GoSOLNOREN || App.ApplicationRunAs == App.AppRunAs.Gem2GoSOLNORENShell ? (x.Gnr == userHomeGmd.Gnr) : (x.Gnr == userHomeGmd.Gnr || (shells != null && shells.Any(s => s.Gnr == x.Gnr)))).FirstOrDefault();
                                 if (existingItem == null)
                                 {
                                     Device.BeginInvokeOnMainThread(() =>
