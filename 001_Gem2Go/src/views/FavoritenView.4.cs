@@ -77,7 +77,7 @@ namespace Gem2Go.views
                                 // gemeinden; for example, 12:00:00 for the independent entry, then
                                 // 11:59:59, 11:59:58 and so on.
                                 var d = DateTime.Now;
-                                foreach (var gemeinde in gemeinden.Where(w => w.Gnr != App.IndependentGnr))
+                                foreach (var gemeinde in gemeinden.Where(w => w.Gnr != App.IndependentGnr && w.Blnr != 11))
                                 {
                                     d = d.AddSeconds(-1);
                                     SqlDatabase.gemeindeFavoriteAddFavorite(Tools.GetFavoriteFromGemeindeItem(gemeinde, d));
@@ -186,7 +186,7 @@ namespace Gem2Go.views
                         Task.Delay(1000).
                         ContinueWith((t) =>
                         {
-                            LoadListData(fireOnContentLoaded, isPush);
+                            Device.BeginInvokeOnMainThread(() => LoadListData(fireOnContentLoaded, isPush));
                         });
                     }
                     else
