@@ -159,6 +159,7 @@ namespace Gem2Go.views
                             lvFavoriten.ScrollTo(gfi, Syncfusion.ListView.XForms.ScrollToPosition.End, true);
                         });
                         }
+                        else Device.BeginInvokeOnMainThread(() => busyLoader.setLoading(false));
                     });
             }
         }
