@@ -363,8 +363,12 @@ namespace Gem2Go.views
                             // as it is.
                             if (CheckPermission(new AppPermission[] { AppPermission.Location }, true, hasPermission))
                             {
-                                gpsLocation = GetGpsLocation(false);
-                                if (gpsLocation == null)
+                                var location = GetGpsLocation(false);
+                                Device.BeginInvokeOnMainThread(() =>
+                                {
+                                    gpsLocation = location;
+                                });
+                                if (location == null)
                                 {
                                     Device.BeginInvokeOnMainThread(() =>
                                     {
