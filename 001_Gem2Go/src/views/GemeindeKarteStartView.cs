@@ -47,6 +47,7 @@ namespace Gem2Go.views
 
         private bool isNfcListening = false;
         private bool _isNfcScanning = false;
+        private readonly object nfcLock = new object();
         string citizenId = null;
 
         TorreviaAbsolutelayout alRootLayout;
@@ -434,6 +435,7 @@ namespace Gem2Go.views
         {
 
 
+            List<menuItem> allLastUsed = lastUsed;
             menuItem gemeindekarteProfile = null;
             if (lastUsed != null)
             {
@@ -473,7 +475,7 @@ namespace Gem2Go.views
                 }
 
                 // Save
-                this.lastUsed = lastUsed;
+                this.lastUsed = allLastUsed;
 
                 // --- bestehenden inhalt löschen
                 if (this.slTop != null)
@@ -658,6 +660,8 @@ namespace Gem2Go.views
                 }
                 if (Device.RuntimePlatform != Device.WPF && scrollView != null)
                 {
+                    scrollView.Content = null;
+                    slMainLastUsed.Children.Remove(scrollView);
                     slMainLastUsed.Children.Add(innerStack);
                     slMainLastUsed.VerticalOptions = LayoutOptions.CenterAndExpand;
                 }
@@ -711,29 +715,38 @@ namespace Gem2Go.views
                                     continue;
                                 }
 
-                                if (Device.RuntimePlatform == Device.iOS)
-                                    CrossNFC.Current.OniOSReadingSessionCancelled += Current_OniOSReadingSessionCancelled;
+                                lock (nfcLock)
+                                {
+                                    if (!_isNfcScanning)
+                                        break;
 
-                                CrossNFC.Current.OnMessageReceived += Current_OnMessageReceived;
+                                    if (Device.RuntimePlatform == Device.iOS)
+                                        CrossNFC.Current.OniOSReadingSessionCancelled += Current_OniOSReadingSessionCancelled;
 
-                                CrossNFC.Current.StartListening();
+                                    CrossNFC.Current.OnMessageReceived += Current_OnMessageReceived;
 
-                                isNfcListening = true;
+                                    CrossNFC.Current.StartListening();
+
+                                    isNfcListening = true;
+                                }
                                 Logger.Log("[NFC] - Start Listening");
                             }
                             else
                             {
-                                if (isNfcListening)
+                                lock (nfcLock)
                                 {
-                                    if (Device.RuntimePlatform == Device.iOS)
-                                        CrossNFC.Current.OniOSReadingSessionCancelled -= Current_OniOSReadingSessionCancelled;
+                                    if (isNfcListening)
+                                    {
+                                        if (Device.RuntimePlatform == Device.iOS)
+                                            CrossNFC.Current.OniOSReadingSessionCancelled -= Current_OniOSReadingSessionCancelled;
 
-                                    CrossNFC.Current.OnMessageReceived -= Current_OnMessageReceived;
+                                        CrossNFC.Current.OnMessageReceived -= Current_OnMessageReceived;
 
-                                    CrossNFC.Current.StopListening();
-                                    isNfcListening = false;
+                                        CrossNFC.Current.StopListening();
+                                        isNfcListening = false;
 
-                                    Logger.Log("[NFC] - Stopped Listening");
+                                        Logger.Log("[NFC] - Stopped Listening");
+                                    }
                                 }
                             }
 
@@ -760,21 +773,24 @@ namespace Gem2Go.views
             get => _isNfcScanning;
             set
             {
-                _isNfcScanning = value;
-
-                if (!value)
+                lock (nfcLock)
                 {
-                    // Stop NFC Service if was switched to false 
-                    if (isNfcListening)
+                    _isNfcScanning = value;
+
+                    if (!value)
                     {
-                        if (Device.RuntimePlatform == Device.iOS)
-                            CrossNFC.Current.OniOSReadingSessionCancelled -= Current_OniOSReadingSessionCancelled;
+                        // Stop NFC Service if was switched to false 
+                        if (isNfcListening)
+                        {
+                            if (Device.RuntimePlatform == Device.iOS)
+                                CrossNFC.Current.OniOSReadingSessionCancelled -= Current_OniOSReadingSessionCancelled;
 
-                        CrossNFC.Current.OnMessageReceived -= Current_OnMessageReceived;
+                            CrossNFC.Current.OnMessageReceived -= Current_OnMessageReceived;
 
-                        CrossNFC.Current.StopListening();
-                        isNfcListening = false;
-                        Logger.Log("[NFC] - Stopped Listening");
+                            CrossNFC.Current.StopListening();
+                            isNfcListening = false;
+                            Logger.Log("[NFC] - Stopped Listening");
+                        }
                     }
                 }
 
