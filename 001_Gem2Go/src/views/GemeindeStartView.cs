@@ -635,7 +635,7 @@ namespace Gem2Go.views
                             }
                         }
                     }
-                    highlightItems = new List<highlightItem>();
+                    List<highlightItem> highlightItems = new List<highlightItem>();
                     var countHighlpights = 0;
                     int index = 0;
                     DateTime today = DateTime.Now.Date;
@@ -670,6 +670,7 @@ namespace Gem2Go.views
                     }
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        this.highlightItems = highlightItems;
                         carousel.ItemsSource = highlightItems;
                         if (highlightItems.Count > index && index != 0)
                         {
@@ -722,7 +723,7 @@ namespace Gem2Go.views
                     {
                         if (!String.IsNullOrEmpty(gmdConfig.StartImage))
                         {
-                            gemeindeImage.UrlSource = isvc.getResizedImageUrl(gmdConfig.StartImage, isvc.PreferedWidth, isvc.PreferedHeight, false, true);
+                            Device.BeginInvokeOnMainThread(() => gemeindeImage.UrlSource = isvc.getResizedImageUrl(gmdConfig.StartImage, isvc.PreferedWidth, isvc.PreferedHeight, false, true));
                         }
                     }
                 });
