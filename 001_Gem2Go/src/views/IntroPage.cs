@@ -109,6 +109,7 @@ namespace Gem2Go.views
             gMain.RowDefinitions.Add(new RowDefinition { Height = LayoutSettings.getLayoutHeight(LayoutSettings.LayoutHeight.TopBottomBar) / 1.5 });
             gMain.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
             gMain.RowSpacing = 0;
+            gMain.WidthRequest = LayoutSettings.appContainerWidthCurrent;
             main = gMain;
 
             AbsoluteLayout.SetLayoutBounds(main, new Rectangle(0, 0, 1, 1));
