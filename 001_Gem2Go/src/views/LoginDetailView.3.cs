@@ -222,14 +222,14 @@ namespace Gem2Go.views
             imgCopy.CustomFontSize = lblYourCode.CustomFontSize;
             imgCopy.Padding = new Thickness(0, 0, LayoutSettings.getLayoutWidth(LayoutSettings.LayoutWidth.ContentSpacingRight) / 2, 0);
             TapGestureRecognizer copyGestureRecognizer = new TapGestureRecognizer();
-            copyGestureRecognizer.Tapped += (s, e) =>
+            copyGestureRecognizer.Tapped += async (s, e) =>
             {
                 // User data is loaded lazily from "getbenutzer" and the handler waits for the
                 // result; after a redemption TryRedeemPromotionIds sets benutzerDaten to null, so
                 // the next tap fetches fresh data.
                 if (benutzerDaten == null)
                 {
-                    benutzerDaten = httpConnection.getDataList<jsonBenutzer>("getbenutzer").Result;
+                    benutzerDaten = await httpConnection.getDataList<jsonBenutzer>("getbenutzer");
                 }
 
                 // A null or empty list does nothing; otherwise the promotionid of the first entry
@@ -251,13 +251,13 @@ namespace Gem2Go.views
             imgShare.CustomFontSize = lblYourCode.CustomFontSize;
             imgShare.Padding = new Thickness(0, 0, LayoutSettings.getLayoutWidth(LayoutSettings.LayoutWidth.ContentSpacingRight) / 2, 0);
             TapGestureRecognizer shareGestureRecognizer = new TapGestureRecognizer();
-            shareGestureRecognizer.Tapped += (s, e) =>
+            shareGestureRecognizer.Tapped += async (s, e) =>
             {
                 // Same lazy load as the copy action; sharing only proceeds when user data exists,
                 // although the link is built from the connection rather than from that data.
                 if (benutzerDaten == null)
                 {
-                    benutzerDaten = httpConnection.getDataList<jsonBenutzer>("getbenutzer").Result;
+                    benutzerDaten = await httpConnection.getDataList<jsonBenutzer>("getbenutzer");
                 }
 
                 if (benutzerDaten != null && benutzerDaten.Any())
