@@ -154,7 +154,11 @@ namespace Gem2Go.views
 			// layouts; cleanViewContainer slides Menu and Settings away separately.
 			if(vc.ContentType != MainPageViewContainer.ViewContentType.MainLayout && vc.ContentType != MainPageViewContainer.ViewContentType.Menu && vc.ContentType != MainPageViewContainer.ViewContentType.Settings)
 			{
-				if(vc.ContentType != MainPageViewContainer.ViewContentType.Content)
+				if(vc.ContentType == MainPageViewContainer.ViewContentType.Foto)
+				{
+					((Grid)mainLayout.Content).Children.Remove(vc);
+				}
+				else if(vc.ContentType != MainPageViewContainer.ViewContentType.Content)
 				{
 					mainContainer.Children.Remove(vc);
 				}
