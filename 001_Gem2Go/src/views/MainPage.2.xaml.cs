@@ -94,7 +94,7 @@ namespace Gem2Go.views
 
             if (useTranslation && App.IsAnimationEnabled() && Device.RuntimePlatform == Device.iOS)
             {
-                Task.Run(async () =>
+                Device.BeginInvokeOnMainThread(async () =>
                 {
                     await rootGrid.TranslateTo(LayoutSettings.reduzeFaktor < 1.0 ? LayoutSettings.MainTranslationX : 0.0, LayoutSettings.reduzeFaktor < 1.0 ? LayoutSettings.MainTranslationY : 0.0, 250u);
 
@@ -239,6 +239,7 @@ namespace Gem2Go.views
                 else
                 {
                     Logger.Log("Menu not found?");
+                    busyIndicator.setLoading(false);
                 }
             }
         }
