@@ -4,7 +4,7 @@
  * prompt to open the beacon scanner. The loops talk through shared static fields on Tools: the
  * AutoResetEvents arePushTagSync and areIdleTimer, the tick counters idleTimeout and
  * nextFotoTimer, and the KioskEndTask flag. Instance flags such as pushNeedResync and
- * isInitialRegister also carry requests between threads. StopTasks signals the events and then
+ * isInitialRegister also carry requests between threads. StopTasks signals the events and
  * sets them to null. ResumeTasks starts a loop for each event that is null, so the two are called
  * as a pair. pushTagAdd and pushTagDel write the local store first and then wake the sync loop,
  * which sends the full local list to the server.
@@ -30,6 +30,7 @@ namespace Gem2Go.views
 {
     public partial class MainPage : ContentPage
     {
+        private readonly object gemeindeSwitchLock = new object();
         /// <summary>
         /// Reads the Offlinemodus setting under key 0, with false as the default. The note dialog
         /// is posted to the main thread because this method may run off the UI thread.
@@ -62,7 +63,7 @@ namespace Gem2Go.views
             {
                 Task.Factory.StartNew(async () =>
                 {
-                    while (isGemeindeLoading && retryLoadGemeinde > 0)
+                    while (!tryClaimGemeindeLoading())
                     {
                         Logger.Log("Waiting For Gemeinde Loading");
                         await Task.Delay(500);
@@ -76,6 +77,18 @@ namespace Gem2Go.views
                     isGemeindeLoading = true;
                     LoadGemeinde(gnr, mode, afterPrepareOnUiThread, Params, ForceNewList, IsRedirect);
                 });
+            }
+        }
+
+        private bool tryClaimGemeindeLoading()
+        {
+            lock (gemeindeSwitchLock)
+            {
+                if (isGemeindeLoading && retryLoadGemeinde > 0)
+                    return false;
+                isGemeindeLoading = true;
+                retryLoadGemeinde = 30;
+                return true;
             }
         }
 
@@ -227,10 +240,12 @@ namespace Gem2Go.views
             // Push Sync
             if (Tools.arePushTagSync != null)
             {
-                // Set releases the push loop from its wait. The Wait below then blocks the caller
-                // until that loop returns, which it does only once App.appIsSleeping is true when
-                // it rechecks its condition.
-                Tools.arePushTagSync.Set();
+                // The event is taken out of the field first, so the push loop ends when it rechecks
+                // its condition. Set releases it from its wait, and the Wait below then blocks the
+                // caller until that loop returns.
+                var tmpPushTagSync = Tools.arePushTagSync;
+                Tools.arePushTagSync = null;
+                tmpPushTagSync.Set();
                 if (taskPushTagSync != null)
                 {
                     taskPushTagSync.Wait();
@@ -262,14 +277,15 @@ namespace Gem2Go.views
                 // The event starts unsignalled, so between passes the loop sleeps until
                 // pushTagAdd, pushTagDel or StopTasks signals it, or until its retry timeout runs
                 // out.
-                Tools.arePushTagSync = new AutoResetEvent(false);
+                var tmpPushTagSync = new AutoResetEvent(false);
+                Tools.arePushTagSync = tmpPushTagSync;
                 taskPushTagSync = Task.Factory.StartNew(() =>
                 {
                     // retry picks the wait at the end of each pass: true gives a 5 s timed wait so
                     // a pending sync is tried again, false gives an endless wait until signalled.
                     bool retry = false;
 
-                    while(!App.appIsSleeping)
+                    while(!App.appIsSleeping && Tools.arePushTagSync == tmpPushTagSync)
                     {
                         if(pushNeedResync)
                         {
@@ -284,6 +300,7 @@ namespace Gem2Go.views
                                 pushNeedResync = false;
 
                                 bool pushUpdate = false;
+                                List<pushTags> newData = null;
                                 try
                                 {
                                     // Wir resetten die Push-Tags ggf. ohne Verbindung (davor)
@@ -400,7 +417,7 @@ namespace Gem2Go.views
                                     }
 
                                     // Now Update
-                                    List<pushTags> newData = SqlDatabase.gemeindePushList(Tools.instanceConfig.Gnr);
+                                    newData = SqlDatabase.gemeindePushList(Tools.instanceConfig.Gnr);
                                     // The whole local list for the current Gnr is sent with the
                                     // isInitialRegister and pushNeedReset flags. .Result blocks
                                     // this loop thread until the server answers.
@@ -431,7 +448,7 @@ namespace Gem2Go.views
                                 else
                                 {
                                     retry = false;
-                                    isInitialRegister = false;
+                                    isInitialRegister = newData != null && newData.Count == 0;
                                 }
                             }
                         }
@@ -442,13 +459,13 @@ namespace Gem2Go.views
                             retry = false;
                         }
 
-                        if (Tools.arePushTagSync != null)
+                        if (Tools.arePushTagSync == tmpPushTagSync)
                         {
                             // Reset clears any signal that arrived after the wake-up. That signal
                             // is not lost, because pushNeedResync still carries the request into
                             // the next pass.
-                            Tools.arePushTagSync.WaitOne(retry ? 5000 : -1);
-                            Tools.arePushTagSync.Reset();
+                            tmpPushTagSync.WaitOne(retry ? 5000 : -1);
+                            tmpPushTagSync.Reset();
                         }
                     }
                 });
@@ -503,7 +520,8 @@ namespace Gem2Go.views
                     this.Content.GestureRecognizers.Add(tgrGlobalKlick);
                 }
 
-                Tools.areIdleTimer = new AutoResetEvent(false);
+                var tmpIdleTimer = new AutoResetEvent(false);
+                Tools.areIdleTimer = tmpIdleTimer;
                 // The loop ticks about once a second through WaitOne(1000) and lowers
                 // Tools.idleTimeout by one per tick. When it reaches 0, the screensaver starts.
                 taskIdleTimer = Task.Factory.StartNew(() =>
@@ -543,7 +561,7 @@ namespace Gem2Go.views
                     // watches this flag.
                     Tools.KioskEndTask = false;
 
-                    while (!App.appIsSleeping && !Tools.KioskEndTask)
+                    while (!App.appIsSleeping && !Tools.KioskEndTask && Tools.areIdleTimer == tmpIdleTimer)
                     {
                         // Backup-Mode: Aktiv wenn KioskObject == null
                         if(kiosk == null)
@@ -790,16 +808,17 @@ namespace Gem2Go.views
                         Logger.Log("IdleTimer: " + Tools.idleTimeout);
 
                         // A Set from StopTasks or ResetIdleTimeout ends the one-second wait early.
-                        if (Tools.areIdleTimer != null)
+                        if (Tools.areIdleTimer == tmpIdleTimer)
                         {
-                            Tools.areIdleTimer.WaitOne(1000);
-                            Tools.areIdleTimer.Reset();
+                            tmpIdleTimer.WaitOne(1000);
+                            tmpIdleTimer.Reset();
                         }
                     }
 
                     // Reached only when the loop condition fails, not after the early returns. The
                     // guard reads this flag to decide whether to restart the loop.
-                    Tools.KioskEndTask = true;
+                    if (Tools.areIdleTimer == tmpIdleTimer)
+                        Tools.KioskEndTask = true;
                 });
             }
         }
