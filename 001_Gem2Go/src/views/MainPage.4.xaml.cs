@@ -44,13 +44,15 @@ namespace Gem2Go.views
                     else
                     {
                         url = ale.ActionValue.GetType() == typeof(MasterDetailView.FileData) ? ((MasterDetailView.FileData)ale.ActionValue).FileUrl : (string)ale.ActionValue;
-                        var httpClient = new HttpClient();
-                        var message = new HttpRequestMessage(HttpMethod.Head, new Uri(url));
-                        var response = await httpClient.SendAsync(message); //is awaited
-                        if (response.IsSuccessStatusCode)
+                        using (var httpClient = new HttpClient())
+                        using (var message = new HttpRequestMessage(HttpMethod.Head, new Uri(url)))
+                        using (var response = await httpClient.SendAsync(message)) //is awaited
                         {
-                            if (response.Content.Headers.ContentType != null && response.Content.Headers.ContentType.MediaType == "application/pdf")
-                                isPdf = true;
+                            if (response.IsSuccessStatusCode)
+                            {
+                                if (response.Content.Headers.ContentType != null && response.Content.Headers.ContentType.MediaType == "application/pdf")
+                                    isPdf = true;
+                            }
                         }
                     }
 
@@ -116,6 +118,7 @@ namespace Gem2Go.views
                 catch (Exception ex)
                 {
                     Log.Invoke(ex.ToString());
+                    Device.BeginInvokeOnMainThread(() => { App.GetMessageBoxDialog(AppResourceTexts.dlgTitleError, AppResourceTexts.lblCouldNotOpenFile, App.MessageBoxButtons.Ok); });
                 }
                 finally
                 {
