@@ -257,7 +257,15 @@ namespace Gem2Go.views
                 {
                     Task.Factory.StartNew(async () =>
                     {
-                        await this.instanceHttpConnection.setUserLoggedInForGemeindekarte(null, true);
+                        try
+                        {
+                            await this.instanceHttpConnection.setUserLoggedInForGemeindekarte(null, true);
+                        }
+                        catch (Exception ex)
+                        {
+                            Logger.Log(ex.ToString());
+                            Device.BeginInvokeOnMainThread(() => { App.GetMessageBoxDialog(AppResourceTexts.dlgTitleError, AppResourceTexts.dlgErrCouldNotLoadData, App.MessageBoxButtons.Ok); });
+                        }
                         SqlDatabase.setSetting<string>(Tools.instanceConfig.Gnr, userSetting.SettingType.ServerSessionId, null);
                         Device.BeginInvokeOnMainThread(() =>
                         {
