@@ -70,6 +70,7 @@ namespace Gem2Go.views
             // bar's sync indicator is only reset outside kiosk mode.
             if (!isPrepared && App.offlineDownloader != null && App.offlineDownloader.isRunning)
             {
+                App.offlineDownloader.ctsMapDownload?.Cancel();
                 App.offlineDownloader.Stop();
                 if (App.KioskGnr == 0)
                 {
@@ -331,7 +332,7 @@ namespace Gem2Go.views
                             // 999999999 and never win. Example: group default 50 with items at 30
                             // and unset gives 30.
                             var groupReihungDefault = resItem.TypoReihungList
-                                .FirstOrDefault(x => x.InterestId == userAuthTyp).Reihung;
+                                .FirstOrDefault(x => x.InterestId == userAuthTyp)?.Reihung ?? 999999999;
 
                             var groupReihung = groupReihungDefault;
                             mitem1542.Where(x => x.MenuGroupGuid == resItem.MenuGroupGuid).ForEach(item =>
@@ -463,7 +464,7 @@ namespace Gem2Go.views
                                 Gem2GoBotBarController.lblBotBarBeacon.FormattedText = fbg;
                                 Gem2GoBotBarController.imgBotBarBeacon.EnableTouchGesture();
                                 Gem2GoBotBarController.imgBotBarBeacon.ClickTapGestureCommand =
-                                    new ParameterCommand(x =>
+                                    new ParameterCommand(async x =>
                                     {
                                         // On the first tap the beacon list is fetched and kept in
                                         // the captured variable. Later taps reuse it.
@@ -471,10 +472,10 @@ namespace Gem2Go.views
                                         {
                                             blv = new beaconListView();
                                             blv.connection = instanceHttpConnection;
-                                            var jBeacons = instanceHttpConnection
+                                            var jBeacons = await instanceHttpConnection
                                                 .getDataList<jsonBeacon>(Gem2GoHttpConnection.Gem2GoFunktion
                                                     .WatchBeaconList
-                                                    .ToString()).Result;
+                                                    .ToString());
                                             if (jBeacons != null && jBeacons.Count > 0)
                                             {
                                                 blv.Items.Clear();
@@ -514,10 +515,14 @@ namespace Gem2Go.views
                     Device.BeginInvokeOnMainThread(() =>
                     {
                         var gemeindeID = (0 - (19 * instanceHttpConnection.Gnr));
-                        var gemeindeJahr = int.Parse(App.SqlLiteDb.ExecuteScalar<string>(
+                        var gemeindeJahrValue = App.SqlLiteDb.ExecuteScalar<string>(
                             "select value from webSetting where datum = ? and parId = ? and typ = ? and sprId = 1",
                             DateTime.Today.ToString("yyyyMMdd"), gemeindeID,
-                            (int) Gem2GoHttpConnection.WebSettingTyp.Jahr));
+                            (int) Gem2GoHttpConnection.WebSettingTyp.Jahr);
+                        if (!int.TryParse(gemeindeJahrValue, out var gemeindeJahr))
+                        {
+                            gemeindeJahr = DateTime.Today.Year;
+                        }
                         lblJahr.TranslationId = null;
                         lblJahr.FormattedText = new FormattedString
                         {
@@ -546,7 +551,7 @@ namespace Gem2Go.views
                 Logger.Log("no Tools.instanceConfig loader!!!");
                 if (gnr == 0)
                 {
-                    busyIndicator.setLoading(false);
+                    Device.BeginInvokeOnMainThread(() => { busyIndicator.setLoading(false); });
                 }
             }
 
