@@ -224,7 +224,7 @@ namespace Gem2Go.views
 					if (taskMove != null) {
 						taskMove.ContinueWith(delegate(Task<bool> t)
                         {
-							AutoResetEvent autoEvent = new AutoResetEvent(false);
+							using (AutoResetEvent autoEvent = new AutoResetEvent(false)) {
 							Device.BeginInvokeOnMainThread(() => {
 								
 								try{
@@ -246,6 +246,7 @@ namespace Gem2Go.views
 								
 							});
 							autoEvent.WaitOne();
+							}
                         });
 					}else
 						tools.printViewContainerInfo("del", viewContainers);
