@@ -276,7 +276,7 @@ namespace Gem2Go.views
                         dtPush = pushTag.PushDate;
                         dtPush = dtPush.ToLocalTime();
                         DateTime dtDay = new DateTime(2000, 01, 01, dtPush.Hour, dtPush.Minute, 0, DateTimeKind.Local);
-                        dtPush = pushTag.PushDate;
+                        dtPush = pushTag.PushDate.ToLocalTime();
                         DateTime dtDate = new DateTime(dtPush.Year, dtPush.Month, dtPush.Day);
                         var dtEvent = pushTag.ObjektAktionsDatum;
                         dtEvent = dtEvent.ToLocalTime();
@@ -442,7 +442,7 @@ namespace Gem2Go.views
                         dtPush = pushTag.PushDate;
                         dtPush = dtPush.ToLocalTime();
                         DateTime dtDay = new DateTime(2000, 01, 01, dtPush.Hour, dtPush.Minute, 0, DateTimeKind.Local);
-                        dtPush = pushTag.PushDate;
+                        dtPush = pushTag.PushDate.ToLocalTime();
                         DateTime dtDate = new DateTime(dtPush.Year, dtPush.Month, dtPush.Day);
                         var dtEvent = pushTag.ObjektAktionsDatum;
                         dtEvent = dtEvent.ToLocalTime();
