@@ -314,6 +314,10 @@ public abstract partial class MasterDetailView : ViewContainer
         {
             if (expander.IsExpanded)
             {
+                if (Device.RuntimePlatform == "iOS" && webBonusMitglied.HtmlBodyContent != htmlText)
+                {
+                    webBonusMitglied.HtmlBodyContent = htmlText;
+                }
                 imgFontExpander.Text = FontAwesome.FAChevronUp;
 
                 lblHeader.SetBinding(Label.TextColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>("ColorActionBarText"));
@@ -456,7 +460,7 @@ public abstract partial class MasterDetailView : ViewContainer
         {
             if (item.actionType != ActionType.Telefon && item.actionType != ActionType.Mail && 
                 item.actionType != ActionType.Contact && item.actionType != ActionType.Filter &&
-                (item.actionType != ActionType.VereinAbo || item.actionType == ActionType.Reminder || item.actionType == ActionType.BonusAbo))
+                item.actionType != ActionType.VereinAbo && item.actionType != ActionType.Reminder && item.actionType != ActionType.BonusAbo)
             {
                 otherButtons.Add(item);
             }
