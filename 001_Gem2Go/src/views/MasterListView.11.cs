@@ -23,6 +23,8 @@ namespace Gem2Go.views
         private DataTemplate GetListViewItemDataTemplate(List<CmpInfo> inf = default(List<CmpInfo>))
         {
 
+            return new DataTemplate(() =>
+            {
             var shell = new ViewCell();
 
             shell.View = this.LoadFromXaml("Gem2Go.views.sub.MasterListViewItemEmpty.xaml");
@@ -58,8 +60,8 @@ namespace Gem2Go.views
             if (switch1 != null)
                 switch1.OnSwitchStatusChanged +=  (s, e) => this.Sw_OnSwitchStatusChanged(s, e);
 
-            return new DataTemplate(() => shell
-                );
+            return shell;
+            });
         }
 
         #endregion //Methoden
