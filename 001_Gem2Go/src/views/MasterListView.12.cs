@@ -252,8 +252,8 @@ namespace Gem2Go.views
 								HorizontalOptions = LayoutOptions.End,
 								Children = { typIconPancake, slTypIcon }
 							};
-							AbsoluteLayout.SetLayoutBounds(lyTypIcon, new Rectangle(1, 0, 1, AbsoluteLayout.AutoSize));
-							AbsoluteLayout.SetLayoutFlags(lyTypIcon, AbsoluteLayoutFlags.PositionProportional | AbsoluteLayoutFlags.WidthProportional);
+							AbsoluteLayout.SetLayoutBounds(lyTypIcon, new Rectangle(1, 0, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
+							AbsoluteLayout.SetLayoutFlags(lyTypIcon, AbsoluteLayoutFlags.PositionProportional);
 							// The badge side is the icon font size plus twice 5*reduzeFaktor. E.g.
 							// an image height of 80 and a factor of 1 give a font size of 10 and a
 							// badge of 20 by 20.
