@@ -315,10 +315,10 @@ namespace Gem2Go.views
                                 }
                             };
                             // Position is proportional (x = 1 puts it at the right, y = 0 at the
-                            // top); the height of -1 is AbsoluteLayout.AutoSize, so the height
-                            // comes from HeightRequest below.
-                            AbsoluteLayout.SetLayoutBounds(rightTop, new Rectangle(1, 0, 1, -1));
-                            AbsoluteLayout.SetLayoutFlags(rightTop, AbsoluteLayoutFlags.PositionProportional | AbsoluteLayoutFlags.WidthProportional);
+                            // top); the width and height of -1 are AbsoluteLayout.AutoSize, so the
+                            // size comes from WidthRequest and HeightRequest below.
+                            AbsoluteLayout.SetLayoutBounds(rightTop, new Rectangle(1, 0, -1, -1));
+                            AbsoluteLayout.SetLayoutFlags(rightTop, AbsoluteLayoutFlags.PositionProportional);
                             // The badge is square: the icon size plus 5 × reduzeFaktor of margin
                             // on each side; with a font size of 10 and a reduzeFaktor of 1, that
                             // is 20 by 20.
