@@ -317,9 +317,9 @@ namespace Gem2Go.views
             AbsoluteLayout.SetLayoutBounds(fALabelFilter, new Rectangle(0.7, 0.5, -1, -1));
             AbsoluteLayout.SetLayoutFlags(fALabelFilter, AbsoluteLayoutFlags.PositionProportional);
 
-            // Only the chevron stays in the accessibility tree, so screen readers announce the
-            // button once, using the chevron's close text.
-            AutomationProperties.SetIsInAccessibleTree(fALabelFilter, false);
+            // Only the filter icon stays in the accessibility tree, so screen readers announce the
+            // button once, using the filter icon's text.
+            AutomationProperties.SetIsInAccessibleTree(fALabelBack, false);
 
             hotButtonFilter.Children.Add(fALabelBack);
             hotButtonFilter.Children.Add(fALabelFilter);
