@@ -364,13 +364,13 @@ namespace Gem2Go.views
 				}
 				slActionWrapper.Children.Add(imgFontAction);
 			}
-			else if (imgFontBonusCoupon != null)
+			else if (data.actionType == ActionType.BonusWalletCouponList && imgFontBonusCoupon != null)
 			{
 				// These icons were fully sized, colored and labelled in the switch, so they are
 				// added as they are.
 				slActionWrapper.Children.Add(imgFontBonusCoupon);
 			}
-			else if (imgFontBonusRechnung != null)
+			else if (data.actionType == ActionType.BonusWalletBelegList && imgFontBonusRechnung != null)
 			{
 				slActionWrapper.Children.Add(imgFontBonusRechnung);
 			}
@@ -691,7 +691,7 @@ namespace Gem2Go.views
 			// Every handled item gets its own auto-width column in row 0, so the slots follow the
 			// call order.
 			actionGrid.ColumnDefinitions.Add(new ColumnDefinition() { Width = GridLength.Auto });
-			actionGrid.Children.Add(slActionWrapper, actionGrid.ColumnDefinitions.Count, 0);
+			actionGrid.Children.Add(slActionWrapper, actionGrid.ColumnDefinitions.Count - 1, 0);
 
 			// The recognizer sits on the padded wrapper, so the whole slot reacts to taps, padding
 			// included.
