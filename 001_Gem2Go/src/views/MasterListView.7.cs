@@ -512,7 +512,7 @@ namespace Gem2Go.views
                     lvItems.GroupHeaderTemplate = getHeaderTemplate();
                 }
 
-                if (IsSearchActive && entrySearch.Text != null)
+                if (IsSearchActive && !string.IsNullOrWhiteSpace(entrySearch.Text))
                 {
                     ItemsSource = new ObservableCollection<groupItem>(GroupItems.Where(x => x.Any(a => a.Title.ToLower()
                                                                             .Contains(entrySearch.Text.ToLower()) || (a.Suchbegriffe != null && a.Suchbegriffe.ToLower().Contains(entrySearch.Text.ToLower())))));
@@ -526,7 +526,7 @@ namespace Gem2Go.views
             {
                 // Filters with the same rules as the search handler. When search is inactive or
                 // has no text, it binds Items directly, so later changes to Items reach the list.
-                if (IsSearchActive && entrySearch.Text != null)
+                if (IsSearchActive && !string.IsNullOrWhiteSpace(entrySearch.Text))
                 {
                     ItemsSource = new ObservableCollection<itemBase>(Items.Where(x => x.Title.ToLower()
                                                                             .Contains(entrySearch.Text.ToLower()) || (x.Suchbegriffe != null && x.Suchbegriffe.ToLower().Contains(entrySearch.Text.ToLower()))));
