@@ -2,7 +2,7 @@
  * Runs the interactive parts of a list screen: the search bar, the back-button chain that closes
  * open panels, the reminder switch row, the list rebuild and the filter badge. Reminder state is
  * shared between getReminderPushSettings, which fills the time picker from a stored tag and keeps
- * the tag keys in fields, and Sw_OnSwitchStatusChanged, which reads that picker and those fields
+ * the tag keys in fields, and Sw_OnSwitchStatusChanged, which reads that picker and those keys
  * to build the tag it sends through OnSwitchContent. A push time is kept as lead days and time of
  * day, added to a fixed reference day. GetPushDate turns stored absolute dates back into that form
  * so UpdatePushes can compare them.
@@ -193,9 +193,9 @@ namespace Gem2Go.views
 
         /// <summary>
         /// Builds the reminder row: a bell icon, an optional label and a switch, in a three-column
-        /// grid. The five key values are stored in fields. The switch handler reads those fields
-        /// when it fires, not when it is created, so a later call to this method changes the keys
-        /// used by earlier switches.
+        /// grid. The five key values are stored in fields. The switch handler uses the key values
+        /// passed to the call that created it, so a later call to this method does not change the
+        /// keys used by earlier switches.
         /// </summary>
         protected AbsoluteLayout getReminderPushSettings(bool showPush, int funktionTypId = int.MinValue, string typoOnr = null, string hnrId = null, string strassenName = null, string hausnummer = null, pushTags pt = null)
         {
@@ -333,7 +333,7 @@ namespace Gem2Go.views
             
             swPush.OnSwitchStatusChanged += delegate(object s, PushSwitchSwitchedEventArgs e)
             {
-                Sw_OnSwitchStatusChanged(s, e, funktionTypId, this.typoOnr, this.hnrId, this.strassenName, this.hausnummer);
+                Sw_OnSwitchStatusChanged(s, e, funktionTypId, typoOnr, hnrId, strassenName, hausnummer);
             };
 
             
