@@ -580,18 +580,18 @@ namespace Gem2Go.views
                     gItemView.Children.Add(image, columnBias, 1, rowbias, rowbias + 3);
                     columnBias += 1;
 
-                    gItemView.Children.Add(StInfo, columnBias, 1, rowbias, rowbias + 3);
+                    gItemView.Children.Add(StInfo, columnBias, columnBias + 1, rowbias, rowbias + 3);
 
                     if ((LayoutSettings.isKiosk && (LayoutSettings.screenWidth >= LayoutSettings.screenHeight)))
                     {
                         TextLabel LblUnterstrich = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LineLabel, even);
                         LblUnterstrich.SetBinding(VisualElement.IsVisibleProperty, "HasAddress");
-                        gItemView.Children.Add(lblPfeil, columnBias + 1, 1, rowbias, rowbias + 1);
-                        gItemView.Children.Add(LblUnterstrich, columnBias + 1, 1, rowbias + 1, rowbias + 3);
+                        gItemView.Children.Add(lblPfeil, columnBias + 1, columnBias + 2, rowbias, rowbias + 1);
+                        gItemView.Children.Add(LblUnterstrich, columnBias + 1, columnBias + 2, rowbias + 1, rowbias + 3);
                     }
                     else
                     {
-                        gItemView.Children.Add(lblPfeil, columnBias + 1, 1, rowbias, rowbias + 3);
+                        gItemView.Children.Add(lblPfeil, columnBias + 1, columnBias + 2, rowbias, rowbias + 3);
                     }
 
 
