@@ -11,13 +11,13 @@ namespace Gem2Go.views
     {
 
         public static readonly BindableProperty BorderColorProperty =
-            BindableProperty.Create("BorderColor", typeof(Color), typeof(CircledImage),
+            BindableProperty.Create("BorderColor", typeof(Color), typeof(MenuImage),
 
                 default(Color), BindingMode.TwoWay, null, null, null, null, null);
 
 
         public static readonly BindableProperty FillColorProperty =
-            BindableProperty.Create("FillColor", typeof(Color), typeof(CircledImage),
+            BindableProperty.Create("FillColor", typeof(Color), typeof(MenuImage),
                 default(Color), BindingMode.TwoWay, null, null, null, null, null);
          
 
@@ -55,6 +55,7 @@ namespace Gem2Go.views
                             new Rectangle(0.5, 0.5, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
             AbsoluteLayout.SetLayoutFlags(image, AbsoluteLayoutFlags.PositionProportional);
             image.AltText = AltText;
+            image.UrlSource = url;
             Children.Add(image);
 
             BorderColor = borderColor;
