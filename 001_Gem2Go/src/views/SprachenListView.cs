@@ -190,7 +190,7 @@ namespace Gem2Go.views
 
                     // The refresh runs off the UI thread; every UI-facing callback goes back
                     // through Device.BeginInvokeOnMainThread.
-                    Task.Factory.StartNew(async () =>
+                    Task.Run(async () =>
                     {
                         SqlDatabase.setSetting(0, userSetting.SettingType.refreshListData, true);
                         // UpdateFavs carries a different sender in each mode: null in kiosk mode,
@@ -248,7 +248,11 @@ namespace Gem2Go.views
                                 });
                             }
                         }                    
-                    });
+                    }).ContinueWith(t =>
+                    {
+                        Logger.Log?.Invoke(t.Exception.ToString());
+                        Device.BeginInvokeOnMainThread(() => busyLoader.setLoading(false));
+                    }, TaskContinuationOptions.OnlyOnFaulted);
                 }
             }
         }
