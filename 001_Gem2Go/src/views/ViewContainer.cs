@@ -529,7 +529,7 @@ namespace Gem2Go.views
             QRDescLayout.Children.Add(lblRouteMobile);
             
             var mapRouteTapped = new TapGestureRecognizer();
-            mapRouteTapped.Tapped += (s, e) =>
+            mapRouteTapped.Tapped += async (s, e) =>
             {
                 if (App.KioskGnr > 0 && Device.RuntimePlatform == "Android")
                 {
@@ -539,7 +539,7 @@ namespace Gem2Go.views
                 {
                     try
                     {
-                        Xamarin.Essentials.Map.OpenAsync(mapMarkLocation);
+                        await Xamarin.Essentials.Map.OpenAsync(mapMarkLocation);
                     }
                     catch
                     {
