@@ -16,7 +16,7 @@ namespace Gem2Go.views.Xaml.Talberex
             // Must run before the lookups below, since FindByName searches only the element tree
             // this call builds.
             this.LoadFromXaml (typeof (TalberexDashboardView));
-            This = this.FindByName<Gem2Go.views.Xaml.Talberex.ViewContainer> ("This");
+            This = this.FindByName<Gem2Go.views.Xaml.Talberex.TalberexDashboardView> ("This");
             talberexQrCode = this.FindByName<ZXing.Net.Mobile.Forms.ZXingBarcodeImageView> ("talberexQrCode");
             IndicatorView = this.FindByName<Xamarin.Forms.IndicatorView> ("IndicatorView");
             slTalberexQrCodeFull = this.FindByName<Xamarin.Forms.StackLayout> ("slTalberexQrCodeFull");
