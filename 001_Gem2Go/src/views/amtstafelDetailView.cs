@@ -13,7 +13,7 @@ namespace Gem2Go.views
 {
     public class amtstafelDetailView : MasterDetailView
     {
-        private List<amtstafelItem> itemData;
+        private List<amtstafelItem> itemData = new List<amtstafelItem>();
 
         private FlexLayout fotoContainer;
         private int selTypoOnr;
@@ -519,7 +519,7 @@ namespace Gem2Go.views
             TapGestureRecognizer tgrFilter = new TapGestureRecognizer();
             tgrFilter.CommandParameter = filterListElement.Value;
             
-            if (lblFilter.Text == "Alle")
+            if (lblFilter.Text == AppResourceTexts.lblAlle)
             {
                 panChip.SetBinding(VisualElement.BackgroundColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(nameof(ThemeColor.Instance.ColorAction)));
                 lblFilter.SetBinding(Label.TextColorProperty, ThemeColor.Instance.GetBinding<ThemeColor>(nameof(ThemeColor.Instance.White)));
