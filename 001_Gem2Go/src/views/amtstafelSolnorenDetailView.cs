@@ -167,6 +167,7 @@ namespace Gem2Go.views
                             attLbl.CustomFontSize = attImg.WidthRequest * 0.6;
                             AbsoluteLayout.SetLayoutBounds(attLbl, new Rectangle(.5, .5, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
                             AbsoluteLayout.SetLayoutFlags(attLbl, Xamarin.Forms.AbsoluteLayoutFlags.PositionProportional);
+                            attAL.Children.Add(attImg);
                             attAL.Children.Add(attLbl);
                             StackLayout attStL = new StackLayout() { VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Start };
                             attStL.Children.Add(attAL);
