@@ -26,7 +26,7 @@ namespace Gem2Go.views
     {
         /// <summary>
         /// Every award from the server response across all routes, rebuilt on each list load; the
-        /// filter handler and the scroll handler both read it.
+        /// filter handler reads it.
         /// </summary>
         List<awardItem> awardList;
         /// <summary>
@@ -39,6 +39,9 @@ namespace Gem2Go.views
         /// "more" tap pops the next, so the most recently pushed popup appears first.
         /// </summary>
         private Stack<AbsoluteLayout> popUps = new Stack<AbsoluteLayout>();
+        private AbsoluteLayout activePopUp;
+        private List<awardItem> queuedAwards = new List<awardItem>();
+        private List<awardItem> fotoAwardList;
         public awardDetailView() : base()
         {
             awardList = new List<awardItem>();
@@ -216,6 +219,7 @@ namespace Gem2Go.views
                             // every aktiv hunt item in the points sum, while the award loop below
                             // still needs an exact routesonr match.
                             int selOnr = (int)comboAwardFilter.SelectedItem.Value;
+                            fotoAwardList = awardList.Where(x => x.routesonr.Equals(selOnr)).ToList();
                             int punkte = 0;
                             {
                                 punkte = 0;
@@ -297,7 +301,7 @@ namespace Gem2Go.views
                                             // the frame.
                                             st.Padding = new Thickness(3, 3, 3, 3);
                                             st.BackgroundColor = LayoutSettings.getLayoutColor(LayoutSettings.LayoutColor.ImageBorderColor);
-                                            popUps.Push(CreatePopupPanel(AppResourceTexts.lblGewonnen, jil.bez, "", st, jil));
+                                            QueuePopUp(jil, st);
                                         }
                                     }    
                                     int imgWidthPx = (int)(imgAward.WidthRequest * LayoutSettings.appDisplayDensity);
@@ -362,8 +366,7 @@ namespace Gem2Go.views
                             }
                             // Shows only the top queued popup; the rest follow as each one is
                             // closed.
-                            if (popUps != null && popUps.Count > 0)
-                                alRootLayout.Children.Add(popUps.Pop());
+                            ShowNextPopUp();
                         };
                         // Selects the first filter entry as the initial route.
                         comboAwardFilter.SelectedIndex = 0;
@@ -386,14 +389,14 @@ namespace Gem2Go.views
                                     {
                                         routeAward.reached = true;
                                         if (awardMeilensteine == null || !awardMeilensteine.Any(a => a.routesonr == routeAward.routesonr && a.onr == routeAward.onr))
-                                            popUps.Push(CreatePopupPanel(AppResourceTexts.lblGewonnen, routeAward.bez, "", null, routeAward));
+                                            QueuePopUp(routeAward, null);
                                     }
                                 }
                             }
                         }
-                        // Starts the popup chain for awards found outside the displayed route.
-                        if (popUps != null && popUps.Count > 0)
-                            alRootLayout.Children.Add(popUps.Pop());
+                        // Starts the popup chain for awards found outside the displayed route,
+                        // unless a popup is already shown.
+                        ShowNextPopUp();
                         
                     });
                 }
@@ -417,13 +420,30 @@ namespace Gem2Go.views
                 int reihen = (int)Math.Ceiling((double)(pos) / (LayoutSettings.appContainerWidth / 2));
                 for (int i = 0; i < (reihen * 2) && i < fotoContainer.Children.Count; i++)
                 {
-                    // A cell without a URL gets one built from the awardList entry at the same
-                    // index, sized to the half-width in pixels.
+                    // A cell without a URL gets one built from the displayed route's award at the
+                    // same index, sized to the half-width in pixels.
                     if (string.IsNullOrEmpty(((CachedImageFF)(((StackLayout)fotoContainer.Children[i]).Children[0])).UrlSource))
                     {
-                        ((CachedImageFF)(((StackLayout)fotoContainer.Children[i]).Children[0])).UrlSource = awardList[i].getResizedImageUrl(awardList[i].foto, imgWidthPx, imgWidthPx, true);
+                        ((CachedImageFF)(((StackLayout)fotoContainer.Children[i]).Children[0])).UrlSource = fotoAwardList[i].getResizedImageUrl(fotoAwardList[i].foto, imgWidthPx, imgWidthPx, true);
                     }
                 }
+            }
+        }
+
+        private void QueuePopUp(awardItem award, StackLayout st)
+        {
+            if (queuedAwards.Any(q => q.routesonr == award.routesonr && q.onr == award.onr))
+                return;
+            queuedAwards.Add(award);
+            popUps.Push(CreatePopupPanel(AppResourceTexts.lblGewonnen, award.bez, "", st, award));
+        }
+
+        private void ShowNextPopUp()
+        {
+            if ((activePopUp == null || !activePopUp.IsVisible) && popUps != null && popUps.Count > 0)
+            {
+                activePopUp = popUps.Pop();
+                alRootLayout.Children.Add(activePopUp);
             }
         }
 
@@ -457,8 +477,7 @@ namespace Gem2Go.views
                         var sqlItems = SqlDatabase.AwardList(jil.Gnr);
                         if (sqlItems == null || !sqlItems.Any(a => a.Gnr == jil.Gnr && a.routesonr == jil.routesonr && a.onr == jil.onr))
                             SqlDatabase.AwardAdd(jil);
-                        if (popUps != null && popUps.Count > 0)
-                            alRootLayout.Children.Add(popUps.Pop());
+                        ShowNextPopUp();
                     });
                 });
             };
@@ -565,8 +584,7 @@ namespace Gem2Go.views
                     Device.BeginInvokeOnMainThread(() =>
                     {
                         overlayPopUp.IsVisible = false;
-                        if (popUps != null && popUps.Count > 0)
-                            alRootLayout.Children.Add(popUps.Pop());
+                        ShowNextPopUp();
                         DoSwitchContent(sender, ev);
                     });
                 });
