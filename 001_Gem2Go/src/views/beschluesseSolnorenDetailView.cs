@@ -173,6 +173,7 @@ namespace Gem2Go.views
                         // absolute layout.
                         AbsoluteLayout.SetLayoutBounds(circledImage1, new Rectangle(.5, .5, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
                         AbsoluteLayout.SetLayoutFlags(circledImage1, AbsoluteLayoutFlags.PositionProportional);
+                        circleIcon.Children.Add(circledImage1);
 
                         FontAwesomeIconTextLabel iconDownload = LayoutSettings.getFontAwesomeIconsLabel(LayoutSettings.IconTextLabelLayout.IconTextLabelFontAwesomeLightBigIcon);
                         iconDownload.Text = FontAwesome.FAFileDownload;
