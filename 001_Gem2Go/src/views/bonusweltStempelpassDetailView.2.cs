@@ -88,7 +88,7 @@ namespace Gem2Go.views
                 var lblMeldung3 = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelActionInfoSheetMeldung);
                 lblMeldung3.VerticalTextAlignment = TextAlignment.Center;
                 lblMeldung3.HorizontalTextAlignment = TextAlignment.Center;
-                lblMeldung3.Text = string.Format(AppResourceTexts.lblBonusStempelpassGuelitgDatum, DateTime.Now.Date.ToString("dd.MM.yyyy"), (new DateTime(stampelpassItem.RedeemTicks)).ToString("HH:mm"), new DateTime(stampelpassItem.RedeemTicks).AddMinutes(5).ToString("HH:mm"));
+                lblMeldung3.Text = string.Format(AppResourceTexts.lblBonusStempelpassGuelitgDatum, new DateTime(stampelpassItem.RedeemTicks).ToString("dd.MM.yyyy"), (new DateTime(stampelpassItem.RedeemTicks)).ToString("HH:mm"), new DateTime(stampelpassItem.RedeemTicks).AddMinutes(5).ToString("HH:mm"));
                 stackItemUnten.Children.Add(lblMeldung3);
             }
 
