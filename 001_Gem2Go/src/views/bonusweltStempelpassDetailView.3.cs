@@ -112,8 +112,8 @@ namespace Gem2Go.views {
 			AutomationProperties.SetIsInAccessibleTree(meldungLabel1, false);
 			layout2.Children.Add(meldungLabel1);
 			TorreviaPancake rp3 = new TorreviaPancake() { VerticalOptions = LayoutOptions.Center, Border = new TorreviaBorder() { Thickness = 1, Color = Color.White, TorreviaDrawingStyle = TorreviaBorder.TorreviaBorderDrawingStyle.Outside }, CornerRadius = 10 * LayoutSettings.reduzeFaktor, Padding = 0, Content = layout2, HasShadow = false, IsClippedToBounds = false };
-			// The accessible name here is the time-info text, not the visible instruction text.
-			AutomationProperties.SetName(rp3, AppResourceTexts.lblBonusStempelpassTimeInfo);
+			// The accessible name here is the visible instruction text.
+			AutomationProperties.SetName(rp3, meldungLabel1.Text);
 			AutomationProperties.SetIsInAccessibleTree(rp3, true);
 			stackLayout.Children.Add(rp3);
 
@@ -130,9 +130,10 @@ namespace Gem2Go.views {
 			}
 			qrScanner.WidthRequest = size;
 			qrScanner.HeightRequest = size;
+			int scanHandled = 0;
 			qrScanner.OnScanResult += (scanResult) => {
 				
-				if (scanResult != null && !String.IsNullOrEmpty(scanResult.Text)) {
+				if (scanResult != null && !String.IsNullOrEmpty(scanResult.Text) && System.Threading.Interlocked.Exchange(ref scanHandled, 1) == 0) {
 					
 					Device.BeginInvokeOnMainThread(() => {
 						// Scanning is switched off after the first readable result so the same
