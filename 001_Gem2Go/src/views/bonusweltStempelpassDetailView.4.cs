@@ -294,7 +294,7 @@ namespace Gem2Go.views {
 
             //MapBlock
             if (this.gsItemData != null) {
-                if (!double.IsNaN(this.gsItemData.Latitude) || !double.IsNaN(this.gsItemData.Longitude)) {
+                if (!double.IsNaN(this.gsItemData.Latitude) && !double.IsNaN(this.gsItemData.Longitude)) {
                     //map
                     if (firstItemBlockUsed) {
                         this.addContainer(ContainerType.Line, LayoutSettings.getLayoutLine(), null, null, null);
@@ -370,6 +370,9 @@ namespace Gem2Go.views {
                             SLOTz.Children.Add(lblTOeffnungszeiten);
                             SLOTz.Children.Add(lblOpen);
                             break;
+                        default:
+                            SLOTz.Children.Add(lblTOeffnungszeiten);
+                            break;
                     }
 
                     if (!string.IsNullOrEmpty(this.gsItemData.Oeffnungszeiten)) {
@@ -378,8 +381,8 @@ namespace Gem2Go.views {
                         lg.HtmlBodyContent = this.gsItemData.Oeffnungszeiten;
 
                         SLOTz.Children.Add(lg);
-                        this.addBonusContainer(ContainerType.Content, SLOTz);
                     }
+                    this.addBonusContainer(ContainerType.Content, SLOTz);
 
                 } else if (!string.IsNullOrEmpty(this.gsItemData.Zeiten)) {
 
