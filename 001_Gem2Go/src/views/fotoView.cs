@@ -284,9 +284,36 @@ namespace Gem2Go.views
         /// overlay from fotoinfo, and sets the arrow visibility. Every photo change, including
         /// those from switchFoto and the orientation handler, ends here.
         /// </summary>
-        public void LoadDetailData(zentero.data.sql.fotogalerieItem fotoItem)
+        public async void LoadDetailData(zentero.data.sql.fotogalerieItem fotoItem)
         {
             CurrentItem = fotoItem;
+
+            //Get Foto information with foto URL "fotoinfo"
+            List<zentero.data.json.jsonFotoInfo> fotoInfo = null;
+            // The ToLower comparison makes the "getimage" test case-insensitive. Other URLs get no
+            // fotoinfo, and their overlay stays hidden.
+            if (fotoItem.Foto.ToLower().Contains("getimage"))
+            {
+                // The request runs on a worker task, and this method awaits the list before the
+                // image is built. The photo URL is escaped with Uri.EscapeDataString and sent as
+                // "fotourl".
+                var taskFotoInfo = Task<List<zentero.data.json.jsonFotoInfo>>.Factory.StartNew(() =>
+                {
+                    return instanceHttpConnection.getDataList<zentero.data.json.jsonFotoInfo>("fotoinfo"
+                        , new KeyValuePair<string, string>("fotourl", Uri.EscapeDataString(fotoItem.Foto))
+                    ).Result;
+                });
+                try
+                {
+                    fotoInfo = await taskFotoInfo;
+                }
+                catch (Exception)
+                {
+                    fotoInfo = null;
+                }
+                if (CurrentItem != fotoItem)
+                    return;
+            }
             // Children[0] is still the previous container at this point. The fade is asynchronous,
             // and the new container is inserted at index 0 before the fade ends, so the old one
             // has moved to index 1 when the continuation runs. The continuation then removes every
@@ -302,23 +329,6 @@ namespace Gem2Go.views
                 }));
             }
 
-            //Get Foto information with foto URL "fotoinfo"
-            List<zentero.data.json.jsonFotoInfo> fotoInfo = null;
-            // The ToLower comparison makes the "getimage" test case-insensitive. Other URLs get no
-            // fotoinfo, and their overlay stays hidden.
-            if (fotoItem.Foto.ToLower().Contains("getimage"))
-            {
-                // The request runs on a worker task, and .Result makes this method wait for the
-                // list before the image is built. The photo URL is escaped with
-                // Uri.EscapeDataString and sent as "fotourl".
-                var taskFotoInfo = Task<List<zentero.data.json.jsonFotoInfo>>.Factory.StartNew(() =>
-                {
-                    return instanceHttpConnection.getDataList<zentero.data.json.jsonFotoInfo>("fotoinfo"
-                        , new KeyValuePair<string, string>("fotourl", Uri.EscapeDataString(fotoItem.Foto))
-                    ).Result;
-                });
-                fotoInfo = taskFotoInfo.Result;
-            }
             
             // True only when the first fotoinfo entry has typid 2. This flag, like slideshow mode,
             // decides whether the zoom and orientation handlers are attached and what third
