@@ -50,7 +50,8 @@ namespace Gem2Go.views
                             lostAndFundList.Add(lostAndFundItem);
                         }
 
-                        data.SourceItem = lostAndFundList[0];
+                        if (lostAndFundList.Count > 0)
+                            data.SourceItem = lostAndFundList[0];
                     }
 
                     #endregion
