@@ -20,7 +20,6 @@ namespace Gem2Go.views
         private List<jsonFundamtTyp> fundamtFilterList;
         private List<jsonFundamtUmkreis> fundamtUmkreisList;
         private zentero.data.Gem2GoHttpConnection connection;
-        private List<jsonFundamt> fundamt;
         private ListLoadingData data;
         #region element
         private FilterCombo comboFundamtTyp;
@@ -66,7 +65,7 @@ namespace Gem2Go.views
 
             if (!foundLastUmkreisTyp && fundamt != null)
             {
-                if (fundamt[0].fundamt==null || !fundamt[0].fundamt.Any())
+                if (!fundamt.Any() || fundamt[0].fundamt==null || !fundamt[0].fundamt.Any())
                 {
                     lastUmkreisTyp = 4082;
                     fundamt = connection.getDataList<jsonFundamt>(data.Funktion.ToString(),
@@ -74,10 +73,11 @@ namespace Gem2Go.views
                     zentero.data.SqlDatabase.setSetting<int>(connection.Gnr, zentero.data.sql.userSetting.SettingType.FundamtUmkreis, lastUmkreisTyp);
                 }
             }
-            if (fundamt != null)
+            if (fundamt != null && fundamt.Any())
             {
                 #region order fundamt to group
                 fundamtList = new List<zentero.data.sql.fundamtItem>();
+                if (fundamt[0].fundamt != null)
                 foreach (var entry in fundamt[0].fundamt)
                 {
                     var lostAndFundItem = new zentero.data.sql.fundamtItem();
@@ -206,11 +206,12 @@ namespace Gem2Go.views
             busyView.setLoading(true);
             Task.Factory.StartNew(() =>
             {
+                List<jsonFundamt> fundamt = null;
                 try
                 {
-                    this.fundamt = connection.getDataList<jsonFundamt>(data.Funktion.ToString(),
+                    fundamt = connection.getDataList<jsonFundamt>(data.Funktion.ToString(),
                     new KeyValuePair<string, string>("typ", typ.ToString())).Result;
-                    loaded = fundamt != null;
+                    loaded = fundamt != null && fundamt.Any();
                 }
                 catch(Exception ex)
                 {
@@ -225,6 +226,7 @@ namespace Gem2Go.views
                         Items.Clear();
 
                         fundamtList = new List<zentero.data.sql.fundamtItem>();
+                        if (fundamt[0].fundamt != null)
                         foreach (var entry in fundamt[0].fundamt)
                         {
                             var ili = new zentero.data.sql.fundamtItem();
@@ -234,7 +236,7 @@ namespace Gem2Go.views
                             fundamtList.Add(ili);
 
                             int vorgaengerId = (int)comboFundamtTyp.SelectedItem.Value;
-                            int typId = (int)comboFundamtTypSub.SelectedItem.Value;
+                            int typId = comboFundamtTypSub.SelectedItem == null ? 0 : (int)comboFundamtTypSub.SelectedItem.Value;
                             if (typId > 0)
                             {
                                 if (ili.TypId.Equals(typId))
