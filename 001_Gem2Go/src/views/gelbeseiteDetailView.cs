@@ -116,7 +116,7 @@ namespace Gem2Go.views
                 if (pushlist[0].showkalendar == true && vereinsInteresseSenderItem == null)
                 {
                     KalenderList = connection.getDataList<jsonKalenderListItem>(Gem2GoHttpConnection.Gem2GoFunktion.GelbeSeiteKalender.ToString(), new KeyValuePair<string, string>("detailonr", this.itemData.onrAsInt.ToString()), new KeyValuePair<string, string>("onrgnr", this.itemData.onrGnrAsInt.ToString())).Result;
-                    if (KalenderList.Count != 0)
+                    if (KalenderList != null && KalenderList.Count != 0)
                     {
                         var title = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailHeaderBlock);
                         title.Text = AppResourceTexts.lblKalenderTermine;
@@ -224,10 +224,11 @@ namespace Gem2Go.views
                                 Value = interesseVerein.onrAsInt
                             };
 
-                            if (!filterList.Any(a => a.Value.Equals(interesseVerein.onrAsInt)))
+                            if (filterList.Any(a => a.Value.Equals(interesseVerein.onrAsInt)))
                             {
-                                filterList.Add(entry);
+                                continue;
                             }
+                            filterList.Add(entry);
 
                             if (selFilterValObj != null && selFilterValObj.Any(a => a == ((int)entry.Value)))//Vereinsinteressen markieren
                             {
@@ -244,7 +245,7 @@ namespace Gem2Go.views
                         var KeyValGnr = new KeyValuePair<string, string>("onrgnr", this.itemData.onrGnrAsInt.ToString());
                         var KeyValIsVerein = new KeyValuePair<string, string>("isVerein", this.itemData.IsVerein.ToString());
 
-                        List<jsonVereinsInteresse> vereinsInteresseList = connection.getDataList<jsonVereinsInteresse>("interessenlistbenutzer", KeyVal, KeyValGnr, KeyValIsVerein).Result.ToList();
+                        List<jsonVereinsInteresse> vereinsInteresseList = connection.getDataList<jsonVereinsInteresse>("interessenlistbenutzer", KeyVal, KeyValGnr, KeyValIsVerein).Result?.ToList();
 
                         var sqlList = new List<vereinsInteresseItem>();
                         if (vereinsInteresseList != null && vereinsInteresseList.Count > 0)
@@ -787,7 +788,10 @@ namespace Gem2Go.views
                             textHTML = textHTML.Substring(0, Math.Min(100, textHTML.Length)); //Schnittstelle bestimmen
 
                             if (isCuttet = textHTML.Length == 100) //Es wurde zugeschnitten
-                                textHTML = textHTML.Substring(0, textHTML.LastIndexOfAny(new char[] { ' ', '!', '.', '?', '-' }) + 1 ) + "..."; //nach dem letzten Trennzeichen abschneiden
+                            {
+                                int cutIndex = textHTML.LastIndexOfAny(new char[] { ' ', '!', '.', '?', '-' });
+                                textHTML = (cutIndex >= 0 ? textHTML.Substring(0, cutIndex + 1) : textHTML) + "..."; //nach dem letzten Trennzeichen abschneiden
+                            }
 
 
                             if (isCuttet)
@@ -1188,7 +1192,7 @@ namespace Gem2Go.views
         private bool AddMap(Gem2GoHttpConnection connection, bool hasContent)
 
         {
-            if (!double.IsNaN(this.itemData.Latitude) || !double.IsNaN(this.itemData.Longitude))
+            if (!double.IsNaN(this.itemData.Latitude) && !double.IsNaN(this.itemData.Longitude))
             {
                 if (hasContent)
                     this.addContainer(ContainerType.Line, LayoutSettings.getLayoutLine());
