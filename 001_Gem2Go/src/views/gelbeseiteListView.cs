@@ -389,7 +389,7 @@ namespace Gem2Go.views
                             };
 
                             //Filter vorbelegen
-                            this.comboGSBranchenFilter.SelectedIndices = selFilterValBranchen;
+                            this.comboGSBranchenFilter.SelectedIndices = IdsToIndices(comboGSBranchenFilter, selFilterValBranchen);
 
                             if (selFilterValBranchen == null && comboGsFilter == null && filterUmkreisSlider == null)
                             {
@@ -472,7 +472,12 @@ namespace Gem2Go.views
                             };
 
                             //Filter vorbelegen
-                            comboGSBProduktKategorieFilter.SelectedIndices = selFilterValProduktKateogrien;
+                            comboGSBProduktKategorieFilter.SelectedIndices = IdsToIndices(comboGSBProduktKategorieFilter, selFilterValProduktKateogrien);
+
+                            if (selFilterValProduktKateogrien == null && comboGsFilter == null && comboGSTagFilter == null && filterUmkreisSlider == null)
+                            {
+                                comboGSBProduktKategorieFilter.OnSelectionChange(this, null);
+                            }
                         }
 
                         //Tag-Filter
@@ -518,7 +523,7 @@ namespace Gem2Go.views
                             };
 
                             //Filter vorbelegen
-                            comboGSTagFilter.SelectedIndices = selFilterValTags;
+                            comboGSTagFilter.SelectedIndices = IdsToIndices(comboGSTagFilter, selFilterValTags);
 
                             if (selFilterValTags == null && comboGsFilter == null && filterUmkreisSlider == null)
                             {
@@ -669,6 +674,11 @@ namespace Gem2Go.views
                 }
             }
             return mapData;
+        }
+
+        private static List<int> IdsToIndices(FilterCombo combo, List<int> ids)
+        {
+            return ids?.Select(id => combo.ComboBoxSource.IndexOf(combo.ComboBoxSource.FirstOrDefault(x => (int)x.Value == id))).Where(i => i >= 0).ToList();
         }
 
         private IEnumerable<zentero.data.json.jsonGelbeSeiteListItem> FilteredList(List<zentero.data.json.jsonGelbeSeiteListItem> gsList)
