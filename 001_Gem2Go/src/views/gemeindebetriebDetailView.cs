@@ -156,18 +156,15 @@ namespace Gem2Go.views
                             firstContainer = true;
                             addContainer(ContainerType.Content, contactBlock, true, true, true);
                         }
-                        AddOeffnungszeiten();
                         if (!string.IsNullOrEmpty(itemData.Zeiten))
                         {
-                            WebViewRender zeitenWebView = new WebViewRender(true, false, true);
-                            zeitenWebView.HtmlBodyContent = itemData.Zeiten;
                             if (firstContainer)
                             {
                                 addContainer(ContainerType.Line, LayoutSettings.getLayoutLine());
                             }
                             firstContainer = true;
-                            addContainer(ContainerType.FullWidth, zeitenWebView);
                         }
+                        AddOeffnungszeiten();
                     }
                     if (!string.IsNullOrEmpty(itemData.Text))
                     {
@@ -192,18 +189,15 @@ namespace Gem2Go.views
 
                     if (itemData.Darstellungkontakttypid != 4200)
                     {
-                        AddOeffnungszeiten();
                         if (!string.IsNullOrEmpty(itemData.Zeiten))
                         {
-                            WebViewRender zeitenWebView = new WebViewRender(true, false, true);
-                            zeitenWebView.HtmlBodyContent = itemData.Zeiten;
                             if (firstContainer)
                             {
                                 addContainer(ContainerType.Line, LayoutSettings.getLayoutLine());
                             }
                             firstContainer = true;
-                            addContainer(ContainerType.FullWidth, zeitenWebView);
                         }
+                        AddOeffnungszeiten();
                     }
 
                     if (contactBlock != null && itemData.Darstellungkontakttypid != 4200)
@@ -412,7 +406,7 @@ namespace Gem2Go.views
 
                     }
 
-                    if (!double.IsNaN(itemData.Latitude) || !double.IsNaN(itemData.Longitude))
+                    if (!double.IsNaN(itemData.Latitude) && !double.IsNaN(itemData.Longitude))
                     {
                         addContainer(ContainerType.Line, LayoutSettings.getLayoutLine());
                         addContainer(ContainerType.FullWidth, GetMap(new mapViewDataPin()
@@ -441,6 +435,7 @@ namespace Gem2Go.views
         private void AddOeffnungszeiten()
         {
             WebViewRender oeffnungszeitenWebView = null;
+            TextLabel txtOeffnungszeitenHeader = null;
             if (!string.IsNullOrEmpty(itemData.Oeffnungszeiten) || itemData.Oeffnungsstatus != Oeffnungsstatus.Unknown)
             {
                 TextLabel txtoz = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailHeaderBlock);
@@ -462,6 +457,7 @@ namespace Gem2Go.views
                         addContainer(ContainerType.Content, txtOpen, txtoz);
                         break;
                     default:
+                        txtOeffnungszeitenHeader = txtoz;
                         break;
                 }
                 if (!string.IsNullOrEmpty(itemData.Oeffnungszeiten))
@@ -485,7 +481,7 @@ namespace Gem2Go.views
             }
             if (oeffnungszeitenWebView != null)
             {
-                addContainer(ContainerType.FullWidth, oeffnungszeitenWebView, null, zeitenWebView, txtZeiten);
+                addContainer(ContainerType.FullWidth, oeffnungszeitenWebView, txtOeffnungszeitenHeader, zeitenWebView, txtZeiten);
             }
             else if (zeitenWebView != null)
             {
