@@ -98,6 +98,7 @@ namespace Gem2Go.views
                     addActionsGrid();
 
                     WebViewRender _oeffnungszeitenHtmlView = null;
+                    TextLabel _oeffnungszeitenHeader = null;
                     if (!String.IsNullOrEmpty(itemData.Oeffnungszeiten) || itemData.Oeffnungsstatus != Oeffnungsstatus.Nicht_festgelegt)
                     {
                         TextLabel _labelOeffnungszeiten = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailHeaderBlock);
@@ -117,6 +118,9 @@ namespace Gem2Go.views
                                 _nowClosed.Text = AppResourceTexts.lblNowClosed;
                                 _nowClosed.TextColor = Color.Red;
                                 addContainer(ContainerType.Content, _nowClosed, _labelOeffnungszeiten);
+                                break;
+                            default:
+                                _oeffnungszeitenHeader = _labelOeffnungszeiten;
                                 break;
                         }
 
@@ -144,7 +148,7 @@ namespace Gem2Go.views
 
                     if (_oeffnungszeitenHtmlView != null)
                     {
-                        addContainer(MasterDetailView.ContainerType.FullWidth, _oeffnungszeitenHtmlView, null, _zeitenHtmlView, _labelZeiten);
+                        addContainer(MasterDetailView.ContainerType.FullWidth, _oeffnungszeitenHtmlView, _oeffnungszeitenHeader, _zeitenHtmlView, _labelZeiten);
                     }
                     else if (_zeitenHtmlView != null)
                     {
