@@ -214,9 +214,19 @@ namespace Gem2Go.views
                             });
                         });
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
                         biv.setLoading(false);
+                        Device.BeginInvokeOnMainThread(() =>
+                        {
+                            OnSwitchContent(this, new LoadBottomInfoSheetEventArgs()
+                            {
+                                Meldung = ex.Message,
+                                FAMeldungIcon = FontAwesome.FAExclamationCircle,
+                                AutoHide = true,
+                                EStatus = LoadBottomInfoSheetEventArgs.Status.Red,
+                            });
+                        });
                     }
                 });
             };
