@@ -143,7 +143,7 @@ namespace Gem2Go.views
 
                         // Each result becomes a fuehrungspersonItem; only its first Person is
                         // listed, and results without persons are dropped.
-                        foreach (jsonFuehrungsPersonListItem item in persons1)
+                        foreach (jsonFuehrungsPersonListItem item in persons1 ?? Enumerable.Empty<jsonFuehrungsPersonListItem>())
                         {
                             fuehrungspersonItem PersonItem = new fuehrungspersonItem();
                             PersonItem.loadFromJson(connection.Gnr, true, item);
@@ -177,7 +177,7 @@ namespace Gem2Go.views
 
                         ObservableCollection<itemBase> ersatzmitgliederSqlList = new ObservableCollection<itemBase>();
 
-                        foreach (jsonFuehrungsPersonListItem item in persons2)
+                        foreach (jsonFuehrungsPersonListItem item in persons2 ?? Enumerable.Empty<jsonFuehrungsPersonListItem>())
                         {
                             fuehrungspersonItem PersonItem = new fuehrungspersonItem();
                             PersonItem.loadFromJson(connection.Gnr, true, item);
@@ -210,7 +210,7 @@ namespace Gem2Go.views
 
                         ObservableCollection<itemBase> beratendeMitgliederSqlList = new ObservableCollection<itemBase>();
 
-                        foreach (jsonFuehrungsPersonListItem item in persons3)
+                        foreach (jsonFuehrungsPersonListItem item in persons3 ?? Enumerable.Empty<jsonFuehrungsPersonListItem>())
                         {
                             fuehrungspersonItem PersonItem = new fuehrungspersonItem();
                             PersonItem.loadFromJson(connection.Gnr, true, item);
