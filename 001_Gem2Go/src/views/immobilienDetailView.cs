@@ -94,7 +94,10 @@ namespace Gem2Go.views
                         }
                         // The fetched item is written back into data.SourceItem, so the check
                         // below treats it like a passed-in item.
-                        data.SourceItem = lst[0];
+                        if (lst.Count > 0)
+                        {
+                            data.SourceItem = lst[0];
+                        }
                     }
                 }
             }
@@ -251,10 +254,10 @@ namespace Gem2Go.views
                         lblDetails.AltText = lblDetails.Text + " " + AppResourceTexts.lblUeberschrift;
                         this.addContainer(ContainerType.Content, detailGrid, lblDetails);
                     }
-                    // The map section is added when at least one coordinate is a number. It always
+                    // The map section is added when both coordinates are numbers. It always
                     // gets a separator line, even as the first section, and it also turns on the
                     // map bar button.
-                    if ((!Double.IsNaN(itemData.Latitude)) || (!Double.IsNaN(itemData.Longitude)))
+                    if ((!Double.IsNaN(itemData.Latitude)) && (!Double.IsNaN(itemData.Longitude)))
                     {
                         this.addContainer(ContainerType.Line, LayoutSettings.getLayoutLine());
                         this.addContainer(ContainerType.FullWidth, this.GetMap(
