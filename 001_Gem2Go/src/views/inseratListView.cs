@@ -419,6 +419,7 @@ namespace Gem2Go.views
 
 						// First fill of the list, using the restored selections; SetGemeindename
 						// is not called here.
+						this.Items.Clear();
 						foreach (var w in inserate.Where(w => FilterList(w)))
 						{
 							this.Items.Add(w);
