@@ -54,7 +54,7 @@ namespace Gem2Go.views
 							detailList.Add(itemData);
 						}
 
-						data.SourceItem = detailList[0];
+						if (detailList.Count > 0) data.SourceItem = detailList[0];
 					}
 				}
 			}
