@@ -157,6 +157,7 @@ namespace Gem2Go.views
                             HtmlBodyContent = itemData.interneInfo
                         };
                         addContainer(ContainerType.FullWidth, wvContent);
+                        contentcounter++;
                     }
                     if (!string.IsNullOrEmpty(itemData.text))
                     {
@@ -167,6 +168,7 @@ namespace Gem2Go.views
                             HtmlBodyContent = itemData.text
                         };
                         addContainer(ContainerType.FullWidth, wvContent);
+                        contentcounter++;
                     }
 
                     //seperate
