@@ -186,7 +186,7 @@ namespace Gem2Go.views
               // the nested items; otherwise they come from the top-level entries.
               if (kalenderlist.Any(a => a.kalenderitems != null && a.kalenderitems.Any()))
               {
-                gnrs = kalenderlist.SelectMany(x => x.kalenderitems.Select(s => s.onrGnrAsInt)).Distinct().ToList();
+                gnrs = kalenderlist.Where(x => x.kalenderitems != null).SelectMany(x => x.kalenderitems.Select(s => s.onrGnrAsInt)).Distinct().ToList();
               }
               else
               {
@@ -286,7 +286,7 @@ namespace Gem2Go.views
                           // A registration counts only when both ids match and the action date is
                           // unset.
                           kal.PushSwitchStatus = pushTagsCurrent.Where(x => x.Onr == kal.onrAsInt && x.OnrGnr == kal.onrGnrAsInt && x.ObjektAktionsDatum == DateTime.MinValue).Any() ? itemBase.SwitchStatus.on : itemBase.SwitchStatus.off;
-                          if (kal.PushSwitchStatus == itemBase.SwitchStatus.off && pt == null)
+                          if (kal.PushSwitchStatus == itemBase.SwitchStatus.on && pt == null)
                           {
                             pt = pushTagsCurrent.Where(x => x.Onr == kal.onrAsInt && x.OnrGnr == kal.onrGnrAsInt && x.ObjektAktionsDatum == DateTime.MinValue).FirstOrDefault();
                           }
@@ -319,7 +319,7 @@ namespace Gem2Go.views
                     if (gmdFilter != null)
                       this.SetGemeindename(gmdFilter, sni, null);
                     sni.PushSwitchStatus = pushTagsCurrent.Where(x => x.Onr == sni.onrAsInt && x.OnrGnr == sni.onrGnrAsInt && x.ObjektAktionsDatum == DateTime.MinValue).Any() ? itemBase.SwitchStatus.on : itemBase.SwitchStatus.off;
-                    if (sni.PushSwitchStatus == itemBase.SwitchStatus.off && pt == null)
+                    if (sni.PushSwitchStatus == itemBase.SwitchStatus.on && pt == null)
                     {
                       pt = pushTagsCurrent.Where(x => x.Onr == sni.onrAsInt && x.OnrGnr == sni.onrGnrAsInt && x.ObjektAktionsDatum == DateTime.MinValue).FirstOrDefault();
                     }
@@ -374,7 +374,7 @@ namespace Gem2Go.views
                   {
                     if (!this.hasSubtitle) this.hasSubtitle = !string.IsNullOrEmpty(kal.time);
                     kal.PushSwitchStatus = pushTagsCurrent.Where(x => x.Onr == kal.onrAsInt && x.OnrGnr == kal.onrGnrAsInt && x.ObjektAktionsDatum == DateTime.MinValue).Any() ? itemBase.SwitchStatus.on : itemBase.SwitchStatus.off;
-                    if (kal.PushSwitchStatus == itemBase.SwitchStatus.off && pt == null)
+                    if (kal.PushSwitchStatus == itemBase.SwitchStatus.on && pt == null)
                     {
                       pt = pushTagsCurrent.Where(x => x.Onr == kal.onrAsInt && x.OnrGnr == kal.onrGnrAsInt && x.ObjektAktionsDatum == DateTime.MinValue).FirstOrDefault();
                     }
@@ -402,7 +402,7 @@ namespace Gem2Go.views
                 var sni = new kalenderItem();
                 sni.loadFromJson(connection.Gnr, true, p);
                 sni.PushSwitchStatus = pushTagsCurrent.Where(x => x.Onr == sni.onrAsInt && x.OnrGnr == sni.onrGnrAsInt && x.ObjektAktionsDatum == DateTime.MinValue).Any() ? itemBase.SwitchStatus.on : itemBase.SwitchStatus.off;
-                if (sni.PushSwitchStatus == itemBase.SwitchStatus.off && pt == null)
+                if (sni.PushSwitchStatus == itemBase.SwitchStatus.on && pt == null)
                 {
                   pt = pushTagsCurrent.Where(x => x.Onr == sni.onrAsInt && x.OnrGnr == sni.onrGnrAsInt && x.ObjektAktionsDatum == DateTime.MinValue).FirstOrDefault();
                 }
@@ -457,7 +457,7 @@ namespace Gem2Go.views
         {
           // Street entries show bezWithFraktion and carry onrAsInt as their value, which the
           // handlers cast back to int.
-          var strList = strassenListe.Select(sl => new ListBoxHelper.ListBoxEntry { Text = sl.bezWithFraktion, Value = sl.onrAsInt }).ToList();
+          var strList = (strassenListe ?? new List<jsonMuellkalenderStrassen>()).Select(sl => new ListBoxHelper.ListBoxEntry { Text = sl.bezWithFraktion, Value = sl.onrAsInt }).ToList();
           this.comboBoxStrassen = new FilterCombo(AppResourceTexts.lblStrasse);
           this.comboBoxStrassen.ComboBoxSource = strList;
           this.comboBoxHnr = new FilterCombo(AppResourceTexts.lblHausnummer);
@@ -491,15 +491,17 @@ namespace Gem2Go.views
             // call time.
             var strasseOnr = (int)this.comboBoxStrassen.SelectedItem.Value;
             var hnrOnr = (int)this.comboBoxHnr.SelectedItem.Value;
+            var strasseText = this.comboBoxStrassen.SelectedItem.Text;
+            var hnrText = this.comboBoxHnr.SelectedItem.Text;
             Task t = Task.Factory.StartNew(() =>
               {
                 if (SetPushStreet)
                 {
                   var savedItem = new pushStrassenSaveItem { Gnr = connection.Gnr };
                   savedItem.onr = strasseOnr.ToString();
-                  savedItem.StrBezeichnung = comboBoxStrassen.SelectedItem.Text;
+                  savedItem.StrBezeichnung = strasseText;
                   savedItem.HnrOnr = hnrOnr.ToString();
-                  savedItem.HnrBezeichnung = comboBoxHnr.SelectedItem.Text;
+                  savedItem.HnrBezeichnung = hnrText;
                   SqlDatabase.gemeindeStrassenItemSet(savedItem);
                 }
 
@@ -553,7 +555,7 @@ namespace Gem2Go.views
                           {
                             if (!this.hasSubtitle) this.hasSubtitle = !string.IsNullOrEmpty(kal.time);
                             kal.PushSwitchStatus = pushTagsCurrent.Where(x => x.Onr == kal.onrAsInt && x.OnrGnr == kal.onrGnrAsInt && x.ObjektAktionsDatum == DateTime.MinValue).Any() ? itemBase.SwitchStatus.on : itemBase.SwitchStatus.off;
-                            if (kal.PushSwitchStatus == itemBase.SwitchStatus.off && pt == null)
+                            if (kal.PushSwitchStatus == itemBase.SwitchStatus.on && pt == null)
                             {
                               pt = pushTagsCurrent.Where(x => x.Onr == kal.onrAsInt && x.OnrGnr == kal.onrGnrAsInt && x.ObjektAktionsDatum == DateTime.MinValue).FirstOrDefault();
                             }
@@ -581,7 +583,7 @@ namespace Gem2Go.views
                           var sni = new kalenderItem();
                           sni.loadFromJson(connection.Gnr, true, p);
                           sni.PushSwitchStatus = pushTagsCurrent.Where(x => x.Onr == sni.onrAsInt && x.OnrGnr == sni.onrGnrAsInt && x.ObjektAktionsDatum == DateTime.MinValue).Any() ? itemBase.SwitchStatus.on : itemBase.SwitchStatus.off;
-                          if (sni.PushSwitchStatus == itemBase.SwitchStatus.off && pt == null)
+                          if (sni.PushSwitchStatus == itemBase.SwitchStatus.on && pt == null)
                           {
                             pt = pushTagsCurrent.Where(x => x.Onr == sni.onrAsInt && x.OnrGnr == sni.onrGnrAsInt && x.ObjektAktionsDatum == DateTime.MinValue).FirstOrDefault();
                           }
@@ -597,7 +599,7 @@ namespace Gem2Go.views
                   {
                     if (this.alReminder != null)
                       this.RemoveViewBeforeList(this.alReminder);
-                    this.alReminder = this.getReminderPushSettings(true, 7165, null, hnrOnr.ToString(), this.comboBoxStrassen.SelectedItem.Text, this.comboBoxHnr.SelectedItem.Text, pt);
+                    this.alReminder = this.getReminderPushSettings(true, 7165, null, hnrOnr.ToString(), strasseText, hnrText, pt);
                     addViewBeforeList(alReminder);
                   }
                   // The busy indicator is cleared before any error dialog appears, on both success
