@@ -248,7 +248,8 @@ namespace Gem2Go.views
                         AbsoluteLayout.SetLayoutFlags(line.curView, AbsoluteLayoutFlags.XProportional | AbsoluteLayoutFlags.WidthProportional | AbsoluteLayoutFlags.HeightProportional | AbsoluteLayoutFlags.YProportional);
 
                         if (!(line.funktion == Gem2GoHttpConnection.Gem2GoFunktion.amtstafel
-                                || ((line.funktion == Gem2GoHttpConnection.Gem2GoFunktion.Blog
+                                || ((line.funktion == Gem2GoHttpConnection.Gem2GoFunktion.VANews
+                                     || line.funktion == Gem2GoHttpConnection.Gem2GoFunktion.Blog
                                      || line.funktion == Gem2GoHttpConnection.Gem2GoFunktion.Text || line.funktion == Gem2GoHttpConnection.Gem2GoFunktion.Fremdeinträge)
                                     && (line.currentTimelineItem.nrOfItemsPerLine > 1 || line.currentTimelineItem.nrOfLines > 1))))
                         {
@@ -312,6 +313,10 @@ namespace Gem2Go.views
                         line.CurrentKioskItem = line.KioskItems.FirstOrDefault();
                         return;
                     }
+
+                    line.KioskItems = new List<kioskItem> { new kioskItem() };
+                    line.CurrentKioskItem = line.KioskItems.FirstOrDefault();
+                    line.nextTimer = 1;
                 }
                 else if (line.funktion == Gem2GoHttpConnection.Gem2GoFunktion.Webservice || line.funktion == Gem2GoHttpConnection.Gem2GoFunktion.ScrollTickerText)
                 {
