@@ -108,7 +108,7 @@ namespace Gem2Go.views
             AbsoluteLayout.SetLayoutBounds(slDetailText, new Rectangle(0, 0, 1, 1));
             AbsoluteLayout.SetLayoutFlags(slDetailText, AbsoluteLayoutFlags.SizeProportional);
 
-            double d = al.Width / (al.Width > 0 ? al.Width : LayoutSettings.appContainerWidthCurrent);
+            double d = (al.Width > 0 ? al.Width : LayoutSettings.appContainerWidthCurrent) / LayoutSettings.appContainerWidthCurrent;
 
             if (d < 0.5)
             {
