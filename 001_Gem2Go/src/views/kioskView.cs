@@ -32,6 +32,8 @@ namespace Gem2Go.views {
 
 		bool isIdleTimeRunning = false;
 
+		private readonly object detailLock = new object();
+
 		public List<KioskLine> lines;
 
 		private jsonKioskTimeline currentTimeline;
@@ -211,6 +213,20 @@ namespace Gem2Go.views {
 				currentPlayList = CurrentPlayList;
 				this.kiosk = kiosk;
 
+				if (kiosk != null && kiosk.overlayTimeout > 0)
+				{
+					if (overlayImage == null)
+					{
+						overlayImage = new CachedImageFF { Aspect = Aspect.Fill, AltText = "" };
+						AbsoluteLayout.SetLayoutBounds(overlayImage, new Rectangle(0, 0, 1, 1));
+						AbsoluteLayout.SetLayoutFlags(overlayImage, AbsoluteLayoutFlags.SizeProportional);
+						alImgOverlay.Children.Add(overlayImage);
+					}
+					overlayImage.UrlSource = kiosk.overlayFoto != null
+						? new ImageSourceValueConverter().getResizedImageUrl(kiosk.overlayFoto, (int) LayoutSettings.appContainerWidthCurrent, (int) LayoutSettings.appContainerHeightCurrent)
+						: null;
+				}
+
 		        alImgView.BackgroundColor = !string.IsNullOrEmpty(currentPlayList.hintergrundfoto)
 			        ? Color.Transparent
 			        : currentPlayList.getColor();
@@ -307,7 +323,7 @@ namespace Gem2Go.views {
 					{
 						Device.BeginInvokeOnMainThread(() =>
 						{
-							if (!kiosk.fullscreenOverlay && !firstStart && App.IsAnimationEnabled())
+							if (!kiosk.fullscreenOverlay && !firstStart && App.IsAnimationEnabled() && overlayImage != null)
 							{
 								overlayImage.TranslationY = LayoutSettings.appContainerHeightCurrent;
 							}
@@ -315,7 +331,7 @@ namespace Gem2Go.views {
 							alImgOverlay.IsVisible = true;
 							alImgOverlay.ForceLayout();
 					
-							if (!kiosk.fullscreenOverlay && !firstStart && App.IsAnimationEnabled())
+							if (!kiosk.fullscreenOverlay && !firstStart && App.IsAnimationEnabled() && overlayImage != null)
 							{
 								try
 								{
@@ -399,6 +415,7 @@ namespace Gem2Go.views {
 		{
 			Task.Factory.StartNew(() =>
 			{
+				lock (detailLock)
 				try
 				{
 					if (this.currentTimeline == null)
