@@ -41,7 +41,7 @@ public partial class loginDetailView : MasterDetailView, IGemeindeStartView
         LoadStartElements(null, AppResourceTexts.frmLogin, null, !hasActionBarItems(), false, false, true, null);
         wvrLogin = new WebViewRender();
         var instanceUrl = Tools.instanceRootDomain;
-        var partUrl = "system/web/benutzer.aspx?sprache";
+        var partUrl = "system/web/benutzer.aspx?sprache=";
         var lang = httpConnection.SprachId;
         var url = instanceUrl + partUrl + lang;
         string registerHtml = string.Format(Tools.IsBonusWorld ? AppResourceTexts.lblRegisterBonuswelt : AppResourceTexts.lblRegister, url);
