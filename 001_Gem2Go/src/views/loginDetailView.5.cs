@@ -271,7 +271,7 @@ namespace Gem2Go.views
 
             this.btnPwdForgotton.Clicked += (s, e) =>
             {
-                Task.Factory.StartNew(async () =>
+                Device.BeginInvokeOnMainThread(async () =>
                 {
 
                     if (gPwdForgottenUser == null)
@@ -305,6 +305,7 @@ namespace Gem2Go.views
                         ShowMessageInfoSheet(AppResourceTexts.dlgErrCouldNotLoadData, true, LoadBottomInfoSheetEventArgs.Status.Red);
                         busyLoader.setLoading(false);
                         val = "0";
+                        return;
                     }
 
                     busyLoader.setLoading(false);
@@ -378,7 +379,7 @@ namespace Gem2Go.views
                     return;
                 }
 
-                await Task.Factory.StartNew(async () =>
+                await Task.Run(async () =>
                 {
                     try
                     {
