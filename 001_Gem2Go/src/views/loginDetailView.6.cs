@@ -190,8 +190,8 @@ namespace Gem2Go.views
             setIsVisible(framePasswortBestaetigen,      true);
             setIsVisible(gNewUser,                      false);
             setIsVisible(gridRememberData,              true);
-            setIsVisible(btnWeiter,                     true);
-            setIsVisible(btnAbsenden,                   false);
+            setIsVisible(btnWeiter,                     false);
+            setIsVisible(btnAbsenden,                   true);
             setIsVisible(gridBtnSubmit,                 true);
         }
 
