@@ -162,6 +162,7 @@ namespace Gem2Go.views
                     catch (Exception)
                     {
                         enh.busyLoader.setLoading(false);
+                        enh.ShowMessageInfoSheet(AppResourceTexts.errRegisterError, true, LoadBottomInfoSheetEventArgs.Status.Red);
                     }
 
                     enh.entryUserName.Placeholder = AppResourceTexts.frmUserName;
@@ -364,6 +365,7 @@ namespace Gem2Go.views
                 catch (Exception)
                 {
                     busyLoader.setLoading(false);
+                    ShowMessageInfoSheet("Benutzerdaten konnten nicht geändert werden", true, LoadBottomInfoSheetEventArgs.Status.Red);
                 }
             }
             else
