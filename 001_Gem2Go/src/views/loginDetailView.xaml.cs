@@ -144,6 +144,8 @@ namespace Gem2Go.views
                     }
                     catch (Exception)
                     {
+                        ShowMessageInfoSheet(AppResourceTexts.dlgErrCouldNotLoadData,
+                            true, LoadBottomInfoSheetEventArgs.Status.Red);
                         busyLoader.setLoading(false);
                     }
                 });
@@ -260,7 +262,7 @@ namespace Gem2Go.views
             }
             else
             {
-                Task.Factory.StartNew(async () =>
+                Device.BeginInvokeOnMainThread(async () =>
                 {
                     LoadBottomInfoSheetEventArgs biWebViewInfo = new LoadBottomInfoSheetEventArgs()
                     {
@@ -299,7 +301,7 @@ namespace Gem2Go.views
                             if(jsonBonusReferral.UserReferralData.ReferralCodeIsEditable)
                             {
                                 EditableText editableText = new EditableText();
-                                editableText.FontSize = gReferral.Children.OfType<EditableText>().FirstOrDefault().FontSize;
+                                editableText.FontSize = gReferral.Children.OfType<EditableText>().FirstOrDefault()?.FontSize ?? editableText.FontSize;
                                 editableText.Text = lblYourCode.Text;
                                 editableText.BtnToggleVisibility.Tapped += (s, e) =>
                                 {
@@ -349,6 +351,7 @@ namespace Gem2Go.views
                                     catch (Exception ex)
                                     {
                                         ShowMessageInfoSheet(AppResourceTexts.dlgErrCouldNotLoadData + " " + ex.Message, true, LoadBottomInfoSheetEventArgs.Status.Red);
+                                        busyLoader.setLoading(false);
                                     }
                                 };
                             }
