@@ -82,7 +82,7 @@ namespace Gem2Go.views
         {
             slMapGps = new TorreviaStacklayout();
             alGPS = new AbsoluteLayout();
-            hasWikitude = App.ApplicationRunAs != App.AppRunAs.Kommunalmesse; // not available on kommunalmesse
+            hasWikitude = hasWikitude && App.ApplicationRunAs != App.AppRunAs.Kommunalmesse; // not available on kommunalmesse
             actionImage = null;
             slActionImage = null;
             this.menu = menu;
@@ -428,7 +428,7 @@ namespace Gem2Go.views
                 routingGrid.Children.Add(stlShowQrCode, 2, 0);
 
                 TapGestureRecognizer routeQrImageTap = new TapGestureRecognizer();
-                routeQrImageTap.Tapped += (s, e) =>
+                routeQrImageTap.Tapped += async (s, e) =>
                 {
                     if (App.KioskGnr > 0 && Device.RuntimePlatform == "Android")
                     {
@@ -448,7 +448,7 @@ namespace Gem2Go.views
                         // mobil, phone, tablet, ipad
                         try
                         {
-                            Xamarin.Essentials.Map.OpenAsync(mapMarkLocation);
+                            await Xamarin.Essentials.Map.OpenAsync(mapMarkLocation);
                         }
                         catch
                         {
@@ -575,7 +575,7 @@ namespace Gem2Go.views
 
         public void LoadDetailData(mapViewData data, MapViewRender.PinClickCallback pinClick, bool askUmkreis = true, bool isRouting = false, bool showMapRouting = false, LoadContentEventArgs.SwitchTarget target = LoadContentEventArgs.SwitchTarget.None)
         {
-            if (data.Pins[0].Latitude != 0 && data.Pins[0].Longitude != 0)
+            if (data.Pins != null && data.Pins.Count > 0 && data.Pins[0].Latitude != 0 && data.Pins[0].Longitude != 0)
             {
                 // saving MapMarkLocation
                 mapMarkLocation = new Location(data.Pins[0].Latitude, data.Pins[0].Longitude);
@@ -612,7 +612,7 @@ namespace Gem2Go.views
                         routeList = connection.getRouteList<jsonOpenStreetMapRoute>(url).Result;
                     }).Wait();
 
-                    if (!string.IsNullOrEmpty(routeList.routes[0].geometry) && data.Pins[1].Latitude != 0 && data.Pins[1].Longitude != 0)
+                    if (routeList != null && routeList.routes != null && routeList.routes.Any() && !string.IsNullOrEmpty(routeList.routes[0].geometry) && data.Pins[1].Latitude != 0 && data.Pins[1].Longitude != 0)
                     {
                         // decodePolylinePoints and hand over to the routeData
                         string encodedPoints = routeList.routes[0].geometry;
@@ -774,7 +774,10 @@ namespace Gem2Go.views
                     if (App.GetGpsLocation(false) != null)
                     {
                         RunTask = true;
-                        T.Start();
+                        if (T != null && T.Status == TaskStatus.Created)
+                        {
+                            T.Start();
+                        }
                     }
                     else
                     {
