@@ -547,7 +547,7 @@ namespace Gem2Go.views
                         {
                             if (Tools.notifications.Where(w => (w.ShowInSlider && w.onrAsInt != int.MinValue) || w.DataRecordId > 0).Count() > 0)
                             {
-                                int newPos = Tools.notifications.IndexOf(selectedItem);
+                                int newPos = Tools.notifications.Where(w => (w.ShowInSlider && w.onrAsInt != int.MinValue) || w.DataRecordId > 0).ToList().IndexOf(selectedItem);
                                 Tools.notifications.Remove(selectedItem);
 
                                 if (newPos > 0)
