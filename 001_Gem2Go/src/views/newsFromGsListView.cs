@@ -141,9 +141,10 @@ namespace Gem2Go.views
                         var filterList = newslist.SelectMany(s => s.interessen).GroupBy(x => new { onrAsInt = x });
                         if (gsInteressen != null && filterList != null)
                         {
-                            // i counts entries as they are added to interessenFilter, so each
-                            // index stored in selFilterValObj is a position in that list.
+                            // i counts entries as they are added to interessenFilter;
+                            // selFilterValObj collects the Values of the preselected entries.
                             var i = 0;
+                            selFilterValObj = new List<int>();
                             interessenFilter = new List<ListBoxHelper.ListBoxEntry>();
 
                             // The standard interest gets Value 0 and is always preselected at
@@ -152,7 +153,7 @@ namespace Gem2Go.views
                             if (gsInteressen.Any(a => a.isStandard))
                             {
                                 interessenFilter.Add(new ListBoxHelper.ListBoxEntry() { Value = 0, Text = gsInteressen.FirstOrDefault(f => f.isStandard).bez });
-                                selFilterValObj.Add(i);
+                                selFilterValObj.Add(0);
                                 i++;
                             }
 
@@ -173,10 +174,10 @@ namespace Gem2Go.views
                                             Text = interesse.bez
                                         });
                                         // Continuing the example, a push tag on Sport gives
-                                        // selFilterValObj the indices 0 and 2.
+                                        // selFilterValObj the values 0 and 3.
                                         if (pushTags != null && pushTags.Any(a => a.TypoOnr == interesse.onr))
                                         {
-                                            selFilterValObj.Add(i);
+                                            selFilterValObj.Add(interesse.onrAsInt);
                                         }
                                     }
                                     i++;
@@ -184,6 +185,10 @@ namespace Gem2Go.views
                             }
                         }
                     }
+
+                    // No preselected interest means no interest restriction on the first pass.
+                    if (selFilterValObj != null && !selFilterValObj.Any())
+                        selFilterValObj = null;
 
                     // Creating combos and changing Items are UI work, so they are run on the main
                     // thread after the blocking loads above.
@@ -290,13 +295,13 @@ namespace Gem2Go.views
                                         Items.Add(gelbeseiteItem);
                                     }
                                 };
-                                // Applies the preselected indices gathered above (standard entry
-                                // and push-tag interests) to the combo.
-                                comboNewsInteresseFilter.SelectedIndices = selFilterValObj;
+                                // Applies the preselected interests gathered above (standard entry
+                                // and push-tag interests) to the combo by their positions.
+                                comboNewsInteresseFilter.SelectedIndices = selFilterValObj != null ? selFilterValObj.Select(v => interessenFilter.FindIndex(f => (int)f.Value == v)).ToList() : new List<int>();
                                 // With no preselected interest and no municipality combo, neither
                                 // branch above fills Items, so the shared predicate is applied
                                 // here once.
-                                if (!selFilterValObj.Any() && comboNewsFilter == null)
+                                if ((selFilterValObj == null || !selFilterValObj.Any()) && comboNewsFilter == null)
                                 {
                                     Items.Clear();
                                     foreach (var w in newslist.Where(w =>

@@ -50,9 +50,9 @@ namespace Gem2Go.Tests.Jobs
             var run = FromMenu("Betriebe und Vereine", "answer Deny", "tap Musikverein Musterdorf", "tap lblNein", "tap lblMehr", "screen",
                 "tap lblFilter", "tap lblInteresse", "tap Musikverein Musterdorf", "tap lblAnwenden", "tap Frühjahrskonzert des Musikvereins", "screen");
 
-            // nothing chosen yet: the list waits for an interest and says it has no entries
-            Assert.DoesNotContain("Frühjahrskonzert", run.Output.Split("== ")[1]);
-            Assert.Contains("lblNoEntries", run.Output.Split("== ")[1]);
+            // nothing chosen yet: no interest narrows the list, so it shows the club's news
+            Assert.Contains("Frühjahrskonzert", run.Output.Split("== ")[1]);
+            Assert.DoesNotContain("lblNoEntries", run.Output.Split("== ")[1]);
             Assert.Contains("detailonr=4002", Sent(run, "GelbeSeiteNews"));
             Assert.Contains("Frühjahrskonzert des Musikvereins.", run.LastScreen);
         }
