@@ -261,9 +261,9 @@ namespace Gem2Go.views
                     // coordinates. Other points keep their existing Distance value.
                     foreach (var poi in poiKat.pois)
                     {
+                        SetGemeindename(gmdFilter, poi);
                         if (gpsLocation != null && !double.IsNaN(poi.Latitude) && !double.IsNaN(poi.Longitude))
                         {
-                            SetGemeindename(gmdFilter, poi);
                             // The computed distance is printed with one decimal and a "km" suffix
                             // after the localized label. For example, 3.24 becomes "<label>
                             // ~3.2km" (decimal separator per current culture).
@@ -358,8 +358,12 @@ namespace Gem2Go.views
                             selFilterValThema = selKatid;
                             // Refilters with the same expression as the municipality handler. Here
                             // the result is assigned to ItemsSource directly, and the iOS height
-                            // is left unchanged.
+                            // follows the new row count.
                             lvPois.ItemsSource = poiKat.pois.Where(w => ( selFilterVal == null || selFilterVal.Any(a => a == w.onrGnrAsInt)) && (selFilterValThema == 0 || (w.themen != null && w.themen.Any(b => Convert.ToInt32(b.katid) == selFilterValThema))));
+                            if (Device.RuntimePlatform == Device.iOS)
+                            {
+                                lvPois.HeightRequest = lvPois.RowHeight * lvPois.ItemsSource.Cast<object>().Count();
+                            }
 
                         };
                     }
