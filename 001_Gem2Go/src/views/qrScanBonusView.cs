@@ -342,11 +342,11 @@ namespace Gem2Go.views
 
             while (iCounter < input.Length)
             {
-                if (input[iCounter] == 61 && input[iCounter + 1] == 13 && input[iCounter + 2] == 10)
+                if (input[iCounter] == 61 && iCounter + 2 < input.Length && input[iCounter + 1] == 13 && input[iCounter + 2] == 10)
                 {
                     iCounter = iCounter + 3;
                 }
-                else if (input[iCounter] == 61)
+                else if (input[iCounter] == 61 && iCounter + 2 < input.Length)
                 {
                     var x = Convert.ToByte(Convert.ToInt32($"{input.Substring(iCounter + 1, 2)}", 16));
                     outputList.Add(x);
@@ -477,7 +477,12 @@ namespace Gem2Go.views
 
         private void OcrScanBonusView_SwitchBonusFlash(object sender, EventArgs e)
         {
-            ocr.TorchOn = !qr.TorchOn;
+            ocr.TorchOn = !ocr.TorchOn;
+        }
+
+        private void QsrScanBonusView_SwitchBonusFlash(object sender, EventArgs e)
+        {
+            qsr.FlashLightOn = !qsr.FlashLightOn;
         }
 
         private void LoadOcrCamera()
@@ -495,7 +500,7 @@ namespace Gem2Go.views
                 ocr = new OcrViewRender();
             }
 
-            SwitchBonusFlash += (object s, EventArgs e) => ocr.TorchOn = !ocr.TorchOn;
+            SwitchBonusFlash += OcrScanBonusView_SwitchBonusFlash;
 
             ocr.OnScanResult += Ocr_OnScanResult;
 
@@ -560,7 +565,7 @@ namespace Gem2Go.views
         {
             if (ocr != null)
             {
-                SwitchBonusFlash -= QrScanBonusView_SwitchBonusFlash;
+                SwitchBonusFlash -= OcrScanBonusView_SwitchBonusFlash;
                 ocr.OnScanResult -= Ocr_OnScanResult;
 
                 if (al != null)
@@ -587,7 +592,7 @@ namespace Gem2Go.views
             if (qsr != null)
             {
                 qsr.OnScanResult -= Qsr_OnScanResult;
-                SwitchBonusFlash -= QrScanBonusView_SwitchBonusFlash;
+                SwitchBonusFlash -= QsrScanBonusView_SwitchBonusFlash;
 
                 if (al != null)
                 {
@@ -618,7 +623,7 @@ namespace Gem2Go.views
             // Zxing
             qsr = new QrScanRender();
 
-            SwitchBonusFlash += (object s, EventArgs e) => qsr.FlashLightOn = !qsr.FlashLightOn;
+            SwitchBonusFlash += QsrScanBonusView_SwitchBonusFlash;
             qsr.OnScanResult += Qsr_OnScanResult;
 
             qsr.VerticalOptions = qsr.HorizontalOptions = LayoutOptions.CenterAndExpand;
