@@ -123,7 +123,7 @@ namespace Gem2Go.views
                         }
                         // The raw text is read again line by line so that name and address parts,
                         // which may be quoted-printable, can be decoded here.
-                        var lg = result.Split (new string []{"\n"}, StringSplitOptions.None);
+                        var lg = result.Replace ("=\r\n", "").Replace ("=\n", "").Split (new string []{"\r\n", "\n"}, StringSplitOptions.None);
                         string [] adr = null, n = null;
                         foreach (var l in lg)
                         {
@@ -286,9 +286,10 @@ namespace Gem2Go.views
                     bytes.Add (b);
                     i += 3;
                 } else {
-                    // Plain characters are cast directly, which keeps only their low 8 bits.
-                    bytes.Add ((byte)input [i]);
-                    i++;
+                    // Plain characters are encoded with the target charset, keeping surrogate pairs together.
+                    var len = char.IsSurrogatePair (input, i) ? 2 : 1;
+                    bytes.AddRange ((string.IsNullOrEmpty (charSet) ? Encoding.UTF8 : Encoding.GetEncoding (charSet)).GetBytes (input.Substring (i, len)));
+                    i += len;
                 }
             }
             // A null or empty charSet falls back to UTF-8; any other name goes to
