@@ -36,7 +36,7 @@ namespace Gem2Go.views
         public int index;
         /// <summary>
         /// Expected blank texts, in order of appearance, parsed by CreateFrage from the @{...}
-        /// markers of an answer item.
+        /// markers of the answer items.
         /// </summary>
         List<String> answers;
         /// <summary>
@@ -48,7 +48,7 @@ namespace Gem2Go.views
         /// Switches of the current question; each switch's Value carries whether its answer is
         /// correct.
         /// </summary>
-        List<PushSwitch> checkboxes;
+        List<PushSwitch> checkboxes = new List<PushSwitch>();
         /// <summary>
         /// Type of the displayed question, set in CreateFrage and used by the button handler to
         /// choose between blank checking and switch checking.
@@ -253,22 +253,23 @@ namespace Gem2Go.views
                     // belong to an earlier question.
                     entries = new List<EntryRender>();
                     checkboxes = new List<PushSwitch>();
+                    answers = new List<string>();
                     foreach (quizAntwortItem ai in frageItem.Antworten)
                     {
                         string text = "";
                         text = ai.Antwort;
-                        // Reset for every answer item, so after the loop answers holds only the
-                        // markers of the last item processed.
-                        answers = new List<string>();
+                        // The markers of this answer item start at offset, so after the loop
+                        // answers holds the markers of all items in order.
+                        int offset = answers.Count;
                         var groups = new Regex(@"@{(.*?)}", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Matches(text);
 
                         // Walking the matches from last to first keeps earlier match indices valid
-                        // while marker content is cut out, and inserting at the front keeps the
+                        // while marker content is cut out, and inserting at offset keeps the
                         // original order. For "Die @{Sonne} ist @{heiß}", answers becomes
                         // ["Sonne", "heiß"] and text becomes "Die @{} ist @{}".
                         for (int i = groups.Count - 1; i >= 0; i--)
                         {
-                            answers.Insert(0, groups[i].Groups[1].Value);
+                            answers.Insert(offset, groups[i].Groups[1].Value);
                             text = text.Remove(groups[i].Groups[1].Index, groups[i].Groups[1].Length);
                         }
 
@@ -346,7 +347,7 @@ namespace Gem2Go.views
                             slAntwortText.ForceLayout();
                             slAntwort.ForceLayout();
                         }
-                        else if(answers.Any()) // Lückentext
+                        else if(answers.Count > offset) // Lückentext
                         {
                             // Splitting on the emptied markers gives the text around each blank.
                             // "Die @{} ist @{}" yields ["Die ", " ist ", ""], so segment j is
@@ -411,13 +412,13 @@ namespace Gem2Go.views
                                 }
                                 // Only segments with a matching expected answer get a blank after
                                 // them; the trailing segment after the last marker gets none.
-                                if (this.answers.Count > j)
+                                if (this.answers.Count > offset + j)
                                 {
                                     EntryRender entryTxt = new EntryRender() { TextColor = Color.Black };
                                     // The blank is sized from the expected answer's text plus 10;
                                     // for example, a measured 52.7 truncates to 52 and gives a
                                     // width of 62.
-                                    int measuredWidth = (int)App.CalculateTextWidth(this.answers[j], entryTxt.FontSize, null) + 10;
+                                    int measuredWidth = (int)App.CalculateTextWidth(this.answers[offset + j], entryTxt.FontSize, null) + 10;
                                     // Entries are added in blank order, which the button handler
                                     // relies on to pair entries[i] with answers[i].
                                     entries.Add(entryTxt);
