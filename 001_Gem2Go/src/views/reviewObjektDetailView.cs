@@ -378,8 +378,9 @@ namespace Gem2Go.views
                 // Keeps the first 200 characters. Reaching exactly 200 marks the text as
                 // shortened, which also happens for a text of exactly 200 characters.
                 subText = subText.Substring(0, Math.Min(200, subText.Length));
+                int cutIndex = subText.LastIndexOfAny(new char[] { ' ', '!', '.', '?', '-' }) + 1;
                 if (needMore = (subText.Length == 200))
-                    subText = subText.Substring(0, subText.LastIndexOfAny(new char[] { ' ', '!', '.', '?', '-' }) + 1) + "... >" + AppResourceTexts.lblMehr + "<";
+                    subText = subText.Substring(0, (cutIndex > 0) ? cutIndex : subText.Length) + "... >" + AppResourceTexts.lblMehr + "<";
 
                 lblReviewTextUser.Text = subText;
                 if (needMore)
