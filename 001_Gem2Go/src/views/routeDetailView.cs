@@ -693,14 +693,15 @@ namespace Gem2Go.views
                             int min = 0;
                             int max = 0;
                             // Points with NaN coordinates are skipped in this sum.
-                            foreach (var polyData in itemData.polygon.Where(w => !double.IsNaN(w.Latitude) && !double.IsNaN(w.Longitude)))
+                            var validPolygon = itemData.polygon.Where(w => !double.IsNaN(w.Latitude) && !double.IsNaN(w.Longitude)).ToList();
+                            foreach (var polyData in validPolygon)
                             {
                                 // The last point has no successor, so it adds nothing.
-                                if (j < itemData.polygon.Count)
+                                if (j < validPolygon.Count)
                                 {
                                     // Distance2Postition returns kilometers, so it is multiplied
                                     // by 1000 to get meters.
-                                    double meter = gpsTools.Distance2Postition(polyData.Latitude, polyData.Longitude, itemData.polygon[j].Latitude, itemData.polygon[j].Longitude) * 1000;
+                                    double meter = gpsTools.Distance2Postition(polyData.Latitude, polyData.Longitude, validPolygon[j].Latitude, validPolygon[j].Longitude) * 1000;
                                     // Adds this leg to the total length in meters.
                                     countPara += meter;
                                 }
