@@ -253,6 +253,7 @@ namespace Gem2Go.views
                             else if (requireConfirmationUiItem)
                             {
                                 askAccsessData = false;
+                                everyoneDone = false;
                             }
 
                             // The points label is singular for exactly 1 point, plural for 2 or
