@@ -228,6 +228,7 @@ namespace Gem2Go.views
                     List<int> routesOnrs = new List<int>();
                     // Cleared before refilling so a reload does not duplicate rows.
                     Items.Clear();
+                    userPointsTotal = 0;
                     foreach (var route in sjlist.First().routes)
                     {
                         var item = new schnitzeljagdItem();
