@@ -87,7 +87,7 @@ namespace Gem2Go.views
                             new KeyValuePair<string, string>("detailonr", itemData.onrAsInt.ToString()),
                             new KeyValuePair<string, string>("onrgnr", itemData.onrGnrAsInt.ToString())
                         }).Result;
-                    if (jsonKalender.Count > 0)
+                    if (jsonKalender != null && jsonKalender.Count > 0)
                     {
                         var kalenderLabel = LayoutSettings
                             .getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailHeaderBlock);
@@ -133,7 +133,7 @@ namespace Gem2Go.views
                             new KeyValuePair<string, string>("detailonr", itemData.onrAsInt.ToString()),
                             new KeyValuePair<string, string>("onrgnr", itemData.onrGnrAsInt.ToString())
                         }).Result;
-                    if (jsonVeranstaltung.Count > 0)
+                    if (jsonVeranstaltung != null && jsonVeranstaltung.Count > 0)
                     {
                         var vLabel = LayoutSettings
                             .getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailHeaderBlock);
