@@ -25,6 +25,7 @@ namespace Gem2Go.views
         List<jsonPushStrassen> StrassenItem = null;
         TextLabel lblStrassenPushHeader = null;
 		busyIndicatorView busyView;
+        int searchRequestCounter = 0;
         public strassenSearchView(busyIndicatorView view)
         {
 			busyView = view;
@@ -34,6 +35,8 @@ namespace Gem2Go.views
         {
             if (entrySearch.Text.Length >= 2)
             {
+                int requestId = ++searchRequestCounter;
+                string searchText = entrySearch.Text;
                 Task.Factory.StartNew(() =>
                 {
                     Device.BeginInvokeOnMainThread(() =>
@@ -41,14 +44,20 @@ namespace Gem2Go.views
 						busyView.setLoading(true);
                     });
 
-                    StrassenItem = conn.getDataList<zentero.data.json.jsonPushStrassen>(Gem2GoHttpConnection.Gem2GoFunktion.Fnktn_get_strassen.ToString(), new KeyValuePair<string, string>("search", entrySearch.Text)).Result;
+                    var result = conn.getDataList<zentero.data.json.jsonPushStrassen>(Gem2GoHttpConnection.Gem2GoFunktion.Fnktn_get_strassen.ToString(), new KeyValuePair<string, string>("search", searchText)).Result;
 
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        if (requestId != searchRequestCounter)
+                            return;
+
+                        StrassenItem = result;
                         lblStrassenPushHeader.IsVisible = false;
 
                         if (StrassenItem != null && StrassenItem.Count == 1)
                             lvStrassen.ItemsSource = new ObservableCollection<jsonDataItem>(StrassenItem[0].strassen.ToList());
+                        else
+                            lvStrassen.ItemsSource = null;
 
 						busyView.setLoading(false);
                     });
