@@ -166,6 +166,8 @@ namespace Gem2Go.views
 				TapGestureRecognizer jetztEinrichten = new TapGestureRecognizer();
 				jetztEinrichten.Tapped += (s, e) =>
 				{
+					if (invoked)
+						return;
 					// Does the same as reaching the last carousel page: set the flags, persist
 					// false and request the PIN view.
 					invoked = true;
