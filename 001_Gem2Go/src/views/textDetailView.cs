@@ -82,7 +82,7 @@ namespace Gem2Go.views
                         baseWebView.IsVisible = true;
 
                     }
-                      contView.IsVisible = text != null;
+                      contView.IsVisible = text != null && text.Count == 1;
                     baseWebView.IsVisible = contView.IsVisible;
                 });
 
