@@ -270,10 +270,23 @@ namespace Gem2Go.views
 									});
 
 								}
+								else
+								{
+									Device.BeginInvokeOnMainThread(() =>
+									{
+										alLoading.IsVisible = false;
+										loading.IsRunning = false;
+									});
+								}
 							}
 							catch (Exception ex)
 							{
 								Log.Invoke(ex.ToString());
+								Device.BeginInvokeOnMainThread(() =>
+								{
+									alLoading.IsVisible = false;
+									loading.IsRunning = false;
+								});
 							}
 
 						});
