@@ -147,14 +147,15 @@ namespace Gem2Go.views
             }
             catch (Exception ex)
             {
-                // Counts the same way as the empty-result path, but this path always returns, so
-                // after the third exception nothing more happens and nothing is logged.
+                // Counts the same way as the empty-result path; after the third exception the
+                // exception is logged and the method falls through to the check below.
                 if (!App.appIsSleeping) errors++;
                 if (errors < 3)
                 {
                     Task.Delay(1000).ContinueWith(t => { loadDetailData(connection, data); });
+                    return;
                 }
-                return;
+                Logger.Log.Invoke(ex.ToString());
             }
 
             // Checked again because the empty-result path falls through to here after its last
@@ -173,8 +174,9 @@ namespace Gem2Go.views
                     if (gmd != null && gmd.Count() > 1)
                     {
                         // -1 is passed as the fallback argument, and the value is read under
-                        // connection.Gnr in every mode.
-                        lastUsedGnr = SqlDatabase.getSetting(connection.Gnr, zentero.data.sql.userSetting.SettingType.LastGnr, -1);
+                        // the same key rule used when it is stored: 0 in IxraLio mode,
+                        // connection.Gnr otherwise.
+                        lastUsedGnr = SqlDatabase.getSetting(App.ApplicationRunAs == App.AppRunAs.IxraLio ? 0 : connection.Gnr, zentero.data.sql.userSetting.SettingType.LastGnr, -1);
                         gmdFilter = new List<ListBoxHelper.ListBoxEntry>();
                         // Value 0 stands for no selection and is always the first entry, so it is
                         // the default pick when no stored municipality matches.
