@@ -211,7 +211,7 @@ namespace Gem2Go.views
                             // joined by " - ".
                             addPushEventLine(pushTag, itemData.Title, itemData.Text, TextDayLong((int)itemData.Dates[0].dtVon.DayOfWeek+1) + " " + itemData.Dates[0].dtVon.ToString("dd.MM.yyyy") + " - " + TextDayLong((int)itemData.Dates[itemData.Dates.Count-1].dtBis.DayOfWeek + 1) + " " + itemData.Dates[itemData.Dates.Count-1].dtBis.ToString("dd.MM.yyyy"), locationText.ToString(), itemData.Dates.ToArray(), false);
                         }
-                        else
+                        else if (firstDate != null)
                         {
                             // Single date: the reminder is keyed by that date's start time instead
                             // of the series marker.
@@ -555,7 +555,7 @@ namespace Gem2Go.views
                             // given.
                             addPushEventLine(pushTag, itemData.Title, null, TextDayLong((int)itemData.Dates[0].dtVon.DayOfWeek + 1) + " " + itemData.Dates[0].dtVon.ToString("dd.MM.yyyy") + " - " + TextDayLong((int)itemData.Dates[itemData.Dates.Count - 1].dtBis.DayOfWeek + 1) + " " + itemData.Dates[itemData.Dates.Count - 1].dtBis.ToString("dd.MM.yyyy"), itemData.Title, itemData.Dates.ToArray(), false);
                         }
-                        else
+                        else if (firstDate != null)
                         {
                             var singleDate = itemData.Dates[0];
                             // Keyed by the local start time, with the stored UTC value converted
