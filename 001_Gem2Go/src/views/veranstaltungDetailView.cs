@@ -73,7 +73,7 @@ namespace Gem2Go.views {
                 itemData.loadFromJson(connection.Gnr, false, veranstaltunglist[0]);
                 anmeldungsItemDataList = new List<veranstaltungAnmeldungItem>();
                 if (registrations != null) {
-                    if (termin == DateTime.MinValue && itemData.Dates != null && itemData.Dates.Count > 1) {
+                    if (termin == DateTime.MinValue && itemData.Dates != null && itemData.Dates.Count > 0) {
                         termin = itemData.Dates.First().dtVon;
                     }
                     registrations = registrations.Where(w => w.datum == termin.ToUniversalTime()).ToList();
