@@ -55,7 +55,7 @@ namespace Gem2Go.views
 																.GroupBy(x => new { x.vagnr });
 						
 						
-						if ((FavoritenView.gemeinden != null && filterList != null && filterList.Count() > 1) || (filterListVaGnr != null && filterListVaGnr.Count() > 1))
+						if (FavoritenView.gemeinden != null && ((filterList != null && filterList.Count() > 1) || (filterListVaGnr != null && filterListVaGnr.Count() > 1)))
 						{
 							List<gemeindeListItem> gemeinden = FavoritenView.gemeinden
 								.Where(w => (filterList != null && filterList.Any(a => a.Key.onrGnrAsInt.Equals(w.Gnr)))
