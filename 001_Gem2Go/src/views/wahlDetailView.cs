@@ -105,8 +105,8 @@ namespace Gem2Go.views
 
                     //Wahlbeteiligung
                     TextLabel lblUeberschriftBeteiligung = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailHeaderBlock);
-                    lblUeberschriftBeteiligung.AltText = lblUeberschriftBeteiligung.Text + " " + AppResourceTexts.lblUeberschrift;
                     lblUeberschriftBeteiligung.Text = "Wahlbeteiligung";
+                    lblUeberschriftBeteiligung.AltText = lblUeberschriftBeteiligung.Text + " " + AppResourceTexts.lblUeberschrift;
                     this.addContainer(MasterDetailView.ContainerType.Content, lblUeberschriftBeteiligung);
 
                     // The turnout table is split in two. grdBeteiligung, the date column, sits in
@@ -232,10 +232,10 @@ namespace Gem2Go.views
                     // The turnout percentage is Abgegeben divided by Berechtigt times 100, in
                     // fixed-point format. For example, 1500 cast out of 2000 eligible gives 75, so
                     // the cell reads " 1500 (75.00%) " (the decimal separator follows the current
-                    // culture). wert stays "-" when Abgegeben is missing or the calculation
-                    // throws.
+                    // culture). wert stays "-" when Abgegeben is missing, Berechtigt is missing or
+                    // zero, or the calculation throws.
                     string wert = "-";
-                    if (itemData.Abgegeben != Int32.MinValue)
+                    if (itemData.Abgegeben != Int32.MinValue && itemData.Berechtigt > 0)
                     {
                         try
                         {
@@ -284,7 +284,7 @@ namespace Gem2Go.views
 
                         TextLabel lblBeteiligungAbgeValueRef = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailViewTable);
                         string wertRef = "-";
-                        if (newwahl.Abgegeben != Int32.MinValue)
+                        if (newwahl.Abgegeben != Int32.MinValue && newwahl.Berechtigt > 0)
                         {
                             try
                             {
