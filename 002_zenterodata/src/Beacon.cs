@@ -56,12 +56,12 @@ namespace zentero.data
             var identifier = new StringBuilder();
 
             // Reads bytes 12 to 17, so data must hold at least 18 bytes; each byte is written as
-            // uppercase hex without zero padding, so 0x0A gives A.
+            // two-digit uppercase hex, so 0x0A gives 0A.
             var endIndex = 18;
             var startIndex = endIndex - 6;
             for (var i = startIndex; i < endIndex; i++)
             {
-                identifier.Append((data[i] & 0xff).ToString("X"));
+                identifier.Append((data[i] & 0xff).ToString("X2"));
             }
 
             return identifier.ToString();
