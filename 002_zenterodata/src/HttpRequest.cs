@@ -464,10 +464,10 @@ namespace zentero.data
                 }
                 if (EnableCaching || EnableOfflineMode)
                 {
-                    var cache = await GetCachedFile<T>(fileName);
+                    var cache = await GetCachedFileSimple<T>(fileName);
                     if (cache != null)
                     {
-                        return cache[0];
+                        return cache;
                     }
                 }
                 LastError = "ex|" + exxx.Message;
