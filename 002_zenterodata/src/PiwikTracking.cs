@@ -22,6 +22,7 @@ namespace zentero.data
 			httpClient.Timeout = new TimeSpan(0, 0, 30);
 			this.VisitorId = Guid.NewGuid();
 			this.IsNewVisit = true;
+			this.IsNewVisitExtra = true;
 		}
 
 		public const string UrlHome = "v1?view=home";
