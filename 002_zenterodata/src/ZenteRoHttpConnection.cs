@@ -661,7 +661,15 @@ namespace zentero.data
                 {
                     byte[] b = new byte[dateien[i].Length];
                     dateien[i].Seek(0, SeekOrigin.Begin);
-                    await dateien[i].ReadAsync(b, 0, b.Length);
+                    int read = 0, n;
+                    while (read < b.Length && (n = await dateien[i].ReadAsync(b, read, b.Length - read)) > 0)
+                    {
+                        read += n;
+                    }
+                    if (read < b.Length)
+                    {
+                        Array.Resize(ref b, read);
+                    }
                     itemValues.Add(new JsonKeyValuePair("filename" + i.ToString() , dateiNamen[i]));
                     itemValues.Add(new JsonKeyValuePair("fotoalt" + i.ToString(), dateiNamen[i]));
                     itemValues.Add(new JsonKeyValuePair("foto" + i.ToString(), Convert.ToBase64String(b)));
