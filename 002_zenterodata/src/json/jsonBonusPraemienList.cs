@@ -213,7 +213,7 @@ namespace zentero.data.json
                 double f = 0.0;
                 if (punkte > decimal.Zero)
                 {
-                    f = (double)UserPunkte / (int)punkte;
+                    f = (double)UserPunkte / (double)punkte;
                 }
 
                 if ((f > 1) || (punkte == decimal.Zero))
