@@ -108,7 +108,11 @@ namespace zentero.data.json {
 
                 if (repeatyearly && datumvon != DateTime.MinValue && datumbis != DateTime.MinValue) {
                     var refValFrom = new DateTime (2000, now.Month, now.Day, now.Hour, now.Minute, now.Second);
-                    if (refValFrom >= new DateTime (2000, datumvon.ToLocalTime ().Month, datumvon.ToLocalTime ().Day, datumvon.ToLocalTime ().Hour, datumvon.ToLocalTime ().Minute, datumvon.ToLocalTime ().Second)) {
+                    var yearlyFrom = new DateTime (2000, datumvon.ToLocalTime ().Month, datumvon.ToLocalTime ().Day, datumvon.ToLocalTime ().Hour, datumvon.ToLocalTime ().Minute, datumvon.ToLocalTime ().Second);
+                    var yearlyTo = new DateTime (2000, datumbis.ToLocalTime ().Month, datumbis.ToLocalTime ().Day, datumbis.ToLocalTime ().Hour, datumbis.ToLocalTime ().Minute, datumbis.ToLocalTime ().Second);
+                    if (yearlyFrom > yearlyTo) {
+                        repeatYearlyDateCheck = refValFrom >= yearlyFrom || refValFrom <= yearlyTo;
+                    } else if (refValFrom >= yearlyFrom) {
                         var refValTo = new DateTime (2000, now.Month, now.Day, now.Hour, now.Minute, now.Second);
                         if (refValTo <= new DateTime (2000, datumbis.ToLocalTime ().Month, datumbis.ToLocalTime ().Day, datumbis.ToLocalTime ().Hour, datumbis.ToLocalTime ().Minute, datumbis.ToLocalTime ().Second)) {
                             repeatYearlyDateCheck = true;
