@@ -138,7 +138,7 @@ namespace Gem2Go.Server
                 ["routes"] = new JsonArray(new JsonObject
                 {
                     ["geometry"] = Polyline(line),
-                    ["weightName"] = "routability",
+                    ["weight_name"] = "routability",
                     ["weight"] = duration,
                     ["duration"] = duration,
                     ["distance"] = (long)Math.Round(distance)

@@ -47,7 +47,7 @@ namespace zentero.data.json
             }
         }
         
-		[DataMember]
+		[DataMember(Name = "weight_name")]
         public string weightName
         {
             get { return _weightName; }
