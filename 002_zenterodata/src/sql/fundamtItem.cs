@@ -110,7 +110,7 @@ namespace zentero.data.sql
         protected override string getSubTitle()
         {
             StringBuilder sbm = new StringBuilder();
-            foreach (fundamtFilterItem item in FundamtTyps)
+            foreach (fundamtFilterItem item in FundamtTyps ?? Enumerable.Empty<fundamtFilterItem>())
                 sbm.AppendFormat("{0}{1}", ((sbm.Length > 0) ? ", " : ""), item.Bezeichnung);
             return sbm.ToString();
         }
