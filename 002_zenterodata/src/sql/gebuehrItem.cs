@@ -184,6 +184,8 @@ namespace zentero.data.sql
                     personen = new List<personItem>();
                     foreach (json.jsonFuehrungsPersonListItem fp in item.personen)
                     {
+                        if (fp.person == null)
+                            continue;
                         foreach (json.jsonPersonListItem p in fp.person)
                         {
                             personItem i = new personItem();
