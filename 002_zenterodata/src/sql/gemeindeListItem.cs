@@ -54,7 +54,7 @@ namespace zentero.data.sql
 		public string Name
 		{
 			get { return _Name; }
-			set { SetProperty(ref _Name, value); }
+			set { SetProperty(ref _Name, value); _searchModifiedOrtname = null; }
 		}
 		public string Plz
 		{
@@ -102,12 +102,12 @@ namespace zentero.data.sql
 		public string Suchbegriffe
 		{
 			get { return _Suchbegriffe; }
-			set { SetProperty(ref _Suchbegriffe, value); }
+			set { SetProperty(ref _Suchbegriffe, value); _searchModifiedOrtname = null; }
 		}
 		public string sNachbarn
 		{
 			get { return _sNachbarn; }
-			set { SetProperty(ref _sNachbarn, value); }
+			set { SetProperty(ref _sNachbarn, value); _nachbarn = null; }
 		}
 
 
