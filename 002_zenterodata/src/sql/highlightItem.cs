@@ -263,13 +263,13 @@ namespace zentero.data.sql
 			if (other == null)
 				return 1;
 
-			int dateCompare = Datum.CompareTo(other.Datum);
+			int dateCompare = SortDate.CompareTo(other.SortDate);
 
 			if (dateCompare == 0)
 				return dateCompare;
 
 			if (this.KachelFunktion == Gem2GoFunktion.veranstaltung && other.KachelFunktion == Gem2GoFunktion.veranstaltung)
-				return dateCompare;
+				return dateCompare * (-1);
 
 			if (this.KachelFunktion == Gem2GoFunktion.veranstaltung && other.KachelFunktion != Gem2GoFunktion.veranstaltung)
 				return dateCompare * (-1);
