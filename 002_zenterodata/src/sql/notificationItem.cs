@@ -292,6 +292,8 @@ namespace zentero.data.sql
 				BackgroundColor = menuItem.getColor(menuItem.BackgroundColor);
 				BorderColor = menuItem.getColor(menuItem.BorderColor);
 				ShowInSlider = true;
+
+				return true;
 			}
 
 			return false;
