@@ -139,14 +139,21 @@ namespace zentero.data.sql
             sbResult.AppendFormat("&pushdelay={0}", this.PushDelay);
             sbResult.AppendFormat("&pushdate={0}", this.PushDate != DateTime.MinValue ? (long)this.PushDate.Subtract(new DateTime(1970, 1, 1)).TotalMilliseconds : 0);
             
-            sbResult.AppendFormat("&hnrid={0}", this.HnrId);
-            sbResult.AppendFormat("&typoonr={0}", this.TypoOnr);
-            sbResult.AppendFormat("&strasse={0}", this.StrassenName);
-            sbResult.AppendFormat("&hausnummer={0}", this.Hausnummer);
+            sbResult.AppendFormat("&hnrid={0}", EscapeTagValue(this.HnrId));
+            sbResult.AppendFormat("&typoonr={0}", EscapeTagValue(this.TypoOnr));
+            sbResult.AppendFormat("&strasse={0}", EscapeTagValue(this.StrassenName));
+            sbResult.AppendFormat("&hausnummer={0}", EscapeTagValue(this.Hausnummer));
 
-            sbResult.AppendFormat("&bez={0}", this.Bez);
+            sbResult.AppendFormat("&bez={0}", EscapeTagValue(this.Bez));
 
             return sbResult.ToString(1, sbResult.Length - 1);
+        }
+
+        // '&' and '=' would split the tag into wrong fields, and '%' is escaped so that an escape reads back;
+        // every other character is sent as it is
+        private static string EscapeTagValue(string value)
+        {
+            return (value ?? "").Replace("%", "%25").Replace("&", "%26").Replace("=", "%3D");
         }
     }
 }
