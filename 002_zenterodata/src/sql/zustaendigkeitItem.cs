@@ -137,6 +137,7 @@ namespace zentero.data.sql
                     this.Personen = new List<personItem>();
                     foreach (var f in srcData.personen)
                     {
+                        if (f.person == null) continue;
                         foreach (var i in f.person)
                         {
                             personItem item = new personItem();
