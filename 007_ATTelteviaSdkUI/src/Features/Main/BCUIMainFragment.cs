@@ -107,9 +107,13 @@ namespace AT.Teltevia.Sdk.UI.Features.Main
 			}
 			[global::Android.Runtime.Register ("setLoyaltyData", "(Lat/teltevia/sdk/ui/business/entities/BCUILoyaltyData;)V", "GetSetLoyaltyData_Lat_teltevia_sdk_ui_business_entities_BCUILoyaltyData_Handler")]
 			set {
-				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
-				__args [0] = new JniArgumentValue ((value == null) ? IntPtr.Zero : ((global::Java.Lang.Object) value).Handle);
-				_members.InstanceMethods.InvokeVirtualVoidMethod ("setLoyaltyData.(Lat/teltevia/sdk/ui/business/entities/BCUILoyaltyData;)V", this, __args);
+				try {
+					JniArgumentValue* __args = stackalloc JniArgumentValue [1];
+					__args [0] = new JniArgumentValue ((value == null) ? IntPtr.Zero : ((global::Java.Lang.Object) value).Handle);
+					_members.InstanceMethods.InvokeVirtualVoidMethod ("setLoyaltyData.(Lat/teltevia/sdk/ui/business/entities/BCUILoyaltyData;)V", this, __args);
+				} finally {
+					global::System.GC.KeepAlive (value);
+				}
 			}
 		}
 
