@@ -40,6 +40,9 @@ namespace Gem2Go.Droid
             }
             catch (System.Exception ex)
             {
+                Android.Util.Log.Error(nameof(AndroidLocationService), ex.ToString());
+                StopSelf();
+                return StartCommandResult.NotSticky;
             }
             return StartCommandResult.Sticky;
         }
