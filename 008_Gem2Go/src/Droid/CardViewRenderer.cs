@@ -37,6 +37,7 @@ namespace Gem2Go.Droid
 
             if (e.OldElement != null)
             {
+                ((TelteviaCardRender)e.OldElement).OnBackButton -= TelteviaCardRender_OnBackButton;
                 if (activity != null && activity.SupportFragmentManager != null)
                 {
                     foreach (AndroidX.Fragment.App.Fragment frag in activity.SupportFragmentManager.Fragments)
@@ -64,6 +65,10 @@ namespace Gem2Go.Droid
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing && telteviaCardRender != null)
+            {
+                telteviaCardRender.OnBackButton -= TelteviaCardRender_OnBackButton;
+            }
             base.Dispose(disposing);
         }
 
