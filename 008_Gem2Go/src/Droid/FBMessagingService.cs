@@ -44,6 +44,7 @@ namespace Gem2Go.Droid
             }
             catch (Exception ex)
             {
+                Android.Util.Log.Error("FBMessagingService", "Storing push token failed: " + ex);
             }
         }
 
