@@ -115,7 +115,7 @@ namespace Gem2Go.Droid
             if (mode == zentero.data.FileInfo.StreamMode.Write)
             {
                 result.MaxAge = maxAge;
-                result.FileStream = System.IO.File.OpenWrite(result.FileName);
+                result.FileStream = System.IO.File.Create(result.FileName);
             }
             return result;
         }
@@ -321,7 +321,7 @@ namespace Gem2Go.Droid
                                         }
                                         if (column_index >= 0)
                                         {
-                                            String[] idParts = c1.GetString(0).Split(':');
+                                            String[] idParts = c1.GetString(column_index).Split(':');
                                             imageId = int.Parse(idParts[idParts.Length - 1]);
                                         }
                                     }
@@ -691,7 +691,7 @@ namespace Gem2Go.Droid
             App.RemoveGpsListener = () =>
             {
                 this.GpsListenerCnt--;
-                if (locationServiceIntent != null)
+                if (this.GpsListenerCnt <= 0 && locationServiceIntent != null)
                 {
                     StopService(locationServiceIntent);
                 }
@@ -853,6 +853,7 @@ namespace Gem2Go.Droid
                                     curCalItem.MoveToFirst();
                                     eventId = curCalItem.GetLong(0);
                                 }
+                                curCalItem?.Close();
                             }
                             long calId = 1;
                             long calPreId = zentero.data.SqlDatabase.getSetting<long>(0, SettingType.CALENDAR_ID, 0);
@@ -871,6 +872,7 @@ namespace Gem2Go.Droid
                                         }
                                     } while (curCalendars.MoveToNext());
                                 }
+                                curCalendars?.Close();
                             }
                             ContentValues values = new ContentValues();
                             values.Put("calendar_id", calId);
@@ -995,7 +997,7 @@ namespace Gem2Go.Droid
             };
             App.GetMessageBoxButtonCallback = (object sender, App.MessageBoxResult e) =>
             {
-                if (e.ButtonClicked == App.MessageBoxButtons.YesNo)//GPS Deaktiviert
+                if (e.ButtonClicked == App.MessageBoxButtons.Ok)//GPS Deaktiviert
                 {   // open generic android android settings page
                     App.OpenAppSettings();
 
@@ -1037,6 +1039,7 @@ namespace Gem2Go.Droid
                         result.Add(calID, calDisplayName);
                     } while (curCalendars.MoveToNext());
                 }
+                curCalendars?.Close();
                 return result;
 
             };
