@@ -48,13 +48,22 @@ namespace Gem2Go.Droid
             {
                 ResetScreeen();
             }
-            else if (visibility == ViewStates.Invisible)
+            else
             {
                 if (pinCodeState == PinCodeState.VERIFY && BCTokenManagerInstance.Get().IsFingerprintAvailable && BCTokenManagerInstance.Get().IsFingerprintActive)
                 {
                     BCTokenManagerInstance.Get().StopUnlockWithFingerprint();
                 }
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && pinCodeState == PinCodeState.VERIFY && BCTokenManagerInstance.Get().IsFingerprintAvailable && BCTokenManagerInstance.Get().IsFingerprintActive)
+            {
+                BCTokenManagerInstance.Get().StopUnlockWithFingerprint();
+            }
+            base.Dispose(disposing);
         }
 
         public void ResetScreeen()
@@ -127,6 +136,7 @@ namespace Gem2Go.Droid
             public void OnError(BCTokenException e)
             {
                 BCLog.D(Class.Name, "Setup Error!");
+                pinActivity.UpdateNumberPadState();
             }
 
             public void OnResult(Java.Lang.Object p0)
