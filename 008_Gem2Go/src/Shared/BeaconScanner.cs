@@ -216,7 +216,7 @@ namespace Gem2Go.Shared
 
         public void StartScanning()
         {
-            if (isRunning)
+            if (isRunning || this.scanCallback.scanCallback != null || this.scanCallback.leCallback != null)
             {
                 StopScanning();
             }
@@ -232,6 +232,8 @@ namespace Gem2Go.Shared
                 ScanFilter scanFilter2 = new ScanFilter.Builder().SetServiceUuid(UID_SERVICE).Build();
 
                 List<ScanFilter> scanFilters = new List<ScanFilter>();
+                scanFilters.Add(scanFilter1);
+                scanFilters.Add(scanFilter2);
 
 
                 ScanSettings scanSettings = new ScanSettings.Builder().SetScanMode(Android.Bluetooth.LE.ScanMode.LowLatency).Build();
@@ -268,8 +270,6 @@ namespace Gem2Go.Shared
                         BluetoothManager btManager = (BluetoothManager)context.GetSystemService(Context.BluetoothService);
                         if (status == -1)
                         {
-                            if (btManager.Adapter.IsEnabled)
-                                btManager.Adapter.Disable();
                             StopScanning();
                             StartScanning();
 
