@@ -54,6 +54,8 @@ namespace Gem2Go.Shared
                         if (conn.ContentLength >= 0)
                         { 
                             Java.IO.InputStream isBuf = new Java.IO.BufferedInputStream(url2.OpenStream());
+                            try
+                            {
                             using (var outStr = zentero.data.FileInfo.NativeFile(zentero.data.FileInfo.StreamMode.Write, filename, int.MinValue).FileStream)
                             {
                                 int numread = 0;
@@ -64,7 +66,11 @@ namespace Gem2Go.Shared
                                     outStr.Write(data, 0, numread);
                                 }
                             }
-                            isBuf.Close();    
+                            }
+                            finally
+                            {
+                                isBuf.Close();
+                            }
                         }
                     }
                     catch(Exception)
