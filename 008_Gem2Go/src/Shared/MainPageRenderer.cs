@@ -66,12 +66,8 @@ namespace Gem2Go.Shared
         #region events
         public override bool OnTouchEvent(MotionEvent e)
         {
-            bool bRes = false;
-            if (_detector != null)
-            {
-                bRes = _detector.OnTouchEvent(e);
-            }
-            return bRes || base.OnTouchEvent(e);
+            // The gesture detector already receives every event in DispatchTouchEvent.
+            return base.OnTouchEvent(e);
         }
         public override bool DispatchTouchEvent(MotionEvent e)
         {
