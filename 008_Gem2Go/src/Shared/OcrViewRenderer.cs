@@ -95,7 +95,7 @@ namespace Gem2Go.Shared
             }
             catch (System.Exception ex)
             {
-
+                Log.Error("OcrViewRenderer", ex.ToString());
             }
         }
 
@@ -191,6 +191,7 @@ namespace Gem2Go.Shared
             DisableTorchIfNeeded();
             if (cameraProvider != null)
                 cameraProvider.UnbindAll();
+            executor?.Shutdown();
 
             base.Dispose(disposing);
         }
@@ -206,7 +207,10 @@ namespace Gem2Go.Shared
         {
             int rotation = degreesToFirebaseRotation(image.ImageInfo.RotationDegrees);
             if (image == null || image.Image == null)
+            {
+                SafeCloseImageProxy(image);
                 return;
+            }
             var resultImage = FirebaseVisionImage.FromMediaImage(image.Image, rotation);
             var textRecognizer = FirebaseVision.Instance.OnDeviceTextRecognizer;
 
