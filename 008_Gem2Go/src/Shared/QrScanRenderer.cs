@@ -24,6 +24,11 @@ namespace Gem2Go.Shared
         {
             base.OnElementChanged(e);
 
+            if (e.OldElement != null && e.OldElement.GetType() == typeof(QrScanRender))
+            {
+                ((QrScanRender)e.OldElement).StartScan -= OnStartScan;
+            }
+
             if(e.NewElement != null)
             {
                 scanOptions = new ZXing.Mobile.MobileBarcodeScanningOptions();
@@ -73,17 +78,20 @@ namespace Gem2Go.Shared
                 
                 if (Element != null && Element.GetType() == typeof(QrScanRender))
                 {
-                    ((QrScanRender)Element).StartScan += () =>
-                    {
-                        if (!this.isScanning)
-                        {
-                            scanView.StartScanning(ScanResultHandler, scanOptions);
-                        }
-                    };
+                    ((QrScanRender)Element).StartScan += OnStartScan;
                 }
 
                SetNativeControl(scanView);
 
+                this.isScanning = true;
+                scanView.StartScanning(ScanResultHandler, scanOptions);
+            }
+        }
+
+        private void OnStartScan()
+        {
+            if (!this.isScanning)
+            {
                 this.isScanning = true;
                 scanView.StartScanning(ScanResultHandler, scanOptions);
             }
@@ -113,6 +121,10 @@ namespace Gem2Go.Shared
                 this.isScanning = false;
                 scanView.StopScanning();
             }
+            if (Element != null && Element.GetType() == typeof(QrScanRender))
+            {
+                ((QrScanRender)Element).StartScan -= OnStartScan;
+            }
             base.Dispose(disposing);
         }
 
@@ -134,6 +146,7 @@ namespace Gem2Go.Shared
             base.OnVisibilityChanged(view, visibility);
             if (visibility == ViewStates.Visible && this.scanView != null && !this.isScanning)
             {
+                this.isScanning = true;
                 this.scanView.StartScanning(ScanResultHandler, scanOptions);
             }
             if(visibility == ViewStates.Invisible && this.scanView != null)
