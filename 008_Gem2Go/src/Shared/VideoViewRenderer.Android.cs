@@ -66,10 +66,14 @@ namespace Gem2Go.Shared
         /// </summary>
         public bool disposePlayer = false;
         /// <summary>
-        /// Becomes true on first playback start; a later renderer then neither subscribes the
-        /// element events again nor restarts playback.
+        /// Becomes true on first playback start; a later renderer then doesn't restart playback.
         /// </summary>
         static bool playerAlreadyLoaded = false;
+        /// <summary>
+        /// SurfaceTexture of a view torn down while the player moves to a new view; released once
+        /// the player has a new surface or is itself released.
+        /// </summary>
+        static SurfaceTexture keptSurfaceTexture;
 
         public VideoViewRenderer(Context context) : base(context)
         {
@@ -90,13 +94,10 @@ namespace Gem2Go.Shared
             if (_wsInsideView == null)
                 _wsInsideView = _ws.Parent;
 
-            // Skipped once the player is loaded, so a renderer created for the moved element
-            // doesn't add a second pair of handlers.
-            if (!playerAlreadyLoaded)
-            {
-                _ws.ScrollTo += _ws_ScrollTo;
-                _ws.ReleasePlayer += ReleasePlayer;
-            }
+            // Dispose removes these again, so a renderer created for the moved element takes
+            // them over.
+            _ws.ScrollTo += _ws_ScrollTo;
+            _ws.ReleasePlayer += ReleasePlayer;
 
             _videoPath = _ws.FileSource;
 
@@ -137,7 +138,13 @@ namespace Gem2Go.Shared
             playerAlreadyLoaded = false;
             if (_mediaPlayer != null)
             {
-                _mediaPlayer.Stop();
+                try
+                {
+                    _mediaPlayer.Stop();
+                }
+                catch (Java.Lang.IllegalStateException)
+                {
+                }
                 _mediaPlayer.Release();
                 disposePlayer = true;
                 _mediaPlayer = null;
@@ -145,6 +152,8 @@ namespace Gem2Go.Shared
                 RemoveFullScreenView();
                 relLayout = null;
             }
+            keptSurfaceTexture?.Release();
+            keptSurfaceTexture = null;
             App.SetScreenOrientation(false);
         }
 
@@ -184,6 +193,11 @@ namespace Gem2Go.Shared
             {
                 surface = new Surface(surfaceTexture);
                 _mediaPlayer.SetSurface(surface);
+                if (keptSurfaceTexture != null && keptSurfaceTexture != surfaceTexture)
+                {
+                    keptSurfaceTexture.Release();
+                    keptSurfaceTexture = null;
+                }
                 OnPrepared(_mediaPlayer);
             }
         }
@@ -195,23 +209,41 @@ namespace Gem2Go.Shared
         /// <summary>
         /// When layoutChanged is set, the surface is going away only because the element is being
         /// moved to full screen, so the player is kept for the next surface; otherwise it is
-        /// stopped and released. The field stays non-null until Dispose or ReleasePlayer clears it.
-        /// Returning false tells the TextureView not to release the SurfaceTexture itself.
+        /// stopped, released and the field set to null. Returning false tells the TextureView not
+        /// to release the SurfaceTexture itself; it is then kept until the player has a new surface.
         /// </summary>
         public bool OnSurfaceTextureDestroyed(Android.Graphics.SurfaceTexture surface)
         {
             DeviceDisplay.KeepScreenOn = false;
+            bool keepTexture = layoutChanged && _mediaPlayer != null;
             if (!layoutChanged)
             {
                 if (_mediaPlayer != null)
                 {
-                    _mediaPlayer.Stop();
+                    try
+                    {
+                        _mediaPlayer.Stop();
+                    }
+                    catch (Java.Lang.IllegalStateException)
+                    {
+                    }
                     _mediaPlayer.Release();
                     disposePlayer = true;
+                    _mediaPlayer = null;
+                    playerAlreadyLoaded = false;
                 }
             }
             layoutChanged = false;
-            return false;
+            this.surface?.Release();
+            this.surface = null;
+            keptSurfaceTexture?.Release();
+            keptSurfaceTexture = null;
+            if (keepTexture)
+            {
+                keptSurfaceTexture = surface;
+                return false;
+            }
+            return true;
         }
 
         /// <summary>
@@ -221,11 +253,16 @@ namespace Gem2Go.Shared
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing && _ws != null)
+            {
+                _ws.ScrollTo -= _ws_ScrollTo;
+                _ws.ReleasePlayer -= ReleasePlayer;
+            }
+
             if(disposePlayer)
-                if (_mediaPlayer != null)
+                if (relLayout != null)
                 {
                     layoutChanged = false;
-                    _mediaPlayer = null;
                     _wsInsideView = null;
                     RemoveFullScreenView();
                 }
@@ -403,6 +440,8 @@ namespace Gem2Go.Shared
         {
             float videoWidth = _mediaPlayer.VideoWidth;
             float videoHeight = _mediaPlayer.VideoHeight;
+            if (videoWidth <= 0 || videoHeight <= 0)
+                return;
             float ratioVideo = videoWidth / videoHeight;
             float ratioView = (float)currentViewWidth / currentViewHeight;
             var layoutParams = _videoview.LayoutParameters;

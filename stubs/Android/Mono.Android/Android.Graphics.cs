@@ -200,6 +200,7 @@ namespace Android.Graphics
 	public class SurfaceTexture : Java.Lang.Object
 	{
 		public SurfaceTexture (int texName) { }
+		public void Release () { }
 	}
 }
 
