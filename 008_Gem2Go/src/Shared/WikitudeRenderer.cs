@@ -14,7 +14,7 @@ using AColor = Android.Graphics.Color;
 [assembly: ExportRenderer(typeof(Gem2Go.WikitudeRender), typeof(Gem2Go.Shared.WikitudeRenderer))]
 namespace Gem2Go.Shared
 {
-    class WikitudeRenderer : ViewRenderer, ILocationListener, IArchitectJavaScriptInterfaceListener
+    class WikitudeRenderer : ViewRenderer, ILocationListener, IArchitectJavaScriptInterfaceListener, ArchitectView.IArchitectWorldLoadedListener
     {
         #region  variables and init
         ArchitectView architectView;
@@ -58,6 +58,17 @@ namespace Gem2Go.Shared
             catch (JSONException ex)
             {
             }
+        }
+        public void WorldWasLoaded(string url)
+        {
+            if (architectView != null && this.Element != null)
+            {
+                architectView.CallJavascript("assignPins(" + ((WikitudeRender)this.Element).JsonPins + ");");
+            }
+        }
+        public void WorldLoadFailed(int errorCode, string description, string failingUrl)
+        {
+            Android.Util.Log.Error("WikitudeRenderer", description);
         }
         #endregion
 
@@ -144,8 +155,8 @@ namespace Gem2Go.Shared
                         this.SetNativeControl(architectView);
 
                         architectView.OnCreate(config);
-                        architectView.CallJavascript("assignPins(" + ((WikitudeRender)this.Element).JsonPins + ");");
                         architectView.OnPostCreate();
+                        architectView.RegisterWorldLoadedListener(this);
                         architectView.Load(WIKITUDE_WORLD);
                         architectView.OnResume();
 
@@ -168,6 +179,7 @@ namespace Gem2Go.Shared
                 }
                 catch (Exception ex)
                 {
+                    Android.Util.Log.Error("WikitudeRenderer", ex.ToString());
                 }
             }
         }

@@ -296,7 +296,19 @@ namespace Com.Wikitude.Architect
 		public void OnResume () { }
 		public void OnPause () { }
 		public void OnDestroy () { }
-		public void Load (string arExperience) => World = arExperience;
+		IArchitectWorldLoadedListener worldLoaded;
+		public interface IArchitectWorldLoadedListener : IJavaObject
+		{
+			void WorldWasLoaded (string url);
+			void WorldLoadFailed (int errorCode, string description, string failingUrl);
+		}
+		public void RegisterWorldLoadedListener (IArchitectWorldLoadedListener listener) => worldLoaded = listener;
+		// the world's page loads after Load returns; the registered listener hears it on the main thread
+		public void Load (string arExperience)
+		{
+			World = arExperience;
+			new Handler (Looper.MainLooper).Post (() => worldLoaded?.WorldWasLoaded (arExperience));
+		}
 		public void CallJavascript (string js) => Scripts.Add (js);
 		public void SetLocation (double lat, double lon, double alt, float accuracy) => Location = new[] { lat, lon };
 		public void SetLocation (double lat, double lon, float accuracy) => Location = new[] { lat, lon };
