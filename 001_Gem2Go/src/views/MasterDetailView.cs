@@ -259,7 +259,7 @@ namespace Gem2Go.views {
 			AbsoluteLayout.SetLayoutFlags(fALabelBack, AbsoluteLayoutFlags.PositionProportional);
 			AbsoluteLayout.SetLayoutBounds(fALabelFilter, new Rectangle(0.7, 0.5, -1, -1));
 			AbsoluteLayout.SetLayoutFlags(fALabelFilter, AbsoluteLayoutFlags.PositionProportional);
-			fALabelFilter.SetValue(AutomationProperties.IsInAccessibleTreeProperty, false);
+			fALabelBack.SetValue(AutomationProperties.IsInAccessibleTreeProperty, false);
 			hotButtonFilter.Children.Add(fALabelBack);
             hotButtonFilter.Children.Add(fALabelFilter);
 			hotButtonFilter.IsVisible = false;
