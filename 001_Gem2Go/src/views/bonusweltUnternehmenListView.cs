@@ -318,7 +318,7 @@ namespace Gem2Go.views
                                 selFilterValBranchen = comboGSBranchenFilter.SelectedItems;
                                 ReloadItems(connection.Gnr);
                             };
-                            comboGSBranchenFilter.SelectedIndices = selFilterValBranchen;
+                            comboGSBranchenFilter.SelectedIndices = selFilterValBranchen?.Select(v => comboGSBranchenFilter.ComboBoxSource.FindIndex(f => (int)f.Value == v)).ToList();
                             // The list is filled directly here only when no industry value is set
                             // and neither a municipality combo nor a slider exists; otherwise the
                             // first fill is left to those controls' events.
