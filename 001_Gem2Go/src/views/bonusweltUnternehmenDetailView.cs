@@ -634,6 +634,9 @@ namespace Gem2Go.views
                                     oeffnungsStackContainer.Children.Add(OeffnungsTitleLabel);
                                     break;
                                 }
+                            default:
+                                oeffnungsStackContainer.Children.Add(oeffnungszeitenTitleLabel);
+                                break;
                         }
                         if (!String.IsNullOrEmpty(this.itemData.Oeffnungszeiten))
                         {
