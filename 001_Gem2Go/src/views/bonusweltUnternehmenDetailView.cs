@@ -441,7 +441,7 @@ namespace Gem2Go.views
 
                         addContainer(ContainerType.FullWidth, stackLayoutCouponCarouselContainer, true, true, true);
                     }
-                    if (!Double.IsNaN(this.itemData.Latitude) || !Double.IsNaN(this.itemData.Longitude))
+                    if (!Double.IsNaN(this.itemData.Latitude) && !Double.IsNaN(this.itemData.Longitude))
                     {
                         if (presented)
                             addContainer(ContainerType.Line, LayoutSettings.getLayoutLine());
