@@ -682,7 +682,7 @@ namespace Gem2Go.views
                 WebViewRender wbLoginContent = new WebViewRender(center: true, useCookies: false, usePadding: true);
                 // The link is built from the instance root domain and the connection's language
                 // id. It is inserted into the hint text through String.Format.
-                String LinkToUserMgmt = Tools.instanceRootDomain + "system/web/benutzer.aspx?sprache" + connection.SprachId.ToString();
+                String LinkToUserMgmt = Tools.instanceRootDomain + "system/web/benutzer.aspx?sprache=" + connection.SprachId.ToString();
                 String content = String.Format(AppResourceTexts.lblLoginHinweis, LinkToUserMgmt);
                 wbLoginContent.HtmlBodyContent = content;
 
