@@ -14,6 +14,7 @@ namespace Gem2Go.Tests.Start
         // Musterdorf chosen and opened, its push question declined
         static readonly string[] ToStartPage = ToList.Concat(new[] { "tap Musterdorf am See", "wait 1000", "tap Musterdorf am See", "wait 2000", "tap lblNein" }).ToArray();
         const string VCard = @"BEGIN:VCARD\nVERSION:3.0\nN:Berger;Anna;;;\nFN:Anna Berger\nTEL;TYPE=CELL:+43 1 234\nEND:VCARD";
+        const string VCardUmlauts = @"BEGIN:VCARD\nVERSION:3.0\nN:Müller;Jürgen;;;\nFN:Jürgen Müller\nEND:VCARD";
 
         static AppRun Run(string[] start, params string[] then) => AppRun.Run(start.Concat(then).ToArray());
 
@@ -136,9 +137,12 @@ namespace Gem2Go.Tests.Start
         public void AScannedContactIsSavedOnceContactsAreAllowed()
         {
             var run = Run(ToStartPage, "tap sprshowmenu", "tap QR-Scanner", "answer Allow",
-                "scan " + VCard, "tap lblJa", "answer Allow", "scan " + VCard, "tap lblJa", "tap lblJa", "screen");
+                "scan " + VCard, "tap lblJa", "answer Allow", "scan " + VCard, "tap lblJa", "tap lblJa", "screen",
+                "tap sprshowmenu", "tap QR-Scanner", "scan " + VCardUmlauts, "tap lblJa", "tap lblJa", "screen");
 
             Assert.Contains("stored: content://com.android.contacts/data: vnd.android.cursor.item/name, Berger, Anna", run.Output);
+            // a name's plain umlauts are kept
+            Assert.Contains("stored: content://com.android.contacts/data: vnd.android.cursor.item/name, Müller, Jürgen", run.LastScreen);
         }
 
         [Fact]
