@@ -106,6 +106,8 @@ namespace zentero.data.sql
                     personen = new List<personItem>();
                     foreach (jsonFuehrungsPersonListItem item in jsonItem.personen)
                     {
+                        if (item.person == null)
+                            continue;
                         foreach (jsonPersonListItem person in item.person)
                         {
                             personItem dbPerson = new personItem();
