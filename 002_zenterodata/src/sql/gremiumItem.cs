@@ -110,6 +110,8 @@ namespace zentero.data.sql
 					obmann = new List<personItem>();
 					foreach (jsonFuehrungsPersonListItem fuehrung in item.obmann)
 					{
+						if (fuehrung.person == null)
+							continue;
 						foreach(jsonPersonListItem person in fuehrung.person)
 						{
 							personItem p = new personItem();
@@ -124,6 +126,8 @@ namespace zentero.data.sql
 					obmannStv = new List<personItem>();
 					foreach (jsonFuehrungsPersonListItem fuehrung in item.obmannstv)
 					{
+						if (fuehrung.person == null)
+							continue;
 						foreach (jsonPersonListItem person in fuehrung.person)
 						{
 							personItem p = new personItem();
@@ -138,6 +142,8 @@ namespace zentero.data.sql
 					schriftfuehrer = new List<personItem>();
 					foreach (jsonFuehrungsPersonListItem fuehrung in item.schriftfuehrer)
 					{
+						if (fuehrung.person == null)
+							continue;
 						foreach (jsonPersonListItem person in fuehrung.person)
 						{
 							personItem p = new personItem();
