@@ -609,7 +609,7 @@ namespace Gem2Go.views
                         addContainer(ContainerType.FullWidth, wv);
                     }
 
-                    if (!double.IsNaN(itemData.Latitude) || !double.IsNaN(itemData.Longitude))
+                    if (!double.IsNaN(itemData.Latitude) && !double.IsNaN(itemData.Longitude))
                     {
                         addContainer(ContainerType.Line, LayoutSettings.getLayoutLine());
 
