@@ -215,7 +215,7 @@ namespace Gem2Go.views {
                             presaleView.HtmlBodyContent = itemData.VorHtml;
                             addContainer(MasterDetailView.ContainerType.FullWidth, presaleView, null, null, null);
                         }
-                        if (!double.IsNaN(itemData.Latitude) || !double.IsNaN(itemData.Longitude)) {
+                        if (!double.IsNaN(itemData.Latitude) && !double.IsNaN(itemData.Longitude)) {
                             if (needsLine) {
                                 addContainer(MasterDetailView.ContainerType.Line, LayoutSettings.getLayoutLine(), null, null, null);
                             }
@@ -764,7 +764,7 @@ namespace Gem2Go.views {
                     statusLayout.Children.Add(statusLabel);
                     cardContent.Children.Add(statusLayout);
                 }
-                if (!double.IsNaN(itemData.Latitude) || !double.IsNaN(itemData.Longitude)) {
+                if (!double.IsNaN(itemData.Latitude) && !double.IsNaN(itemData.Longitude)) {
                     if (needsLine) {
                         addContainer(MasterDetailView.ContainerType.Line, LayoutSettings.getLayoutLine(), null, null, null);
                     }
