@@ -389,9 +389,9 @@ namespace Gem2Go.views
                         {
                             // Cuts back to the last space or one of ! . ? - (keeping that
                             // character) and appends "...". If none of these occur in the 500
-                            // characters, LastIndexOfAny returns -1 and the preview becomes just
-                            // "...".
-                            text2 = text2.Substring(0, text2.LastIndexOfAny(new char[] { ' ', '!', '.', '?', '-' }) + 1) + "...";
+                            // characters, the preview keeps all 500.
+                            int cutIndex = text2.LastIndexOfAny(new char[] { ' ', '!', '.', '?', '-' }) + 1;
+                            text2 = text2.Substring(0, (cutIndex > 0) ? cutIndex : text2.Length) + "...";
                         }
 
                         // The label shows the preview, whether it was shortened or not.
