@@ -296,7 +296,7 @@ namespace Gem2Go.views
 									OnBarButtonsRemove(MainPage.BarButtons.ButtonMap);
 								}
 							};
-							comboVAKategorieFilter.SelectedIndices = selFilterValObj;
+							comboVAKategorieFilter.SelectedIndices = selFilterValObj?.Select(v => comboVAKategorieFilter.ComboBoxSource.FindIndex(f => (int)f.Value == v)).ToList();
 						}
 
 						if (filterUmkreisSlider != null)
