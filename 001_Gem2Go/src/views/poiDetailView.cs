@@ -595,7 +595,8 @@ namespace Gem2Go.views
                         lblOeffnungszeiten.AltText = lblOeffnungszeiten.Text + " " + AppResourceTexts.lblUeberschrift;
                         TextLabel lblOeffnungsstatus = null;
                         // Only the open (green) and closed (red) states add a container, pairing
-                        // the status label with the header. Other states add neither.
+                        // the status label with the header. Other states leave the header to the
+                        // opening-hours block below.
                         switch (poiItem.Oeffnungsstatus) {
                             case sql.Oeffnungsstatus.geoeffnet:
                                 lblOeffnungsstatus = LayoutSettings.getLayoutLabel(LayoutSettings.LabelLayout.LabelDetailHeaderBlock);
@@ -618,7 +619,7 @@ namespace Gem2Go.views
 
                             WebViewRender wvOeffnungszeiten = new WebViewRender(true);
                             wvOeffnungszeiten.HtmlBodyContent = poiItem.Oeffnungszeiten;
-                            addContainer(ContainerType.FullWidth, wvOeffnungszeiten);
+                            addContainer(ContainerType.FullWidth, wvOeffnungszeiten, lblOeffnungsstatus == null ? lblOeffnungszeiten : null);
                             
                         }
 
