@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Gem2Go.Tests.Start;
 using Xunit;
 
@@ -42,6 +43,9 @@ namespace Gem2Go.Tests.Jobs
 
             AssertScreens(run, new[] { "Bauhof Musterdorf", "Strandbad Musterdorf" }, new[] { "Industriestraße 5", "Meldewesen", "Meldezettel" });
             Assert.Contains(run.Received, r => r.StartsWith("get GetFormView ") && r.Contains("detailonr=5501"));
+            // the opening hours and the other times show once each
+            Assert.Single(Regex.Matches(run.LastScreen, "Mo–Do 7–16 Uhr"));
+            Assert.Single(Regex.Matches(run.LastScreen, "Abfallannahme"));
         }
 
         [Fact]
