@@ -55,6 +55,10 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("lblBonusGueltigBis", run.Output.Split("== ")[4]);
             Assert.Matches("set setuserloggedinfortalberex .*talberexlogout=True", Received(run));
             Assert.Contains("[QR Code scannen]", run.LastScreen);
+
+            // the code of the mobile app logs in as a mobile user, with no customer number
+            var mobile = Run("tap sprshowmenu", "tap Freizeitkarte", "answer Allow", "tap QR Code scannen", "scan 4711-mobile", "tap Registrieren");
+            Assert.Matches("talberex auth client_id=&rfid_card_id=4711&.*is_mobile_user=true", Received(mobile));
         }
 
         [Fact]
