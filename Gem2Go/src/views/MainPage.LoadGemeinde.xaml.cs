@@ -72,9 +72,8 @@ namespace Gem2Go.views
                         retryLoadGemeinde--;
                     }
 
-                    // The flag is claimed whether the wait ended because the earlier load cleared
-                    // it or because the retry budget reached zero.
-                    isGemeindeLoading = true;
+                    // tryClaimGemeindeLoading has claimed the flag, whether the wait ended because the
+                    // earlier load cleared it or because the retry budget reached zero.
                     LoadGemeinde(gnr, mode, afterPrepareOnUiThread, Params, ForceNewList, IsRedirect);
                 });
             }

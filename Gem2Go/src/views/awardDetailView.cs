@@ -254,7 +254,7 @@ namespace Gem2Go.views
                                 // but missing from this list.
                                 var awardMeilensteine = SqlDatabase.AwardList(connection.Gnr);
 
-                                foreach (var jil in awardList.Where(x => x.routesonr.Equals(selOnr)))
+                                foreach (var jil in fotoAwardList)
                                 {
                                     Grid gdAward = new Grid()
                                     {

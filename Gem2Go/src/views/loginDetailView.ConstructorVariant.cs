@@ -304,7 +304,6 @@ namespace Gem2Go.views
                     {
                         ShowMessageInfoSheet(AppResourceTexts.dlgErrCouldNotLoadData, true, LoadBottomInfoSheetEventArgs.Status.Red);
                         busyLoader.setLoading(false);
-                        val = "0";
                         return;
                     }
 

@@ -141,9 +141,7 @@ namespace Gem2Go.views
                         var filterList = newslist.SelectMany(s => s.interessen).GroupBy(x => new { onrAsInt = x });
                         if (gsInteressen != null && filterList != null)
                         {
-                            // i counts entries as they are added to interessenFilter;
                             // selFilterValObj collects the Values of the preselected entries.
-                            var i = 0;
                             selFilterValObj = new List<int>();
                             interessenFilter = new List<ListBoxHelper.ListBoxEntry>();
 
@@ -154,7 +152,6 @@ namespace Gem2Go.views
                             {
                                 interessenFilter.Add(new ListBoxHelper.ListBoxEntry() { Value = 0, Text = gsInteressen.FirstOrDefault(f => f.isStandard).bez });
                                 selFilterValObj.Add(0);
-                                i++;
                             }
 
                             // Example: interests "Sport" (id 3) and "Kultur" (id 7) both appear in
@@ -180,7 +177,6 @@ namespace Gem2Go.views
                                             selFilterValObj.Add(interesse.onrAsInt);
                                         }
                                     }
-                                    i++;
                                 }
                             }
                         }
