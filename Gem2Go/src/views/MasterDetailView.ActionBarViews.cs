@@ -898,9 +898,9 @@ namespace Gem2Go.views
 			tgrsDetailBarcode.SetBinding(TapGestureRecognizer.CommandParameterProperty, "Item");
 			tgrsDetailBarcode.Tapped += async (sender, e) =>
 			{
-				// Looks for a Grid with ClassId barcodeDetailGrid among the tapped grid's own
-				// visual descendants and scrolls it to the top of scrollView.
-				await scrollView.ScrollToAsync((View)((Grid)sender).Descendants().FirstOrDefault(obj => obj is Grid && ((Grid)obj).ClassId == "barcodeDetailGrid"), ScrollToPosition.Start, true);
+				// Looks for a Grid with ClassId barcodeDetailGrid in the page's scrollView and
+				// scrolls it to the top.
+				await scrollView.ScrollToAsync((View)scrollView.Descendants().FirstOrDefault(obj => obj is Grid && ((Grid)obj).ClassId == "barcodeDetailGrid"), ScrollToPosition.Start, true);
 			};
 
 			gDetailBarcode.GestureRecognizers.Add(tgrsDetailBarcode);
