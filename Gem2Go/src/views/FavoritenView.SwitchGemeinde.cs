@@ -1,9 +1,9 @@
 /*
  * Adds municipalities to the favourites kept both in favoriteList and in the SQL store, then
  * signals which municipality to prepare next. An optional item first brings in every entry of
- * gemeinden sharing its Gnr that is not yet a favourite. The current Gnr is then always inserted
- * at the front of the list. Only if it was not already stored is it saved, the favourites reloaded
- * and the content-loaded event raised.
+ * gemeinden sharing its Gnr that is not yet a favourite. The current Gnr is then inserted at the
+ * front of the list unless the list holds it. Only if it was not already stored is it saved, the
+ * favourites reloaded and the content-loaded event raised.
  */
 using Gem2Go.Contracts;
 using zentero.data;
@@ -69,10 +69,10 @@ namespace Gem2Go.views
 
 			}
 
-			// First() throws unless gemeinden holds App.IndependentGnr. Unlike the loop above, this insert
-			// happens without checking favoriteList first.
+			// First() throws unless gemeinden holds App.IndependentGnr. As in the loop above, it is
+			// inserted only when favoriteList does not hold it yet.
 			var gfi = Tools.GetFavoriteFromGemeindeItem(gemeinden.Where(x => x.Gnr == App.IndependentGnr).First(), DateTime.Now);
-			this.favoriteList.Insert(0, gfi);
+			if (!this.favoriteList.Any(x => x.Gnr == gfi.Gnr)) this.favoriteList.Insert(0, gfi);
 
 			if (!SqlDatabase.gemeindeFavoriteGetList().Where(x => x.Gnr == gfi.Gnr).Any())
 			{
