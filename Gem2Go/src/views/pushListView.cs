@@ -662,9 +662,9 @@ namespace Gem2Go.views
                         // is compared against the string form of the value.
                         var filterEntries = hnrList.Select(sl => new ListBoxHelper.ListBoxEntry() { Text = sl.Bezeichnung, Value = sl.onr }).ToList();
                         // The combo and topic rows are built only when the saved street resolved
-                        // to exactly one StrassenList entry. Otherwise the section shows just its
-                        // header and the button.
-                        if (SavedItem != null && StrassenList != null && StrassenList.Count == 1)
+                        // to exactly one StrassenList entry with house numbers. Otherwise the
+                        // section shows just its header and the button.
+                        if (SavedItem != null && StrassenList != null && StrassenList.Count == 1 && hnrList.Any())
                         {
                             // The label shows the street name, followed in brackets by the
                             // fraktion of the first street that has one, for example "Main Street
