@@ -603,10 +603,8 @@ namespace Gem2Go.views
 											{
 
 												// A POI tuple is listed only when the type filter
-												// allows POIs. A POI tuple under type filter 1 falls
-												// into the route branch, which looks up
-												// routesItemList and adds a route if one has the
-												// same onr.
+												// allows POIs, a route tuple only when it allows
+												// routes.
 												if (combinedItem.Item5 && (this.selFilterValObj == 0 || this.selFilterValObj == 2))
 												{
 													//Poi
@@ -620,7 +618,7 @@ namespace Gem2Go.views
 														this.Items.Add(poi);
 													}
 												}
-												else if (this.selFilterValObj == 0 || this.selFilterValObj == 1)
+												else if (!combinedItem.Item5 && (this.selFilterValObj == 0 || this.selFilterValObj == 1))
 												{
 													//Route
 													var route = routesItemList.FirstOrDefault(f => f.onrAsInt.Equals(combinedItem.Item1));
@@ -693,7 +691,7 @@ namespace Gem2Go.views
 														this.Items.Add(poi);
 													}
 												}
-												else if (this.selFilterValObj == 0 || this.selFilterValObj == 1)
+												else if (!combinedItem.Item5 && (this.selFilterValObj == 0 || this.selFilterValObj == 1))
 												{
 													//Route
 													var route = routesItemList.FirstOrDefault(f =>
