@@ -75,7 +75,8 @@ namespace Gem2Go.Shared
                     }
                     catch(Exception)
                     {
-
+                        // A download that broke off leaves no partial tile to be served later.
+                        System.IO.File.Delete(zentero.data.FileInfo.NativeFile(zentero.data.FileInfo.StreamMode.WriteTime, filename, int.MinValue).FileName);
                     }
                 }
 
