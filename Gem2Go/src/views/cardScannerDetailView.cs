@@ -52,38 +52,40 @@ namespace Gem2Go.views
                 inputField.TranslationY = LayoutSettings.appContainerOutOfBounds;
 
                 Button scanButton = new Button() { Text = "Scannen" };
+                // Registered once, before any press, so the first focus already starts the
+                // countdown.
+                inputField.Focused += (p, f) =>
+                {
+                    if (!this.unfocusIntervallRunning)
+                    {
+                        this.unfocusIntervallRunning = true;
+                        // Counts down once per second: from 15, the fifteenth tick brings the
+                        // value to 0, unfocuses the field and returns false to stop the timer.
+                        Device.StartTimer(new TimeSpan(0, 0, 0, 1), () =>
+                        {
+                            this.unfocusIntervall--;
+                            Logger.Log("cardScanner Intervall: " + this.unfocusIntervall.ToString());
+                            if (this.unfocusIntervall <= 0)
+                            {
+                                if (inputField != null)
+                                {
+                                    inputField.Unfocus();
+                                }
+                                this.unfocusIntervallRunning = false;
+                                return false;
+                            }
+                            // Returning the flag ends the timer early if the back button
+                            // cleared it.
+                            return this.unfocusIntervallRunning;
+                        });
+                    }
+                };
                 scanButton.Clicked += (s, e) =>
                 {
                     // Each press restores the full 15-tick window, even while a countdown is
                     // already running.
                     this.unfocusIntervall = 15;
                     inputField.Focus();
-                    inputField.Focused += (p, f) =>
-                    {
-                        if (!this.unfocusIntervallRunning)
-                        {
-                            this.unfocusIntervallRunning = true;
-                            // Counts down once per second: from 15, the fifteenth tick brings the
-                            // value to 0, unfocuses the field and returns false to stop the timer.
-                            Device.StartTimer(new TimeSpan(0, 0, 0, 1), () =>
-                            {
-                                this.unfocusIntervall--;
-                                Logger.Log("cardScanner Intervall: " + this.unfocusIntervall.ToString());
-                                if (this.unfocusIntervall <= 0)
-                                {
-                                    if (inputField != null)
-                                    {
-                                        inputField.Unfocus();
-                                    }
-                                    this.unfocusIntervallRunning = false;
-                                    return false;
-                                }
-                                // Returning the flag ends the timer early if the back button
-                                // cleared it.
-                                return this.unfocusIntervallRunning;
-                            });
-                        }
-                    };
                 };
                 inputField.Completed += (e, s) =>
                 {
