@@ -189,8 +189,14 @@ namespace Gem2Go.views
         /// </summary>
         async void GetSecureLoginData()
         {
-            storedUsername = await SecureStorage.GetAsync("Gem2GoUsername" + httpConnection.Gnr);
-            storedPWD = await SecureStorage.GetAsync("Gem2GoPWD" + httpConnection.Gnr);
+            // An async void method hands its exceptions to no caller, so a store that can't be read
+            // is caught here and leaves the fields as they are.
+            try
+            {
+                storedUsername = await SecureStorage.GetAsync("Gem2GoUsername" + httpConnection.Gnr);
+                storedPWD = await SecureStorage.GetAsync("Gem2GoPWD" + httpConnection.Gnr);
+            }
+            catch { }
             if (!string.IsNullOrEmpty(storedUsername))
             {
                 entryUserName.Text = storedUsername;
