@@ -196,7 +196,7 @@ namespace Gem2Go.views
                             // the first Fahrgast's onr, or 0 when there is none.
                             btnStartTranscation.Clicked += async (sender, e) =>
                             {
-                                if (lvPraemien.SelectedItem != null && !String.IsNullOrEmpty(connection.SessionId))
+                                if (lvPraemien?.SelectedItem != null && !String.IsNullOrEmpty(connection.SessionId))
                                 {
                                     try
                                     {
