@@ -157,14 +157,14 @@ namespace Gem2Go.views
                 bonusStempelpass.IsFavorit = this.favObj != null && this.favObj.Any(x => x.onr == bonusStempelpass.onr && x.onrgnr == bonusStempelpass.onrgnr);
                 var ticket = SqlDatabase.ticketEingeloestGet(connection.Gnr);
                 bonusStempelpass.IsStempelAktiv = ticket != null && ticket.onrAsInt == bonusStempelpass.onrAsInt && ticket.onrGnrAsInt == bonusStempelpass.onrGnrAsInt;
-                bonusStempelpass.IsGelbeseiteFavorit = this.favObj != null && this.favObj.Any(x => x.onr == bonusStempelpass.gslist.FirstOrDefault().onr && x.onrgnr == bonusStempelpass.gslist.FirstOrDefault().onrgnr);
+                bonusStempelpass.IsGelbeseiteFavorit = this.favObj != null && this.favObj.Any(x => x.onr == bonusStempelpass.gslist?.FirstOrDefault()?.onr && x.onrgnr == bonusStempelpass.gslist?.FirstOrDefault()?.onrgnr);
 
                 bool isFavorit = SqlDatabase.favoritObjektGet(data.DetailOnr.ToString(), data.DetailOnrGnr.ToString(), connection.Gnr) != null;
 
                 // The business is read (and fetched when the device lacks it) on this loader
                 // thread; waiting for the request on the main thread would block it.
-                string gsOnr = ((jsonGelbeSeiteListItem)(bonusStempelpass.gslist.FirstOrDefault())).onr;
-                string gsOnrGnr = ((jsonGelbeSeiteListItem)(bonusStempelpass.gslist.FirstOrDefault())).onrgnr;
+                string gsOnr = ((jsonGelbeSeiteListItem)(bonusStempelpass.gslist?.FirstOrDefault()))?.onr;
+                string gsOnrGnr = ((jsonGelbeSeiteListItem)(bonusStempelpass.gslist?.FirstOrDefault()))?.onrgnr;
                 gsItemData = SqlDatabase.gelbeseiteGet(gsOnr, gsOnrGnr, connection.Gnr);
                 if (gsItemData == null || gsItemData.Onr == 0)
                 {
@@ -175,13 +175,14 @@ namespace Gem2Go.views
                     new KeyValuePair<string, string>("lockonrgnr", gsOnrGnr)};
                     jsonGelbeSeiteListItem jsonGsItem = connection.getData<jsonGelbeSeiteListItem>(Gem2GoHttpConnection.Gem2GoFunktion.gelbeseiteDetail.ToString(), keyValue.ToArray()).Result;
 
-                    SqlDatabase.gelbeseiteWrite(connection.Gnr, jsonGsItem.getSqlItem());
+                    if (jsonGsItem != null)
+                        SqlDatabase.gelbeseiteWrite(connection.Gnr, jsonGsItem.getSqlItem());
                     this.gsItemData = SqlDatabase.gelbeseiteGet(gsOnr, gsOnrGnr, connection.Gnr);
                 }
 
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    SetPageTitle(bonusStempelpass.GelbeseiteName.ToUpper());
+                    SetPageTitle(bonusStempelpass.GelbeseiteName?.ToUpper());
                     createLayout(data.DetailOnr, data.DetailOnrGnr, isFavorit, bonusStempelpass);
                 });
             }
