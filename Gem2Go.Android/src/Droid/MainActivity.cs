@@ -816,7 +816,7 @@ namespace Gem2Go.Droid
                     }
                     catch (Exception exc)
                     {
-                        Toast.MakeText(ApplicationContext, string.Format(AppResourceTexts.statusContactSaveOk, exc.Message), ToastLength.Long).Show();
+                        Toast.MakeText(ApplicationContext, string.Format(AppResourceTexts.statusContactSaveErr, exc.Message), ToastLength.Long).Show();
                     }
                 }
             };
