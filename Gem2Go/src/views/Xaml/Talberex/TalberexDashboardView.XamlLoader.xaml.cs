@@ -8,7 +8,6 @@ using Xamarin.Forms;
 
 namespace Gem2Go.views.Xaml.Talberex
 {
-    [XamlCompilation (XamlCompilationOptions.Compile)]
     [XamlFilePath("views\\Xaml\\Talberex\\TalberexDashboardView.xaml")]
     public partial class TalberexDashboardView : ViewContainer
     {
