@@ -131,11 +131,13 @@ namespace Gem2Go.Tests.Jobs
             Shows(screens[^3], "- Seerundweg", "- Kneippanlage am Bach");
             Assert.DoesNotContain("Heimatmuseum", screens[^3]);
             Assert.DoesNotContain("Gipfeltour", screens[^3]);
-            // filtered to its routes, the list and the map keep the route alone
+            // filtered to its routes, the list and the map keep the routes alone
             Assert.Contains("- Seerundweg", screens[^2]);
             Assert.DoesNotContain("Kneippanlage", screens[^2]);
             Assert.Contains("(pin Seerundweg)", run.LastScreen);
             Assert.DoesNotContain("(pin Kneippanlage am Bach)", run.LastScreen);
+            // a route with the same number as one of the theme's points is listed once
+            Assert.Single(Regex.Matches(screens[^2], "^- Mühlbachweg$", RegexOptions.Multiline));
         }
 
         [Fact]
