@@ -109,6 +109,12 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains(run.Received, r => r.StartsWith("set registertag ") && r.Contains("7522"));
             // a registration tells the server of the device's new push token
             Assert.Contains(run.Received, r => r.StartsWith("set registertag ") && r.Contains("tokenchanged=True"));
+
+            // a street without house numbers: the page opens with the header and the button only
+            run = RunFromMusterdorf("tap sprshowmenu", "tap Straßen-Push", "tap lblPushStrasseHeader", "tap lblStrasseWaehlen",
+                "type searchInList Mühl", "tap Mühlweg", "tap lblPushStrasseHeader", "screen");
+            Assert.DoesNotContain("Exception", run.Output);
+            Assert.Contains("lblStrassenPushHeader\n[lblStrasseWaehlen]", run.LastScreen);
         }
 
         [Fact]
