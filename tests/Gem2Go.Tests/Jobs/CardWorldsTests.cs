@@ -108,6 +108,13 @@ namespace Gem2Go.Tests.Jobs
             }
             Assert.Contains("lblScanQrCode", run.LastScreen);
             Assert.DoesNotContain("lblTransStop", run.LastScreen);
+
+            // a driver whose card has no categories: Start asks for a category
+            var noCategories = Run("tap sprshowmenu", "tap P-Card", "wait 2000", "type frmUserName paul", "type frmPassword paul1234", "tap frmLogin", "wait 1500",
+                "tap lblScanQrCode", "answer Allow", "wait 1000", ScanCustomer, "wait 2000", "tap lblTransStart", "wait 500", "screen");
+            Assert.Contains("ERRSELECTKATEGORIE", noCategories.LastScreen);
+            Assert.DoesNotContain("Exception", noCategories.Output);
+            Assert.DoesNotContain("setstarttransaktion", Received(noCategories));
         }
 
         [Fact]
