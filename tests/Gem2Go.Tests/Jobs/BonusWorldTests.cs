@@ -203,6 +203,13 @@ namespace Gem2Go.Tests.Jobs
             Assert.Contains("Bäckerei Sonnseite", run.LastScreen);
             Assert.Contains("LBLBONUSSTEMPELCOLLECTED", run.LastScreen);
             Assert.Matches("set sendcollectstempelpass-json .*detailonr=8901", Received(run));
+
+            // a pass of no business opens with its validity and text
+            run = Run("tap sprclosewindow", "tap Stempelpässe", "wait 500", "tap Marktpass", "wait 1500", "screen");
+
+            Assert.Contains("lblBonusGueltigBis", run.LastScreen);
+            Assert.Contains("(web Nach 4 Markteinkäufen ein Korb Obst gratis.)", run.LastScreen);
+            Assert.DoesNotContain("DLGERRCOULDNOTLOADDATA", run.LastScreen);
         }
 
         [Fact]
