@@ -162,11 +162,12 @@ namespace Gem2Go.views
                 bool isFavorit = SqlDatabase.favoritObjektGet(data.DetailOnr.ToString(), data.DetailOnrGnr.ToString(), connection.Gnr) != null;
 
                 // The business is read (and fetched when the device lacks it) on this loader
-                // thread; waiting for the request on the main thread would block it.
+                // thread; waiting for the request on the main thread would block it. A pass
+                // without a business has none to fetch.
                 string gsOnr = ((jsonGelbeSeiteListItem)(bonusStempelpass.gslist?.FirstOrDefault()))?.onr;
                 string gsOnrGnr = ((jsonGelbeSeiteListItem)(bonusStempelpass.gslist?.FirstOrDefault()))?.onrgnr;
                 gsItemData = SqlDatabase.gelbeseiteGet(gsOnr, gsOnrGnr, connection.Gnr);
-                if (gsItemData == null || gsItemData.Onr == 0)
+                if (gsOnr != null && (gsItemData == null || gsItemData.Onr == 0))
                 {
                     List<KeyValuePair<string, string>> keyValue = new List<KeyValuePair<string, string>>()
                     {new KeyValuePair<string, string>("detailonr", gsOnr ),
