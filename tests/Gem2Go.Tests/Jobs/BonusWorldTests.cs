@@ -155,7 +155,7 @@ namespace Gem2Go.Tests.Jobs
         [Fact]
         public void ScannedReceiptAndPromotionCodesEarnPointsAndOtherTextIsShown()
         {
-            var run = RunLoggedIn("tap lblBonusScanCode", "wait 500", "answer Allow", "wait 500",
+            var run = RunLoggedIn("tap lblBonusScanCode", "wait 500", "answer Allow", "wait 1500",
                 ScanReceipt, "wait 1500", "screen",
                 "scan gem2go://detailview?category=PromotionCardDetail&gnr=1&bonusqrpromotionid=7", "wait 1500", "screen", "scan Hallo Welt", "wait 1000", "screen");
 
